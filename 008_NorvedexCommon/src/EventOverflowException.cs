@@ -1,0 +1,9 @@
+using System;
+
+namespace Norvedex.Common
+{
+	public class EventOverflowException: System.ApplicationException
+	{
+		public EventOverflowException(string message): base(message){}
+	}
+}

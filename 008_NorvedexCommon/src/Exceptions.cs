@@ -1,0 +1,9 @@
+using System;
+
+namespace Norvedex.Common
+{
+	public class Exceptions: Exception
+	{
+		public Exceptions(string message) : base(message) {}
+	}
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using Norvedex.Common.Interop;
+namespace Norvedex.Common
+{
+	/// <summary>
+	/// Adds and removes TCP port openings through the COM firewall manager.
+	/// </summary>
+	public static class Firewall
+	{
+		
+		/// <summary>
+		/// Errors are returned as the result, not thrown, and null means success. Callers must
+		/// check the return value.
+		/// </summary>
+		public static Exception AddOpenRule(int port,string name)
+		{
+			try
+			{
+				Type type2 = Type.GetTypeFromProgID("HNetCfg.FWOpenPort");
+				INetFwOpenPort port2 = (INetFwOpenPort)Activator.CreateInstance(type2);
+            
+				port2.Name = name;
+				port2.Protocol = NET_FW_IP_PROTOCOL_.NET_FW_IP_PROTOCOL_TCP;			
+				port2.Port = port;
+				// The port is opened only to the local subnet, not to every address.
+				port2.Scope = NET_FW_SCOPE_.NET_FW_SCOPE_LOCAL_SUBNET;
+				port2.Enabled = true;
+				Type type1 = Type.GetTypeFromProgID("HNetCfg.FwMgr");
+				INetFwMgr mgr = (INetFwMgr)Activator.CreateInstance(type1);
+				mgr.LocalPolicy.CurrentProfile.GloballyOpenPorts.Add(port2);
+				return null;
+			}
+			catch (Exception e)
+			{
+				return e;
+			}
+		}
+
+		public static Exception RemoveOpenRule(int port)
+		{
+			try
+			{
+				Type type1 = Type.GetTypeFromProgID("HNetCfg.FwMgr");
+				INetFwMgr mgr = (INetFwMgr)Activator.CreateInstance(type1);
+				// Only the TCP opening on the port is removed, which matches the protocol used
+				// when adding it.
+				mgr.LocalPolicy.CurrentProfile.GloballyOpenPorts.Remove(port,NET_FW_IP_PROTOCOL_.NET_FW_IP_PROTOCOL_TCP);
+				return null;
+			}
+			catch (Exception e)
+			{
+				return e;
+			}
+		}
+	}
+}

@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+
+using Norvedex.Common;
+using Norvedex.Pms.Business;
+using Norvedex.Pms.UI.Win;
+
+namespace Norvedex.Pms.Client
+{
+    /// <summary>
+    /// Base for room list forms: holds the amenity lookup and a per-record thumbnail cache keyed by
+    /// record ID.
+    /// </summary>
+    public class RoomListBase : PmsForm
+    {
+        protected MetaAttributeCollection _amenities;
+        protected Dictionary<double, MetaAttributeCollectionROInfo> _thumbs;
+
+        public override HelpMapId HelpMapId
+        {
+            get
+            {
+                // The help key is the form name with the server's room and rate management types
+                // appended; when no HelpMapId member has that name, the base help entry is used.
+                var key = Name + Session.State.Server.RoomManagementType + Session.State.Server.RateManagementType;
+                if (Enum.IsDefined(typeof(HelpMapId), key))
+                    return (HelpMapId)Enum.Parse(typeof(HelpMapId), key);
+
+                return base.HelpMapId;
+            }
+        }
+
+        protected RoomListBase()
+        {
+            // Skipped in the designer so that opening the form there does not query amenities.
+            if (!IsReallyDesignMode) RefreshAmenities();
+        }
+
+        void RefreshAmenities()
+        {
+            var metaAttLookupCriteria = new MetaAttributeCollection.Criteria(null, MetaCategory.RoomAmenity.ToString(), EnumeratorType.RoomAmenities.ToString());
+            _amenities = MetaAttributeCollection.Get(metaAttLookupCriteria);
+        }
+
+        protected object GenerateThumbnail(double productId)
+        {
+            // _thumbs is filled only by RefreshCaches with a non-empty list, so calling this
+            // before that throws on a null dictionary.
+            if (_thumbs.ContainsKey(productId))
+                return _thumbs[productId].BlobValue;
+
+            // A record with no cached thumbnail gets a blank room image instead of an empty cell.
+            return Photo.CreateBlankImage(PhotoType.Room);
+        }
+
+        protected void RefreshCaches(ProductCollectionBase products)
+        {
+            // With a null or empty list the previous thumbnail cache is kept as is.
+            if (products != null && products.Count > 0)
+            {
+                var thumbAttrCrit = new MetaAttributeCollectionRO.Criteria(null, MetaCategory.ThumbNail) { GetBlobs = true };
+                // Only the ordinal-0 thumbnail of each record is fetched, one image per record.
+                thumbAttrCrit.ReturnOnlyOrdinalEqualTo = 0;
+                foreach (ProductBase product in products)
+                    thumbAttrCrit.AddRecordID(product.ID);
+
+                _thumbs = MetaAttributeCollectionRO.Get(thumbAttrCrit).ToRecordIDBasedDictionary();
+            }
+            RefreshAmenities();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+using log4net.Core;
+using log4net.Appender;
+
+namespace log4net.Repository
+{
+	/// <summary>
+	/// Delegate used to handle logger repository configuration changed event notifications
+	/// </summary>
+	/// <param name="sender">The <see cref="ILoggerRepository"/> that has had its configuration changed.</param>
+	/// <param name="e">The <see cref="EventArgs"/> event args.</param>
+	/// <remarks>
+	/// <para>
+	/// A delegate type for hooking up logger repository configuration 
+	/// change notifications. The <paramref name="sender"/> instance must
+	/// inherit from <see cref="LoggerRepositorySkeleton"/>.
+	/// </para>
+	/// </remarks>
+	public delegate void LoggerRepositoryConfigurationChangedEventHandler(object sender, EventArgs e);
+}

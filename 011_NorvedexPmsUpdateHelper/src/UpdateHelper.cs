@@ -218,7 +218,7 @@ namespace Norvedex.Pms.UpdateHelper
                     {
 						// The client is started from the folder that RunUpdate returned, with the
 						// server address as its argument.
-						Process.Start(path + @"\MelleRixGT.exe", @"localhost:7412");
+						Process.Start(path + @"\MellerixGT.exe", @"localhost:7412");
                     }
                     catch (Exception)
                     {

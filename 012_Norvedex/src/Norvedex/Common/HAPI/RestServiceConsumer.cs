@@ -22,6 +22,7 @@ namespace Norvedex.Common.HAPI
 
 		public enum ApplicationType
 		{
+			Unset,	// the default: HapiConsumer leaves RestServiceConsumer's own Accept/ContentType
 			None,
 			[HapiName("text/xml; charset=utf-8")] TextXml,
 			[HapiName("application/xml;")] Xml,

@@ -311,7 +311,7 @@ namespace Norvedex.Common.Reporting
 
 			foreach (ReportFieldDescriptor field in _fieldInfo.Fields[fieldType])
 			{
-				if (_fieldInfo.PopulationTypes[field] == PopulationType.Database)
+				if (_fieldInfo.PopulationTypes[field] == PopulationType.Selected)
 				{
 					try
 					{
@@ -349,7 +349,7 @@ namespace Norvedex.Common.Reporting
 		{
 			foreach (ReportFieldDescriptor field in _fieldInfo.Fields[FieldType.Group])
 			{
-				if (_fieldInfo.PopulationTypes[field] == PopulationType.Database)
+				if (_fieldInfo.PopulationTypes[field] == PopulationType.Selected)
 				{
 					if (!a[field].Equals(b[field]))
 						return false;

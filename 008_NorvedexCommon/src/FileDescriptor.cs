@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
-using Norvedex.CommonDb;
 
 namespace Norvedex.Common
 {

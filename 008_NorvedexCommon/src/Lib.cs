@@ -1039,6 +1039,10 @@ namespace Norvedex.Common
         {
             SendEmail(address, CommonSettings.SystemEmailAddress, subject, plainTextMessage, "", "", null, false);
         }
+        public static void SendEmail(string to, string from, string subject, string messageBody)
+        {
+            SendEmail(to, from, subject, messageBody, "", "", null, false);
+        }
         public static void SendEmail(string to, string from, string subject, string messageBody, string cc, string bcc, bool IsHtml)
         {
             SendEmail(to, from, subject, messageBody, cc, bcc, null, IsHtml);

@@ -196,7 +196,7 @@ namespace Norvedex.Common
                 {
                     // The failure is reported only through log4net's internal log, and the getter
                     // still returns whatever _log holds.
-                    LogLog.Error("Problem accessing logger implementation", ex);                        
+                    LogLog.Error(typeof(Log), "Problem accessing logger implementation", ex);                        
                 }
 
                 // Once set, _log is reused for the life of the process. Configure does not clear
@@ -303,7 +303,7 @@ namespace Norvedex.Common
             {
                 // Errors go to log4net's internal log and are never rethrown; _initialized keeps
                 // its previous value.
-                LogLog.Error("Problem initializing logging", ex);
+                LogLog.Error(typeof(Log), "Problem initializing logging", ex);
             }
         }
 
@@ -370,7 +370,7 @@ namespace Norvedex.Common
             catch (Exception ex)
             {
                 // no problem can configure using in-memory config
-                LogLog.Warn("Problem retrieving logging configuration from stream", ex);
+                LogLog.Warn(typeof(Log), "Problem retrieving logging configuration from stream", ex);
             }
         }
 
@@ -436,7 +436,7 @@ namespace Norvedex.Common
             catch (Exception ex)
             {
                 // no problem can configure using in-memory config
-                LogLog.Warn("Problem writing config file", ex);
+                LogLog.Warn(typeof(Log), "Problem writing config file", ex);
             }            
         }
 
@@ -540,7 +540,7 @@ namespace Norvedex.Common
                     {
                         // Reported only through log4net's internal log, since no configured
                         // appender can be relied on at this point.
-                        LogLog.Error("Failure to configure logging system.");
+                        LogLog.Error(typeof(Log), "Failure to configure logging system.");
                     }
 
                 }
@@ -549,7 +549,7 @@ namespace Norvedex.Common
                     // Any exception leaves logging routed to the null logger until the next
                     // successful Configure.
                     _initialized = false;
-                    LogLog.Error("Problem configuring app", ex);
+                    LogLog.Error(typeof(Log), "Problem configuring app", ex);
                 }
             }
         }
@@ -644,7 +644,7 @@ namespace Norvedex.Common
             {
                 // A failed reset is logged and Configure carries on, applying the new
                 // configuration over whatever state remains.
-                LogLog.Error("Error during logging system configuration reset", ex);
+                LogLog.Error(typeof(Log), "Error during logging system configuration reset", ex);
             }
         }
 
@@ -1577,7 +1577,7 @@ namespace Norvedex.Common
                 catch (Exception ex)
                 {
                     // best effort only here; warn
-                    LogLog.Warn("Problem clearing recent log message queue", ex);
+                    LogLog.Warn(typeof(Log), "Problem clearing recent log message queue", ex);
                 }
             }
         }
@@ -1657,7 +1657,7 @@ namespace Norvedex.Common
             }
             catch (Exception ex)
             {
-                LogLog.Error(String.Format("Problem retrieving appender {0}", name), ex);
+                LogLog.Error(typeof(Log), String.Format("Problem retrieving appender {0}", name), ex);
             }
             return result;
         }

@@ -20,7 +20,7 @@ namespace Norvedex.Common
         string _currentDescription = null;
 
         //report
-        public ProgressReportStatus Status;
+        public ProgressReport.Status Status;
         public string FailureMessage;
 
         public void Begin()

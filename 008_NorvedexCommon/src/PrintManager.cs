@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
-using Norvedex.Common.DataValidation;
 
 namespace Norvedex.Common
 {

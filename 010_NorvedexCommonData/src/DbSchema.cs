@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data.SqlClient;
 using System.Data;
 using Norvedex.Common.Data;
-using Norvedex.Common.Extensions;
 
 namespace Norvedex.Common.Data
 {

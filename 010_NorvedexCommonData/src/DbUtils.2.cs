@@ -9,7 +9,7 @@ namespace Norvedex.Common.Data
 	/// <summary>
 	/// Holds some data access utility methods.
 	/// </summary>
-	public class DbUtils
+	public partial class DbUtils
 	{
 		private DbUtils()
 		{

@@ -32,13 +32,6 @@ namespace Norvedex.Common.Data
 		#region Logging functions
 
 
-       public static void Trace( string LogLine )
-       {
-           // Concatenating with an empty string turns a null line into an empty one before it
-           // reaches the logger.
-           _Trace( "" + LogLine );
-       }
-
        private static void _Trace(string LogLine)
        {
            // Tracing is gated on one global switch, so callers may call Trace freely without
@@ -72,6 +65,15 @@ namespace Norvedex.Common.Data
                return;
 
            WriteLineToFile(DbSettings.LogDebugPath + DbSettings.LogFileName, LogLine);
+       }
+
+       private static readonly object _logFileLock = new object();
+
+       private static void WriteLineToFile(string path, string line)
+       {
+           // Appends one line; the lock keeps lines from several threads whole.
+           lock (_logFileLock)
+               File.AppendAllText(path, line + Environment.NewLine);
        }
 
        public static void LogExceptionToOutput( Exception x )

@@ -108,6 +108,15 @@ namespace Norvedex.Common.Data
 			}
 		}
 
+		/// <remarks />
+		public int Depth
+		{
+			get
+			{
+				return _innerReader.Depth;
+			}
+		}
+
 		#endregion
 
 		#region IDisposable Members

@@ -40,7 +40,19 @@ namespace Norvedex.Pms.ImmediateJobs
             /// <summary>
             /// General error - will have error exception in ExceptionThrown
             /// </summary>
-            Error = 4
+            Error = 4,
+            /// <summary>
+            /// Execution succeeded but the caller must act or ask first (set by ImmediateJobProcessor.ValidateComputer)
+            /// </summary>
+            Question = 5,
+            /// <summary>
+            /// Finished, with information for the caller
+            /// </summary>
+            Info = 6,
+            /// <summary>
+            /// Finished, with a warning for the caller
+            /// </summary>
+            Warning = 7
         }
 
         #region Public Fields

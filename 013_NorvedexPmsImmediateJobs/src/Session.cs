@@ -51,5 +51,21 @@ namespace Norvedex.Pms.ImmediateJobs
         }
 
         #endregion//Methods
+
+        #region CustomPortalApi
+
+        private class CustomPortalApi : NorvedexPortalApi.PmsApi
+        {
+            protected override System.Net.WebRequest GetWebRequest(System.Uri uri)
+            {
+                System.Net.HttpWebRequest w = (System.Net.HttpWebRequest)base.GetWebRequest(uri);
+                // Keep-alive is turned off so each SOAP call opens a new connection and no pooled
+                // connection is reused.
+                w.KeepAlive = false;
+                return w;
+            }
+        }
+
+        #endregion
     }
 }

@@ -6,7 +6,6 @@ namespace Norvedex.Common.Data.ServiceBroker
     using System.Reflection;
     using System.Text;
     using System.Text.RegularExpressions;
-    using Common.Logging;
 
     public class ServiceBroker
     {

@@ -1,4 +1,5 @@
 using Norvedex.Common.SharpZipLib.BZip2;
+using ICSharpCode.SharpZipLib.BZip2;
 using System;
 using System.IO;
 

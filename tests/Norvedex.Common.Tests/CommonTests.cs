@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using Norvedex.Common;
+using Xunit;
+
+namespace Norvedex.Common.Tests
+{
+    public enum Color { Red, Green }
+
+    public class StrTests
+    {
+        [Theory]
+        [InlineData("12", 5, 7, 12)]
+        [InlineData(" 12 ", 5, 7, 12)]
+        [InlineData("", 5, 7, 5)]
+        [InlineData(null, 5, 7, 5)]
+        [InlineData("12.5", 5, 7, 7)]
+        [InlineData("abc", 5, 7, 7)]
+        public void ToIntTellsEmptyFromInvalid(string text, int ifEmpty, int ifInvalid, int expected)
+        {
+            Assert.Equal(expected, Str.ToInt(text, ifEmpty, ifInvalid));
+        }
+
+        [Theory]
+        [InlineData("Y", false, true)]
+        [InlineData("true", false, true)]
+        [InlineData("1", false, true)]
+        [InlineData("no", true, false)]
+        [InlineData("", true, true)]
+        [InlineData(" ", false, false)]
+        public void ToBoolFallsBackOnlyForEmptyText(string text, bool ifEmpty, bool expected)
+        {
+            Assert.Equal(expected, Str.ToBool(text, ifEmpty));
+        }
+
+        [Theory]
+        [InlineData("green", Color.Green)]
+        [InlineData("Red", Color.Red)]
+        [InlineData("Blue", Color.Green)]
+        [InlineData("", Color.Green)]
+        public void ToEnumIgnoresCaseAndDefaultsOnUnknownNames(string text, Color expected)
+        {
+            Assert.Equal(expected, Str.ToEnum(text, Color.Green));
+        }
+
+        [Fact]
+        public void ToEnumWithoutDefaultThrowsForUnknownNames()
+        {
+            Assert.Throws<ArgumentException>(() => Str.ToEnum<Color>("Blue"));
+        }
+
+        [Fact]
+        public void ListsQuoteEachItemAndSkipEmptyParts()
+        {
+            Assert.Equal("'Red','Green'", Str.CommaSeparatedList("'", Color.Red, Color.Green));
+            Assert.Equal("1.5,2", Str.CommaSeparatedList(new List<double> { 1.5, 2 }));
+            Assert.Equal("a, b", Str.CommaSeparatedList(new[] { "a", "b" }, "", true));
+            Assert.Equal("Springfield, IL 62701", Str.LinearAddressConcatenate(null, "", "Springfield", "IL", "62701"));
+            Assert.Equal("", Str.SmartConcatenate(" OR ", null, null));
+        }
+
+        [Fact]
+        public void EncryptedUrlParametersComeBack()
+        {
+            NameValueCollection parameters = new NameValueCollection { { "id", "42" }, { "name", "a:b;c" }, { "empty", "" } };
+            NameValueCollection decrypted = CommonUrl.DecryptParameters(CommonUrl.EncryptParameters(parameters));
+            Assert.Equal(new[] { "id", "name", "empty" }, decrypted.AllKeys);
+            Assert.Equal("a:b;c", decrypted["name"]);
+            Assert.Equal("", decrypted["empty"]);
+        }
+    }
+
+    public class CsvTests
+    {
+        [Fact]
+        public void EncodedRowsDecodeToTheSameFields()
+        {
+            IList<IList<string>> rows = new List<IList<string>>
+            {
+                new List<string> { "a", "b,c", "say \"hi\"" },
+                new List<string> { "", "x" }
+            };
+            Assert.Equal(rows, CSV.Decode(CSV.Encode(rows)));
+        }
+
+        [Fact]
+        public void ARowWithoutLineEndIsDropped()
+        {
+            Assert.Single(CSV.Decode("a,b\r\nc,d"));
+        }
+
+        [Fact]
+        public void TextAfterAClosingQuoteIsAnError()
+        {
+            Assert.Throws<ApplicationException>(() => CSV.DecodeLine("\"a\"b,c"));
+        }
+    }
+
+    public class DateTests
+    {
+        [Theory]
+        [InlineData("1299", true, "1299")]
+        [InlineData("0101", false, "")]
+        [InlineData("1399", false, "")]
+        [InlineData("12/99", false, "")]
+        public void CreditCardExpirationsMustBeValidFutureMonths(string text, bool valid, string mmyy)
+        {
+            string result;
+            Assert.Equal(valid, Date.ParseCreditCardExpiration(text, out result));
+            Assert.Equal(mmyy, result);
+        }
+
+        [Fact]
+        public void EncodedDatesDecodeAndBadOnesThrow()
+        {
+            Assert.Equal(new DateTime(2020, 2, 29), Lib.DecodeDate(Lib.EncodeDate(new DateTime(2020, 2, 29, 13, 0, 0))));
+            Assert.Throws<InvalidEncodedDateException>(() => Lib.DecodeDate("12a"));
+        }
+    }
+
+    public class HtmlDocumentTests
+    {
+        [Fact]
+        public void SavingMovesImagesBesideThePageAndRewritesTheirLinks()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "NorvedexCommonTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "in_files"));
+            File.WriteAllText(Path.Combine(dir, "in.html"), "<html><body><p>Tom &amp; Ann</p><img src=\"in_files/logo.png\" alt=x><br></body></html>");
+            File.WriteAllBytes(Path.Combine(dir, "in_files", "logo.png"), new byte[] { 1, 2, 3 });
+
+            var doc = new HtmlDocument(Path.Combine(dir, "in.html"));
+            doc.SaveAs(Path.Combine(dir, "out.html"));
+
+            Assert.Equal("<html><body><p>Tom &amp; Ann</p><img src=\"out_files/logo.png\" alt=\"x\"><br></body></html>",
+                File.ReadAllText(Path.Combine(dir, "out.html")));
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(dir, "out_files", "logo.png")));
+            Directory.Delete(dir, true);
+        }
+    }
+}

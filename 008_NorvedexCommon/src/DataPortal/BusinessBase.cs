@@ -36,10 +36,6 @@ namespace Norvedex.Common
 		[field: NonSerialized]
 		public event PropertyChangedEventHandler PropertyChanged;
 
-		protected BusinessBase()
-		{
-		}
-
 		#region State
 
 		public bool IsNew

@@ -3,6 +3,8 @@
 # and ends with the line "N passed, N failed".
 set -e
 cd "$(dirname "$0")/.."
+# the WinForms tests need an X display: without one, run everything under a private Xvfb
+if [ -z "$DISPLAY" ]; then exec xvfb-run -a bash "$0" "$@"; fi
 export MONO_IOMAP=all
 dotnet build Norvedex.sln -nologo -v q -clp:ErrorsOnly
 for start in tests/start.d/*.sh; do [ -e "$start" ] && bash "$start"; done

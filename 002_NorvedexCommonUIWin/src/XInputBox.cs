@@ -76,6 +76,11 @@ namespace Norvedex.Common.UI.Win
         }
 
 
+        public static InputBoxResult Show(System.Windows.Forms.IWin32Window owner, string prompt, string title)
+        {
+            return Show(owner, prompt, title, string.Empty);
+        }
+
         public static InputBoxResult Show(System.Windows.Forms.IWin32Window owner, string prompt, string title, string defaultText)
         {
             return Show(owner, prompt, title, defaultText, null, -1);

@@ -18,4 +18,9 @@ namespace Norvedex.Common.UI.Win
         public bool Cancel;
     }
 
+    /// <summary>
+    /// Checks the text when OK is clicked; setting Cancel keeps the input box open.
+    /// </summary>
+    public delegate void InputBoxValidatingHandler(object sender, InputBoxValidatingArgs e);
+
 }

@@ -54,14 +54,14 @@ namespace Norvedex.Pms.Jobs
                             ComputerIdentification.GetMachineID(Session.State.Token)
                             ).EncodePortalPmsApiParameter();
                         NorvedexPortalApi.AuthorizationStatus authorizationStatus;
-                        PortalApiReturnCodes apiResultCode = _portalApi.RequestAuthorization(portalApiParameters, Session.State.Company.PortalAccountID, out authorizationStatus);
+                        PortalApiReturnCodes apiResultCode = (PortalApiReturnCodes)_portalApi.RequestAuthorization(portalApiParameters, Session.State.Company.PortalAccountID, out authorizationStatus);
 
                         // The timestamp and status are stored only on success. Other return codes
                         // leave the previous values in place.
                         if (apiResultCode == PortalApiReturnCodes.Success)
                         {
                             Session.State.Server.SetAuthorizationTimestamp(Session.State.Token, DateTime.Now);
-                            Session.State.Server.SetAuthorizationStatus(Session.State.Token, authorizationStatus);
+                            Session.State.Server.SetAuthorizationStatus(Session.State.Token, (AuthorizationStatus)authorizationStatus);
                         }
                         else if (apiResultCode == PortalApiReturnCodes.AccountResubmissionRequired)
                         {
@@ -69,12 +69,12 @@ namespace Norvedex.Pms.Jobs
                             return Job.JobExecutionResult.NeedAccountResubmission;
                         }
 
-                        else { return Job.JobExecutionResult.Fail; }
+                        else { return Job.JobExecutionResult.Failure; }
                     }
                     catch (Exception ex)
                     {
                         HandleSpecialJobException(ex);
-                        return Job.JobExecutionResult.Fail;
+                        return Job.JobExecutionResult.Failure;
                     }
                 }
             }

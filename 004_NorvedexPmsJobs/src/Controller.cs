@@ -58,17 +58,17 @@ namespace Norvedex.Pms.Jobs
                 // is not a demo database.
                 if (!Session.State.Company.IsFirstUppercase && !DbHelper.IsDemoDatabase(Session.State.Company.ActivationKey))
                 {
-                    if (Session.State.Jobs.ReplicationMode == ReplicationMode.None)
+                    if (Session.State.Jobs.ReplicationMode == ReplicationMode.Disabled)
                     {
                         // Only one BackupDatabase job is kept. A new one is created only when none
                         // exists or the existing one is neither Scheduled nor Interrupted, so a
                         // pending backup is never duplicated.
-                        Job backupDatabaseJob = Job.Get(Job.PmsJobs.BackupDatabase.ToString());
+                        Job backupDatabaseJob = Job.Get(Job.PmsJobs.BackupPmsDatabase.ToString());
                         if (backupDatabaseJob == null ||
                             (backupDatabaseJob.Status != Job.JobStatus.Scheduled && backupDatabaseJob.Status != Job.JobStatus.Interrupted))
                         {
                             backupDatabaseJob = Job.New(Session.State.Token);
-                            backupDatabaseJob.Name = Job.PmsJobs.BackupDatabase.ToString(); // there should only be one
+                            backupDatabaseJob.Name = Job.PmsJobs.BackupPmsDatabase.ToString(); // there should only be one
                             backupDatabaseJob.Type = Job.JobType.Once;
                             // Runs immediately, and BackupDatabase.ReSchedule then moves it
                             // forward one day after each run.
@@ -81,7 +81,7 @@ namespace Norvedex.Pms.Jobs
                     {
                         // With replication on, the existing backup job is disabled rather than
                         // deleted. It is saved only when its status actually changes.
-                        Job backupDatabaseJob = Job.Get(Job.PmsJobs.BackupDatabase.ToString());
+                        Job backupDatabaseJob = Job.Get(Job.PmsJobs.BackupPmsDatabase.ToString());
 
                         if (backupDatabaseJob != null && backupDatabaseJob.Status != Job.JobStatus.Disabled)
                         {
@@ -111,7 +111,7 @@ namespace Norvedex.Pms.Jobs
                 // value drops by 1.
                 if (_lastIncrement.Date != today.Date || _lastIncrement > today)
                 {
-                    MetaAttribute attributeMaxDaysToDeposit = MetaAttribute.Get(Session.State.Token, MetaCategory.BatchBalancing, "MaxDaysToDeposit");
+                    MetaAttribute attributeMaxDaysToDeposit = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "MaxDaysToDeposit");
                     attributeMaxDaysToDeposit.NumberValue = attributeMaxDaysToDeposit.NumberValue - 1;
                     // The decremented value is saved only when PartialKey differs from the
                     // attribute's StringValue.

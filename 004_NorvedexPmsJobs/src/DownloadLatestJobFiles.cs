@@ -55,7 +55,7 @@ namespace Norvedex.Pms.Jobs
                     {
                         // Allow you to run the OldDownloadMethod if NewJobDownload is to false.  Default to the NewDownloadMethod.
                         MetaAttribute jobDlAttribute = MetaAttribute.Get(Session.State.Token, MetaCategory.Other, 
-                            MetaAttribute.Name.NewJobDownload);
+                            "NewJobDownload");
                         if (jobDlAttribute != null && jobDlAttribute.BoolValue) // Default.
                         {
                             NewDownloadMethod(portalApi);
@@ -166,7 +166,7 @@ namespace Norvedex.Pms.Jobs
             // 2. Download all of the job files, put them where the server can see them.
 
             MetaAttributeCollection jobCol = MetaAttributeCollection.Get(
-                new MetaAttributeCollection.Criteria(StateToken.Static, MetaCategory.JobFiles, null));
+                new MetaAttributeCollection.Criteria(StateToken.Static, MetaCategory.JobFiles, (string)null));
 
             Log.Info("Job files downloaded. Persisting to MetaAttributes.");
             foreach (NorvedexPortalApi.FileDescriptor fileUpdate in fileUpdates)

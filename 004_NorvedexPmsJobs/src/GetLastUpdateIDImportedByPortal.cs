@@ -12,12 +12,12 @@ namespace Norvedex.Pms.Jobs
         public GetLastUpdateIDImportedByPortal()
         {
             _portalApi = Session.GetPortalApi();
-            ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Validating, null);
+            ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Processing, null);
         }
 
         protected override Job.JobExecutionResult DoExecute(Job job)
         {
-            ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Validating, null);
+            ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Processing, null);
             double lastUpdateIDImportedByPortal = 0;
 
             PortalApiReturnCodes returnCode;
@@ -27,7 +27,7 @@ namespace Norvedex.Pms.Jobs
             }
             catch (Exception)
             {
-                ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.ReadFailed, null);
+                ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Error, null);
                 throw;
             }
 
@@ -37,15 +37,15 @@ namespace Norvedex.Pms.Jobs
                 && lastUpdateIDImportedByPortal >= 1.0
                 )
             {
-                status = MovementTicketJobStatus.ValidatedOK;
+                status = MovementTicketJobStatus.Success;
             }
             else
             {
-                status = MovementTicketJobStatus.ValidationFailed;
+                status = MovementTicketJobStatus.Failure;
                 lastUpdateIDImportedByPortal = 0;
             }
 
-            MetaAttribute lastUpdateID = MetaAttribute.Get(Session.State.Token, MetaCategory.PmsSettings, "LastUpdateID");
+            MetaAttribute lastUpdateID = MetaAttribute.Get(Session.State.Token, MetaCategory.ServerSettings, "LastUpdateID");
             lastUpdateID.NumberValue = (decimal)lastUpdateIDImportedByPortal;
             lastUpdateID.Save();
 

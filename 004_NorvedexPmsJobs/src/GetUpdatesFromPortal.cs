@@ -190,14 +190,14 @@ namespace Norvedex.Pms.Jobs
         {
 	        _lastExecutionHadNoDataOrHadAError = false;
             // Process the incoming binary data.
-            string serializedEntityHistoryList = Lib.Unzip(updatesFile);
+            byte[] serializedEntityHistoryList = Lib.Unzip(updatesFile);
             EntityHistoryCollection.DeserializeAndSave(serializedEntityHistoryList, Session.State.Company.PortalAccountID, false);
 
          // The ReplicationHappened flag is written once, on the first successful import, and the
          // cached job settings are reloaded so later runs skip this.
          if (!Session.State.Jobs.ReplicationHappened)
          {
-           MetaAttribute ma = MetaAttribute.Get(Session.State.Token, MetaCategory.System, "ReplicationHappened");
+           MetaAttribute ma = MetaAttribute.Get(Session.State.Token, MetaCategory.JobSettings, "ReplicationHappened");
            ma.BoolValue = true;
            ma.Save();
            Session.State.Jobs.Refresh();

@@ -120,10 +120,10 @@ namespace Norvedex.Pms.Jobs
 
 			switch (result)
 			{
-				case Job.JobExecutionResult.RequestFilesDeployment:
+				case Job.JobExecutionResult.JobFilesOutdated:
 					IsRequestingJobsUpdate = true;
 					break;
-				case Job.JobExecutionResult.RequestJobRestart:
+				case Job.JobExecutionResult.RestartJobsAppDomain:
 					IsRequestingJobsRestart = true;
 					break;
 				default:

@@ -34,7 +34,7 @@ namespace Norvedex.Pms.Jobs
                     // refresh our settings
 					Session.State.RefreshSettings();
 
-					apiReturnCode = pa.MoveComputer(machineID, Session.State.Token.PortalAccountId,
+					apiReturnCode = (PortalApiReturnCodes)pa.MoveComputer(machineID, Session.State.Token.PortalAccountId,
                         Session.State.Server.CurrentMovementTicket);
                     if (apiReturnCode == PortalApiReturnCodes.Success)
 					{

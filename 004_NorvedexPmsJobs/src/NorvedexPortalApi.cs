@@ -17,9 +17,9 @@ namespace Norvedex.Pms.Jobs
 	{
 		protected override Job.JobExecutionResult DoExecute(Job job)
 		{
-			job.ChangeStatus(Job.JobStatus.CompletedSuccessfully);
+			job.ChangeStatus(Job.JobStatus.Completed);
 			ClientManager.Current.ResetStateCache();
-			return Job.JobExecutionResult.RequestJobRestart;
+			return Job.JobExecutionResult.RestartJobsAppDomain;
 		}
 	}
 
@@ -32,12 +32,12 @@ namespace Norvedex.Pms.Jobs
 		public SetMovementTicket()
 		{
 			_portalApi = Session.GetPortalApi();
-			ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.InProgress);
+			ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Processing, null);
 		}
 
 		protected override Job.JobExecutionResult DoExecute(Job job)
 		{
-			ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.InProgress);
+			ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Processing, null);
 			string strTicket = null;
 			// Settings are refreshed first so the ticket read is the one currently saved, not a
 			// cached value.
@@ -54,17 +54,17 @@ namespace Norvedex.Pms.Jobs
 			}
 			catch
 			{
-				ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Failed);
+				ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Failure, null);
 				throw;
 			}
 
 			if (ret == NorvedexPortalApi.PortalApiReturnCodes.Success)
 			{
-				ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Success);
+				ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Success, null);
 			}
 			else
 			{
-				ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.PortalRejected);
+				ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Failure, null);
 			}
 
 			Log.Info("SetComputerMoving job returns " + ret);
@@ -247,14 +247,14 @@ namespace Norvedex.Pms.Jobs
         {
             if (!IsInitialized)
             {
-                status = JobStatusClass.Processing;
+                status = JobStatusClass.Working;
                 info = "Initializing background processes...";
                 return;
             }
 
             if (IsShuttingDown)
             {
-                status = JobStatusClass.Processing;
+                status = JobStatusClass.Working;
                 info = "Restarting background processes...";
                 return;
             }
@@ -264,7 +264,7 @@ namespace Norvedex.Pms.Jobs
                     GetUpdatesInfo.Mode == StatusInfo.StatusMode.Initializing
                )
             {
-                status = JobStatusClass.Processing;
+                status = JobStatusClass.Working;
                 info = "Initializing replication...";
                 return;
             }
@@ -274,7 +274,7 @@ namespace Norvedex.Pms.Jobs
                     GetUpdatesInfo.Mode == StatusInfo.StatusMode.DiagnosticMode
                )
             {
-                status = JobStatusClass.Standby;
+                status = JobStatusClass.OfflineOK;
                 info = "In Diagnostic Mode";
                 return;
             }
@@ -284,7 +284,7 @@ namespace Norvedex.Pms.Jobs
                     GetUpdatesInfo.Mode == StatusInfo.StatusMode.Skipping
                )
             {
-                status = JobStatusClass.Standby;
+                status = JobStatusClass.OfflineOK;
                 info = "Not replicating";
                 return;
             }
@@ -294,7 +294,7 @@ namespace Norvedex.Pms.Jobs
                     GetUpdatesInfo.Code == Business.PortalApiReturnCodes.DeploymentRequired
                )
             {
-                status = JobStatusClass.Processing;
+                status = JobStatusClass.Working;
                 info = "Updating background components...";
                 return;
             }
@@ -304,7 +304,7 @@ namespace Norvedex.Pms.Jobs
                     GetUpdatesInfo.Code == Business.PortalApiReturnCodes.SendingDeniedDueToDiagnosticsMode
                )
             {
-                status = JobStatusClass.Standby;
+                status = JobStatusClass.OfflineOK;
                 info = "Diagnostic Mode";
                 return;
             }
@@ -390,7 +390,7 @@ namespace Norvedex.Pms.Jobs
                     GetUpdatesInfo.Code == PortalApiReturnCodes.ComputerHasMoved
                )
             {
-                status = JobStatusClass.PortalSynchRequiresRoomComputerBetting;
+                status = JobStatusClass.BadComputer;
                 info = "MelleRix GT is not able to communicate with the portal because the computer that is running the MelleRix GT service is not the computer that is registered to run it.";
                 return;
             }
@@ -400,7 +400,7 @@ namespace Norvedex.Pms.Jobs
                     GetUpdatesInfo.Code == PortalApiReturnCodes.AccountSynchDisabled
                )
             {
-                status = JobStatusClass.AccountSynchDisabled;
+                status = JobStatusClass.PaidDisabled;
                 info = "Your MelleRix synch has been disabled.  Please contract MelleRix support at 800-555-0100 or support@helpdesk.example for assistance.";
                 return;
             }
@@ -416,7 +416,7 @@ namespace Norvedex.Pms.Jobs
             }
 
             // Reached only when neither direction holds an error code or special mode.
-            status = JobStatusClass.IdleListening;
+            status = JobStatusClass.OnlineOK;
             info = "Online";
         }
 
@@ -441,13 +441,13 @@ namespace Norvedex.Pms.Jobs
 		public GetMovementTicket()
 		{
 			_portalApi = Session.GetPortalApi();
-			ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.InProgress);
+			ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Processing, null);
 		}
 
 		protected override Job.JobExecutionResult DoExecute(Job job)
 		{
 
-			ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.InProgress);
+			ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Processing, null);
 			string strTicket = null;
 
             int accountID = Session.State.Token.PortalAccountId;
@@ -460,21 +460,21 @@ namespace Norvedex.Pms.Jobs
 			}
 			catch
 			{
-				ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Failed);
+				ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Failure, null);
 				throw;
 			}
 
 			// The ticket is saved only on Success; rejection leaves any stored ticket unchanged.
 			if (ret == NorvedexPortalApi.PortalApiReturnCodes.Success)
 			{
-				ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Success);
+				ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Success, null);
 				MovementTicket ticket = new MovementTicket(strTicket);
 				ticket.Save(Session.State);
 
 			}
 			else
 			{
-				ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.PortalRejected);
+				ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Failure, null);
 			}
 
 			Log.Info("GetValidMovementTicket job returns " + ret + " ticket = " + strTicket);

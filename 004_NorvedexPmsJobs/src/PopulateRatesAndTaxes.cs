@@ -35,7 +35,7 @@ namespace Norvedex.Pms.Jobs
 
         public void DoTheWork(StateToken token, DateTime populateThrough)
         {
-            _maMaxDateInMatrixes = MetaAttribute.Get(token, MetaCategory.HotelEndOfDayWorkFlow, "MaxDateInMatrixes");        
+            _maMaxDateInMatrixes = MetaAttribute.Get(token, MetaCategory.ServerSettings, "MaxDateInMatrixes");        
             AddTaxMatrixRecords(token, populateThrough);
             AddRateMatrixRecords(token, populateThrough);
         }
@@ -53,7 +53,7 @@ namespace Norvedex.Pms.Jobs
 
             if (_maMaxDateInMatrixes == null)
 	        {
-                _maMaxDateInMatrixes = MetaAttribute.Get(token, MetaCategory.HotelEndOfDayWorkFlow, "MaxDateInMatrixes");        
+                _maMaxDateInMatrixes = MetaAttribute.Get(token, MetaCategory.ServerSettings, "MaxDateInMatrixes");        
             } 
 
             //If there is no existing record in Ratematrix, exit this function gracefully
@@ -121,7 +121,7 @@ namespace Norvedex.Pms.Jobs
             {
                 ProductType currentProduct = ProductType.Get(rate.ProductId);
                 BaseRate baseRate = BaseRate.Get(currentProduct.ID, rateType.ID);
-                if (baseRate == null || baseRate.Status != Status.Published)
+                if (baseRate == null || baseRate.Status != Status.Active)
                 {
                     Log.InfoFormat("Not making a ratematrix for product:{0}, ratetype:{1} because this combo lacks a base rate!", currentProduct.ID, rateType.ID);
                     continue;
@@ -130,14 +130,14 @@ namespace Norvedex.Pms.Jobs
 
                 RateMatrix.UpdateCriteria criteria = new RateMatrix.UpdateCriteria(token, date, date, rate.ProductId, rate.RateTypeId);
                 criteria.AvailableAmount = currentProduct.GetMaxAvailability();
-                criteria.AvailableChange = RateMatrix.AvailableChange.Change;
+                criteria.AvailableChange = RateMatrix.AvailableChange.Fixed;
                 criteria.IncludeInserts = true;
                 criteria.MinimumStayAmount = rate.MinimumStay;
-                criteria.MinimumStayChange = RateMatrix.MinimumStayChange.Change;
+                criteria.MinimumStayChange = RateMatrix.MinimumStayChange.Fixed;
                 criteria.RateAmount = rate.Rate;
-                criteria.RateChange = RateMatrix.RateChange.Change;
+                criteria.RateChange = RateMatrix.RateChange.Fixed;
                 criteria.RateStatus = RateStatus.Active;
-                criteria.StatusChange = RateMatrix.StatusChange.Apply;
+                criteria.StatusChange = RateMatrix.StatusChange.Open;
                 criteria.ApplyToDays = DaysInWeek.None | DaysInWeek.Sunday | DaysInWeek.Monday | DaysInWeek.Tuesday | DaysInWeek.Wednesday | DaysInWeek.Thursday | DaysInWeek.Friday | DaysInWeek.Saturday;
                 RateMatrix.UpdateRates(criteria);
             }

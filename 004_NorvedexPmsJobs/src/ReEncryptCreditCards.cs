@@ -41,25 +41,25 @@ namespace Norvedex.Pms.Jobs
 
 		public void PurgeCreditCards()
 		{
-			string deleteCCSetting = MetaAttribute.Get(MetaCategory.CreditCardManagement, 
-                MetaAttribute.Name.DeleteCardSetting).StringValue;
-			if(deleteCCSetting == DeleteCardSettingType.NoPurge.ToString())
+			string deleteCCSetting = MetaAttribute.Get(MetaCategory.PropertySettings, 
+                "DeleteCardSetting").StringValue;
+			if(deleteCCSetting == DeleteCardSettingType.NeverDelete.ToString())
 				return;
 
-			if (deleteCCSetting == DeleteCardSettingType.AfterArchive.ToString())
+			if (deleteCCSetting == DeleteCardSettingType.AfterProcessed.ToString())
 			{
 				DeleteAfterProcessed(0);
 				return;
 			}
-			if (deleteCCSetting == DeleteCardSettingType.AfterDeparture.ToString())
+			if (deleteCCSetting == DeleteCardSettingType.DaysAfterDeparture.ToString())
 			{
 				DeleteAfterDeparture();
 				return;
 			}
-			if (deleteCCSetting == DeleteCardSettingType.XDaysAfterArchive.ToString())
+			if (deleteCCSetting == DeleteCardSettingType.DaysAfterProcessed.ToString())
 			{
-				int days = (int)MetaAttribute.Get(MetaCategory.CreditCardManagement, 
-					MetaAttribute.Name.DeleteCardDaysAfterProcessed).NumberValue.Value;
+				int days = (int)MetaAttribute.Get(MetaCategory.PropertySettings, 
+					"DeleteCardDaysAfterProcessed").NumberValue.Value;
 				DeleteAfterProcessed(days);
 				return;
 			}
@@ -75,8 +75,8 @@ namespace Norvedex.Pms.Jobs
 		private void DeleteAfterDeparture()
 		{
 			// Delete credit cards N days after departure
-			int days = (int)MetaAttribute.Get(MetaCategory.CreditCardManagement, 
-				MetaAttribute.Name.DeleteCardDaysAfterDeparture).NumberValue.Value;
+			int days = (int)MetaAttribute.Get(MetaCategory.PropertySettings, 
+				"DeleteCardDaysAfterDeparture").NumberValue.Value;
 			DateTime cutoff = DateTime.Today.AddDays(days * -1 + 1);
 			InvoiceCollection invColl = InvoiceCollection.Get(new InvoiceCollection.Criteria(cutoff));
 			TransactionCollection transColl = new TransactionCollection();

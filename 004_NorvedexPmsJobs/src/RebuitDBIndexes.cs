@@ -24,19 +24,19 @@ namespace Norvedex.Pms.Jobs {
 				
 				// With "off" the procedure is never run; the job only pushes itself 30 days ahead
 				// and checks again then.
-				case RebuildIndexesState.off:
+				case RebuildIndexesState.Stopped:
 					Log.Info("Job is not scheduled to execute, waiting for the next 30 days");
 					ReSchedule(job);
-					return Job.JobExecutionResult.OK;
+					return Job.JobExecutionResult.Success;
 				
-				case RebuildIndexesState.RunAt:
+				case RebuildIndexesState.Scheduled:
 					// RunAt only allows a start within the first three hours after midnight. A run
 					// at 03:10 is moved to 02:00 the next day.
 					TimeSpan ts_hour = TimeSpan.Parse("3:00");
 					if (DateTime.Now - DateTime.Today > ts_hour ) {
 						Log.Info("Job tried to execute out of planned execution time");
 						ReScheduleAt( job, DateTime.Today.AddDays(1).AddHours(2) );
-						return Job.JobExecutionResult.OK;
+						return Job.JobExecutionResult.Success;
 					}
 					break;
 			}
@@ -69,7 +69,7 @@ namespace Norvedex.Pms.Jobs {
 
 				ReSchedule( job );
 
-				return Job.JobExecutionResult.OK;
+				return Job.JobExecutionResult.Success;
 
 			} catch(SqlException ex) {
 				ServerDataPortal.PortalIsBusy = false;
@@ -85,7 +85,7 @@ namespace Norvedex.Pms.Jobs {
 				rebuildIndexesMAt.Save();
 
 				Log.Error("RebuitIndexes failed with Exception: " + ex.Message);
-				return Job.JobExecutionResult.Failed;
+				return Job.JobExecutionResult.Failure;
 
 			} catch(Exception ex) {
 				ServerDataPortal.PortalIsBusy = false;
@@ -93,7 +93,7 @@ namespace Norvedex.Pms.Jobs {
 				// Any other failure waits two days and leaves the timeout as it is.
 				ReScheduleAt( job, DateTime.Now.AddDays(2) );
 				Log.Error("RebuitIndexes failed with Exception: " + ex.Message);
-				return Job.JobExecutionResult.Failed;
+				return Job.JobExecutionResult.Failure;
 			}
 	
 		}
@@ -104,18 +104,18 @@ namespace Norvedex.Pms.Jobs {
 		private static MetaAttribute GetRebuildMA(out RebuildIndexesState state) {
 			// Falls back to "off" when the stored string does not parse as a state, because the
 			// exception is swallowed.
-			state = RebuildIndexesState.off;
+			state = RebuildIndexesState.Stopped;
 			
-			MetaAttribute rebuildIndexesMA = MetaAttribute.Get( MetaCategory.System, "RebuildIndexes" );
+			MetaAttribute rebuildIndexesMA = MetaAttribute.Get( MetaCategory.JobSettings, "RebuildIndexes" );
 			if (rebuildIndexesMA == null) {
 				rebuildIndexesMA = MetaAttribute.New( Session.State.Token );
-				rebuildIndexesMA.Category = MetaCategory.System.ToString();
+				rebuildIndexesMA.Category = MetaCategory.JobSettings.ToString();
 				rebuildIndexesMA.Name = "RebuildIndexes";
 				rebuildIndexesMA.NumberValueInt = 0;
-				rebuildIndexesMA.StringValue = RebuildIndexesState.off.ToString();
+				rebuildIndexesMA.StringValue = RebuildIndexesState.Stopped.ToString();
 				rebuildIndexesMA.Save();
 			} else if (string.IsNullOrEmpty(rebuildIndexesMA.StringValue)) {
-				rebuildIndexesMA.StringValue = RebuildIndexesState.off.ToString();
+				rebuildIndexesMA.StringValue = RebuildIndexesState.Stopped.ToString();
 				rebuildIndexesMA.Save();
 			}
 
@@ -130,7 +130,7 @@ namespace Norvedex.Pms.Jobs {
 		/// Change Scheduel of hte job
 		/// </summary>
 		internal static void ReScheduleAt( Job job, DateTime time) {
-			job.ChangeStatusAndReschedule(Job.JobStatus.Finished, time, Session.State.Token);
+			job.ChangeStatusAndReschedule(Job.JobStatus.Completed, time, Session.State.Token);
 			Log.Info("Next Indexes Rebuilt is scheduled to " + time );				
 		}
 		internal static void ReSchedule( Job job ) {

@@ -48,7 +48,7 @@ namespace Norvedex.Pms.Jobs
 			{
 				return;
 			}
-			MetaAttribute meta = MetaAttribute.Get(Session.State.Token, MetaCategory.Status, "ReplicationHappened");
+			MetaAttribute meta = MetaAttribute.Get(Session.State.Token, MetaCategory.JobSettings, "ReplicationHappened");
 			meta.BoolValue = true;
 			meta.Save();
 			Session.State.Jobs.Refresh();
@@ -74,7 +74,7 @@ namespace Norvedex.Pms.Jobs
 						{
 							this.StatusInfo.DianogsticMode();
 						}
-						else if (Session.State.Jobs.ReplicationMode == ReplicationMode.Off)
+						else if (Session.State.Jobs.ReplicationMode == ReplicationMode.Disabled)
 						{
 							this.StatusInfo.Skipped();
 						}

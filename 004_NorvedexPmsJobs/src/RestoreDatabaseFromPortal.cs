@@ -7,7 +7,7 @@ using Norvedex.Common;
 using Norvedex.Common.Data;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.Jobs.NorvedexPortalApi;
-using PortalApiReturnCodes = Norvedex.Pms.Business.PortalApiReturnCodes;
+using PortalApiReturnCodes = Norvedex.Pms.Jobs.NorvedexPortalApi.PortalApiReturnCodes;
 
 namespace Norvedex.Pms.Jobs
 {
@@ -152,7 +152,7 @@ namespace Norvedex.Pms.Jobs
             {
                 numberOfEntitiesImported = (int)row["TotalEntities"];
                 byte[] data = Db.SelectBlob("Select Data From RestoreQueue where ID=@ID", DbParam.IntegerIn("@ID", (int)row["ID"]));
-                errorMessage = EntityHistoryCollection.DeserializeAndSave(Lib.Unzip(data), Session.State.Token.PortalAccountId, false, ref maxId);
+                errorMessage = EntityHistoryCollection.DeserializeAndSave(Lib.Unzip(data), Session.State.Token.PortalAccountId, false, ref maxId, out _);
                 if (!String.IsNullOrEmpty(errorMessage))
                 {
                     Log.InfoFormat("ProcessingWorker reported the following info while processing the current batch: {0}", errorMessage);
@@ -218,7 +218,7 @@ namespace Norvedex.Pms.Jobs
                 {
                     Log.Info("In RestoreDatabaseFromPortal job. Initial InstanceID = " + Session.State.Server.InstanceID);
 
-                    ClientManager.Current.SetRestoreStatus(RestoreStatus.Started);
+                    ClientManager.Current.SetRestoreStatus(RestoreStatus.DownloadingAndImporting);
                     MetaAttribute localSchemaVersion = null;
                     MetaAttribute diagMode = null;
                     PortalApiReturnCodes result;
@@ -227,9 +227,9 @@ namespace Norvedex.Pms.Jobs
                     int numberOfEntities;
                     try
                     {
-                        localSchemaVersion = MetaAttribute.Get(Session.State.Token, MetaCategory.PmsSettings, "SchemaVersion");
+                        localSchemaVersion = MetaAttribute.Get(Session.State.Token, MetaCategory.ServerSettings, "SchemaVersion");
 
-                        diagMode = MetaAttribute.Get(Session.State.Token, MetaCategory.PmsSettings, "DiagnosticMode");
+                        diagMode = MetaAttribute.Get(Session.State.Token, MetaCategory.ServerSettings, "DiagnosticMode");
 
                         PortalApiParameters portalApiParameters = new PortalApiParameters(
                                                         Session.State.Server.InstanceID,   // order of parameters matters!
@@ -255,7 +255,7 @@ namespace Norvedex.Pms.Jobs
                                                     out portalDateTime,
                                                     out diagnosticString
                                                     );
-                            MetaAttribute.Set(Session.State.Token, MetaCategory.PmsSettings, "InstanceID", diagnosticString);
+                            MetaAttribute.Set(Session.State.Token, MetaCategory.ServerSettings, "InstanceID", diagnosticString);
                             Session.State.RefreshSettings();
                         }
                         else
@@ -291,7 +291,7 @@ namespace Norvedex.Pms.Jobs
                     {
                         Log.Error("GetRestoreInformation Portal call failed", ex);
                         Controller.SendPortalApiMessage("OtherException");
-                        return Job.JobExecutionResult.Retry;
+                        return Job.JobExecutionResult.RetryLater;
                     }
 
                     switch (result)
@@ -299,8 +299,8 @@ namespace Norvedex.Pms.Jobs
                         case PortalApiReturnCodes.Success:
                             if (minSerialNumber < 0 || maxSerialNumber < 0 || numberOfEntities < 100)
                             {
-                                ClientManager.Current.SetRestoreStatus(RestoreStatus.NotEnoughDataToRestore);
-                                return Job.JobExecutionResult.Error;
+                                ClientManager.Current.SetRestoreStatus(RestoreStatus.FailureEmptyPortalDb);
+                                return Job.JobExecutionResult.Failure;
                             }
 
                             try
@@ -329,22 +329,22 @@ namespace Norvedex.Pms.Jobs
 
                                 if (ProcessingThreadInError)
                                 {
-                                    ClientManager.Current.SetRestoreStatus(RestoreStatus.UnexpectedPmsError);
+                                    ClientManager.Current.SetRestoreStatus(RestoreStatus.FailureException);
                                     Log.Error("Processing thread encountered an error after download was completed!  Quitting Resore Job!");
-                                    return Job.JobExecutionResult.Error;
+                                    return Job.JobExecutionResult.Failure;
                                 }                                    
                                 Log.Info("All RestoreFromPortal threads have successfully completed their work!");
 
                                 if (diagMode != null && diagMode.BoolValue == true)
                                 {
                                     DbHelper.EnableDiagnosticMode(Session.State.Token);
-                                    MetaAttribute pwsSetting = MetaAttribute.Get(Session.State.Token, MetaCategory.PwsSettings, "ReplicationMode");
-                                    pwsSetting.StringValue = ReplicationMode.None.ToString();
+                                    MetaAttribute pwsSetting = MetaAttribute.Get(Session.State.Token, MetaCategory.JobSettings, "ReplicationMode");
+                                    pwsSetting.StringValue = ReplicationMode.Disabled.ToString();
                                     pwsSetting.Save();
                                 }
 
                                 DropRestoreTables();
-                                MetaAttribute newLocalSchemaVersion = MetaAttribute.Get(Session.State.Token, MetaCategory.PmsSettings, "SchemaVersion");
+                                MetaAttribute newLocalSchemaVersion = MetaAttribute.Get(Session.State.Token, MetaCategory.ServerSettings, "SchemaVersion");
                                 newLocalSchemaVersion.NumberValueInt = localSchemaVersion.NumberValueInt;
                                 newLocalSchemaVersion.Save();
 
@@ -355,16 +355,16 @@ namespace Norvedex.Pms.Jobs
                             catch (Exception exc)
                             {
                                 Log.ErrorFormat("Failed to restore database from portal. Error Message: {0}", exc.Message);
-                                ClientManager.Current.SetRestoreStatus(RestoreStatus.UnexpectedPmsError);
+                                ClientManager.Current.SetRestoreStatus(RestoreStatus.FailureException);
                                 throw;
                             }
 
                         case PortalApiReturnCodes.AccountDoesNotExist:
-                            return Job.JobExecutionResult.Completed;
+                            return Job.JobExecutionResult.Success;
 
                         default:
                             SetRestoreError(result);
-                            return Job.JobExecutionResult.Error;
+                            return Job.JobExecutionResult.Failure;
                     }
                 }
             }

@@ -54,7 +54,7 @@ namespace Norvedex.Pms.Jobs
 						{
 							Job.PmsJobs pmsJob = Str.ToEnum<Job.PmsJobs>(job.Name);
 
-							if (pmsJob != Job.PmsJobs.RestoreDatabase)
+							if (pmsJob != Job.PmsJobs.RestoreDatabaseFromPortal)
 							{
 								int executeInNextSeconds = (int)nextTime.Subtract(DateTime.Now).TotalSeconds + 60;
 								if (executeInNextSeconds > 0)
@@ -126,21 +126,21 @@ namespace Norvedex.Pms.Jobs
 		{
 			switch (Str.ToEnum<Job.PmsJobs>(job.Name))
 			{
-				case Job.PmsJobs.SendJobs:
+				case Job.PmsJobs.SendScheduledEmails:
 					return new SendScheduledEmails().Execute(Session.State.Token, job);
-				case Job.PmsJobs.Backup:
+				case Job.PmsJobs.BackupPmsDatabase:
 					return new BackupDatabase().Execute(Session.State.Token, job);
 				case Job.PmsJobs.RestartJobs:
 					return new RestartJobs().Execute(Session.State.Token, job);
 				case Job.PmsJobs.PopulateRatesAndTaxes:
 					return new PopulateRatesAndTaxes().Execute(Session.State.Token, job);
-				case Job.PmsJobs.JobMissScheduled:
+				case Job.PmsJobs.PurgePmsJobsScheduledTooManyTimes:
 					return new PurgePmsJobsScheduledTooManyTimes().Execute(Session.State.Token, job);
-				case Job.PmsJobs.CreditCardEncryption:
+				case Job.PmsJobs.ReEncryptCreditCards:
 					return new ReEncryptCreditCards().Execute(Session.State.Token, job);
                 case Job.PmsJobs.UpdatePortalTimeDifference:
                     return new UpdatePortalTimeDifference().Execute(Session.State.Token, job);
-				case Job.PmsJobs.RunMaintenance:
+				case Job.PmsJobs.RunMaintenanceJob:
 					return new RunMaintenanceJob().Execute(Session.State.Token, job);
 				case Job.PmsJobs.RebuildDBIndexes:
 					return new RebuitDBIndexes().Execute(Session.State.Token, job);
@@ -148,9 +148,9 @@ namespace Norvedex.Pms.Jobs
                     return new ActivateComputerJob().Execute(Session.State.Token, job);
 				case Job.PmsJobs.MoveComputer:
 					return new MoveComputerJob().Execute(Session.State.Token, job);
-                case Job.PmsJobs.WriteMovementTicket:
+                case Job.PmsJobs.ValidateMovementTicket:
                     return new ValidateMovementTicket().Execute(Session.State.Token, job);
-                case Job.PmsJobs.ProcessMovementTicket:
+                case Job.PmsJobs.ValidateMovementTicket2:
                     return new ValidateMovementTicket2().Execute(Session.State.Token, job);
                 case Job.PmsJobs.ValidateComputer:
                     return new ValidateComputer().Execute(Session.State.Token, job);
@@ -158,9 +158,9 @@ namespace Norvedex.Pms.Jobs
                     return new SetMovementTicket().Execute(Session.State.Token, job);
                 case Job.PmsJobs.GetMovementTicket:
                     return new GetMovementTicket().Execute(Session.State.Token, job);
-                case Job.PmsJobs.GetLastUpdateIDImportedByPortal:
+                case Job.PmsJobs.GetLastUpdateId:
                     return new GetLastUpdateIDImportedByPortal().Execute(Session.State.Token, job);
-				case Job.PmsJobs.RestoreDatabase:
+				case Job.PmsJobs.RestoreDatabaseFromPortal:
 					if (_isSchemaTooOld)
 					{
 						throw new ApplicationException("The software version is too old. You must obtain the latest version in order to be able to restore from the MelleRix server.");
@@ -175,19 +175,19 @@ namespace Norvedex.Pms.Jobs
 		{
 			switch (Str.ToEnum<Job.PmsJobs>(job.Name))
 			{
-				case Job.PmsJobs.SendJobs:
+				case Job.PmsJobs.SendScheduledEmails:
 					SendScheduledEmails.ReSchedule(job);
 					break;
-				case Job.PmsJobs.Backup:
+				case Job.PmsJobs.BackupPmsDatabase:
 					BackupDatabase.ReSchedule(job);
 					break;
 				case Job.PmsJobs.PopulateRatesAndTaxes:
 					PopulateRatesAndTaxes.ReSchedule(job);
 					break;
-				case Job.PmsJobs.JobMissScheduled:
+				case Job.PmsJobs.PurgePmsJobsScheduledTooManyTimes:
 					PurgePmsJobsScheduledTooManyTimes.ReSchedule(job);
 					break;
-				case Job.PmsJobs.CreditCardEncryption:
+				case Job.PmsJobs.ReEncryptCreditCards:
 					ReEncryptCreditCards.ReSchedule(job);
 					break;
 				case Job.PmsJobs.UpdatePortalTimeDifference:
@@ -205,11 +205,11 @@ namespace Norvedex.Pms.Jobs
 
 			switch (Str.ToEnum<Job.PmsJobs>(job.Name))
 			{
-				case Job.PmsJobs.SendJobs:
-				case Job.PmsJobs.Backup:
+				case Job.PmsJobs.SendScheduledEmails:
+				case Job.PmsJobs.BackupPmsDatabase:
 				case Job.PmsJobs.PopulateRatesAndTaxes:
-				case Job.PmsJobs.JobMissScheduled:
-				case Job.PmsJobs.CreditCardEncryption:
+				case Job.PmsJobs.PurgePmsJobsScheduledTooManyTimes:
+				case Job.PmsJobs.ReEncryptCreditCards:
                 case Job.PmsJobs.UpdatePortalTimeDifference:
 					if (daysAgo > 2)
 						return true;

@@ -36,12 +36,12 @@ namespace Norvedex.Pms.Jobs
                 if( !string.IsNullOrEmpty( Session.State.Company.Email ) && Str.IsValidEmail( Session.State.Company.Email ) )
                 {
                     //Pull pending emails, if any
-                    MetaAttributeCollection settings = MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, MetaCategory.GlobalSettings ) );
+                    MetaAttributeCollection settings = MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, MetaCategory.AutoEmailSettings ) );
                     try
                     {
                         // The same attribute is read here and written back at the end of the run,
                         // so it must keep holding a zip-serialized List<ScheduledEmail>.
-                        pendingMeta = MetaAttribute.Ensure( Session.State.Token, MetaCategory.GlobalSettings, "PendingScheduledEmails", true );
+                        pendingMeta = MetaAttribute.Ensure( Session.State.Token, MetaCategory.AutoEmailSettings, "PendingScheduledEmails", true );
                         if( pendingMeta != null && pendingMeta.BlobValue != null )
                         {
                             byte[] data = pendingMeta.BlobValue;
@@ -78,7 +78,7 @@ namespace Norvedex.Pms.Jobs
                     Log.Debug( "Let's check if the reservation reminders are enabled..." );
                     // Each batch has its own try/catch, so a failure in reminders does not stop
                     // follow-ups or occasions from being sent.
-                    if( settings.ByCategoryByName[ MetaCategory.GlobalSettings ][ "ResReminder_Enabled" ].BoolValue )
+                    if( settings.ByCategoryByName[ MetaCategory.AutoEmailSettings ][ "ResReminder_Enabled" ].BoolValue )
                     {
                         try
                         {
@@ -92,7 +92,7 @@ namespace Norvedex.Pms.Jobs
 
                     //Handle reservation follow-ups...
                     Log.Debug( "Let's check if the reservation follow-up emails are enabled..." );
-                    if( settings.ByCategoryByName[ MetaCategory.GlobalSettings ][ "ResFollowUp_Enabled" ].BoolValue )
+                    if( settings.ByCategoryByName[ MetaCategory.AutoEmailSettings ][ "ResFollowUp_Enabled" ].BoolValue )
                     {
                         try
                         {
@@ -113,11 +113,11 @@ namespace Norvedex.Pms.Jobs
                         MetaAttributeCollection occasions = MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, MetaCategory.Occasion, EnumeratorType.OccasionType.ToString() ) );
                         foreach( MetaAttribute occasion in occasions )
                         {
-                            MetaAttributeCollection occasionSettings = MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, MetaCategory.OccasionSettings, occasion.ID ) );
+                            MetaAttributeCollection occasionSettings = MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, MetaCategory.OccasionTypeSettings, occasion.ID ) );
                             // An occasion is skipped unless its settings contain NeedRepeats.
                             // Checking the keys here keeps the indexer below from throwing and
                             // aborting the remaining occasions.
-                            if( occasionSettings.ByCategoryByName.Count == 0 || !occasionSettings.ByCategoryByName.ContainsKey( MetaCategory.OccasionSettings ) || !occasionSettings.ByCategoryByName[ MetaCategory.OccasionSettings ].ContainsKey( OccasionTypeSetting.NeedRepeats.ToString() ))
+                            if( occasionSettings.ByCategoryByName.Count == 0 || !occasionSettings.ByCategoryByName.ContainsKey( MetaCategory.OccasionTypeSettings ) || !occasionSettings.ByCategoryByName[ MetaCategory.OccasionTypeSettings ].ContainsKey( OccasionTypeSetting.SendAutoEmail.ToString() ))
                             {
                                 Log.Debug( "Skipping occasion '" + occasion.StringValue + "' because it does not have any auto-email settings yet." );
                                 continue;
@@ -125,7 +125,7 @@ namespace Norvedex.Pms.Jobs
 
                             // NeedRepeats acts as the on/off switch for auto-emails on this
                             // occasion.
-                            if( occasionSettings.ByCategoryByName[ MetaCategory.OccasionSettings ][ OccasionTypeSetting.NeedRepeats.ToString() ].BoolValue )
+                            if( occasionSettings.ByCategoryByName[ MetaCategory.OccasionTypeSettings ][ OccasionTypeSetting.SendAutoEmail.ToString() ].BoolValue )
                             {
                                 SendOccasionEmails( Session.State, occasion, occasionSettings, settings, pending );
                             }
@@ -156,7 +156,7 @@ namespace Norvedex.Pms.Jobs
             catch( Exception err )
             {
                 Log.Error( err );
-                return Job.JobExecutionResult.Error;
+                return Job.JobExecutionResult.Failure;
             }
         }
 
@@ -183,7 +183,7 @@ namespace Norvedex.Pms.Jobs
                         case ScheduledEmailType.Reminder:
                             {
                                 invoice = Invoice.Get( emails[ i ].EntityID );
-                                templates = TemplateCollection.Get( Session.State.Token, TemplateType.ArrivalReminder, null, false );
+                                templates = TemplateCollection.Get( Session.State.Token, TemplateType.Document_ReservSchdledReminder, null, false );
                                 template = templates.DefaultTemplate[ TemplateFormat.Html ];
 
                                 //'Normal' send time was missed, and data has not rolled over...
@@ -197,9 +197,9 @@ namespace Norvedex.Pms.Jobs
                         case ScheduledEmailType.FollowUp:
                             {
                                 invoice = Invoice.Get( emails[ i ].EntityID );
-                                int daysAfterCheckout = settings.ByCategoryByName[ MetaCategory.GlobalSettings ][ "ResFollowUp_DaysAfterCheckout" ].NumberValueInt;
+                                int daysAfterCheckout = settings.ByCategoryByName[ MetaCategory.AutoEmailSettings ][ "ResFollowUp_DaysAfterCheckout" ].NumberValueInt;
 
-                                templates = TemplateCollection.Get( Session.State.Token, TemplateType.DepartureFollowUp, null, false );
+                                templates = TemplateCollection.Get( Session.State.Token, TemplateType.Document_ReservSchdledFollowUp, null, false );
                                 template = templates.DefaultTemplate[ TemplateFormat.Html ];
 
                                 // For follow-ups, Time is the moment of the failed send. The entry
@@ -216,15 +216,15 @@ namespace Norvedex.Pms.Jobs
                             {
                                 // AuxID holds the occasion ID, so the current template setting is
                                 // used and not the one in effect when the send failed.
-                                MetaAttributeCollection occasionSettings = MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, MetaCategory.OccasionSettings, emails[ i ].AuxID ) );
-                                templates = TemplateCollection.Get( Session.State.Token, TemplateType.Occasion, null, false );
+                                MetaAttributeCollection occasionSettings = MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, MetaCategory.OccasionTypeSettings, emails[ i ].AuxID ) );
+                                templates = TemplateCollection.Get( Session.State.Token, TemplateType.Document_CustomerScheduled, null, false );
                                 Template latest = null;
 
                                 // Several revisions can share one name; the highest Revision with
                                 // the configured name wins.
                                 foreach( Template item in templates )
                                 {
-                                    if( item.Name.Equals( occasionSettings.ByCategoryByName[ MetaCategory.OccasionSettings ][ OccasionTypeSetting.EmailTemplate.ToString() ].StringValue ) )
+                                    if( item.Name.Equals( occasionSettings.ByCategoryByName[ MetaCategory.OccasionTypeSettings ][ OccasionTypeSetting.Email1_Template.ToString() ].StringValue ) )
                                     {
                                         if( latest == null )
                                         {
@@ -277,13 +277,13 @@ namespace Norvedex.Pms.Jobs
             DataTable usersFromOccasions = new DataTable();
             // NeedDays is how far ahead of the occasion the email goes. For example, with NeedDays
             // 3 on June 10, occasions on June 13 qualify.
-            DateTime needsEmailDate = DateTime.Today.AddDays( occasionSettings.ByCategoryByName[ MetaCategory.OccasionSettings ][ OccasionTypeSetting.NeedDays.ToString() ].NumberValueInt );
+            DateTime needsEmailDate = DateTime.Today.AddDays( occasionSettings.ByCategoryByName[ MetaCategory.OccasionTypeSettings ][ OccasionTypeSetting.Email1_DaysBeforeOccasion.ToString() ].NumberValueInt );
 
             // Unless the global flag says to ignore it, only users who gave marketing permission
             // are selected. The clause is appended to the JOIN text, not the WHERE.
-            string marketing = settings.ByCategoryByName[ MetaCategory.GlobalSettings ][ "ResEmailIgnoreMarketFlag" ].BoolValue ? "" : " and U.MarketingPermission = 1";
+            string marketing = settings.ByCategoryByName[ MetaCategory.AutoEmailSettings ][ "ResEmailIgnoreMarketFlag" ].BoolValue ? "" : " and U.MarketingPermission = 1";
 
-            if( occasionSettings.ByCategoryByName[ MetaCategory.OccasionSettings ][ OccasionTypeSetting.Repeats.ToString() ].BoolValue )
+            if( occasionSettings.ByCategoryByName[ MetaCategory.OccasionTypeSettings ][ OccasionTypeSetting.IsRecurring.ToString() ].BoolValue )
             {
                 Log.Debug( "This is a recurring occasion, so let's pull using month and day (no years)" );
                 // Recurring occasions match on month and day in any year, so a June 13 birthday
@@ -322,13 +322,13 @@ namespace Norvedex.Pms.Jobs
             if( usersFromOccasions.Rows.Count > 0 )
             {
                 Log.Debug( "Locate the specified template by name and load the latest revision of it." );
-                TemplateCollection templates = TemplateCollection.Get( state.Token, TemplateType.Occasion, null, false );
+                TemplateCollection templates = TemplateCollection.Get( state.Token, TemplateType.Document_CustomerScheduled, null, false );
                 Template latest = null;
                 foreach( Template item in templates )
                 {
                     // This uses the same rule as the retry path: the highest revision among
                     // templates with the configured name.
-                    if( item.Name.Equals( occasionSettings.ByCategoryByName[ MetaCategory.OccasionSettings ][ OccasionTypeSetting.EmailTemplate.ToString() ].StringValue ) )
+                    if( item.Name.Equals( occasionSettings.ByCategoryByName[ MetaCategory.OccasionTypeSettings ][ OccasionTypeSetting.Email1_Template.ToString() ].StringValue ) )
                     {
                         if( latest == null )
                         {
@@ -342,7 +342,7 @@ namespace Norvedex.Pms.Jobs
                 }
                 if( latest == null )
                 {
-                    Log.Error( "Unable to process occasion '" + occasion.StringValue + "' because it references template '" + occasionSettings.ByCategoryByName[ MetaCategory.OccasionSettings ][ OccasionTypeSetting.EmailTemplate.ToString() ].StringValue + "' which does not exist in the database." );
+                    Log.Error( "Unable to process occasion '" + occasion.StringValue + "' because it references template '" + occasionSettings.ByCategoryByName[ MetaCategory.OccasionTypeSettings ][ OccasionTypeSetting.Email1_Template.ToString() ].StringValue + "' which does not exist in the database." );
                     // Returning here skips every matched user for this occasion. Nothing is
                     // queued, because no template exists to retry with.
                     return;
@@ -377,7 +377,7 @@ namespace Norvedex.Pms.Jobs
 
             // TemplateCustomName overrides the subject when it is set and non-empty; otherwise the
             // template name is used.
-            MetaAttribute customName = MetaAttribute.Get( latestRevision.ID, MetaCategory.Template.ToString(), "TemplateCustomName" );
+            MetaAttribute customName = MetaAttribute.Get( latestRevision.ID, MetaCategory.TemplateBlob.ToString(), "TemplateCustomName" );
             string emailSubject = customName != null && !string.IsNullOrEmpty( customName.StringValue ) ? customName.StringValue : latestRevision.Name;
 
             try
@@ -426,8 +426,8 @@ namespace Norvedex.Pms.Jobs
         private static void SendReservationReminders( MetaAttributeCollection settings, List<ScheduledEmail> pending )
         {
             Log.Debug( "in SendReservationReminders" );
-            int daysBeforeCheckin = settings.ByCategoryByName[ MetaCategory.GlobalSettings ][ "ResReminder_DaysBeforeCheckin" ].NumberValueInt;
-            string marketing = settings.ByCategoryByName[ MetaCategory.GlobalSettings ][ "ResEmailIgnoreMarketFlag" ].BoolValue ? "" : " and U.MarketingPermission = 1";
+            int daysBeforeCheckin = settings.ByCategoryByName[ MetaCategory.AutoEmailSettings ][ "ResReminder_DaysBeforeCheckin" ].NumberValueInt;
+            string marketing = settings.ByCategoryByName[ MetaCategory.AutoEmailSettings ][ "ResEmailIgnoreMarketFlag" ].BoolValue ? "" : " and U.MarketingPermission = 1";
 
             Log.Debug( "Let's load all reservations that have exactly " + daysBeforeCheckin + " days before check-in." );
             // For example, with ResReminder_DaysBeforeCheckin 2, a run on May 1 selects check-ins
@@ -444,12 +444,12 @@ namespace Norvedex.Pms.Jobs
             Log.DebugFormat( "Found {0} invoices that might need a reminder", reservations.Rows.Count );
             if( reservations.Rows.Count > 0 )
             {
-                TemplateCollection templates = TemplateCollection.Get( Session.State.Token, TemplateType.ArrivalReminder, null, false );
+                TemplateCollection templates = TemplateCollection.Get( Session.State.Token, TemplateType.Document_ReservSchdledReminder, null, false );
                 ReportTemplate template = templates.DefaultTemplate[ TemplateFormat.Html ];
 
                 // The subject comes from the default template's custom name if one is set,
                 // otherwise from the default template's name.
-                MetaAttribute customName = MetaAttribute.Get( templates.DefaultTemplate.ID, MetaCategory.Template.ToString(), "TemplateCustomName" );
+                MetaAttribute customName = MetaAttribute.Get( templates.DefaultTemplate.ID, MetaCategory.TemplateBlob.ToString(), "TemplateCustomName" );
                 string emailSubject = customName != null && !string.IsNullOrEmpty( customName.StringValue ) ? customName.StringValue : templates.DefaultTemplate.Name;
 
                 foreach( DataRow row in reservations.Rows )
@@ -466,8 +466,8 @@ namespace Norvedex.Pms.Jobs
         private static void SendReservationFollowups( MetaAttributeCollection settings, List<ScheduledEmail> pending )
         {
             Log.Debug( "in SendReservationFollowups" );
-            int daysAfterCheckout = settings.ByCategoryByName[ MetaCategory.GlobalSettings ][ "ResFollowUp_DaysAfterCheckout" ].NumberValueInt;
-            string marketing = settings.ByCategoryByName[ MetaCategory.GlobalSettings ][ "ResEmailIgnoreMarketFlag" ].BoolValue ? "" : " and U.MarketingPermission = 1";
+            int daysAfterCheckout = settings.ByCategoryByName[ MetaCategory.AutoEmailSettings ][ "ResFollowUp_DaysAfterCheckout" ].NumberValueInt;
+            string marketing = settings.ByCategoryByName[ MetaCategory.AutoEmailSettings ][ "ResEmailIgnoreMarketFlag" ].BoolValue ? "" : " and U.MarketingPermission = 1";
 
             Log.Debug( "Let's load all reservations that have exactly " + daysAfterCheckout + " days since check-out." );
             // For example, with ResFollowUp_DaysAfterCheckout 3, a run on May 10 selects
@@ -484,10 +484,10 @@ namespace Norvedex.Pms.Jobs
             Log.DebugFormat( "Found {0} invoices that might need a reminder", reservations.Rows.Count );
             if( reservations.Rows.Count > 0 )
             {
-                TemplateCollection templates = TemplateCollection.Get( Session.State.Token, TemplateType.DepartureFollowUp, null, false );
+                TemplateCollection templates = TemplateCollection.Get( Session.State.Token, TemplateType.Document_ReservSchdledFollowUp, null, false );
                 ReportTemplate template = templates.DefaultTemplate[ TemplateFormat.Html ];
 
-                MetaAttribute customName = MetaAttribute.Get( templates.DefaultTemplate.ID, MetaCategory.Template.ToString(), "TemplateCustomName" );
+                MetaAttribute customName = MetaAttribute.Get( templates.DefaultTemplate.ID, MetaCategory.TemplateBlob.ToString(), "TemplateCustomName" );
                 string emailSubject = customName != null && !string.IsNullOrEmpty( customName.StringValue ) ? customName.StringValue : templates.DefaultTemplate.Name;
 
                 foreach( DataRow row in reservations.Rows )

@@ -171,7 +171,7 @@ namespace Norvedex.Pms.Jobs
 					ClientJobFiles.GetOverallCheckSum(ClientJobFiles.ClientJobFileLocation), 
 					ComputerIdentification.GetMachineID(Session.State.Token)).EncodePortalPmsApiParameter();
 				Log.DebugFormat("Calling the Portal method SendUpdatesToPortal with {0} changes (total compressed size={1} bytes). Timeout={2} seconds.", entityHistoryCollection.Count, uploadBinaries.Length, portalApi.Timeout);
-				PortalApiReturnCodes ret = portalApi.SendUpdatesToPortal2(encoded, accountID, uploadBinaries, out portalTime);
+				PortalApiReturnCodes ret = (PortalApiReturnCodes)portalApi.SendUpdatesToPortal2(encoded, accountID, uploadBinaries, out portalTime);
 
 				Log.DebugFormat("SendUpdatesToPortal returned '{0}'.", ret);
 				// The cached ID is cleared after every upload, success or failure, so the next
@@ -209,7 +209,7 @@ namespace Norvedex.Pms.Jobs
 				ComputerIdentification.GetMachineID(Session.State.Token)).EncodePortalPmsApiParameter();
 
 			double result;
-			PortalApiReturnCodes ret = portalApi.GetLastUpdateIDImportedByPortal(encoded, Session.State.Company.PortalAccountID, out result);
+			PortalApiReturnCodes ret = (PortalApiReturnCodes)portalApi.GetLastUpdateIDImportedByPortal(encoded, Session.State.Company.PortalAccountID, out result);
 			Log.DebugFormat("GetLastUpdateIDImportedByPortal returned '{0}'.", ret);
 			Session.LastHistoryIDImportedByPortal = result;
 			Controller.SendPortalApiMessage(ret.ToString());

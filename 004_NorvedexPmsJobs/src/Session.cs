@@ -109,10 +109,10 @@ namespace Norvedex.Pms.Jobs
         _state = new State();
         // Db and Common settings are loaded only when the database is at least Configured.
         // Otherwise _state keeps them unset and the missing fields are returned.
-        if( ClientBusinessProcess.Server.GetDatabaseState( ref missingFields ) >= DatabaseState.Configured )
+        if( ClientBusinessProcess.Server.GetDatabaseState( out missingFields ) >= DatabaseState.InitButNoImport )
         {
-          DbSettings.Initialize( new MetaProvider( MetaCategory.Db ) );
-          CommonSettings.Initialize( new MetaProvider( MetaCategory.System ) );
+          DbSettings.Initialize( new MetaProvider( MetaCategory.DbSettings ) );
+          CommonSettings.Initialize( new MetaProvider( MetaCategory.CommonSettings ) );
 
           _state.Common = CommonSettings.Current;
           _state.Db = DbSettings.Current;

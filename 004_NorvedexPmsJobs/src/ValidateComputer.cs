@@ -24,7 +24,7 @@ namespace Norvedex.Pms.Jobs
 			_portalApi = Session.GetPortalApi();
 			// since the reboot on validation has been removed, there is little chance that the
 			// validation sequence will ever be performed unless the status is reset
-			ClientManager.Current.SetMovementTicketStatus( MovementTicketJobStatus.NA , null);
+			ClientManager.Current.SetMovementTicketStatus( MovementTicketJobStatus.Processing , null);
 		}
 
 		protected override Job.JobExecutionResult DoExecute(Job job)
@@ -34,7 +34,7 @@ namespace Norvedex.Pms.Jobs
 			
 			try {
 				// reset status by setting stuff to nothing
-				ClientManager.Current.SetMovementTicketStatus( MovementTicketJobStatus.NA , null);
+				ClientManager.Current.SetMovementTicketStatus( MovementTicketJobStatus.Processing , null);
 
 				string  machine = ComputerIdentification.getMachineID(Session.State.Token);
 				Log.Info( "In ValidateComputer. Initial InstanceID = " + Session.State.Server.InstanceID + " machine = " + machine + " paid = " + portalId ); 
@@ -42,7 +42,7 @@ namespace Norvedex.Pms.Jobs
 				bool validateCall = IsValid(_portalApi,  portalId);
 
 				if ( validateCall ) {
-					ClientManager.Current.SetMovementTicketStatus( MovementTicketJobStatus.Validated, null );
+					ClientManager.Current.SetMovementTicketStatus( MovementTicketJobStatus.Success, null );
 				} else {
 					// calculate url to contact
 					string movementKeyPageUrl = Session.State.Server.PortalUrl;
@@ -53,18 +53,18 @@ namespace Norvedex.Pms.Jobs
 					movementKeyPageUrl = ClientUrl.GenerateMovementTicketUrl(Session.State.Token.PortalAccountId, movementKeyPageUrl);
 					Log.InfoFormat("Determined movement key url to be {0}", movementKeyPageUrl );
 
-					ClientManager.Current.SetMovementTicketStatus( MovementTicketJobStatus.InvalidFromIdle, movementKeyPageUrl );
+					ClientManager.Current.SetMovementTicketStatus( MovementTicketJobStatus.Failure, movementKeyPageUrl );
 				}
 
 				Log.Info( "ValidateComputer job returns = " + validateCall.ToString() );
 			} catch {
 				// The status is set to show an exception before rethrowing, so clients do not keep
 				// a stale Validated status.
-				ClientManager.Current.SetMovementTicketStatus( MovementTicketJobStatus.ExceptionFromIdle , null);
+				ClientManager.Current.SetMovementTicketStatus( MovementTicketJobStatus.Error , null);
 				throw;
 			}
 
-			return Job.JobExecutionResult.OK;
+			return Job.JobExecutionResult.Success;
 		}
 
 
@@ -89,7 +89,7 @@ namespace Norvedex.Pms.Jobs
 
 					// Valid only when the call returned OK and the status is
 					// Movement_Ticket_Authorized.
-					return (portalStatusPortalText == PortalApiReturnCodes.OK  && portalStatusPmsObject == ComputerStatus.Movement_Ticket_Authorized);
+					return (portalStatusPortalText == PortalApiReturnCodes.OK  && portalStatusPmsObject == ComputerStatus.Active);
 				} catch (Exception ex) {
 					Log.Error( "IsValidate threw exception : " + ex.Message );
 					throw;

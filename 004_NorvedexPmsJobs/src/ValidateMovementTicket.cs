@@ -15,12 +15,12 @@ namespace Norvedex.Pms.Jobs
         public ValidateMovementTicket()
         {
             _portalApi = Session.GetPortalApi();
-            ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Validating, null);
+            ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Processing, null);
         }
 
         protected override Job.JobExecutionResult DoExecute(Job job)
         {
-            ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Validating, null);
+            ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Processing, null);
             Session.State.RefreshSettings();
 
             int PAID = Session.State.Token.PortalAccountId;
@@ -43,20 +43,20 @@ namespace Norvedex.Pms.Jobs
 
                 if (returnCode == PortalApiReturnCodes.Success)
                 {
-                    ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.ValidatedOK, null);
+                    ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Success, null);
                 }
                 else if (returnCode == PortalApiReturnCodes.InstanceIDMismatch)
                 {
-                    ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.ValidatedOK, null);
+                    ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Success, null);
                 }
                 else
                 {
-                    ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.ValidationFailed, null);
+                    ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Failure, null);
                 }
             }
             catch
             {
-                ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.ValidationFailed, null);
+                ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Failure, null);
                 throw;
             }
 

@@ -16,13 +16,13 @@ namespace Norvedex.Pms.Jobs
             _portalApi = Session.GetPortalApi();
 
             // Set job status to none and alert the PMS Client
-            ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.None, null);
+            ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Processing, null);
         }
 
         protected override Job.JobExecutionResult DoExecute(Job job)
         {
             // Set job status to none and alert the PMS Client
-            ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.None, null);
+            ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Processing, null);
 
             // Refresh the server state
             Session.State.RefreshSettings();
@@ -53,15 +53,15 @@ namespace Norvedex.Pms.Jobs
                 Log.Info("ValidateMovementTicket2 job returns " + returnCode);
 
                 if (returnCode == NorvedexPortalApi.PortalApiReturnCodes.Success)
-                    ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Complete, null);
+                    ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Success, null);
                 else if (returnCode == NorvedexPortalApi.PortalApiReturnCodes.InstanceIDMismatch)
                     ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.InstanceIDMismatch, null);
                 else
-                    ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Failed, null);
+                    ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Failure, null);
             }
             catch
             {
-                ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Failed, null);
+                ClientManager.Current.SetMovementTicketStatus(MovementTicketJobStatus.Failure, null);
                 throw;
             }
 

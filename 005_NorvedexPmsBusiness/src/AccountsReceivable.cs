@@ -64,9 +64,9 @@ namespace Norvedex.Pms.Business {
             DefineFrameworkField(Field.Template.GroupBy, grouping.ToString());
             // A single-date report prints no separator word.
             DefineFrameworkField(Field.Template.DateSeparator, thisDateOnly? "" : "Through");
-            DefineField(FieldType.Header, PopulationType.Template, Field.Template.DateRange);
-            DefineField(FieldType.GroupHeader, PopulationType.Detail, Field.GroupHeaderTitle);
-            DefineFields(FieldType.Detail, PopulationType.Detail, Field.Sales.ConfirmationNum, Field.Sales.PrimaryGuestName, Field.RevenueDetail, Field.TaxCollectedDetail, Field.Sales.Charges, Field.Sales.CheckInDate, Field.Sales.CheckOutDate, Field.Sales.AmountPaid, Field.Sales.BalanceDue, Field.Sales.AcctRec, Field.Sales.AcctPay);
+            DefineField(FieldType.Report, PopulationType.Computed, Field.Template.DateRange);
+            DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
+            DefineFields(FieldType.Details, PopulationType.Selected, Field.Sales.ConfirmationNum, Field.Sales.PrimaryGuestName, Field.RevenueDetail, Field.TaxCollectedDetail, Field.Sales.Charges, Field.Sales.CheckInDate, Field.Sales.CheckOutDate, Field.Sales.AmountPaid, Field.Sales.BalanceDue, Field.Sales.AcctRec, Field.Sales.AcctPay);
             GroupDecimalAggregate(Field.Sales.BalanceDueSubTotal, Field.Sales.BalanceDue);
             GroupDecimalAggregate(Field.TaxCollectedSubTotal, Field.TaxCollectedDetail);
             GroupDecimalAggregate(Field.RevenueSubTotal, Field.RevenueDetail);

@@ -7,7 +7,6 @@ namespace Norvedex.Pms.Business
 	using Norvedex.Common;
 	using Norvedex.Common.Data;
 
-	using Model = Norvedex.Pms.Business.Model;
 
 	#region ActivityCollection
 	[Serializable]

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 using System.Reflection;
 
 namespace Norvedex.Pms.Business
@@ -324,7 +324,7 @@ namespace Norvedex.Pms.Business
             }
             DaysInWeek arriveOnDay = EnumHelper.ConvertDayOfWeek(parameters.CheckInDate.DayOfWeek);
 
-            foreach (Package package in PackageCollection.Get(parameters.Token, lodging ? Package.PackageTypes.Lodging : Package.PackageTypes.NonLodging))
+            foreach (Package package in PackageCollection.Get(parameters.Token, lodging ? Package.PackageTypes.Lodging : Package.PackageTypes.AddOn))
             {
                 if (parameters.AvailableOnline.HasValue)
                 {
@@ -642,7 +642,7 @@ namespace Norvedex.Pms.Business
             // A missing rate-matrix status is treated as a blackout, so only an explicit None
             // status counts as open.
             RateStatus rateMatrixStatus = roomNight.IsRateMatrixStatusNull() ? RateStatus.BlackOut : Str.ToEnum<RateStatus>(roomNight.RateMatrixStatus);
-            if (rateMatrixStatus != RateStatus.None)
+            if (rateMatrixStatus != RateStatus.Active)
                 return true; // blackout or closed = not available
 
             // The booked count is per date and room type across every room in the result. Once
@@ -825,7 +825,7 @@ namespace Norvedex.Pms.Business
 
             foreach (LineItemLite li in container.LineItems)
             {
-                if (li.Type == LineItem.LineItemType.Lodging)
+                if (li.Type == LineItem.LineItemType.Room)
                 {
                     roomToExtendedRateMap[(double)li.ProductID] = Room.Get((double)li.ProductID).ExtendedRateID;
                 }
@@ -846,7 +846,7 @@ namespace Norvedex.Pms.Business
             {
                 foreach (LineItemLite li in container.LineItems)
                 {
-                    if (li.Type == LineItem.LineItemType.Lodging)
+                    if (li.Type == LineItem.LineItemType.Room)
                     {
                         foreach (EffectiveRateSubsetInfo ri in rateMatrix)
                         {
@@ -870,7 +870,7 @@ namespace Norvedex.Pms.Business
                 List<LineItemLite> lodgingLineItems = new List<LineItemLite>();
                 foreach (LineItemLite li in container.LineItems)
                 {
-                    if (li.Type == LineItem.LineItemType.Lodging)
+                    if (li.Type == LineItem.LineItemType.Room)
                     {
                         lodgingLineItems.Add(li);
                     }
@@ -1213,7 +1213,7 @@ namespace Norvedex.Pms.Business
                 {
                     // Each room is checked once, and every room must be returned by the search for
                     // the move to be allowed.
-                    if (li.Type == LineItem.LineItemType.Lodging && !lodgingProductIds.Contains(li.ProductID.GetValueOrDefault(0)))
+                    if (li.Type == LineItem.LineItemType.Room && !lodgingProductIds.Contains(li.ProductID.GetValueOrDefault(0)))
                     {
                         lodgingProductIds.Add(li.ProductID.GetValueOrDefault(0));
                         //This room is avaiable

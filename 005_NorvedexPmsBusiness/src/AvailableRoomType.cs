@@ -3,6 +3,7 @@ namespace Norvedex.Pms.Business
 	using System;
 	using System.Collections.Generic;
 	using System.Text;
+	using Norvedex.Common;
 
 
 	[Serializable]

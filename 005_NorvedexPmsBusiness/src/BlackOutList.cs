@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Pms.Business.Lists;
 
 namespace Norvedex.Pms.Business
 {

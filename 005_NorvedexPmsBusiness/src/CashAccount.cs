@@ -1,6 +1,6 @@
 using System;
 using Norvedex.Common;
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 
 namespace Norvedex.Pms.Business
 {

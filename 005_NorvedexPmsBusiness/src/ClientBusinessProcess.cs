@@ -12,11 +12,8 @@ using Microsoft.Win32.SafeHandles;
 using Norvedex.Common;
 using Norvedex.Common.Reporting;
 using Norvedex.Common.Data;
-using Norvedex.Common.Security;
 
 using Norvedex.Pms;
-using Norvedex.Pms.Business.Export;
-using Model;
 
 namespace Norvedex.Pms.Business
 {

@@ -43,7 +43,7 @@ namespace Norvedex.Pms.Business
             // Unlike GetOverallCheckSum, this requests per-file checksums and does not touch the
             // cached set.
             return FileDescriptor.LoadFileDescriptorsFromType(typeof(ClientJobFiles), baseFolder,
-                                                              loadData: true, requestChecksum: true);
+                                                              true, true);
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace Norvedex.Pms.Business
                     Log.InfoFormat("GetOverallCheckSum:  JobFiles being loaded from file system to determine CRC from folder {0}.", baseFolder);
                     // AllFiles is filled only on the first call here, so it stays null until then.
                     AllFiles = FileDescriptor.LoadFileDescriptorsFromType(typeof(ClientJobFiles), baseFolder,
-                                                                          loadData:true, requestChecksum: false);
+                                                                          true, false);
                     // One hash over all the files, so a change to any listed file changes the
                     // result.
                     _overallChecksum = FileDescriptor.GenerateChecksumHashForMultipleFiles(AllFiles);

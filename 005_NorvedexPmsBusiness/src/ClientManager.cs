@@ -4,7 +4,6 @@
  using System.Web;
  using System.Reflection;
  using Norvedex.Common;
- using Norvedex.Pms.Framework;
 
 namespace Norvedex.Pms.Business
 {

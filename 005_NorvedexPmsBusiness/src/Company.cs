@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 using Norvedex.Pms.Business.Resources;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Pms.Business.Model;
 
 namespace Norvedex.Pms.Business
 {

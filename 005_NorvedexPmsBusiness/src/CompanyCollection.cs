@@ -9,7 +9,6 @@ namespace Norvedex.Pms.Business
 	using Norvedex.Common.Data;
 	using Norvedex.Pms.Business.Resources;
 
-	using Model = Norvedex.Pms.Business.Model;
 	
 	using CompaniesDataTable = Norvedex.Pms.Business.Model.CompaniesDataTable;
 	#endregion

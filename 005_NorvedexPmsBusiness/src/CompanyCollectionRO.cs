@@ -2,9 +2,6 @@ using System;
 using System.Text;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.HAPI;
-using Norvedex.Pms.Business.Model;
-using Norvedex.Pms.Business.Model.CompaniesDataTableAdapters;
 using System.Data;
 
 namespace Norvedex.Pms.Business

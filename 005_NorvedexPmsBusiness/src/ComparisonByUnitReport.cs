@@ -5,7 +5,6 @@ using System.Data;
 using Norvedex.Common;
 using Norvedex.Common.Data;
 using Norvedex.Common.Reporting;
-using Norvedex.Pms.Business.Format;
 
 namespace Norvedex.Pms.Business
 {
@@ -49,18 +48,18 @@ namespace Norvedex.Pms.Business
         {
             DefineFrameworkField(Field.Template.Description, TemplateType.Report_Comparison_ByUnit.GetValue());
 
-            DefineField(FieldType.GroupHeader, PopulationType.Group, Field.GroupHeaderTitle);
-            DefineField(FieldType.GroupHeader, PopulationType.OneTime, Field.Template.DateRange);
-            DefineField(FieldType.GroupHeader, PopulationType.OneTime, Field.Template.BookFront);
-            DefineField(FieldType.GroupHeader, PopulationType.OneTime, Field.Template.BookByDate);
-            DefineField(FieldType.GroupHeader, PopulationType.OneTime, Field.Template.BookBack);
-            DefineField(FieldType.GroupHeader, PopulationType.OneTime, Field.Template.RangeEnd);
+            DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
+            DefineField(FieldType.Group, PopulationType.Computed, Field.Template.DateRange);
+            DefineField(FieldType.Group, PopulationType.Computed, Field.Template.BookFront);
+            DefineField(FieldType.Group, PopulationType.Computed, Field.Template.BookByDate);
+            DefineField(FieldType.Group, PopulationType.Computed, Field.Template.BookBack);
+            DefineField(FieldType.Group, PopulationType.Computed, Field.Template.RangeEnd);
 
 
-            DefineFields(FieldType.Detail, PopulationType.Group, Field.Room.Name, Field.NumNightsBooked, Field.RevenueDetail, Field.TaxCollectedDetail, Field.CostDetail, Field.RoomNightsOutofService);
-            DefineFields(FieldType.Detail, PopulationType.OneTime, Field.OccPercentDetail, Field.AverageRateDetail);
-            DefineFields(FieldType.GroupHeader, PopulationType.OneTime, Field.NumNightsBookedSubTotal, Field.RevenueSubTotal, Field.TaxCollectedSubTotal, Field.RevenueSubTotal, Field.RoomNightsOutofServiceSubTotal, Field.OccPercentSubTotal, Field.AverageRateSubTotal);
-            DefineFields(FieldType.ReportFooter, PopulationType.OneTime, Field.NumNightsBookedTotal, Field.RevenueSubTotal, Field.TaxCollectedTotal, Field.CostSubTotal, Field.RoomNightsOutofServiceTotal, Field.OccPercentTotal, Field.AverageRateTotal);
+            DefineFields(FieldType.Details, PopulationType.Selected, Field.Room.Name, Field.NumNightsBooked, Field.RevenueDetail, Field.TaxCollectedDetail, Field.CostDetail, Field.RoomNightsOutofService);
+            DefineFields(FieldType.Details, PopulationType.Computed, Field.OccPercentDetail, Field.AverageRateDetail);
+            DefineFields(FieldType.Group, PopulationType.Computed, Field.NumNightsBookedSubTotal, Field.RevenueSubTotal, Field.TaxCollectedSubTotal, Field.RevenueSubTotal, Field.RoomNightsOutofServiceSubTotal, Field.OccPercentSubTotal, Field.AverageRateSubTotal);
+            DefineFields(FieldType.Report, PopulationType.Computed, Field.NumNightsBookedTotal, Field.RevenueSubTotal, Field.TaxCollectedTotal, Field.CostSubTotal, Field.RoomNightsOutofServiceTotal, Field.OccPercentTotal, Field.AverageRateTotal);
 
 
             GroupIntAggregate(Field.NumNightsBookedSubTotal, Field.NumNightsBooked);

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using Norvedex.Pms.Model;
+using static Norvedex.Pms.Business.Model;
 using Norvedex.Common;
 using System.Data;
 using Norvedex.Common.Data;
@@ -42,7 +42,7 @@ namespace Norvedex.Pms.Business {
 
 		int _childCount;
 		int _adultCount;
-		GuestAssignmentMode _guestAssignment = GuestAssignmentMode.LeadGuestDefaultForAll;
+		GuestAssignmentMode _guestAssignment = GuestAssignmentMode.ByNumber;
 		RateAdjustmentType _rateAdjustment;
 		decimal? _rateAdjustmentValue;
 		double? _rateTypeId = null;
@@ -71,7 +71,7 @@ namespace Norvedex.Pms.Business {
 				return;
 			}
 
-			if (GuestAssignment != GuestAssignmentMode.LeadGuestDefaultForAll) {
+			if (GuestAssignment != GuestAssignmentMode.ByNumber) {
 				return;
 			}
 
@@ -91,7 +91,7 @@ namespace Norvedex.Pms.Business {
 			if (_type == ContainerType.Package) {
 				// Assumes a package container always has a PackageID; a null value throws here.
 				Package pkg = Package.Get((double)_packageID.Value);
-				if (pkg.PackageType == Package.PackageTypes.Par) {
+				if (pkg.PackageType == Package.PackageTypes.Lodging) {
 					// Extras in a package of type Par follow the primary contact, so clearing the
 					// contact also unassigns them.
 					foreach (LineItem li in LineItems) { // changing to LineItems.ForEach results in a concurrency error.
@@ -200,7 +200,7 @@ namespace Norvedex.Pms.Business {
 				// Falls back to the rate of the last lodging line item that has one, in collection
 				// order.
 				foreach (LineItem li in this.LineItems) {
-					if (li.Type == LineItem.LineItemType.Lodging && li.RateID != null)
+					if (li.Type == LineItem.LineItemType.Room && li.RateID != null)
 						id = li.RateID.Value;
 				}
 			}
@@ -630,7 +630,7 @@ namespace Norvedex.Pms.Business {
 		public string GetRoomNames() {
 			List<string> list = new List<string>();
 			foreach (LineItem li in this.LineItems) {
-				if (li.Type == LineItem.LineItemType.Lodging && !list.Contains(li.Name))
+				if (li.Type == LineItem.LineItemType.Room && !list.Contains(li.Name))
 					list.Add(li.Name);
 			}
 
@@ -640,7 +640,7 @@ namespace Norvedex.Pms.Business {
 		public DateTime? GetFirstLodgingDate() {
 			DateTime firstDate = DateTime.MaxValue;
 			foreach (LineItem li in this.LineItems) {
-				if (li.Type == LineItem.LineItemType.Lodging && li.Date < firstDate)
+				if (li.Type == LineItem.LineItemType.Room && li.Date < firstDate)
 					firstDate = li.Date;
 			}
 
@@ -652,7 +652,7 @@ namespace Norvedex.Pms.Business {
 
 			DateTime lastDate = DateTime.MinValue;
 			foreach (LineItem li in this.LineItems) {
-				if (li.Type == LineItem.LineItemType.Lodging && li.Date > lastDate)
+				if (li.Type == LineItem.LineItemType.Room && li.Date > lastDate)
 					lastDate = li.Date;
 			}
 

@@ -1,10 +1,7 @@
 using System;
 using System.Data;
 using Norvedex.Common;
-using Norvedex.Common.BusinessBase;
 using Norvedex.Common.Data;
-using Norvedex.Pms.DataAccess;
-using Norvedex.Pms.Db;
 
 namespace Norvedex.Pms.Business
 {

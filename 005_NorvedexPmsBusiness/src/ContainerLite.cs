@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Pms.Business.LineItemGenerator;
-using Norvedex.Pms.Business.Logging;
 
 
 namespace Norvedex.Pms.Business
@@ -59,7 +57,7 @@ namespace Norvedex.Pms.Business
                 List<double> toReturn = new List<double>();
                 foreach (LineItemLite lil in _lineItems)
                 {
-                    if (lil.Type == LineItem.LineItemType.Lodging)
+                    if (lil.Type == LineItem.LineItemType.Room)
                         if (!toReturn.Contains(lil.ProductID.Value))
                             toReturn.Add(lil.ProductID.Value);
                 }
@@ -302,7 +300,7 @@ namespace Norvedex.Pms.Business
         {
             for(int i = _lineItems.Count - 1; i >= 0; i--)
             {
-                if (_lineItems[i].Type != LineItem.LineItemType.Lodging)
+                if (_lineItems[i].Type != LineItem.LineItemType.Room)
                     _lineItems.RemoveAt(i);
 
             }
@@ -371,7 +369,7 @@ namespace Norvedex.Pms.Business
                 DateTime toReturn = DateTime.MaxValue;
                 foreach (LineItemLite lil in LineItems)
                 {
-                    if (lil.Date < toReturn && lil.Type == LineItem.LineItemType.Lodging)
+                    if (lil.Date < toReturn && lil.Type == LineItem.LineItemType.Room)
                         toReturn = lil.Date;
                 }
                 return toReturn;
@@ -389,7 +387,7 @@ namespace Norvedex.Pms.Business
                 DateTime toReturn = DateTime.MinValue;
                 foreach (LineItemLite lil in LineItems)
                 {
-                    if (lil.Date > toReturn && lil.Type == LineItem.LineItemType.Lodging)
+                    if (lil.Date > toReturn && lil.Type == LineItem.LineItemType.Room)
                         toReturn = lil.Date;
                 }
                 return toReturn;

@@ -4,11 +4,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text.RegularExpressions;
 using Norvedex.Common;
-using Norvedex.Common.Configuration;
 using Norvedex.Common.Data;
 using Norvedex.Common.HAPI;
 using Norvedex.Pms.Business.Resources;
-using Norvedex.Pms.Immediate;
 using Norvedex.Pms.ImmediateJobs;
 using System.Web.UI.WebControls;
 
@@ -439,7 +437,7 @@ namespace Norvedex.Pms.Business
 				if(trans.Amount > 0)
 				{
 					var processType = CaptureType.AuthorizationOnly;
-					if(trans.Type == Transaction.TransactionType.Sale)
+					if(trans.Type == Transaction.TransactionType.Payment)
 					{
 						processType = CaptureType.AuthorizationCapture;
 						// A sale that refers to an earlier transaction captures that prior

@@ -1,12 +1,11 @@
 using System.Data;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 using Norvedex.Common.Data;
 using Norvedex.Common;
 using System;
 using System.IO;
 using System.Collections.Generic;
-using Norvedex.Pms.Business.Constants;
 using System.Web;
 using System.Web.UI;
 

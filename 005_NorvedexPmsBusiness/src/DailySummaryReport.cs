@@ -48,9 +48,9 @@ namespace Norvedex.Pms.Business
 
 			// RangeEnd is static because EndReport sets it from Dates rather than from a query
 			// column.
-			DefineField(FieldType.Framework, PopulationType.Static, Field.Template.RangeEnd);
+			DefineField(FieldType.Framework, PopulationType.Computed, Field.Template.RangeEnd);
 
-			DefineFields(FieldType.Framework, PopulationType.Dynamic,
+			DefineFields(FieldType.Framework, PopulationType.Selected,
 				// Sales Costs
 				Field.TotalSales,
 				Field.ValueRoomSales,
@@ -61,7 +61,7 @@ namespace Norvedex.Pms.Business
 				Field.Sales.PmsSales,
 				Field.Sales.MelleRixBookingEngineSales,
 				Field.Sales.WebervationsSales,
-				Field.Sales.BedandBreakfastComSales,
+				Field.Sales.IxlaLiaComSales,
 
 				// Payments
 				Field.Payments.CashPaymentSubTotal,
@@ -93,7 +93,7 @@ namespace Norvedex.Pms.Business
 
 			// Static fields are not read from the query. EndReport computes every one of them, so
 			// each needs an assignment there.
-			DefineFields(FieldType.Framework, PopulationType.Static,
+			DefineFields(FieldType.Framework, PopulationType.Computed,
 				// Payments
 				Field.Sales.AdvanceDepositsTaken,
 				Field.Sales.AdvanceDepositsUsed,
@@ -326,7 +326,7 @@ SELECT
  Field.Sales.PmsSales.DbColumn,
  Field.Sales.MelleRixBookingEngineSales.DbColumn,
  Field.Sales.WebervationsSales.DbColumn,
- Field.Sales.BedandBreakfastComSales.DbColumn,
+ Field.Sales.IxlaLiaComSales.DbColumn,
  Field.Payments.CashPaymentSubTotal.DbColumn,
  Field.Payments.CheckPaymentSubTotal.DbColumn,
  Field.Payments.VisaPaymentSubTotal.DbColumn,

@@ -11,7 +11,6 @@ using System.Threading;
 
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.Exceptions;
 using Norvedex.Pms.Business.Resources;
 
 namespace Norvedex.Pms.Business
@@ -70,7 +69,7 @@ namespace Norvedex.Pms.Business
                 MetaCategory.ServerSettings, MetaCategory.DbSettings,
                 MetaCategory.JobSettings, MetaCategory.ClientSettings,
                 MetaCategory.CommerceSettings, MetaCategory.AccountingSettings,
-                MetaCategory.Enumerators, MetaCategory.ReportsSettings, MetaCategory.PropertySettings,
+                MetaCategory.Enumerators, MetaCategory.ReportSettings, MetaCategory.PropertySettings,
                 MetaCategory.DistributionSettings, MetaCategory.GiftCertificateSettings, MetaCategory.AutoEmailSettings));
 
             // Set is idempotent for a given name, so repeating a name later only writes the same
@@ -326,7 +325,7 @@ namespace Norvedex.Pms.Business
 
             MetaAttributeCollection records = MetaAttributeCollection.Get(
                 new MetaAttributeCollection.Criteria(state,
-                MetaCategory.JobSettings, MetaCategory.ReportsSettings, MetaCategory.ServerSettings, MetaCategory.DbSettings,
+                MetaCategory.JobSettings, MetaCategory.ReportSettings, MetaCategory.ServerSettings, MetaCategory.DbSettings,
                 MetaCategory.BookingEngineSettings, MetaCategory.DistributionSettings,
                 MetaCategory.CommerceSettings, MetaCategory.JobSettings, MetaCategory.PortalTemplateBlob));
 
@@ -1044,7 +1043,7 @@ namespace Norvedex.Pms.Business
                 count = Db.SelectInteger("SELECT COUNT(*) FROM MetaAttributes WHERE Category = @Category AND Name = @Name",
                     DbParam.StringIn("@Category", MetaCategory.DbSettings.ToString()),
                     DbParam.StringIn("@Name", MetaNames.DbSettings_LogAllSql));
-                state = count > 0 ? DatabaseState.Initialized : DatabaseState.NotInitialized;
+                state = count > 0 ? DatabaseState.InitButNoImport : DatabaseState.ActivatedButNotInit;
                 
                 count = Db.SelectInteger("SELECT COUNT(*) FROM MetaAttributes WHERE Category = @Category AND Name = @Name",
                     DbParam.StringIn("@Category", MetaCategory.ServerSettings.ToString()),

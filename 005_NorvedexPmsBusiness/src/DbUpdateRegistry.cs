@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Reflection;
 using Norvedex.Common;
 using Norvedex.Common.Data;

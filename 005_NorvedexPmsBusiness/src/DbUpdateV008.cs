@@ -3,7 +3,6 @@ using System.Data;
 using Norvedex.Pms.Business.Settings;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.Store;
 
 namespace Norvedex.Pms.Business
 {

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using Norvedex.Pms.Business.Settings;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.Store;
 
 namespace Norvedex.Pms.Business
 {

@@ -1,5 +1,4 @@
 using Norvedex.Common;
-using Norvedex.Common.Data.Migration;
 
 using System.Data;
 

@@ -1,4 +1,3 @@
-using Norvedex.Pms.Model;
 using System.Data;
 using Norvedex.Common;
 using Norvedex.Common.Data;

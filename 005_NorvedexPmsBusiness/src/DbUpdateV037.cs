@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Norvedex.Common.DynamicSql;
 using System.Data.SqlClient;
 using Norvedex.Common;
 using Norvedex.Common.Data;

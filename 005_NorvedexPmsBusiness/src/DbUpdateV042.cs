@@ -3,7 +3,6 @@ using System.Data;
 using System.Reflection;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.Data.Migration;
 using System.Data.SqlClient;
 
 namespace Norvedex.Pms.Business {

@@ -1,7 +1,6 @@
 using System;
 using Norvedex.Common;
 using System.Data;
-using Norvedex.Pms.Data;
 using Norvedex.Common.Data;
 using Microsoft.Win32;
 using System.Net;

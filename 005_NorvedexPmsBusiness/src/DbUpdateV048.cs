@@ -4,7 +4,6 @@ using System.Data;
 using Norvedex.Pms.Business;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.DynamicSql;
 
 namespace Norvedex.Pms.Business
 {

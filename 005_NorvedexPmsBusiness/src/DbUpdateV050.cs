@@ -3,10 +3,6 @@ using System.Data;
 using System.IO.Compression;
 using CmnLib = Norvedex.Common.Lib;
 using Norvedex.Common;
-using Norvedex.Pms.DataAccess;
-using Norvedex.Pms.Data;
-using Norvedex.Common.BusinessBase;
-using Norvedex.Pms.Db;
 using Norvedex.Common.Data;
 
 namespace Norvedex.Pms.Business

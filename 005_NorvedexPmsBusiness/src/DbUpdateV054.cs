@@ -1,9 +1,7 @@
 using System;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Pms.Data;
 using System.Data;
-using Norvedex.Common.Data.Permissions;
 
 namespace Norvedex.Pms.Business
 {

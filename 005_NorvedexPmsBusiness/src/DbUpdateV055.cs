@@ -1,5 +1,4 @@
 using System;
-using Norvedex.Pms.Model;
 using System.Data;
 using Norvedex.Common;
 using Norvedex.Common.Data;

@@ -22,11 +22,11 @@ namespace Norvedex.Pms.Business {
 
 			DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Payments_DepositsUsed));
 			DefineFrameworkField(Field.Template.GroupBy, groupBy.ToString());
-			DefineField(FieldType.GroupHeader, PopulationType.Column, Field.GroupHeaderTitle);
-			DefineFields(FieldType.Detail, PopulationType.Column, Field.Date, Field.GuestName, Field.Payments.Note, Field.Payments.AccountName, Field.Payments.AccountType,
+			DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
+			DefineFields(FieldType.Details, PopulationType.Selected, Field.Date, Field.GuestName, Field.Payments.Note, Field.Payments.AccountName, Field.Payments.AccountType,
 				Field.Payments.AccountSubType, Field.Payments.PaymentType, Field.Payments.DepositUsedDetail);
 
-			DefineFields(FieldType.Detail, PopulationType.Row, Field.Payments.Description, Field.Payments.PaymentMethod);
+			DefineFields(FieldType.Details, PopulationType.Computed, Field.Payments.Description, Field.Payments.PaymentMethod);
 			GroupDecimalAggregate(Field.Payments.DepositUsedSubTotal, Field.Payments.DepositUsedDetail);
 			ReportDecimalAggregate(Field.Payments.DepositUsedTotal, Field.Payments.DepositUsedDetail);
 

@@ -838,7 +838,7 @@ namespace Norvedex.Pms.Business
                 // always scanned. Extra and addon containers are scanned only when extras are
                 // requested.
                 if (type == LineItem.LineItemType.Extra && (container.Type == Container.ContainerType.Extra
-                    || container.Type == Container.ContainerType.Addon) || (container.Type == Container.ContainerType.Lodging 
+                    || container.Type == Container.ContainerType.Package) || (container.Type == Container.ContainerType.Lodging 
                     || container.IsLodgingPackage ))
                 {
                     foreach (LineItem line in container.LineItems)
@@ -1051,7 +1051,7 @@ namespace Norvedex.Pms.Business
             foreach (ContainerLite container in lite)
             {
                 if (type == LineItem.LineItemType.Extra && (container.Type == Container.ContainerType.Extra
-                    || container.Type == Container.ContainerType.Addon) || (container.Type == Container.ContainerType.Lodging
+                    || container.Type == Container.ContainerType.Package) || (container.Type == Container.ContainerType.Lodging
                     || container.IsLodgingPackage))
                 {
                     foreach (LineItemLite line in container.LineItems)

@@ -463,7 +463,7 @@ namespace Norvedex.Pms.Business
                     {
                         foreach (LineItem li in container.LineItems)
                         {
-                            if (li.Type == LineItem.LineItemType.Lodging)
+                            if (li.Type == LineItem.LineItemType.Room)
                             {
                                 if (li.ProductID != null && roomList.Contains(GetIDForRoom((double)li.ProductID))) continue;
                                 return false;
@@ -485,7 +485,7 @@ namespace Norvedex.Pms.Business
                     {
                         foreach (LineItemLite li in container.LineItems)
                         {
-                            if (li.Type == LineItem.LineItemType.Lodging)
+                            if (li.Type == LineItem.LineItemType.Room)
                             {
                                 if (li.ProductID != null && roomList.Contains(GetIDForRoom((double)li.ProductID))) continue;
                                 return false;

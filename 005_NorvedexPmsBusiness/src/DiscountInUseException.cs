@@ -2,7 +2,6 @@ using System;
 
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.Store;
 
 namespace Norvedex.Pms.Business
 {

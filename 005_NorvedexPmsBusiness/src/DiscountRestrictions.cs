@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Norvedex.Common;
-using Norvedex.Pms.Business.Lodgings;
 using System.Xml.Serialization;
 using System.Collections;
 namespace Norvedex.Pms.Business

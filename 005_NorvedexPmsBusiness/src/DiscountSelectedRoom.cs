@@ -5,7 +5,6 @@ using System.ComponentModel;
 using Norvedex;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Model;
 using System.Data;
 using System.Web;
 using System.Web.Caching;
@@ -159,7 +158,7 @@ namespace Norvedex.Pms.Business
         {
             // When rate and room management are both by room type, the list holds room types
             // instead of individual rooms.
-            ProductBaseType roomType = (RequireRMO3Config(token) ? ProductBaseType.RoomType : ProductBaseType.Room);
+            ProductBaseType roomType = (RequireRMO3Config(token) ? ProductBaseType.ProductType : ProductBaseType.Room);
             List<DiscountSelectedRoom> lst = new List<DiscountSelectedRoom>();
             using (IDataReader rd = Db.ExecuteReader(
                 "select ID,Name,Code from Products where Type=@Room and Status=@Active and PAID=@PAID order by Name",

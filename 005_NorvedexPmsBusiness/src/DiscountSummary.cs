@@ -65,11 +65,11 @@ public class DiscountSummary : PmsReportBase
              DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue((TemplateType.Report_Disc_DiscountSummary)));
             
              DefineFrameworkField(Field.Template.GroupBy, grouping.ToString());
-             DefineField(FieldType.HeaderField, PopulationType.Report, Field.Template.DateRange ); 
+             DefineField(FieldType.Report, PopulationType.Computed, Field.Template.DateRange ); 
 
-             DefineField(FieldType.GroupHeader, PopulationType.Group, Field.GroupHeaderTitle);
+             DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
             
-            DefineFields(FieldType.Detail, PopulationType.Group, 
+            DefineFields(FieldType.Details, PopulationType.Selected, 
                          Field.DiscountCodes.DiscountName,
                          Field.DiscountCodes.DiscountCode,
                          Field.DiscountCodes.DiscountType,

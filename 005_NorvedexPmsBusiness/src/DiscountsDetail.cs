@@ -62,9 +62,9 @@ namespace Norvedex.Pms.Business
             DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Disc_DiscountDetail));
             DefineFrameworkField(Field.Template.GroupBy, grouping.ToString());
 
-            DefineField(FieldType.GroupHeader, PopulationType.Empty, Field.Template.DateRange);
-            DefineField(FieldType.Group, PopulationType.Constant, Field.GroupHeaderTitle);
-            DefineFields(FieldType.Summary, PopulationType.Formula,
+            DefineField(FieldType.Report, PopulationType.Computed, Field.Template.DateRange);
+            DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
+            DefineFields(FieldType.Details, PopulationType.Selected,
                 new ReportFieldDescriptor[]
                     {
                         Field.Sales.SaleRecordDate, Field.Sales.ConfirmationNum, Field.Sales.PrimaryGuestName,

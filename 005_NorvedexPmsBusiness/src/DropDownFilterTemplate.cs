@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Collections.Generic;
+using Norvedex.Common;
 using Norvedex.Common.Data;
 
 namespace Norvedex.Pms.Business

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 using DbParam = global::Norvedex.Common.Data.DbParam;
 
 namespace Norvedex.Pms.Business

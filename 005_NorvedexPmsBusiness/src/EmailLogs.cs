@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Threading;
 using Norvedex.Common;
 using Norvedex.Common.Email;
-using Norvedex.Common.SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 
 using System.Text;
 using System.Data;

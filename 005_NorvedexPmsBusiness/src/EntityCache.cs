@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Norvedex.Pms.Data;
 using Norvedex.Common;
 
 namespace Norvedex.Pms.Business
@@ -43,9 +42,9 @@ namespace Norvedex.Pms.Business
             return TaxBreakdown.New(plan, date, false);
         }
 
-        public void FeedExtras(Norvedex.Pms.Data.ExtraCollection extras)
+        public void FeedExtras(ExtraCollection extras)
         {
-            foreach (Data.Extra extra in extras)
+            foreach (Extra extra in extras)
             {
                 _extras[extra.ID] = extra;
             }
@@ -79,12 +78,12 @@ namespace Norvedex.Pms.Business
             return user;
         }
         
-        public Data.Extra GetExtra(double id)
+        public Extra GetExtra(double id)
         {
-            Data.Extra extra;
+            Extra extra;
             if (!_extras.TryGetValue(id, out extra))
             {
-                _extras[id] = extra = Data.Extra.Get(id);
+                _extras[id] = extra = Extra.Get(id);
             }
             return extra;
         }
@@ -114,12 +113,12 @@ namespace Norvedex.Pms.Business
             return rates;
         }
 
-        public Data.Room GetRoom(double id)
+        public Room GetRoom(double id)
         {
-            Data.Room room;
+            Room room;
             if (!_rooms.TryGetValue(id, out room))
             {
-                _rooms[id] = room = Data.Room.Get(id);
+                _rooms[id] = room = Room.Get(id);
             }
             return room;
         }

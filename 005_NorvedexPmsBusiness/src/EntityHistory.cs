@@ -2,11 +2,8 @@ using System;
 using System.Data;
 using System.Text;
 using Norvedex.Common;
-using Norvedex.Common.Caching;
 using Norvedex.Common.Data;
-using Norvedex.Pms.BusinessLogic;
 using System.Data.SqlClient;
-using Norvedex.Common.Mapping;
 
 namespace Norvedex.Pms.Business
 {

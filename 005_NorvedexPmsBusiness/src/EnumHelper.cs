@@ -97,7 +97,7 @@ namespace Norvedex.Pms.Business
 			}
 		}
 
-		public static bool IsDayOfWeekInDaysInWeek(DayOfWeek dayOfWeek, DaysInWeek daysInWeek)
+		public static bool IsDayOfWeekInDaysInWeek(this DayOfWeek dayOfWeek, DaysInWeek daysInWeek)
 		{
 			switch (dayOfWeek)
 			{

@@ -227,7 +227,8 @@ namespace Norvedex.Pms.Business
         /// <summary>
         /// This is the last member, which makes it the only safe place to append after.
         /// </summary>
-        Intuit
+        Intuit,
+		Other
 	}
 
 	/// <summary>
@@ -308,7 +309,8 @@ namespace Norvedex.Pms.Business
 		/// <summary>
 		/// Movement ticket process resulted in an exception or unexpected QbXML Response
 		/// </summary>
-		Error
+		Error,
+		InstanceIDMismatch
 	}
 
 	/// <summary>
@@ -474,6 +476,24 @@ namespace Norvedex.Pms.Business
 		/// Bad Portal database replication.
 		/// </summary>
 		BadLocalReplication,
+		OK,
+		OK_NoMoreData,
+		OK_MoreData_HighID,
+		Failure,
+		AccountDoesNotExist,
+		AccountResubmissionRequired,
+		AccountSynchDisabled,
+		BehindPortal,
+		ClientIPAddressNotInRange,
+		ClientKeyExpired,
+		ClientVersionTooLow,
+		ClientVersionValidationFailed,
+		ClientVersionValidationFailed2,
+		ComputerHasMoved,
+		CurrentClientVersionWouldViolateSubscription,
+		DataChecksumError,
+		DeploymentRequired,
+		SendingDeniedDueToDiagnosticsMode,
 	} // PortalApiReturnCodes
 
 	/// <summary>
@@ -880,7 +900,11 @@ namespace Norvedex.Pms.Business
 		/// <summary>
 		/// Failed due to an exception.
 		/// </summary>
-		FailureException = 8
+		FailureException = 8,
+		InfoPacketWrongClientIP,
+		InfoPacketExpired,
+		WouldViolateSubscription,
+		ClientVersionTooLow
 	}
 
     /// <summary>

@@ -33,9 +33,9 @@ namespace Norvedex.Pms.Business
             _currentFeatures = LoadFromDatabase();
         }
 
-        public Data.MetaAttributeCollection FetchMAC()
+        public MetaAttributeCollection FetchMAC()
         {
-            return Data.MetaAttributeCollection.Get(new Data.MetaAttributeCollection.Criteria(_companyId, "Companies", "LicenseCodes"));
+            return MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(_companyId, "Companies", "LicenseCodes"));
         }
 
         public string Clean(string code)
@@ -60,8 +60,8 @@ namespace Norvedex.Pms.Business
                 }
             }
 
-            Data.MetaAttributeCollection mac = FetchMAC();
-            Data.MetaAttribute metaAttribute = mac.AddNew(_token);
+            MetaAttributeCollection mac = FetchMAC();
+            MetaAttribute metaAttribute = mac.AddNew(_token);
             metaAttribute.RecordID = _companyId;
             metaAttribute.Category = "Companies";
             metaAttribute.Name = "LicenseCodes";
@@ -80,10 +80,10 @@ namespace Norvedex.Pms.Business
 
         private FeatureState LoadFromDatabase()
         {
-            Data.MetaAttributeCollection mac = FetchMAC();
+            MetaAttributeCollection mac = FetchMAC();
 
             List<FeatureBase> features = new List<FeatureBase>();
-            foreach (Data.MetaAttribute m in mac)
+            foreach (MetaAttribute m in mac)
             {
                 string code = m.StringValue;
                 FeatureBase feature = Decode(code);

@@ -37,7 +37,7 @@ namespace Norvedex.Pms.Business
 		{
 			DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_GC_ThirdPartyGC));
 
-			DefineFields(FieldType.Detail, PopulationType.Always, Field.GiftCertificates.ThirdPartyIssuer, Field.GiftCertificates.ThirdPartyNumber,
+			DefineFields(FieldType.Details, PopulationType.Selected, Field.GiftCertificates.ThirdPartyIssuer, Field.GiftCertificates.ThirdPartyNumber,
 											   Field.GiftCertificates.ThirdPartyOrderNumber, Field.GiftCertificates.ThirdPartyRedeemer,
 											   Field.GiftCertificates.ThirdPartyRedeemedOn, Field.Sales.ConfirmationNum, Field.GiftCertificates.ThirdPartyAmount);
 			GroupDecimalAggregate(Field.GiftCertificates.ThirdPartyAmountTotal, Field.GiftCertificates.ThirdPartyAmount);

@@ -1,5 +1,4 @@
 using System;
-using KeyAttribute = Norvedex.Common.KeyAttribute;
 using NameAttribute = Norvedex.Common.NameAttribute;
 
 namespace Norvedex.Pms.Business {

@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using Norvedex.Common.Serialization;
 using Norvedex.Common.Data;
 using Norvedex.Common;
 

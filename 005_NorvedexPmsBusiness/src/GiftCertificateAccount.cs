@@ -2,9 +2,7 @@ using System;
 using System.Data;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.IO;
 using Norvedex.Pms.Business.Resources;
-using Norvedex.Pms.Business.Template2004;
 using System.Reflection;
 
 namespace Norvedex.Pms.Business

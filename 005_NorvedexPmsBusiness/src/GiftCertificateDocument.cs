@@ -1,7 +1,6 @@
 using System;
 
 using Norvedex.Common.Reporting;
-using Norvedex.Pms.Enum;
 
 namespace Norvedex.Pms.Business
 {

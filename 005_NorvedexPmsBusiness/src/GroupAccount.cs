@@ -3,7 +3,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 using System.Data;
 using Norvedex.Pms.ImmediateJobs;
 namespace Norvedex.Pms.Business

@@ -78,7 +78,7 @@ namespace Norvedex.Pms.Business
 			{
 				try
 				{
-					progressReport.SetStatus(ProgressReport.Status.Working);
+					progressReport.SetStatus(ProgressReport.Status.InProgress);
 					_state = new State(token.PortalAccountId, true);
 
 					progressReport.AddRecord("Opening Tables");
@@ -168,7 +168,7 @@ namespace Norvedex.Pms.Business
 					Log.InfoFormat("Updating Statistics");
 					DbHelper.ForceUpdateStatistics();
 
-					progressReport.SetStatus(ProgressReport.Status.Done);
+					progressReport.SetStatus(ProgressReport.Status.Succeeded);
 				}
 				catch (Exception ex)
 				{
@@ -178,7 +178,7 @@ namespace Norvedex.Pms.Business
 					// Failures are reported through the progress report, not rethrown, so the
 					// caller must check its status.
 					progressReport.failureMessage = ex.ToString();
-					progressReport.SetStatus(ProgressReport.Status.Error);
+					progressReport.SetStatus(ProgressReport.Status.Failed);
 				}
 			}
 		}

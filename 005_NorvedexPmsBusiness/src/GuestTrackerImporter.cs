@@ -6,6 +6,7 @@ using System.Data;
 
 using Norvedex.Common;
 using Norvedex.Common.Data;
+using CreditCard = Norvedex.Common.CreditCard;
 
 
 namespace Norvedex.Pms.Business
@@ -129,7 +130,7 @@ namespace Norvedex.Pms.Business
         newRoom.Company = am;
 
         ProductType pt;
-        if (_initProcess.Scenario != InitProcess.ScenarioType.New) {
+        if (_initProcess.Scenario != 1) {
           // Rooms not covered by the scan information would fail this lookup.
           pt = _ptLookup[scanInfo.Rooms[unitId].AssignedToRoomType];
           newRoom.AssignProductType(pt, _initProcess.RoomManagementType == ManagementType.ByRoomType,
@@ -285,7 +286,7 @@ namespace Norvedex.Pms.Business
 
             pel.ProductId = extraId;
 
-            pel.AdjustmentType = (grossRateOption ? AmountType.FixedGross : AmountType.FixedBeforeTax);
+            pel.AdjustmentType = (grossRateOption ? AmountType.FixedAfterTax : AmountType.FixedBeforeTax);
             pel.Adjustment = rateToTakeFromPackage;
 
             if (plan == GTPackagePlan.Weekly)

@@ -1,6 +1,5 @@
 using System;
 using Norvedex.Common;
-using Norvedex.Common.CommerceGateway;
 using Norvedex.Common.HAPI;
 using Norvedex.Pms.ImmediateJobs;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Norvedex.Common;
-using Norvedex.Common.Net;
 using Norvedex.Common.Data;
 
 namespace Norvedex.Pms.Business

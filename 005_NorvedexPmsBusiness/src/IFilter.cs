@@ -1,7 +1,4 @@
-using Norvedex.Common.BusinessBase;
 using Norvedex.Common.Data;
-using Norvedex.Common.Presentation;
-using Norvedex.Pms.Db;
 using System;
 
 namespace Norvedex.Pms.Business

@@ -3,6 +3,13 @@ using System.Collections.Generic;
 
 namespace Norvedex.Pms.Business
 {
+	/// <summary>
+	/// Marks the description of a filter operand; the client picks its input control by the concrete type.
+	/// </summary>
+	public interface IFilterOperandInfo
+	{
+	}
+
 	[Serializable]
 	public class PickListOperandInfo : IFilterOperandInfo
 	{

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 
 using Norvedex.Common;
-using Norvedex.Common.SharpZipLib.BZip2;
+using ICSharpCode.SharpZipLib.BZip2;
 
 namespace Norvedex.Pms.Business
 {

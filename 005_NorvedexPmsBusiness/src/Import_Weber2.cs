@@ -10,7 +10,7 @@ using System.Web;
 using System.Xml;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.Geopoli;
+using static Norvedex.Common.Geopoli;
 using Norvedex.Common.Xml;
 using Norvedex.Pms.ImmediateJobs;
 using Company = Norvedex.Pms.Business.Company;
@@ -157,7 +157,7 @@ namespace Norvedex.Pms.Business
                     };
                     // A room type is attached only when one was scanned, and never in
                     // RoomRateSetup, where each room becomes its own product type.
-                    if (_initProcess.Scenario != InitProcess.InitScenario.RoomRateSetup && roomTypes != null && roomTypes.ContainsKey(RoomTypeID))
+                    if (_initProcess.Scenario != 1 && roomTypes != null && roomTypes.ContainsKey(RoomTypeID))
                     {
                         room.AssignedToRoomType = RoomTypeID;
                     }
@@ -271,7 +271,7 @@ namespace Norvedex.Pms.Business
             
             ImportOutOfService();
             
-            _progressReport.SetStatus(ProgressReport.Status.Finished);
+            _progressReport.SetStatus(ProgressReport.Status.Succeeded);
         }
         
         /// <summary>
@@ -291,7 +291,7 @@ namespace Norvedex.Pms.Business
             var dictWeberRates = new Dictionary<int, RateInfo>();
             double? RackRateID = SpecialEntities.RackRate.Get(_token);
 
-            if (_initProcess.Scenario == InitProcess.InitScenario.RoomRateSetup)
+            if (_initProcess.Scenario == 1)
             {
                 // Missing rates default to 999, and a missing minimum stay defaults to 1. One row
                 // per room is expected, because dictWeberRates.Add throws on a repeated room ID.
@@ -383,7 +383,7 @@ namespace Norvedex.Pms.Business
                     room.Amenities = lsAminetiies;
                 }
 
-                if (_initProcess.Scenario != InitProcess.InitScenario.RoomRateSetup)
+                if (_initProcess.Scenario != 1)
                 {
                     // This throws when AssignedToRoomType has no product type mapping, for example
                     // a room left unassigned in the scan.
@@ -654,7 +654,7 @@ namespace Norvedex.Pms.Business
                         Plan.Amount.DiscountType = DiscountAmount.DiscountsType.Fixed;
                         Plan.Amount.Value = amount;
                     }
-                    Plan.TypeOfDiscount = (String.IsNullOrEmpty(Plan.Code) ? ProductBaseType.AutoDiscount : ProductBaseType.OrdinaryDiscount);
+                    Plan.TypeOfDiscount = (String.IsNullOrEmpty(Plan.Code) ? ProductBaseType.AutoDiscount : ProductBaseType.Coupon);
 
                     if (Plan.TypeOfDiscount == ProductBaseType.AutoDiscount)
                     {
@@ -672,7 +672,7 @@ namespace Norvedex.Pms.Business
                     }
                     else
                     {
-                        Plan.SalesTarget = (bAvailableOnline ? SalesRestrictions.OnlineRequiresCode : SalesRestrictions.Staff);
+                        Plan.SalesTarget = (bAvailableOnline ? SalesRestrictions.Online : SalesRestrictions.PMS);
                     }
 
                     Plan.Save();
@@ -954,7 +954,7 @@ namespace Norvedex.Pms.Business
 
                 MetaAttribute.SetOrCreate(_token, MetaCategory.PropertySettings, "Description", label);
                 string countryname = (row["Country"] as string); ;
-                Country countryInfo = Countries.FindCountryByName(countryname);
+                Country countryInfo = FindCountryByName(countryname);
                 // The country lookup is expected to return an object with an empty name when
                 // nothing matches, rather than null.
                 if (string.IsNullOrEmpty(countryInfo.Name))
@@ -963,10 +963,10 @@ namespace Norvedex.Pms.Business
                 }
                 Company.AddressCountry = countryInfo.Name;
                 string statename = (row["State"] as string); ;
-                State stateInfo = Countries.FindStateByAbbreviation(countryInfo.Name, statename);
+                Geopoli.State stateInfo = FindStateByAbbreviation(countryInfo.Name, statename);
                 if (stateInfo == null)
                 {
-                    stateInfo = Countries.FindStateByName(countryInfo.Name, statename);
+                    stateInfo = FindStateByName(countryInfo.Name, statename);
                 }
                 Company.AddressState = (stateInfo != null ? stateInfo.Name : statename);
                 string amenities = (row["Amenities"] as string);
@@ -1477,7 +1477,7 @@ namespace Norvedex.Pms.Business
             if (!string.IsNullOrEmpty(country))
             {
                 country = country.Trim();
-                var newCountry = Norvedex.Common.Geopoli.Countries.FindCountryByName(country);
+                var newCountry = Norvedex.Common.Geopoli.FindCountryByName(country);
                 if (string.IsNullOrEmpty(newCountry.Name))
                 {
                     newCountry = Norvedex.Common.Geopoli.Countries["USA"];
@@ -1487,10 +1487,10 @@ namespace Norvedex.Pms.Business
                 if (!string.IsNullOrEmpty(state))
                 {
                     state = state.Trim();
-                    var newState = Norvedex.Common.Geopoli.Countries.FindStateByAbbreviation(newCountry.Name, state);
+                    var newState = Norvedex.Common.Geopoli.FindStateByAbbreviation(newCountry.Name, state);
                     if (newState == null)
                     {
-                        newState = Norvedex.Common.Geopoli.Countries.FindStateByName(newCountry.Name, state);
+                        newState = Norvedex.Common.Geopoli.FindStateByName(newCountry.Name, state);
                     }
                     guest.AddressState = (newState != null ? newState.Name : state);
 

@@ -4,7 +4,7 @@ using System.Data;
 using System.Globalization;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Pms.BusinessLogic.Repositories;
+using CreditCard = Norvedex.Common.CreditCard;
 
 namespace Norvedex.Pms.Business
 {

@@ -463,15 +463,15 @@ namespace Norvedex.Pms.Business
                                     continue;
 
                                 case RestoreStatus.Success:
-                                    _progress.SetStatus(ProgressReport.Status.Success);
-                                    _secondaryProgress.SetStatus(ProgressReport.Status.Success);
+                                    _progress.SetStatus(ProgressReport.Status.Succeeded);
+                                    _secondaryProgress.SetStatus(ProgressReport.Status.Succeeded);
                                     Log.Info("Restore job successfully finished!");
                                     CompleteTask();
                                     return;
 
                                 case RestoreStatus.FailureAccountID:
-                                    _progress.SetStatus(ProgressReport.Status.Failure);
-                                    _secondaryProgress.SetStatus(ProgressReport.Status.Failure);
+                                    _progress.SetStatus(ProgressReport.Status.Failed);
+                                    _secondaryProgress.SetStatus(ProgressReport.Status.Failed);
                                     _progress.message = "Restore from MelleRix server failed because the activation key appears to be invalid.  Are you sure property is sychronized at portal?";
                                     _secondaryProgress.message = "";
                                     CompleteTask();
@@ -479,8 +479,8 @@ namespace Norvedex.Pms.Business
                                     return;
 
                                 case RestoreStatus.FailureAuthentication:
-                                    _progress.SetStatus(ProgressReport.Status.Failure);
-                                    _secondaryProgress.SetStatus(ProgressReport.Status.Failure);
+                                    _progress.SetStatus(ProgressReport.Status.Failed);
+                                    _secondaryProgress.SetStatus(ProgressReport.Status.Failed);
                                     _progress.message = "This database cannot be restored right now because of an authentication issue. Please contact support.";
                                     _secondaryProgress.message = "";
                                     Log.WarnFormat("Restore Error: Authentication problem.");
@@ -488,8 +488,8 @@ namespace Norvedex.Pms.Business
                                     return;
 
                                 case RestoreStatus.FailureConnectivity:
-                                    _progress.SetStatus(ProgressReport.Status.Failure);
-                                    _secondaryProgress.SetStatus(ProgressReport.Status.Failure);
+                                    _progress.SetStatus(ProgressReport.Status.Failed);
+                                    _secondaryProgress.SetStatus(ProgressReport.Status.Failed);
                                     _progress.message = "Restore operation failed because of internet connectivity issues.";
                                     _secondaryProgress.message = "";
                                     CompleteTask();
@@ -497,8 +497,8 @@ namespace Norvedex.Pms.Business
                                     return;
 
                                 case RestoreStatus.FailureEmptyPortalDb:
-                                    _progress.SetStatus(ProgressReport.Status.Failure);
-                                    _secondaryProgress.SetStatus(ProgressReport.Status.Failure);
+                                    _progress.SetStatus(ProgressReport.Status.Failed);
+                                    _secondaryProgress.SetStatus(ProgressReport.Status.Failed);
                                     _progress.message = "Restore operation rejected because the MelleRix server does not contain any data for your account.";
                                     _secondaryProgress.message = "";
                                     CompleteTask();
@@ -506,8 +506,8 @@ namespace Norvedex.Pms.Business
                                     return;
 
                                 case RestoreStatus.FailureException:
-                                    _progress.SetStatus(ProgressReport.Status.Failure);
-                                    _secondaryProgress.SetStatus(ProgressReport.Status.Failure);
+                                    _progress.SetStatus(ProgressReport.Status.Failed);
+                                    _secondaryProgress.SetStatus(ProgressReport.Status.Failed);
                                     _progress.message = "An unexpected exception occurred during database restore. Please contact support.";
                                     _secondaryProgress.message = "";
                                     CompleteTask();
@@ -515,8 +515,8 @@ namespace Norvedex.Pms.Business
                                     return;
 
                                 case RestoreStatus.FailureInstanceID:
-                                    _progress.SetStatus(ProgressReport.Status.Failure);
-                                    _secondaryProgress.SetStatus(ProgressReport.Status.Failure);
+                                    _progress.SetStatus(ProgressReport.Status.Failed);
+                                    _secondaryProgress.SetStatus(ProgressReport.Status.Failed);
                                     _progress.message = "Restore operation failed because of an issue with instance ID validation. Please contact support.";
                                     _secondaryProgress.message = "";
                                     CompleteTask();
@@ -529,9 +529,9 @@ namespace Norvedex.Pms.Business
                     {
                         Log.Error("Exception caught in BeginRestoreBackupFromPortal: ", ex);
                         _progress.Exception = ex;
-                        _progress.SetStatus(ProgressReport.Status.Failure);
+                        _progress.SetStatus(ProgressReport.Status.Failed);
                         _secondaryProgress.message = "";
-                        _secondaryProgress.SetStatus(ProgressReport.Status.Failure);
+                        _secondaryProgress.SetStatus(ProgressReport.Status.Failed);
                     }
                 });
         }
@@ -564,7 +564,7 @@ namespace Norvedex.Pms.Business
             {
                 Log.Error("Exception caught in ActivateComputer: ", ex);
                 _progress.Exception = ex;
-                _progress.SetStatus(ProgressReport.Status.Failure);
+                _progress.SetStatus(ProgressReport.Status.Failed);
             }
         }
 
@@ -598,7 +598,7 @@ namespace Norvedex.Pms.Business
                         {
                             case MovementTicketJobStatus.Failure:
                             case MovementTicketJobStatus.Error:
-                                _progress.SetStatus(ProgressReport.Status.Failure);
+                                _progress.SetStatus(ProgressReport.Status.Failed);
                                 return false;
 
                             case MovementTicketJobStatus.Success:
@@ -613,7 +613,7 @@ namespace Norvedex.Pms.Business
             {
                 Log.Error("Exception caught in AcceptMovementTicket: ", ex);
                 _progress.Exception = ex;
-                _progress.SetStatus(ProgressReport.Status.Failure);
+                _progress.SetStatus(ProgressReport.Status.Failed);
                 return false;
             }
         }
@@ -662,7 +662,7 @@ namespace Norvedex.Pms.Business
             {
                 Log.Error("Exception caught in ValidateMovementTicket: ", ex);
                 _progress.Exception = ex;
-                _progress.SetStatus(ProgressReport.Status.Failure);
+                _progress.SetStatus(ProgressReport.Status.Failed);
                 return false;
             }
         }
@@ -708,7 +708,7 @@ namespace Norvedex.Pms.Business
             {
                 Log.Error("Exception caught in ValidateMovementTicket2: ", ex);
                 _progress.Exception = ex;
-                _progress.SetStatus(ProgressReport.Status.Failure);
+                _progress.SetStatus(ProgressReport.Status.Failed);
                 return false;
             }
         }
@@ -751,7 +751,7 @@ namespace Norvedex.Pms.Business
             {
                 Log.Error("Exception caught in ValidateComputer: ", ex);
                 _progress.Exception = ex;
-                _progress.SetStatus(ProgressReport.Status.Failure);
+                _progress.SetStatus(ProgressReport.Status.Failed);
                 return false;
             }
         }
@@ -791,7 +791,7 @@ namespace Norvedex.Pms.Business
             {
                 Log.Error("Exception caught in GetMovementTicket: ", ex);
                 _progress.Exception = ex;
-                _progress.SetStatus(ProgressReport.Status.Failure);
+                _progress.SetStatus(ProgressReport.Status.Failed);
             }
         }
 
@@ -844,7 +844,7 @@ namespace Norvedex.Pms.Business
             {
                 Log.Error("Exception caught in SetMovementTicket: ", ex);
                 _progress.Exception = ex;
-                _progress.SetStatus(ProgressReport.Status.Failure);
+                _progress.SetStatus(ProgressReport.Status.Failed);
             }
         }
 
@@ -880,7 +880,7 @@ namespace Norvedex.Pms.Business
             {
                 Log.Error("Exception caught in GetLastPortalUpdateId: ", ex);
                 _progress.Exception = ex;
-                _progress.SetStatus(ProgressReport.Status.Failure);
+                _progress.SetStatus(ProgressReport.Status.Failed);
             }
 
 
@@ -932,7 +932,7 @@ namespace Norvedex.Pms.Business
                             serverStream = new ServerStream(serverStreamConnection);
 
                         DbHelper.RestoreDatabase(serverStream, state, activationKey);
-                        _progress.SetStatus(ProgressReport.Status.Success);
+                        _progress.SetStatus(ProgressReport.Status.Succeeded);
                         CompleteTask();
                         Log.Info("BeginRestoreBackupFromFile - successful finish.");
                     }
@@ -940,7 +940,7 @@ namespace Norvedex.Pms.Business
                     {
                         Log.Error(String.Format("{0} caught in InitProcess", ex.GetType().Name), ex);
                         _progress.Exception = ex;
-                        _progress.SetStatus(ProgressReport.Status.Failure);
+                        _progress.SetStatus(ProgressReport.Status.Failed);
                     }
                 });
             }
@@ -1030,7 +1030,7 @@ namespace Norvedex.Pms.Business
                         ClientBusinessProcess.ResetServerSession();
                         _nestedProgress.EndSection();
 
-                        _progress.SetStatus(ProgressReport.Status.Success);
+                        _progress.SetStatus(ProgressReport.Status.Succeeded);
                         _nestedProgress.End();
                         Log.Info("DbHelper.InitializeDatabase timing report:");
                         Log.Info(_nestedProgress.GenerateTimingReport());
@@ -1039,7 +1039,7 @@ namespace Norvedex.Pms.Business
                     {
                         Log.Error(String.Format("{0} cause BeginInitialize() to fail", ex.GetType().Name), ex);
                         _progress.Exception = ex;
-                        _progress.SetStatus(ProgressReport.Status.Failure);
+                        _progress.SetStatus(ProgressReport.Status.Failed);
                     }
                 });
             }
@@ -1082,7 +1082,7 @@ namespace Norvedex.Pms.Business
                 // the failure status below is written only after the thread has stopped touching
                 // the progress reports.
                 _workThread.Join();
-                _progress.SetStatus(ProgressReport.Status.Failure);
+                _progress.SetStatus(ProgressReport.Status.Failed);
                 _progress.failureMessage = "Aborted";
             }
         }

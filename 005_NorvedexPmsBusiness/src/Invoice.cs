@@ -223,7 +223,7 @@ namespace Norvedex.Pms.Business
 						{
 							// Each date is counted once, so two rooms on the same night count as 1
 							// night.
-							if (lineitem.Type==LineItem.LineItemType.Lodging && !dates.Contains(lineitem.Date))
+							if (lineitem.Type==LineItem.LineItemType.Room && !dates.Contains(lineitem.Date))
 								dates.Add(lineitem.Date);
 						}
 					}
@@ -250,7 +250,7 @@ namespace Norvedex.Pms.Business
                         foreach (LineItem lineitem in container.LineItems)
                         {
                             // Every lodging item counts, so two rooms for three nights give 6.
-                            if (lineitem.Type == LineItem.LineItemType.Lodging)
+                            if (lineitem.Type == LineItem.LineItemType.Room)
                                 numnights++;
                         }
                     }
@@ -284,7 +284,7 @@ namespace Norvedex.Pms.Business
 					{
 						foreach (LineItem lineitem in container.LineItems)
 						{
-							if (lineitem.Type == LineItem.LineItemType.Lodging)
+							if (lineitem.Type == LineItem.LineItemType.Room)
 							{
 								// Rooms are told apart by product ID, so a room used on several
 								// nights counts once.
@@ -862,7 +862,7 @@ namespace Norvedex.Pms.Business
 						{
 							foreach (Transaction transaction in transactions)
 							{
-								if (transaction.PaymentAccount != null && transaction.PaymentAccount._type == PaymentAccountBase.PaymentAccountType.CreditCardAccount)
+								if (transaction.PaymentAccount != null && transaction.PaymentAccount._type == PaymentAccountBase.PaymentAccountType.CreditCard)
 								{
 									this._firstPaymentCardID = transaction.PaymentAccount.ID;
 									break;
@@ -1107,7 +1107,7 @@ namespace Norvedex.Pms.Business
 				foreach (Container container in Containers)
 				{
 					foreach (LineItem lineItem in container.LineItems)
-						if ((lineItem.Type == LineItem.LineItemType.Lodging) && lineItem.Status != LineItem.LineItemStatus.Cancelled)
+						if ((lineItem.Type == LineItem.LineItemType.Room) && lineItem.Status != LineItem.LineItemStatus.Cancelled)
 							total += lineItem.Amount;
 				}
 				return total;
@@ -1126,7 +1126,7 @@ namespace Norvedex.Pms.Business
 				{
 					foreach (LineItem lineItem in container.LineItems)
 						//only look for positive ids, generation is >= 0, negatives is something entered by the user.
-						if ((lineItem.Type == LineItem.LineItemType.Lodging) && lineItem.Status != LineItem.LineItemStatus.Cancelled && lineItem.ID>=0)
+						if ((lineItem.Type == LineItem.LineItemType.Room) && lineItem.Status != LineItem.LineItemStatus.Cancelled && lineItem.ID>=0)
 							total += lineItem.Amount;
 				}
 				return total;
@@ -1196,7 +1196,7 @@ namespace Norvedex.Pms.Business
 				foreach (Container container in Containers)
 				{
 					foreach (LineItem lineItem in container.LineItems)
-						if ((lineItem.Type == LineItem.LineItemType.Lodging) && lineItem.Status != LineItem.LineItemStatus.Cancelled)
+						if ((lineItem.Type == LineItem.LineItemType.Room) && lineItem.Status != LineItem.LineItemStatus.Cancelled)
 							total += lineItem.Total;
 				}
 				return total;
@@ -1217,7 +1217,7 @@ namespace Norvedex.Pms.Business
 				{
 					foreach (LineItem lineItem in container.LineItems)
 						//only look for positive ids, generation is >= 0, negatives is something entered by the user.
-						if ((lineItem.Type == LineItem.LineItemType.Lodging) && lineItem.Status != LineItem.LineItemStatus.Cancelled && lineItem.ID>=0)
+						if ((lineItem.Type == LineItem.LineItemType.Room) && lineItem.Status != LineItem.LineItemStatus.Cancelled && lineItem.ID>=0)
 							total += lineItem.Total;
 				}
 				return total;
@@ -1696,7 +1696,7 @@ namespace Norvedex.Pms.Business
             {
                 foreach (LineItem lineItem in container.LineItems)
                 {
-                    if (lineItem.Type == LineItem.LineItemType.Lodging)
+                    if (lineItem.Type == LineItem.LineItemType.Room)
                     {
                         DateTime date = lineItem.Date;
                         string name = lineItem.Name;
@@ -1759,7 +1759,7 @@ namespace Norvedex.Pms.Business
 				foreach (LineItem lineItem in container.LineItems)
 				{
 					// Each room name is listed once, and only when the room record can be loaded.
-					if (lineItem.Type == LineItem.LineItemType.Lodging && !(names.Contains(lineItem.Name)))
+					if (lineItem.Type == LineItem.LineItemType.Room && !(names.Contains(lineItem.Name)))
 					{
 						if (lineItem.ProductID != null)
 						{
@@ -1783,7 +1783,7 @@ namespace Norvedex.Pms.Business
 			{
 				foreach (LineItem lineItem in container.LineItems)
 				{
-					if (lineItem.Type == LineItem.LineItemType.Lodging)
+					if (lineItem.Type == LineItem.LineItemType.Room)
 						ret.Add(lineItem.ID);
 				}
 			}
@@ -2078,7 +2078,7 @@ namespace Norvedex.Pms.Business
 					actualExtraChild);
 
 				// adjust for rate adjustment
-				ContainerBase.RateAdjustmentType adjType = container.RateAdjustment;
+				RateAdjustmentType adjType = container.RateAdjustment;
 				decimal adjValue = container.RateAdjustmentValue;
 				// The adjustment is applied after the extra-person surcharge, so percentage
 				// adjustments also scale the surcharge.
@@ -2170,7 +2170,7 @@ namespace Norvedex.Pms.Business
 			foreach (LineItem lineItem in container.LineItems)
 			{
 				//Save the line item for later regeneration
-				if (lineItem.Type != LineItem.LineItemType.Lodging || lineItem.Type != LineItem.LineItemType.OutOfService)
+				if (lineItem.Type != LineItem.LineItemType.Room || lineItem.Type != LineItem.LineItemType.OutOfService)
 				{
 					//If its rate is not null it is a lodging package item.
 					//Otherwise we create a lineitem lite which is similar in structure
@@ -2200,7 +2200,7 @@ namespace Norvedex.Pms.Business
 				}
 
 				//Get the productid of the room which just got deleted.
-				if (roomidTo == null && lineItem.Type == LineItem.LineItemType.Lodging)
+				if (roomidTo == null && lineItem.Type == LineItem.LineItemType.Room)
 					roomidTo = lineItem.ProductID.Value;
 				lineItem.Status = LineItem.LineItemStatus.Deleted;
 			}
@@ -2276,7 +2276,7 @@ namespace Norvedex.Pms.Business
 
 			foreach (LineItem lineItem in LineItems)
 			{
-				if (lineItem.Type == LineItem.LineItemType.Lodging && lineItem.Date < minDate)
+				if (lineItem.Type == LineItem.LineItemType.Room && lineItem.Date < minDate)
 					minDate = lineItem.Date;
 			}
 			
@@ -2297,7 +2297,7 @@ namespace Norvedex.Pms.Business
 
 			foreach (LineItem lineItem in LineItems)
 			{
-				if (lineItem.Type == LineItem.LineItemType.Lodging && lineItem.Date > maxDate)
+				if (lineItem.Type == LineItem.LineItemType.Room && lineItem.Date > maxDate)
 					maxDate = lineItem.Date;
 			}
 			
@@ -2566,7 +2566,7 @@ namespace Norvedex.Pms.Business
 			//Create the job.
 			Norvedex.Pms.Business.Job job = Norvedex.Pms.Business.Job.New(this.StateToken);
             job.Name = Norvedex.Pms.Business.Job.PortalJobs.SendReviewReminder.ToString();
-            job.Type = ImmediateJobs.Job.JobType.PortalOnly;
+            job.Type = Job.JobType.PortalOnly;
 			
 			//execute 3 days after checkout
             job.ExecuteDate = ((DateTime)this.CheckOutDate).AddDays(3) + DateTime.Now.TimeOfDay;
@@ -2714,7 +2714,7 @@ namespace Norvedex.Pms.Business
             
             foreach (Transaction trans in this.TransactionManager.Transactions)
             {
-                if (trans.Event == Transaction.TransactionEvent.Commit && trans.Status == Transaction.TransactionStatus.Valid && trans.InsertDate <= toDatePlusOne)
+                if (trans.Event == Transaction.TransactionEvent.Commit && trans.Status == Transaction.TransactionStatus.Success && trans.InsertDate <= toDatePlusOne)
                 { 
                     if (fromDate != null && trans.InsertDate < fromDate.Value.Date) 
                         continue;

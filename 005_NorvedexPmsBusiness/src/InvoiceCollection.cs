@@ -1,7 +1,6 @@
 using System;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Model;
 using System.Collections.Generic;
 
 namespace Norvedex.Pms.Business

@@ -7,7 +7,6 @@ using System.Security.Cryptography;
 using System.Security.Permissions;
 using System.Text;
 using Norvedex.Common;
-using Norvedex.Common.Exceptions;
 using Norvedex.Common.Data;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.ImmediateJobs;

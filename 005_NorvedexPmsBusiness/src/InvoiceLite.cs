@@ -207,7 +207,7 @@ namespace Norvedex.Pms.Business
 					// Only extra and unspecified lines are taxed here; room lines keep their
 					// existing tax amounts.
 					if (li.Type == LineItem.LineItemType.Extra ||
-					    li.Type == LineItem.LineItemType.Unspecified)
+					    li.Type == LineItem.LineItemType.Room)
 					{
 						if (li.TaxBreakdown != null)
 						{

@@ -76,7 +76,7 @@ namespace Norvedex.Pms.Business
 			DefineReportField(Field.Sales.ReservationSource, Invoice.Source);
 			// A set BookedOn category wins over the free-text TakenBy value; TakenBy shows only
 			// when BookedOn is none.
-			string resTakenBy = (Invoice.BookedOn != BookedOnCategory.none) ? ((Enum)Invoice.BookedOn).GetValue() : Invoice.TakenBy;
+			string resTakenBy = (Invoice.BookedOn != ReservationBookedOn.PMS) ? ((Enum)Invoice.BookedOn).GetValue() : Invoice.TakenBy;
 			DefineReportField(Field.Sales.ResTakenBy, resTakenBy);
 			DefineReportField(Field.Sales.LodgingPackages, GetLodgingPachagesInfo(Invoice));
 
@@ -100,7 +100,7 @@ namespace Norvedex.Pms.Business
 				{
 					// Only sale item charges count as nights for the deposit; extras, taxes and
 					// other lines are skipped.
-					if (lineItem.Type != LineItem.LineItemType.SaleItemCharge)
+					if (lineItem.Type != LineItem.LineItemType.Room)
 						continue;
 					roomCount++;
 					// Deposit totals include tax, lodging totals exclude it; e.g. two nights of
@@ -132,7 +132,7 @@ namespace Norvedex.Pms.Business
 
 
 				// Get a count for the number of lodging packages
-				if (container.Type == ContainerType.Room &&
+				if (container.Type == Container.ContainerType.Package &&
 					!container.IsLodgingPackage)
 				{
 					if (lodgingPackages.ContainsKey(container.Name))
@@ -271,7 +271,7 @@ namespace Norvedex.Pms.Business
 		{
 			if (discount != null)
 			{
-				if (discount.Amount.DiscountType == DiscountAmount.DiscountsType.Cash ||
+				if (discount.Amount.DiscountType == DiscountAmount.DiscountsType.Fixed ||
 					discount.Amount.DiscountType == DiscountAmount.DiscountsType.Percent ||
 					discount.Amount.DiscountType == DiscountAmount.DiscountsType.FreeNights)
 				{
@@ -307,7 +307,7 @@ namespace Norvedex.Pms.Business
 			StringBuilder lodgingPacks = new StringBuilder();
 			foreach (Container container in invoice.Containers)
 			{
-				if (container.Type == ContainerType.Room && container.IsLodgingPackage)
+				if (container.Type == Container.ContainerType.Package && container.IsLodgingPackage)
 				{
 					if (lodgingPacks.Length > 0)
 						lodgingPacks.Append(", ");
@@ -325,7 +325,7 @@ namespace Norvedex.Pms.Business
 			Dictionary<string, int> packs = new Dictionary<string, int>();
 			foreach (Container container in invoice.Containers)
 			{
-				if (container.Type == ContainerType.Room && !container.IsLodgingPackage)
+				if (container.Type == Container.ContainerType.Package && !container.IsLodgingPackage)
 				{
 					if (packs.ContainsKey(container.Name))
 						packs[container.Name]++;
@@ -379,7 +379,7 @@ namespace Norvedex.Pms.Business
 			foreach (Container container in invoice.Containers)
 			{
 				// Get a count for the number of purchased extras
-				if (container.Type != ContainerType.Room && !container.IsLodgingPackage
+				if (container.Type != Container.ContainerType.Package && !container.IsLodgingPackage
 					&& (container.Status != LineItem.LineItemStatus.Deleted 
                     && container.Status != LineItem.LineItemStatus.Cancelled))
 				{

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Model = Norvedex.Pms.DataAccess.DataSets;
+using Model = Norvedex.Pms.Business.Model;
 
 namespace Norvedex.Pms.Business
 {
@@ -62,11 +62,11 @@ namespace Norvedex.Pms.Business
             SynchEvdaRiaBankData
         }
 
-        public enum JobType { PmsOnly, PortalOnly }
+        public enum JobType { PmsOnly, PortalOnly, Once }
 
-        public enum JobStatus { Scheduled, Deleted, Completed, Failed, Executing }
+        public enum JobStatus { Scheduled, Deleted, Completed, Failed, Executing, Disabled, Interrupted, Ready, Rescheduled, Waiting }
 
-        public enum JobExecutionResult { Success, Failure, RetryLater, JobFilesOutdated, RestartJobsAppDomain }
+        public enum JobExecutionResult { Success, Failure, RetryLater, JobFilesOutdated, RestartJobsAppDomain, NeedAccountResubmission }
 
         #endregion Enums
 

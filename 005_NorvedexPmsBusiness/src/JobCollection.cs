@@ -5,7 +5,7 @@ using Norvedex.Common;
 using Norvedex.Common.Data;
 
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 
 using Norvedex.Pms.Business.Resources;
 

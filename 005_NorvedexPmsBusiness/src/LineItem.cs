@@ -10,8 +10,7 @@ using Norvedex.Pms.ImmediateJobs;
 
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.Security;
-using Model;
+using static Norvedex.Pms.Business.Model;
 
 namespace Norvedex.Pms.Business
 {	

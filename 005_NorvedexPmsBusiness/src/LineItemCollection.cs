@@ -1,8 +1,8 @@
 using System;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Model;
-using LineItemsDataTable = Model.LineItemsDataTable;
+using static Norvedex.Pms.Business.Model;
+using LineItemsDataTable = Norvedex.Pms.Business.Model.LineItemsDataTable;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -203,7 +203,7 @@ namespace Norvedex.Pms.Business
 					{
 						Extra extra = _cache.GetExtra(pel.ProductId);
 
-						if (pel.ChargedTo == GuestsToCharge.NotApplicable)
+						if (pel.ChargedTo == GuestsToCharge.Unspecified)
 						{
 							lineItems.Add(GenerateLodgingPackageExtra(day, extra, pel, 1, null, roomRateType.ID));
 						}

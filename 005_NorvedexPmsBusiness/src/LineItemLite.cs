@@ -284,7 +284,7 @@ namespace Norvedex.Pms.Business
             {
                 cl = new ContainerLite(Container.ContainerType.Extra);
             }
-            else if (Type == LineItem.LineItemType.Lodging)
+            else if (Type == LineItem.LineItemType.Room)
             {
                 cl = new ContainerLite(Container.ContainerType.Lodging);
             }

@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using Norvedex.Common;
 using Norvedex.Common.Data;
 
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 
 namespace Norvedex.Pms.Business
 {

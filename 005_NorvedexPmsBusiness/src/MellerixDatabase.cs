@@ -300,7 +300,7 @@ UnitRateNames = _mdbDecoder.ReadTable("UnitRateName");
 
 						// Done is reached only when every step above returns; any exception goes
 						// to the handler below instead.
-						progressReport.SetStatus(ProgressReport.Status.Done);
+						progressReport.SetStatus(ProgressReport.Status.Succeeded);
 				}
 				catch (Exception exc)
 				{

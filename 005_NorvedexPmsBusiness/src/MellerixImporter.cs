@@ -106,7 +106,7 @@ namespace Norvedex.Pms.Business
             // run first.
             _progressReport.AddRecord("Importing Amenity Definitions", 9);
             ImportFlatEnums(
-                an, _amenityAssignments, _amenitiesIntToDouble, db.Settings.Rows[0],
+                Amenities, _amenityAssignments, _amenitiesIntToDouble, db.Settings.Rows[0],
                 EnumeratorType.AmenityType, "UnitAmenities{0}", 1, 9);
 
 
@@ -517,7 +517,7 @@ namespace Norvedex.Pms.Business
                     // With several room classes, the room type comes from the scan's assignment.
                     // In the one-class scenario, each room instead gets its own product type after
                     // saving, because that step needs r.ID.
-                    if (_initProcess.Scenario != InitProcess.Scenarios.OneRateOneRoomClass)
+                    if (_initProcess.Scenario != 1)
                     {
                         ProductType pt = _ptLookup[scanInfo.Rooms[oldId].AssignedToRoomType];
                         r.AssignProductType(pt, _initProcess.RoomManagementType == ManagementType.ByRoomType, _initProcess.RateManagementType == ManagementType.ByRoomType);
@@ -539,7 +539,7 @@ namespace Norvedex.Pms.Business
                     _roomIntToDouble[oldId] = r.ID;
                     _rooms.Add(r);
 
-                    if(_initProcess.Scenario == InitProcess.Scenarios.OneRateOneRoomClass)
+                    if(_initProcess.Scenario == 1)
                     {
                         ProductType pt = ProductType.Get(r.ID);
                         SetupProductType(pt, r.Name, capacity);

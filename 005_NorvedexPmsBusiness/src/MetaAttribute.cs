@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Norvedex.Common.Data;
 using Norvedex.Common.Xml;
-using Norvedex.Common.Serialization;
 using System.Diagnostics;
 using Norvedex.Common;
 using System.Xml;

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Collections.Generic;
 using System.Xml.Schema;
-using Model;
 using System.Data;
 using System.Text;
 using Norvedex.Common;

@@ -305,7 +305,7 @@ namespace Norvedex.Pms.Business {
                     occJoined = Array.Exists(fieldNames, (string check) => { return check.ToLower().Contains("occasion"); });
                     if (occJoined)
                     {
-                        queryBuilder.AddJoin(FilteredQueryBuilder.JoinType.Left, "MetaAttributes", "Occasions", queryBuilder.GetField("Users.ID"), "RecordID");
+                        queryBuilder.AddJoin(FilteredQueryBuilder.JoinType.Left, "MetaAttributes", "Occasions", queryBuilder.GetField("Users.ID"), "RecordID", null);
                     }
                 }
             }

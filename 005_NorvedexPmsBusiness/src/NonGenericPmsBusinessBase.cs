@@ -1,12 +1,11 @@
 using System;
 using System.Globalization;
 using Norvedex.Common.Data;
-using Norvedex.Common.I18n;
 
 namespace Norvedex.Pms.Business
 {
     [Serializable]
-    public abstract class NonGenericPmsBusinessBase : Norvedex.Common.BusinessBase
+    public abstract class NonGenericPmsBusinessBase : Norvedex.Common.BusinessBase, IPmsBusinessBase
     {
         #region protected variables     *****************************************************************************
 

@@ -4,8 +4,6 @@ using System.Text;
 using Norvedex.Common;
 using Norvedex.Common.Data;
 using Norvedex.Common.Reporting;
-using Norvedex.Common.DynamicSql;
-using Norvedex.Pms.BusinessDb;
 
 namespace Norvedex.Pms.Business
 {

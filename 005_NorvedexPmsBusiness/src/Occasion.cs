@@ -1,7 +1,6 @@
 using System;
 using Norvedex.Common;
-using Norvedex.Pms.Model;
-using MetaAttributesRow = Norvedex.Pms.Model.MetaAttributesRow;
+using MetaAttributesRow = Norvedex.Pms.Business.Model.MetaAttributesRow;
 
 // Generated with GenerateCode.aspx.  
 // Modify only code between "// Lines below this MUST NOT be removed or changed."

@@ -4,7 +4,7 @@ using System.Text;
 
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 
 namespace Norvedex.Pms.Business
 {
@@ -20,7 +20,7 @@ namespace Norvedex.Pms.Business
         /// </summary>
         public Occasion AddNew(StateToken state, double userId)
         {
-            Occasion occ = (Occasion)ClientDataPortal.Create(new CreateCriteriaBase(state, typeof(Occasion)));
+            Occasion occ = (Occasion)ClientDataPortal.Create(new Occasion.CreateCriteriaBase(state, typeof(Occasion)));
             occ.Category = MetaCategory.Occasion.ToString();
             occ.RecordID = userId;
             occ.ForceMarkAsChild();

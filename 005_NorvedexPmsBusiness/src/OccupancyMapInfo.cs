@@ -519,7 +519,7 @@ namespace Norvedex.Pms.Business
 				
 				// A booked or confirmed invoice whose check-in date has already passed, compared
 				// to today's local date, is flagged as a no-show.
-				if (invoiceInfo.Status == Invoice.InvoiceStatus.Booked || invoiceInfo.Status == Invoice.InvoiceStatus.Confirmed) 
+				if (invoiceInfo.Status == Invoice.InvoiceStatus.Pending || invoiceInfo.Status == Invoice.InvoiceStatus.Confirmed) 
 				{
 					if (invoiceInfo.CheckInDate < now) 
 					{

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Text;
 using Norvedex.Common.HtmlParser;
 using Norvedex.Common;
+using HtmlDocument = Norvedex.Common.HtmlParser.HtmlDocument;
 
 namespace Norvedex.Pms.Business
 {

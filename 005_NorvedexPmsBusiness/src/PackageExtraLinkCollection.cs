@@ -1,4 +1,3 @@
-using Norvedex.Pms.Business.Model;
 
 using Norvedex.Common;
 using Norvedex.Common.Data;

@@ -1,4 +1,4 @@
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 
 using Norvedex.Common;
 using Norvedex.Common.Data;

@@ -2,11 +2,9 @@ using System;
 using System.Data;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Pms.Broker;
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 using Norvedex.Pms.Business.Resources;
 using Norvedex.Pms.Business.Settings;
-using Norvedex.Pms.Business.CommonIsland;
 
 namespace Norvedex.Pms.Business
 {

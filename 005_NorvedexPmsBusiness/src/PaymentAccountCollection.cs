@@ -5,7 +5,7 @@ using System.Data;
 using System.Linq;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 using DbParam = global::Norvedex.Common.Data.DbParam;
 
 namespace Norvedex.Pms.Business

@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using Norvedex.Common;
 using Norvedex.Common.Data;
 
-using Norvedex.Pms.Business.Model;
 
 namespace Norvedex.Pms.Business
 {

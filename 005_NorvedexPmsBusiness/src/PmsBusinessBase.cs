@@ -563,6 +563,11 @@ namespace Norvedex.Pms.Business {
 		#endregion
 
 
+		/// <summary>
+		/// Set by an entity whose plain Save() must write no EntityHistory row.
+		/// </summary>
+		protected bool _suppressEntityHistory;
+
 		public override BusinessBase Save() {
 			// Entity history is written unless it has been suppressed, and cascades are not
 			// skipped.

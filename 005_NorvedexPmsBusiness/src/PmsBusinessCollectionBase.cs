@@ -4,7 +4,6 @@ using Norvedex.Common;
 using System.Collections;
 using System.Collections.Generic;
 using Norvedex.Common.Data;
-using Norvedex.Common.Entities;
 
 namespace Norvedex.Pms.Business
 {

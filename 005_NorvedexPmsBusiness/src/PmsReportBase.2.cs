@@ -5,11 +5,8 @@ using System.Linq;
 using System.Reflection;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.IO;
 using Norvedex.Common.Reporting;
 using Norvedex.Pms.Business.Resources;
-using Norvedex.Pms.Business.Template2004;
-using Norvedex.Common.Reports;
 
 namespace Norvedex.Pms.Business
 {
@@ -58,8 +55,8 @@ namespace Norvedex.Pms.Business
         /// </summary>
         private void DefineFields() {
             DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Summary_Summary));
-            DefineField(FieldType.Single_String, PopulationType.Report, Field.Template.RangeEnd);
-            DefineField(FieldType.Single_String, PopulationType.Report, DateRangeDescriptor);
+            DefineField(FieldType.Report, PopulationType.Computed, Field.Template.RangeEnd);
+            DefineField(FieldType.Report, PopulationType.Computed, DateRangeDescriptor);
         }
 
         public override void SetReportLoggingInformation() {
@@ -234,7 +231,7 @@ namespace Norvedex.Pms.Business
         /// Defines fields available to the report designer
         /// </summary>
         private void DefineFields() {
-            DefineFields(FieldType.Single_Int32, PopulationType.Date, Field.RoomNightsPossible, Field.RoomNightsOccupied, Field.AverageRateTotal, Field.RoomNightsOutofService);
+            DefineFields(FieldType.Report, PopulationType.Selected, Field.RoomNightsPossible, Field.RoomNightsOccupied, Field.AverageRateTotal, Field.RoomNightsOutofService);
             DefineReportField(Field.OccPercentTotal, "");
         }
 
@@ -282,7 +279,7 @@ namespace Norvedex.Pms.Business
         #region Construction
         public SummaryReportSales(State state, DatePair[] dates)
             : base(state, dates, 3) {
-            DefineFields(FieldType.Single_Decimal, PopulationType.Date, Field.ValueRoomSales, Field.ValueLodgingPackages, Field.ValueAddOnPackages, Field.ValueExtras);
+            DefineFields(FieldType.Report, PopulationType.Selected, Field.ValueRoomSales, Field.ValueLodgingPackages, Field.ValueAddOnPackages, Field.ValueExtras);
             DefineReportField(Field.TotalSales, "");
         }
 

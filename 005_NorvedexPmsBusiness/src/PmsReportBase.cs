@@ -6,7 +6,6 @@ using System.Xml;
 using Norvedex.Common;
 using Norvedex.Common.Reporting;
 using Norvedex.Common.Xml;
-using Norvedex.Pms.Enum;
 using System.Collections.Generic;
 
 namespace Norvedex.Pms.Business
@@ -468,7 +467,7 @@ namespace Norvedex.Pms.Business
       foreach (Transaction trans in TransactionCollection.Get(invoice.ID, "Invoices"))
       {
         // Only committed transactions with an Okay status count as payments.
-        if (trans.Status == Transaction.TransactionStatus.Okay && trans.Event == Transaction.TransactionEvent.Commit)
+        if (trans.Status == Transaction.TransactionStatus.Success && trans.Event == Transaction.TransactionEvent.Commit)
         {
           CreditCardAccount creditCard = trans.PaymentAccount as CreditCardAccount;
           if (creditCard != null && !dataChronological.ContainsKey(-trans.Amount))
@@ -498,13 +497,13 @@ namespace Norvedex.Pms.Business
 
 			foreach (Container container in invoice.Containers)
 			{
-				if (container.Type == Container.ContainerType.Lodging || container.Type == Container.ContainerType.None)
+				if (container.Type == Container.ContainerType.Lodging || container.Type == Container.ContainerType.Package)
 				{
 					foreach (LineItem lineItem in container.LineItems)
 					{
 						// Line items are grouped by name, so the first item of each name
 						// determines the room shown.
-						if (lineItem.Type == LineItem.LineItemType.Line && roomDescriptions.ContainsKey(lineItem.Name) == false)
+						if (lineItem.Type == LineItem.LineItemType.Room && roomDescriptions.ContainsKey(lineItem.Name) == false)
 						{
                             if (lineItem.ProductID != null)
                             {

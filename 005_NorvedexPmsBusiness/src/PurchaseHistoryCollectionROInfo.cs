@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.DynamicSql;
-using Norvedex.Pms.BusinessDb;
 
 namespace Norvedex.Pms.Business
 {

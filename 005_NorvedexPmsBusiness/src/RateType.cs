@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 using Norvedex.Pms.Business.Resources;
 
 namespace Norvedex.Pms.Business

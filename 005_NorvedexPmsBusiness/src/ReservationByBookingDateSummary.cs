@@ -48,16 +48,16 @@ namespace Norvedex.Pms.Business
         /// </summary>
         private void DefineFields(bool groupByMonth)
         {
-            DefineField(FieldType.Group, PopulationType.Server, Field.GroupHeaderTitle);
+            DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
 
             DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Rez_ByBookingDateSum));
             // The framework's GroupBy value mirrors the constructor flag.
             DefineFrameworkField(Field.Template.GroupBy, groupByMonth ? GroupBy.Month.ToString() : GroupBy.Year.ToString());
 
-            DefineField(FieldType.Begin, PopulationType.Everyone, Field.Template.DateRange);
-            DefineField(FieldType.Begin, PopulationType.Everyone, Field.Template.RangeEnd);
+            DefineField(FieldType.Report, PopulationType.Computed, Field.Template.DateRange);
+            DefineField(FieldType.Report, PopulationType.Computed, Field.Template.RangeEnd);
 
-            DefineFields(FieldType.Detail, PopulationType.Server, new ReportFieldDescriptor[]{Field.AverageRateDetail,
+            DefineFields(FieldType.Details, PopulationType.Selected, new ReportFieldDescriptor[]{Field.AverageRateDetail,
                                                                                                 Field.AverageReservationValue,
                                                                                                 Field.RevenueDate,
                                                                                                 Field.NumNightsBooked,
@@ -83,11 +83,11 @@ namespace Norvedex.Pms.Business
                                                                                                 Field.Sales.SaleRecordDate,
                                                                                                 Field.IsOnlineSale});
 
-            DefineFields(FieldType.Detail, PopulationType.Everyone, new ReportFieldDescriptor[]{ Field.Sales.SaleRecordDayOfWeek,
+            DefineFields(FieldType.Details, PopulationType.Computed, new ReportFieldDescriptor[]{ Field.Sales.SaleRecordDayOfWeek,
                                                                                                  Field.RevenueDate,
                                                                                                  Field.Sales.Tax});
 
-            DefineFields(FieldType.Group, PopulationType.Everyone, new ReportFieldDescriptor[]{ Field.AverageRateSubTotal,
+            DefineFields(FieldType.Group, PopulationType.Computed, new ReportFieldDescriptor[]{ Field.AverageRateSubTotal,
                                                                                                  Field.AverageReservationValueSubTotal,
                                                                                                  Field.Sales.RevenueRoomSubTotal,
                                                                                                  Field.Sales.TaxRoomSubTotal,
@@ -104,7 +104,7 @@ namespace Norvedex.Pms.Business
                                                                                                  Field.RevenueOnLineSubTotal
                                                                                                  });
 
-            DefineFields(FieldType.Report, PopulationType.Everyone, new ReportFieldDescriptor[]{ Field.AverageRateTotal,
+            DefineFields(FieldType.Report, PopulationType.Computed, new ReportFieldDescriptor[]{ Field.AverageRateTotal,
                                                                                                  Field.AverageReservationValueTotal,
                                                                                                  Field.Sales.TotalRoomRevenue,
                                                                                                  Field.Sales.TaxRoomTotal,

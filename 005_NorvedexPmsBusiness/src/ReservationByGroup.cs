@@ -45,12 +45,12 @@ namespace Norvedex.Pms.Business
 			base.DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Rez_Group));
 			base.DefineFrameworkField(Field.Template.GroupBy, grouping.ToString());
 
-			DefineFields(FieldType.Detail, PopulationType.None,
+			DefineFields(FieldType.Details, PopulationType.Selected,
 				Field.Sales.GroupDue
 				);
 			// GroupName is registered as a group header field so it is available when grouping by
 			// name.
-			DefineFields(FieldType.GroupHeader, PopulationType.None,
+			DefineFields(FieldType.Group, PopulationType.Selected,
 				Field.Sales.GroupName);
 		}
 

@@ -4,7 +4,6 @@ using System.Data;
 using System.Reflection;
 using Norvedex.Common;
 using Norvedex.Common.Reporting;
-using Norvedex.Pms.Business.Data;
 using DbParam = Norvedex.Common.Data.DbParam;
 
 namespace Norvedex.Pms.Business
@@ -40,16 +39,16 @@ namespace Norvedex.Pms.Business
         {
             //Add the standard layout field
             this.DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Rez_Forecast));
-            this.DefineField(FieldType.Group, PopulationType.Dynamic, Field.GroupHeaderTitle);
+            this.DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
             this.DefineField(FieldType.Group, PopulationType.Computed, Field.OccPercentTotal);
             this.DefineField(FieldType.Group, PopulationType.Computed, Field.NumNightsAverageTotal);
             // This field depends on _useOutOfService already being set, so the constructors must
             // assign it before calling DefineFields.
             this.DefineFrameworkField(Field.Template.OutOfServiceSetting, this._useOutOfService ? "include" : "not include");
-            this.DefineFields(FieldType.Detail, PopulationType.Dynamic, Field.Date, Field.NumberOfArrivalsSubTotal, Field.NumberOfDeparturesSubTotal, Field.NumberOfStayOversSubTotal,
+            this.DefineFields(FieldType.Details, PopulationType.Selected, Field.Date, Field.NumberOfArrivalsSubTotal, Field.NumberOfDeparturesSubTotal, Field.NumberOfStayOversSubTotal,
                 Field.NumberOfRoomsSubTotal, Field.SubTotalRevenue, Field.SubTotalCost, Field.TaxCollectedSubTotal, Field.DaysInMonth, Field.NumberOfAdultsSubTotal,
                 Field.NumberOfChildrenSubTotal, Field.RoomNightsOutofService);
-            this.DefineFields(FieldType.Detail, PopulationType.Computed, Field.OccPercentSubTotal, Field.NumNightsAverageSubTotal, Field.RoomNightsOutofServiceSubTotal,
+            this.DefineFields(FieldType.Details, PopulationType.Computed, Field.OccPercentSubTotal, Field.NumNightsAverageSubTotal, Field.RoomNightsOutofServiceSubTotal,
                 Field.NumNightsBookedSubTotal, Field.NumberOfGuestsSubTotal, Field.NumberOfReservationsSubTotal);
             this.GroupIntAggregate(Field.NumberOfArrivalsTotal, Field.NumberOfArrivalsSubTotal);
             this.GroupIntAggregate(Field.NumberOfDeparturesTotal, Field.NumberOfDeparturesSubTotal);
@@ -68,7 +67,7 @@ namespace Norvedex.Pms.Business
             this.GroupDecimalAggregate(Field.TotalCost, Field.SubTotalCost);
             this.GroupDecimalAggregate(Field.TaxCollectedTotal, Field.TaxCollectedSubTotal);
             this.GroupIntAggregate(Field.RoomNightsOutofServiceTotal, Field.RoomNightsOutofService);
-            this.DefineField(FieldType.Header, PopulationType.Computed, Field.Template.DateRange);
+            this.DefineField(FieldType.Report, PopulationType.Computed, Field.Template.DateRange);
         }
 
         public override void SetReportLoggingInformation()
@@ -81,9 +80,9 @@ namespace Norvedex.Pms.Business
 
         public override DataTable[] GetData(Object parameter)
         {
+            var reports = new List<DataTable>();
             using (Log.PushContext(LogContext, MethodBase.GetCurrentMethod().Name))
             {
-                var reports = new List<DataTable>();
 
                 // CurrentDataSet picks the range being queried and is advanced once per range. It
                 // is set to -1 once all tables are built.

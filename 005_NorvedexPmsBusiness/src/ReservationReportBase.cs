@@ -6,6 +6,7 @@ using System.Text;
 using Norvedex.Common;
 using Norvedex.Common.Reporting;
 using Norvedex.Common.Data;
+using Name = Norvedex.Common.NameAttribute;
 
 namespace Norvedex.Pms.Business
 {
@@ -60,8 +61,8 @@ namespace Norvedex.Pms.Business
 
 			DefineReportField(Field.Template.SortBy, _sortBy.ToString());
 
-			DefineField(FieldType.Application, PopulationType.GroupAndDetail, Field.GroupHeaderTitle);
-			DefineField(FieldType.Template, PopulationType.Report, Field.Template.DateRange);
+			DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
+			DefineField(FieldType.Report, PopulationType.Computed, Field.Template.DateRange);
 
 			GroupDecimalAggregate(Field.RevenueTotal, Field.Sales.Revenue);
 
@@ -135,7 +136,7 @@ namespace Norvedex.Pms.Business
 		/// </summary>
 		private void DefineComputedFields()
 		{
-			DefineFields(FieldType.Computed, PopulationType.Detail,
+			DefineFields(FieldType.Details, PopulationType.Computed,
 				Field.Sales.AmountDue,
 				Field.Sales.BalanceDueRes,
 				Field.Sales.AmountPastDue,
@@ -164,7 +165,7 @@ namespace Norvedex.Pms.Business
 
 		private void DefineSelectedCustomerFields()
 		{
-			DefineFields(FieldType.Computed, PopulationType.GroupAndDetail,
+			DefineFields(FieldType.Details, PopulationType.Selected,
 				Field.Customer.Prefix,
 				Field.Customer.FirstName,
 				Field.Customer.LastName,
@@ -205,7 +206,7 @@ namespace Norvedex.Pms.Business
 		/// </summary>
 		private void DefineSelectedInvoiceFields()
 		{
-			DefineFields(FieldType.Computed, PopulationType.GroupAndDetail,
+			DefineFields(FieldType.Details, PopulationType.Selected,
 				Field.Sales.RoomsAssigned,
 				Field.Sales.RoomExtensions,
 				Field.Sales.CheckInDate,

@@ -4,7 +4,7 @@ using System.Data;
 using Norvedex.Common;
 using Norvedex.Common.Data;
 using Norvedex.Pms.Business.Resources;
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 
 
 namespace Norvedex.Pms.Business

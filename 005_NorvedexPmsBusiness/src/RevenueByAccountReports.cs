@@ -105,8 +105,8 @@ namespace Norvedex.Pms.Business
 		protected override void DefineRevenueFields()
 		{
 			DefineFrameworkField( Field.Template.Description, TemplateType.Report_Revenue_ByAccount.Name() );
-			DefineFields( FieldType.Field , PopulationType.Detail , Field.RevenueAccountName , Field.RevenueAccountNumber );
-			DefineFields( FieldType.Field , PopulationType.Detail , Field.RevenueDetail , Field.TaxCollectedDetail , Field.CostDetail );
+			DefineFields( FieldType.Details , PopulationType.Selected , Field.RevenueAccountName , Field.RevenueAccountNumber );
+			DefineFields( FieldType.Details , PopulationType.Selected , Field.RevenueDetail , Field.TaxCollectedDetail , Field.CostDetail );
 
 			GroupDecimalAggregate( Field.RevenueSubTotal, Field.RevenueDetail );
 			GroupDecimalAggregate( Field.TaxCollectedSubTotal, Field.TaxCollectedDetail );
@@ -139,8 +139,8 @@ namespace Norvedex.Pms.Business
 		/// </summary>
 		protected override void DefineRevenueFields()
 		{
-			DefineFields( FieldType.Field , PopulationType.Detail , Field.RevenueAccountName , Field.RevenueAccountNumber );
-			DefineFields( FieldType.Field , PopulationType.Detail , Field.RevenueDetail,  Field.CostDetail);
+			DefineFields( FieldType.Details , PopulationType.Selected , Field.RevenueAccountName , Field.RevenueAccountNumber );
+			DefineFields( FieldType.Details , PopulationType.Selected , Field.RevenueDetail,  Field.CostDetail);
 
 			GroupDecimalAggregate( Field.RevenueSubTotal, Field.RevenueDetail );
 			GroupDecimalAggregate( Field.CostSubTotal, Field.CostDetail );
@@ -150,7 +150,7 @@ namespace Norvedex.Pms.Business
 			// The "4" suffix keeps this frame field's column name apart from the standard
 			// DateRange field.
 			_dateRangeDescriptor = new ReportFieldDescriptor( Field.Template.DateRange.DbColumn + "4" );
-			DefineField( FieldType.Frame, PopulationType.Summary, _dateRangeDescriptor  );
+			DefineField( FieldType.Report, PopulationType.Computed, _dateRangeDescriptor  );
 		}
 
 		public RevenueByAccountSummaryReport():base()

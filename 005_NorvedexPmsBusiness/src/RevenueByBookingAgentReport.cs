@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 
+using Norvedex.Common;
 using Norvedex.Common.Data;
 using Norvedex.Common.Reporting;
-using Norvedex.Pms.Reporting;
 
 namespace Norvedex.Pms.Business
 {
@@ -37,7 +37,7 @@ namespace Norvedex.Pms.Business
 
     void DefineFields ()
     {
-      DefineFields ( FieldType.SubTotal, PopulationType.ActualAverage, Field.NumNightsBooked );
+      DefineFields ( FieldType.Details, PopulationType.Selected, Field.NumNightsBooked );
       GroupIntAggregate ( Field.NumNightsBookedSubTotal, Field.NumNightsBooked );
       ReportIntAggregate ( Field.NumNightsBookedTotal, Field.NumNightsBooked );
     }

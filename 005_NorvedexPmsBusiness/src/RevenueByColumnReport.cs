@@ -5,7 +5,6 @@ using Norvedex.Common.Data;
 using Norvedex.Common.Reporting;
 using Norvedex.Common.Xml;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Business.Model;
 
 namespace Norvedex.Pms.Business
 {
@@ -75,8 +74,8 @@ namespace Norvedex.Pms.Business
 			DefineFrameworkField(Field.Template.Description, description);
 			
 			this.DefineFields(
-				FieldType.Grouping,
-				PopulationType.Empty,
+				FieldType.Details,
+				PopulationType.Selected,
 				fields.AttributeName,
 				fields.NumberOfSales,
 				fields.PercentSales,

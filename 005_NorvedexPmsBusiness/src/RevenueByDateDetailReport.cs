@@ -45,7 +45,7 @@ namespace Norvedex.Pms.Business
 		{
             DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Revenue_ByDate));
 
-			DefineFields(FieldType.Detail, PopulationType.Always, Field.RevenueDate, Field.RevenueDetail, Field.TaxCollectedDetail, Field.CostDetail);
+			DefineFields(FieldType.Details, PopulationType.Selected, Field.RevenueDate, Field.RevenueDetail, Field.TaxCollectedDetail, Field.CostDetail);
 			GroupDecimalAggregate(Field.RevenueSubTotal, Field.RevenueDetail);
 			GroupDecimalAggregate(Field.TaxCollectedSubTotal, Field.TaxCollectedDetail);
 			GroupDecimalAggregate(Field.CostSubTotal, Field.CostDetail);

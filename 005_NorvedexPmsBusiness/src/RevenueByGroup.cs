@@ -5,6 +5,7 @@ using System.Data;
 using Norvedex.Common;
 using Norvedex.Common.Xml;
 using Norvedex.Common.Data;
+using Norvedex.Common.Reporting;
 using Norvedex.Pms.Business.Resources;
 using Norvedex.Pms.Business.Expedia;
 
@@ -41,15 +42,15 @@ namespace Norvedex.Pms.Business
         private void DefineFields()
         {
             // The report description comes from the Name attribute of the report type.
-            base.DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(Types.Report_Revenue_ByGroup));
+            base.DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Revenue_ByGroup));
 
             // Rows are grouped by group name and then by guest name within each date heading.
-            base.DefineFields(FieldType.GroupBy, PopulationType.Framework,
+            base.DefineFields(FieldType.Group, PopulationType.Selected,
                 Field.RevenueGroupName, Field.GuestName);
 
             // Revenue, tax and the combined amount are summed for each group and for the whole
             // report; the Cost fields hold revenue plus tax.
-            base.DefineFields(FieldType.GroupAggregate, PopulationType.Framework,
+            base.DefineFields(FieldType.Details, PopulationType.Selected,
                 Field.RevenueDetail, Field.TaxCollectedDetail, Field.CostDetail);
 
             base.GroupDecimalAggregate(Field.RevenueSubTotal, Field.RevenueDetail);

@@ -47,17 +47,17 @@ namespace Norvedex.Pms.Business
     private void DefineFields()
     {
       DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Revenue_ByRoom));
-      DefineFields(FieldType.Detail, PopulationType.User, Field.RevenueDetail, Field.TaxCollectedDetail, Field.CostDetail, Field.RoomNightsOutofService);
+      DefineFields(FieldType.Details, PopulationType.Selected, Field.RevenueDetail, Field.TaxCollectedDetail, Field.CostDetail, Field.RoomNightsOutofService);
       GroupDecimalAggregate(Field.RevenueSubTotal, Field.RevenueDetail);
       GroupDecimalAggregate(Field.TaxCollectedSubTotal, Field.TaxCollectedDetail);
       GroupDecimalAggregate(Field.CostSubTotal, Field.CostDetail);
-      DefineFields(FieldType.Group, PopulationType.User, Field.Room.Name, Field.NumNightsBooked);
+      DefineFields(FieldType.Group, PopulationType.Selected, Field.Room.Name, Field.NumNightsBooked);
 
-      DefineFields(FieldType.Detail, PopulationType.Internal, Field.OccPercentDetail, Field.DaysInMonth);
+      DefineFields(FieldType.Details, PopulationType.Computed, Field.OccPercentDetail, Field.DaysInMonth);
       GroupFloatAggregate(Field.OccPercentSubTotal, Field.OccPercentDetail);
       GroupIntAggregate(Field.NumNightsBookedSubTotal, Field.NumNightsBooked);
 
-      DefineField(FieldType.Group, PopulationType.Internal, Field.DaysInMonthSubTotal);
+      DefineField(FieldType.Group, PopulationType.Computed, Field.DaysInMonthSubTotal);
 
       //report footers
       ReportDecimalAggregate(Field.RevenueTotal, Field.RevenueDetail);
@@ -69,7 +69,7 @@ namespace Norvedex.Pms.Business
       ReportFloatAggregate(Field.OccPercentTotal, Field.OccPercentDetail);
       ReportIntAggregate(Field.NumNightsBookedTotal, Field.NumNightsBooked);
 
-      DefineField(FieldType.Report, PopulationType.Internal, Field.DaysInMonthTotal);
+      DefineField(FieldType.Report, PopulationType.Computed, Field.DaysInMonthTotal);
     }
 
     public override void SetReportLoggingInformation()

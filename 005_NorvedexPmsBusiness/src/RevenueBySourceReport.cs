@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Norvedex.Common;
-using Norvedex.Pms.Business.Model;
 
 namespace Norvedex.Pms.Business
 {

@@ -46,8 +46,8 @@ namespace Norvedex.Pms.Business
             foreach (Transaction t in tans)
             {
                 if (t.Event == Transaction.TransactionEvent.Commit &&
-                    t.Status == Transaction.TransactionStatus.Successful &&
-                    t.Type == Transaction.TransactionType.Cash )
+                    t.Status == Transaction.TransactionStatus.Success &&
+                    t.Type == Transaction.TransactionType.Payment )
                 {
                     totalTransAmt += t.Amount;
                     revTran.Add(t);

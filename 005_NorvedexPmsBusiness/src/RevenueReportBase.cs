@@ -62,8 +62,8 @@ namespace Norvedex.Pms.Business
 		{
 			DefineFrameworkField(Field.Template.Filter, _filter);
 			DefineFrameworkField(Field.Template.GroupBy, GroupBy.ToString());
-			DefineField(FieldType.Header, PopulationType.Always, Field.GroupHeaderTitle);
-			DefineField(FieldType.Header, PopulationType.SingleSheet, Field.Template.DateRange);
+			DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
+			DefineField(FieldType.Report, PopulationType.Computed, Field.Template.DateRange);
 		}
 
 		public override void SetReportLoggingInformation()

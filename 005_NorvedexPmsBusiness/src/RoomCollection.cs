@@ -8,10 +8,7 @@ using System.Xml.Serialization;
 
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.Security;
 
-using Model;
-using Model.Tableadapters;
 
 namespace Norvedex.Pms.Business
 {

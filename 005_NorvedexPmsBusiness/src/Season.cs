@@ -4,7 +4,7 @@ using System.Xml.Schema;
 using Norvedex.Common;
 using Norvedex.Common.Data;
 using Norvedex.Common.Xml;
-using Model;
+using static Norvedex.Pms.Business.Model;
 
 namespace Norvedex.Pms.Business
 {

@@ -84,7 +84,7 @@ namespace Norvedex.Pms.Business
                 FileSystemInfo[] files = dir.GetFileSystemInfos("*.zip");
                 if (files != null && files.Length > 0)
                 {
-                    List<FileSystemInfo> fileList = CollectionHelper.SortByPublicProperty(files, "CreationTime", SortDirection.Descending);
+                    List<FileSystemInfo> fileList = CollectionHelper.SortByPublicProperty<FileSystemInfo>(files, "CreationTime", SortDirection.Descending);
                     string path = fileList[0].FullName.Substring(0, fileList[0].FullName.LastIndexOf(fileList[0].Name));
                     return new UpdateFileDescriptor(fileList[0].Name, path);
                 }
@@ -92,7 +92,7 @@ namespace Norvedex.Pms.Business
                 files = dir.GetFileSystemInfos("*.update");
                 if (files != null && files.Length > 0)
                 {
-                    List<FileSystemInfo> fileList = CollectionHelper.SortByPublicProperty(files, "CreationTime", SortDirection.Descending);
+                    List<FileSystemInfo> fileList = CollectionHelper.SortByPublicProperty<FileSystemInfo>(files, "CreationTime", SortDirection.Descending);
                     string path = fileList[0].FullName.Substring(0, fileList[0].FullName.LastIndexOf(fileList[0].Name));
                     return new UpdateFileDescriptor(fileList[0].Name, path);
                 }

@@ -4,7 +4,6 @@ using Norvedex.Common;
 using Norvedex.Common.Email;
 using Norvedex.Common.Reporting;
 
-using Norvedex.Pms.Business.Model;
 
 namespace Norvedex.Pms.Business
 {

@@ -207,5 +207,13 @@ namespace Norvedex.Pms.Business
         {
             _cache = new Dictionary<int, Dictionary<string, double>>();
         }
+
+        /// <summary>
+        /// Never saved itself: the values are stored as MetaAttributes (Set).
+        /// </summary>
+        protected override DbParam[] CreateParameters()
+        {
+            throw new NotSupportedException("SpecialEntities is stored through MetaAttributes.");
+        }
     }
 }

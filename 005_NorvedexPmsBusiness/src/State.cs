@@ -287,9 +287,9 @@ namespace Norvedex.Pms.Business
 					string error;
 					// On a client the company is loaded only once the database is FullyConnected;
 					// until then this returns null and a later call retries.
-					Settings.Client.DatabaseState dbState = ClientBusinessProcess.Server.GetDatabaseState(out error);
+					DatabaseState dbState = ClientBusinessProcess.Server.GetDatabaseState(out error);
 
-					if (!this._isClient || dbState >= Settings.Client.DatabaseState.FullyConnected)
+					if (!this._isClient || dbState >= DatabaseState.Ready)
 					{
 						if (this._portalAccountId != null)
 						{

@@ -22,7 +22,7 @@ namespace Norvedex.Pms.Business {
 		protected bool isName;		// determines first, last name behavior
 
 		static StringFilterTemplate() {
-			_conditionals = new Conditional[] { Conditional.IsString, Conditional.ContainsString, Conditional.StringIsEmpty, Conditional.StringIsNotEmpty };
+			_conditionals = new Conditional[] { Conditional.EqualToString, Conditional.ContainsString, Conditional.StringIsEmpty, Conditional.StringIsNotEmpty };
 		}
 
 		/// <summary>
@@ -110,7 +110,7 @@ namespace Norvedex.Pms.Business {
 
 					// IsLikeString is handled here though not offered in the conditionals list;
 					// its text is used as a raw pattern with no escaping.
-					if (arguments.Conditional == Conditional.IsString)
+					if (arguments.Conditional == Conditional.EqualToString)
 						conditional = "=";
 					else if (arguments.Conditional == Conditional.IsLikeString)
 						conditional = "like";

@@ -2,10 +2,6 @@ using System;
 using System.Xml.Serialization;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.BusinessBase;
-using Norvedex.Pms.DataAccess;
-using Norvedex.Pms.Db;
-using Norvedex.Common.BusinessBase.Fields;
 
 namespace Norvedex.Pms.Business
 {

@@ -25,7 +25,7 @@ namespace Norvedex.Pms.Business
 		{
             DefineReportField(Field.LiabilityAdvanceDepositTotal, "");
 			DefineReportField( Field.LiabilityGiftCertificateTotal, "" );
-			DefineField( FieldType.Header, PopulationType.DynamicField, Field.Template.RangeEnd );
+			DefineField( FieldType.Report, PopulationType.Computed, Field.Template.RangeEnd );
 			DefineReportField( Field.LiabilityPrePaidAccountTotal, "" );
             DefineReportField( Field.LiabilityInHouse, "" );
             DefineReportField(Field.LiabilityPast, "");

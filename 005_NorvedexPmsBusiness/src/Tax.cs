@@ -3,15 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.PhoneUtilities;
-using Norvedex.Common.TimeUtilities;
-using Norvedex.Pms.Business.Data;
-using Norvedex.Pms.Business.Subsystem;
-using Norvedex.Pms.Business.Subsystem.Commands;
-using Model = Norvedex.Pms.Business.Data.Schema.PmsSchema;
+using Model = Norvedex.Pms.Business.Model;
 using System.Xml;
 using Norvedex.Pms.Business.Entities;
-using Norvedex.Pms.Business.Reports;
 using Norvedex.Common.Xml;
 using GenericList = System.Collections.Generic.List<Norvedex.Pms.Business.Entities.TaxRateInformation>;
 

@@ -6,7 +6,6 @@ namespace Norvedex.Pms.Business
     using System.Resources;
 
     using Norvedex.Pms.Business;
-    using Norvedex.Pms.Config;
     using Norvedex.Common;
     using Norvedex.Common.Data;
     

@@ -7,7 +7,6 @@ namespace Norvedex.Pms.Business
     using System.Text;
 
     using Norvedex.Pms.Business;
-    using Norvedex.Pms.Config;
     using Norvedex.Common.Data;
     using Norvedex.Common;
     

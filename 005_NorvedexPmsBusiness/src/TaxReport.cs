@@ -48,7 +48,7 @@ namespace Norvedex.Pms.Business
             _dateRangeDescriptor = new ReportFieldDescriptor(Field.Template.DateRange.DbColumn + 5);
 
 
-            DefineField(FieldType.ReportHeader, PopulationType.Once, _dateRangeDescriptor);
+            DefineField(FieldType.Report, PopulationType.Computed, _dateRangeDescriptor);
             
         }
         public TaxSummaryReport(State state, TaxCollection allTaxes, IList<double> filteredTaxes, DatePair[] dates, GroupBy groupBy)

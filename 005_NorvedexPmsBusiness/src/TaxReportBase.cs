@@ -68,13 +68,13 @@ namespace Norvedex.Pms.Business
             {
                 DefineFrameworkField(Field.Template.Description, Norvedex.Common.NameAttribute.GetValue(taxTemplate));
             }
-            DefineFields(FieldType.ReportFooter, PopulationType.Once,
+            DefineFields(FieldType.Report, PopulationType.Computed,
                             Field.SalesTotal,
                             Field.NonTaxSalesTotal,
                             Field.TaxableSalesTotal,
                             Field.TaxExemptSalesTotal);
 
-            DefineFields(FieldType.UserGroupFooter, PopulationType.Once,
+            DefineFields(FieldType.Group, PopulationType.Computed,
                 Field.TaxableSalesSubTotal,
                 Field.TaxExemptSalesSubTotal,
                 Field.NonTaxSalesSubTotal);
@@ -83,7 +83,7 @@ namespace Norvedex.Pms.Business
             {
                 DefineFrameworkField(Field.Template.Description, Norvedex.Common.NameAttribute.GetValue(taxTemplate));
             }
-            DefineFields(FieldType.Detail, PopulationType.UserData,
+            DefineFields(FieldType.Details, PopulationType.Selected,
                 Field.TaxName, Field.TaxType, Field.TaxAmount,
                 Field.TaxableSalesDetail, Field.TaxExemptSalesDetail,
                 Field.TaxCollectedDetail);

@@ -8,8 +8,6 @@ using System.Xml.Serialization;
 using Norvedex.Common;
 using Norvedex.Common.Data;
 using Norvedex.Common.Reporting;
-using Norvedex.Common.Server;
-using Norvedex.Pms.Db;
 
 namespace Norvedex.Pms.Business
 {

@@ -1,4 +1,4 @@
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 
 using Norvedex.Common;
 using Norvedex.Common.Data;
@@ -65,7 +65,7 @@ namespace Norvedex.Pms.Business
 
 		#region Public Properties
 
-		public static TemplateCollection Get(StateToken token, TemplateType type, bool? IsBuiltin, bool IncludeDeleted)
+		public static TemplateCollection Get(StateToken token, TemplateType type, bool? IsBuiltin = null, bool IncludeDeleted = false)
 		{
 			Criteria criteria = new Criteria(type, token.PortalAccountId, IsBuiltin, IncludeDeleted);
 			TemplateCollection result = (TemplateCollection)ClientDataPortal.Fetch(criteria);

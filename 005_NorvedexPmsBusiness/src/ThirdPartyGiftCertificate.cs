@@ -1,5 +1,4 @@
 using System;
-using Norvedex.Common.Serialization;
 using System.Data.SqlClient;
 using Norvedex.Common.Data;
 using Norvedex.Common;

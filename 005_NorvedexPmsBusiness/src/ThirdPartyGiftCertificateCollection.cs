@@ -4,8 +4,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using System.IO.Compression;
 using Norvedex.Common;
-using Norvedex.Pms.Db;
-using Norvedex.Common.BusinessBase;
 using Norvedex.Common.Data;
 using CmnLib = Norvedex.Common.Lib;
 

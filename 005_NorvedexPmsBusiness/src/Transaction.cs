@@ -425,7 +425,7 @@ namespace Norvedex.Pms.Business
                 new CreateCriteriaBase(state));
 
             transaction.PaymentAccount = account;
-            if (account.ReferenceTable == Norvedex.Pms.Business.ReferenceTable.NotApplicable)
+            if (account.ReferenceTable == PaymentAccountBase.AccountReferenceTable.Companies)
                 transaction._userId = State.GetSystemUserID(state);
 
             return transaction;
@@ -598,7 +598,7 @@ namespace Norvedex.Pms.Business
                 oGroupAccount.Save();
             }
             GiftCertificateAccount oGiftCertificateAccount = this.PaymentAccount as GiftCertificateAccount;
-            if (oGiftCertificateAccount != null && oGiftCertificateAccount.GiftCertificateType == GiftCertificateType.Prepaid)
+            if (oGiftCertificateAccount != null && oGiftCertificateAccount.GiftCertificateType == GiftCertificateAccount.GcType.House)
             {
                 oGiftCertificateAccount = GiftCertificateAccount.Get(oGiftCertificateAccount.ID);
                 oGiftCertificateAccount.BeginEdit();

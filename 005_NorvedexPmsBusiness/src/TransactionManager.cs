@@ -40,7 +40,7 @@ namespace Norvedex.Pms.Business
 				foreach (Transaction t in Transactions) {
 					// Adds completed commits that are not Authorization; refunds have negative
 					// amounts and lower the total.
-					if (t.Event == Transaction.TransactionEvent.Commit && t.Status == Transaction.TransactionStatus.Completed && t.Type != Transaction.TransactionType.Authorization)
+					if (t.Event == Transaction.TransactionEvent.Commit && t.Status == Transaction.TransactionStatus.Success && t.Type != Transaction.TransactionType.Authorization)
 						r += t.Amount;
 				}
 				return r;
@@ -59,7 +59,7 @@ namespace Norvedex.Pms.Business
 				{
 					// A negative ID marks a prepaid here; those rows are left out of every
 					// NonPrepaids total.
-					if (t.ID >= 0 && t.Event == Transaction.TransactionEvent.Commit && t.Status == Transaction.TransactionStatus.Completed && t.Type != Transaction.TransactionType.Authorization)
+					if (t.ID >= 0 && t.Event == Transaction.TransactionEvent.Commit && t.Status == Transaction.TransactionStatus.Success && t.Type != Transaction.TransactionType.Authorization)
 						r += t.Amount;
 				}
 				return r;
@@ -73,7 +73,7 @@ namespace Norvedex.Pms.Business
 				decimal r = decimal.Zero;
 				foreach (Transaction t in Transactions)
 				{
-					if (t.ID >= 0 && t.Event == Transaction.TransactionEvent.Commit && t.Status == Transaction.TransactionStatus.Completed && t.Amount > 0)
+					if (t.ID >= 0 && t.Event == Transaction.TransactionEvent.Commit && t.Status == Transaction.TransactionStatus.Success && t.Amount > 0)
 						r += t.Amount;
 				}
 				return r;
@@ -88,7 +88,7 @@ namespace Norvedex.Pms.Business
 				decimal r = decimal.Zero;
 				foreach (Transaction t in Transactions)
 				{
-					if (t.Event == Transaction.TransactionEvent.Commit && t.Status == Transaction.TransactionStatus.Completed && t.Amount < 0)
+					if (t.Event == Transaction.TransactionEvent.Commit && t.Status == Transaction.TransactionStatus.Success && t.Amount < 0)
 						r += t.Amount;
 				}
 				// Refund amounts are stored as negatives, so the sign is flipped to give a
@@ -105,7 +105,7 @@ namespace Norvedex.Pms.Business
 				decimal r = decimal.Zero;
 				foreach (Transaction t in Transactions)
 				{
-					if (t.ID >= 0 && t.Event == Transaction.TransactionEvent.Commit && t.Status == Transaction.TransactionStatus.Completed && t.Amount < 0)
+					if (t.ID >= 0 && t.Event == Transaction.TransactionEvent.Commit && t.Status == Transaction.TransactionStatus.Success && t.Amount < 0)
 						r += t.Amount;
 				}
 				return -r;
@@ -118,7 +118,7 @@ namespace Norvedex.Pms.Business
 			get {
 				decimal r = decimal.Zero;
 				foreach (Transaction t in Transactions) {
-					if (t.Event == Transaction.TransactionEvent.Commit && t.Status == Transaction.TransactionStatus.Completed && t.Amount > 0)
+					if (t.Event == Transaction.TransactionEvent.Commit && t.Status == Transaction.TransactionStatus.Success && t.Amount > 0)
 						r += t.Amount;
 				}
 				return r;
@@ -290,7 +290,7 @@ namespace Norvedex.Pms.Business
 				t.AuthorizationCode = authCode;
 			
 			t.Save();
-			if (t.Status == Transaction.TransactionStatus.Completed) {
+			if (t.Status == Transaction.TransactionStatus.Success) {
 				// Only completed begin transactions are queued to be committed; a second one with
 				// the same ID would throw.
 				this._newTransactions.Add(t.ID, t);

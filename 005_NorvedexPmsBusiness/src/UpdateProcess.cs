@@ -23,7 +23,7 @@ namespace Norvedex.Pms.Business
             UpdaterStatus currentStatus = (UpdaterStatus)status["status"];
             // Once the update is no longer in progress the bar is forced to 100 so the client can
             // finish, whether it succeeded or failed.
-            if (currentStatus != UpdaterStatus.InProgress)
+            if (currentStatus != UpdaterStatus.Running)
                 currentPercent = 100;
 
             return currentStatus;
@@ -45,7 +45,7 @@ namespace Norvedex.Pms.Business
 
         static UpdateProcessMonitor()
         {
-            _status["status"] = UpdaterStatus.InProgress;
+            _status["status"] = UpdaterStatus.Running;
             _status["log"] = "";
             _status["percent"] = 0;
         }

@@ -5,7 +5,6 @@ using System.Data;
 using System.Reflection;
 using System.Linq;
 using Norvedex.Common.Data;
-using Norvedex.Common.I18n;
 
 namespace Norvedex.Pms.Business
 {

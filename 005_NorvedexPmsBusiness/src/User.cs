@@ -7,7 +7,7 @@ using Norvedex.Common;
 using Norvedex.Common.Data;
 
 using Norvedex.Pms.Business.Entities;
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 
 using System.Diagnostics;
 using System.Collections;

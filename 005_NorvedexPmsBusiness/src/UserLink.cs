@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Norvedex.Common.Data;
 using Norvedex.Common;
-using Norvedex.Pms.Business.Model;
+using static Norvedex.Pms.Business.Model;
 using System.Data;
 
 namespace Norvedex.Pms.Business

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Collections;
 using System.Collections.Generic;
-using Norvedex.Common.Emailing;
 namespace Norvedex.Pms.Business
 {
 	public static class EntityTypeMap
@@ -314,7 +313,7 @@ namespace Norvedex.Pms.Business
 
                 switch (status)
                 {
-                    case OutOfServiceStatus.MarkAsOutOfService:
+                    case OutOfServiceStatus.OutOfService:
                         for (DateTime d = beginDate; d <= endDate; d = d.AddDays(1))
                         {
                             foreach (double r in rooms)

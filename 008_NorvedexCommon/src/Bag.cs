@@ -32,5 +32,15 @@ namespace Norvedex.Common
         {
             this[key].Add(value);
         }
+
+        /// <summary>
+        /// Every value, key after key (foreach over the bag).
+        /// </summary>
+        public IEnumerator<TValue> GetEnumerator()
+        {
+            foreach (List<TValue> list in _lists.Values)
+                foreach (TValue value in list)
+                    yield return value;
+        }
     }
 }

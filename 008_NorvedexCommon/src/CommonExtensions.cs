@@ -17,5 +17,31 @@ namespace Norvedex.Common
         {
             return value.Replace("'", "''");
         }
+
+        /// <summary>
+        /// The enum value's [Name] text (NameAttribute.GetValue); GetName and Name are the same call.
+        /// </summary>
+        public static string GetValue(this System.Enum value)
+        {
+            return NameAttribute.GetValue(value);
+        }
+
+        public static string GetName(this System.Enum value)
+        {
+            return NameAttribute.GetValue(value);
+        }
+
+        public static string Name(this System.Enum value)
+        {
+            return NameAttribute.GetValue(value);
+        }
+
+        /// <summary>
+        /// The value of the TAttribute decoration on the enum value (e.g. GetValue&lt;NameAttribute, string&gt;()).
+        /// </summary>
+        public static TValue GetValue<TAttribute, TValue>(this System.Enum value) where TAttribute : EnumDecorationAttributeBase
+        {
+            return EnumValueReader<TValue>.GetValue(typeof(TAttribute), value.GetType(), value);
+        }
     }
 }

@@ -1635,7 +1635,7 @@ namespace Norvedex.Common
             return GetThisMonthEnd(nextMonth);
         }
 
-        public static DateTime GetEndOfDay(DateTime day)
+        public static DateTime GetEndOfDay(this DateTime day)
         {
             DateTime result = day.Date;
             return result.AddDays(1).AddMilliseconds(-1);

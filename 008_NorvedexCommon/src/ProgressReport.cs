@@ -15,6 +15,15 @@ namespace Norvedex.Common
 
         public enum Status { Unstarted, InProgress, Succeeded, Failed }
 
+        /// <summary>
+        /// Records between two progress updates at the start of an import step (the importers' ResetCounterUpdateStatistics).
+        /// </summary>
+        public static class Update
+        {
+            public const int Units = 1;
+            public const int OutOfService = 512;
+        }
+
        public Status status;
        public Exception Exception { get; set; }
 

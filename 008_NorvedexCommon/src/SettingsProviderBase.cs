@@ -21,6 +21,11 @@ namespace Norvedex.Common
             return TryLoad(parameterName, defaultValue, true);
         }
 
+        // Like TryLoad<T>: a missing value is logged.
+        public bool TryLoadBool(string parameterName, bool defaultValue) { return TryLoadBool(parameterName, defaultValue, true); }
+        public int TryLoadInt(string parameterName, int defaultValue) { return TryLoadInt(parameterName, defaultValue, true); }
+        public decimal TryLoadDecimal(string parameterName, decimal defaultValue) { return TryLoadDecimal(parameterName, defaultValue, true); }
+
         /// <summary>
         /// Empty or missing values, including load failures, give defaultValue; DateTime values try
         /// DateTime.Parse first and then the invariant parser before giving up.

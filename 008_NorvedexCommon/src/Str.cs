@@ -23,7 +23,7 @@ namespace Norvedex.Common
             return value == null || value.Trim().Length == 0;
         }
 
-        public static bool IsInt(string value)
+        public static bool IsInt(this string value)
         {
             int result;
             return int.TryParse(value, out result);
@@ -144,7 +144,7 @@ namespace Norvedex.Common
         /// <summary>
         /// Parses an enum name (any case) or number; throws ArgumentException for other text.
         /// </summary>
-        public static T ToEnum<T>(string value)
+        public static T ToEnum<T>(this string value)
         {
             return (T)Enum.Parse(typeof(T), value.Trim(), true);
         }
@@ -169,7 +169,7 @@ namespace Norvedex.Common
         /// <summary>
         /// Reads dates written in the invariant culture (M/d/yyyy, yyyy-MM-dd ...).
         /// </summary>
-        public static DateTime ParseDateTimeInvariant(string value)
+        public static DateTime ParseDateTimeInvariant(this string value)
         {
             return DateTime.Parse(value, CultureInfo.InvariantCulture);
         }
@@ -245,7 +245,7 @@ namespace Norvedex.Common
         /// <summary>
         /// The text from the zero-based position start to its end ("" past the end).
         /// </summary>
-        public static string Mid(string value, int start)
+        public static string Mid(this string value, int start)
         {
             return start >= value.Length ? "" : value.Substring(start);
         }
@@ -385,7 +385,7 @@ namespace Norvedex.Common
         /// <summary>
         /// "a,b,c" for SQL IN lists and log lines; a null list gives "".
         /// </summary>
-        public static string CommaSeparatedList(IEnumerable items)
+        public static string CommaSeparatedList(this IEnumerable items)
         {
             return List(items, ",", "");
         }
@@ -485,7 +485,7 @@ namespace Norvedex.Common
         /// <summary>
         /// "" for one, "s" otherwise.
         /// </summary>
-        public static string Pluralize(int count)
+        public static string Pluralize(this int count)
         {
             return Pluralize(count, "", "s");
         }
@@ -498,7 +498,7 @@ namespace Norvedex.Common
         /// <summary>
         /// Currency with cents in the current culture, e.g. "$1,234.50".
         /// </summary>
-        public static string FormatMoney(decimal value)
+        public static string FormatMoney(this decimal value)
         {
             return value.ToString("C2");
         }

@@ -243,6 +243,11 @@ namespace Norvedex.Common.Data
 			return (DateTime?)Db.Instance.SelectScalar(typeof(DateTime?), null, SQL, null);
 		}
 
+		public static DateTime? SelectNullableDateTime(string SQL, params DbParam[] parameters)
+		{
+			return (DateTime?)Db.Instance.SelectScalar(typeof(DateTime?), null, SQL, parameters);
+		}
+
 		/// <summary>
 		/// The result is unboxed directly to T. When T is a non-nullable value type and the query
 		/// yields null, the cast throws NullReferenceException, so use a nullable T where no row or

@@ -278,6 +278,14 @@ namespace Norvedex.Common.Data
         }
 
         /// <summary>
+        /// A SQL Server connection string (the PMS database).
+        /// </summary>
+        public static DbInstance FromConnectionString(string connectionString)
+        {
+            return FromConnectionString(connectionString, false);
+        }
+
+        /// <summary>
         /// Convenience constructor which allows construction
         /// using the actual connection string itself.
         /// </summary>

@@ -56,5 +56,99 @@ namespace Norvedex.Pms.Jobs.NorvedexPortalApi {
         
         /// <remarks/>
         BadLocalReplication,
+        // the further codes the portal returns to the jobs (as in the ImmediateJobs copy of this proxy)
+        
+        /// <remarks/>
+        OK,
+        
+        /// <remarks/>
+        OK_NoMoreData,
+        
+        /// <remarks/>
+        OK_MoreData_HighID,
+        
+        /// <remarks/>
+        Failure,
+        
+        /// <remarks/>
+        AccountDoesNotExist,
+        
+        /// <remarks/>
+        AccountResubmissionRequired,
+        
+        /// <remarks/>
+        AccountSynchDisabled,
+        
+        /// <remarks/>
+        BehindPortal,
+        
+        /// <remarks/>
+        ClientIPAddressNotInRange,
+        
+        /// <remarks/>
+        ClientKeyExpired,
+        
+        /// <remarks/>
+        ClientVersionTooLow,
+        
+        /// <remarks/>
+        ClientVersionValidationFailed,
+        
+        /// <remarks/>
+        ClientVersionValidationFailed2,
+        
+        /// <remarks/>
+        ComputerHasMoved,
+        
+        /// <remarks/>
+        CurrentClientVersionWouldViolateSubscription,
+        
+        /// <remarks/>
+        DataChecksumError,
+        
+        /// <remarks/>
+        DeploymentRequired,
+        
+        /// <remarks/>
+        SendingDeniedDueToDiagnosticsMode,
+    }
+    
+    /// <remarks/>
+    // GetLatestJobFiles returns these: the wire form of Norvedex.Common.FileDescriptor / BaseReflectedInfo (their public fields).
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(FileDescriptor))]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "2.0.50727.3082")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="https://secure.portal.example/Api")]
+    public partial class BaseReflectedInfo {
+        private string nameField;
+        private string typeNameField;
+        /// <remarks/>
+        public string Name { get { return this.nameField; } set { this.nameField = value; } }
+        /// <remarks/>
+        public string TypeName { get { return this.typeNameField; } set { this.typeNameField = value; } }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "2.0.50727.3082")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="https://secure.portal.example/Api")]
+    public partial class FileDescriptor : BaseReflectedInfo {
+        private string hashField;
+        private byte[] fileContentsField;
+        private bool isFileContentsZippedField;
+        private string pathField;
+        /// <remarks/>
+        public string Hash { get { return this.hashField; } set { this.hashField = value; } }
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
+        public byte[] FileContents { get { return this.fileContentsField; } set { this.fileContentsField = value; } }
+        /// <remarks/>
+        public bool IsFileContentsZipped { get { return this.isFileContentsZippedField; } set { this.isFileContentsZippedField = value; } }
+        /// <remarks/>
+        public string Path { get { return this.pathField; } set { this.pathField = value; } }
     }
 }

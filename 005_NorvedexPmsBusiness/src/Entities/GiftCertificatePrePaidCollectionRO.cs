@@ -7,7 +7,6 @@ using System.IO;
 
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.Entities;
 
 namespace Norvedex.Pms.Business.Entities
 {

@@ -16,7 +16,11 @@ namespace Norvedex.Pms.Business.Intuit
 		/// <summary>
 		/// Used for web-based applications.
 		/// </summary>
-		Hosted
+		Hosted,
+		/// <summary>
+		/// Desktop sign-on (SignonDesktopRq) at the merchantaccount host, as QBMSRequestor chooses for it.
+		/// </summary>
+		PAYMENT_HUB
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Norvedex.Common;
 using Norvedex.Common.CreditCard;
 
 namespace Norvedex.Pms.Business.Intuit

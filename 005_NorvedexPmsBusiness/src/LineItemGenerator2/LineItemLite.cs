@@ -301,7 +301,7 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
             {
                 cont = new ContainerLite(Container.ContainerType.Extra, new LineItemLite[] { });
             }
-            else if (this.Type == LineItem.LineItemType.Lodging)
+            else if (this.Type == LineItem.LineItemType.Room)
             {
                 cont = new ContainerLite(Container.ContainerType.Lodging, new LineItemLite[] { });
             }

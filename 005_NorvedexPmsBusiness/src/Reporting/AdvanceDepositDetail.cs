@@ -4,7 +4,6 @@ using System.Data;
 using Norvedex.Common;
 using Norvedex.Common.Data;
 using Norvedex.Common.Reporting;
-using Norvedex.Pms.Utilities.Reporting;
 
 namespace Norvedex.Pms.Business.Reporting
 {
@@ -52,17 +51,17 @@ namespace Norvedex.Pms.Business.Reporting
 		{
 			DefineFrameworkField(Field.Template.Description, TemplateType.Report_Payments_ADDetail.GetValue());
 			DefineFrameworkField(Field.Template.Filter, "All");
-			DefineField(FieldType.GroupHeader, PopulationType.Variable, Field.GroupHeaderTitle);
-			DefineFields(FieldType.Detail, PopulationType.Variable, Field.Date, Field.Customer.FullName, Field.Payments.Note, Field.Payments.AccountName,
+			DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
+			DefineFields(FieldType.Details, PopulationType.Selected, Field.Date, Field.Customer.FullName, Field.Payments.Note, Field.Payments.AccountName,
 						 Field.Payments.AccountDisplayNumber, Field.Payments.AccountType, Field.Payments.PaymentAmount, Field.Sales.CheckOutDate,
 						 Field.Sales.CreditCardTransactionId, Field.Sales.CreditCardAuthorizationCode, Field.Sales.CreditCardBatchId, Field.Payments.TransactionType,
 						 Field.Sales.ConfirmationNum, Field.Sales.CheckInDate, Field.Sales.AmountDue, Field.Sales.DepositPrevious, Field.Sales.TransactionId, Field.Sales.ID,
 						 Field.Sales.Deposit, Field.Payments.UnUsedDepositOnPayment, Field.Payments.UsedDepositOnPayment, Field.Sales.DepositUsed, Field.Sales.DepositUnused);
-			DefineFields(FieldType.Detail, PopulationType.Calculated, Field.Payments.Description);
-			DefineFields(FieldType.Detail, PopulationType.Calculated, Field.Payments.AdvancedDeposit);
-			DefineFields(FieldType.GroupFooter, PopulationType.Calculated, Field.Payments.AdvancedDepositSubTotal);
+			DefineFields(FieldType.Details, PopulationType.Computed, Field.Payments.Description);
+			DefineFields(FieldType.Details, PopulationType.Computed, Field.Payments.AdvancedDeposit);
+			DefineFields(FieldType.Group, PopulationType.Computed, Field.Payments.AdvancedDepositSubTotal);
 
-			DefineFields(FieldType.ReportFooter, PopulationType.Calculated, Field.Payments.AdvancedDepositTotal);
+			DefineFields(FieldType.Report, PopulationType.Computed, Field.Payments.AdvancedDepositTotal);
 
 			GroupDecimalAggregate(Field.Payments.SubTotal, Field.Payments.PaymentAmount);
 			ReportDecimalAggregate(Field.Payments.Total, Field.Payments.PaymentAmount);
@@ -211,7 +210,7 @@ SELECT
 			// Reservation Status Filter
 			var whichReservationSql = "";
 			// A null type adds no status filter, so all reservations are included.
-			if (type == ReservationBalance.Status.Past)
+			if (type == ReservationBalance.Status.Departed)
 			{
 				whichReservationSql = string.Format("WHERE LIIT.{0} < @ToDate", Field.Sales.CheckOutDate);
 			}

@@ -28,7 +28,7 @@ namespace Norvedex.Pms.Business.Reporting
 
 			// Report-end totals are Framework fields, so they are filled in code (by the
 			// aggregates registered below), not read from the query.
-			DefineFields( FieldType.ReportEnd, PopulationType.Framework,
+			DefineFields( FieldType.Report, PopulationType.Computed,
 				Field.Payments.CashPaymentSubTotal,
 				Field.Payments.CashRefundSubTotal,
 				Field.Payments.CheckPaymentSubTotal,
@@ -59,11 +59,11 @@ namespace Norvedex.Pms.Business.Reporting
 
 			// The group header column holds the period bucket value from the query, which
 			// FormatField turns into display text.
-			DefineField( FieldType.GroupHeader, PopulationType.Database, Field.GroupHeaderTitle );
+			DefineField( FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle );
 
 			// Database detail fields must match column aliases in the GetData query. A field
 			// listed here with no matching alias has no value, and the casts in Detail will fail.
-			DefineFields( FieldType.Detail, PopulationType.Database,
+			DefineFields( FieldType.Details, PopulationType.Selected,
 				Field.Payments.CashPaymentDetail,
 				Field.Payments.CashRefundDetail,
 				Field.Payments.CheckPaymentDetail,
@@ -83,7 +83,7 @@ namespace Norvedex.Pms.Business.Reporting
 
 			// Per-row subtotals are computed in Detail, not by SQL, so every field here must be
 			// assigned there before the base call.
-			DefineFields( FieldType.Detail, PopulationType.Framework,
+			DefineFields( FieldType.Details, PopulationType.Computed,
 				Field.Payments.CashSubTotal,
 				Field.Payments.CheckSubTotal,
 				Field.Payments.VisaSubTotal,

@@ -32,13 +32,13 @@ namespace Norvedex.Pms.Business.Reporting
         {
             _customerId = customerId;
             _customerName = customerName;
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.LineItemDate);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.LineItemDescription);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.LineItemQuantity);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.LineItemAmount);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.LineItemTax);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.LineItemTotal);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.LineItemType);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.LineItemDate);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.LineItemDescription);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.LineItemQuantity);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.LineItemAmount);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.LineItemTax);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.LineItemTotal);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.LineItemType);
 
             // These aggregates sum the per-row amount and tax columns; EndReport casts them to
             // decimal, so a row holding "PREPAID" must not break that sum.

@@ -16,16 +16,16 @@ namespace Norvedex.Pms.Business.Reporting
             : base(state, invoice, transMan)
         {
             _customerName = customerName;
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.PaymentDate);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.PaymentType);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.PaymentMethod);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.CheckNumber);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.CreditCardDetail);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.CreditCardTransactionId);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.CreditCardBatchId);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.CreditCardAuthorizationCode);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.PaymentNote);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.PaymentAmount);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.PaymentDate);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.PaymentType);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.PaymentMethod);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.CheckNumber);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.CreditCardDetail);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.CreditCardTransactionId);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.CreditCardBatchId);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.CreditCardAuthorizationCode);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.PaymentNote);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.PaymentAmount);
         }
 
         /// <summary>

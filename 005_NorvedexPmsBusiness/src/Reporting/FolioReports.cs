@@ -66,15 +66,15 @@ namespace Norvedex.Pms.Business.Reporting
     {
       _customerName = customerName;
 
-      DefineField(FieldType.Detail, PopulationType.User, Field.Sales.GroupResPrimaryContact);
-      DefineField(FieldType.Detail, PopulationType.User, Field.Sales.GroupResRoom);
-      DefineField(FieldType.Detail, PopulationType.User, Field.Sales.GroupResArrival);
-      DefineField(FieldType.Detail, PopulationType.User, Field.Sales.GroupResDeparture);
-      DefineField(FieldType.Detail, PopulationType.User, Field.Sales.GroupResStatus);
-      DefineField(FieldType.Detail, PopulationType.User, Field.Sales.GroupResPreTax);
-      DefineField(FieldType.Detail, PopulationType.User, Field.Sales.GroupResTax);
-      DefineField(FieldType.Detail, PopulationType.User, Field.Sales.GroupResTotal);
-      DefineField(FieldType.Detail, PopulationType.User, Field.Sales.AverageDailyRate);
+      DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.GroupResPrimaryContact);
+      DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.GroupResRoom);
+      DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.GroupResArrival);
+      DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.GroupResDeparture);
+      DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.GroupResStatus);
+      DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.GroupResPreTax);
+      DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.GroupResTax);
+      DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.GroupResTotal);
+      DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.AverageDailyRate);
       ReportDecimalAggregate(Field.Sales.GroupResPreTaxTot, Field.Sales.GroupResPreTax);
       ReportDecimalAggregate(Field.Sales.GroupResTaxTot,    Field.Sales.GroupResTax);
       ReportDecimalAggregate(Field.Sales.GroupResTotalTot,  Field.Sales.GroupResTotal);

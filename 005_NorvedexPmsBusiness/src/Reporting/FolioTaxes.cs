@@ -18,8 +18,8 @@ namespace Norvedex.Pms.Business.Reporting
         {
             _customerId = customerId;
             _token = token;
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.TaxName);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.TaxSubTotal);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.TaxName);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.TaxSubTotal);
         }
 
         private static DataTable BuildTaxesDataTable()
@@ -48,7 +48,7 @@ namespace Norvedex.Pms.Business.Reporting
             {
                 foreach (LineItem li in c.LineItems)
                 {
-                    if (li.Status != LineItem.LineItemStatus.Normal)
+                    if (li.Status != LineItem.LineItemStatus.Active)
                         continue;
 
                     // The customer filter checks the container's adults for every container type,

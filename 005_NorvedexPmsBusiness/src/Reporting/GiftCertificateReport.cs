@@ -4,7 +4,6 @@ using System.Data;
 using Norvedex.Common;
 using Norvedex.Common.Reporting;
 using Norvedex.Common.Data;
-using Norvedex.Common.DynamicSql;
 
 namespace Norvedex.Pms.Business.Reporting
 {
@@ -35,11 +34,24 @@ namespace Norvedex.Pms.Business.Reporting
         {
         }
 
+        /// <summary>
+        /// PrePaid passes false: the same report over pre-paid accounts, under the pre-paid template.
+        /// </summary>
+        protected GCHouse(State state, DateTime endDate, SortBy sortBy, IList<RedemptionStatus> redemptionStatuses, IList<ExpirationStatus> expirationStatuses, bool isGiftCertificateReport)
+            : base(state, endDate)
+        {
+            _sortBy = sortBy;
+            _redemptionStatuses = redemptionStatuses;
+            _expirationStatuses = expirationStatuses;
+            IsGiftCertificateReport = isGiftCertificateReport;
+            DefineFields();
+        }
+
         private void DefineFields()
         {
             DefineFrameworkField(Field.Template.Description, IsGiftCertificateReport ? TemplateType.Report_GC_HouseGC.GetValue() : TemplateType.Report_GC_PrePaid.GetValue());
 
-            DefineFields(FieldType.Detail, PopulationType.SingleRecord,
+            DefineFields(FieldType.Details, PopulationType.Selected,
                Field.GiftCertNumber,
                Field.GiftCertPurchaser,
                Field.GiftCertTo,

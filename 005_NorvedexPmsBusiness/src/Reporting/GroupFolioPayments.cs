@@ -15,16 +15,16 @@ namespace Norvedex.Pms.Business.Reporting
             : base(state, invoice, transMan)
         {
             _customerName = customerName;
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.ReservationPaymentDate);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.ReservationPaymentType);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.ReservationPaymentMethod);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.ReservationCheckNumber);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.ReservationCreditCardDetail);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.ReservationCreditCardTransactionId);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.ReservationCreditCardBatchId);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.ReservationCreditCardAuthorizationCode);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.ReservationPaymentNote);
-            DefineField(FieldType.String, PopulationType.ByRow, Field.Sales.ReservationPaymentAmount);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.ReservationPaymentDate);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.ReservationPaymentType);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.ReservationPaymentMethod);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.ReservationCheckNumber);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.ReservationCreditCardDetail);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.ReservationCreditCardTransactionId);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.ReservationCreditCardBatchId);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.ReservationCreditCardAuthorizationCode);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.ReservationPaymentNote);
+            DefineField(FieldType.Details, PopulationType.Selected, Field.Sales.ReservationPaymentAmount);
         }
 
         private static DataTable BuildPaymentsDataTable()

@@ -8,7 +8,6 @@ using System.Text;
 
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.ImmediateJobs;
 using Norvedex.Common.Reporting;
 
 namespace Norvedex.Pms.Business.Reporting {
@@ -98,7 +97,7 @@ namespace Norvedex.Pms.Business.Reporting {
 		private void DefineFields() {
 			this.DefineReportField(Field.Template.Filter, this.GetFilterName());
 			this.DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Housekeeping_HK));
-			this.DefineField(FieldType.Data, PopulationType.Group, Field.GroupHeaderTitle);
+			this.DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
 			DefineSelectedInvoiceFields();
 			DefineSelectedCustomerFields();
 			DefineComputedFields();
@@ -116,7 +115,7 @@ namespace Norvedex.Pms.Business.Reporting {
 		}
 
 		private void DefineComputedFields() {
-			DefineFields(FieldType.AggregatedData, PopulationType.Detail,
+			DefineFields(FieldType.Details, PopulationType.Computed,
 						 Field.Room.GenericRoom,
 						 Field.Sales.PrimaryGuestName,
 						 Field.Customer.AllPhones,
@@ -151,7 +150,7 @@ namespace Norvedex.Pms.Business.Reporting {
 		}
 
 		private void DefineSelectedCustomerFields() {
-			this.DefineFields(FieldType.Data, PopulationType.Detail,
+			this.DefineFields(FieldType.Details, PopulationType.Selected,
 				Field.Customer.FirstName,
 				Field.Customer.LastName,
 				Field.Customer.Company,
@@ -196,7 +195,7 @@ namespace Norvedex.Pms.Business.Reporting {
 		}
 
 		private void DefineSelectedInvoiceFields() {
-			this.DefineFields(FieldType.Data, PopulationType.Detail,
+			this.DefineFields(FieldType.Details, PopulationType.Selected,
 				Field.Sales.ReservationStatus,
 				Field.Room.Name,
 				Field.Room.Abbreviation,
@@ -714,7 +713,7 @@ namespace Norvedex.Pms.Business.Reporting {
 			} else if (_sortBy == SortBy.Status) {
 				gh1 = status1 + " " + roomName1;
 				gh2 = status2 + " " + roomName2;
-			} else if (_roomSortBy == RoomSortBy.Name) {
+			} else if (_roomSortBy == RoomSortBy.RoomName) {
 				gh1 += roomName1 + " " + status1;
 				gh2 += roomName2 + " " + status2;
 			} else if (_roomSortBy == RoomSortBy.RoomType) {

@@ -167,7 +167,7 @@ namespace Norvedex.Pms.Business.Reporting
 
 			DefineReportField(Field.Template.Filter, GetFilterName());
 			DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Housekeeping_HK));
-			DefineField(FieldType.ReportHeader, PopulationType.Fixed, Field.GroupHeaderTitle);
+			DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
 
 			DefineSelectedInvoiceFields();
 			DefineSelectedCustomerFields();
@@ -188,7 +188,7 @@ namespace Norvedex.Pms.Business.Reporting
 
 		void DefineComputedFields()
 		{
-			DefineFields(FieldType.RowSegment, PopulationType.Dynamic, Field.Room.GenericRoom,
+			DefineFields(FieldType.Details, PopulationType.Computed, Field.Room.GenericRoom,
 				Field.Sales.PrimaryGuestName, Field.Customer.AllPhones, Field.Customer.AllEmails,
 				Field.Customer.FullName, Field.Customer.StateCode, Field.Customer.AllOccasions,
 				Field.Sales.LodgingPackages, Field.Sales.AddonPackages,
@@ -201,12 +201,12 @@ namespace Norvedex.Pms.Business.Reporting
 
 		void DefineSelectedCustomerFields()
 		{
-			DefineFields(FieldType.RowSegment, PopulationType.Fixed, Field.Customer.FirstName, Field.Customer.LastName, Field.Customer.Company, Field.Customer.Address1, Field.Customer.Address2, Field.Customer.City, Field.Customer.StateName, Field.Customer.Zip, Field.Customer.Country, Field.Customer.Email1, Field.Customer.Email2, Field.Customer.WorkPhone, Field.Customer.HomePhone, Field.Customer.MobilePhone, Field.Customer.OtherNames, Field.Customer.CustomField1, Field.Customer.CustomField2, Field.Customer.CustomField3, Field.Customer.CustomField4, Field.Customer.CustomField5, Field.Customer.CustomField6, Field.Customer.CustomCheck1, Field.Customer.CustomCheck2, Field.Customer.CustomCheck3, Field.Customer.CustomCheck4, Field.Customer.CustomCheck5, Field.Customer.CustomCheck6, Field.Customer.Prefix, Field.Customer.Source, Field.Customer.Notes, Field.Customer.ID, Field.NumberOfRooms, Field.Sales.RoomExtensions, Field.NumNightsBooked, Field.Sales.NumberOfGuestsDetail, Field.Sales.NumberOfAdultsDetail, Field.Sales.NumberOfChildrenDetail, Field.Sales.NumNightsInRoomDtl, Field.Room.Housekeeper, Field.Date);
+			DefineFields(FieldType.Details, PopulationType.Selected, Field.Customer.FirstName, Field.Customer.LastName, Field.Customer.Company, Field.Customer.Address1, Field.Customer.Address2, Field.Customer.City, Field.Customer.StateName, Field.Customer.Zip, Field.Customer.Country, Field.Customer.Email1, Field.Customer.Email2, Field.Customer.WorkPhone, Field.Customer.HomePhone, Field.Customer.MobilePhone, Field.Customer.OtherNames, Field.Customer.CustomField1, Field.Customer.CustomField2, Field.Customer.CustomField3, Field.Customer.CustomField4, Field.Customer.CustomField5, Field.Customer.CustomField6, Field.Customer.CustomCheck1, Field.Customer.CustomCheck2, Field.Customer.CustomCheck3, Field.Customer.CustomCheck4, Field.Customer.CustomCheck5, Field.Customer.CustomCheck6, Field.Customer.Prefix, Field.Customer.Source, Field.Customer.Notes, Field.Customer.ID, Field.NumberOfRooms, Field.Sales.RoomExtensions, Field.NumNightsBooked, Field.Sales.NumberOfGuestsDetail, Field.Sales.NumberOfAdultsDetail, Field.Sales.NumberOfChildrenDetail, Field.Sales.NumNightsInRoomDtl, Field.Room.Housekeeper, Field.Date);
 		}
 
 		void DefineSelectedInvoiceFields()
 		{
-			DefineFields(FieldType.RowSegment, PopulationType.Fixed, Field.Sales.ReservationStatus, Field.Room.Name, Field.Room.Abbreviation, Field.Room.RoomType, Field.Sales.GuestNotes, Field.Sales.InternalNotes, Field.Sales.CustomerID, Field.Sales.ReservationSource, Field.Sales.ReservationReason, Field.Sales.ResTakenBy, Field.Sales.GroupName, Field.Sales.CheckInDate, Field.Sales.CheckOutDate, Field.Sales.CheckInDateRoom, Field.Sales.CheckOutDateRoom, Field.Sales.CheckInTime, Field.Sales.CheckOutTime, Field.Sales.NumberOfNights, Field.Sales.ConfirmationNum, Field.Sales.ID, Field.Sales.ContainerID, Field.Sales.LineItemDate);
+			DefineFields(FieldType.Details, PopulationType.Selected, Field.Sales.ReservationStatus, Field.Room.Name, Field.Room.Abbreviation, Field.Room.RoomType, Field.Sales.GuestNotes, Field.Sales.InternalNotes, Field.Sales.CustomerID, Field.Sales.ReservationSource, Field.Sales.ReservationReason, Field.Sales.ResTakenBy, Field.Sales.GroupName, Field.Sales.CheckInDate, Field.Sales.CheckOutDate, Field.Sales.CheckInDateRoom, Field.Sales.CheckOutDateRoom, Field.Sales.CheckInTime, Field.Sales.CheckOutTime, Field.Sales.NumberOfNights, Field.Sales.ConfirmationNum, Field.Sales.ID, Field.Sales.ContainerID, Field.Sales.LineItemDate);
 		}
 
 		string GetFilterName()

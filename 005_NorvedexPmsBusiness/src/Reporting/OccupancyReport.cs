@@ -53,22 +53,22 @@ namespace Norvedex.Pms.Business.Reporting
 			DefineFrameworkField( Field.Template.Description, TemplateType.Report_Occupancy_Occupancy.GetName() );
 			DefineFrameworkField( Field.Template.GroupBy, _groupBy.ToString() );
 
-			DefineField( FieldType.Parameter, PopulationType.Required, Field.Template.Filter );
-			DefineField( FieldType.ReportGroup, PopulationType.Required, Field.OccPercentTotal );
-			DefineField( FieldType.ReportGroup, PopulationType.Required, Field.NumNightsAverageTotal );
-			DefineField( FieldType.ReportGroup, PopulationType.Required, Field.AverageRateTotal );
+			DefineField( FieldType.Report, PopulationType.Computed, Field.Template.Filter );
+			DefineField( FieldType.Report, PopulationType.Computed, Field.OccPercentTotal );
+			DefineField( FieldType.Report, PopulationType.Computed, Field.NumNightsAverageTotal );
+			DefineField( FieldType.Report, PopulationType.Computed, Field.AverageRateTotal );
 
-			DefineField( FieldType.Group, PopulationType.Optional, Field.GroupHeaderTitle );
-			DefineField( FieldType.Group, PopulationType.Required, Field.AverageRateSubTotal );
-			DefineField( FieldType.Group, PopulationType.Required, Field.OccPercentSubTotal );
-			DefineField( FieldType.Group, PopulationType.Required, Field.NumNightsAverageSubTotal );
+			DefineField( FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle );
+			DefineField( FieldType.Group, PopulationType.Computed, Field.AverageRateSubTotal );
+			DefineField( FieldType.Group, PopulationType.Computed, Field.OccPercentSubTotal );
+			DefineField( FieldType.Group, PopulationType.Computed, Field.NumNightsAverageSubTotal );
 
-			DefineFields( FieldType.Detail, PopulationType.Optional, Field.Room.Name, Field.Room.Abbreviation, Field.Room.RoomType, Field.RevenueDetail, Field.NumNightsBooked, Field.RoomNightsOutofService );
-			DefineFields( FieldType.Detail, PopulationType.Required, Field.AverageRateDetail, Field.OccPercentDetail, Field.NumNightsAverage, Field.DaysInMonth );
+			DefineFields( FieldType.Details, PopulationType.Selected, Field.Room.Name, Field.Room.Abbreviation, Field.Room.RoomType, Field.RevenueDetail, Field.NumNightsBooked, Field.RoomNightsOutofService );
+			DefineFields( FieldType.Details, PopulationType.Computed, Field.AverageRateDetail, Field.OccPercentDetail, Field.NumNightsAverage, Field.DaysInMonth );
 
 			// The group and report totals listed here are filled by the aggregates. The derived
 			// ratios are computed in EndGroup and EndReport.
-			DefineField( FieldType.ReportGroup, PopulationType.Required, Field.DaysInMonthTotal );
+			DefineField( FieldType.Report, PopulationType.Computed, Field.DaysInMonthTotal );
 			GroupIntAggregate( Field.DaysInMonthSubTotal, Field.DaysInMonth );
 			GroupIntAggregate( Field.RoomNightsOutofServiceSubTotal, Field.RoomNightsOutofService );
 			ReportIntAggregate( Field.RoomNightsOutofServiceTotal, Field.RoomNightsOutofService );
@@ -79,7 +79,7 @@ namespace Norvedex.Pms.Business.Reporting
 			GroupIntAggregate( Field.NumNightsBookedSubTotal, Field.NumNightsBooked );
 			ReportIntAggregate( Field.NumNightsBookedTotal, Field.NumNightsBooked );
 
-			DefineField( FieldType.ReportGroup, PopulationType.Required, Field.Template.DateRange );
+			DefineField( FieldType.Report, PopulationType.Computed, Field.Template.DateRange );
 			DefineFrameworkField( Field.Template.OutOfServiceSetting, _useOutOfService ? "include" : "not include" );
 		}
 		public override void SetReportLoggingInformation()
@@ -194,7 +194,7 @@ SELECT
 				                                   Field.RevenueDetail.DbColumn,
 				                                   Field.NumNightsBooked.DbColumn,
 				                                   Field.RoomNightsOutofService.DbColumn,
-				                                   ( _roomType == ManagementType.None &&
+				                                   ( _roomType == ManagementType.ByRoom &&
 				                                     _rateType == ManagementType.ByRoomType
 				                                   	? "2"
 				                                   	: "3" ) );
@@ -291,7 +291,7 @@ SELECT
 			}
 
 			//resort the datatable
-			string sorting = Field.GroupHeaderTitle.DbColumn + " ASC, " + ( ( _roomType == ManagementType.None &&
+			string sorting = Field.GroupHeaderTitle.DbColumn + " ASC, " + ( ( _roomType == ManagementType.ByRoom &&
 			                                                                  _rateType == ManagementType.ByRoomType )
 			                                                                	? Field.Room.Name.DbColumn
 			                                                                	: Field.Room.Abbreviation.DbColumn ) +

@@ -21,8 +21,8 @@ namespace Norvedex.Pms.Business.Reporting
 			DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue( TemplateType.Report_Payments_DepositsUsed));
 			DefineFrameworkField(Field.Template.GroupBy, _groupBy.ToString());
 
-			DefineField(FieldType.GroupHeader, PopulationType.FrameworkField, Field.GroupHeaderTitle);
-			DefineFields(FieldType.DataField, PopulationType.FrameworkField,
+			DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
+			DefineFields(FieldType.Details, PopulationType.Selected,
                 Field.Date, 
 				Field.GuestName,
 				Field.Payments.Note,
@@ -31,7 +31,7 @@ namespace Norvedex.Pms.Business.Reporting
                 Field.Payments.AccountSubType,
 				Field.Payments.PaymentType,
                 Field.Payments.DepositUsedDetail);
-		    DefineFields(FieldType.DataField, PopulationType.DynamicField, Field.Payments.Description, Field.Payments.PaymentMethod);
+		    DefineFields(FieldType.Details, PopulationType.Computed, Field.Payments.Description, Field.Payments.PaymentMethod);
 
 		    GroupDecimalAggregate( Field.Payments.DepositUsedSubTotal, Field.Payments.DepositUsedDetail);
 		    ReportDecimalAggregate(Field.Payments.DepositUsedTotal, Field.Payments.DepositUsedDetail);

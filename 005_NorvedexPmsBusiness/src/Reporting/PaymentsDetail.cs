@@ -54,11 +54,11 @@ namespace Norvedex.Pms.Business.Reporting
                 pymtTypes = Str.CommaSeparatedList(_paymentTypes, true);
 
 			DefineReportField( Field.Template.Filter, pymtTypes );
-			DefineField( FieldType.Group, PopulationType.Header, Field.GroupHeaderTitle );
-			DefineFields( FieldType.Field, PopulationType.Detail, Field.Date, Field.Customer.FullName, Field.Payments.Note, Field.Payments.AccountName, Field.Payments.AccountDisplayNumber, Field.Payments.AccountType,
+			DefineField( FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle );
+			DefineFields( FieldType.Details, PopulationType.Selected, Field.Date, Field.Customer.FullName, Field.Payments.Note, Field.Payments.AccountName, Field.Payments.AccountDisplayNumber, Field.Payments.AccountType,
 				Field.Payments.PaymentAmount, Field.Sales.CheckOutDate, Field.Sales.CheckInDate, Field.Sales.CreditCardTransactionId, Field.Sales.CreditCardAuthorizationCode, Field.Sales.CreditCardBatchId, Field.Sales.CreditCardTransactionTime,
 				Field.Payments.TransactionType, Field.Sales.ConfirmationNum, Field.Payments.PaymentTime, PaymentsDetail.CaptureStatus );
-			DefineFields( FieldType.Field, PopulationType.Summary, Field.Payments.Description);
+			DefineFields( FieldType.Details, PopulationType.Computed, Field.Payments.Description);
 
 			GroupDecimalAggregate( Field.Payments.SubTotal, Field.Payments.PaymentAmount);
 			ReportDecimalAggregate( Field.Payments.Total, Field.Payments.PaymentAmount );

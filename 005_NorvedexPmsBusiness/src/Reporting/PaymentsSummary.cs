@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections.Generic;
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.Caching;
 using Norvedex.Common.Reporting;
 
 namespace Norvedex.Pms.Business.Reporting
@@ -45,10 +44,10 @@ namespace Norvedex.Pms.Business.Reporting
         private void DefineFields(GroupBy groupBy)
         {
             DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Payments_Summary));
-            DefineFrameworkField(Field.Template.GroupBy, FormatDateGroupByColumn(groupBy));
+            DefineFrameworkField(Field.Template.GroupBy, groupBy.ToString());
 
             // ReportData Fields
-            DefineFields(FieldType.ReportData, PopulationType.ContainsData,
+            DefineFields(FieldType.Report, PopulationType.Computed,
                 Field.Payments.CashPaymentSubTotal,
                 Field.Payments.CashRefundSubTotal,
                 Field.Payments.CheckPaymentSubTotal,
@@ -84,13 +83,13 @@ namespace Norvedex.Pms.Business.Reporting
 
             // Defined after the fixed fields because it depends on _dateRangeDescriptor, which the
             // constructor sets before calling DefineFields.
-            DefineField(FieldType.ReportData, PopulationType.ContainsData, _dateRangeDescriptor);
+            DefineField(FieldType.Report, PopulationType.Computed, _dateRangeDescriptor);
 
             // GroupHeader Fields
-            DefineField(FieldType.GroupHeader, PopulationType.ReportCalculated, Field.GroupHeaderTitle);
+            DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
 
             // Detail Fields
-            DefineFields(FieldType.Detail,
+            DefineFields(FieldType.Details, PopulationType.Selected,
                 Field.Payments.CashPaymentDetail,
                 Field.Payments.CashRefundDetail,
                 Field.Payments.CheckPaymentDetail,
@@ -112,7 +111,7 @@ namespace Norvedex.Pms.Business.Reporting
                 Field.Payments.OtherRefundDetail);
 
 
-            DefineFields(FieldType.Detail, PopulationType.ReportCalculated,
+            DefineFields(FieldType.Details, PopulationType.Computed,
                 Field.Payments.CashSubTotal,
                 Field.Payments.CheckSubTotal,
                 Field.Payments.VisaSubTotal,

@@ -32,7 +32,7 @@ namespace Norvedex.Pms.Business.Reporting
         private void DefineFieldTypes(GroupBy groupBy) 
         {
             DefineFrameworkField(Field.Template.Description, "All Items");
-		    DefineFields(FieldType.Detail,PopulationType.NoSubTotals,
+		    DefineFields(FieldType.Details,PopulationType.Selected,
 		        Field.ItemName,
 		        Field.ProductName,
 		        Field.ItemDate,

@@ -44,7 +44,7 @@ namespace Norvedex.Pms.Business.Reporting
 
 		private void DefineFields(GroupBy groupBy)
 		{
-			DefineFields(FieldType.GroupDetail, PopulationType.SqlQuery, new[]
+			DefineFields(FieldType.Details, PopulationType.Selected, new[]
 			{
 				Field.ProductName,
 				Field.RevenueDate,

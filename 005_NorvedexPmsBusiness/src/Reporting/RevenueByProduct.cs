@@ -18,7 +18,7 @@ namespace Norvedex.Pms.Business.Reporting {
 			_filter = filter;
 		    _recognize = state.Accounting.RevenueRecognized;
 			DefineFrameworkField(Field.Template.Description, "All Items");
-			DefineFields(FieldType.DetailRow, PopulationType.Database, Field.ProductName, Field.RevenueDetail, Field.TaxCollectedDetail, Field.CostDetail);
+			DefineFields(FieldType.Details, PopulationType.Selected, Field.ProductName, Field.RevenueDetail, Field.TaxCollectedDetail, Field.CostDetail);
 			GroupDecimalAggregate(Field.RevenueSubTotal, Field.RevenueDetail);
 			GroupDecimalAggregate(Field.TaxCollectedSubTotal, Field.TaxCollectedDetail);
 			GroupDecimalAggregate(Field.CostSubTotal, Field.CostDetail);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data.OleDb;
-using Norvedex.Common.Collections;
 using Norvedex.Pms.Business;
 using Norvedex.Common;
 using Norvedex.Common.Reporting;
@@ -45,8 +44,8 @@ namespace Norvedex.Pms.Business.Reporting
         private void DefineFields()
         {
             DefineFrameworkField(Field.Template.Description, TemplateType.Report_Revenue_ByRateType.GetValue<NameAttribute, string>());
-            DefineFields(FieldType.Group, PopulationType.ChildReaderField, Field.RateTypeName);
-            DefineFields(FieldType.Detail, PopulationType.ChildReaderField, Field.RevenueDetail, Field.TaxCollectedDetail, Field.CostDetail);
+            DefineFields(FieldType.Group, PopulationType.Selected, Field.RateTypeName);
+            DefineFields(FieldType.Details, PopulationType.Selected, Field.RevenueDetail, Field.TaxCollectedDetail, Field.CostDetail);
                                             
             // Subtotals are built per group and totals across the whole report from the same
             // detail fields.

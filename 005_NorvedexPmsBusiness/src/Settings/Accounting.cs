@@ -201,7 +201,7 @@ namespace Norvedex.Pms.Business.Settings
 			// A session is created only when none is held; if creation fails, _hapiSession stays
 			// null, the error is left in _hapiError, and the next call tries again.
 			if ( null == _hapiSession )
-				ImmediateJobs.ImmediateJobProcessor.HapiCreateSession(state, out _hapiSession, out _hapiError);
+				ImmediateJobProcessor.HapiCreateSession(state, out _hapiSession, out _hapiError);
 			return _hapiSession;
 		}
 
@@ -213,7 +213,7 @@ namespace Norvedex.Pms.Business.Settings
 			if (_hapiSessions <= 0)
 			{
 				_hapiSessions = 0;
-				ImmediateJobs.ImmediateJobProcessor.HapiCloseSession(state, _hapiSession, out _hapiError);
+				ImmediateJobProcessor.HapiCloseSession(state, _hapiSession, out _hapiError);
 				_hapiSession = null;
 			}
 		}
@@ -222,7 +222,7 @@ namespace Norvedex.Pms.Business.Settings
 
 		#region  per site hapi alternative requester
 
-		private HapiConsumer.Mode _mode = HapiConsumer.Mode.Unknown;
+		private HapiConsumer.Mode _mode = HapiConsumer.Mode.Unset;
 
 		public string HapiModeUrl
 		{
@@ -230,7 +230,7 @@ namespace Norvedex.Pms.Business.Settings
 			{
 				// The mode is read from the app config once and cached; without a HapiMode key it
 				// defaults to Production, and an unrecognised value makes Enum.Parse throw.
-				if ( HapiConsumer.Mode.Unknown == _mode )
+				if ( HapiConsumer.Mode.Unset == _mode )
 				{
 					string settings = ConfigurationManager.AppSettings["HapiMode"];
 					if (null == settings)

@@ -6,7 +6,6 @@ using System.Reflection;
 
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.Store;
 
 using Resource = Norvedex.Pms.Business.Resources.Messages;
 

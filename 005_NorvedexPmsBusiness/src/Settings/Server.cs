@@ -7,10 +7,7 @@ using System.Drawing;
 using Norvedex.Common;
 using Norvedex.Common.Email;
 using Norvedex.Common.Reporting;
-using Norvedex.Common.Reporting.Office;
 using Norvedex.Pms.Business.Entities;
-using Norvedex.Pms.Business.Util;
-using Norvedex.Common.Collections;
 using System.Collections.Generic;
 
 namespace Norvedex.Pms.Business.Settings
@@ -118,7 +115,7 @@ namespace Norvedex.Pms.Business.Settings
             {
                 if(PmsFeature.IsEnabled(PmsFeatureSet.LoginOptions))
                 {
-                    if(LoginOption == LoginScreenOption.ShowLoginAlways) return true;
+                    if(LoginOption == LoginScreenOption.EnabledWithPasswords) return true;
                     return UserCollection.Get(UserType.Innkeeper).Count >= 2;
                 }
                 else
@@ -348,7 +345,7 @@ namespace Norvedex.Pms.Business.Settings
                     {
                     }
                 }
-                return ReportUtils.WdWindowState.Maximize;
+                return ReportUtils.WdWindowState.wdWindowStateMaximize;
             }
             set
             {

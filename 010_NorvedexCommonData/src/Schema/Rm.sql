@@ -490,7 +490,7 @@ BEGIN
     SET NOCOUNT ON
     DECLARE @value int
     BEGIN TRANSACTION
-    IF NOT EXISTS (SELECT Name FROM Sequences WHERE Name = @seqName AND ClientID = @clientID)
+    IF NOT EXISTS (SELECT Name FROM Sequences WITH (UPDLOCK, HOLDLOCK) WHERE Name = @seqName AND ClientID = @clientID)
         INSERT INTO Sequences (Name, ClientID, CurrentValue) VALUES (@seqName, @clientID, @startvalue)
     UPDATE Sequences SET CurrentValue = CurrentValue + @incrementBy
         WHERE Name = @seqName AND ClientID = @clientID

@@ -65,7 +65,8 @@ namespace Norvedex.Common.Reporting
                 // Quit swallows and logs its own failures, so the COM object is still released
                 // when shutdown fails.
                 Quit();
-                Marshal.ReleaseComObject(app);
+                if (Marshal.IsComObject(app))
+                    Marshal.ReleaseComObject(app);
             }
 
             /// <summary>Shuts down the application.</summary>
@@ -77,7 +78,7 @@ namespace Norvedex.Common.Reporting
                     // The first argument false asks the application to quit without saving; the
                     // rest are left to their defaults through Missing.
                     object[] parameters = new object[] { false, missing, missing };
-                    appType.InvokeMember("Quit", BindingFlags.Public | BindingFlags.InvokeMethod, null, app, parameters);
+                    appType.InvokeMember("Quit", BindingFlags.Public | BindingFlags.Instance | BindingFlags.InvokeMethod, null, app, parameters);
                 }
                 catch (Exception e)
                 {
@@ -88,11 +89,12 @@ namespace Norvedex.Common.Reporting
             // prepares the Word or Excel instance for use
             protected virtual void init(string progid, string docsCollectionName)
             {
-                // Get Type info
-                appType = Type.GetTypeFromProgID(progid);	// "Word.Application" or "Excel.Application"
+                // create the Word or Excel instance: "Word.Application" or "Excel.Application"; CreateObject also finds
+                // a class with that ProgId where there is no COM (Mono), as the Word stand-in in stubs/Word
+                app = Microsoft.VisualBasic.Interaction.CreateObject(progid);
 
-                // create the Word or Excel instance
-                app = Activator.CreateInstance(appType);
+                // Get Type info
+                appType = app.GetType();
             }
 
             // Set a boolean property of the target instance
@@ -100,13 +102,13 @@ namespace Norvedex.Common.Reporting
             {
                 // Works on any COM object, not only the application, because the type is taken
                 // from the target itself.
-                target.GetType().InvokeMember(property, BindingFlags.Public | BindingFlags.SetProperty, null, target, new object[] { value });
+                target.GetType().InvokeMember(property, BindingFlags.Public | BindingFlags.Instance | BindingFlags.SetProperty, null, target, new object[] { value });
             }
 
             // Get a property value of the application instance
             public object GetPropertyValue(object Object, string PropertyName)
             {
-                return Object.GetType().InvokeMember(PropertyName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.GetProperty, null, Object, null);
+                return Object.GetType().InvokeMember(PropertyName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetProperty, null, Object, null);
             }
 
             // The static Missing instance
@@ -140,7 +142,7 @@ namespace Norvedex.Common.Reporting
                 // application instance it creates.
                 base.init(progid, docsCollectionName);
 
-                docsCollection = base.appType.InvokeMember(docsCollectionName, BindingFlags.Public | BindingFlags.GetProperty, null, base.app, new object[] { });
+                docsCollection = base.appType.InvokeMember(docsCollectionName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty, null, base.app, new object[] { });
                 docsCollectionType = docsCollection.GetType();
             }
 
@@ -287,7 +289,7 @@ namespace Norvedex.Common.Reporting
                 // Each argument is Missing, so Word uses its default save behaviour for every open
                 // document.
                 object[] parameters = new object[] { missing, missing, missing };
-                docsCollectionType.InvokeMember("Close", BindingFlags.Public | BindingFlags.InvokeMethod, null, docsCollection, parameters);
+                docsCollectionType.InvokeMember("Close", BindingFlags.Public | BindingFlags.Instance | BindingFlags.InvokeMethod, null, docsCollection, parameters);
 
             }
 
@@ -298,14 +300,14 @@ namespace Norvedex.Common.Reporting
 
                 // Closes only the most recently opened document; doc keeps referring to it
                 // afterwards.
-                docType.InvokeMember("Close", BindingFlags.Public | BindingFlags.InvokeMethod, null, doc, parameters);
+                docType.InvokeMember("Close", BindingFlags.Public | BindingFlags.Instance | BindingFlags.InvokeMethod, null, doc, parameters);
             }
 
             // map for documents.Item method (wordDocumentsObj.Item(1);)
             public object GetDocumentItem(int index)
             {
                 object[] parameters = new object[] { index };
-                return docsCollectionType.InvokeMember("Item", BindingFlags.Public | BindingFlags.InvokeMethod, null, docsCollection, parameters);
+                return docsCollectionType.InvokeMember("Item", BindingFlags.Public | BindingFlags.Instance | BindingFlags.InvokeMethod, null, docsCollection, parameters);
 
             }
 
@@ -336,7 +338,7 @@ namespace Norvedex.Common.Reporting
             public void SaveAs(string fname, WdSaveFormat format)
             {
                 object[] parameters = new object[] { fname, (int)format };
-                doc.GetType().InvokeMember("SaveAs", BindingFlags.Public | BindingFlags.InvokeMethod, null, doc, parameters);
+                doc.GetType().InvokeMember("SaveAs", BindingFlags.Public | BindingFlags.Instance | BindingFlags.InvokeMethod, null, doc, parameters);
             }
 
             /// <summary>Opens an existing file.</summary>
@@ -361,19 +363,19 @@ namespace Norvedex.Common.Reporting
 													  missing,				
 													  visible};				
 
-                doc = docsCollectionType.InvokeMember("Open", BindingFlags.Public | BindingFlags.InvokeMethod, null, docsCollection, parameters);
+                doc = docsCollectionType.InvokeMember("Open", BindingFlags.Public | BindingFlags.Instance | BindingFlags.InvokeMethod, null, docsCollection, parameters);
 
                 docType = doc.GetType();
 
                 if (visible)
                 {
                     SetBoolean(app, "Visible", true);
-                    app.GetType().InvokeMember("WindowState", BindingFlags.Public | BindingFlags.SetProperty, null, app, new object[] { WindowState });
+                    app.GetType().InvokeMember("WindowState", BindingFlags.Public | BindingFlags.Instance | BindingFlags.SetProperty, null, app, new object[] { WindowState });
 
                     docType.InvokeMember("Activate", BindingFlags.InvokeMethod, null, doc, null);
 
                     // SetForegroundWindow
-                    int iHandle = FindWindow("OpusApp", null);
+                    int iHandle = Environment.OSVersion.Platform == PlatformID.Win32NT ? FindWindow("OpusApp", null) : 0;
                     // FindWindow returns 0 when no window with the class name "OpusApp" exists; a
                     // minimized window is not brought to the front.
                     if (iHandle != 0 && WindowState != WdWindowState.wdWindowStateMinimize)

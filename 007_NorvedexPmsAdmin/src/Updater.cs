@@ -11,7 +11,6 @@ using Norvedex.Common;
 using Norvedex.Common.Data;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.UI.Win;
 using Norvedex.Pms.UpdateHelper;
 
 using IO = System.IO;
@@ -20,6 +19,7 @@ using TE = System.Threading;
 using TH = System.Threading;
 using TR = System.Reflection;
 using TT = System.Text;
+using UpdateStatus = Norvedex.Pms.UpdateHelper.UpdateStatus;
 
 namespace Norvedex.Pms.Admin
 {
@@ -1113,7 +1113,7 @@ namespace Norvedex.Pms.Admin
 
         // The value is stored as a system meta attribute. The server state is refreshed afterwards
         // so the text box shows what was actually saved.
-        MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.System, "NorvedexReportTimeout", reportTimeout);
+        MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.ServerSettings, "NorvedexReportTimeout", reportTimeout);
       }
       catch (Exception exc)
       {
@@ -1142,7 +1142,7 @@ namespace Norvedex.Pms.Admin
         portalTimeout = (int.Parse((cboPortalTimeout.SelectedItem.ToString()))) * 1000 * 60;
 
 
-        MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.System, "NorvedexPortalTimeout", portalTimeout);
+        MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.ServerSettings, "NorvedexPortalTimeout", portalTimeout);
 
       }
       catch (Exception exc)

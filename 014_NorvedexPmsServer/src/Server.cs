@@ -165,7 +165,8 @@ namespace Norvedex.Pms.Server
                 {
                     // Force a ping attempt.
                     Db.Instance = new DbInstance("MelleRixPropertyManager");
-                    string connectionString = Db.DatabaseConnectionString;
+                    // Mono's SqlClient refuses |DataDirectory|: resolve it to the service folder, as JobManager does for the jobs
+                    string connectionString = Db.DatabaseConnectionString.Replace("|DataDirectory|\\", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/') + Path.DirectorySeparatorChar);
                     SqlConnectionStringBuilder conSB = new SqlConnectionStringBuilder(connectionString);
 
                     //mask of the attached database file to test with a generic conneciton
@@ -382,7 +383,7 @@ namespace Norvedex.Pms.Server
             string errorMessage;
             using ( Log.PushContext(MethodBase.GetCurrentMethod().Name) )
             {
-                if (ClientBusinessProcess.Server.GetDatabaseState(out errorMessage) < DatabaseState.ServiceReady)
+                if (ClientBusinessProcess.Server.GetDatabaseState(out errorMessage) < DatabaseState.ActivatedButNotInit)
                 {
                     Log.Warn("Mellerix Property Manager service did not auto-start the jobs because this database instance has not been activated yet.");
                     return;
@@ -447,18 +448,18 @@ if ( _jobManagerThread != null )
             {
                 switch (message)
                 {
-                    case PmsServiceMessage.StartJobManager:
+                    case PmsServiceMessage.StartJobController:
                         Log.Info("BusinessProcess requested to start the Job Manager");
                         if (_jobManagerThread == null)
                             StartJobManager();
                         break;
 
-                    case PmsServiceMessage.StopJobManager:
+                    case PmsServiceMessage.StopJobController:
                         Log.Info("BusinessProcess requested to stop the Job Manager");
                         StopJobManager();
                         break;
 
-                    case PmsServiceMessage.ReinitializeSession:
+                    case PmsServiceMessage.ResetSession:
                         Session.Initialize(GetPortNumber());
                         break;
 

@@ -84,8 +84,8 @@ namespace Norvedex.Pms.Server
                         return dbStopMessage;
 
                     // after upgrade need to refresh properties for these two instances and this is the best place to call it
-                    DbSettings.Initialize( new MetaProvider( MetaCategory.Database ) );
-                    CommonSettings.Initialize( new MetaProvider( MetaCategory.Application ) );
+                    DbSettings.Initialize( new MetaProvider( MetaCategory.DbSettings ) );
+                    CommonSettings.Initialize( new MetaProvider( MetaCategory.CommonSettings ) );
                     _state.Common = CommonSettings.Current;
                     _state.Db = DbSettings.Current;
                 }

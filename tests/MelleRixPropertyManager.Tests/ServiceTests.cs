@@ -1,0 +1,155 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.Remoting;
+using System.Threading;
+using Norvedex.Pms.Business;
+using Norvedex.Pms.Loader;
+using Norvedex.Pms.Server;
+using Xunit;
+
+namespace MelleRixPropertyManager.Tests
+{
+    /// <summary>The service in an app domain of its own, as mono-service hosts it.</summary>
+    public class ServiceHost : MarshalByRefObject
+    {
+        Service _service;
+
+        public void Start()
+        {
+            _service = new Service();
+            typeof(Service).GetMethod("OnStart", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_service, new object[] { new string[0] });
+        }
+
+        public void Stop() { _service.DoStopService(); }
+
+        public int SessionStateId() { return RuntimeHelpers.GetHashCode(Session.State); }
+
+        /// <summary>Whether the job manager runs a job controller, made in an app domain of its own.</summary>
+        public bool JobControllerRuns()
+        {
+            object controller = typeof(JobManager).GetField("_controller", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return controller != null && RemotingServices.IsTransparentProxy(controller);
+        }
+    }
+
+    /// <summary>A service folder (a copy of the build's bin/ with its Jobs/), the shipped config on a free port and the
+    /// stand-in's port, and the database MelleRix.mdf in that folder; the service started there.</summary>
+    public sealed class StartedService : IDisposable
+    {
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "pmsservice-" + Guid.NewGuid().ToString("N"));
+        public readonly int Port;
+        public readonly string ConnectionString;
+        public readonly ServiceHost Host;
+        public LoaderService.ServerHealth Health;
+        readonly AppDomain _domain;
+
+        public StartedService(bool activated)
+        {
+            string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "bin"));
+            foreach (string folder in Directory.GetDirectories(bin, "*", SearchOption.AllDirectories).Prepend(bin))
+                Directory.CreateDirectory(folder.Replace(bin, Dir));
+            foreach (string file in Directory.GetFiles(bin, "*", SearchOption.AllDirectories).Where(f => !f.EndsWith("MelleRix.mdf")))
+                File.Copy(file, file.Replace(bin, Dir));
+            File.Copy(typeof(ServiceHost).Assembly.Location, Path.Combine(Dir, Path.GetFileName(typeof(ServiceHost).Assembly.Location)));
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string sqlPort = Environment.GetEnvironmentVariable("SQLSTUB_PORT") ?? "1433";
+            string config = Path.Combine(Dir, "MelleRixPropertyManager.exe.config");
+            File.WriteAllText(config, File.ReadAllText(Path.Combine(bin, "MelleRixPropertyManager.exe.config"))
+                .Replace("\"7412\"", "\"" + Port + "\"").Replace("127.0.0.1,1433;", "127.0.0.1," + sqlPort + ";"));
+            ConnectionString = $"Data Source=127.0.0.1,{sqlPort};AttachDBFilename={Path.Combine(Dir, "MelleRix.mdf")};User ID=sa;Password=sa;";
+
+            // the test's own setup data: a database already activated (an active company), never a shipped default
+            if (activated)
+                Sql("INSERT INTO Companies (ID, Status, Name, PAID) VALUES (1, 'Active', 'Test Inn', 0)");
+
+            _domain = AppDomain.CreateDomain("MelleRixPropertyManager", null, new AppDomainSetup { ApplicationBase = Dir, ConfigurationFile = config });
+            Host = (ServiceHost)_domain.CreateInstanceAndUnwrap(typeof(ServiceHost).Assembly.FullName, typeof(ServiceHost).FullName);
+            Host.Start();
+            for (int i = 0; i < 120 && !Health.AllowLogin; i++)
+            {
+                Thread.Sleep(500);
+                try { Health = Remote<LoaderService>().CurrentServerHealth; } catch (Exception) { }
+            }
+        }
+
+        public T Remote<T>() { return (T)Activator.GetObject(typeof(T), $"tcp://127.0.0.1:{Port}/{typeof(T).Name}.rem"); }
+
+        public object Sql(string sql)
+        {
+            using (var connection = new SqlConnection(ConnectionString))
+            {
+                connection.Open();
+                return new SqlCommand(sql, connection).ExecuteScalar();
+            }
+        }
+
+        public void Dispose()
+        {
+            Host.Stop();
+            AppDomain.Unload(_domain);
+            SqlConnection.ClearAllPools();
+            var master = new SqlConnectionStringBuilder(ConnectionString) { AttachDBFilename = "", InitialCatalog = "master" };
+            using (var connection = new SqlConnection(master.ConnectionString))
+            {
+                connection.Open();
+                new SqlCommand($"EXEC sp_detach_db @dbname = '{Path.Combine(Dir, "MelleRix.mdf")}'", connection).ExecuteNonQuery();
+            }
+            Directory.Delete(Dir, true);
+        }
+    }
+
+    public class ServiceTests
+    {
+        /// <summary>
+        /// A new install: the service starts its remoting services and reaches the database through the shipped
+        /// config, then reports "Service OK"; the database is not activated, so the jobs are not started.
+        /// </summary>
+        [Fact]
+        public void StartsOnNewDatabaseWithoutJobs()
+        {
+            using (var service = new StartedService(false))
+            {
+                Assert.Equal("Service OK", service.Health.Message);
+                Assert.True(service.Health.AllowLogin);
+                string error;
+                Assert.Equal(DatabaseState.NotActivated, service.Remote<BusinessProcess>().GetDatabaseState(out error));
+                Assert.False(service.Host.JobControllerRuns());
+            }
+        }
+
+        /// <summary>On an activated database the service starts the job manager, which runs the job controller in
+        /// the "MelleRixJobs" app domain made from the service's Jobs/ folder.</summary>
+        [Fact]
+        public void StartsJobsOnActivatedDatabase()
+        {
+            using (var service = new StartedService(true))
+            {
+                Assert.Equal("Service OK", service.Health.Message);
+                for (int i = 0; i < 60 && !service.Host.JobControllerRuns(); i++) Thread.Sleep(500);
+                Assert.True(service.Host.JobControllerRuns());
+            }
+        }
+
+        /// <summary>The business layer's ResetServerSession reaches the service, which initializes its session again.</summary>
+        [Fact]
+        public void ResetServerSessionReinitializesTheSession()
+        {
+            using (var service = new StartedService(false))
+            {
+                int before = service.Host.SessionStateId();
+                service.Remote<BusinessProcess>().ResetServerSession();
+                Assert.NotEqual(before, service.Host.SessionStateId());
+            }
+        }
+    }
+}

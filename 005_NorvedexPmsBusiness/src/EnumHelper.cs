@@ -74,7 +74,7 @@ namespace Norvedex.Pms.Business
 			throw new NotImplementedException("Unrecognized Extra Availability specified");
 		}
 
-		public static DaysInWeek ConvertDayOfWeek(DayOfWeek day)
+		public static DaysInWeek ConvertDayOfWeek(this DayOfWeek day)
 		{
 			switch (day)
 			{

@@ -26,6 +26,9 @@ namespace Norvedex.Pms.Business
             this.Filters = filters;
         }
 
+        public FilterCriteria(Type BusinessObjectType, CombinationType combination, params Filter[] filters)
+            : this(BusinessObjectType, combination, (IList<Filter>)filters) { }
+
         public FilterCriteria(CombinationType combination, IList<Filter> filters)
         {
             this.Combination = combination;

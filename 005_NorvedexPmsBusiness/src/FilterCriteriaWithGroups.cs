@@ -35,6 +35,9 @@ namespace Norvedex.Pms.Business
             this.OnlyGroups = false;
         }
 
+        public FilterCriteriaWithGroups(Type BusinessObjectType, CombinationType combination, params Filter[] filters)
+            : this(BusinessObjectType, combination, (IList<Filter>)filters) { }
+
         public FilterCriteriaWithGroups GenerateNewFilters()
         {
              // Already limited to groups, so it is returned unchanged rather than copied.

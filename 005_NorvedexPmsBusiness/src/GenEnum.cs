@@ -112,6 +112,8 @@ public enum Conditional {
     [NameAttribute("Is False")]IsFalse,
     [NameAttribute("Is Empty")]IsNull,
     [NameAttribute("Is Not Empty")]IsNotNull,
+    // For a CustomFilterTemplate, whose fixed SQL condition ignores the conditional.
+    [NameAttribute("Custom")]Custom,
 }
 public enum CounterType {
     BookingStepImpression = 1,

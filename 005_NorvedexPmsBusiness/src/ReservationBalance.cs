@@ -41,6 +41,18 @@ namespace Norvedex.Pms.Business {
 	        DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Rez_Balance));
 	    }
 
+	    /// <summary>
+	    /// One date range; rows come in the base's check-out order, whose status groups
+	    /// (departed, in house, departing, future) are used unless grouping is None.
+	    /// </summary>
+	    public ReservationBalance(State state, DateTime startDate, DateTime endDate, IList<Status> statuses, Filter paidFilter, BalanceGrouping grouping)
+	        : base(state, new[] { new DatePair { StartDate = startDate, EndDate = endDate } }, SortBy.CheckOutDate, grouping != BalanceGrouping.None) {
+	        _statuses = statuses;
+	        _paidFilter = paidFilter;
+	        Grouping = grouping;
+	        DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Rez_Balance));
+	    }
+
 	    public override void SetReportLoggingInformation() {
 	        base.SetReportLoggingInformation();
 	        Parameters["Statuses"] = Str.CommaSeparatedList(_statuses);

@@ -1599,7 +1599,7 @@ namespace Norvedex.Common
             return previousMonthEnd;
         }
 
-        public static DateTime GetThisYearStart(DateTime now)
+        public static DateTime GetThisYearStart(this DateTime now)
         {
             return new DateTime(now.Year, 1, 1);
         }
@@ -1715,7 +1715,7 @@ namespace Norvedex.Common
             }
         } //RoundDateTime
 
-        public static decimal Round(decimal value)
+        public static decimal Round(this decimal value)
         {
             return Decimal.Round(value, 2);
         } //Round

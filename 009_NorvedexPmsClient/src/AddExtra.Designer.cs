@@ -454,7 +454,7 @@ namespace Norvedex.Pms.Client
             dateSale.Name = "dateSale";
             dateSale.RangeSelect = false;
             dateSale.Size = new System.Drawing.Size(98, 21);
-            dateSale.Style = RichDatePicker.DatePickerStyle.OpenFileDialog;
+            dateSale.Style = RichDatePicker.DatePickerStyle.Normal;
             dateSale.TabIndex = 0;
             dateSale.Text = "11/20/2008";
             ruleValidationProvider.SetValidateRules(dateSale, true);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Norvedex.Common;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
 using System.ComponentModel;
@@ -282,8 +283,8 @@ namespace Norvedex.Pms.Client
             ddlCalcType.DisplayMember = "Value";
             ddlCalcType.ValueMember = "Key";
             Dictionary<AmountType, string> calcDic = new Dictionary<AmountType, string>();
-            calcDic.Add(AmountType.Fixed, NameAttribute.GetValue(AmountType.Fixed));
-            calcDic.Add(AmountType.FixedIncludesTax, NameAttribute.GetValue(AmountType.FixedIncludesTax));
+            calcDic.Add(AmountType.FixedBeforeTax, NameAttribute.GetValue(AmountType.FixedBeforeTax));
+            calcDic.Add(AmountType.FixedAfterTax, NameAttribute.GetValue(AmountType.FixedAfterTax));
             ddlCalcType.DataSource = calcDic;
             
             // Populate existing data
@@ -315,16 +316,16 @@ namespace Norvedex.Pms.Client
                 
                 switch (_lineItem.AdjustmentType)
                 {
-                    case AmountType.Default:
+                    case AmountType.None:
                         rbDefault.Checked = true;
                         break;
-                    case AmountType.Discount:
+                    case AmountType.PercentageAdjust:
                         rbDiscount.Checked = true;
                         // The stored discount is a negative fraction, so -0.15 is shown as 15.00.
                         txtDiscountPrice.Text = (_lineItem.AdjustmentValue * -100).ToString("F2");
                         break;
-                    case AmountType.Fixed:
-                    case AmountType.FixedIncludesTax:
+                    case AmountType.FixedBeforeTax:
+                    case AmountType.FixedAfterTax:
                         rbFixed.Checked = true;
                         txtFixedPrice.Text = _lineItem.AdjustmentValue.ToString("F2");
                         ddlCalcType.SelectedValue = _lineItem.AdjustmentType;
@@ -509,7 +510,7 @@ namespace Norvedex.Pms.Client
 
         private void SetLineItemValues(LineItem li, Extra ex, int quantity)
         {
-            li.Type = LineItem.LineItemType.Item;
+            li.Type = LineItem.LineItemType.Extra;
             li.InvoiceID = _invoice.ID;
             li.Date = dateSale.Value;
             li.ProductID = ex.ID;
@@ -569,7 +570,7 @@ namespace Norvedex.Pms.Client
         {
             // The cached prices are based on the current sale date, so they must be rebuilt when
             // that date changes.
-            InvoiceLite il = Generate(pb, AmountType.Default, 0, 1);
+            InvoiceLite il = Generate(pb, AmountType.None, 0, 1);
 
             _beforeTaxPrices[pb.ID] = il.Amount;
             _afterTaxPrices[pb.ID] = il.Total;
@@ -691,7 +692,7 @@ namespace Norvedex.Pms.Client
         private void GetAppliedAdjustment(out decimal adjustment, out AmountType adjustmentType)
         {
             adjustment = 0;
-            adjustmentType = AmountType.Default;
+            adjustmentType = AmountType.None;
             if (rbFixed.Checked)
             {
                 // if txtFixedPrice.Text is not a decimal, the default is used
@@ -709,7 +710,7 @@ namespace Norvedex.Pms.Client
                     // discount becomes -0.15. Loading an item for editing reverses this by
                     // multiplying by -100.
                     adjustment = (adjustment / 100) * -1;
-                    adjustmentType = AmountType.Discount;
+                    adjustmentType = AmountType.PercentageAdjust;
                 }
             }
 

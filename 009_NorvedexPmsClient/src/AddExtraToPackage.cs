@@ -40,7 +40,7 @@ namespace Norvedex.Pms.Client
             ContainerCollection packages = ContainerCollection.New();
             foreach (Container c in this._invoice.Containers)
             {
-                if (c.Type == Container.ContainerType.Package)
+                if (c.Type == Norvedex.Pms.Business.Container.ContainerType.Package)
                 {
                     packages.Add(c);
                 }

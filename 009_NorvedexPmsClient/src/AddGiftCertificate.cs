@@ -40,9 +40,9 @@ namespace Norvedex.Pms.Client
 					_account.ExpirationDate = defaultCertificateExpiryPeriodInMonths.HasValue ? (DateTime?)GetInitialDateOfSale().AddMonths(defaultCertificateExpiryPeriodInMonths.Value) : null;
 					// apply default gift certificate values...
 					MetaAttributeCollection attributes = 
-						MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, new MetaCategory[] { MetaCategory.GiftCertificate } ) );                    
-					_account.FaceValue = attributes.ByCategoryByName[MetaCategory.GiftCertificate]["DefaultFaceValue"].NumberValue.Value;
-					unitPrice = attributes.ByCategoryByName[MetaCategory.GiftCertificate]["DefaultSalePrice"].NumberValue.Value;
+						MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, new MetaCategory[] { MetaCategory.GiftCertificateSettings } ) );                    
+					_account.FaceValue = attributes.ByCategoryByName[MetaCategory.GiftCertificateSettings]["DefaultFaceValue"].NumberValue.Value;
+					unitPrice = attributes.ByCategoryByName[MetaCategory.GiftCertificateSettings]["DefaultSalePrice"].NumberValue.Value;
 				}
 			}
 		}
@@ -61,7 +61,7 @@ namespace Norvedex.Pms.Client
 		{
 			InitializeComponent();
 			LoadFormPositions("AddGiftCertificatePositions", Session.UserSettings);
-			btnPrint.TemplateType = btnEmail.TemplateType = TemplateType.GiftCertificate;
+			btnPrint.TemplateType = btnEmail.TemplateType = TemplateType.Document_GiftCertificate;
 		}
 
 		private void AddBindings()
@@ -273,7 +273,7 @@ namespace Norvedex.Pms.Client
 			// report text.
 			BeginLongOperation(delegate() {
 				GiftCertificateDocument gcDoc = new GiftCertificateDocument(Session.State, _account);
-				Norvedex.Common.Reporting.ReportTemplate template = e.Args.Template[TemplateFormat.Excel];
+				Norvedex.Common.Reporting.ReportTemplate template = e.Args.Template[TemplateFormat.Rtf];
 				doc = Norvedex.Common.Reporting.ReportEngine.Generate(template, template.Analyze(gcDoc.FieldInfo), null, gcDoc);
 			});
 			Desktop.ViewReport("Gift Certificate " + _account.Name, (string)doc);
@@ -400,15 +400,15 @@ namespace Norvedex.Pms.Client
 				{
 					new FilterCriteria(typeof(GiftCertificatePrePaidCollectionRO), FilterCriteria.CombinationType.And, new Filter[]
 					{
-						new Filter(new DropDownFilterTemplate("PaymentAccounts.Type"), Conditional.In, type),
-						new Filter(new DropDownFilterTemplate("PaymentAccounts.Status"), Conditional.In, AccountStatus.Active),
-						new Filter(new StringFilterTemplate("PaymentAccounts.Name", "PaymentAccounts.Name"), Conditional.Equal, text)
+						new Filter(new DropDownFilterTemplate("PaymentAccounts.Type"), Conditional.IsEnumEqualToAny, type),
+						new Filter(new DropDownFilterTemplate("PaymentAccounts.Status"), Conditional.IsEnumEqualToAny, AccountStatus.Active),
+						new Filter(new StringFilterTemplate("PaymentAccounts.Name", "PaymentAccounts.Name"), Conditional.EqualToString, text)
 					}),
 					new FilterCriteria(typeof(GiftCertificatePrePaidCollectionRO), FilterCriteria.CombinationType.And, new Filter[]
 					{
-						new Filter(new DropDownFilterTemplate("PaymentAccounts.Type"), Conditional.In, type),
-						new Filter(new DropDownFilterTemplate("PaymentAccounts.Status"), Conditional.In, AccountStatus.Active),
-						new Filter(new StringFilterTemplate("PaymentAccounts.Name", "PaymentAccounts.Name"), Conditional.Equal, text)
+						new Filter(new DropDownFilterTemplate("PaymentAccounts.Type"), Conditional.IsEnumEqualToAny, type),
+						new Filter(new DropDownFilterTemplate("PaymentAccounts.Status"), Conditional.IsEnumEqualToAny, AccountStatus.Active),
+						new Filter(new StringFilterTemplate("PaymentAccounts.Name", "PaymentAccounts.Name"), Conditional.EqualToString, text)
 					})
 				});
 			GiftCertificatePrePaidCollectionRO collection = GiftCertificatePrePaidCollectionRO.Get(criteria);
@@ -732,7 +732,7 @@ namespace Norvedex.Pms.Client
 			this.dateSale.Name = "dateSale";
 			this.dateSale.RangeSelect = false;
 			this.dateSale.Size = new Size(107, 21);
-			this.dateSale.Style = RichDatePicker.DatePickerStyle.Default;
+			this.dateSale.Style = RichDatePicker.DatePickerStyle.Normal;
 			this.dateSale.TabIndex = 5;
 			this.dateSale.Text = "7/21/2009";
 			this.ruleValidationProvider.SetValidateRules(this.dateSale, true);
@@ -767,7 +767,7 @@ namespace Norvedex.Pms.Client
 			this.dateExpires.Name = "dateExpires";
 			this.dateExpires.RangeSelect = false;
 			this.dateExpires.Size = new Size(107, 21);
-			this.dateExpires.Style = RichDatePicker.DatePickerStyle.Default;
+			this.dateExpires.Style = RichDatePicker.DatePickerStyle.Normal;
 			this.dateExpires.TabIndex = 7;
 			this.dateExpires.Text = "7/21/2009";
 			this.ruleValidationProvider.SetValidateRules(this.dateExpires, true);
@@ -902,7 +902,7 @@ namespace Norvedex.Pms.Client
 			this.btnPrint.Name = "btnPrint";
 			this.btnPrint.Size = new Size(75, 23);
 			this.btnPrint.TabIndex = 12;
-			this.btnPrint.TemplateType = TemplateType.GiftCertificate;
+			this.btnPrint.TemplateType = TemplateType.Document_GiftCertificate;
 			this.btnPrint.Text = "Print";
 			this.btnPrint.UseVisualStyleBackColor = true;
 			this.btnPrint.Activated += new EventHandler<Norvedex.Pms.Client.ReportManagement.ReportMgmtEventArgs<Norvedex.Pms.Client.ReportManagement.ReportTemplateTag>>(this.btnPrint_Activated);
@@ -914,7 +914,7 @@ namespace Norvedex.Pms.Client
 			this.btnEmail.Name = "btnEmail";
 			this.btnEmail.Size = new Size(75, 23);
 			this.btnEmail.TabIndex = 13;
-			this.btnEmail.TemplateType = TemplateType.GiftCertificate;
+			this.btnEmail.TemplateType = TemplateType.Document_GiftCertificate;
 			this.btnEmail.Text = "Email";
 			this.btnEmail.UseVisualStyleBackColor = true;
 			this.btnEmail.Activated += new EventHandler<Norvedex.Pms.Client.ReportManagement.ReportMgmtEventArgs<Norvedex.Pms.Client.ReportManagement.ReportTemplateTag>>(this.btnEmail_Activated);

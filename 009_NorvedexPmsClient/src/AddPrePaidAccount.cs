@@ -276,8 +276,8 @@ namespace Norvedex.Pms.Client
                     MetaAttributeCollection attributes = MetaAttributeCollection.Get(
                         new MetaAttributeCollection.Criteria(
                             Session.State.Token,
-                            MetaCategory.PrepaidAccountAttribute));
-                    _account.FaceValue = attributes.ByCategoryByName[MetaCategory.PrepaidAccountAttribute]["DefaultFaceValue"].NumberValue.Value;
+                            MetaCategory.GiftCertificateSettings));
+                    _account.FaceValue = attributes.ByCategoryByName[MetaCategory.GiftCertificateSettings]["DefaultFaceValue"].NumberValue.Value;
                 }
                 // The owner is looked up from the account's ReferenceID, which on add is whatever
                 // New assigned.
@@ -402,7 +402,7 @@ namespace Norvedex.Pms.Client
             {
                 // Uniqueness is checked once more at save time because the field validators only
                 // run when the text box loses focus.
-                if (!AddGiftCertificate.IsNameUnique(txtAccountName.Text, PaymentAccountBase.PaymentAccountType.PrePaidAccount))
+                if (!AddGiftCertificate.IsNameUnique(txtAccountName.Text, PaymentAccountBase.PaymentAccountType.PrePaid))
                 {
                     ShowError("PrePaid Name Not Unique", "Prepaid name already is used on a different  prepaid account.");
                     return;
@@ -411,7 +411,7 @@ namespace Norvedex.Pms.Client
 
             if (IsAdd || _account.NameHasChanged)
             {
-                if (!AddGiftCertificate.IsNameUnique(txtAccountNumber.Text, PaymentAccountBase.PaymentAccountType.PrePaidAccount))
+                if (!AddGiftCertificate.IsNameUnique(txtAccountNumber.Text, PaymentAccountBase.PaymentAccountType.PrePaid))
                 {
                     ShowError("PrePaid Number Not Unique", "Prepaid number already is used on a different prepaid account.");
                     return;
@@ -560,7 +560,7 @@ namespace Norvedex.Pms.Client
             }
             else
             {
-                if (!AddGiftCertificate.IsNameUnique(val, PaymentAccountBase.PaymentAccountType.PrePaidAccount))
+                if (!AddGiftCertificate.IsNameUnique(val, PaymentAccountBase.PaymentAccountType.PrePaid))
                 {
                     ShowError("PrePaid Name Or Number Not Unique", "PrePaid name or number already is used on a different prepaid account.");
                     e.Cancel = true;

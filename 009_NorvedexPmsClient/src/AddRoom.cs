@@ -10,6 +10,9 @@ using Norvedex.Pms.UI.Win;
 using SourceGrid2;
 using Cell = SourceGrid2.Cells.Real.Cell;
 using Container = Norvedex.Pms.Business.Container;
+using LineItemGenerator2 = Norvedex.Pms.Business.LineItemGenerator2;
+// the rooms an availability search returns
+using PossibleReservations = System.Collections.Generic.List<Norvedex.Pms.Business.AvailableRoom>;
 
 namespace Norvedex.Pms.Client
 {
@@ -64,7 +67,7 @@ namespace Norvedex.Pms.Client
 
         enum SortMode { ByName, ByTotalAmount }
         SortMode _sortMode;
-        GuestAssignmentMode _assignmentMode = GuestAssignmentMode.PerSlot;
+        GuestAssignmentMode _assignmentMode = GuestAssignmentMode.ByNumber;
         List<LineItemGenerator2.ContainerLite> _multibookContainerLites;
         Invoice _multibookReturnInvoice;
 
@@ -1178,14 +1181,14 @@ namespace Norvedex.Pms.Client
             get
             {
                 // The count comes from whichever guest panel is active.
-                return _assignmentMode == GuestAssignmentMode.PerSlot ? (int)nudAdults.Value : (int)nudAdultsByName.Value;
+                return _assignmentMode == GuestAssignmentMode.ByNumber ? (int)nudAdults.Value : (int)nudAdultsByName.Value;
             }
         }
         int NumberChildren
         {
             get
             {
-                return _assignmentMode == GuestAssignmentMode.PerSlot ? (int)nudChildren.Value : (int)nudChildrenByName.Value;
+                return _assignmentMode == GuestAssignmentMode.ByNumber ? (int)nudChildren.Value : (int)nudChildrenByName.Value;
             }
         }
 
@@ -1254,15 +1257,15 @@ namespace Norvedex.Pms.Client
             // The first selected row decides whether the container is a package or a room booking.
             if (_roomsOrPackages[selectedRowAndColumns[0].Row].IsPackage)
             {
-                containerType = Container.ContainerType.Package;
+                containerType = Norvedex.Pms.Business.Container.ContainerType.Package;
             }
             else
             {
-                containerType = Container.ContainerType.Room;
+                containerType = Norvedex.Pms.Business.Container.ContainerType.Lodging;
             }
-            Container container = Container.New(Session.State.Token, containerType);
+            Container container = Norvedex.Pms.Business.Container.New(Session.State.Token, containerType);
             container.RateTypeID = _selectedRate.ID;
-            if (containerType == Container.ContainerType.Package)
+            if (containerType == Norvedex.Pms.Business.Container.ContainerType.Package)
             {
                 container.PackageID = _roomsOrPackages[selectedRowAndColumns[0].Row].ProductID;
                 container.Name = _roomsOrPackages[selectedRowAndColumns[0].Row].Name;
@@ -1280,7 +1283,7 @@ namespace Norvedex.Pms.Client
             container.GuestAssignment = _assignmentMode;
             // In per-slot mode only counts are stored. In by-name mode assigned ids are stored as
             // well, and unassigned slots still count toward the totals.
-            if (_assignmentMode == GuestAssignmentMode.PerSlot)
+            if (_assignmentMode == GuestAssignmentMode.ByNumber)
             {
                 container.AdultCount = (int)nudAdults.Value;
                 container.ChildCount = (int)nudChildren.Value;
@@ -1312,7 +1315,7 @@ namespace Norvedex.Pms.Client
             // Nightly rates saved as OldRates, one per night, in stay order. These are the raw
             // rates from the grid, before any extra-person fee or adjustment is applied.
             List<decimal> rates = new List<decimal>(_days);
-            if (containerType == Container.ContainerType.Package)
+            if (containerType == Norvedex.Pms.Business.Container.ContainerType.Package)
             {
                 // A package row has no nightly cells of its own. Its rates come from the room row
                 // it was listed under, which PackageRoomOffset points to.
@@ -1591,7 +1594,7 @@ namespace Norvedex.Pms.Client
             c.OverrideRates = _overrideRates;
             c.RateAdjustment = RateAdjustmentType.None;
             if( rbAdjPercent.Checked ) {
-                c.RateAdjustment = RateAdjustmentType.Percentage;
+                c.RateAdjustment = RateAdjustmentType.PercentDiscount;
                 // A value that does not parse leaves RateAdjustmentValue as it was, while the
                 // adjustment type still changes.
                 if( Str.IsDecimal( txtAdjPercent.Text ) ) {
@@ -1599,13 +1602,13 @@ namespace Norvedex.Pms.Client
                 }
             }
             if( rbAdjAmount.Checked ) {
-                c.RateAdjustment = RateAdjustmentType.Amount;
+                c.RateAdjustment = RateAdjustmentType.FixedDiscount;
                 if( Str.IsDecimal( txtAdjAmount.Text ) ) {
                     c.RateAdjustmentValue = decimal.Parse( txtAdjAmount.Text );
                 }
             }
             if( rbAdjFlatRate.Checked ) {
-                c.RateAdjustment = RateAdjustmentType.FixedRate;
+                c.RateAdjustment = RateAdjustmentType.FlatRatePerNight;
                 if( Str.IsDecimal( txtAdjFlatRate.Text ) ) {
                     c.RateAdjustmentValue = decimal.Parse( txtAdjFlatRate.Text );
                 }
@@ -1750,7 +1753,7 @@ namespace Norvedex.Pms.Client
                 {
                     foreach (LineItem li in _lodgingContainer.LineItems)
                     {
-                        if (li.Type == LineItem.LineItemType.Lodging)
+                        if (li.Type == LineItem.LineItemType.Room)
                         {
                             lineItems.Add(li.ID);
                             // Remembers the stored amount of each booked night so it can be
@@ -1826,7 +1829,7 @@ namespace Norvedex.Pms.Client
                 {
                     foreach (LineItem li in _lodgingContainer.LineItems)
                     {
-                        if (li.Type == LineItem.LineItemType.Lodging)
+                        if (li.Type == LineItem.LineItemType.Room)
                         {
                             DateTime date = li.Date.Date;
                             // Night index from the dialog start. OldRates is assumed to hold one
@@ -1879,12 +1882,12 @@ namespace Norvedex.Pms.Client
             // is checked.
             if (_mode == Mode.Edit || _mode == Mode.NetrateChangeRoom)
             {
-                if (_lodgingContainer.RateAdjustment == RateAdjustmentType.Amount)
+                if (_lodgingContainer.RateAdjustment == RateAdjustmentType.FixedDiscount)
                 {
                     rbAdjAmount.Checked = true;
                     txtAdjAmount.Text = _lodgingContainer.RateAdjustmentValue.ToString();
                 }
-                else if (_lodgingContainer.RateAdjustment == RateAdjustmentType.FixedRate)
+                else if (_lodgingContainer.RateAdjustment == RateAdjustmentType.FlatRatePerNight)
                 {
                     rbAdjFlatRate.Checked = true;
                     txtAdjFlatRate.Text = _lodgingContainer.RateAdjustmentValue.ToString();
@@ -1893,7 +1896,7 @@ namespace Norvedex.Pms.Client
                 {
                     rbAdjOverride.Checked = true;
                 }
-                else if (_lodgingContainer.RateAdjustment == RateAdjustmentType.Percentage)
+                else if (_lodgingContainer.RateAdjustment == RateAdjustmentType.PercentDiscount)
                 {
                     rbAdjPercent.Checked = true;
                     txtAdjPercent.Text = _lodgingContainer.RateAdjustmentValue.ToString();
@@ -2143,7 +2146,7 @@ namespace Norvedex.Pms.Client
 
             if (_mode == Mode.Edit)
             {
-                if( _lodgingContainer.GuestAssignment == GuestAssignmentMode.PerSlot ) {
+                if( _lodgingContainer.GuestAssignment == GuestAssignmentMode.ByNumber ) {
                     nudAdults.Value = _lodgingContainer.AdultCount;
                     nudChildren.Value = _lodgingContainer.ChildCount;
                 }
@@ -2188,7 +2191,7 @@ namespace Norvedex.Pms.Client
             }
             if( _mode == Mode.Multibook ) {
                 foreach( LineItemGenerator2.ContainerLite cl in _multibookContainerLites ) {
-                    cl.GuestAssignment = GuestAssignmentMode.PerSlot;
+                    cl.GuestAssignment = GuestAssignmentMode.ByNumber;
                     cl.GuestInfo.AdultCount = 2;
                 }
             }
@@ -2503,7 +2506,7 @@ namespace Norvedex.Pms.Client
         #endregion
 
         private void ShowGuestNames() {
-            _assignmentMode = GuestAssignmentMode.PerName;
+            _assignmentMode = GuestAssignmentMode.ByName;
             // Copies the per-slot counts into the by-name controls, so switching modes keeps the
             // numbers.
             nudAdultsByName.Value = nudAdults.Value;
@@ -2533,7 +2536,7 @@ namespace Norvedex.Pms.Client
 
         private void linkHideGuestNames_LinkClicked( object sender, LinkLabelLinkClickedEventArgs e ) {
             // Going back to per-slot mode keeps the counts but drops any assigned names.
-            _assignmentMode = GuestAssignmentMode.PerSlot;
+            _assignmentMode = GuestAssignmentMode.ByNumber;
 
             nudAdults.Value = nudAdultsByName.Value;
             nudChildren.Value = nudChildrenByName.Value;
@@ -2574,15 +2577,15 @@ namespace Norvedex.Pms.Client
             {
                 if (source == rbAdjPercent)
                 {
-                    _rateAdjustmentMode = RateAdjustmentType.Percentage;
+                    _rateAdjustmentMode = RateAdjustmentType.PercentDiscount;
                 }
                 else if (source == rbAdjAmount)
                 {
-                    _rateAdjustmentMode = RateAdjustmentType.Amount;
+                    _rateAdjustmentMode = RateAdjustmentType.FixedDiscount;
                 }
                 else if (source == rbAdjFlatRate)
                 {
-                    _rateAdjustmentMode = RateAdjustmentType.FixedRate;
+                    _rateAdjustmentMode = RateAdjustmentType.FlatRatePerNight;
                 }
                 else if( source == rbAdjOverride )
                 {
@@ -2593,9 +2596,9 @@ namespace Norvedex.Pms.Client
                     _rateAdjustmentMode = RateAdjustmentType.None;
                 }
 
-                txtAdjPercent.Enabled = _rateAdjustmentMode == RateAdjustmentType.Percentage;
-                txtAdjAmount.Enabled = _rateAdjustmentMode == RateAdjustmentType.Amount;
-                txtAdjFlatRate.Enabled = _rateAdjustmentMode == RateAdjustmentType.FixedRate;
+                txtAdjPercent.Enabled = _rateAdjustmentMode == RateAdjustmentType.PercentDiscount;
+                txtAdjAmount.Enabled = _rateAdjustmentMode == RateAdjustmentType.FixedDiscount;
+                txtAdjFlatRate.Enabled = _rateAdjustmentMode == RateAdjustmentType.FlatRatePerNight;
                 // Clearing the text boxes fires TextChanged, which refreshes content, so an old
                 // value never carries over into a new mode.
                 txtAdjPercent.Text = null;

@@ -349,8 +349,8 @@ namespace Norvedex.Pms.Client
 			: base()
 		{
 			InitializeComponent();
-			this.panelsGrid1.CellWidth = MetaAttribute.Ensure(Session.State.Token, MetaCategory.General, "AddRoomCellWidth", 85).NumberValueInt;
-			this.panelsGrid1.CellHeight = MetaAttribute.Ensure(Session.State.Token, MetaCategory.General, "AddRoomCellHeight", 35).NumberValueInt;
+			this.panelsGrid1.CellWidth = MetaAttribute.Ensure(Session.State.Token, MetaCategory.ClientSettings, "AddRoomCellWidth", 85).NumberValueInt;
+			this.panelsGrid1.CellHeight = MetaAttribute.Ensure(Session.State.Token, MetaCategory.ClientSettings, "AddRoomCellHeight", 35).NumberValueInt;
 			LoadFormPositions("AddRoomScreen", Session.UserSettings);
 		}
 
@@ -440,13 +440,13 @@ namespace Norvedex.Pms.Client
 			{
 				foreach (LineItem li in container.LineItems)
 				{
-					if (li.Type == LineItem.LineItemType.Housing)
+					if (li.Type == LineItem.LineItemType.Room)
 					{
 						liIds.Add(li.ID);
 					}
 				}
 
-				if (container.Type == Container.ContainerType.LodgingContainer || container.IsLodgingPackage)
+				if (container.Type == Norvedex.Pms.Business.Container.ContainerType.Lodging || container.IsLodgingPackage)
 				{
 					var lite = new ContainerLite(container);
 					lite.CleanUpExtras();
@@ -483,7 +483,7 @@ namespace Norvedex.Pms.Client
 				this.Lenght = (this._invoice.CheckOutDate.Value - this._invoice.CheckInDate.Value).Days;
 			}
 			// Net rateEnabled
-			if (_invoice.BookedOn == ReservationBookedOn.Ibe)
+			if (_invoice.BookedOn == ReservationBookedOn.EvdaRiaNetRate)
 			{
 				// An IBE invoice with anything other than exactly one lodging container disables
 				// the grid; with one, its booked amounts become fixed net rates per night.
@@ -494,7 +494,7 @@ namespace Norvedex.Pms.Client
 				else
 				{
 					_netRateEnabled = true;
-					_rateAdjustment = RateAdjustmentType.ManualOverride;
+					_rateAdjustment = RateAdjustmentType.Override;
 					_netRateAmounts = new Dictionary<DateTime, decimal>();
 					foreach (LineItemLite li in lodgingContainers[0].LineItems)
 					{
@@ -532,7 +532,7 @@ namespace Norvedex.Pms.Client
 				}
 				else
 				{
-					this._rateAdjustment = RateAdjustmentType.ManualOverride;
+					this._rateAdjustment = RateAdjustmentType.Override;
 				}
 
 			
@@ -568,7 +568,7 @@ namespace Norvedex.Pms.Client
 				{
 					if (_rateAdjustment != container.RateAdjustment || _rateAdjustmentValue != container.RateAdjustmentValue)
 					{
-						_rateAdjustment = RateAdjustmentType.ManualOverride;
+						_rateAdjustment = RateAdjustmentType.Override;
 						sameAjust = false;
 					}
 				}
@@ -585,7 +585,7 @@ namespace Norvedex.Pms.Client
 					{
 						_rateTypeID = null;
 						sameRateType = false;
-						_rateAdjustment = RateAdjustmentType.ManualOverride;
+						_rateAdjustment = RateAdjustmentType.Override;
 					}
 				}
 
@@ -635,7 +635,7 @@ namespace Norvedex.Pms.Client
 
 			var roomRate = this.GetRateType();
 
-			RateAdjustmentType rateAdjustment = _rateAdjustment != null ? _rateAdjustment.GetValueOrDefault() : RateAdjustmentType.NoAdjustment;
+			RateAdjustmentType rateAdjustment = _rateAdjustment != null ? _rateAdjustment.GetValueOrDefault() : RateAdjustmentType.None;
 
 			foreach (var pair in Availability.RoomIdToEntity)
 			{
@@ -772,7 +772,7 @@ namespace Norvedex.Pms.Client
 
 			panelsGrid1.ScrollRoToom(firstCheckedRoomNight);
 
-			if (_rateAdjustment == RateAdjustmentType.ManualOverride)
+			if (_rateAdjustment == RateAdjustmentType.Override)
 			{
 				panelsGrid1.EnableEditMode = true;
 			}
@@ -893,7 +893,7 @@ namespace Norvedex.Pms.Client
 						cell.Booked = true;
 						// Only when editing and the stored base rate differs from today's is the
 						// user asked, once per dialog, whether to keep the old rates.
-						if (_invoice != null && rateContainer.Value.BaseRate.HasValue && rateContainer.Value.BaseRate != cell.BaseRate && _rateAdjustment != RateAdjustmentType.ManualOverride)
+						if (_invoice != null && rateContainer.Value.BaseRate.HasValue && rateContainer.Value.BaseRate != cell.BaseRate && _rateAdjustment != RateAdjustmentType.Override)
 						{
 							// Give the user a chance to use their current rates in the booking
 							if (!this._askedtoIncludeRates)
@@ -913,7 +913,7 @@ namespace Norvedex.Pms.Client
 
 					// Manual override keeps the booked amount of each stored night; otherwise the
 					// night shows the base rate and the adjustment is applied by the row.
-					if (_rateAdjustment == RateAdjustmentType.ManualOverride && rateContainer.HasValue)
+					if (_rateAdjustment == RateAdjustmentType.Override && rateContainer.HasValue)
 					{
 						cell.Amount = rateContainer.Value.BookedAmount;
 					}
@@ -938,22 +938,22 @@ namespace Norvedex.Pms.Client
 		{
 			switch(this._rateAdjustment)
 			{
-            case RateAdjustmentType.AdjustRateByPercentileAmount:
+            case RateAdjustmentType.PercentDiscount:
 					rbAdjPercent.Checked = true;
 					txtAdjPercent.Enabled = true;
 					txtAdjPercent.Text = (_rateAdjustmentValue ?? 0).ToString();
 					break;
-                case RateAdjustmentType.AdjustRateByFlatAmount:
+                case RateAdjustmentType.FlatRatePerNight:
 					rbAdjFlatRate.Checked = true;
 					txtAdjFlatRate.Enabled = true;
 					txtAdjFlatRate.Text = (_rateAdjustmentValue ?? 0).ToString();
 					break;
-            case RateAdjustmentType.AdjustRateByAmount:
+            case RateAdjustmentType.FixedDiscount:
 					rbAdjAmount.Checked = true;
 					txtAdjAmount.Enabled = true;
 					txtAdjAmount.Text = (_rateAdjustmentValue ?? 0).ToString();
 					break;
-			case RateAdjustmentType.ManualOverride:
+			case RateAdjustmentType.Override:
 					rbAdjOverride.Checked = true;
 					break;
 			default:break;
@@ -1113,35 +1113,35 @@ namespace Norvedex.Pms.Client
 		private void rbAdjNone_CheckedChanged(object sender, EventArgs e)
 		{
 			var radio = (XRadioButton)sender;
-			RateAdjustmentType adjustment = RateAdjustmentType.NoAdjustment;
+			RateAdjustmentType adjustment = RateAdjustmentType.None;
 
 			if (radio.Checked)
 			{
 				if (radio == rbAdjPercent)
 				{
-					adjustment = RateAdjustmentType.AdjustRateByPercentileAmount;
+					adjustment = RateAdjustmentType.PercentDiscount;
 				}
 				else if (radio == rbAdjAmount)
 				{
-					adjustment = RateAdjustmentType.AdjustRateByAmount;
+					adjustment = RateAdjustmentType.FixedDiscount;
 				}
 				else if (radio == rbAdjFlatRate)
 				{
-					adjustment = RateAdjustmentType.AdjustRateByFlatAmount;
+					adjustment = RateAdjustmentType.FlatRatePerNight;
 				}
 				else if (radio == rbAdjOverride)
 				{
-					adjustment = RateAdjustmentType.ManualOverride;
+					adjustment = RateAdjustmentType.Override;
 				}
 				else
 				{
-					adjustment = RateAdjustmentType.NoAdjustment;
+					adjustment = RateAdjustmentType.None;
 				}
 
-				txtAdjPercent.Enabled = adjustment == RateAdjustmentType.AdjustRateByPercentileAmount;
-				txtAdjAmount.Enabled = adjustment == RateAdjustmentType.AdjustRateByAmount;
-				txtAdjFlatRate.Enabled = adjustment == RateAdjustmentType.AdjustRateByFlatAmount;
-				panelsGrid1.EnableEditMode = adjustment == RateAdjustmentType.ManualOverride;
+				txtAdjPercent.Enabled = adjustment == RateAdjustmentType.PercentDiscount;
+				txtAdjAmount.Enabled = adjustment == RateAdjustmentType.FixedDiscount;
+				txtAdjFlatRate.Enabled = adjustment == RateAdjustmentType.FlatRatePerNight;
+				panelsGrid1.EnableEditMode = adjustment == RateAdjustmentType.Override;
 
 				foreach (RoomRowInfo room in _roomNights)
 				{
@@ -1365,7 +1365,7 @@ namespace Norvedex.Pms.Client
 				PackageCollection packageCollection = PackageCollection.Get(_token);
 				foreach (Package package in packageCollection)
 				{
-					if (package.PackageType == Package.PackageTypes.Container)
+					if (package.PackageType == Package.PackageTypes.Lodging)
 					{
 						// A null minimum or maximum length falls back to int.MinValue or
 						// int.MaxValue, so that bound never excludes a package.
@@ -1573,7 +1573,7 @@ namespace Norvedex.Pms.Client
 					// into a new container so two rooms never write to the same container.
 					if (sourceContainer.ID == null || roomContainerIds.Contains(sourceContainer.ID.Value))
 					{
-						destContainer = Container.New(Session.State.Token, sourceContainer.Type);
+						destContainer = Norvedex.Pms.Business.Container.New(Session.State.Token, sourceContainer.Type);
 						sourceContainer.ApplyToContainer(destContainer);
 						this._invoice.AddContainerAsChild(destContainer);
 					}
@@ -1595,10 +1595,10 @@ namespace Norvedex.Pms.Client
 			{
 				if (!roomContainerIds.Contains(_invoice.Containers[index].ID))
 				{
-                    if (_invoice.Containers[index].Type == Container.ContainerType.LodgingContainer || _invoice.Containers[index].IsLodgingPackage)
+                    if (_invoice.Containers[index].Type == Norvedex.Pms.Business.Container.ContainerType.Lodging || _invoice.Containers[index].IsLodgingPackage)
                     {
 					    // Delete LineItems
-					    this._invoice.Containers[index].Status = LineItem.LineItemStatus.Delete;
+					    this._invoice.Containers[index].Status = LineItem.LineItemStatus.Deleted;
 					
 					    this._invoice.Containers.RemoveAt(index);
                     }
@@ -1662,7 +1662,7 @@ namespace Norvedex.Pms.Client
 				{
 					foreach (LineItem line in container.LineItems)
 					{
-						if (line.Type == LineItem.LineItemType.Housing)
+						if (line.Type == LineItem.LineItemType.Room)
 						{
 							if (!checkRooms.ContainsKey(line.ProductID.Value))
 							{
@@ -1702,7 +1702,7 @@ namespace Norvedex.Pms.Client
 
 			foreach (KeyValuePair<double, RoomRowInfo> entry in checkRooms)
 			{
-				if (rateType.MinimumStay == MinimumStayType.FromArrival)
+				if (rateType.MinimumStay == MinimumStayType.Arrival)
 				{
 					var arrivalDate = entry.Value.BookedContainer.GetFirstLodgingDate;
 

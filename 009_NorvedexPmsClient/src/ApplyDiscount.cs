@@ -50,7 +50,7 @@ namespace Norvedex.Pms.Client
             {
                 if (_discountCollection == null)
                 {
-                    _discountCollection = DiscountCollectionRO.Get(Session.State.Token, SalesRestrictions.Market, false);
+                    _discountCollection = DiscountCollectionRO.Get(Session.State.Token, SalesRestrictions.Online, false);
                 }
                 return _discountCollection;
             }
@@ -120,7 +120,7 @@ namespace Norvedex.Pms.Client
             }
 
             var Sel = GetFilteredbyRestriction();
-            Sel = Sel.FilterByTarget(ProductBaseType.Discount, null);
+            Sel = Sel.FilterByTarget(ProductBaseType.AutoDiscount, null);
             // The manual percent and fixed discounts are listed as discounts too, but they have
             // their own radio buttons, so they are left out of the automatic list.
             List<DiscountCollectionRO.DiscountInfo> lst = new List<DiscountCollectionRO.DiscountInfo>(
@@ -229,7 +229,7 @@ namespace Norvedex.Pms.Client
             if (_discount != null)
             {
                 lblDiscountAmt.Text = " " + _discount.Amount;
-                if (_discount.Amount.DiscountType != DiscountAmount.DiscountsType.Points || _discount.Amount.DiscountType != DiscountAmount.DiscountsType.Upgrade)
+                if (_discount.Amount.DiscountType != DiscountAmount.DiscountsType.FreeNights || _discount.Amount.DiscountType != DiscountAmount.DiscountsType.Extra)
                 {
 
                     lblDiscountAmt.Text += " - " + _discount.CalculateDiscount(_invoice, _discount.Restrictions.MaxDiscount, out amount).ToString("C2") + Session.GetResourceString("DiscountAmount_BEFORE_TAX");
@@ -304,7 +304,7 @@ namespace Norvedex.Pms.Client
         {
             if (_discount != null)
             {
-                if (_discount.SalesTarget == SalesRestrictions.Call)
+                if (_discount.SalesTarget == SalesRestrictions.PMS)
                 {
                     grpBxDiscounts.Enabled = false;
                     switch (_discount.TypeOfDiscount)
@@ -313,7 +313,7 @@ namespace Norvedex.Pms.Client
                             txtCouponCode.Text = _discount.Code;
                             rbCouponDiscount.Checked = true;
                             break;
-                        case ProductBaseType.Discount:
+                        case ProductBaseType.AutoDiscount:
                             cbAutoDiscount.Text = _discount.Name;
                             rbAutoDiscount.Checked = true;
                             break;
@@ -339,7 +339,7 @@ namespace Norvedex.Pms.Client
                         }
                         break;
 
-                    case ProductBaseType.Discount:
+                    case ProductBaseType.AutoDiscount:
                         try
                         {
                             //Validate if discount is a manual Fixed Amount

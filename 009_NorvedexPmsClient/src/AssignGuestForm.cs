@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Norvedex.Pms.Business;
-using Norvedex.Common.DataAccess;
-using Norvedex.Common.Utilities.ErrorHandling;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.UI.Win;
-using Norvedex.Pms.ViewController.DataAccess;
 
 namespace Norvedex.Pms.Client
 {

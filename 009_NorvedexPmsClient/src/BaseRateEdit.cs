@@ -135,8 +135,8 @@ namespace Norvedex.Pms.Client
 
       if (_rateType.IsAvailableOnNetRate && !_baseRate.IsDeleted)
       {
-        MetaAttribute.Ensure(Session.State.Token, MetaCategory.Rates, "EvdaRiaMinimumRoomRate", 10.00m);
-        var minRate = MetaAttribute.Get(Session.State.Token, MetaCategory.Rates, "EvdaRiaMinimumRoomRate").NumberValue.Value;
+        MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "EvdaRiaMinimumRoomRate", 10.00m);
+        var minRate = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "EvdaRiaMinimumRoomRate").NumberValue.Value;
 
         if (_baseRate.WeekdayRate < minRate
             || (_baseRate.WeekendRate < minRate && Session.State.Property.WeekendDays != DaysInWeek.None))

@@ -27,13 +27,13 @@ namespace Norvedex.Pms.Client
 
             switch (template.Type)
             {
-                case TemplateType.BookingEngineLink:
+                case TemplateType.BE_RezNotification:
                     // In a preview the link and login fields hold bracketed placeholder text, so
                     // the letter shows where each value will go.
                     report.DefineReportField(Field.Property.BookingEngineLink, " [Hyperlink to the Booking Engine goes Here] ");   //Used for Experiment 1
                     report.DefineReportField(Field.Property.EvdaRiaPropertyID, Session.State.Distribution.EvdaRiaPropertyID.ToString());         //Used for Experiment 1
                     break;
-                case TemplateType.NewGuestLoginPassword:
+                case TemplateType.BE_AccountInfo:
                     report.DefineReportField(Field.Customer.Login, "[Login reads here when mailed]");
                     report.DefineReportField(Field.Customer.Password, "[Password reads here when mailed]");
                     break;

@@ -846,7 +846,7 @@ namespace Norvedex.Pms.Client
 
             // A missing company attribute falls back to the blue theme, so a fresh company opens
             // with Blue 1 pre-selected. If the stored value matches no tag, no button is checked.
-            MetaAttribute attr = MetaAttribute.Get(Session.State.Token, MetaCategory.Company, "ColorSchema");
+            MetaAttribute attr = MetaAttribute.Get(Session.State.Token, MetaCategory.PropertySettings, "ColorSchema");
             // Stored codes and tags are both lowercased before comparing, so a code saved in upper
             // case still selects its button.
             string currentAttr = (attr != null) ? attr.StringValue.ToLower() : BlueTheme;
@@ -902,7 +902,7 @@ namespace Norvedex.Pms.Client
 
             // The setting is written before Save(); reversing the order would save without the new
             // colour code.
-            MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.Company, "ColorSchema", theme);
+            MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.PropertySettings, "ColorSchema", theme);
 
             Save();
         }

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Norvedex.Common;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Business.Admin;
 using Norvedex.Pms.UI.Win;
 
 // ReSharper disable CheckNamespace
@@ -95,11 +94,11 @@ namespace Norvedex.Pms.Client
 
             switch (Session.LastDatabaseState)
             {
-                case DatabaseState.Unset:
+                case DatabaseState.NotActivated:
                     wizard = InitializationWizard.StartAtActivation();
                     break;
-                case DatabaseState.Uninitialized:
-                case DatabaseState.Setup:
+                case DatabaseState.ActivatedButNotInit:
+                case DatabaseState.InitButNoImport:
                     wizard = InitializationWizard.StartAtInitialization();
                     break;
                 case DatabaseState.Ready:
@@ -217,7 +216,7 @@ namespace Norvedex.Pms.Client
             if (!Session.State.Server.PmsLoginRequired)
             {
                 Log.Debug("Login not required - lookup the default innkeeper account");
-                User autoLoginUser = User.Get(UserType.Person, Session.State.Company.ID);
+                User autoLoginUser = User.Get(UserType.Guest, Session.State.Company.ID);
                 if (autoLoginUser == null)
                 {
                     return false;
@@ -287,12 +286,12 @@ namespace Norvedex.Pms.Client
                     databaseVersion, codeVersion);
             }
 
-            MetaAttribute maxDaysAttribute = MetaAttribute.Get(Session.State.Token, MetaCategory.ActivationKey,
+            MetaAttribute maxDaysAttribute = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings,
                                                                "MaxDaysToDeposit");
             if (maxDaysAttribute == null)
             {
                 maxDaysAttribute = MetaAttribute.New(Session.State.Token);
-                maxDaysAttribute.Category = MetaCategory.ActivationKey.ToString();
+                maxDaysAttribute.Category = MetaCategory.DistributionSettings.ToString();
                 maxDaysAttribute.Name = "MaxDaysToDeposit";
                 maxDaysAttribute.NumberValueInt = 365;
                 maxDaysAttribute.Save();
@@ -373,7 +372,7 @@ namespace Norvedex.Pms.Client
                                     Session.State.Company.PartialKey))
                                 {
                                     MetaAttribute maxDaysAttribute = MetaAttribute.Get(Session.State.Token,
-                                                                                       MetaCategory.ActivationKey,
+                                                                                       MetaCategory.DistributionSettings,
                                                                                        "MaxDaysToDeposit");
                                     maxDaysAttribute.StringValue = Session.State.Company.PartialKey;
                                     maxDaysAttribute.Save();

@@ -1,9 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Norvedex.Common.Messages;
-using Norvedex.Pms.UI.Win.Forms;
-using Message = Norvedex.Common.Messages.Message;
 
 namespace Norvedex.Pms.Client
 {

@@ -814,10 +814,10 @@ namespace Norvedex.Pms.Client {
 						this.btnBack.Enabled = false;
 						ImmediateJobExecutionResult result = ImmediateJobProcessor.ValidateMovementTicket2(Session.State, ticket.Ticket);
 						// if valid, send accept to server
-						if (result.Result == ImmediateJobExecutionResult.ExecutionResult.OK) {
+						if (result.Result == ImmediateJobExecutionResult.ExecutionResult.Success) {
 							// Accept is sent only after validation returned OK; an accept that
 							// fails leaves the state at MovementTicketBad.
-							if (ImmediateJobProcessor.AcceptMovementTicket(Session.State, ticket.Ticket).Result == ImmediateJobExecutionResult.ExecutionResult.OK) {
+							if (ImmediateJobProcessor.AcceptMovementTicket(Session.State, ticket.Ticket).Result == ImmediateJobExecutionResult.ExecutionResult.Success) {
 								this._state = ViewState.MovementTicketGood;
 							}
 						}else if(result.Result == ImmediateJobExecutionResult.ExecutionResult.NotFound){

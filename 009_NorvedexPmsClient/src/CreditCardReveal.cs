@@ -36,7 +36,7 @@ namespace Norvedex.Pms.Client
 		}
 		public static DialogResult ShowDialog(Control owner, CreditCardAccount card) {
 			DialogResult result;
-			var criteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.HapiCategory, "HapiSmsNumber");
+			var criteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.AccountingSettings, "HapiSmsNumber");
 			criteria.OrderBy = "Ordinal";
 			var reveals = MetaAttributeCollection.Get(criteria);
 			if (reveals.Count == 0) {

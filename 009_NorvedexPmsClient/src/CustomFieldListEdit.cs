@@ -59,7 +59,7 @@ namespace Norvedex.Pms.Client
 				}
 				else if (_fieldOwner == "Reservation") 
 				{
-					string token = Session.State.Token;
+					StateToken token = Session.State.Token;
 					InvoiceCollection invs = InvoiceCollection.Get(new InvoiceCollection.Criteria(token));
 
 					foreach (Invoice invoice in invs)
@@ -187,7 +187,7 @@ namespace Norvedex.Pms.Client
 			this.lblTitle.Text = label;
 			
 			// Inactive fields are loaded too, so every stored slot takes part in the remap.
-			MetaAttributeCollection.Criteria crit = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.CustomField, fieldType.ToString());
+			MetaAttributeCollection.Criteria crit = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, fieldType.ToString());
 			crit.IncludeInactive = true;
 			_fields = MetaAttributeCollection.Get(crit);
 			// The clone keeps the loaded order so that GetAdjustment can compare it against the

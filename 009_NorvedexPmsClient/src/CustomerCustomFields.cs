@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Norvedex.Common;
 using Norvedex.Common.Data;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Client.UserControl;
 
 namespace Norvedex.Pms.Client
 {
@@ -38,8 +37,8 @@ namespace Norvedex.Pms.Client
 			// and all six fields stay visible.
 			if (!IsReallyDesignMode)
 			{
-				_customText = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null, MetaCategory.CustomerCustom.ToString(), EnumeratorType.CustomerCustomText.ToString()));
-				_customChecks = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null, MetaCategory.CustomerCustom.ToString(), EnumeratorType.CustomerCustomCheck.ToString()));
+				_customText = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null, MetaCategory.Enumerators.ToString(), EnumeratorType.CustomUserFieldType.ToString()));
+				_customChecks = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null, MetaCategory.Enumerators.ToString(), EnumeratorType.CustomUserBooleanType.ToString()));
 				// This must run after both attribute collections are loaded, because they decide
 				// which fields are removed.
 				RemoveUnusedFields();

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 using Norvedex.Common;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Business.Activity;
+using static Norvedex.Pms.Business.Activity;
 using Norvedex.Pms.Client.ReportManagement;
 using Norvedex.Pms.UI.Win;
 
@@ -224,11 +224,11 @@ namespace Norvedex.Pms.Client {
             IFilterTemplate filterPhones = new StringFilterTemplate("Phone", "Phone1", "Phone2", "Phone3");
             IFilterTemplate filterEmails = new StringFilterTemplate("Email", "Email1", "Email2");
             IFilterTemplate filterSource = new PickListFilterTemplate("Source", "Source", () => {
-                MetaAttributeCollection mac = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.User, EnumeratorType.Source));
+                MetaAttributeCollection mac = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.SourceType));
                 return mac;
             });
             IFilterTemplate filterInterests = new PickListMultiFilterTemplate("Interests", "select id from metaattributes where name = 'Interests' and recordid = users.id and Status = 'Active' and stringvalue in {0} ", () => {
-                MetaAttributeCollection mac = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.User, EnumeratorType.Interests));
+                MetaAttributeCollection mac = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.InterestType));
                 return mac;
             });
             IFilterTemplate filterGuestType = new GuestTypeFilterTemplate("Guest Type");
@@ -239,7 +239,7 @@ namespace Norvedex.Pms.Client {
             IFilterTemplate filterCreated = new DateFilterTemplate("Date Created", "Created");
             IFilterTemplate filterCreditCards = new CreditCardsIncludeFilterTemplate("Has Credit Card");
             MetaAttributeCollection occasions
-                                                                                = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.User, EnumeratorType.OccasionDate));
+                                                                                = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.OccasionType));
             List<IFilterTemplate> filterTemplates;
             // Occasion filters are offered only when occasion metadata exists. Their templates
             // need that collection.
@@ -267,7 +267,7 @@ namespace Norvedex.Pms.Client {
                 // since metadata can be added and deleted as operation goes on, filters are
                 // based on these metadata and must be created or deleted accordingly.
                 MetaAttributeCollection.Criteria metaCriteria
-                                                                                    = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.User, EnumeratorType.CustomField);
+                                                                                    = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.CustomUserFieldType);
                 MetaAttributeCollection customFields = MetaAttributeCollection.Get(metaCriteria);
                 foreach (MetaAttribute customFieldMeta in customFields) {
                     if (customFieldMeta.Status == Status.Active) {
@@ -277,7 +277,7 @@ namespace Norvedex.Pms.Client {
                         filterTemplates.Add(newFilter);
                     }
                 }
-                metaCriteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.User, EnumeratorType.CustomCheckBox);
+                metaCriteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.CustomUserBooleanType);
                 MetaAttributeCollection customBooleans = MetaAttributeCollection.Get(metaCriteria);
                 foreach (MetaAttribute customBooleanMeta in customBooleans) {
                     if (customBooleanMeta.Status == Status.Active) {
@@ -301,23 +301,23 @@ namespace Norvedex.Pms.Client {
             } else if (rb == rbInquiries) {
                 filterName = "inquires";
                 filter = new FilterCriteria(typeof(UserCollectionRO), FilterCriteria.CombinationType.And,
-                                                                                new Filter(new NumericFilterTemplate<int>("InvoiceCount"), Conditional.EqualsNumber));
+                                                                                new Filter(new NumericFilterTemplate<int>("InvoiceCount"), Conditional.IsZero));
             } else if (rb == rbDuplicates) {
                 filterName = "duplicate";
                 filter = new FilterCriteria(typeof(UserCollectionRO), FilterCriteria.CombinationType.And,
-                                                                                new Filter(new NumericFilterTemplate<int>("PossibleDuplicates"), Conditional.GreaterThan, 0));
+                                                                                new Filter(new NumericFilterTemplate<int>("PossibleDuplicates"), Conditional.GreaterThanInteger, 0));
             } else if (rb == rbNewGests) {
                 filterName = "new guests";
                 filter = new FilterCriteria(typeof(UserCollectionRO), FilterCriteria.CombinationType.And,
-                                                                                new Filter(new NumericFilterTemplate<int>("InvoiceCount"), Conditional.LessThanOrEquals, 1));
+                                                                                new Filter(new NumericFilterTemplate<int>("InvoiceCount"), Conditional.LessThanOrEqualToInteger, 1));
             } else if (rb == rbRepeatGuests) {
                 filterName = "repeat guests";
                 filter = new FilterCriteria(typeof(UserCollectionRO), FilterCriteria.CombinationType.And,
-                                                                                new Filter(new NumericFilterTemplate<int>("InvoiceCount"), Conditional.GreaterThan, 1));
+                                                                                new Filter(new NumericFilterTemplate<int>("InvoiceCount"), Conditional.GreaterThanInteger, 1));
             } else if (rb == rbBusinessGuests) {
                 filterName = "business guests";
                 filter = new FilterCriteria(typeof(UserCollectionRO), FilterCriteria.CombinationType.And,
-                                                                                new Filter(new StringFilterTemplate("", "CompanyName"), Conditional.NotEmpty));
+                                                                                new Filter(new StringFilterTemplate("", "CompanyName"), Conditional.StringIsNotEmpty));
             }
             return filter;
         }
@@ -351,7 +351,7 @@ namespace Norvedex.Pms.Client {
                                                                                     Session.State.Server.MaskPhoneNumbers ? Lib.MaskPhoneNumber(user.Phone2) : user.Phone2,
                                                                                     user.CompanyName));
                 }
-            } else if (type == MarketingListType.Postal) {
+            } else if (type == MarketingListType.Mailing) {
                 sw.WriteLine(CSV.EncodeLine(true, "FirstName", "LastName", "Street1", "Street2",
                                                                                 "City", "State", "ZIP", "Country",
                                                                                 "Phone1", "Phone2", "CompanyName", "Email1", "Email2"));
@@ -408,7 +408,7 @@ namespace Norvedex.Pms.Client {
             };
 
             MetaAttributeCollection.Criteria metaCriteria
-                                                                                = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.User, EnumeratorType.CustomField);
+                                                                                = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.CustomUserFieldType);
             MetaAttributeCollection customFields = MetaAttributeCollection.Get(metaCriteria);
             foreach (MetaAttribute customFieldMeta in customFields) {
                 if (customFieldMeta.Status == Status.Active) {
@@ -417,7 +417,7 @@ namespace Norvedex.Pms.Client {
                     fields.Add(new DataFieldReporter(customFieldMeta.StringValue, "Custom" + customFieldMeta.NumberValueInt, typeof(string)));
                 }
             }
-            metaCriteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.User, EnumeratorType.CustomCheckBox);
+            metaCriteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.CustomUserBooleanType);
             MetaAttributeCollection customBooleans = MetaAttributeCollection.Get(metaCriteria);
             foreach (MetaAttribute customBooleanMeta in customBooleans) {
                 if (customBooleanMeta.Status == Status.Active) {

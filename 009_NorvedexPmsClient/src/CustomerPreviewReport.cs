@@ -23,13 +23,13 @@ namespace Norvedex.Pms.Client
 
             // Email wizard templates replace the standard customer fields with a blank email
             // carrying placeholder text.
-            if (tag.Template.Type == TemplateType.EmailWizard)
+            if (tag.Template.Type == TemplateType.Document_BlankEmail)
             {
                 crb = new BlankCustomerEmail(Session.State, user, "PLEASE ENTER TEXT");
             }
 
             ReportTemplate reportTemplate = tag.Template[TemplateFormat.Rtf];
-            string rs = ReportEngine.Generate(reportTemplate, reportTemplate.Analyze(crb.FieldInfo), null, crb);
+            string rs = (string)ReportEngine.Generate(reportTemplate, reportTemplate.Analyze(crb.FieldInfo), null, crb);
             
             return rs;
         }

@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using Norvedex.Common;
 using Norvedex.Common.Data;
 using Norvedex.Common.Reporting;
-using Norvedex.Common.Reporting.ReportUtils;
+using static Norvedex.Common.Reporting.ReportUtils;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.ImmediateJobs;
@@ -191,7 +191,7 @@ namespace Norvedex.Pms.Client
             // mode screens off, etc.
             _activeScreen = null;
 
-            menuitemLoggingMode.Text = (new LoggingMode(Session.State.Server).UsedLoggingMode == LoggingModes.Normal) ?
+            menuitemLoggingMode.Text = (new LoggingMode(Session.State.Server).UsedLoggingMode == LoggingModes.INFO) ?
                 "Set Logging to Debug Mo&de" : "Set Logging to Normal Mo&de";
         }
 
@@ -1421,6 +1421,24 @@ namespace Norvedex.Pms.Client
             }
         }
 
+        /// <summary>
+        /// Writes a PDF report to a uniquely named .pdf and opens it with the system's viewer;
+        /// errors are shown to the user as in ViewReport.
+        /// </summary>
+        public static void ViewPdfReport(string typeNameForFileName, string doc)
+        {
+            try
+            {
+                string fileName = Lib.GetUniqueFilename(typeNameForFileName + ".pdf");
+                Lib.WriteTextFile(fileName, doc);
+                Process.Start(fileName);
+            }
+            catch (Exception ex)
+            {
+                PmsForm.ShowError(_instance, Messages.GenericErrorTitle, ex.Message);
+            }
+        }
+
         private List<IKeyHandler> _keyHandlers = new List<IKeyHandler>();
 
 
@@ -2249,14 +2267,14 @@ namespace Norvedex.Pms.Client
         /// </summary>
         private void menuExportQuickbooks_Click(object sender, EventArgs e)
         {
-            if (Session.State.Accounting.RevenueRecognized == RevenueRecognizeOption.NextPayment)
+            if (Session.State.Accounting.RevenueRecognized == RevenueRecognizeOption.FinalPayment)
             {
                 base.ShowError("Cannot Export Quickbooks",
                                "The revenue tracking option you are using (when final payment is received) is not supported for the QuickBooks export. Please select a different option.");
                 return;
             }
 
-            if (Session.State.Accounting.QuickbooksWcStatus == QuickbooksWcStatus.Active)
+            if (Session.State.Accounting.QuickbooksWcStatus == QuickbooksWcStatus.Enabled)
             {
                 base.ShowError("Cannot Export Quickbooks",
                                "You are actively syncing Quickbooks automatically.  Call MelleRix support to turn off automatic syncing if you want to do manual exports of QuickBooks from Rez.");
@@ -2384,11 +2402,11 @@ namespace Norvedex.Pms.Client
 
             OpenOfficeMenuItem.Text = Session.State.Server.EnableOpenOffice ? "Switch to MS Word" : "Switch to OpenOffice";
 
-            MetaAttribute ma = MetaAttribute.Get(Session.State.Token, MetaCategory.ProgramSetting, "CreditCardQuickbooksEnabled");
-            MetaAttribute ccbeProcessor = MetaAttribute.Get(Session.State.Token, MetaCategory.ProgramSetting, "CreditCardBEProcessor");
+            MetaAttribute ma = MetaAttribute.Get(Session.State.Token, MetaCategory.PropertySettings, "CreditCardQuickbooksEnabled");
+            MetaAttribute ccbeProcessor = MetaAttribute.Get(Session.State.Token, MetaCategory.PropertySettings, "CreditCardBEProcessor");
             // The merchant centre item appears when QuickBooks card processing is enabled, or when
             // the booking engine card processor is set to the QBMS option.
-            QBMSMenuItem.Visible = (ma != null && ma.BoolValue) || (ccbeProcessor != null && ccbeProcessor.StringValue == CreditCardBEProcessorOption.QBMSIntuit.ToString());
+            QBMSMenuItem.Visible = (ma != null && ma.BoolValue) || (ccbeProcessor != null && ccbeProcessor.StringValue == CreditCardBEProcessorOption.QuickBooks.ToString());
 
         }
 
@@ -2618,7 +2636,7 @@ namespace Norvedex.Pms.Client
                 this._lastStatusCheck = System.DateTime.Now;
 
                 // disable bb if incomplete!
-                MetaAttribute ma = MetaAttribute.Get(Session.State.Token, MetaCategory.BookingEngine, "BeStatus");
+                MetaAttribute ma = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "BeStatus");
                 BookingEngineStatus bs = Str.ToEnum<BookingEngineStatus>(ma.StringValue);
                 List<string> beProblems = ManagementIndex.IsBookingEngineComplete();
                 // An enabled booking engine that fails the completeness check is switched off with
@@ -2652,7 +2670,7 @@ namespace Norvedex.Pms.Client
                                 if (System.Text.Encoding.ASCII.GetString(global::Norvedex.Common.Base32.Decode(res2.Text.Trim()))
                                     .Equals(Session.State.Company.PartialKey))
                                 {
-                                    MetaAttribute md = MetaAttribute.Get(Session.State.Token, MetaCategory.BookingEngine, "MaxDaysToDeposit");
+                                    MetaAttribute md = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "MaxDaysToDeposit");
                                     md.StringValue = Session.State.Company.PartialKey;
                                     md.Save();
                                     // This will also refresh the MaxDaysToDeposit
@@ -2698,8 +2716,8 @@ namespace Norvedex.Pms.Client
 
             // Statuses are refreshed only when the version-code error starts or ends, not on every
             // poll.
-            if (lastStatus == JobStatusClass.BadVersionCode && newStatusClass != JobStatusClass.BadVersionCode || 
-                lastStatus != JobStatusClass.BadVersionCode && newStatusClass == JobStatusClass.BadVersionCode)
+            if (lastStatus == JobStatusClass.BadComputer && newStatusClass != JobStatusClass.BadComputer || 
+                lastStatus != JobStatusClass.BadComputer && newStatusClass == JobStatusClass.BadComputer)
             {
                 managementIndex.RefreshAllStatuses();
             }
@@ -2708,11 +2726,11 @@ namespace Norvedex.Pms.Client
 
             // While the account is disabled or unpaid, an Offline report is shown as Disabled with
             // the remembered message. Otherwise an Offline poll would hide the disabled state.
-            if (newStatusClass == JobStatusClass.Offline)
+            if (newStatusClass == JobStatusClass.OfflineOK)
             {
-                if (lastStatus == JobStatusClass.Disabled || !Session.State.Server.PaidEnabled)
+                if (lastStatus == JobStatusClass.PaidDisabled || !Session.State.Server.PaidEnabled)
                 {
-                    displayedStatus = JobStatusClass.Disabled;
+                    displayedStatus = JobStatusClass.PaidDisabled;
                     statusMsg = disabledInfo != null
                                     ? disabledInfo
                                     : "Your MelleRix synch has been disabled.  Please contract MelleRix support at 800-555-0100 or support@vendor.example for assistance.";
@@ -2725,7 +2743,7 @@ namespace Norvedex.Pms.Client
                     this.ServerStatusIcon.Image = Images.ConnStatus_Working;
                     break;
 
-                case JobStatusClass.BadVersionCode:
+                case JobStatusClass.BadComputer:
                     this.ServerStatusIcon.Image = Images.ConnStatus_Error;
                     ServerStatusIcon.Text = Messages.BadComputer;
                     statusMsg = Messages.BadComputer;
@@ -2736,25 +2754,25 @@ namespace Norvedex.Pms.Client
                     this.ServerStatusIcon.Image = Images.ConnStatus_Error;
                     break;
 
-                case JobStatusClass.Offline:
+                case JobStatusClass.OfflineOK:
                     this.ServerStatusIcon.Image = Images.ConnStatus_Offline;
                     break;
 
-                case JobStatusClass.Idle:
+                case JobStatusClass.OnlineOK:
                     this.ServerStatusIcon.Image = Images.ConnStatus_Online;
                     break;
 
-                case JobStatusClass.Disabled:
+                case JobStatusClass.PaidDisabled:
                     this.ServerStatusIcon.Image = Images.ConnStatus_Offline;
 
                     //do it only once
-                    if (disabledInfo == null && newStatus.Class == JobStatusClass.Disabled)
+                    if (disabledInfo == null && newStatus.Class == JobStatusClass.PaidDisabled)
                     {
                         disabledInfo = newStatus.Info;
                     }
                     // Notify the user
                     // use this mechanism to prevent re-occurrances on refresh
-                    if (lastStatus != JobStatusClass.Disabled && lastStatus != JobStatusClass.Unknown)
+                    if (lastStatus != JobStatusClass.PaidDisabled && lastStatus != JobStatusClass.Unknown)
                     {
                         this.ShowError("Account Disabled",
                                        "Your MelleRix synch has been disabled.  As a result, your automatic backups, booking engine, and Webervations link will no longer function.  Please contact MelleRix support at 800-555-0100 or support@vendor.example for assistance.");
@@ -2763,7 +2781,7 @@ namespace Norvedex.Pms.Client
                     // When the account is disabled, paid replication is switched off and stored.
                     // The booking engine, automatic updates and master replication are turned off
                     // when they are on.
-                    MetaAttribute ma = MetaAttribute.Get(Session.State.Token, MetaCategory.ServerReplicationPluginStats, "PaidEnabled");
+                    MetaAttribute ma = MetaAttribute.Get(Session.State.Token, MetaCategory.ServerSettings, "PaidEnabled");
                     ma.BoolValue = false;
                     ma.Save();
                     if (Session.State.Distribution.BEStatus == BookingEngineStatus.Enabled)
@@ -2774,7 +2792,7 @@ namespace Norvedex.Pms.Client
                     {
                         ManagementIndex.ChangeAutoUpdate(true);
                     }
-                    if (Session.State.Jobs.ReplicationMode == ReplicationMode.Master)
+                    if (Session.State.Jobs.ReplicationMode == ReplicationMode.TwoWay)
                     {
                         ManagementIndex.ChangeReplication(this, true);
                     }
@@ -2821,17 +2839,17 @@ namespace Norvedex.Pms.Client
             else
             {
                 // reporting
-                menuRepGiftCertificates.Visible = Session.ActiveUser.CanViewReport(ReportClass.GiftCertificate);
-                menuRepHousekeeping.Visible = Session.ActiveUser.CanViewReport(ReportClass.Housekeeping);
-                menuRepOccupancy.Visible = Session.ActiveUser.CanViewReport(ReportClass.Occupancy);
-                menuRepPayments.Visible = Session.ActiveUser.CanViewReport(ReportClass.Payments);
-                menuRepReservation.Visible = Session.ActiveUser.CanViewReport(ReportClass.Reservation);
-                menuRepRevenue.Visible = Session.ActiveUser.CanViewReport(ReportClass.Revenue);
-                menuRepSummary.Visible = Session.ActiveUser.CanViewReport(ReportClass.Summary);
-                menuRepComparison.Visible = Session.ActiveUser.CanViewReport(ReportClass.Comparison);
-                menuRepTaxes.Visible = Session.ActiveUser.CanViewReport(ReportClass.Taxation);
+                menuRepGiftCertificates.Visible = Session.ActiveUser.CanViewReport(ReportClass.GiftCertificateReport);
+                menuRepHousekeeping.Visible = Session.ActiveUser.CanViewReport(ReportClass.HousekeepingReport);
+                menuRepOccupancy.Visible = Session.ActiveUser.CanViewReport(ReportClass.OccupancyReport);
+                menuRepPayments.Visible = Session.ActiveUser.CanViewReport(ReportClass.PaymentReport);
+                menuRepReservation.Visible = Session.ActiveUser.CanViewReport(ReportClass.ReservationsReport);
+                menuRepRevenue.Visible = Session.ActiveUser.CanViewReport(ReportClass.RevenueReport);
+                menuRepSummary.Visible = Session.ActiveUser.CanViewReport(ReportClass.SummaryReport);
+                menuRepComparison.Visible = Session.ActiveUser.CanViewReport(ReportClass.ComparisonReport);
+                menuRepTaxes.Visible = Session.ActiveUser.CanViewReport(ReportClass.TaxReport);
                 menuRepAccReceivable.Visible = Session.ActiveUser.CanViewReport(ReportClass.AccountsReceivable);
-                menuDiscounts.Visible = Session.ActiveUser.CanViewReport(ReportClass.DiscountsUsed);
+                menuDiscounts.Visible = Session.ActiveUser.CanViewReport(ReportClass.DiscountsReport);
 
                 //Showing the menu report if at least one of its subitems is Visible
                 menuReports.Visible = this.CanViewAtLeastOneReport();
@@ -2843,7 +2861,7 @@ namespace Norvedex.Pms.Client
                     {
                         switch (Session.State.Server.InitialView)
                         {
-                            case InitialViewOption.Invoice:
+                            case InitialViewOption.ReservationList:
                                 defaultWindow = invoiceList;
                                 break;
                             case InitialViewOption.OccupancyMap:
@@ -2893,11 +2911,11 @@ namespace Norvedex.Pms.Client
                 rateSeasonsAdjustmentsToolStripMenuItem.Visible = Session.ActiveUser.CanViewPmsConfiguration;
 
                 // access
-                menuExportQuickbooks.Visible = Session.ActiveUser.CanAccessExport(ExportClass.Quickbooks);
+                menuExportQuickbooks.Visible = Session.ActiveUser.CanAccessExport(ExportClass.QuickBooks);
                 // This replaces the data-view visibility set above: the Marketing menu follows
                 // only the export permission.
-                menuMarketing.Visible = Session.ActiveUser.CanAccessExport(ExportClass.MarketingLists);
-                menuBackup.Visible = Session.ActiveUser.CanAccessExport(ExportClass.Backup);
+                menuMarketing.Visible = Session.ActiveUser.CanAccessExport(ExportClass.MarketingTools);
+                menuBackup.Visible = Session.ActiveUser.CanAccessExport(ExportClass.DatabaseBackup);
 
                 SetChangeUserVisability(Session.State.Server.LoginOption);
             }
@@ -2908,7 +2926,7 @@ namespace Norvedex.Pms.Client
         //Set the visability of the switch user menu
         public void SetChangeUserVisability(LoginScreenOption option)
         {
-            if (option == LoginScreenOption.NoUser)
+            if (option == LoginScreenOption.Disabled)
             {
                 menuChangeUser.Visible = false;
             }
@@ -3017,7 +3035,7 @@ namespace Norvedex.Pms.Client
                 try
                 {
                     i.Delete();
-                    if (i.Type != Invoice.InvoiceType.PrePaid)
+                    if (i.Type != Invoice.InvoiceType.RetailSale)
                     {
                         WaitList.ShowWaitList(this, i.CheckInDate.Value, i.CheckOutDate.Value.AddDays(-1), true);
                     }
@@ -3067,7 +3085,7 @@ namespace Norvedex.Pms.Client
                                     new List<string>() { "Source"},
                                 };
 
-                MetaAttributeCollection.Criteria crit = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.ClientStatus, EnumeratorType.CustomField);
+                MetaAttributeCollection.Criteria crit = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.CustomUserFieldType);
                 MetaAttributeCollection mc = MetaAttributeCollection.Get(crit);
                 foreach (MetaAttribute ma in mc)
                 {
@@ -3077,7 +3095,7 @@ namespace Norvedex.Pms.Client
                     }
                 }
 
-                crit = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.ClientStatus, EnumeratorType.CustomBoolean);
+                crit = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.CustomUserBooleanType);
                 MetaAttributeCollection booleanCollection = MetaAttributeCollection.Get(crit);
                 foreach (MetaAttribute ma in booleanCollection)
                 {
@@ -3364,14 +3382,14 @@ namespace Norvedex.Pms.Client
                 this.menuMoveServer.Enabled = !isDemoDb.Value;
                 return;
             }
-            MetaAttribute md = MetaAttribute.Get(Session.State.Token, MetaCategory.ReplicationSetting, "ReplicationMode");
+            MetaAttribute md = MetaAttribute.Get(Session.State.Token, MetaCategory.JobSettings, "ReplicationMode");
             ReplicationMode repMode = Str.ToEnum<ReplicationMode>(md.StringValue);
 
-            MetaAttribute ma = MetaAttribute.Get(Session.State.Token, MetaCategory.ServerReplicationPluginStats, "CheckMachineIdForPaid");
+            MetaAttribute ma = MetaAttribute.Get(Session.State.Token, MetaCategory.ServerSettings, "CheckMachineIdForPaid");
             Boolean allowed = ma == null || ((MetaAttribute)ma).BoolValue;
 
-            this.menuMoveServer.Enabled = (repMode != ReplicationMode.Master
-                                        || (lastStatus != JobStatusClass.Idle && lastStatus != JobStatusClass.Working)
+            this.menuMoveServer.Enabled = (repMode != ReplicationMode.TwoWay
+                                        || (lastStatus != JobStatusClass.OnlineOK && lastStatus != JobStatusClass.Working)
                                         ) ? false : allowed;
         }
 
@@ -3483,9 +3501,9 @@ namespace Norvedex.Pms.Client
         private void menuitemLoggingMode_Click(object sender, EventArgs e)
         {
             LoggingMode l = new LoggingMode(Session.State.Server);
-            l.UsedLoggingMode = l.UsedLoggingMode == LoggingModes.Normal ? LoggingModes.Debug : LoggingModes.Normal;
+            l.UsedLoggingMode = l.UsedLoggingMode == LoggingModes.INFO ? LoggingModes.DEBUG : LoggingModes.INFO;
 
-            this.menuitemLoggingMode.Text = (l.UsedLoggingMode == LoggingModes.Normal) ?
+            this.menuitemLoggingMode.Text = (l.UsedLoggingMode == LoggingModes.INFO) ?
                 "Set Logging to Debug Mo&de" : "Set Logging to Normal Mo&de";
         }
 

@@ -10,7 +10,6 @@ namespace Norvedex.Pms.Client
   using Norvedex.Common.Data;
   using Norvedex.Pms.Business;
   using Norvedex.Pms.UI.Win;
-  using Norvedex.Pms.Client.Reports;
   using Norvedex.Pms.Business.Settings;
   using Norvedex.Common.UI.Win;
 
@@ -255,7 +254,7 @@ namespace Norvedex.Pms.Client
         this.dtThroughDate.Name = "dtThroughDate";
         this.dtThroughDate.RangeSelect = false;
         this.dtThroughDate.Size = new System.Drawing.Size(92, 21);
-        this.dtThroughDate.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.AddDownArrow;
+        this.dtThroughDate.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
         this.dtThroughDate.TabIndex = 31;
         this.dtThroughDate.Text = "9/5/2006";
         this.ruleValidationProvider.SetValidateRules(this.dtThroughDate, true);
@@ -280,7 +279,7 @@ namespace Norvedex.Pms.Client
         this.dtCreationDate.Name = "dtCreationDate";
         this.dtCreationDate.RangeSelect = false;
         this.dtCreationDate.Size = new System.Drawing.Size(92, 21);
-        this.dtCreationDate.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.AddDownArrow;
+        this.dtCreationDate.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
         this.dtCreationDate.TabIndex = 30;
         this.dtCreationDate.Text = "9/5/2006";
         this.ruleValidationProvider.SetValidateRules(this.dtCreationDate, true);
@@ -811,10 +810,10 @@ namespace Norvedex.Pms.Client
       switch (this.cbDiscountType.SelectedIndex - 1)
       {
         case 0:
-          selectedType = ProductBaseType.Promotion;
+          selectedType = ProductBaseType.Coupon;
           break;
         case 1:
-          selectedType = ProductBaseType.AutomaticDiscount;
+          selectedType = ProductBaseType.AutoDiscount;
           break;
       }
 

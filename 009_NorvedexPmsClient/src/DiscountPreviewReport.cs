@@ -20,16 +20,16 @@ namespace Norvedex.Pms.Client
     {
         protected void InternalPrint(ReportTemplateTag tag, DateTime start, DateTime end)
         {
-            if (tag.Template.Type == TemplateType.AuditDiscounts)
+            if (tag.Template.Type == TemplateType.Report_Disc_DiscountDetail)
             {
-                DiscountsDetail report = new DiscountsDetail(Session.State, new[] { new DatePair { StartDate = start, EndDate = end } }, DiscountGrouping.Discount);
+                DiscountsDetail report = new DiscountsDetail(Session.State, new[] { new DatePair { StartDate = start, EndDate = end } }, DiscountGrouping.Name);
                 ReportTemplate rt = tag.Template[TemplateFormat.Html];
 
                 GenerateReport(report, rt, report);
             }
             else
             {
-                DiscountSummary report = new DiscountSummary(Session.State, new[] { new DatePair { StartDate = start, EndDate = end } }, DiscountGrouping.Discount);
+                DiscountSummary report = new DiscountSummary(Session.State, new[] { new DatePair { StartDate = start, EndDate = end } }, DiscountGrouping.Name);
                 ReportTemplate rt  = tag.Template[TemplateFormat.Html];
 
                 GenerateReport(report, rt, report);

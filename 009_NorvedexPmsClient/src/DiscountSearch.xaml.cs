@@ -77,13 +77,13 @@ namespace Norvedex.Pms.Client
 				dtpEndDate.Value = _discount.Restrictions.BetweenDates[1];
 			}
 
-			if (_discount.SalesTarget == SalesRestrictions.OnlyOnline)
+			if (_discount.SalesTarget == SalesRestrictions.Online)
 				chkOnlineRes.IsChecked = true;
 
 			//Combos
 			Dictionary<DiscountAmount.PercentOf, string> percents = new Dictionary<DiscountAmount.PercentOf, string>
 				{
-				   { DiscountAmount.PercentOf.EntireReservation, "off entire reservation" },
+				   { DiscountAmount.PercentOf.Entire, "off entire reservation" },
 				   { DiscountAmount.PercentOf.Rooms, "off rooms" },
 				   { DiscountAmount.PercentOf.Extras , "off extras" }
 				};
@@ -301,27 +301,27 @@ namespace Norvedex.Pms.Client
 
 			//Type
 			if (rbPromotion.IsChecked.Value)
-				_discount.TypeOfDiscount = ProductBaseType.Promotion;
+				_discount.TypeOfDiscount = ProductBaseType.Coupon;
 			else
-				_discount.TypeOfDiscount = ProductBaseType.AutomaticDiscount;
+				_discount.TypeOfDiscount = ProductBaseType.AutoDiscount;
 
 			//Discount type
 			if (rbFixedDiscount.IsChecked.Value)
 				_discount.Amount.DiscountType = DiscountAmount.DiscountsType.Fixed;
 			else if (rbPercentDiscount.IsChecked.Value)
-				_discount.Amount.DiscountType = DiscountAmount.DiscountsType.Percentage;
+				_discount.Amount.DiscountType = DiscountAmount.DiscountsType.Percent;
 			else if (rbFreeNightsDiscount.IsChecked.Value)
-				_discount.Amount.DiscountType = DiscountAmount.DiscountsType.FreeOfAnyRoomCharge;
+				_discount.Amount.DiscountType = DiscountAmount.DiscountsType.FreeNights;
 			else if (rbFreeExtraDiscount.IsChecked.Value)
-				_discount.Amount.DiscountType = DiscountAmount.DiscountsType.FreeOfAnyExtraCharge;
+				_discount.Amount.DiscountType = DiscountAmount.DiscountsType.Extra;
 			else
-				_discount.Amount.DiscountType = DiscountAmount.DiscountsType.FreeOfAnyPackageCharge;
+				_discount.Amount.DiscountType = DiscountAmount.DiscountsType.Package;
 
 			//Just on line disocunts
 			if (chkOnlineRes.IsChecked.Value)
-				_discount.SalesTarget = SalesRestrictions.OnlyOnline;
+				_discount.SalesTarget = SalesRestrictions.Online;
 			else
-				_discount.SalesTarget = SalesRestrictions.CounterAndOnline;
+				_discount.SalesTarget = SalesRestrictions.All;
 		}
 		/// <summary>
 		/// All amount text boxes bind to the same Amount.Value. Switching the amount type therefore

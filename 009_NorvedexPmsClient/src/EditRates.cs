@@ -114,7 +114,7 @@ namespace Norvedex.Pms.Client
 			_am.PopulateProductTypesAndMaxAvailability(Session.State.Token, Session.State.Property.WeekendDays, _startDate, _endDate);
 
 			// management level
-			if (Session.State.Server.RateManagementType == ManagementType.RateType)
+			if (Session.State.Server.RateManagementType == ManagementType.ByRoomType)
 				xRateGrid.RowDescription = "Room Type";
 
 			// availability checkbox handling
@@ -229,7 +229,7 @@ namespace Norvedex.Pms.Client
 				content.IsAdjusted = info.BaseRate != info.AdjustedRate;
 				content.Allocated = info.Allocated;
 				content.MinimumStay = info.MinimumStay;
-				content.IsInService = info.Status == RateStatus.InService;
+				content.IsInService = info.Status == RateStatus.Active;
 				content.Booked = info.Booked;
 				content.Available = info.Available;
 

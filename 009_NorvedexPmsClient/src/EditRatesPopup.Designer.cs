@@ -550,7 +550,7 @@ namespace Norvedex.Pms.Client
             this.dateFrom.Name = "dateFrom";
             this.dateFrom.RangeSelect = false;
             this.dateFrom.Size = new System.Drawing.Size(99, 21);
-            this.dateFrom.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Standard;
+            this.dateFrom.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.dateFrom.TabIndex = 5;
             this.dateFrom.Text = "12/31/9998";
             this.ruleValidationProvider.SetValidateRules(this.dateFrom, true);
@@ -585,7 +585,7 @@ namespace Norvedex.Pms.Client
             this.dateTo.Name = "dateTo";
             this.dateTo.RangeSelect = false;
             this.dateTo.Size = new System.Drawing.Size(99, 21);
-            this.dateTo.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Standard;
+            this.dateTo.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.dateTo.TabIndex = 10;
             this.dateTo.Text = "1/1/1753";
             this.ruleValidationProvider.SetValidateRules(this.dateTo, true);

@@ -60,7 +60,7 @@ namespace Norvedex.Pms.Client
             {
                 LoadFormPositions("EditRatesPopupPositions", Session.UserSettings);
             }
-			if (Session.State.Server.RateManagementType == ManagementType.Custom)
+			if (Session.State.Server.RateManagementType == ManagementType.ByRoom)
 			{
 				// Hide the Availability Box
 				grpAvailability.Visible = false;
@@ -303,8 +303,8 @@ namespace Norvedex.Pms.Client
 			{
 				// Ensure creates the setting with 10.00 when it is absent, so the Get that follows
 				// has a value to read.
-				MetaAttribute.Ensure(Session.State.Token, MetaCategory.IntegrationEvdaRia, "EvdaRiaMinimumRoomRate", 10.00M);
-				minRate = MetaAttribute.Get(Session.State.Token, MetaCategory.IntegrationEvdaRia, "EvdaRiaMinimumRoomRate").NumberValue.Value;
+				MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "EvdaRiaMinimumRoomRate", 10.00M);
+				minRate = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "EvdaRiaMinimumRoomRate").NumberValue.Value;
 			}
 			// otherwise the minimum rate must be 0 or greater
 			else
@@ -433,12 +433,12 @@ namespace Norvedex.Pms.Client
 		{
 			if (rbRateSet.Checked)
 			{
-				criteria.RateChange = RateMatrix.RateChange.SetTo;
+				criteria.RateChange = RateMatrix.RateChange.Fixed;
 				criteria.RateAmount = updnRateAmount.Value;
 			}
 			else if (rbRateAdjustPerc.Checked)
 			{
-				criteria.RateChange = RateMatrix.RateChange.Percentage;
+				criteria.RateChange = RateMatrix.RateChange.AdjustPercent;
 				criteria.RateAmount = decimal.Parse(txtRateAdjustPerc.Text) / 100;
 				if (updnRateAdjustPerc.Text == "-")
 				{
@@ -456,14 +456,14 @@ namespace Norvedex.Pms.Client
 			}
 			else if (rbRateRevert.Checked)
 			{
-				criteria.RateChange = RateMatrix.RateChange.SetTo;
+				criteria.RateChange = RateMatrix.RateChange.Fixed;
 				// useWeekdayRate is never null on this branch, because the revert option is what
 				// filled every entry with true or false.
 				criteria.RateAmount = useWeekdayRate.Value ? baseRate.WeekdayRate : baseRate.WeekendRate;
 			}
 			else
 			{
-				criteria.RateChange = RateMatrix.RateChange.NoChange;
+				criteria.RateChange = RateMatrix.RateChange.None;
 			}
 		}
 
@@ -471,17 +471,17 @@ namespace Norvedex.Pms.Client
 		{
 			if (rbMinStayAdjust.Checked)
 			{
-				criteria.MinimumStayChange = RateMatrix.MinimumStayChange.Adjust;
+				criteria.MinimumStayChange = RateMatrix.MinimumStayChange.Fixed;
 				criteria.MinimumStayAmount = (int)updnMinStayAdjust.Value;
 			}
 			else if (rbMinStayRevert.Checked)
 			{
-				criteria.MinimumStayChange = RateMatrix.MinimumStayChange.Adjust;
+				criteria.MinimumStayChange = RateMatrix.MinimumStayChange.Fixed;
 				criteria.MinimumStayAmount = selection.BaseRate.MinimumStay;
 			}
 			else
 			{
-				criteria.MinimumStayChange = RateMatrix.MinimumStayChange.NoChange;
+				criteria.MinimumStayChange = RateMatrix.MinimumStayChange.None;
 			}
 		}
 
@@ -497,7 +497,7 @@ namespace Norvedex.Pms.Client
 			}
 			else
 			{
-				criteria.StatusChange = RateMatrix.StatusChange.NoChange;
+				criteria.StatusChange = RateMatrix.StatusChange.None;
 			}
 		}
 
@@ -510,11 +510,11 @@ namespace Norvedex.Pms.Client
 			}
 			else if (rbAvailabilityAll.Checked)
 			{
-				criteria.AvailableChange = RateMatrix.AvailableChange.All;
+				criteria.AvailableChange = RateMatrix.AvailableChange.MaxAvailable;
 			}
 			else
 			{
-				criteria.AvailableChange = RateMatrix.AvailableChange.NoChange;
+				criteria.AvailableChange = RateMatrix.AvailableChange.None;
 			}
 		}
 

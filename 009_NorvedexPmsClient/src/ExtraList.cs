@@ -79,11 +79,11 @@ namespace Norvedex.Pms.Client
                 Norvedex.Pms.Business.Extra e1 = _extras.GetByID((double)gridExtras.Rows[e.RowIndex].Cells[this.colExtraID.Name].Value);
                 if (e.ColumnIndex == this.colExtraAvail.Index)
                 {
-                    if (e1.Status == Status.Yes)
+                    if (e1.Status == Status.Active)
                         e.Value = "Available";
-                    else if (e1.Status == Status.NotAvailable && e1.ProductTypeID == _GratuityExtra)
+                    else if (e1.Status == Status.Inactive && e1.ProductTypeID == _GratuityExtra)
                         e.Value = "-";
-                    else if (e1.Status == Status.NotAvailable)
+                    else if (e1.Status == Status.Inactive)
                         e.Value = "Out of Stock";
                 }
                 else

@@ -195,7 +195,7 @@ namespace Norvedex.Pms.Client
             this.datePicker.Name = "datePicker";
             this.datePicker.RangeSelect = false;
             this.datePicker.Size = new System.Drawing.Size(104, 21);
-            this.datePicker.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.ClassicWithSpin;
+            this.datePicker.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.datePicker.TabIndex = 2;
             this.datePicker.Text = "10/30/2007";
             this.datePicker.Value = new System.DateTime(2007, 10, 30, 0, 0, 0, 0);
@@ -231,7 +231,7 @@ namespace Norvedex.Pms.Client
             this.dateRange2.Name = "dateRange2";
             this.dateRange2.RangeSelect = false;
             this.dateRange2.Size = new System.Drawing.Size(104, 21);
-            this.dateRange2.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.ClassicWithSpin;
+            this.dateRange2.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.dateRange2.TabIndex = 3;
             this.dateRange2.Text = "10/30/2007";
             this.dateRange2.Value = new System.DateTime(2007, 10, 30, 0, 0, 0, 0);
@@ -253,7 +253,7 @@ namespace Norvedex.Pms.Client
             this.dateRange1.Name = "dateRange1";
             this.dateRange1.RangeSelect = false;
             this.dateRange1.Size = new System.Drawing.Size(104, 21);
-            this.dateRange1.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.ClassicWithSpin;
+            this.dateRange1.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.dateRange1.TabIndex = 2;
             this.dateRange1.Text = "10/30/2007";
             this.dateRange1.Value = new System.DateTime(2007, 10, 30, 0, 0, 0, 0);
@@ -393,7 +393,7 @@ namespace Norvedex.Pms.Client
             this.shortDateRange2.Name = "shortDateRange2";
             this.shortDateRange2.RangeSelect = false;
             this.shortDateRange2.Size = new System.Drawing.Size(104, 21);
-            this.shortDateRange2.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.ClassicWithSpin;
+            this.shortDateRange2.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.shortDateRange2.TabIndex = 3;
             this.shortDateRange2.Text = "10/30";
             this.shortDateRange2.Value = new System.DateTime(2007, 10, 30, 0, 0, 0, 0);
@@ -415,7 +415,7 @@ namespace Norvedex.Pms.Client
             this.shortDateRange1.Name = "shortDateRange1";
             this.shortDateRange1.RangeSelect = false;
             this.shortDateRange1.Size = new System.Drawing.Size(104, 21);
-            this.shortDateRange1.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.ClassicWithSpin;
+            this.shortDateRange1.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.shortDateRange1.TabIndex = 2;
             this.shortDateRange1.Text = "10/30";
             this.shortDateRange1.Value = new System.DateTime(2007, 10, 30, 0, 0, 0, 0);
@@ -462,7 +462,7 @@ namespace Norvedex.Pms.Client
             this.shortDatePicker.Name = "shortDatePicker";
             this.shortDatePicker.RangeSelect = false;
             this.shortDatePicker.Size = new System.Drawing.Size(104, 21);
-            this.shortDatePicker.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.ClassicWithSpin;
+            this.shortDatePicker.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.shortDatePicker.TabIndex = 2;
             this.shortDatePicker.Text = "10/30";
             this.shortDatePicker.Value = new System.DateTime(2007, 10, 30, 0, 0, 0, 0);

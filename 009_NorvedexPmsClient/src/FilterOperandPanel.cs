@@ -254,16 +254,16 @@ namespace Norvedex.Pms.Client
             Dictionary<string, string> selections = ((PickListOperandInfo)_operandInfo).Values;
             
             //Convert the names to the Description
-            if (selections.ContainsValue(ReservationBookedOn.Intouch.ToString()))
+            if (selections.ContainsValue(ReservationBookedOn.AvailabilityOnline.ToString()))
             {
                 // When the Intouch entry is present, its label is replaced by the enum's
                 // NameAttribute text before the list is shown.
-                selections[ReservationBookedOn.Intouch.ToString()] = Common.NameAttribute.GetValue(ReservationBookedOn.Intouch);
+                selections[ReservationBookedOn.AvailabilityOnline.ToString()] = Common.NameAttribute.GetValue(ReservationBookedOn.AvailabilityOnline);
             }
 
-            if (selections.ContainsValue(ReservationBookedOn.BedAndBreakfast.ToString()))
+            if (selections.ContainsValue(ReservationBookedOn.EvdaRiaNetRate.ToString()))
             {
-                selections[ReservationBookedOn.BedAndBreakfast.ToString()] = Common.NameAttribute.GetValue(ReservationBookedOn.BedAndBreakfast);
+                selections[ReservationBookedOn.EvdaRiaNetRate.ToString()] = Common.NameAttribute.GetValue(ReservationBookedOn.EvdaRiaNetRate);
 
                 // Remove the search key for the listing site.
                 if (selections.ContainsValue("BedandBreakfast.com"))
@@ -287,7 +287,7 @@ namespace Norvedex.Pms.Client
                 _pickListSelectedKeys = picklist.SelectedKeys;
 
                 //Special processing for Intouch and Bed&Breakfast bookings.
-                if (addEvdaRia && picklist.SelectedKeys.Contains(ReservationBookedOn.BedAndBreakfast.ToString()))
+                if (addEvdaRia && picklist.SelectedKeys.Contains(ReservationBookedOn.EvdaRiaNetRate.ToString()))
                 {
                     // The hidden listing-site key rides along with a Bed&Breakfast choice, so
                     // searches still match bookings from that site.

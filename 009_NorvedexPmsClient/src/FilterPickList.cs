@@ -83,7 +83,7 @@ namespace Norvedex.Pms.Client
 			this.btnOK = new Norvedex.Common.UI.Win.XButton();
 			this.listValuesCheck = new Norvedex.Common.UI.Win.XCheckedListBox();
 			this.CriteriaInfo = new System.Windows.Forms.Label();
-			this.errorProvider.BeginInit();
+			((System.ComponentModel.ISupportInitialize)this.errorProvider).BeginInit();
 			this.SuspendLayout();
 			this.btnCancel.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
 			this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
@@ -126,7 +126,7 @@ namespace Norvedex.Pms.Client
 			this.controlPositionProvider.SetPersistLayout(this, true);
 			this.tabOrderProvider.SetTabScheme(this, Norvedex.Common.UI.Win.XTabOrderManager.TabScheme.AcrossFirst);
 			this.Text = "Select Criteria Filter";
-			this.errorProvider.EndInit();
+			((System.ComponentModel.ISupportInitialize)this.errorProvider).EndInit();
 			this.ResumeLayout(false);
 		}
 

@@ -9,6 +9,7 @@ using Norvedex.Common;
 using Norvedex.Common.Reporting;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
+using Container = Norvedex.Pms.Business.Container;
 using Norvedex.Pms.Business.Entities;
 using Norvedex.Pms.Business.Settings;
 using Norvedex.Pms.Client.Properties;
@@ -597,7 +598,7 @@ namespace Norvedex.Pms.Client
             // 
             // btnMenuAddGiftCertificate
             // 
-            this.btnMenuAddGiftCertificate.Image = global::Norvedex.Pms.Client.Properties.Images.Add;
+            this.btnMenuAddGiftCertificate.Image = global::Norvedex.Pms.Client.Images.Add;
             this.btnMenuAddGiftCertificate.Name = "btnMenuAddGiftCertificate";
             this.btnMenuAddGiftCertificate.Size = new System.Drawing.Size(186, 22);
             this.btnMenuAddGiftCertificate.Text = "&Add Gift Certificate";
@@ -605,7 +606,7 @@ namespace Norvedex.Pms.Client
             // 
             // btnMenuAddPrePaid
             // 
-            this.btnMenuAddPrePaid.Image = global::Norvedex.Pms.Client.Properties.Images.Add;
+            this.btnMenuAddPrePaid.Image = global::Norvedex.Pms.Client.Images.Add;
             this.btnMenuAddPrePaid.Name = "btnMenuAddPrePaid";
             this.btnMenuAddPrePaid.Size = new System.Drawing.Size(186, 22);
             this.btnMenuAddPrePaid.Text = "Add &Pre-Paid Account";
@@ -618,14 +619,14 @@ namespace Norvedex.Pms.Client
             // 
             // btnMenuPrint
             // 
-            this.btnMenuPrint.Image = global::Norvedex.Pms.Client.Properties.Images.print16;
+            this.btnMenuPrint.Image = global::Norvedex.Pms.Client.Images.print16;
             this.btnMenuPrint.Name = "btnMenuPrint";
             this.btnMenuPrint.Size = new System.Drawing.Size(186, 22);
             this.btnMenuPrint.Text = "&Print";
             // 
             // btnMenuEmail
             // 
-            this.btnMenuEmail.Image = global::Norvedex.Pms.Client.Properties.Images.mail16;
+            this.btnMenuEmail.Image = global::Norvedex.Pms.Client.Images.mail16;
             this.btnMenuEmail.Name = "btnMenuEmail";
             this.btnMenuEmail.Size = new System.Drawing.Size(186, 22);
             this.btnMenuEmail.Text = "E&mail";
@@ -637,7 +638,7 @@ namespace Norvedex.Pms.Client
             // 
             // btnMenuEdit
             // 
-            this.btnMenuEdit.Image = global::Norvedex.Pms.Client.Properties.Images.Edit;
+            this.btnMenuEdit.Image = global::Norvedex.Pms.Client.Images.Edit;
             this.btnMenuEdit.Name = "btnMenuEdit";
             this.btnMenuEdit.Size = new System.Drawing.Size(186, 22);
             this.btnMenuEdit.Text = "&Edit";
@@ -645,7 +646,7 @@ namespace Norvedex.Pms.Client
             // 
             // btnMenuDelete
             // 
-            this.btnMenuDelete.Image = global::Norvedex.Pms.Client.Properties.Images.Delete;
+            this.btnMenuDelete.Image = global::Norvedex.Pms.Client.Images.Delete;
             this.btnMenuDelete.Name = "btnMenuDelete";
             this.btnMenuDelete.Size = new System.Drawing.Size(186, 22);
             this.btnMenuDelete.Text = "&Delete";
@@ -892,9 +893,9 @@ namespace Norvedex.Pms.Client
                 String.Format(GiftCertificatePrePaidCollectionRO.QueryRedemptionStatusClause, ""),
                 new List<Enum>
                     {
-                        GiftCertificate.RedemptionStatus.Unredeemed, 
+                        GiftCertificate.RedemptionStatus.NotRedeemed, 
                         GiftCertificate.RedemptionStatus.PartiallyRedeemed,
-                        GiftCertificate.RedemptionStatus.Used
+                        GiftCertificate.RedemptionStatus.FullyRedeemed
                     }
                 );
             
@@ -1033,7 +1034,7 @@ namespace Norvedex.Pms.Client
                         new Filter(
                             new DropDownFilterTemplate("PaymentAccounts.Status"),
                             Conditional.IsEnumEqualToAny,
-                            AccountStatus.Valid)
+                            AccountStatus.Active)
                     }
                 );
             }
@@ -1052,7 +1053,7 @@ namespace Norvedex.Pms.Client
                         new Filter(
                             new DropDownFilterTemplate("PaymentAccounts.Status"),
                             Conditional.IsEnumEqualToAny,
-                            AccountStatus.Valid)
+                            AccountStatus.Active)
                     }
                 );
             }
@@ -1071,7 +1072,7 @@ namespace Norvedex.Pms.Client
                         new Filter(
                             new DropDownFilterTemplate("PaymentAccounts.Status"),
                             Conditional.IsEnumEqualToAny,
-                            AccountStatus.Valid)
+                            AccountStatus.Active)
                     }
                 );
 
@@ -1088,16 +1089,16 @@ namespace Norvedex.Pms.Client
                     {
                         new Filter(
                             new DateFilterTemplate("PaymentAccounts.ExpirationDate"),
-                            Conditional.IsDateLessThan,
+                            Conditional.IsBeforeDay,
                             currentDate),
                         new Filter(
                             new DateFilterTemplate("PaymentAccounts.ExpirationDate"),
-                            Conditional.IsDateAfter,
+                            Conditional.IsAfterDay,
                             earlierDate),
                         new Filter(
                             new DropDownFilterTemplate("PaymentAccounts.Status"),
                             Conditional.IsEnumEqualToAny,
-                            AccountStatus.Valid)                        
+                            AccountStatus.Active)                        
                     }
                 );                
             }
@@ -1122,7 +1123,7 @@ namespace Norvedex.Pms.Client
                         new Filter(
                             new DropDownFilterTemplate("PaymentAccounts.Status"),
                             Conditional.IsEnumEqualToAny,
-                            AccountStatus.Valid)
+                            AccountStatus.Active)
                     }
                 );                
             }
@@ -1149,10 +1150,10 @@ namespace Norvedex.Pms.Client
                                 new Filter(
                                     new DropDownFilterTemplate("PaymentAccounts.Status"),
                                     Conditional.IsEnumEqualToAny,
-                                    AccountStatus.Valid),
+                                    AccountStatus.Active),
                                 new Filter(
                                     new DateFilterTemplate("PaymentAccounts.ExpirationDate"),
-                                    Conditional.IsDateAfter,
+                                    Conditional.IsAfterDay,
                                     currentDate)
                             }),
                         new FilterCriteria(
@@ -1167,10 +1168,10 @@ namespace Norvedex.Pms.Client
                                 new Filter(
                                     new DropDownFilterTemplate("PaymentAccounts.Status"),
                                     Conditional.IsEnumEqualToAny,
-                                    AccountStatus.Valid),
+                                    AccountStatus.Active),
                                 new Filter(
                                     new DateFilterTemplate("PaymentAccounts.ExpirationDate"),
-                                    Conditional.IsDateBlank)
+                                    Conditional.IsNull)
                             })
                     }
                 );
@@ -1334,7 +1335,7 @@ namespace Norvedex.Pms.Client
                                         new Filter(
                                             new DropDownFilterTemplate("PaymentAccounts.Status"),
                                             Conditional.IsEnumEqualToAny,
-                                            AccountStatus.Valid)
+                                            AccountStatus.Active)
                                     };
 
                                 FilterCriteria filter = new FilterCriteria(FilterCriteria.CombinationType.And, filters);
@@ -1443,7 +1444,7 @@ namespace Norvedex.Pms.Client
                 new Filter(
                     new DropDownFilterTemplate("PaymentAccounts.Status"),
                     Conditional.IsEnumEqualToAny,
-                    AccountStatus.Valid)
+                    AccountStatus.Active)
                 );
 
             filters.AddRange(e.FilterCriteria.Filters);
@@ -1668,7 +1669,7 @@ namespace Norvedex.Pms.Client
             }
 
             Invoice invoiceForNewAccount = Invoice.New(Session.State.Token);
-            invoiceForNewAccount.Type = Invoice.InvoiceType.PointOfSale;
+            invoiceForNewAccount.Type = Invoice.InvoiceType.RetailSale;
             ShowAndRefresh(invoiceForNewAccount, true, PaymentAccountBase.PaymentAccountType.PrePaid);
         }
 
@@ -1680,7 +1681,7 @@ namespace Norvedex.Pms.Client
             }
 
             Invoice invoiceForNewAccount = Invoice.New(Session.State.Token);
-            invoiceForNewAccount.Type = Invoice.InvoiceType.PointOfSale;
+            invoiceForNewAccount.Type = Invoice.InvoiceType.RetailSale;
             ShowAndRefresh(invoiceForNewAccount, true, PaymentAccountBase.PaymentAccountType.GiftCertificate);
         }
 
@@ -2162,7 +2163,7 @@ namespace Norvedex.Pms.Client
         {
             items.Clear();
 
-            TemplateCollection templates = TemplateCollection.Get(Session.State.Token, TemplateType.GcPurchaseConfirmation);
+            TemplateCollection templates = TemplateCollection.Get(Session.State.Token, TemplateType.BE_GCReceipt);
 
             ToolStripMenuItem item;
             ReportTemplateTag tag;
@@ -2258,7 +2259,7 @@ namespace Norvedex.Pms.Client
 
             ReportTemplateTag tag = (ReportTemplateTag)clickedItem.Tag;
             Template template = tag.Template;
-            ReportTemplate report = template[TemplateFormat.Native];
+            ReportTemplate report = template[TemplateFormat.Rtf];
 
             menuContext.Close();
             clickedItem.DropDown.Close();

@@ -22,7 +22,7 @@ namespace Norvedex.Pms.Client
             GiftCertificateDocument gcd = new GiftCertificateDocument(Session.State, gc);
             ReportTemplate reportTemplate = tag.Template[TemplateFormat.Rtf];
             
-            string rs = ReportEngine.Generate(reportTemplate, reportTemplate.Analyze(gcd.FieldInfo), null, gcd);
+            string rs = (string)ReportEngine.Generate(reportTemplate, reportTemplate.Analyze(gcd.FieldInfo), null, gcd);
             
             return rs;
         }

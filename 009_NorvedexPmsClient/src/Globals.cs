@@ -7,10 +7,9 @@ using System.Runtime.InteropServices;
 
 using Norvedex.Common;
 using Norvedex.Common.Data;
-using Norvedex.Common.SharpZipLib.BZip2;
+using ICSharpCode.SharpZipLib.BZip2;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.ImmediateJobs;
-using Norvedex.Pms.UI.Win.Util;
 
 namespace Norvedex.Pms.Client
 {    
@@ -136,8 +135,8 @@ public static bool ReportPreviewAvailable
 
         // The indexers below throw if the Email category or the PreviewEmailEnabled attribute is
         // missing, so a getter call can fail rather than return false.
-        MetaAttributeCollection attrs = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, new MetaCategory[] { MetaCategory.Email, MetaCategory.EmailSystemBooking, MetaCategory.EmailVacationHold }));
-        return attrs.ByCategoryByName[MetaCategory.Email]["PreviewEmailEnabled"].BoolValue;
+        MetaAttributeCollection attrs = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, new MetaCategory[] { MetaCategory.PropertySettings, MetaCategory.AutoEmailSettings, MetaCategory.AutoEmailSettings }));
+        return attrs.ByCategoryByName[MetaCategory.PropertySettings]["PreviewEmailEnabled"].BoolValue;
     }
 }
 

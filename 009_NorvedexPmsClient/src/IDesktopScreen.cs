@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using Norvedex.Pms.Client.Main;
 using Norvedex.Pms.UI.Win;
 
 namespace Norvedex.Pms.Client

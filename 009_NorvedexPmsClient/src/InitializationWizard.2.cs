@@ -32,7 +32,7 @@ namespace Norvedex.Pms.Client {
             lblImportPhase.Text        = pr.message;
 
             // On success the user may go on but not cancel, since the import is already complete.
-            if (pr.status == ProgressReport.Status.Finished) {
+            if (pr.status == ProgressReport.Status.Succeeded) {
                 KillTimer();
                 SetErrorText();
                 pageImport.AllowMoveNext          = true;
@@ -62,7 +62,7 @@ namespace Norvedex.Pms.Client {
 
             // A report taken while the import is still running has no status line and holds only
             // the log messages.
-            if (pr.status == ProgressReport.Status.Finished) {
+            if (pr.status == ProgressReport.Status.Succeeded) {
                 w.WriteLine("Import succeeded!");
             } else if (pr.status == ProgressReport.Status.Failed) {
                 w.WriteLine("Import failed.  Error message: ");
@@ -173,7 +173,7 @@ namespace Norvedex.Pms.Client {
             }
 
             switch (_initProcess.Progress.status) {
-                case ProgressReport.Status.Finished:
+                case ProgressReport.Status.Succeeded:
                     KillTimer();
 
                     if (_restoreFromFileServerStreamLink != null) {
@@ -266,10 +266,10 @@ namespace Norvedex.Pms.Client {
             // Only Exists counts as data on the server. Any other result, including
             // ConnectionFailed, leaves _dataOnServer false, so the connection-failed branch must
             // be tested first.
-            _dataOnServer                                     = result.Result == ImmediateJobExecutionResult.ExecutionResult.Exists;
+            _dataOnServer                                     = result.Result == ImmediateJobExecutionResult.ExecutionResult.Found;
 
             //Connection failed
-            if (result.Result == ImmediateJobExecutionResult.ExecutionResult.ConnectionFailed) {
+            if (result.Result == ImmediateJobExecutionResult.ExecutionResult.Error) {
                 this.lblPrecheckBackupStatus.Text             = "Cannot communicate to portal. Correct problem and retry please.";
                 this.lblPrecheckBackupStatus.ForeColor        = Color.Red;
                 this.lblPrecheckBackupStatus.Visible          = true;
@@ -331,7 +331,7 @@ namespace Norvedex.Pms.Client {
 
             this.layoutWait.Visible                           = false;
 
-            if (result.Result == ImmediateJobExecutionResult.ExecutionResult.ConnectionFailed) {
+            if (result.Result == ImmediateJobExecutionResult.ExecutionResult.Error) {
                 this.lblPrecheckComputerStatus.Text           = "Cannot communicate to portal. Correct problem and retry.";
                 this.lblPrecheckComputerStatus.ForeColor      = Color.Red;
                 this.lblPrecheckComputerStatus.Visible        = true;
@@ -342,7 +342,7 @@ namespace Norvedex.Pms.Client {
             } else {
                 // Failed means this is not the registered main computer. The movement ticket boxes
                 // are shown, and the user must enter a ticket before going on.
-                if (result.Result == ImmediateJobExecutionResult.ExecutionResult.Failed) {
+                if (result.Result == ImmediateJobExecutionResult.ExecutionResult.Failure) {
                     this.lblPrecheckComputerStatus.Text       = "Not restoring data onto main computer.";
                     this.lblPrecheckComputerStatus.ForeColor  = Color.Red;
                     this.layoutMovementTicket.Visible         = true;
@@ -424,7 +424,7 @@ namespace Norvedex.Pms.Client {
                 }
 
                 switch (_initProcess.Progress.status) {
-                    case ProgressReport.Status.Finished:
+                    case ProgressReport.Status.Succeeded:
                         KillTimer();
                         initWizard.SelectedPage = pageFinalTasks;
 
@@ -536,7 +536,7 @@ namespace Norvedex.Pms.Client {
                 // The DataImported option is set and the install event is logged only when the
                 // path box is empty.
                 if (Str.IsEmpty(txtOpenBackupFile.Text)) {
-                    MetaAttribute ma  = MetaAttribute.Get(Session.State.Token, MetaCategory.Staff, "DataImported");
+                    MetaAttribute ma  = MetaAttribute.Get(Session.State.Token, MetaCategory.ServerSettings, "DataImported");
                     _initProcess.CheckOption(ma.ID);
                     Lib.EventLogDefaultWrite(Messages.ApplicationName + " has been successfully installed!");
                 }

@@ -12,16 +12,12 @@ namespace Norvedex.Pms.Client
 	using Norvedex.Common;
 	using Norvedex.Common.HAPI;
 	using Norvedex.Common.Data;
-	using Norvedex.Common.Data.SqlServer;
 
 	using Norvedex.Common.Reporting;
 	using Norvedex.Common.UI.Win;
-	using Norvedex.Common.Backup;
 
     using System.Drawing;
 
-    using Norvedex.Common.ImportJob;
-	using Norvedex.Pms.Client.SystemAdministration;
 
 		/// <summary>
 		/// Initialization Wizard

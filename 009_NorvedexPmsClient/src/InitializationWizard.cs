@@ -626,7 +626,7 @@ namespace Norvedex.Pms.Client
 			// NestedProgress is a fraction scaled to the 0 to 100 range set in
 			// PageInitializationAfterDisplay. For example, 0.42 becomes 42.
 			this.progInit.Value = (int)(_initProcess.NestedProgress * 100);
-			if (prog.status == ProgressReport.Status.Success)
+			if (prog.status == ProgressReport.Status.Succeeded)
 			{
 				KillTimer();
 				// On success, the wizard jumps straight to the portal restore precheck instead of
@@ -637,7 +637,7 @@ namespace Norvedex.Pms.Client
 				// arrow altogether.
 				this.pageChooseSource.PreviousPage = null;
 			}
-			if (prog.status == ProgressReport.Status.Error)
+			if (prog.status == ProgressReport.Status.Failed)
 			{
 				KillTimer();
 				// RuntimeException is public and read by the caller, so the write is done under
@@ -752,18 +752,18 @@ namespace Norvedex.Pms.Client
 			// index 0, 1 or 2.
 			if (rbScenario1.Checked)
 			{
-				mtCenters = mtDomestics = ManagementType.Centers;
+				mtCenters = mtDomestics = ManagementType.ByRoom;
 				act = Defaults.Pms.InitializationSettings.DemoActivationKeys[0];
 			}
 			else if (rbScenario2.Checked)
 			{
-				mtDomestics = ManagementType.Domestics;
-				mtCenters = ManagementType.Centers;
+				mtDomestics = ManagementType.ByRoomType;
+				mtCenters = ManagementType.ByRoom;
 				act = Defaults.Pms.InitializationSettings.DemoActivationKeys[1];
 			}
 			else if (rbScenario3.Checked)
 			{
-				mtCenters = mtDomestics = ManagementType.Domestics;
+				mtCenters = mtDomestics = ManagementType.ByRoomType;
 				act = Defaults.Pms.InitializationSettings.DemoActivationKeys[2];
 			}
 			else
@@ -910,17 +910,17 @@ namespace Norvedex.Pms.Client
 			// After a successful load, the detected type decides whether to continue. Invalid
 			// legacy files, Weber 1 files and the two older product versions all keep the user on
 			// this page.
-			if (_initProcess.Type == InitProcess.DatabaseType.InvalidLegacyDatabase || _initProcess.Type == InitProcess.DatabaseType.Weber1)
+			if (_initProcess.Type == InitProcess.DatabaseType.NotALegacyDatabase || _initProcess.Type == InitProcess.DatabaseType.NotAnAccessDatabase)
 			{
 				ShowError(Messages.InvalidLegacyDatabaseFile);
 				e.Cancel = true;
 			}
-			else if (_initProcess.Type == InitProcess.DatabaseType.GlobalTouchVersion)
+			else if (_initProcess.Type == InitProcess.DatabaseType.OldVersionGt)
 			{
 				e.Cancel = true;
 				ShowError(Messages.OldVersionGT);
 			}
-			else if (_initProcess.Type == InitProcess.DatabaseType.AlririxVersion)
+			else if (_initProcess.Type == InitProcess.DatabaseType.OldVersionAlririx)
 			{
 				e.Cancel = true;
 				ShowError(Messages.OldVersionAlririx);

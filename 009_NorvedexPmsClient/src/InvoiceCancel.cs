@@ -111,10 +111,10 @@ namespace Norvedex.Pms.Client
                         : Session.State.Property.CancelFeeFixed;
                     SetFixed(amount);
                     break;
-                case CancelFeeTypeOption.BeforeTax:
+                case CancelFeeTypeOption.PercentBeforeTax:
                     SetBeforeTax(Session.State.Property.CancelFeePercent);
                     break;
-                case CancelFeeTypeOption.AfterTax:
+                case CancelFeeTypeOption.PercentAfterTax:
                     SetAfterTax(Session.State.Property.CancelFeePercent);
                     break;
             }

@@ -7,7 +7,6 @@ namespace Norvedex.Pms.Client
 	using System.Reflection;
 
 	using Norvedex.Common;
-	using Norvedex.Common.Collections;
 	using Norvedex.Common.Data;
 	using Norvedex.Common.UI.Win;
 	using Norvedex.Pms.Business;
@@ -282,7 +281,7 @@ namespace Norvedex.Pms.Client
 			this.dateDepart.Name = "dateDepart";
 			this.dateDepart.RangeSelect = false;
 			this.dateDepart.Size = new System.Drawing.Size(104, 21);
-			this.dateDepart.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Custom;
+			this.dateDepart.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
 			this.dateDepart.TabIndex = 2;
 			this.dateDepart.Text = "09/05/2006";
 			this.ruleValidationProvider.SetValidateRules(this.dateDepart, true);
@@ -306,7 +305,7 @@ namespace Norvedex.Pms.Client
 			this.dateArrive.Name = "dateArrive";
 			this.dateArrive.RangeSelect = false;
 			this.dateArrive.Size = new System.Drawing.Size(104, 21);
-			this.dateArrive.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Custom;
+			this.dateArrive.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
 			this.dateArrive.TabIndex = 3;
 			this.dateArrive.Text = "09/05/2006";
 			this.ruleValidationProvider.SetValidateRules(this.dateArrive, true);
@@ -315,7 +314,7 @@ namespace Norvedex.Pms.Client
 			// 
 			// dateRangeController
 			// 
-			this.dateRangeController.AutoSlave = Norvedex.Common.UI.Win.DateRangeController.AutoSlaveOption.None;
+			this.dateRangeController.AutoSlave = -1;
 			this.dateRangeController.DateRange = 720;
 			this.dateRangeController.MasterDatePicker = this.dateArrive;
 			this.dateRangeController.SlaveDatePicker = this.dateDepart;

@@ -10,7 +10,7 @@ using System.IO;
 
 using Norvedex.Common;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Business.Activity;
+using static Norvedex.Pms.Business.Activity;
 using Norvedex.Pms.Business.Settings;
 using Norvedex.Pms.Client.PaymentControls;
 using Norvedex.Pms.Client.ReportManagement;
@@ -61,20 +61,20 @@ namespace Norvedex.Pms.Client
 			foreach (ToolStripItem tool in quickSearch.Items)
 				_toolbarItems.Add(tool);
 
-			btnCreditCardPayment.Tag = TransactionRequestType.Payment;
-			btnCashPayment.Tag = TransactionRequestType.CashPayment;
-			btnCheckPayment.Tag = TransactionRequestType.CheckPayment;
-			btnHouseGiftPayment.Tag = TransactionRequestType.HouseGiftCertificatePayment;
-			btnThirdPartyGiftPayment.Tag = TransactionRequestType.ThirdPartyGiftCertificatePayment;
-			btnPrePaidPayment.Tag = TransactionRequestType.PrepaidAccountPayment;
-			btnOtherPayment.Tag = TransactionRequestType.OtherPayment;
-			btnCreditCardRefund.Tag = TransactionRequestType.Refund;
-			btnCashRefund.Tag = TransactionRequestType.CashRefund;
-			btnCheckRefund.Tag = TransactionRequestType.CheckRefund;
-			btnHouseGiftRefund.Tag = TransactionRequestType.HouseGiftCertificateRefund;
-			btnThirdPartyGiftRefund.Tag = TransactionRequestType.ThirdPartyGiftCertificateRefund;
-			btnPrePaidRefund.Tag = TransactionRequestType.PrepaidAccountRefund;
-			btnOtherRefund.Tag = TransactionRequestType.OtherRefund;
+			btnCreditCardPayment.Tag = TransactionRequestType.PaymentCreditCard;
+			btnCashPayment.Tag = TransactionRequestType.PaymentCash;
+			btnCheckPayment.Tag = TransactionRequestType.PaymentCheck;
+			btnHouseGiftPayment.Tag = TransactionRequestType.PaymentHouseGift;
+			btnThirdPartyGiftPayment.Tag = TransactionRequestType.PaymentThirdParty;
+			btnPrePaidPayment.Tag = TransactionRequestType.PaymentPrePaid;
+			btnOtherPayment.Tag = TransactionRequestType.PaymentOther;
+			btnCreditCardRefund.Tag = TransactionRequestType.RefundCreditCard;
+			btnCashRefund.Tag = TransactionRequestType.RefundCash;
+			btnCheckRefund.Tag = TransactionRequestType.RefundCheck;
+			btnHouseGiftRefund.Tag = TransactionRequestType.RefundHouseGift;
+			btnThirdPartyGiftRefund.Tag = TransactionRequestType.RefundThirdParty;
+			btnPrePaidRefund.Tag = TransactionRequestType.RefundPrePaid;
+			btnOtherRefund.Tag = TransactionRequestType.RefundOther;
 
 			gridInvoices.SelectionChanged += XDataGridView1SelectionChanged;
 
@@ -133,8 +133,8 @@ namespace Norvedex.Pms.Client
 			_desktop.SetMainScreenToolbarItems(_toolbarItems);
 			quickSearch.Reset();
 
-			MetaAttributeCollection settings = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, new[] { MetaCategory.PaymentOptions }));
-			var paymentOptions = settings.ByCategoryByName[MetaCategory.PaymentOptions];
+			MetaAttributeCollection settings = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, new[] { MetaCategory.PropertySettings }));
+			var paymentOptions = settings.ByCategoryByName[MetaCategory.PropertySettings];
 
 			// Each refund item follows its matching payment item. An item stays enabled only if it
 			// was already enabled and the property accepts that payment kind. For credit cards, at
@@ -261,7 +261,7 @@ namespace Norvedex.Pms.Client
 			var phone = new StringFilterTemplate("Phone", "Phone1");
 			var confirmationNumber = new StringFilterTemplate("Confirmation #", "ConfirmationNumber");
 			var isTaxExempt = new StringExistFilterTemplate("Is Tax Exempt", "TAXEXEMPT.Exempt", "Y");
-			var canceled = new StringMatchFilterTemplate("Is Canceled", "invoices.status", Invoice.InvoiceStatus.Canceled.ToString());
+			var canceled = new StringMatchFilterTemplate("Is Canceled", "invoices.status", Invoice.InvoiceStatus.Cancelled.ToString());
 			var retailSale = new StringMatchFilterTemplate("Is Retail Sale", "invoices.type", Invoice.InvoiceType.RetailSale.ToString());
 			var noPayment = new NoPaymentFilterTemplate("No Payment", "TotalPayments");
 			// The balance expression treats missing charge or payment totals as zero. For example,
@@ -274,9 +274,9 @@ namespace Norvedex.Pms.Client
 			// gives 2.
 			var reservationLength = new NumericFilterTemplate<int>("Reservation Length", "DATEDIFF(d, CONVERT(CHAR(8), CheckInDate, 112), CONVERT(CHAR(8), CheckOutDate, 112))");
 			var groupName = new StringFilterTemplate("Group Name", "GroupName");
-			var takenBy = new PickListStringFilterTemplate("Taken By", delegate { return MetaAttributeCollection.Get(new MetaAttributeCollection.MultipleCriterias(Session.State.Token, MetaCategory.ClientView, EnumeratorType.ClientViewPartyResUserTabAdditional, EnumeratorType.ClientViewPartyResInvPolicyAdditional)); }, "TakenBy");
-			var source = new PickListFilterTemplate("Source", "Invoices.Source", delegate { return MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.ClientView, EnumeratorType.ClientViewPartyResInvPolicySource)); });
-			var reason = new PickListFilterTemplate("Reason", "Invoices.Reason", delegate { return MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.ClientView, EnumeratorType.ClientViewPartyResInvPolicyReason)); });
+			var takenBy = new PickListStringFilterTemplate("Taken By", delegate { return MetaAttributeCollection.Get(new MetaAttributeCollection.MultipleCriterias(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.TakenBy, EnumeratorType.TakenBy)); }, "TakenBy");
+			var source = new PickListFilterTemplate("Source", "Invoices.Source", delegate { return MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.SourceType)); });
+			var reason = new PickListFilterTemplate("Reason", "Invoices.Reason", delegate { return MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.ReasonType)); });
 			var internalNotes = new StringFilterTemplate("Internal Notes", "Invoices.Notes");
 			var guestNotes = new StringFilterTemplate("Guest Notes", "GuestNotes");
 			var numberOfAdults = new NumericFilterTemplate<int>("Number Of Adults", "Adults");
@@ -292,7 +292,7 @@ namespace Norvedex.Pms.Client
 
 			if (!IsReallyDesignMode)
 			{
-				MetaAttributeCollection.Criteria criteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.ClientView, EnumeratorType.ClientViewPartyResInvPolicyCustomAlphanumeric);
+				MetaAttributeCollection.Criteria criteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.CustomInvoiceFieldType);
 				MetaAttributeCollection customFields = MetaAttributeCollection.Get(criteria);
 
 				foreach (MetaAttribute customField in customFields)
@@ -306,7 +306,7 @@ namespace Norvedex.Pms.Client
 					}
 				}
 
-				criteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.ClientView, EnumeratorType.ClientViewPartyResInvPolicyCustomChecking);
+				criteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.CustomInvoiceBooleanType);
 				MetaAttributeCollection customToggles = MetaAttributeCollection.Get(criteria);
 
 				foreach (MetaAttribute customToggle in customToggles)
@@ -344,75 +344,75 @@ namespace Norvedex.Pms.Client
 			{
 				filterName = "recent invoices";
 				fc = new FilterCriteriaWithGroups(typeof(InvoiceCollectionRO), FilterCriteria.CombinationType.And,
-					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.In, Invoice.InvoiceType.Reservation, Invoice.InvoiceType.RetailSale),
-					new Filter(new DateFilterTemplate("Invoices.CheckInDate"), Conditional.DateGreater, lastYear));
+					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.IsEnumEqualToAny, Invoice.InvoiceType.Reservation, Invoice.InvoiceType.RetailSale),
+					new Filter(new DateFilterTemplate("Invoices.CheckInDate"), Conditional.IsAfterDay, lastYear));
 			}
 			else if (rb == rbNotConfirmed)
 			{
 				filterName = "unconfirmed invoices";
 				fc = new FilterCriteria(typeof(InvoiceCollectionRO), FilterCriteria.CombinationType.And,
-					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.Equals, Invoice.InvoiceType.Reservation),
-					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.Equals, Invoice.InvoiceStatus.RequestedReservation));
-				return new InvoiceCollectionRO.RestrictedStatusCriteria(fc, Invoice.InvoiceStatus.RequestedReservation);
+					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.IsEnumEqual, Invoice.InvoiceType.Reservation),
+					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.IsEnumEqual, Invoice.InvoiceStatus.Pending));
+				return new InvoiceCollectionRO.RestrictedStatusCriteria(fc, Invoice.InvoiceStatus.Pending);
 			}
 			else if (rb == rbConfirmed)
 			{
 				filterName = "confirmed invoices";
 				fc = new FilterCriteria(typeof(InvoiceCollectionRO), FilterCriteria.CombinationType.And,
-					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.Equals, Invoice.InvoiceType.Reservation),
-					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.Equals, Invoice.InvoiceStatus.ConfirmedReservation));
-				return new InvoiceCollectionRO.RestrictedStatusCriteria(fc, Invoice.InvoiceStatus.ConfirmedReservation);
+					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.IsEnumEqual, Invoice.InvoiceType.Reservation),
+					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.IsEnumEqual, Invoice.InvoiceStatus.Confirmed));
+				return new InvoiceCollectionRO.RestrictedStatusCriteria(fc, Invoice.InvoiceStatus.Confirmed);
 			}
 			else if (rb == rbArrivals)
 			{
 				filterName = "arrivals";
 				fc = new FilterCriteria(typeof(InvoiceCollectionRO), FilterCriteria.CombinationType.And,
-					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.Equals, Invoice.InvoiceType.Reservation),
-					new Filter(new DateFilterTemplate("Invoices.CheckInDate"), Conditional.DateOn),
-					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.In, Invoice.InvoiceStatus.RequestedReservation, Invoice.InvoiceStatus.ConfirmedReservation, Invoice.InvoiceStatus.CheckedIn, Invoice.InvoiceStatus.CheckedOut));
+					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.IsEnumEqual, Invoice.InvoiceType.Reservation),
+					new Filter(new DateFilterTemplate("Invoices.CheckInDate"), Conditional.IsToday),
+					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.IsEnumEqualToAny, Invoice.InvoiceStatus.Pending, Invoice.InvoiceStatus.Confirmed, Invoice.InvoiceStatus.CheckedIn, Invoice.InvoiceStatus.CheckedOut));
 			}
 			else if (rb == rbCheckedIn)
 			{
 				filterName = "checked in invoices";
 				fc = new FilterCriteria(typeof(InvoiceCollectionRO), FilterCriteria.CombinationType.And,
-					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.Equals, Invoice.InvoiceType.Reservation),
-					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.In, Invoice.InvoiceStatus.CheckedIn));
+					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.IsEnumEqual, Invoice.InvoiceType.Reservation),
+					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.IsEnumEqualToAny, Invoice.InvoiceStatus.CheckedIn));
 			}
 			else if (rb == rbDepartures)
 			{
 				filterName = "departures";
 				fc = new FilterCriteria(typeof(InvoiceCollectionRO), FilterCriteria.CombinationType.And,
-					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.Equals, Invoice.InvoiceType.Reservation),
-					new Filter(new DateFilterTemplate("Invoices.CheckOutDate"), Conditional.DateOn),
-					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.In, Invoice.InvoiceStatus.RequestedReservation, Invoice.InvoiceStatus.ConfirmedReservation, Invoice.InvoiceStatus.CheckedIn, Invoice.InvoiceStatus.CheckedOut));
+					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.IsEnumEqual, Invoice.InvoiceType.Reservation),
+					new Filter(new DateFilterTemplate("Invoices.CheckOutDate"), Conditional.IsToday),
+					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.IsEnumEqualToAny, Invoice.InvoiceStatus.Pending, Invoice.InvoiceStatus.Confirmed, Invoice.InvoiceStatus.CheckedIn, Invoice.InvoiceStatus.CheckedOut));
 			}
 			else if (rb == rbNoShows)
 			{
 				filterName = "no shows";
 				fc = new FilterCriteria(typeof(InvoiceCollectionRO), FilterCriteria.CombinationType.And,
-					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.Equals, Invoice.InvoiceType.Reservation),
-					new Filter(new DateFilterTemplate("Invoices.CheckInDate"), Conditional.DateLess, yesterday),
-					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.In, Invoice.InvoiceStatus.RequestedReservation, Invoice.InvoiceStatus.ConfirmedReservation));
+					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.IsEnumEqual, Invoice.InvoiceType.Reservation),
+					new Filter(new DateFilterTemplate("Invoices.CheckInDate"), Conditional.IsBeforeDay, yesterday),
+					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.IsEnumEqualToAny, Invoice.InvoiceStatus.Pending, Invoice.InvoiceStatus.Confirmed));
 			}
 			else if (rb == rbAllSales)
 			{
 				filterName = "sales";
 				fc = new FilterCriteriaWithGroups(typeof(InvoiceCollectionRO), FilterCriteria.CombinationType.And,
-					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.In, Invoice.InvoiceType.Reservation, Invoice.InvoiceType.RetailSale));
+					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.IsEnumEqualToAny, Invoice.InvoiceType.Reservation, Invoice.InvoiceType.RetailSale));
 			}
 			else if (rb == rbWaitList)
 			{
 				filterName = "wait list invoices";
 				fc = new FilterCriteria(typeof(InvoiceCollectionRO), FilterCriteria.CombinationType.And,
-					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.Equals, Invoice.InvoiceType.Reservation),
-					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.Equals, Invoice.InvoiceStatus.Waitlist));
+					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.IsEnumEqual, Invoice.InvoiceType.Reservation),
+					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.IsEnumEqual, Invoice.InvoiceStatus.WaitList));
 			}
 			else if (rb == rbCancelled)
 			{
 				filterName = "cancelled invoices";
 				fc = new FilterCriteria(typeof(InvoiceCollectionRO), FilterCriteria.CombinationType.And,
-					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.Equals, Invoice.InvoiceType.Reservation),
-					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.Equals, Invoice.InvoiceStatus.Canceled));
+					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.IsEnumEqual, Invoice.InvoiceType.Reservation),
+					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.IsEnumEqual, Invoice.InvoiceStatus.Cancelled));
 			}
 			else if (rb == rbGroups)
 			{
@@ -467,12 +467,12 @@ namespace Norvedex.Pms.Client
 					if (string.IsNullOrEmpty(invoice.StatusString))
 						continue;
 
-					if (invoice.NightRooms != 0 || invoice.StatusString == Invoice.InvoiceStatus.GroupInvoice.ToString())
+					if (invoice.NightRooms != 0 || invoice.StatusString == Invoice.InvoiceStatus.Group.ToString())
 					{
 						// A group invoice always adds to the group count. Its rooms and guests are
 						// added only in the Groups view, otherwise they would be counted twice
 						// alongside the member reservations.
-						if (invoice.StatusString == Invoice.InvoiceStatus.GroupInvoice.ToString())
+						if (invoice.StatusString == Invoice.InvoiceStatus.Group.ToString())
 						{
 							++reservationCount;
 							if (!rbGroups.Checked)
@@ -1227,8 +1227,8 @@ namespace Norvedex.Pms.Client
 
 				// Custom values are padded or trimmed to six, so the row always has the fixed
 				// Custom1-6 and Check1-6 columns of the header.
-				MetaAttributeCollection customFieldDefinitions = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria((double?)null, MetaCategory.ClientView.ToString(), EnumeratorType.ClientViewPartyResInvPolicyCustomAlphanumeric.ToString()));
-				MetaAttributeCollection customCheckDefinitions = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria((double?)null, MetaCategory.ClientView.ToString(), EnumeratorType.ClientViewPartyResInvPolicyCustomChecking.ToString()));
+				MetaAttributeCollection customFieldDefinitions = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria((double?)null, MetaCategory.Enumerators.ToString(), EnumeratorType.CustomInvoiceFieldType.ToString()));
+				MetaAttributeCollection customCheckDefinitions = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria((double?)null, MetaCategory.Enumerators.ToString(), EnumeratorType.CustomInvoiceBooleanType.ToString()));
 
 				List<double> ids = new List<double>();
 				foreach (InvoiceCollectionRO.InvoiceCollectionROInfo info in _lastCollection)
@@ -1359,14 +1359,14 @@ namespace Norvedex.Pms.Client
 				new DataFieldReporter("Internal Notes", "Notes", typeof(Invoice))
 			};
 
-			MetaAttributeCollection.Criteria criteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.ClientView, EnumeratorType.ClientViewPartyResInvPolicyCustomAlphanumeric);
+			MetaAttributeCollection.Criteria criteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.CustomInvoiceFieldType);
 			foreach (MetaAttribute customField in MetaAttributeCollection.Get(criteria))
 			{
 				if (customField.Status == Status.Active)
 					fields.Add(new DataFieldReporter(customField.StringValue, "Custom" + customField.NumberValueInt, typeof(string)));
 			}
 
-			criteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.ClientView, EnumeratorType.ClientViewPartyResInvPolicyCustomChecking);
+			criteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.CustomInvoiceBooleanType);
 			foreach (MetaAttribute customToggle in MetaAttributeCollection.Get(criteria))
 			{
 				if (customToggle.Status == Status.Active)
@@ -1446,7 +1446,7 @@ namespace Norvedex.Pms.Client
 		{
 			// Manual bookings show the person recorded in TakenBy. Other channels show the display
 			// name of the BookedOn value. A null result becomes an empty string.
-			return (invoice.BookedOn == ReservationBookedOn.Manual ? invoice.TakenBy : NameAttribute.GetValue(invoice.BookedOn)) ?? "";
+			return (invoice.BookedOn == ReservationBookedOn.PMS ? invoice.TakenBy : NameAttribute.GetValue(invoice.BookedOn)) ?? "";
 		}
 
 		private static string CheckedText(bool value)
@@ -1625,7 +1625,7 @@ namespace Norvedex.Pms.Client
 			TransactionManager trans = TransactionManager.Get(inv.ID, typeof(Invoice));
 			UserCollectionROLite users = UserCollectionROLite.Get();
 			Transaction currentTrans = null;
-			if (AddTransactionBaseForm.ShowTransaction(inv, trans, users, TransactionRequestType.Hold, ParentForm, currentTrans) == DialogResult.OK)
+			if (AddTransactionBaseForm.ShowTransaction(inv, trans, users, TransactionRequestType.CreditCardHold, ParentForm, currentTrans) == DialogResult.OK)
 			{
 				Cursor = Cursors.WaitCursor;
 				inv.Save();

@@ -34,7 +34,7 @@ namespace Norvedex.Pms.Client
             // Group folio templates need a group invoice sample; all other types use a plain
             // invoice sample.
             Invoice invoice =
-                (template.Type == TemplateType.Document_Group_Folio) ?
+                (template.Type == TemplateType.Document_GroupFolio) ?
                 (Invoice)GroupInvoice.GetSample() :
                 Invoice.GetSample();
 
@@ -67,44 +67,44 @@ namespace Norvedex.Pms.Client
             switch (template.Type)
             {
                 case TemplateType.Document_Folio:
-					rs = Folio.Generate(reportTemplate,
-                        isArrearsEmail, Session.State, invoice, transactionManager);
+					rs = (string)Folio.Generate(reportTemplate,
+                        isArrearsEmail, Session.State, invoice, transactionManager, null, null);
                     break;
-                case TemplateType.Document_Group_Folio:
-					rs = GroupFolio.Generate(reportTemplate,
-                        isArrearsEmail, Session.State, invoice, transactionManager);
+                case TemplateType.Document_GroupFolio:
+					rs = (string)GroupFolio.Generate(reportTemplate,
+                        isArrearsEmail, Session.State, invoice, transactionManager, null, null);
                     break;
-                case TemplateType.Document_Registration_Card:
-                case TemplateType.Document_Receipt:
-                case TemplateType.Document_Proforma:
-                case TemplateType.ImmediateJob_SplitFolio:
-                case TemplateType.Document_SplitFolio:
-                case TemplateType.Document_CheckFolio:
+                case TemplateType.Document_RegistrationCard:
+                case TemplateType.Document_Confirmation:
+                case TemplateType.Document_Cancellation:
+                case TemplateType.Document_ReservSchdledReminder:
+                case TemplateType.Document_ReservSchdledFollowUp:
+                case TemplateType.Document_ReservMiscellaneous:
                     {
                         ReportInterfaceBase rib = new InvoiceReportBase(Session.State, invoice, transactionManager);
 
-                        rs = ReportEngine.Generate(reportTemplate, reportTemplate.Analyze(rib.FieldInfo), null, rib);
+                        rs = (string)ReportEngine.Generate(reportTemplate, reportTemplate.Analyze(rib.FieldInfo), null, rib);
                     }
                     break;
                 // Email wizard previews use placeholder body text in place of user-entered
                 // content.
-                case TemplateType.EmailWizard:
+                case TemplateType.Document_ReservationBlankEmail:
                     {
                         ReportInterfaceBase rib = new BlankInvoiceEmail(Session.State, invoice, transactionManager, "PLEASE ENTER TEXT");
 
-                        rs = ReportEngine.Generate(reportTemplate, reportTemplate.Analyze(rib.FieldInfo), null, rib);
+                        rs = (string)ReportEngine.Generate(reportTemplate, reportTemplate.Analyze(rib.FieldInfo), null, rib);
                     }
                     break;
                 // These template types have no preview generation here and return null.
-                case TemplateType.Email_ArrivalWelcomeLetter:
+                case TemplateType.BE_Itinerary:
                     break;
-                case TemplateType.Email_NewUserWelcomeLetter:
+                case TemplateType.BE_AccountInfo:
                     break;
-                case TemplateType.Email_ConfirmationNumberNotice:
+                case TemplateType.BE_RezReceipt:
                     break;
-                case TemplateType.Document_ThermalFolio:
+                case TemplateType.GDS_NewReservationEmail:
                     break;
-                case TemplateType.Document_FastFolio:
+                case TemplateType.GDS_UpdateReservationEmail:
                     break;
             }
 

@@ -170,7 +170,7 @@ namespace Norvedex.Pms.Client
       this.toolbarLineItems.DataBindings.Add(eventBinder);
 
       // If it is closed.  Remove editable controls.
-      if (this._invoice.BookedOn == ReservationBookedOn.Closed)
+      if (this._invoice.BookedOn == ReservationBookedOn.EvdaRiaNetRate)
       {
         // Removing the binding leaves EditEnabled at whatever value it last had, so the toolbar
         // stops following the panel's EditEnabled for a closed booking. The add button is set once

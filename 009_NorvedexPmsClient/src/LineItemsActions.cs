@@ -87,7 +87,7 @@ namespace Norvedex.Pms.Client
             toolbarLineItems.DataBindings.Add(InvEditable);
             // Bookings of this source drop the data bindings so the fixed enablement set below is
             // not overwritten by a later binding update.
-            if (_invoice.BookedOn == ReservationBookedOn.EvdaRia)
+            if (_invoice.BookedOn == ReservationBookedOn.EvdaRiaNetRate)
             {
                 toolbarLineItems.DataBindings.Remove(CanAdd);
                 toolbarLineItems.DataBindings.Remove(InvEditable);
@@ -100,14 +100,14 @@ namespace Norvedex.Pms.Client
             // Retail sales never add rooms. When a sale type is set, only the opposite kind of
             // account may be added: a prepaid account sale allows gift certificates, and any other
             // type allows prepaid accounts.
-            if (_invoice.Type == Invoice.InvoiceType.RETAIL_POS)
+            if (_invoice.Type == Invoice.InvoiceType.RetailSale)
             {
                 toolbarLineItems.AddRoomVisible = false;
                 if (this.RetailSaleType != null)
                 {
                     toolbarLineItems.AddAddOnPackageEnabled = false;
                     toolbarLineItems.AddExtraEnabled = false;
-                    if (RetailSaleType.Value == PaymentAccountBase.PaymentAccountType.PRE_PAID_ACCT)
+                    if (RetailSaleType.Value == PaymentAccountBase.PaymentAccountType.PrePaid)
                     {
                         toolbarLineItems.AddPrePaidAcctEnabled = false;
                         toolbarLineItems.AddGCEnabled = true;
@@ -143,8 +143,8 @@ namespace Norvedex.Pms.Client
                 // Online and website bookings skip this block, so Delete keeps the value set above
                 // whatever the item type is. For other bookings a room row cannot be deleted from
                 // here.
-                if (_invoice.BookedOn != ReservationBookedOn.Online &&
-                    _invoice.BookedOn != ReservationBookedOn.Website)
+                if (_invoice.BookedOn != ReservationBookedOn.AvailabilityOnline &&
+                    _invoice.BookedOn != ReservationBookedOn.BookingEngine)
                 {
                     if (selectedLineItem != null)
                     {
@@ -259,7 +259,7 @@ namespace Norvedex.Pms.Client
             // Verify a row is selected and that its item may be edited.
             InvoiceItemDisplay selectedItem = VerifySelectedLineItemIsEditable();
             if (selectedItem == null) return;
-            if (selectedItem.Status == LineItem.LineItemStatus.CANCELED)
+            if (selectedItem.Status == LineItem.LineItemStatus.Cancelled)
             {
                 _owner.ShowError(Messages.NotEditableTitle, "Cannot edit cancelled line items");
                 return;
@@ -379,7 +379,7 @@ namespace Norvedex.Pms.Client
                 cbExpandLineItems.Checked &&
                 (
                     item.Type != ItemType.Normal
-                    && item.ContainerType == Container.ContainerType.ROOM
+                    && item.ContainerType == Norvedex.Pms.Business.Container.ContainerType.Lodging
                 )
                 )
             {
@@ -396,7 +396,7 @@ namespace Norvedex.Pms.Client
                     // the C2 column format still applies.
                     if (cbShowPostTax.Checked)
                         e.Value = item.Total;
-                    if (item.Status == LineItem.LineItemStatus.CANCELED)
+                    if (item.Status == LineItem.LineItemStatus.Cancelled)
                     {
                         // The style is set per cell so cancelled and active rows can differ; the
                         // else branch restores the inherited font when a row is reused.
@@ -633,14 +633,14 @@ namespace Norvedex.Pms.Client
                         // linked account and saves it at once, before the invoice itself is saved;
                         // Value throws if the line has no product ID.
                         GiftCertificateAccount gca = GiftCertificateAccount.GetByProductID(gcProdID.Value);
-                        gca.Status = AccountStatus.EXPIRED;
+                        gca.Status = AccountStatus.Deleted;
                         gca.Save();
                         lineItemContainer.LineItems.Remove(giftCert);
                         break;
                     case ItemType.PrepaidAccount:
                         LineItem PrepaidAcct = lineItemContainer.LineItems.GetByID(selectedItem.ID);
                         PrePaidAccount ppa = PrePaidAccount.GetByProductID(PrepaidAcct.ProductID.Value);
-                        ppa.Status = AccountStatus.EXPIRED;
+                        ppa.Status = AccountStatus.Deleted;
                         ppa.Save();
                         lineItemContainer.LineItems.Remove(PrepaidAcct);
                         break;
@@ -689,7 +689,7 @@ namespace Norvedex.Pms.Client
             }
             InvoiceItemDisplay theItem = gridLineItems.SelectedRows[0].DataBoundItem as InvoiceItemDisplay;
             // This test assumes a bound row; a null item here throws.
-            if (this._invoice.BookedOn == ReservationBookedOn.EvdaRia && theItem.Type == ItemType.Room)
+            if (this._invoice.BookedOn == ReservationBookedOn.EvdaRiaNetRate && theItem.Type == ItemType.Room)
             {
                 _owner.ShowError(Messages.CannotModifyTitle, Messages.CannotDeleteEvdaRiaRoomMessage);
                 theItem = null;

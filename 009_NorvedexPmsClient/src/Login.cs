@@ -21,7 +21,7 @@ namespace Norvedex.Pms.Client
 		private const int PasswordDisabledHeight = 184;
 
 		private UserCollection _users;
-		private LoginScreenOption _option = LoginScreenOption.LoginAndPassword;
+		private LoginScreenOption _option = LoginScreenOption.EnabledWithPasswords;
 		private User _originalUser;
 
 		private bool _result;
@@ -39,15 +39,15 @@ namespace Norvedex.Pms.Client
 
 				switch ( _option )
 				{
-					case LoginScreenOption.LoginAndPassword:
+					case LoginScreenOption.EnabledWithPasswords:
 						this.Height = PasswordEnabledHeight;
 						lblLogin.Text = Messages.LoginWithPasswordsMessage;
 						txtPassword.Visible = true;
 						lblPassword.Visible = true;
 						txtPassword.Select( );
 						break;
-					case LoginScreenOption.UsernameOnly:
-					case LoginScreenOption.NoLoginRequired:
+					case LoginScreenOption.EnabledWithoutPasswords:
+					case LoginScreenOption.Disabled:
 						lblLogin.Text = Messages.LoginWithoutPasswordsMessage;
 						this.Height = PasswordDisabledHeight;
 						txtPassword.Visible = false;
@@ -56,7 +56,7 @@ namespace Norvedex.Pms.Client
 						break;
 				}
 
-				_users = UserCollection.Get( UserType.Employee );
+				_users = UserCollection.Get( UserType.Innkeeper );
 				ddlLoginName.DataSource = _users;
 
 				try
@@ -98,7 +98,7 @@ namespace Norvedex.Pms.Client
 					Log.Debug( "Beginning login process" );
 					User selectedUser = ( User ) _users.GetByID( Convert.ToDouble( ddlLoginName.SelectedValue ) );
 
-					if ( _option != LoginScreenOption.LoginAndPassword )
+					if ( _option != LoginScreenOption.EnabledWithPasswords )
 					{
 						txtPassword.Text = selectedUser.Password;
 					}

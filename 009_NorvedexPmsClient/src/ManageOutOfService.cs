@@ -48,7 +48,7 @@ namespace Norvedex.Pms.Client
                 var oosManager = ClientBusinessProcess.CreateOutOfServiceManager(Session.State.Token, startDate, endDate);
                 try
                 {
-                    var oosStatus = this.rbMark.Checked ? OutOfServiceStatus.Unavailable : OutOfServiceStatus.Available;
+                    var oosStatus = this.rbMark.Checked ? OutOfServiceStatus.OutOfService : OutOfServiceStatus.Open;
                     string note = txtLabel.Text;
                     // An empty reason is passed as null rather than as an empty string.
                     if (note == "")

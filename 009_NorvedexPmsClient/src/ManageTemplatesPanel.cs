@@ -8,11 +8,13 @@ using System.Text.RegularExpressions;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using Norvedex.Common;
+using HtmlDocument = Norvedex.Common.HtmlDocument;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.UI.Win;
 using Norvedex.Pms.ImmediateJobs;
 using Norvedex.Common.Reporting;
+using EmbeddedOO = Norvedex.Common.Reporting.EmbeddedOO;
 
 namespace Norvedex.Pms.Client
 {
@@ -751,8 +753,8 @@ namespace Norvedex.Pms.Client
 
             // Both exports read the same temp copy: one to a Word document, one to a web page for
             // the HTML form.
-            EmbeddedOO.Helpers.Exporter(temp, temp2, EmbeddedOO.Helpers.ExportFormat.WordDocument);
-            EmbeddedOO.Helpers.Exporter(temp, temp3, EmbeddedOO.Helpers.ExportFormat.WebPage);
+            EmbeddedOO.Helpers.Exporter(temp, temp2, EmbeddedOO.Helpers.ExportFormat.Doc);
+            EmbeddedOO.Helpers.Exporter(temp, temp3, EmbeddedOO.Helpers.ExportFormat.Html);
 
             byte[] rtfdoc = Lib.ReadBinaryFile(temp2);
             Log.Debug("Submitted template '" + temp2 + "', file size: " + rtfdoc.Length);
@@ -816,7 +818,7 @@ namespace Norvedex.Pms.Client
                         if (doc == null)
                         {
                             doc = (byte[])Template.ZipArchive.ZipDeserialize(
-                                template.GetFormatData(TemplateFormat.RichTextFormat));
+                                template.GetFormatData(TemplateFormat.Rtf));
                         }
                         // The same RTF bytes are written whichever extension the dialog offered.
                         Lib.WriteBinaryFile(openFileDialog1.FileName, doc);
@@ -865,7 +867,7 @@ namespace Norvedex.Pms.Client
             // the latest one shown in the grid.
             TemplateCollection templates = TemplateCollection.Get(Session.State.Token, template.Type, template.Name);
             foreach (Template t in templates)
-				t.Status = Status.Archived; // Mark all revisions with this name 'Archived' (aka deleted in this context).
+				t.Status = Status.Deleted; // Mark all revisions with this name 'Archived' (aka deleted in this context).
 
 			templates.Save();
             // Archived revisions are no longer active, so the row disappears after the reload.
@@ -931,7 +933,7 @@ namespace Norvedex.Pms.Client
             if (e.ColumnIndex == this.CName.Index && e.RowIndex <= _templateRecords.Count && _templateRecords.Count > e.RowIndex)
             {
                 Template template = _templateRecords[e.RowIndex].Template;
-                MetaAttribute ma = MetaAttribute.Get(template.ID, MetaCategory.TemplateCustomName.ToString(), "TemplateCustomName");
+                MetaAttribute ma = MetaAttribute.Get(template.ID, MetaCategory.TemplateBlob.ToString(), "TemplateCustomName");
                 if (ma != null)
                     e.Value = ma.StringValue;
             }

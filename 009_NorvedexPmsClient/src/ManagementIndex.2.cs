@@ -52,11 +52,11 @@ namespace Norvedex.Pms.Client
 
             //management
             (linkStartupOptions).Invoke(new MethodInvoker(() => { 
-                (linkStartupOptions).Enabled = Norvedex.Pms.Business.PmsFeature.IsEnabled(PmsFeatureSet.StartupOptions);
+                (linkStartupOptions).Enabled = Norvedex.Pms.Business.PmsFeature.IsEnabled(PmsFeatureSet.LoginOptions);
                 linkStartupOptions.Visible = linkStartupOptions.Enabled;
             }));
             (linkUsers).Invoke(new MethodInvoker(() => {
-                linkUsers.Enabled = Norvedex.Pms.Business.PmsFeature.IsEnabled(PmsFeatureSet.UserSecurity);
+                linkUsers.Enabled = Norvedex.Pms.Business.PmsFeature.IsEnabled(PmsFeatureSet.UserEdit);
                 linkUsers.Visible = linkUsers.Enabled;
             }));
             // This null check comes after Session.State has already been used above, so it cannot
@@ -65,8 +65,8 @@ namespace Norvedex.Pms.Client
             {
                 (panRoomTypes).Invoke(new MethodInvoker(() => {
                     (panRoomTypes).Visible = (linkRoomTypes).Visible = 
-                        (Session.State.Server.RoomManagementType == ManagementType.RoomType)
-                        || (Session.State.Server.RateManagementType == ManagementType.RoomType);
+                        (Session.State.Server.RoomManagementType == ManagementType.ByRoomType)
+                        || (Session.State.Server.RateManagementType == ManagementType.ByRoomType);
                 }));
             }
             
@@ -121,7 +121,7 @@ namespace Norvedex.Pms.Client
                     statusControl.Text = "deactivated";
                     commentControl.Text = contactAlririx;
                 }
-                else if (Desktop.Instance.DisplayedStatus == JobStatusClass.ContactingServerNoCommunication && statusControl != lblPmsStatusCurrent)
+                else if (Desktop.Instance.DisplayedStatus == JobStatusClass.Working && statusControl != lblPmsStatusCurrent)
                 {
                     statusControl.ForeColor = Color.Red;
                     statusControl.Text = "testing if enabled";
@@ -157,7 +157,7 @@ namespace Norvedex.Pms.Client
                     // the same handler and can turn synchronization back on.
                     linkSyncStatusSwitch.LinkArea = new LinkArea(0, (linkSyncStatusSwitch).Text.Length);
                 }
-                else if (Desktop.Instance.DisplayedStatus == JobStatusClass.ContactingServerNoCommunication)
+                else if (Desktop.Instance.DisplayedStatus == JobStatusClass.Working)
                 {
                     (lblSyncStatusCurrent).Text = "testing if enabled";
                     (lblSyncStatusCurrent).ForeColor = Color.Red;
@@ -175,7 +175,7 @@ namespace Norvedex.Pms.Client
                     // so the link covers "click here to start synchronization)".
                     linkSyncStatusSwitch.LinkArea = new LinkArea(1, (linkSyncStatusSwitch).Text.Length);
                 }
-                else if (Desktop.Instance.DisplayedStatus == JobStatusClass.NotRespondingSuspended)
+                else if (Desktop.Instance.DisplayedStatus == JobStatusClass.Error)
                 {
                     (lblSyncStatusCurrent).Text = "disabled";
                     (lblSyncStatusCurrent).ForeColor = Color.Red;
@@ -206,14 +206,14 @@ namespace Norvedex.Pms.Client
                     (linkAutoUpdatesSwitch).Text = contactAlririx;
                     linkAutoUpdatesSwitch.LinkArea = new LinkArea(0, 0);
                 }
-                else if (Desktop.Instance.DisplayedStatus == JobStatusClass.ContactingServerNoCommunication)
+                else if (Desktop.Instance.DisplayedStatus == JobStatusClass.Working)
                 {
                     (lblUpdatesStatusCurrent).Text = "testing if enabled";
                     (lblUpdatesStatusCurrent).ForeColor = Color.Red;
                     (linkAutoUpdatesSwitch).Text = " ";
                     linkAutoUpdatesSwitch.LinkArea = new LinkArea(0, 0);
                 }
-                else if (Desktop.Instance.DisplayedStatus == JobStatusClass.NotRespondingSuspended)
+                else if (Desktop.Instance.DisplayedStatus == JobStatusClass.Error)
                 {
                     (lblUpdatesStatusCurrent).Text = "disabled";
                     (lblUpdatesStatusCurrent).ForeColor = Color.Red;
@@ -246,7 +246,7 @@ namespace Norvedex.Pms.Client
             List<string> incompleteBe = IsBookingEngineComplete();
             ConfigureStatusLabel(lblBEStatusCurrent, linkBEStatusSwitch, incompleteBe);
 
-            MetaAttribute meta = MetaAttribute.Get(Session.State.Token, MetaCategory.BookingEngine, "BeStatus");
+            MetaAttribute meta = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "BeStatus");
             // The stored status is read separately from the completeness check, so an enabled
             // engine can be found incomplete and is then turned off below.
             BookingEngineStatus status = meta.StringValue.ToEnum<BookingEngineStatus>();
@@ -332,7 +332,7 @@ namespace Norvedex.Pms.Client
             {
                 if (Session.State.Distribution.BeSourceOnReceipt)
                 {
-                    MetaAttributeCollection attrs = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.CustomerUi.ToString(), EnumeratorType.Source.ToString()));
+                    MetaAttributeCollection attrs = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.Enumerators.ToString(), EnumeratorType.SourceType.ToString()));
                     // At least two entries are required, so the customer has a real choice on the
                     // receipt.
                     if (CollectionHelper.IsEmpty(attrs) || attrs.Count < 2)
@@ -342,7 +342,7 @@ namespace Norvedex.Pms.Client
                 }
                 if (Session.State.Distribution.BeReasonOnReceipt)
                 {
-                    MetaAttributeCollection attrs = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.CustomerUi.ToString(), EnumeratorType.Reason.ToString()));
+                    MetaAttributeCollection attrs = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.Enumerators.ToString(), EnumeratorType.ReasonType.ToString()));
                     if (CollectionHelper.IsEmpty(attrs) || attrs.Count < 2)
                     {
                         result.Add("Reasons for Stay");
@@ -364,7 +364,7 @@ namespace Norvedex.Pms.Client
                     (linkBEStatusSwitch).Text = contactAlririx;
                     linkBEStatusSwitch.LinkArea = new LinkArea(0, 0);
                 }
-                else if (Desktop.Instance.DisplayedStatus == JobStatusClass.ContactingServerNoCommunication)
+                else if (Desktop.Instance.DisplayedStatus == JobStatusClass.Working)
                 {
                     (lblBEStatusCurrent).Text = "testing if enabled";
                     (lblBEStatusCurrent).ForeColor = Color.Red;
@@ -397,7 +397,7 @@ namespace Norvedex.Pms.Client
         {
             List<string> incomplete = new List<string>();
 
-            DirectDepositAccount dda = DirectDepositAccount.Get(PaymentAccountBase.AccountRole.Noservice, PaymentAccountBase.AccountReferenceTable.Company, Session.State.Company.ID);
+            DirectDepositAccount dda = DirectDepositAccount.Get(PaymentAccountBase.AccountRole.BePropertyPayments, PaymentAccountBase.AccountReferenceTable.Companies, Session.State.Company.ID);
             if (dda != null)
             {
                 // The key is set before the account and routing numbers are read below, so they
@@ -519,14 +519,14 @@ namespace Norvedex.Pms.Client
 
         private void linkOccasions_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            MetaAttributeCollection collRawEnums = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.CustomerUi.ToString(), EnumeratorType.Occasion.ToString()));
-            MetaEnumEdit.ShowMetaEnumEdit(ref collRawEnums, this, EnumeratorType.Occasion);
+            MetaAttributeCollection collRawEnums = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.Enumerators.ToString(), EnumeratorType.OccasionType.ToString()));
+            MetaEnumEdit.ShowMetaEnumEdit(ref collRawEnums, this, EnumeratorType.OccasionType);
         }
 
         private void linkInterests_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            MetaAttributeCollection collRawEnums = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.CustomerUi.ToString(), EnumeratorType.Interest.ToString()));
-            MetaEnumEdit.ShowMetaEnumEdit(ref collRawEnums, this, EnumeratorType.Interest);
+            MetaAttributeCollection collRawEnums = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.Enumerators.ToString(), EnumeratorType.InterestType.ToString()));
+            MetaEnumEdit.ShowMetaEnumEdit(ref collRawEnums, this, EnumeratorType.InterestType);
         }
 
         private void linkCustomerFields_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -536,8 +536,8 @@ namespace Norvedex.Pms.Client
 
         private void linkSources_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            MetaAttributeCollection collRawEnums = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.CustomerUi.ToString(), EnumeratorType.Source.ToString()));
-            MetaEnumEdit.ShowMetaEnumEdit(ref collRawEnums, this, EnumeratorType.Source);
+            MetaAttributeCollection collRawEnums = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.Enumerators.ToString(), EnumeratorType.SourceType.ToString()));
+            MetaEnumEdit.ShowMetaEnumEdit(ref collRawEnums, this, EnumeratorType.SourceType);
             // Referral sources can change booking engine completeness when sources are required on
             // the receipt.
             RefreshCurrentStatus();
@@ -545,8 +545,8 @@ namespace Norvedex.Pms.Client
 
         private void linkReasons_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            MetaAttributeCollection collRawEnums = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.CustomerUi.ToString(), EnumeratorType.Reason.ToString()));
-            MetaEnumEdit.ShowMetaEnumEdit(ref collRawEnums, this, EnumeratorType.Reason);
+            MetaAttributeCollection collRawEnums = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.Enumerators.ToString(), EnumeratorType.ReasonType.ToString()));
+            MetaEnumEdit.ShowMetaEnumEdit(ref collRawEnums, this, EnumeratorType.ReasonType);
             RefreshCurrentStatus();
         }
 
@@ -563,8 +563,8 @@ namespace Norvedex.Pms.Client
 
         private void linkRoomAmenities_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            MetaAttributeCollection collRawEnums = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.CustomerUi.ToString(), EnumeratorType.Amenity.ToString()));
-            MetaEnumEdit.ShowMetaEnumEdit(ref collRawEnums, this, EnumeratorType.Amenity);
+            MetaAttributeCollection collRawEnums = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.Enumerators.ToString(), EnumeratorType.AmenityType.ToString()));
+            MetaEnumEdit.ShowMetaEnumEdit(ref collRawEnums, this, EnumeratorType.AmenityType);
         }
 
         private void linkTaxPlans_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -605,7 +605,7 @@ namespace Norvedex.Pms.Client
 
         public static void ChangeReplication(Form ParentForm, Boolean? disable)
         {
-            MetaAttribute attrReplicationMode = MetaAttribute.Get(Session.State.Token, MetaCategory.Jobs, "ReplicationMode");
+            MetaAttribute attrReplicationMode = MetaAttribute.Get(Session.State.Token, MetaCategory.JobSettings, "ReplicationMode");
             ReplicationMode mode = attrReplicationMode.StringValue.ToEnum<ReplicationMode>();
             // Captured before any change so the message shown afterwards reflects the state the
             // user started from, not the one just written.
@@ -614,12 +614,12 @@ namespace Norvedex.Pms.Client
             // false always enables, and an explicit true always disables.
             if ((!disable.HasValue && mode == ReplicationMode.Disabled) || (disable.HasValue && !disable.Value))
             {
-                attrReplicationMode.StringValue = ReplicationMode.Synchronize.ToString();
+                attrReplicationMode.StringValue = ReplicationMode.TwoWay.ToString();
                 attrReplicationMode.Save();
                 // Enabling synchronization also forces the PaidEnabled setting to true. The
                 // variable is reused for that attribute, so the Save below stores PaidEnabled
                 // rather than the replication mode, which was already saved above.
-                attrReplicationMode = MetaAttribute.Ensure(Session.State.Token, MetaCategory.Settings, "PaidEnabled", true);
+                attrReplicationMode = MetaAttribute.Ensure(Session.State.Token, MetaCategory.ServerSettings, "PaidEnabled", true);
                 attrReplicationMode.BoolValue = true;
             }
             else
@@ -639,14 +639,14 @@ namespace Norvedex.Pms.Client
                 if (mode == ReplicationMode.Disabled)
                 {
                     PmsForm.ShowMessage(ParentForm, Messages.StatusChangingToOnlineFromDisabled);
-                    Desktop.Instance.LastStatus = JobStatusClass.TestingForCommunication;
+                    Desktop.Instance.LastStatus = JobStatusClass.Working;
                 }
             }
             else if (mode == ReplicationMode.Disabled)
             {
                 LinkMessage.ShowLinkMessage(ParentForm, "Synchronization Enabled", Messages.StatusChangingToOnline, Messages.PricingLink);
             }
-            else if (mode == ReplicationMode.Synchronize)
+            else if (mode == ReplicationMode.TwoWay)
             {
                 PmsForm.ShowMessage(ParentForm, Messages.StatusChangingToOffline);
             }

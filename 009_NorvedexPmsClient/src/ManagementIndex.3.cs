@@ -32,7 +32,7 @@ namespace Norvedex.Pms.Client
 
     public static void ChangeAutoUpdate(bool forceDisable)
     {
-      MetaAttribute msTurnUpdatesOff = MetaAttribute.Get(Session.State.Token, MetaCategory.GlobalPaid, "AutoCheckForUpdates");
+      MetaAttribute msTurnUpdatesOff = MetaAttribute.Get(Session.State.Token, MetaCategory.ServerSettings, "AutoCheckForUpdates");
       // When forceDisable is true the value is always set to false; otherwise it flips the stored
       // value.
       msTurnUpdatesOff.BoolValue = !forceDisable && !msTurnUpdatesOff.BoolValue;
@@ -92,12 +92,12 @@ namespace Norvedex.Pms.Client
       // place.
       var forceEnable = disable.HasValue && disable.Value == false;
 
-      var msTurnCalendarOff = MetaAttribute.Get(Session.State.Token, MetaCategory.Client, "BeStatus");
+      var msTurnCalendarOff = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "BeStatus");
       var beStatus = Str.ToEnum<BookingEngineStatus>(msTurnCalendarOff.StringValue);
       // A status that is Live flips to RezServ and any other status flips to Live. Passing disable
       // = false forces RezServ whatever the stored value. Passing true or null just toggles.
-      var evdaRiaDisabled = beStatus == BookingEngineStatus.Live || forceEnable;
-      msTurnCalendarOff.StringValue = evdaRiaDisabled ? BookingEngineStatus.RezServ.ToString() : BookingEngineStatus.Live.ToString();
+      var evdaRiaDisabled = beStatus == BookingEngineStatus.Enabled || forceEnable;
+      msTurnCalendarOff.StringValue = evdaRiaDisabled ? BookingEngineStatus.Disabled.ToString() : BookingEngineStatus.Enabled.ToString();
       msTurnCalendarOff.Save();
 
       Session.State.RefreshSettings();
@@ -171,7 +171,7 @@ namespace Norvedex.Pms.Client
       var statusClass = status.Class;
       // With replication disabled there is no portal to reach, so the check passes without
       // consulting the job status.
-      bool connected = Session.State.Jobs.ReplicationMode == ReplicationMode.Disabled || statusClass == JobStatusClass.PortalJobOk;
+      bool connected = Session.State.Jobs.ReplicationMode == ReplicationMode.Disabled || statusClass == JobStatusClass.OnlineOK;
 
       if (!connected)
       {
@@ -190,7 +190,7 @@ namespace Norvedex.Pms.Client
     {
       // The export dialog is handed the revenue accounts, the taxes and only the QuickBooks meta
       // attributes.
-      SettingsQuickBooksExport.ShowPopup(RevenueAccountCollection.Get(Session.State.Token.PortalAccountId), TaxCollection.Get(Session.State.Token), MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, new MetaCategory[] { MetaCategory.QuickBooks })), this);
+      SettingsQuickBooksExport.ShowPopup(RevenueAccountCollection.Get(Session.State.Token.PortalAccountId), TaxCollection.Get(Session.State.Token), MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, new MetaCategory[] { MetaCategory.AccountingSettings })), this);
     }
     #endregion
 

@@ -110,7 +110,7 @@ namespace Norvedex.Pms.Client
 				// A new entry gets the enumerator category and the enum type name, so its
 				// StringValue is the only part the user supplies.
 				MetaAttribute metaEnum = _maValues.AddNew(Session.State.Token);
-				metaEnum.Category = MetaCategory.Enumerator.ToString();
+				metaEnum.Category = MetaCategory.Enumerators.ToString();
 				metaEnum.Name = _enumType.ToString();
 				metaEnum.StringValue = result.Text.Trim();
 				listEnums.ApplyEdit();

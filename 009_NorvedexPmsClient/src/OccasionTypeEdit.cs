@@ -296,7 +296,7 @@ namespace Norvedex.Pms.Client
 		{
 			// The new occasion is added to the collection before the dialog opens. Cancel must
 			// undo it through btnCancel_Click.
-			MetaAttribute newOccasion = occasions.AddNew(Session.State.Token, MetaCategory.OccasionType, EnumeratorType.Standard.ToString());
+			MetaAttribute newOccasion = occasions.AddNew(Session.State.Token, MetaCategory.Occasion, EnumeratorType.OccasionType.ToString());
 			return ShowEditForm(occasions, newOccasion, true, owner);
 		}
 
@@ -340,20 +340,20 @@ namespace Norvedex.Pms.Client
 
 			// occasion settings
 			_occasionSettings = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token,
-				MetaCategory.OccasionTypeSetting, _occasion.ID));
+				MetaCategory.OccasionTypeSettings, _occasion.ID));
 
 			CreateMissingMetaAttributesForOccasion();
 
 			DefaultBind(cbSendAutoEmail,
-				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting][OccasionTypeSetting.SendAutoEmail.ToString()], "BoolValue");
+				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings][OccasionTypeSetting.SendAutoEmail.ToString()], "BoolValue");
 
 			// The radio buttons and the day count are not data-bound. They are loaded here and
 			// written back by hand in btnOK_Click.
-			rbRecurring.Checked = _occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting][OccasionTypeSetting.IsRecurring.ToString()].BoolValue;
+			rbRecurring.Checked = _occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings][OccasionTypeSetting.IsRecurring.ToString()].BoolValue;
 			rbUnique.Checked = !rbRecurring.Checked;
 
-			updnDaysBeforeOccasion.Value = _occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting]
-				[OccasionTypeSetting.DaysBefore.ToString()].NumberValueInt;
+			updnDaysBeforeOccasion.Value = _occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings]
+				[OccasionTypeSetting.Email1_DaysBeforeOccasion.ToString()].NumberValueInt;
 			
 			BindTemplates();
 			// This call runs the handler directly so that the enabled state matches the bound
@@ -363,7 +363,7 @@ namespace Norvedex.Pms.Client
 
 		private void BindTemplates()
 		{
-			TemplateCollection templates = TemplateCollection.Get(Session.State.Token, TemplateType.ScheduledOccasionEMail, null, false);
+			TemplateCollection templates = TemplateCollection.Get(Session.State.Token, TemplateType.Document_CustomerScheduled, null, false);
 			List<string> templateNames = new List<string>();
 			foreach (Template template in templates)
 			{
@@ -375,7 +375,7 @@ namespace Norvedex.Pms.Client
 				}
 			}
 			ddlTemplate.DataSource = templateNames;
-			int idx = templateNames.IndexOf(_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting][OccasionTypeSetting.Template.ToString()].StringValue);
+			int idx = templateNames.IndexOf(_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings][OccasionTypeSetting.Email1_Template.ToString()].StringValue);
 			// A stored template name that is not in the list gives -1 and falls back to the first
 			// entry. An index of 0 also lands on 0.
 			ddlTemplate.SelectedIndex = (idx > 0) ? idx : 0;
@@ -386,31 +386,31 @@ namespace Norvedex.Pms.Client
 			// The first test also covers an empty map and a missing category. After that test the
 			// category exists, so the later checks can index it directly.
 			if (_occasionSettings.ByCategoryByName.Count == 0 ||
-				!_occasionSettings.ByCategoryByName.ContainsKey(MetaCategory.OccasionTypeSetting) ||
-				!_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting].ContainsKey(OccasionTypeSetting.SendAutoEmail.ToString()))
+				!_occasionSettings.ByCategoryByName.ContainsKey(MetaCategory.OccasionTypeSettings) ||
+				!_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings].ContainsKey(OccasionTypeSetting.SendAutoEmail.ToString()))
 			{
-				_occasionSettings.AddNew(Session.State.Token, MetaCategory.OccasionTypeSetting, OccasionTypeSetting.SendAutoEmail.ToString());
-				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting][OccasionTypeSetting.SendAutoEmail.ToString()].BoolValue = false;
+				_occasionSettings.AddNew(Session.State.Token, MetaCategory.OccasionTypeSettings, OccasionTypeSetting.SendAutoEmail.ToString());
+				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings][OccasionTypeSetting.SendAutoEmail.ToString()].BoolValue = false;
 			}
 			
-			if (!_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting].ContainsKey(OccasionTypeSetting.IsRecurring.ToString()))
+			if (!_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings].ContainsKey(OccasionTypeSetting.IsRecurring.ToString()))
 			{
-				_occasionSettings.AddNew(Session.State.Token, MetaCategory.OccasionTypeSetting, OccasionTypeSetting.IsRecurring.ToString());
-				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting][OccasionTypeSetting.IsRecurring.ToString()].BoolValue = false;
+				_occasionSettings.AddNew(Session.State.Token, MetaCategory.OccasionTypeSettings, OccasionTypeSetting.IsRecurring.ToString());
+				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings][OccasionTypeSetting.IsRecurring.ToString()].BoolValue = false;
 			}
 			
-			if (!_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting].ContainsKey(OccasionTypeSetting.DaysBefore.ToString()))
+			if (!_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings].ContainsKey(OccasionTypeSetting.Email1_DaysBeforeOccasion.ToString()))
 			{
-				_occasionSettings.AddNew(Session.State.Token, MetaCategory.OccasionTypeSetting, OccasionTypeSetting.DaysBefore.ToString());
+				_occasionSettings.AddNew(Session.State.Token, MetaCategory.OccasionTypeSettings, OccasionTypeSetting.Email1_DaysBeforeOccasion.ToString());
 				// The default of 1 day matches the spinner's initial value. The spinner accepts 0
 				// to 90.
-				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting][OccasionTypeSetting.DaysBefore.ToString()].NumberValue = 1;
+				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings][OccasionTypeSetting.Email1_DaysBeforeOccasion.ToString()].NumberValue = 1;
 			}
 			
-			if (!_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting].ContainsKey(OccasionTypeSetting.Template.ToString()))
+			if (!_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings].ContainsKey(OccasionTypeSetting.Email1_Template.ToString()))
 			{
-				_occasionSettings.AddNew(Session.State.Token, MetaCategory.OccasionTypeSetting, OccasionTypeSetting.Template.ToString());
-				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting][OccasionTypeSetting.Template.ToString()].StringValue = "Standard";
+				_occasionSettings.AddNew(Session.State.Token, MetaCategory.OccasionTypeSettings, OccasionTypeSetting.Email1_Template.ToString());
+				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings][OccasionTypeSetting.Email1_Template.ToString()].StringValue = "Standard";
 			}
 
 			// Every setting, new or loaded, is stamped with the occasion's ID so it saves against
@@ -429,7 +429,7 @@ namespace Norvedex.Pms.Client
 
 		private void linkManageTemplate_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			new ManageTemplates().ShowDialog("Scheduled Occasion Emails", TemplateType.ScheduledOccasionEMail);
+			new ManageTemplates().ShowDialog("Scheduled Occasion Emails", TemplateType.Document_CustomerScheduled);
 			// The list is rebuilt after templates are managed, so added or renamed templates
 			// appear.
 			BindTemplates();
@@ -466,9 +466,9 @@ namespace Norvedex.Pms.Client
 			// only while the result is still OK.
 			if (DialogResult == DialogResult.OK)
 			{
-				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting][OccasionTypeSetting.Template.ToString()].StringValue = ddlTemplate.Text;
-				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting][OccasionTypeSetting.IsRecurring.ToString()].BoolValue = rbRecurring.Checked;
-				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSetting][OccasionTypeSetting.DaysBefore.ToString()].NumberValue = updnDaysBeforeOccasion.Value;
+				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings][OccasionTypeSetting.Email1_Template.ToString()].StringValue = ddlTemplate.Text;
+				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings][OccasionTypeSetting.IsRecurring.ToString()].BoolValue = rbRecurring.Checked;
+				_occasionSettings.ByCategoryByName[MetaCategory.OccasionTypeSettings][OccasionTypeSetting.Email1_DaysBeforeOccasion.ToString()].NumberValue = updnDaysBeforeOccasion.Value;
 				Save(_occasionSettings);
 				_occasionSettings.Save();
 			}

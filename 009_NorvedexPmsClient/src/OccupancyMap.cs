@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using SG = SourceGrid2;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.UI.Win;
-using Norvedex.Pms.UI.Win.Model;
 
 namespace Norvedex.Pms.Client
 {
@@ -220,7 +219,7 @@ namespace Norvedex.Pms.Client
             if (!Norvedex.Common.Reporting.ReportUtils.OpenOfficeDetection.DetectedInstallation())
               throw new Norvedex.Common.Reporting.ReportUtils.OpenOfficeDetection.OpenOfficeException();
 
-            Common.Reporting.EmbeddedOO.Helpers.OpenWith(htmlFilename, Common.Reporting.EmbeddedOO.Helpers.OOApplications.Calc);
+            Common.Reporting.EmbeddedOO.Helpers.OpenWith(htmlFilename, Common.Reporting.EmbeddedOO.Helpers.OOApplications.scalc);
           }
           else
           {
@@ -246,7 +245,7 @@ namespace Norvedex.Pms.Client
 
     public override void ShowAdd()
     {
-      if (Norvedex.Pms.UI.Win.LockablePmsForm.AssertUpdatePmsDataPermission(this.Parent, Norvedex.Pms.Business.Session.ActiveUser))
+      if (Norvedex.Pms.UI.Win.LockablePmsForm.AssertUpdatePmsDataPermission(this.Parent, Session.ActiveUser))
       {
         Invoice invoice = Invoice.New(Session.State.Token);
         ReservationEdit.ShowReservationEdit(invoice, true, this);
@@ -259,7 +258,7 @@ namespace Norvedex.Pms.Client
       switch (index)
       {
         case 0:
-          if (Norvedex.Pms.UI.Win.LockablePmsForm.AssertUpdatePmsDataPermission(this.Parent, Norvedex.Pms.Business.Session.ActiveUser))
+          if (Norvedex.Pms.UI.Win.LockablePmsForm.AssertUpdatePmsDataPermission(this.Parent, Session.ActiveUser))
           {
             Invoice invoice = Invoice.New(Session.State.Token);
             invoice.Type = Invoice.InvoiceType.RetailSale;

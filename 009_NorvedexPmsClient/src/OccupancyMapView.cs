@@ -12,7 +12,6 @@ using Norvedex.Pms.UI.Win;
 using SourceGrid2;
 using SourceGrid2.BehaviorModels;
 using SourceGrid2.VisualModels;
-using Attribute = Norvedex.Pms.Business.Attribute;
 using Color = System.Drawing.Color;
 using Container = Norvedex.Pms.Business.Container;
 using LineItem = Norvedex.Pms.Business.LineItem;
@@ -369,12 +368,12 @@ namespace Norvedex.Pms.Client {
 			_reservationBitmaps [Business.Invoice.InvoiceStatus.CheckedOut] = Images.om_checkedOut;
 			_reservationBitmaps [Business.Invoice.InvoiceStatus.Pending] = Images.om_pendingOrConfirmed;
 			_reservationBitmaps[Business.Invoice.InvoiceStatus.Confirmed] = Images.om_pendingOrConfirmed;
-			_reservationBitmaps [Business.Invoice.InvoiceStatus.WaitListed] = Images.om_waitlisted;
+			_reservationBitmaps [Business.Invoice.InvoiceStatus.WaitList] = Images.om_waitlisted;
 
-			_paymentStatusBitmaps [Norvedex.Pms.Business.OccupancyMapInfo.PaymentStatus.Paid] = Images.om_green;
-			_paymentStatusBitmaps [Norvedex.Pms.Business.OccupancyMapInfo.PaymentStatus.Unpaid] = Images.om_red;
+			_paymentStatusBitmaps [Norvedex.Pms.Business.OccupancyMapInfo.PaymentStatus.PaymentFull] = Images.om_green;
+			_paymentStatusBitmaps [Norvedex.Pms.Business.OccupancyMapInfo.PaymentStatus.PaymentNone] = Images.om_red;
 			_paymentStatusBitmaps [Norvedex.Pms.Business.OccupancyMapInfo.PaymentStatus.CreditCardHold] = Images.om_orange;
-			_paymentStatusBitmaps [Norvedex.Pms.Business.OccupancyMapInfo.PaymentStatus.PartiallyPaid] = Images.om_yellow;
+			_paymentStatusBitmaps [Norvedex.Pms.Business.OccupancyMapInfo.PaymentStatus.PaymentPartial] = Images.om_yellow;
 
 			StartDate = minDate;
 			_numDays = dayCount;
@@ -1001,7 +1000,7 @@ namespace Norvedex.Pms.Client {
 			item.Click += MiOnClick;
 			item.Tag = new ContextTag {
 				Dfc = dfc,
-				RequestType = TransactionRequestType.Nothing,
+				RequestType = TransactionRequestType.Empty,
 				Command = command
 			};
 			return item;
@@ -1013,7 +1012,7 @@ namespace Norvedex.Pms.Client {
 			item.Tag = new ContextTag {
 				List = waitList,
 				Date = date,
-				RequestType = TransactionRequestType.Nothing,
+				RequestType = TransactionRequestType.Empty,
 				Command = command
 			};
 			return item;
@@ -1138,38 +1137,38 @@ namespace Norvedex.Pms.Client {
 			#endregion
 			#region override payment checking rules
 			// BedandBreakfast reservations stop here, without payment, report or group items.
-			if (info.BookedOn == ReservationBookedOn.BedandBreakfast) {
+			if (info.BookedOn == ReservationBookedOn.EvdaRiaNetRate) {
 				return cmenu1.ToArray();
 			}
 
-			MetaAttributeCollection mac = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.AForm));
-				bool acceptCC = mac.ByCategoryByName[MetaCategory.AForm]["AcceptVisa"].BoolValue ||
-									 mac.ByCategoryByName[MetaCategory.AForm]["AcceptMasterCard"].BoolValue ||
-									 mac.ByCategoryByName[MetaCategory.AForm]["AcceptAmEx"].BoolValue ||
-									 mac.ByCategoryByName[MetaCategory.AForm]["AcceptDiscover"].BoolValue;
+			MetaAttributeCollection mac = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.PropertySettings));
+				bool acceptCC = mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptVisa"].BoolValue ||
+									 mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptMasterCard"].BoolValue ||
+									 mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptAmEx"].BoolValue ||
+									 mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptDiscover"].BoolValue;
 
 			MenuItem addPayment = CreateMenuItem("Add Payment", ContextCommand.DoNothing, datacell);
-				addPayment.MenuItems.Add(CreateMenuItem("Credit Card", TransactionRequestType.Pay, datacell, acceptCC));
-				addPayment.MenuItems.Add(CreateMenuItem("Cash", TransactionRequestType.PayWithCash, datacell, mac.ByCategoryByName[MetaCategory.AForm]["AcceptCash"].BoolValue));
-				addPayment.MenuItems.Add(CreateMenuItem("Check", TransactionRequestType.PayWithCheck, datacell, mac.ByCategoryByName[MetaCategory.AForm]["AcceptChecks"].BoolValue));
-				addPayment.MenuItems.Add(CreateMenuItem("House Gift Certificate", TransactionRequestType.PayWithGiftCertificate, datacell, mac.ByCategoryByName[MetaCategory.AForm]["AcceptGiftCertificates"].BoolValue));
-				addPayment.MenuItems.Add(CreateMenuItem("Third Party Gift Certificate", TransactionRequestType.PayWithThirdPartyGC, datacell, mac.ByCategoryByName[MetaCategory.AForm]["AcceptThirdPartyGCs"].BoolValue));
-				addPayment.MenuItems.Add(CreateMenuItem("Pre-Paid Account", TransactionRequestType.PayWithPrepaidAccount, datacell, mac.ByCategoryByName[MetaCategory.AForm]["AcceptPrepaidAccounts"].BoolValue));
-				addPayment.MenuItems.Add(CreateMenuItem("Other", TransactionRequestType.Compensate, datacell, mac.ByCategoryByName[MetaCategory.AForm]["AcceptOtherPayments"].BoolValue));
+				addPayment.MenuItems.Add(CreateMenuItem("Credit Card", TransactionRequestType.PaymentCreditCard, datacell, acceptCC));
+				addPayment.MenuItems.Add(CreateMenuItem("Cash", TransactionRequestType.PaymentCash, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptCash"].BoolValue));
+				addPayment.MenuItems.Add(CreateMenuItem("Check", TransactionRequestType.PaymentCheck, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptChecks"].BoolValue));
+				addPayment.MenuItems.Add(CreateMenuItem("House Gift Certificate", TransactionRequestType.PaymentHouseGift, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptGiftCertificates"].BoolValue));
+				addPayment.MenuItems.Add(CreateMenuItem("Third Party Gift Certificate", TransactionRequestType.PaymentThirdParty, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptThirdPartyGCs"].BoolValue));
+				addPayment.MenuItems.Add(CreateMenuItem("Pre-Paid Account", TransactionRequestType.PaymentPrePaid, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptPrepaidAccounts"].BoolValue));
+				addPayment.MenuItems.Add(CreateMenuItem("Other", TransactionRequestType.PaymentOther, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptOtherPayments"].BoolValue));
 			MenuItem addRefund = CreateMenuItem("Add Refund", ContextCommand.DoNothing, datacell);
-				addRefund.MenuItems.Add(CreateMenuItem("Credit Card", TransactionRequestType.Refund, datacell, acceptCC));
-				addRefund.MenuItems.Add(CreateMenuItem("Cash", TransactionRequestType.RefundViaCash, datacell, mac.ByCategoryByName[MetaCategory.AForm]["AcceptCash"].BoolValue));
-				addRefund.MenuItems.Add(CreateMenuItem("Check", TransactionRequestType.RefundViaCheck, datacell, mac.ByCategoryByName[MetaCategory.AForm]["AcceptChecks"].BoolValue));
-				addRefund.MenuItems.Add(CreateMenuItem("House Gift Certificate", TransactionRequestType.RefundViaGiftCertificate, datacell, mac.ByCategoryByName[MetaCategory.AForm]["AcceptGiftCertificates"].BoolValue));
-				addRefund.MenuItems.Add(CreateMenuItem("Third Party Gift Certificate", TransactionRequestType.RefundViaThirdPartyGC, datacell, mac.ByCategoryByName[MetaCategory.AForm]["AcceptThirdPartyGCs"].BoolValue));
-				addRefund.MenuItems.Add(CreateMenuItem("Pre-Paid Account", TransactionRequestType.RefundViaPrepaidAccount, datacell, mac.ByCategoryByName[MetaCategory.AForm]["AcceptPrepaidAccounts"].BoolValue));
-				addRefund.MenuItems.Add(CreateMenuItem("Other", TransactionRequestType.Reimburse, datacell, mac.ByCategoryByName[MetaCategory.AForm]["AcceptOtherPayments"].BoolValue));
+				addRefund.MenuItems.Add(CreateMenuItem("Credit Card", TransactionRequestType.RefundCreditCard, datacell, acceptCC));
+				addRefund.MenuItems.Add(CreateMenuItem("Cash", TransactionRequestType.RefundCash, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptCash"].BoolValue));
+				addRefund.MenuItems.Add(CreateMenuItem("Check", TransactionRequestType.RefundCheck, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptChecks"].BoolValue));
+				addRefund.MenuItems.Add(CreateMenuItem("House Gift Certificate", TransactionRequestType.RefundHouseGift, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptGiftCertificates"].BoolValue));
+				addRefund.MenuItems.Add(CreateMenuItem("Third Party Gift Certificate", TransactionRequestType.RefundThirdParty, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptThirdPartyGCs"].BoolValue));
+				addRefund.MenuItems.Add(CreateMenuItem("Pre-Paid Account", TransactionRequestType.RefundPrePaid, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptPrepaidAccounts"].BoolValue));
+				addRefund.MenuItems.Add(CreateMenuItem("Other", TransactionRequestType.RefundOther, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptOtherPayments"].BoolValue));
 			cmenu1.Add(addPayment);
 			cmenu1.Add(addRefund);
 			if (invoice.CardOnHold != null) {
-				cmenu1.Add(CreateMenuItem("Remove Credit Card Hold", TransactionRequestType.ClearHoldOnCreditCard, datacell, false));
+				cmenu1.Add(CreateMenuItem("Remove Credit Card Hold", TransactionRequestType.CreditCardHold, datacell, false));
 			} else {
-				cmenu1.Add(CreateMenuItem("Add Credit Card Hold", TransactionRequestType.ClearHoldOnCreditCard, datacell, true));
+				cmenu1.Add(CreateMenuItem("Add Credit Card Hold", TransactionRequestType.CreditCardHold, datacell, true));
 			}
 			#endregion
 			#region reports
@@ -1185,7 +1184,7 @@ namespace Norvedex.Pms.Client {
 			if (invoice.GroupInvoiceID == null && invoice.Type != Invoice.InvoiceType.Group) {
 				cmenu1.Add(new MenuItem("-"));
 				cmenu1.Add(CreateMenuItem("Add to Group", ContextCommand.AddtoGroup, datacell));
-				if (invoice.BookedOn != ReservationBookedOn.BedandBreakfast) {
+				if (invoice.BookedOn != ReservationBookedOn.EvdaRiaNetRate) {
 					cmenu1.Add(CreateMenuItem("Convert to Group", ContextCommand.ConvertToGroup, datacell));
 				}
 			}
@@ -1445,7 +1444,7 @@ namespace Norvedex.Pms.Client {
                _roomArray[_roomIndexLookup[dfc.Room.ID]] = (Room)w.Save();
 					break;
 				}
-			} else if (tag.RequestType != TransactionRequestType.Nothing) {
+			} else if (tag.RequestType != TransactionRequestType.Empty) {
 				if (inv == null || !LockablePmsForm.AssertUpdatePmsDataPermission(ParentForm, Session.ActiveUser)) return;
 				if (!LockablePmsForm.AssertNotLocked(this, Session.ActiveUser, inv)) return;
 				Transaction trans = null;
@@ -1493,7 +1492,7 @@ namespace Norvedex.Pms.Client {
 					DateTime end = start.AddDays(c.Length - 1);
 					if (minDay > start) minDay = start;
 					if (maxDay < end) maxDay = end;
-					records.Add(new OutOfServiceWorkRecord(new List<Double> { inventoryCell.Room.ID }, start, end, restoring ? OutOfServiceStatus.Free : OutOfServiceStatus.OutOfService, outOfServiceReason));
+					records.Add(new OutOfServiceWorkRecord(new List<Double> { inventoryCell.Room.ID }, start, end, restoring ? OutOfServiceStatus.Open : OutOfServiceStatus.OutOfService, outOfServiceReason));
 				}
 				if (records.Count > 0) {
 					OutOfServiceManager man = ClientBusinessProcess.CreateOutOfServiceManager(Session.State.Token, minDay, maxDay);
@@ -1529,7 +1528,7 @@ namespace Norvedex.Pms.Client {
 				if (cls.ContainsKey(room.ID)) {
 					cls[room.ID].LineItems.AddRange(lineItems);
 				} else {
-					ContainerLite cls0 = new ContainerLite(Container.ContainerType.Booking, lineItems.ToArray());
+					ContainerLite cls0 = new ContainerLite(Norvedex.Pms.Business.Container.ContainerType.Lodging, lineItems.ToArray());
 					cList.Add(cls0);
 					cls.Add(room.ID, cls0);
 				}
@@ -1636,7 +1635,7 @@ namespace Norvedex.Pms.Client {
 					 if (ccri.TotalLength != _resizeInfo.ResizeBlob.Length) {
 						 if (ccri.TotalLength == 0 || ccri.Length == -1) {
 							 ShowCancelRoomMove("Invalid resize operation.");
-						 } else if (_resizeInfo.ResizeBlob.InvoiceInfo.BookedOn.HasValue && _resizeInfo.ResizeBlob.InvoiceInfo.BookedOn.Value == ReservationBookedOn.BedandBreakfast) {
+						 } else if (_resizeInfo.ResizeBlob.InvoiceInfo.BookedOn.HasValue && _resizeInfo.ResizeBlob.InvoiceInfo.BookedOn.Value == ReservationBookedOn.EvdaRiaNetRate) {
 							 ShowCancelRoomMove("Changing dates on a BedandBreakfast.com reservation is not allowed.");
 						 } else if (_occupancyMapInfo.ContainerBlobs[_resizeInfo.ResizeBlob.ContainerID].Count > 1) {
 							 ShowCancelRoomMove("Resizing a split room is not supported.");
@@ -1699,7 +1698,7 @@ namespace Norvedex.Pms.Client {
 						} 
 
                   Invoice invoiceCheck = Invoice.Get(_dragBlob.InvoiceID);
-                  if (invoiceCheck.BookedOn == ReservationBookedOn.BedandBreakfast) {
+                  if (invoiceCheck.BookedOn == ReservationBookedOn.EvdaRiaNetRate) {
 							ShowCancelRoomMove("Changing dates on a NetRate reservation is not supported.");
 							Refresh();
 							return;
@@ -1765,7 +1764,7 @@ namespace Norvedex.Pms.Client {
 									// Only product lines on the dragged blob's old room are moved
 									// to the new room. Other lines are kept.
 									foreach (LineItem li in cont.LineItems) {
-										if (li.Type == LineItem.LineItemType.Product) {
+										if (li.Type == LineItem.LineItemType.Extra) {
 											if (li.ProductID == _dragBlob.RoomID) {
 												li.ProductID = room.ID;
 												li.Description = room.Description;
@@ -1778,7 +1777,7 @@ namespace Norvedex.Pms.Client {
                               // is still valid after moving the container.
                               Discount d = Discount.GetDiscount(inv);
                               if (d != null) {
-                                 if (!d.PassesRestrictions(inv, inv.GetCreationDate())) {
+                                 if (!d.PassesRestrictions(inv, inv.GetCreationDate(), null)) {
                                     throw new InvalidOperationException("Sorry, you cannot edit this invoice because it would cause the attached discount \"" + d.Name + "\"" + Environment.NewLine + " to become invalid. Please delete the discount and then try again.");
                                  }
 									}
@@ -1865,7 +1864,7 @@ namespace Norvedex.Pms.Client {
 			}
 			// compare with existing line items
 			foreach (LineItem li in container.LineItems) {
-				if (li.Type == LineItem.LineItemType.Product) {
+				if (li.Type == LineItem.LineItemType.Extra) {
 					if (collRate.ContainsKey(li.Date) && collRate[li.Date] != li.UnitPrice) {
 						return false;
 					}
@@ -1915,7 +1914,7 @@ namespace Norvedex.Pms.Client {
 		/// </summary>
 		static void MoveBlob(Invoice inv, Norvedex.Pms.Business.OccupancyMapInfo.Blob blob, DateTime start, int length) {
 			try {
-            if (inv.BookedOn != ReservationBookedOn.BedandBreakfast) {
+            if (inv.BookedOn != ReservationBookedOn.EvdaRiaNetRate) {
                // The end passed is start plus length days, which is the checkout day. Example:
                // start on the 10th with length 3 gives 10 to 13.
                inv.ChangeDates(start, start.AddDays(length), blob.ContainerID);
@@ -2575,19 +2574,19 @@ namespace Norvedex.Pms.Client {
             if (datacell.DayInfo.BlobDay.Blob != null) {
 				if (datacell.DayInfo.BlobDay.Blob.InvoiceInfo != null) {
 					switch (datacell.DayInfo.BlobDay.Blob.InvoiceInfo.BookedOn) {
-						case ReservationBookedOn.BedandBreakfast:
+						case ReservationBookedOn.EvdaRiaNetRate:
 							if (Session.State.Server.OccMapSourceEVDARIAActive) {
 							gradient = Session.State.Server.OccMapSourceEVDARIAColor;
 							}
 							break;
-						case ReservationBookedOn.HotelWire:
-						case ReservationBookedOn.HotelWirePro:
+						case ReservationBookedOn.BookingEngine:
+						case ReservationBookedOn.Webervations:
 							if (Session.State.Server.OccMapSourceBEWActive) {
 							gradient = Session.State.Server.OccMapSourceBEWColor;
 							}
 							break;
 					}
-					if (Session.State.Server.OccMapPackageActive && datacell.DayInfo.BlobDay.Blob.ContainerType == Container.ContainerType.Package) {
+					if (Session.State.Server.OccMapPackageActive && datacell.DayInfo.BlobDay.Blob.ContainerType == Norvedex.Pms.Business.Container.ContainerType.Package) {
 						gradient = Session.State.Server.OccMapPackageColor;
 					}
 					if (datacell.DayInfo.BlobDay.Blob.InvoiceInfo.ColorFlag != "") {
@@ -2607,11 +2606,11 @@ namespace Norvedex.Pms.Client {
 						if (!datacell.DayInfo.BlobDay.Blob.IsOutOfService && _occMapShowColorBand) {
 							OccupancyMapInfo.PaymentStatus paymentStatus = datacell.DayInfo.BlobDay.Blob.InvoiceInfo.PaymentStatus;
 							switch (paymentStatus) {
-								case OccupancyMapInfo.PaymentStatus.Paid:
+								case OccupancyMapInfo.PaymentStatus.PaymentFull:
 									normalColor = Color.FromArgb(Session.State.Server.OccMapPaidColor);
 									focusColor = Color.FromArgb(Session.State.Server.OccMapPaidFocusColor);
 									break;
-								case OccupancyMapInfo.PaymentStatus.PartiallyPaid:
+								case OccupancyMapInfo.PaymentStatus.PaymentPartial:
 									normalColor = Color.FromArgb(Session.State.Server.OccMapPartiallyPaidColor);
 									focusColor = Color.FromArgb(Session.State.Server.OccMapPartiallyPaidFocusColor);
 									break;
@@ -2619,13 +2618,13 @@ namespace Norvedex.Pms.Client {
 									normalColor = Color.FromArgb(Session.State.Server.OccMapCreditCardHoldColor);
 									focusColor = Color.FromArgb(Session.State.Server.OccMapCreditCardHoldFocusColor);
 									break;
-								case OccupancyMapInfo.PaymentStatus.Unpaid:
+								case OccupancyMapInfo.PaymentStatus.PaymentNone:
 									normalColor = Color.FromArgb(Session.State.Server.OccMapUnpaidColor);
 									focusColor = Color.FromArgb(Session.State.Server.OccMapUnpaidFocusColor);
 									break;
 							}
-							if (paymentStatus != OccupancyMapInfo.PaymentStatus.Paid &&
-								 paymentStatus != OccupancyMapInfo.PaymentStatus.PartiallyPaid &&
+							if (paymentStatus != OccupancyMapInfo.PaymentStatus.PaymentFull &&
+								 paymentStatus != OccupancyMapInfo.PaymentStatus.PaymentPartial &&
 								 datacell.DayInfo.BlobDay.Blob.InvoiceInfo.HasAuthorization) {
 								normalColor = Color.FromArgb(Session.State.Server.OccMapAuthColor);
 								focusColor = Color.FromArgb(Session.State.Server.OccMapAuthFocusColor);

@@ -635,9 +635,9 @@ namespace Norvedex.Pms.Client
             this.InitializeComponent();
             // The grid needs the user settings and form name to save and restore its column
             // layout.
-            gridExtras.User = Norvedex.Pms.Business.Session.UserSettings;
+            gridExtras.User = Session.UserSettings;
             gridExtras.ParentForm = this.Name;
-            this.LoadFormPositions("PackageExtraLinkEditPositions", Norvedex.Pms.Business.Session.UserSettings);
+            this.LoadFormPositions("PackageExtraLinkEditPositions", Session.UserSettings);
             gridExtras.Select();
         }
         #endregion Constructor
@@ -660,16 +660,16 @@ namespace Norvedex.Pms.Client
             // The dropdown lists only the absolute kinds Fixed and Percentage. The relative kinds
             // are picked with the radio buttons instead.
             var setChoices = new Dictionary<AmountType, string>();
-            setChoices.Add(AmountType.Fixed, NameAttribute.GetValue(AmountType.Fixed));
-            setChoices.Add(AmountType.Percentage, NameAttribute.GetValue(AmountType.Percentage));
+            setChoices.Add(AmountType.FixedBeforeTax, NameAttribute.GetValue(AmountType.FixedBeforeTax));
+            setChoices.Add(AmountType.FixedAfterTax, NameAttribute.GetValue(AmountType.FixedAfterTax));
 
             ddlSetBy.DataSource = setChoices;
 
             pnlMultiOptions.DataBindings.Add("Enabled", rbChargeMulti, "Checked");
             pnlPerGuest.DataBindings.Add("Enabled", cbPerGuest, "Checked");
             rbChargePerGuest.Tag = GuestsToCharge.Everyone;
-            rbChargeAdults.Tag = GuestsToCharge.Adults;
-            rbChargeKids.Tag = GuestsToCharge.Children;
+            rbChargeAdults.Tag = GuestsToCharge.AdultsOnly;
+            rbChargeKids.Tag = GuestsToCharge.ChildrenOnly;
             pnlDays.DataBindings.Add("Enabled", cbChargeDays, "Checked");
 
             // Without a link and extras, the grid gets no data source and the controls keep their
@@ -679,7 +679,7 @@ namespace Norvedex.Pms.Client
                 gridExtras.DataSource = _extras;
                 switch (_link.AdjustmentType)
                 {
-                    case AmountType.PercentageAmount:
+                    case AmountType.PercentageAdjust:
                         rbAdjustPerc.Checked = true;
                         // A zero adjustment is shown as "-", because the test is strictly greater
                         // than zero.
@@ -688,13 +688,13 @@ namespace Norvedex.Pms.Client
                         // "15.00" and -0.05 shows as "-" with "5.00".
                         txtPerc.Text = (Math.Abs(_link.Adjustment) * 100).ToString("F2");
                         break;
-                    case AmountType.FixedAmount:
+                    case AmountType.FixedAdjust:
                         rbAdjustFixed.Checked = true;
                         updnFixed.SelectedItem = _link.Adjustment > 0 ? "+" : "-";
                         txtFixed.Text = Math.Abs(_link.Adjustment).ToString("F2");
                         break;
-                    case AmountType.Fixed:
-                    case AmountType.Percentage:
+                    case AmountType.FixedBeforeTax:
+                    case AmountType.FixedAfterTax:
                         rbSetTo.Checked = true;
                         // For a set-to price the stored value is shown unscaled, even when it is a
                         // percentage.
@@ -705,24 +705,24 @@ namespace Norvedex.Pms.Client
 
                 // A special date rate package always charges once, whatever the link holds.
                 // Otherwise "Once" means the link charges neither by guest nor by date.
-                rbChargeOnce.Checked = _packageType == Package.PackageTypes.SpecialDateRate || 
-                (_link.ChargedTo == GuestsToCharge.None && _link.ChargeForDates == WhenToCharge.None);
+                rbChargeOnce.Checked = _packageType == Package.PackageTypes.AddOn || 
+                (_link.ChargedTo == GuestsToCharge.Unspecified && _link.ChargeForDates == WhenToCharge.Unspecified);
                 rbChargeMulti.Checked = !rbChargeOnce.Checked;
                 if (rbChargeMulti.Checked)
                 {
-                    cbPerGuest.Checked = _link.ChargedTo != GuestsToCharge.None;
+                    cbPerGuest.Checked = _link.ChargedTo != GuestsToCharge.Unspecified;
                     pnlPerGuest.SelectedValue = _link.ChargedTo;
-                    cbChargeDays.Checked = _link.ChargeForDates != WhenToCharge.None;
+                    cbChargeDays.Checked = _link.ChargeForDates != WhenToCharge.Unspecified;
                     cbChargeArrival.Checked = ((_link.ChargeForDates & WhenToCharge.ArrivalDate) == WhenToCharge.ArrivalDate);
                     cbChargeFirstFull.Checked = ((_link.ChargeForDates & WhenToCharge.FirstFullDay) == WhenToCharge.FirstFullDay);
-                    cbChargeBetween.Checked = ((_link.ChargeForDates & WhenToCharge.DaysInBetween) == WhenToCharge.DaysInBetween);
+                    cbChargeBetween.Checked = ((_link.ChargeForDates & WhenToCharge.EveryDayInBetween) == WhenToCharge.EveryDayInBetween);
                     cbChargeLastFull.Checked = ((_link.ChargeForDates & WhenToCharge.LastFullDay) == WhenToCharge.LastFullDay);
                     cbChargeDeparture.Checked = ((_link.ChargeForDates & WhenToCharge.DepartureDate) == WhenToCharge.DepartureDate);
                 }
             }
             // The charge options are hidden for special date rate packages, which matches forcing
             // "Once" above.
-            if (_packageType == Package.PackageTypes.SpecialDateRate)
+            if (_packageType == Package.PackageTypes.AddOn)
                 grpChargeBy.Visible = false;
 
         }
@@ -745,7 +745,7 @@ namespace Norvedex.Pms.Client
 
             if (rbAdjustPerc.Checked)
             {
-                _link.AdjustmentType = AmountType.PercentageAmount;
+                _link.AdjustmentType = AmountType.PercentageAdjust;
                 // This reverses the display scaling: "12.50" with "-" is stored as -0.125.
                 _link.Adjustment = Decimal.Parse(txtPerc.Text) / 100;
                 if (updnPerc.Text == "-")
@@ -753,7 +753,7 @@ namespace Norvedex.Pms.Client
             }
             else if (rbAdjustFixed.Checked)
             {
-                _link.AdjustmentType = AmountType.FixedAmount;
+                _link.AdjustmentType = AmountType.FixedAdjust;
                 _link.Adjustment = Decimal.Parse(txtFixed.Text);
                 if (updnFixed.Text == "-")
                     _link.Adjustment *= -1;
@@ -769,8 +769,8 @@ namespace Norvedex.Pms.Client
             // Both values are reset first so that unchecked options clear anything the link held
             // before. With "Once" chosen, the panel checkboxes may still be checked from loading,
             // and they are read anyway.
-            _link.ChargedTo = GuestsToCharge.None;
-            _link.ChargeForDates = WhenToCharge.None;
+            _link.ChargedTo = GuestsToCharge.Unspecified;
+            _link.ChargeForDates = WhenToCharge.Unspecified;
 
             if (cbPerGuest.Checked)
             {
@@ -780,13 +780,13 @@ namespace Norvedex.Pms.Client
             }
             if (cbChargeDays.Checked)
             {
-                _link.ChargeForDates = WhenToCharge.None;
+                _link.ChargeForDates = WhenToCharge.Unspecified;
                 if (cbChargeArrival.Checked)
                     _link.ChargeForDates |= WhenToCharge.ArrivalDate;
                 if (cbChargeFirstFull.Checked)
                     _link.ChargeForDates |= WhenToCharge.FirstFullDay;
                 if (cbChargeBetween.Checked)
-                    _link.ChargeForDates |= WhenToCharge.DaysInBetween;
+                    _link.ChargeForDates |= WhenToCharge.EveryDayInBetween;
                 if (cbChargeLastFull.Checked)
                     _link.ChargeForDates |= WhenToCharge.LastFullDay;
                 if (cbChargeDeparture.Checked)

@@ -243,7 +243,7 @@ namespace Norvedex.Pms.Client
                 // Special packages, and packages linked to as many rooms as _rooms holds, show
                 // "Any". _rooms includes disabled rooms, so the count is compared against every
                 // room.
-                if(package.PackageType == Package.PackageTypes.Special || package.LinkedRooms.Count == _rooms.Count)
+                if(package.PackageType == Package.PackageTypes.AddOn || package.LinkedRooms.Count == _rooms.Count)
                 {
                     e.Value = Messages.Any;
                     return;
@@ -797,7 +797,7 @@ namespace Norvedex.Pms.Client
             this.toolbarAddEdDel.EditClick += new System.EventHandler(this.toolbarAddEdDel_EditClick);
             this.toolbarAddEdDel.AddClick += new System.EventHandler(this.toolbarAddEdDel_AddClick);
             this.toolbarAddEdDel.Items[0].Text = "Copy";
-            this.toolbarAddEdDel.Items[0].Image = global::Norvedex.Pms.Client.Properties.Images.Copy;
+            this.toolbarAddEdDel.Items[0].Image = global::Norvedex.Pms.Client.Images.Copy;
             this.toolbarAddEdDel.Items[0].ImageTransparentColor = System.Drawing.Color.White;
             this.toolbarAddEdDel.Items[0].DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.ImageAndText;
             // 

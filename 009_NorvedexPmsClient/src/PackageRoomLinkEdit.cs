@@ -73,8 +73,8 @@ namespace Norvedex.Pms.Client
 				this.ddlNightlyApply.DisplayMember = "Value";
 				this.ddlNightlyApply.ValueMember = "Key";
 				var adjustTypes = new Dictionary<AmountType, string>();
-				adjustTypes.Add(AmountType.NightlyPriority, Norvedex.Common.NameAttribute.GetValue(AmountType.NightlyPriority));
-				adjustTypes.Add(AmountType.NightlyNormal, Norvedex.Common.NameAttribute.GetValue(AmountType.NightlyNormal));
+				adjustTypes.Add(AmountType.FixedAfterTax, Norvedex.Common.NameAttribute.GetValue(AmountType.FixedAfterTax));
+				adjustTypes.Add(AmountType.FixedBeforeTax, Norvedex.Common.NameAttribute.GetValue(AmountType.FixedBeforeTax));
 				this.ddlNightlyApply.DataSource = adjustTypes;
 			}
 
@@ -98,7 +98,7 @@ namespace Norvedex.Pms.Client
 				// Adjustments
 				switch (this._link.AdjustmentType)
 				{
-					case AmountType.Percent:
+					case AmountType.PercentageAdjust:
 						this.rbAdjustPerc.Checked = true;
 						// Adjustment is stored signed; the spinner shows the sign and the text box
 						// the magnitude. Zero shows as "-", which is harmless since it parses back
@@ -108,13 +108,13 @@ namespace Norvedex.Pms.Client
 						// "15.00".
 						this.txtPerc.Text = (Math.Abs(this._link.Adjustment) * 100M).ToString("F2");
 						break;
-					case AmountType.Fixed:
+					case AmountType.FixedAdjust:
 						this.rbAdjustFixed.Checked = true;
 						this.updnFixed.SelectedItem = (this._link.Adjustment > 0) ? "+" : "-";
 						this.txtFixed.Text = Math.Abs(this._link.Adjustment).ToString("F2");
 						break;
-					case AmountType.NightlyNormal:
-					case AmountType.NightlyPriority:
+					case AmountType.FixedBeforeTax:
+					case AmountType.FixedAfterTax:
 						this.rbAdjustNightly.Checked = true;
 						// Nightly rates carry no sign, so the raw value is shown as is.
 						this.txtNightly.Text = this._link.Adjustment.ToString("F2");
@@ -168,7 +168,7 @@ namespace Norvedex.Pms.Client
 
 			if (this.rbAdjustPerc.Checked)
 			{
-				this._link.AdjustmentType = AmountType.Percent;
+				this._link.AdjustmentType = AmountType.PercentageAdjust;
 				// Inverse of the display scaling: "15.00" with "-" is stored as -0.15.
 				this._link.Adjustment = decimal.Parse(this.txtPerc.Text) / 100;
 				if (this.updnPerc.Text == "-")
@@ -178,7 +178,7 @@ namespace Norvedex.Pms.Client
 			}
 			else if (this.rbAdjustFixed.Checked)
 			{
-				this._link.AdjustmentType = AmountType.Fixed;
+				this._link.AdjustmentType = AmountType.FixedAdjust;
 				this._link.Adjustment = decimal.Parse(this.txtFixed.Text);
 				if (this.updnFixed.Text == "-")
 				{

@@ -73,7 +73,7 @@ namespace Norvedex.Pms.Client
                     = colTo.Visible
                     = colBalance.Visible = false;
             }
-            else if (_type == PaymentAccountBase.PaymentAccountType.GiftCertificate || _type == PaymentAccountBase.PaymentAccountType.PrePaidAccount)
+            else if (_type == PaymentAccountBase.PaymentAccountType.GiftCertificate || _type == PaymentAccountBase.PaymentAccountType.PrePaid)
             {
                 tblCards.Controls.Remove(lblCardFor);
                 tblControls.Controls.Remove(toolbarAddEdDel);
@@ -86,7 +86,7 @@ namespace Norvedex.Pms.Client
                     = colTo.Visible
                     = colBalance.Visible = true;
 
-                if (_type == PaymentAccountBase.PaymentAccountType.PrePaidAccount)
+                if (_type == PaymentAccountBase.PaymentAccountType.PrePaid)
                 {
                     colAccountName.Visible = true;
                     colFrom.Visible = colTo.Visible = colExpDate.Visible = false;
@@ -210,6 +210,24 @@ namespace Norvedex.Pms.Client
         }
 
         /// <summary>
+        /// Shows the list of accounts of type T; userName fills the credit card caption.
+        /// selectedAccount is null unless the list closes with OK.
+        /// </summary>
+        public static DialogResult ShowList<T>(string userName, PaymentAccountCollection accounts, Control owner, out T selectedAccount) where T : PaymentAccountBase
+        {
+            using (PaymentAccountList list = new PaymentAccountList())
+            {
+                list._accounts = accounts;
+                list._type = DetermineType(typeof(T));
+                list.Text = string.Format(list.Text, GetTitle(list._type));
+                list.AddBindings(userName);
+                DialogResult result = list.ShowDialog(owner);
+                selectedAccount = result == DialogResult.OK ? list.SelectedAccount as T : null;
+                return result;
+            }
+        }
+
+        /// <summary>
         /// Determines the type of the given account type
         /// </summary>
         /// <param name="t">The t.</param>
@@ -226,7 +244,7 @@ namespace Norvedex.Pms.Client
             }
             if (t == typeof(PrePaidAccount))
             {
-                return PaymentAccountBase.PaymentAccountType.PrePaidAccount;
+                return PaymentAccountBase.PaymentAccountType.PrePaid;
             }
             throw new ArgumentException("The payment account type specified is not supported", "t");
         }
@@ -247,7 +265,7 @@ namespace Norvedex.Pms.Client
                 case PaymentAccountBase.PaymentAccountType.GiftCertificate:
                     return "Gift Certificate";
 
-                case PaymentAccountBase.PaymentAccountType.PrePaidAccount:
+                case PaymentAccountBase.PaymentAccountType.PrePaid:
                     return "Pre-Paid Account";
 
                 default:

@@ -7,7 +7,7 @@ namespace Norvedex.Pms.Client
 	/// <summary>
 	/// This wizard page selects the image file.
 	/// </summary>
-	internal class PhotoUploadStep1 : Norvedex.Base.WizardPage
+	internal class PhotoUploadStep1 : WizardPage
 	{
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Label text1;
@@ -31,7 +31,7 @@ namespace Norvedex.Pms.Client
 		private void step1_SetActive(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			SetPageHeader(PhotoUpload.PhotoUpload.Step1Title);
-			SetWizardButtons(Base.WizardButtons.Next);
+			SetWizardButtons(WizardButtons.Next);
 		}
 
 		private void browseBtn_Click(object sender, System.EventArgs e)
@@ -42,7 +42,7 @@ namespace Norvedex.Pms.Client
 			}
 		}
 
-		private void step1_WizardNext(object sender, Norvedex.Base.WizardPageEventArgs e)
+		private void step1_WizardNext(object sender, WizardPageEventArgs e)
 		{
 			// validate the file path
 			string path = this.filePathBox.Text.Trim();
@@ -205,7 +205,7 @@ namespace Norvedex.Pms.Client
 			this.Controls.Add(this.text1);
 			this.Name = "PhotoUploadStep1";
 			this.Size = new System.Drawing.Size(640, 400);
-			this.WizardNext += new Norvedex.Base.WizardPageEventHandler(this.step1_WizardNext);
+			this.WizardNext += new WizardPageEventHandler(this.step1_WizardNext);
 			this.SetActive += new System.ComponentModel.CancelEventHandler(this.step1_SetActive);
 			this.ResumeLayout(false);
 			this.PerformLayout();

@@ -24,7 +24,7 @@ namespace Norvedex.Pms.Client {
 			gridPhotos.User = Client.Session.UserSettings;
 			gridPhotos.ParentForm = this.Name;
 			base.LoadFormPositions("PropertyInfoPositions",Client.Session.UserSettings);
-			gridPhotos.RowTemplate.Height = Photo.GetPhotoCheckMetrics(PhotoType.ThumbnailAlso).Height;
+			gridPhotos.RowTemplate.Height = Photo.GetPhotoCheckMetrics(PhotoType.PropertyThumbnail).Height;
 			fileImage.Filter = Common.ImageMetrics.SupportedImageFilter;
 		}
 
@@ -38,7 +38,7 @@ namespace Norvedex.Pms.Client {
 			RefreshPhotos(_company.ID);
 
 			this.DefaultBind(txtPropertyName, _company, "Name");
-			this.DefaultBind(txtInnkeepers, settings.ByCategoryByName[MetaCategory.Company]["InnkeeperNames"], "StringValue");
+			this.DefaultBind(txtInnkeepers, settings.ByCategoryByName[MetaCategory.PropertySettings]["InnkeeperNames"], "StringValue");
 			this.DefaultBind(txtAddr1, _company, "AddressStreet1");
 			this.DefaultBind(txtAddr2, _company, "AddressStreet2");
 			this.DefaultBind(txtUrl, _company, "Url");
@@ -60,7 +60,7 @@ namespace Norvedex.Pms.Client {
 
 			// WeekendDays is stored as the enum's string form, the same form SetSelectedDays
 			// writes back.
-			DaysInWeek selectedDays = Common.Str.ToEnum<DaysInWeek>(settings.ByCategoryByName[MetaCategory.Company]["WeekendDays"].StringValue);
+			DaysInWeek selectedDays = Common.Str.ToEnum<DaysInWeek>(settings.ByCategoryByName[MetaCategory.PropertySettings]["WeekendDays"].StringValue);
 			cbMonday.Checked = (selectedDays & DaysInWeek.Monday) == DaysInWeek.Monday;
 			cbTuesday.Checked = (selectedDays & DaysInWeek.Tuesday) == DaysInWeek.Tuesday;
 			cbWednesday.Checked = (selectedDays & DaysInWeek.Wednesday) == DaysInWeek.Wednesday;
@@ -69,11 +69,11 @@ namespace Norvedex.Pms.Client {
 			cbSaturday.Checked = (selectedDays & DaysInWeek.Saturday) == DaysInWeek.Saturday;
 			cbSunday.Checked = (selectedDays & DaysInWeek.Sunday) == DaysInWeek.Sunday;
 
-			this.DefaultBind(txtDescription, settings.ByCategoryByName[MetaCategory.Company]["Description"], "StringValue");
+			this.DefaultBind(txtDescription, settings.ByCategoryByName[MetaCategory.PropertySettings]["Description"], "StringValue");
 
 			// Ordinal 0 of the company photo category holds the logo; it is loaded only when
 			// exactly one such record exists.
-			MetaAttributeCollectionRO.Criteria criteria = new MetaAttributeCollectionRO.Criteria(null, MetaCategory.CompanyPhoto, null);
+			MetaAttributeCollectionRO.Criteria criteria = new MetaAttributeCollectionRO.Criteria(null, MetaCategory.PhotoLogo, null);
 			criteria.ReturnOnlyOrdinalEqualTo = 0;
 			criteria.AddRecordID(_company.ID);
 			MetaAttributeCollectionRO photos = MetaAttributeCollectionRO.Get(criteria);
@@ -96,7 +96,7 @@ namespace Norvedex.Pms.Client {
 		/// checked.
 		/// </summary>
 		private DaysInWeek GetSelectedDays() {
-			DaysInWeek selectedDays = DaysInWeek.NoDay;
+			DaysInWeek selectedDays = DaysInWeek.None;
 			if (cbMonday.Checked) { selectedDays |= DaysInWeek.Monday; }
 			if (cbTuesday.Checked) { selectedDays |= DaysInWeek.Tuesday; }
 			if (cbWednesday.Checked) { selectedDays |= DaysInWeek.Wednesday; }
@@ -109,7 +109,7 @@ namespace Norvedex.Pms.Client {
 
 		private void SetSelectedDays() {
 			DaysInWeek selectedDays = GetSelectedDays();
-			_settings.ByCategoryByName[MetaCategory.Company]["WeekendDays"].StringValue = selectedDays.ToString();
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["WeekendDays"].StringValue = selectedDays.ToString();
 		}
 
 		#endregion
@@ -126,7 +126,7 @@ namespace Norvedex.Pms.Client {
 			owner.Cursor = Cursors.WaitCursor;
 
 			using (PropertyInfo form = new PropertyInfo()) {
-				form.AddBindings(MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Client.Session.State.Token,new MetaCategory[] { MetaCategory.Company, MetaCategory.Location, MetaCategory.Rates})));
+				form.AddBindings(MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Client.Session.State.Token,new MetaCategory[] { MetaCategory.PropertySettings, MetaCategory.PropertySettings, MetaCategory.DistributionSettings})));
 				form.ShowDialog(owner);
 			}
 
@@ -178,7 +178,7 @@ namespace Norvedex.Pms.Client {
 			DialogResult = DialogResult.None;
 			// The rate check and confirmation run only when the checked days differ from the
 			// stored setting, compared by the flag enum's string form.
-			if (_settings.ByCategoryByName[MetaCategory.Company]["WeekendDays"].StringValue != GetSelectedDays().ToString()) {
+			if (_settings.ByCategoryByName[MetaCategory.PropertySettings]["WeekendDays"].StringValue != GetSelectedDays().ToString()) {
 				if (!ValidateWeekendRates()) {
 					return;
 				} else if (ShowDefaultOKCancelWarning("Confirm Weekend Change",Messages.ConfirmWeekendChange) != DialogResult.OK) {
@@ -205,7 +205,7 @@ namespace Norvedex.Pms.Client {
 					if (_logo != null) { _logo.Save(); }
 					// The stored weekend value must be read before SetSelectedDays overwrites it,
 					// or the rate update would receive the same old and new days.
-					DaysInWeek lastWeekends = Common.Str.ToEnum<DaysInWeek>(_settings.ByCategoryByName[MetaCategory.Company]["WeekendDays"].StringValue);
+					DaysInWeek lastWeekends = Common.Str.ToEnum<DaysInWeek>(_settings.ByCategoryByName[MetaCategory.PropertySettings]["WeekendDays"].StringValue);
 					SetSelectedDays();
 					DaysInWeek newWeekends = GetSelectedDays();
 					DbHelper.CheckTimezone(Client.Session.State.Token);
@@ -223,11 +223,11 @@ namespace Norvedex.Pms.Client {
 		private bool ValidateWeekendRates() {
 			// Ensure runs before Get so the minimum rate setting exists, with 10.00 as its
 			// starting value, and NumberValue.Value can be read.
-			MetaAttribute.Ensure(Session.State.Token, MetaCategory.Rates, "EvdaRiaMinimumRoomRate", 10.00M);
-			decimal evdaRiaMinimumRoomRate = MetaAttribute.Get(Session.State.Token, MetaCategory.Rates, "EvdaRiaMinimumRoomRate").NumberValue.Value;
+			MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "EvdaRiaMinimumRoomRate", 10.00M);
+			decimal evdaRiaMinimumRoomRate = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "EvdaRiaMinimumRoomRate").NumberValue.Value;
 			List<RateType> offendingRateTypes = new List<RateType>();
 			// With no weekend days selected no rates are checked and validation always passes.
-			if (GetSelectedDays() != DaysInWeek.NoDay) {
+			if (GetSelectedDays() != DaysInWeek.None) {
 				RateTypeCollection rateTypes = RateTypeCollection.Get(Session.State.Token);
 				BaseRateCollection baseRates = BaseRateCollection.Get(Session.State.Token);
 
@@ -267,7 +267,7 @@ namespace Norvedex.Pms.Client {
 					_logo = Photo.New(Session.State.Token, Session.State.Company.ID);
 				}
 				string error;
-				_logo.SetImage(fileImage.FileName,PhotoType.PropertyImage,out error);
+				_logo.SetImage(fileImage.FileName,PhotoType.PropertyPhoto,out error);
 				if (Common.Str.IsEmpty(error)) {
 					picLogo.Image = Common.Lib.ConvertToImage(_logo.GetBytes());
 				} else {

@@ -28,9 +28,9 @@ namespace Norvedex.Pms.Client
             // Any state but the bank option checked reports AssetAccount, so a type that matched
             // neither option in AddBindings comes back as AssetAccount.
             if (rbBankAccount.Checked)
-               return QuickBooksAccountType.BankAccount;
+               return QuickBooksAccountType.Bank;
             else
-               return QuickBooksAccountType.AssetAccount;
+               return QuickBooksAccountType.Asset;
          }
       }
 
@@ -58,8 +58,8 @@ namespace Norvedex.Pms.Client
          lblAccountName.Text = String.Format("Map PMS account \"{0}\" to this QuickBooks account:", pmsAccount);
 
          grpAccountType.Visible = showAccountTypeUI;
-         rbBankAccount.Checked = paymentAccountType == QuickBooksAccountType.BankAccount;
-         rbAssetAccount.Checked = paymentAccountType == QuickBooksAccountType.AssetAccount;
+         rbBankAccount.Checked = paymentAccountType == QuickBooksAccountType.Bank;
+         rbAssetAccount.Checked = paymentAccountType == QuickBooksAccountType.Asset;
 
          txtAccountName.Text = qbAccount;
       }

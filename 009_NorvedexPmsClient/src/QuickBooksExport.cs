@@ -392,7 +392,7 @@ namespace Norvedex.Pms.Client
             this.dateFrom.Name = "dateFrom";
             this.dateFrom.RangeSelect = false;
             this.dateFrom.Size = new System.Drawing.Size(84, 21);
-            this.dateFrom.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Basic;
+            this.dateFrom.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.dateFrom.TabIndex = 1;
             this.dateFrom.Text = "3/23/2010";
             this.ruleValidationProvider.SetValidateRules(this.dateFrom, true);
@@ -416,7 +416,7 @@ namespace Norvedex.Pms.Client
             this.dateTo.Name = "dateTo";
             this.dateTo.RangeSelect = false;
             this.dateTo.Size = new System.Drawing.Size(84, 21);
-            this.dateTo.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Basic;
+            this.dateTo.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.dateTo.TabIndex = 3;
             this.dateTo.Text = "3/23/2010";
             this.ruleValidationProvider.SetValidateRules(this.dateTo, true);

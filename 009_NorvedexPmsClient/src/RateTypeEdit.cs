@@ -30,15 +30,15 @@ namespace Norvedex.Pms.Client
 
             // Defaults are created before reading, so the minimum rate exists, 10.00 on first use.
             // _evdariaRate falls back to 0 only when no number is stored.
-            MetaAttribute.Ensure(Session.State.Token, MetaCategory.EvdaRia, "EvdaRiaMinimumRoomRate", 10.00m);
-            MetaAttribute.Ensure(Session.State.Token, MetaCategory.EvdaRia, "GdsPropertyCode", "");
+            MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "EvdaRiaMinimumRoomRate", 10.00m);
+            MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "GdsPropertyCode", "");
 
-            var amt = MetaAttribute.Get( Session.State.Token, MetaCategory.EvdaRia, "EvdaRiaMinimumRoomRate" );
+            var amt = MetaAttribute.Get( Session.State.Token, MetaCategory.DistributionSettings, "EvdaRiaMinimumRoomRate" );
             _evdariaRate = (amt != null && amt.NumberValue.HasValue) ? amt.NumberValue.Value : 0;
 
             _taxPlans = TaxPlanCollection.Get( Session.State.Token );
 
-            _settings = MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, MetaCategory.EvdaRia ) );
+            _settings = MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, MetaCategory.DistributionSettings ) );
 
             // Set sizes so that it is resizable up / down but not left / right.
             MinimumSize = new Size( Width, btnOK.Location.Y + btnOK.Height + 35 );          
@@ -70,8 +70,8 @@ namespace Norvedex.Pms.Client
             DefaultBind(ddlTaxPlan, _selRateType, "TaxPlanId");
 
 			//Minimun stay settings
-     		rbFloating.Tag = MinimumStayType.None;
-			rbArrival.Tag = MinimumStayType.ArrivalDate;
+     		rbFloating.Tag = MinimumStayType.Floating;
+			rbArrival.Tag = MinimumStayType.Arrival;
 			DefaultBind( grpMinStay, _selRateType, "MinimumStay" );
 
             // Online reservation radio button group
@@ -84,17 +84,17 @@ namespace Norvedex.Pms.Client
             cbEnableWebervationsDownloads.DataBindings.Add("Enabled", cbWebervations, "Checked");
             linkClearWebervationsQueue.DataBindings.Add("Visible", tblWebervationsOptions, "Enabled");
             // Any stored sync direction other than NoAutomation shows as downloads enabled.
-            cbEnableWebervationsDownloads.Checked = GetWebervationsSyncSetting() != WebervationsSyncType.NoAutomation;
+            cbEnableWebervationsDownloads.Checked = GetWebervationsSyncSetting() != WebervationsSyncType.UploadsOnly;
 
             txtWebUserName.Leave += TxtWebUserNameLeave;
             txtWebUserName.LostFocus += TxtWebUserNameLostFocus;
             txtWebUserName.CausesValidation = true;
             txtWebUserName.Validating += TxtWebUserNameValidating;
-            DefaultBind(txtWebUserName, _settings.ByCategoryByName[MetaCategory.EvdaRia]["WebervationsUserName"], "StringValue");
+            DefaultBind(txtWebUserName, _settings.ByCategoryByName[MetaCategory.DistributionSettings]["WebervationsUserName"], "StringValue");
             // The stored password is decrypted for display only when the encrypted flag is set and
             // a value exists.
-            string passwordValue = _settings.ByCategoryByName[MetaCategory.EvdaRia]["WebervationsPassword"].StringValue;
-            if (_settings.ByCategoryByName[MetaCategory.EvdaRia]["WebervationsPasswordEncrypted"].BoolValue)
+            string passwordValue = _settings.ByCategoryByName[MetaCategory.DistributionSettings]["WebervationsPassword"].StringValue;
+            if (_settings.ByCategoryByName[MetaCategory.DistributionSettings]["WebervationsPasswordEncrypted"].BoolValue)
             {
                 passwordValue = String.IsNullOrEmpty(passwordValue) ? "" : Lib.Decrypt(passwordValue, Session.State.Company.EncryptionKey);
             }
@@ -138,12 +138,12 @@ namespace Norvedex.Pms.Client
         {
             try
             {
-                return Str.ToEnum<WebervationsSyncType>(_settings.ByCategoryByName[MetaCategory.EvdaRia]["WebervationsSyncDirection"].StringValue);
+                return Str.ToEnum<WebervationsSyncType>(_settings.ByCategoryByName[MetaCategory.DistributionSettings]["WebervationsSyncDirection"].StringValue);
             }
             catch (Exception ex)
             {
                 Log.ErrorFormat("{0} while retrieving value of WebervationsSyncDirection MetaAttribute., \nException:{1}", ex.GetType().Name, ex);
-                return WebervationsSyncType.BiDirectional;
+                return WebervationsSyncType.Bidirectional;
             }
         }
 
@@ -151,12 +151,12 @@ namespace Norvedex.Pms.Client
         {
             // Only BiDirectional or NoAutomation is ever written back. This runs before
             // validation, but it only reaches storage if the save succeeds.
-            WebervationsSyncType webervationsSyncType = WebervationsSyncType.BiDirectional;
+            WebervationsSyncType webervationsSyncType = WebervationsSyncType.Bidirectional;
             if (!cbEnableWebervationsDownloads.Checked)
             {
-                webervationsSyncType = WebervationsSyncType.NoAutomation;
+                webervationsSyncType = WebervationsSyncType.UploadsOnly;
             }
-            _settings.ByCategoryByName[MetaCategory.EvdaRia]["WebervationsSyncDirection"].StringValue = webervationsSyncType.ToString();
+            _settings.ByCategoryByName[MetaCategory.DistributionSettings]["WebervationsSyncDirection"].StringValue = webervationsSyncType.ToString();
         }
 
         private bool MarkReservationsDownloaded()
@@ -253,7 +253,7 @@ namespace Norvedex.Pms.Client
             // GDS. Unchecking GDS clears it in CbGdsCheckedChanged.
             if( this._selRateType.IsAvailableOnGDS )
             {
-                _settings.ByCategoryByName[MetaCategory.EvdaRia]["GdsPropertyCode"].StringValue = txtGdsPropertyCode.Text;
+                _settings.ByCategoryByName[MetaCategory.DistributionSettings]["GdsPropertyCode"].StringValue = txtGdsPropertyCode.Text;
             }
 
             #region bbCommNet didnt have any price.
@@ -268,8 +268,8 @@ namespace Norvedex.Pms.Client
 
                 // fetch it
 
-                var mas = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.EvdaRia));
-                var ma = mas.ByCategoryByName[MetaCategory.EvdaRia]["EvdaRiaPropertyID"];
+                var mas = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.DistributionSettings));
+                var ma = mas.ByCategoryByName[MetaCategory.DistributionSettings]["EvdaRiaPropertyID"];
 
                 int bbcompropid = ma.NumberValueInt;
 
@@ -315,8 +315,8 @@ namespace Norvedex.Pms.Client
             {
                 // The password is encrypted only when it is non-empty and the stored flag asks for
                 // encryption. Otherwise the plain text is stored.
-                _settings.ByCategoryByName[MetaCategory.EvdaRia]["WebervationsPassword"].StringValue =
-                                String.IsNullOrEmpty(txtWebPassword.Text) || !_settings.ByCategoryByName[MetaCategory.EvdaRia]["WebervationsPasswordEncrypted"].BoolValue
+                _settings.ByCategoryByName[MetaCategory.DistributionSettings]["WebervationsPassword"].StringValue =
+                                String.IsNullOrEmpty(txtWebPassword.Text) || !_settings.ByCategoryByName[MetaCategory.DistributionSettings]["WebervationsPasswordEncrypted"].BoolValue
                                     ? txtWebPassword.Text
                                     : Lib.Encrypt(txtWebPassword.Text, Session.State.Company.EncryptionKey);
                 this.Save(_settings);
@@ -561,13 +561,13 @@ namespace Norvedex.Pms.Client
             if (cbGds.Checked)
             {
                 txtGdsPropertyCode.Enabled = true;
-                txtGdsPropertyCode.Text = _settings.ByCategoryByName[MetaCategory.EvdaRia]["GdsPropertyCode"].StringValue;
+                txtGdsPropertyCode.Text = _settings.ByCategoryByName[MetaCategory.DistributionSettings]["GdsPropertyCode"].StringValue;
             }
             else
             {
                 txtGdsPropertyCode.Enabled = false;
                 txtGdsPropertyCode.Text = "";
-                _settings.ByCategoryByName[MetaCategory.EvdaRia]["GdsPropertyCode"].StringValue = "";
+                _settings.ByCategoryByName[MetaCategory.DistributionSettings]["GdsPropertyCode"].StringValue = "";
             }
         }
 		#endregion Methods

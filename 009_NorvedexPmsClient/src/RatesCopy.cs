@@ -196,10 +196,10 @@ namespace Norvedex.Pms.Client
                     RateMatrix.UpdateCriteria changes = new RateMatrix.UpdateCriteria(Session.State.Token, rate.Date, rate.Date, rate.ProductId, toRateType.ID);
                     if (copyMinimunStay)
                     {
-                        changes.MinimumStayChange = RateMatrix.MinimumStayChange.ChangeTo;
+                        changes.MinimumStayChange = RateMatrix.MinimumStayChange.Fixed;
                         changes.MinimumStayAmount = rate.MinimumStay;
                     }
-                    changes.RateChange = RateMatrix.RateChange.ChangeTo;
+                    changes.RateChange = RateMatrix.RateChange.Fixed;
                     changes.RateAmount = rate.Rate * adjustment;
 
                     RateMatrix.UpdateRates(changes);

@@ -22,7 +22,7 @@ namespace Norvedex.Pms.Client
 
 			dateTo.Value = Norvedex.Common.Lib.GetPreviousMonthEnd ();
 
-			btnOk.TemplateType = Pms.Business.TemplateType.AccountsReceivable;
+			btnOk.TemplateType = Pms.Business.TemplateType.Report_AccReceivable_AR;
 
 			// The tags are the values read back through SelectedValue and cast to the grouping
 			// enum.
@@ -153,12 +153,12 @@ namespace Norvedex.Pms.Client
 
 		void RbAccountReciveableCheckedChanged(object sender, EventArgs e)
 		{
-			btnOk.TemplateType = TemplateType.AccountsReceivable;
+			btnOk.TemplateType = TemplateType.Report_AccReceivable_AR;
 		}
 
 		void RbAccountPayableCheckedChanged(object sender, EventArgs e)
 		{
-			btnOk.TemplateType = TemplateType.AccountsPayable;
+			btnOk.TemplateType = TemplateType.Report_AccReceivable_AP;
 		}
 
 		void CbThisDayOnlyCheckedChanged(object sender, EventArgs e)

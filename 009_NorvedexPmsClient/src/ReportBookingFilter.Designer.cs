@@ -91,7 +91,7 @@ namespace Norvedex.Pms.Client
 			this.dateBookedBy.Name = "dateBookedBy";
 			this.dateBookedBy.RangeSelect = false;
 			this.dateBookedBy.Size = new System.Drawing.Size(104, 21);
-			this.dateBookedBy.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Standard;
+			this.dateBookedBy.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
 			this.dateBookedBy.TabIndex = 0;
 			this.dateBookedBy.Text = "9/5/2006";
 			this.dateBookedBy.Value = new System.DateTime(2006, 9, 5, 0, 0, 0, 0);
@@ -126,7 +126,7 @@ namespace Norvedex.Pms.Client
 			this.dateFrom.Name = "dateFrom";
 			this.dateFrom.RangeSelect = false;
 			this.dateFrom.Size = new System.Drawing.Size(104, 21);
-			this.dateFrom.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Standard;
+			this.dateFrom.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
 			this.dateFrom.TabIndex = 0;
 			this.dateFrom.Text = "9/5/2006";
 			this.dateFrom.Value = new System.DateTime(2006, 9, 5, 0, 0, 0, 0);
@@ -161,7 +161,7 @@ namespace Norvedex.Pms.Client
 			this.dateTo.Name = "dateTo";
 			this.dateTo.RangeSelect = false;
 			this.dateTo.Size = new System.Drawing.Size(104, 21);
-			this.dateTo.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Standard;
+			this.dateTo.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
 			this.dateTo.TabIndex = 1;
 			this.dateTo.Text = "9/5/2006";
 			this.dateTo.Value = new System.DateTime(2006, 9, 5, 0, 0, 0, 0);

@@ -125,13 +125,13 @@ namespace Norvedex.Pms.Client
             this.btnOk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.btnOk.AutoSize = true;
             this.btnOk.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-            this.btnOk.FolioSubTypes = ((Norvedex.Pms.Business.TemplateType[])(null));
+            this.btnOk.FolioSubTypes = null;
             this.btnOk.Location = new System.Drawing.Point(196, 0);
             this.btnOk.Margin = new System.Windows.Forms.Padding(0, 0, 4, 0);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(97, 23);
             this.btnOk.TabIndex = 2;
-            this.btnOk.TemplateType = Norvedex.Pms.Business.TemplateType.AuditReport;
+            this.btnOk.TemplateType = Norvedex.Pms.Business.TemplateType.Report_Comparison_ByUnit;
             this.btnOk.Text = "Create Report";
             this.btnOk.UseVisualStyleBackColor = true;
             this.btnOk.Activated += new System.EventHandler<Norvedex.Pms.Client.ReportManagement.ReportMgmtEventArgs<Norvedex.Pms.Client.ReportManagement.ReportTemplateTag>>(this.btnOk_Activated);
@@ -158,8 +158,8 @@ namespace Norvedex.Pms.Client
             this.reportTypes.MaximumSize = new System.Drawing.Size(472, 107);
             this.reportTypes.Name = "reportTypes";
             this.reportTypes.ReportTypes = new Norvedex.Pms.Business.TemplateType[] {
-        Norvedex.Pms.Business.TemplateType.ComparisonByUnitReport};
-            this.reportTypes.SelectedTemplate = Norvedex.Pms.Business.TemplateType.ComparisonByUnitReport;
+        Norvedex.Pms.Business.TemplateType.Report_Comparison_ByUnit};
+            this.reportTypes.SelectedTemplate = Norvedex.Pms.Business.TemplateType.Report_Comparison_ByUnit;
             this.reportTypes.Size = new System.Drawing.Size(375, 53);
             this.reportTypes.TabIndex = 7;
             // 

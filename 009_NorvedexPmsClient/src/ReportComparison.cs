@@ -46,7 +46,7 @@ namespace Norvedex.Pms.Client
             // Binding with OnPropertyChanged keeps the button's template type equal to the
             // selected report type, so the template list matches the choice.
             this.btnOk.DataBindings.Add("TemplateType", this.reportTypes, "SelectedTemplate", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
-            this.reportTypes.SelectedTemplate = TemplateType.ComparisonByUnitReport;
+            this.reportTypes.SelectedTemplate = TemplateType.Report_Comparison_ByUnit;
 
             LoadFormPositions("ReportComparisonPositions", Session.UserSettings);
         }
@@ -70,7 +70,7 @@ namespace Norvedex.Pms.Client
 
                 // Only the Word format of the chosen template is used. Any other format on the tag
                 // is ignored.
-                ReportTemplate template = e.Args.Template[TemplateFormat.Word];
+                ReportTemplate template = e.Args.Template[TemplateFormat.Doc];
 
                 GenerateReport(report, template, report);
             }

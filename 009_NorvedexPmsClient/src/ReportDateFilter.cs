@@ -672,7 +672,7 @@ namespace Norvedex.Pms.Client
         this.dateFrom.Name = "dateFrom";
         this.dateFrom.RangeSelect = false;
         this.dateFrom.Size = new System.Drawing.Size(104, 21);
-        this.dateFrom.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Time;
+        this.dateFrom.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
         this.dateFrom.TabIndex = 0;
         this.dateFrom.Text = "9/5/2006";
         this.dateFrom.Value = new System.DateTime(2006, 9, 5, 0, 0, 0, 0);
@@ -703,7 +703,7 @@ namespace Norvedex.Pms.Client
         this.dateTo.Name = "dateTo";
         this.dateTo.RangeSelect = false;
         this.dateTo.Size = new System.Drawing.Size(104, 21);
-        this.dateTo.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Time;
+        this.dateTo.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
         this.dateTo.TabIndex = 1;
         this.dateTo.Text = "9/5/2006";
         this.dateTo.Value = new System.DateTime(2006, 9, 5, 0, 0, 0, 0);

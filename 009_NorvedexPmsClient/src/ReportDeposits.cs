@@ -16,7 +16,7 @@ namespace Norvedex.Pms.Client
             InitializeComponent();
             LoadFormPositions("ReportDepositsPositions", Session.UserSettings);
 
-            btnOk.TemplateType = TemplateType.UnifiedAdvanceDepositReport;
+            btnOk.TemplateType = TemplateType.Report_Deposits_Deposits;
 
             // Default range runs from the start of this year to the end of today.
             dateFilter.StartDate = DateTime.Now.GetThisYearStart();
@@ -24,9 +24,9 @@ namespace Norvedex.Pms.Client
 
             // Tags carry the grouping read back through grpGroupBy.SelectedValue when the report
             // is built.
-            rbDay.Tag = GroupBy.ByDay;
-            rbMonth.Tag = GroupBy.ByMonth;
-            rbYear.Tag = GroupBy.ByYear;
+            rbDay.Tag = GroupBy.Day;
+            rbMonth.Tag = GroupBy.Month;
+            rbYear.Tag = GroupBy.Year;
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace Norvedex.Pms.Client
                     (GroupBy)grpGroupBy.SelectedValue);
 
                 // Only the Word format of the chosen template is used.
-                ReportTemplate template = e.Args.Template[TemplateFormat.Word];
+                ReportTemplate template = e.Args.Template[TemplateFormat.Doc];
 
                 GenerateReport(rpt, template, rpt);
             }

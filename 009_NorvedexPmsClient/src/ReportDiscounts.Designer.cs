@@ -205,7 +205,7 @@ namespace Norvedex.Pms.Client
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(97, 23);
             this.btnOk.TabIndex = 3;
-            this.btnOk.TemplateType = Norvedex.Pms.Business.TemplateType.UNKNOWN;
+            this.btnOk.TemplateType = Norvedex.Pms.Business.TemplateType.None;
             this.btnOk.Text = "Create Report";
             this.btnOk.UseVisualStyleBackColor = true;
             this.btnOk.Activated += new System.EventHandler<Norvedex.Pms.Client.ReportManagement.ReportMgmtEventArgs<Norvedex.Pms.Client.ReportManagement.ReportTemplateTag>>(this.btnOk_Activated);

@@ -29,17 +29,17 @@ namespace Norvedex.Pms.Client
 
             // Matches the summary tag so the button's template type is set before any radio change
             // fires; rbSummary_CheckedChanged keeps it in step afterwards.
-            this.btnOk.TemplateType = TemplateType.DISCOUNTSUMMARY;
-            this.rbDetails.Tag = TemplateType.DISCOUNTDETAILS;
-            this.rbSummary.Tag = TemplateType.DISCOUNTSUMMARY;
+            this.btnOk.TemplateType = TemplateType.Report_Disc_DiscountSummary;
+            this.rbDetails.Tag = TemplateType.Report_Disc_DiscountDetail;
+            this.rbSummary.Tag = TemplateType.Report_Disc_DiscountSummary;
 
             // The radio tags must be DiscountGrouping values, because btnOk_Activated casts
             // grpGroupBy.SelectedValue straight to DiscountGrouping.
-            this.rbSource.Tag = DiscountGrouping.BY_SOURCE;
-            this.rbYear.Tag = DiscountGrouping.BY_YEAR;
-            this.rbName.Tag = DiscountGrouping.BY_NAME;
-            this.rbType.Tag = DiscountGrouping.BY_TYPE;
-            this.rbMonth.Tag = DiscountGrouping.BY_MONTH;
+            this.rbSource.Tag = DiscountGrouping.Source;
+            this.rbYear.Tag = DiscountGrouping.Year;
+            this.rbName.Tag = DiscountGrouping.Name;
+            this.rbType.Tag = DiscountGrouping.Type;
+            this.rbMonth.Tag = DiscountGrouping.Month;
 
             base.LoadFormPositions("ReportDiscountsPositions", Session.UserSettings);
         }
@@ -67,7 +67,7 @@ namespace Norvedex.Pms.Client
                     (DiscountGrouping)grpGroupBy.SelectedValue);
             }
 
-            ReportTemplate template = e.Args.Template[TemplateFormat.Word];
+            ReportTemplate template = e.Args.Template[TemplateFormat.Doc];
             base.GenerateReport(report, template, report);
         }
 

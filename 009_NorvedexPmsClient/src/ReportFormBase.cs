@@ -55,11 +55,11 @@ namespace Norvedex.Pms.Client
                             data = reportBase.RetrieveData(null, Session.State);
                         }));
 			}
-            catch (PmsTemplateNotFoundException ptnfe)
+            catch (DefaultTemplateNotFoundException ptnfe)
             {
                 Log.Error("Problem while running report", ptnfe);
 
-                Messages.TemplateNotFoundMessage.ShowDialog(this);
+                PmsForm.ShowMessage(this, Messages.TemplateNotFoundMessage);
                 return;
             }
 			catch (Exception ex)

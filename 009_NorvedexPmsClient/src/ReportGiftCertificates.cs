@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Norvedex.Common;
 using Norvedex.Common.Reporting;
-using Norvedex.Common.Reporting.ReportUtils;
+using static Norvedex.Common.Reporting.ReportUtils;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.Business.Reporting;
@@ -43,7 +43,7 @@ namespace Norvedex.Pms.Client
             InitializeComponent();
 
             // setup controls here
-            btnOk.TemplateType = TemplateType.GiftCertificates_GC;
+            btnOk.TemplateType = TemplateType.Report_GC_HouseGC;
             // These replace the designer's placeholder dates with the start of the current year
             // through the end of today.
             dateFilter.StartDate = Lib.GetThisYearStart(DateTime.Now);
@@ -77,13 +77,13 @@ namespace Norvedex.Pms.Client
             btnOk.TemplateType = reportTypes.SelectedTemplate;
             switch (reportTypes.SelectedTemplate)
             {
-                case TemplateType.GiftCertificates_GC:
-                case TemplateType.GiftCertificates_PP:
+                case TemplateType.Report_GC_HouseGC:
+                case TemplateType.Report_GC_PrePaid:
                     // Gift certificates and prepaid accounts share the GCHouse sort keys. For
                     // prepaid, the status boxes are disabled but stay checked from the line above,
                     // so btnOk_Activated still sends every redemption status unless restored
                     // defaults unchecked some.
-                    bool GC = reportTypes.SelectedTemplate == TemplateType.GiftCertificates_GC;
+                    bool GC = reportTypes.SelectedTemplate == TemplateType.Report_GC_HouseGC;
                     cbExpirationExpired.Enabled = cbExpirationValid.Enabled =
                     cbRedeemedFull.Enabled = cbRedeemedNone.Enabled = cbRedeemedPart.Enabled =
                     rbSort5.Visible = GC;
@@ -91,13 +91,13 @@ namespace Norvedex.Pms.Client
                     // The Tag type set in each case must match the SortBy enum that
                     // btnOk_Activated casts grpSortBy.SelectedValue to for the same template. A
                     // mismatch fails with an invalid cast when the report is created.
-                    rbSort1.Tag = GCHouse.SortBy.CertificateNumber;
+                    rbSort1.Tag = GCHouse.SortBy.GCNumber;
                     rbSort2.Text = "Purchaser";
                     rbSort2.Tag = GCHouse.SortBy.Purchaser;
                     rbSort3.Text = "Date of sale";
-                    rbSort3.Tag = GCHouse.SortBy.DateOfSale;
+                    rbSort3.Tag = GCHouse.SortBy.SaleDate;
                     rbSort4.Text = GC ? "Last redemption date" : "Last Date Used";
-                    rbSort4.Tag = GCHouse.SortBy.LastRedemptionDate;
+                    rbSort4.Tag = GCHouse.SortBy.RedemptionDate;
                     rbSort5.Text = "Expiration date";
                     rbSort5.Tag = GCHouse.SortBy.ExpirationDate;
                     // House and prepaid reports take only dateFilter.EndDate, so the start date is
@@ -105,11 +105,11 @@ namespace Norvedex.Pms.Client
                     // the start date.
                     dateFilter.StartDateEnable = false;
                     break;
-                case TemplateType.GiftCertificates_TP:
+                case TemplateType.Report_GC_ThirdPartyGC:
                     cbExpirationExpired.Enabled = cbExpirationValid.Enabled =
                     cbRedeemedFull.Enabled = cbRedeemedNone.Enabled = cbRedeemedPart.Enabled = false;
                     rbSort1.Text = "Gift certificate number";
-                    rbSort1.Tag = GCThirdParty.SortBy.CertificateNumber;
+                    rbSort1.Tag = GCThirdParty.SortBy.GCNumber;
                     rbSort2.Text = "Issuer";
                     rbSort2.Tag = GCThirdParty.SortBy.Issuer;
                     rbSort3.Text = "Redeemed by";
@@ -117,7 +117,7 @@ namespace Norvedex.Pms.Client
                     rbSort4.Text = "Redemption date";
                     rbSort4.Tag = GCThirdParty.SortBy.RedemptionDate;
                     rbSort5.Text = "Sale confirmation number";
-                    rbSort5.Tag = GCThirdParty.SortBy.SaleConfirmationNumber;
+                    rbSort5.Tag = GCThirdParty.SortBy.ConfirmationNumber;
                     rbSort5.Visible = true;
                     dateFilter.StartDateEnable = true;
                     break;
@@ -137,11 +137,11 @@ namespace Norvedex.Pms.Client
 
                 switch (e.Args.Template.Type)
                 {
-                    case TemplateType.GiftCertificates_GC:
+                    case TemplateType.Report_GC_HouseGC:
                         List<GCHouse.RedemptionStatus> redemption = new List<GCHouse.RedemptionStatus>();
-                        if (cbRedeemedFull.Checked) redemption.Add(GCHouse.RedemptionStatus.FullyRedeemed);
-                        if (cbRedeemedNone.Checked) redemption.Add(GCHouse.RedemptionStatus.NotRedeemed);
-                        if (cbRedeemedPart.Checked) redemption.Add(GCHouse.RedemptionStatus.PartiallyRedeemed);
+                        if (cbRedeemedFull.Checked) redemption.Add(GCHouse.RedemptionStatus.Full);
+                        if (cbRedeemedNone.Checked) redemption.Add(GCHouse.RedemptionStatus.None);
+                        if (cbRedeemedPart.Checked) redemption.Add(GCHouse.RedemptionStatus.Partial);
 
                         // An empty status list would produce a report with no rows, so the user
                         // must tick at least one box before anything is created.
@@ -164,15 +164,15 @@ namespace Norvedex.Pms.Client
                         report = new Norvedex.Pms.Business.Reporting.GCHouse(Session.State, dateFilter.EndDate,
                             (GCHouse.SortBy)grpSortBy.SelectedValue, redemption, expiration);
                         break;
-                    case TemplateType.GiftCertificates_TP:
+                    case TemplateType.Report_GC_ThirdPartyGC:
                         report = new GCThirdParty(Session.State, dateFilter.DateArray,
                             (GCThirdParty.SortBy)grpSortBy.SelectedValue);
                         break;
-                    case TemplateType.GiftCertificates_PP:
+                    case TemplateType.Report_GC_PrePaid:
                         redemption = new List<GCHouse.RedemptionStatus>();
-                        if (cbRedeemedFull.Checked) redemption.Add(GCHouse.RedemptionStatus.FullyRedeemed);
-                        if (cbRedeemedNone.Checked) redemption.Add(GCHouse.RedemptionStatus.NotRedeemed);
-                        if (cbRedeemedPart.Checked) redemption.Add(GCHouse.RedemptionStatus.PartiallyRedeemed);
+                        if (cbRedeemedFull.Checked) redemption.Add(GCHouse.RedemptionStatus.Full);
+                        if (cbRedeemedNone.Checked) redemption.Add(GCHouse.RedemptionStatus.None);
+                        if (cbRedeemedPart.Checked) redemption.Add(GCHouse.RedemptionStatus.Partial);
 
                         if (redemption.Count == 0)
                         {
@@ -193,7 +193,7 @@ namespace Norvedex.Pms.Client
                 // returns before any Word notice is shown.
                 ShowWordInformation();
 
-                ReportTemplate template = e.Args.Template[TemplateFormat.MsWord];
+                ReportTemplate template = e.Args.Template[TemplateFormat.Doc];
                 GenerateReport(report, template, report);
             }
             catch (OfficeNotInstalledException ex)
@@ -595,10 +595,10 @@ namespace Norvedex.Pms.Client
             this.reportTypes.Location = new System.Drawing.Point(12, 7);
             this.reportTypes.Name = "reportTypes";
             this.reportTypes.ReportTypes = new Norvedex.Pms.Business.TemplateType[] {
-        Norvedex.Pms.Business.TemplateType.GiftCertificates_GC,
-        Norvedex.Pms.Business.TemplateType.GiftCertificates_TP,
-        Norvedex.Pms.Business.TemplateType.GiftCertificates_PP};
-            this.reportTypes.SelectedTemplate = Norvedex.Pms.Business.TemplateType.GiftCertificates_GC;
+        Norvedex.Pms.Business.TemplateType.Report_GC_HouseGC,
+        Norvedex.Pms.Business.TemplateType.Report_GC_ThirdPartyGC,
+        Norvedex.Pms.Business.TemplateType.Report_GC_PrePaid};
+            this.reportTypes.SelectedTemplate = Norvedex.Pms.Business.TemplateType.Report_GC_HouseGC;
             this.reportTypes.Size = new System.Drawing.Size(372, 87);
             this.reportTypes.TabIndex = 0;
             this.reportTypes.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(this.reportTypes_PropertyChanged);
@@ -628,7 +628,7 @@ namespace Norvedex.Pms.Client
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(97, 23);
             this.btnOk.TabIndex = 9;
-            this.btnOk.TemplateType = Norvedex.Pms.Business.TemplateType.Empty;
+            this.btnOk.TemplateType = Norvedex.Pms.Business.TemplateType.None;
             this.btnOk.Text = "Create Report";
             this.btnOk.UseVisualStyleBackColor = true;
             this.btnOk.Activated += new System.EventHandler<Norvedex.Pms.Client.ReportManagement.ReportMgmtEventArgs<Norvedex.Pms.Client.ReportManagement.ReportTemplateTag>>(this.btnOk_Activated);

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Norvedex.Common;
 using Norvedex.Common.Reporting;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Business.Extensions;
 using Norvedex.Pms.Business.Reporting;
 using Norvedex.Pms.Client.ReportManagement;
 using Norvedex.Pms.UI.Win;
@@ -29,26 +28,26 @@ namespace Norvedex.Pms.Client {
         return;
       }
 
-      btnOk.TemplateType = TemplateType.HousekeepingReportCompany;
+      btnOk.TemplateType = TemplateType.Report_Housekeeping_HK;
 
       // connect SortBy and GroupBy values to controls
       rbRoom.Tag = SortBy.Room;
       rbStatus.Tag = SortBy.Status;
-      rbResName.Tag = SortBy.Name;
+      rbResName.Tag = SortBy.ReservationName;
 
       rbDay.Tag = GroupBy.Day;
-      rbDayAndStatus.Tag = GroupBy.DayAndStatus;
-      rbHousekeeper.Tag = GroupBy.DayAndHousekeeper;
+      rbDayAndStatus.Tag = GroupBy.Month;
+      rbHousekeeper.Tag = GroupBy.Housekeeper;
 
       // add the filter texts
       var filterTexts = new Dictionary<HousekeepingReport.FilterBy, string>();
-      filterTexts[FilterBy.RoomsWithArrivals] = "Arrivals";
-      filterTexts[FilterBy.RoomsWithNothingToReport] = "Empty";
-      filterTexts[FilterBy.RoomsWithStayOvers] = "Stay Overs";
-      filterTexts[FilterBy.RoomsWithDepartures] = "Departures";
-      filterTexts[FilterBy.RoomsOutOfService] = "Out Of Service";
-      filterTexts[FilterBy.RoomsBackInService] = "Back In Service";
-      filterTexts[FilterBy.RoomsWithChangeSheets] = "Change Sheets In Room";
+      filterTexts[FilterBy.Arrivals] = "Arrivals";
+      filterTexts[FilterBy.EmptyRooms] = "Empty";
+      filterTexts[FilterBy.StayOvers] = "Stay Overs";
+      filterTexts[FilterBy.Departures] = "Departures";
+      filterTexts[FilterBy.OutOfService] = "Out Of Service";
+      filterTexts[FilterBy.BackInService] = "Back In Service";
+      filterTexts[FilterBy.ChangeSheets] = "Change Sheets In Room";
 
       filterReportFilters.SetFilters(filterTexts);
       filterReportFilters.Text = "Report:";
@@ -88,7 +87,7 @@ namespace Norvedex.Pms.Client {
           (SortBy)grpSortBy.SelectedValue);
         // Only the Word format of the chosen template is used; the report is always rendered
         // through Word.
-        var template = e.Args.Template[TemplateFormat.Word];
+        var template = e.Args.Template[TemplateFormat.Doc];
 
         GenerateReport(report, template, report);
       }

@@ -267,7 +267,7 @@ namespace Norvedex.Pms.Client
 			this.btnOk.Name = "btnOk";
 			this.btnOk.Size = new System.Drawing.Size(97, 23);
 			this.btnOk.TabIndex = 3;
-			this.btnOk.TemplateType = Norvedex.Pms.Business.TemplateType.StatisticsSummaryReport;
+			this.btnOk.TemplateType = Norvedex.Pms.Business.TemplateType.Report_Occupancy_Occupancy;
 			this.btnOk.Text = "Create Report";
 			this.btnOk.UseVisualStyleBackColor = true;
 			this.btnOk.Activated += new System.EventHandler<Norvedex.Pms.Client.ReportManagement.ReportMgmtEventArgs<Norvedex.Pms.Client.ReportManagement.ReportTemplateTag>>(this.BtnOkActivated);

@@ -46,7 +46,7 @@ namespace Norvedex.Pms.Client
 			this.filterRooms.SetFilters(roomDict);
             this.filterRooms.Text = "Rooms:";
 
-            this.btnOk.TemplateType = TemplateType.OccupancyReport;
+            this.btnOk.TemplateType = TemplateType.Report_Occupancy_Occupancy;
 
             this.rbMonth.Tag = GroupBy.Month;
             this.rbYear.Tag = GroupBy.Year;
@@ -72,7 +72,7 @@ namespace Norvedex.Pms.Client
             // values are set in the constructor.
             OccupancyReport report = new OccupancyReport(Session.State, selectedKeys, datePairs, (GroupBy)this.grpGroupBy.SelectedValue);
            
-            ReportTemplate template = e.Args.Template[TemplateFormat.Word];
+            ReportTemplate template = e.Args.Template[TemplateFormat.Doc];
             this.GenerateReport(report, template, report);
         }
 

@@ -26,7 +26,7 @@ namespace Norvedex.Pms.Client
             // whole days through today. For example, if today is the 10th, the range runs from the
             // 4th at 00:00:00.000 to the 10th at 23:59:59.999.
             dateFilter.EndDate = dateFilter.StartDate.AddDays(7).AddMilliseconds(-1);
-            btnOk.TemplateType = TemplateType.PaymentSummary;
+            btnOk.TemplateType = TemplateType.Report_Payments_Summary;
             rbDay.Tag = GroupBy.Day;
             rbMonth.Tag = GroupBy.Month;
             rbYear.Tag = GroupBy.Year;
@@ -63,13 +63,13 @@ namespace Norvedex.Pms.Client
             // _lastTemplate is overwritten, or the choice would be stored under the new type.
             switch (_lastTemplate)
             {
-                case TemplateType.PaymentSummary:
+                case TemplateType.Report_Payments_Summary:
                     _lastGroupingPaymentSummary = lastGrouping;
                     break;
-                case TemplateType.PaymentDetail:
+                case TemplateType.Report_Payments_Detail:
                     _lastGroupingPaymentDetail = lastGrouping;
                     break;
-                case TemplateType.AdvanceDepositDetail:
+                case TemplateType.Report_Payments_ADDetail:
                     _lastGroupingAdd = lastGrouping;
                     break;
             }
@@ -81,7 +81,7 @@ namespace Norvedex.Pms.Client
             RadioButton[] radioButtons = grpGroupBy.RadioButtons;
             switch (_lastTemplate)
             {
-                case TemplateType.PaymentSummary:
+                case TemplateType.Report_Payments_Summary:
                     dateFilter.StartDateEnable = true;
                     dateFilter.TimeOfDayEnabled = false;
                     dateFilter.ShowSingleNight = false;
@@ -96,27 +96,27 @@ namespace Norvedex.Pms.Client
                     radioButtons[1].Enabled = true;
                     radioButtons[2].Visible = true;
                     radioButtons[2].Enabled = true;
-                    btnOk.TemplateType = TemplateType.PaymentSummary;
+                    btnOk.TemplateType = TemplateType.Report_Payments_Summary;
 
                     lastGrouping = _lastGroupingPaymentSummary;
                     break;
 
-                case TemplateType.PaymentDetail:
+                case TemplateType.Report_Payments_Detail:
                     dateFilter.StartDateEnable = true;
                     dateFilter.TimeOfDayEnabled = true;
                     dateFilter.ShowSingleNight = false;
                     grpGroupBy.Enabled = true;
-                    radioButtons[0].Text = PaymentsDetail.PaymentsDetailGrouping.Operator.GetValue();
-                    radioButtons[0].Tag = PaymentsDetail.PaymentsDetailGrouping.Operator;
-                    radioButtons[1].Text = PaymentsDetail.PaymentsDetailGrouping.PaymentType.GetValue();
-                    radioButtons[1].Tag = PaymentsDetail.PaymentsDetailGrouping.PaymentType;
+                    radioButtons[0].Text = PaymentsDetail.PaymentsDetailGrouping.None.GetValue();
+                    radioButtons[0].Tag = PaymentsDetail.PaymentsDetailGrouping.None;
+                    radioButtons[1].Text = PaymentsDetail.PaymentsDetailGrouping.Type.GetValue();
+                    radioButtons[1].Tag = PaymentsDetail.PaymentsDetailGrouping.Type;
                     radioButtons[2].Text = PaymentsDetail.PaymentsDetailGrouping.Status.GetValue();
                     radioButtons[2].Tag = PaymentsDetail.PaymentsDetailGrouping.Status;
                     // The third detail option (Status) is offered only when the filter covers a
                     // single day.
                     radioButtons[2].Visible = dateFilter.IsSingleDay;
                     radioButtons[2].Enabled = dateFilter.IsSingleDay;
-                    btnOk.TemplateType = TemplateType.PaymentDetail;
+                    btnOk.TemplateType = TemplateType.Report_Payments_Detail;
 
                     lastGrouping = _lastGroupingPaymentDetail;
                     // btnOk.TemplateType is set above first, because
@@ -124,7 +124,7 @@ namespace Norvedex.Pms.Client
                     SetGroupShowingForSingleDayOnly();
                     break;
 
-                case TemplateType.AdvanceDepositDetail:
+                case TemplateType.Report_Payments_ADDetail:
                     // The advance-deposit report uses only an end date and may be limited to a
                     // single night. That flag is passed to the report as dateFilter.SingleNight.
                     dateFilter.StartDateEnable = false;
@@ -132,17 +132,17 @@ namespace Norvedex.Pms.Client
                     dateFilter.TimeOfDayEnabled = false;
                     dateFilter.ShowSingleNight = true;
                     grpGroupBy.Enabled = true;
-                    radioButtons[0].Text = AdvanceDepositDetail.GroupBy.CheckInDate.GetValue();  // Name attribute for 0
-                    radioButtons[0].Tag = AdvanceDepositDetail.GroupBy.CheckInDate;    // First item
-                    radioButtons[1].Text = AdvanceDepositDetail.GroupBy.DueDate.GetValue();     // Name attribute for 1
-                    radioButtons[1].Tag = AdvanceDepositDetail.GroupBy.DueDate;      // Second item
-                    radioButtons[2].Text = AdvanceDepositDetail.GroupBy.ReservationConfirmationNumber.GetValue();       // Name attribute for 2
-                    radioButtons[2].Tag = AdvanceDepositDetail.GroupBy.ReservationConfirmationNumber;      // Third item
+                    radioButtons[0].Text = AdvanceDepositDetail.GroupBy.Transaction.GetValue();  // Name attribute for 0
+                    radioButtons[0].Tag = AdvanceDepositDetail.GroupBy.Transaction;    // First item
+                    radioButtons[1].Text = AdvanceDepositDetail.GroupBy.None.GetValue();     // Name attribute for 1
+                    radioButtons[1].Tag = AdvanceDepositDetail.GroupBy.None;      // Second item
+                    radioButtons[2].Text = AdvanceDepositDetail.GroupBy.Invoice.GetValue();       // Name attribute for 2
+                    radioButtons[2].Tag = AdvanceDepositDetail.GroupBy.Invoice;      // Third item
                     radioButtons[1].Visible = true;
                     radioButtons[1].Enabled = true;
                     radioButtons[2].Visible = true;
                     radioButtons[2].Enabled = true;
-                    btnOk.TemplateType = TemplateType.AdvanceDepositDetail;
+                    btnOk.TemplateType = TemplateType.Report_Payments_ADDetail;
 
                     lastGrouping = _lastGroupingAdd;
                     break;
@@ -176,22 +176,22 @@ namespace Norvedex.Pms.Client
                 PmsReportBase theReport;
                 switch (e.Args.Template.Type)
                 {
-                    case TemplateType.PaymentSummary:
+                    case TemplateType.Report_Payments_Summary:
                         // Each cast must match the Tag type assigned for this template in
                         // SetReportType. If the two switches disagree, the cast throws and the
                         // general catch below reports it.
                         theReport = new PaymentsSummary(Session.State, dateFilter.DateArray, (GroupBy)grpGroupBy.SelectedValue, null);
                         break;
 
-                    case TemplateType.PaymentDetail:
+                    case TemplateType.Report_Payments_Detail:
                         // The detail report is always run for both debit and credit payments.
                         var paymentTypes = new List<PaymentType>();
-                        paymentTypes.Add(PaymentType.Debit);
-                        paymentTypes.Add(PaymentType.Credit);
+                        paymentTypes.Add(PaymentType.Payment);
+                        paymentTypes.Add(PaymentType.Refund);
                         theReport = new PaymentsDetail(Session.State, dateFilter.DateArray, paymentTypes, (PaymentsDetail.PaymentsDetailGrouping)grpGroupBy.SelectedValue);
                         break;
 
-                    case TemplateType.AdvanceDepositDetail:
+                    case TemplateType.Report_Payments_ADDetail:
                         theReport = new AdvanceDepositDetail(Session.State, dateFilter.DateArray, (AdvanceDepositDetail.GroupBy)grpGroupBy.SelectedValue, dateFilter.SingleNight);
                         break;
 
@@ -202,7 +202,7 @@ namespace Norvedex.Pms.Client
                 // The Word notice is shown before generation. GenerateSample turns it off through
                 // DoShowWordInformation.
                 ShowWordInformation();
-                ReportTemplate theTemplate = e.Args.Template[TemplateFormat.Word];
+                ReportTemplate theTemplate = e.Args.Template[TemplateFormat.Doc];
                 GenerateReport(theReport, theTemplate, theReport);
             }
             catch (ReportUtils.OfficeNotInstalledException oe)
@@ -325,7 +325,7 @@ namespace Norvedex.Pms.Client
         /// </summary>
         private void SetGroupShowingForSingleDayOnly()
         {
-            if (btnOk.TemplateType != TemplateType.PaymentDetail)
+            if (btnOk.TemplateType != TemplateType.Report_Payments_Detail)
             {
                 return;
             }
@@ -534,10 +534,10 @@ namespace Norvedex.Pms.Client
             this.reportTypes.Margin = new System.Windows.Forms.Padding(0);
             this.reportTypes.Name = "reportTypes";
             this.reportTypes.ReportTypes = new Norvedex.Pms.Business.TemplateType[] {
-        Norvedex.Pms.Business.TemplateType.PaymentSummary,
-        Norvedex.Pms.Business.TemplateType.PaymentDetail,
-        Norvedex.Pms.Business.TemplateType.AdvanceDepositDetail};
-            this.reportTypes.SelectedTemplate = Norvedex.Pms.Business.TemplateType.PaymentSummary;
+        Norvedex.Pms.Business.TemplateType.Report_Payments_Summary,
+        Norvedex.Pms.Business.TemplateType.Report_Payments_Detail,
+        Norvedex.Pms.Business.TemplateType.Report_Payments_ADDetail};
+            this.reportTypes.SelectedTemplate = Norvedex.Pms.Business.TemplateType.Report_Payments_Summary;
             this.reportTypes.Size = new System.Drawing.Size(375, 87);
             this.reportTypes.TabIndex = 0;
             this.reportTypes.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(ReportTypesPropertyChanged);
@@ -572,7 +572,7 @@ namespace Norvedex.Pms.Client
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(97, 23);
             this.btnOk.TabIndex = 3;
-            this.btnOk.TemplateType = Norvedex.Pms.Business.TemplateType.Unknown;
+            this.btnOk.TemplateType = Norvedex.Pms.Business.TemplateType.None;
             this.btnOk.Text = "Create Report";
             this.btnOk.UseVisualStyleBackColor = true;
             this.btnOk.Activated += new System.EventHandler<Norvedex.Pms.Client.ReportManagement.ReportMgmtEventArgs<Norvedex.Pms.Client.ReportManagement.ReportTemplateTag>>(this.BtnOkActivated);

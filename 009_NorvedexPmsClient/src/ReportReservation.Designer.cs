@@ -39,10 +39,10 @@ namespace Norvedex.Pms.Client
 		private XButton btnCancel;
 		private ReportTypeRadioGroup reportTypes;
 		private readonly List<TemplateType> _standardReports = new List<TemplateType>(new[] { 
-       TemplateType.ReservationForecast, TemplateType.ReservationByStatus, TemplateType.ReservationByDateBooked, 
-			 TemplateType.ReservationByBookingDateSummary, TemplateType.ReservationByBookingDateDetail, TemplateType.ReservationByGroup, TemplateType.ReservationBalance});
+       TemplateType.Report_Rez_Forecast, TemplateType.Report_Rez_ByArrivalStatus, TemplateType.Report_Rez_ByPaymentStatus, 
+			 TemplateType.Report_Rez_ByBookingDateSum, TemplateType.Report_Rez_ByBookingDateDetail, TemplateType.Report_Rez_Group, TemplateType.Report_Rez_Balance});
 		private readonly List<TemplateType> _comparisonReports = new List<TemplateType>(new[] { 
-			 TemplateType.ReservationForecast, TemplateType.ReservationByBookingDateSummary, TemplateType.ReservationByBookingDateDetail });
+			 TemplateType.Report_Rez_Forecast, TemplateType.Report_Rez_ByBookingDateSum, TemplateType.Report_Rez_ByBookingDateDetail });
         
 		private XRadioButton rbGroupName;
 		private GroupBox grpReportType;
@@ -84,18 +84,18 @@ namespace Norvedex.Pms.Client
 			grpSortBy.Enabled = false;
 			filterStatus.SetFilters<string>(null);
 			filterStatus.Enabled = false;
-			btnOk.TemplateType = TemplateType.ReservationForecast;
+			btnOk.TemplateType = TemplateType.Report_Rez_Forecast;
 
-			rbGuest.Tag = ReservationReportBase.SortBy.PrimaryGuest;
+			rbGuest.Tag = ReservationReportBase.SortBy.Guest;
 			rbRoom.Tag = ReservationReportBase.SortBy.Room;
-			rbStatus.Tag = ReservationReportBase.SortBy.ReservationStatus;
+			rbStatus.Tag = ReservationReportBase.SortBy.Status;
 			reportTypes.PropertyChanged += ReportTypesPropertyChanged;
 
 			LoadFormPositions("ReportResevationPositions", Session.UserSettings);
 
 			if (reportTypes.SelectedTemplate == TemplateType.None)
 			{
-				reportTypes.SelectedTemplate = TemplateType.ReservationByStatus;
+				reportTypes.SelectedTemplate = TemplateType.Report_Rez_ByArrivalStatus;
 				rbStandard.Checked = true;
 			}
 
@@ -134,10 +134,10 @@ namespace Norvedex.Pms.Client
 			TemplateType t = reportTypes.SelectedTemplate;
 			if (t == TemplateType.None)
 			{
-				t = TemplateType.ReservationByStatus;
+				t = TemplateType.Report_Rez_ByArrivalStatus;
 			}
 
-			if (_currentTemplate == TemplateType.ReservationBalance && t != TemplateType.ReservationBalance)
+			if (_currentTemplate == TemplateType.Report_Rez_Balance && t != TemplateType.Report_Rez_Balance)
 			{
 				this.dateFilter.EndDate = this._dateSave1;
 				this.dateFilter.QuickPick = this._quickPick1;
@@ -145,7 +145,7 @@ namespace Norvedex.Pms.Client
 				this.comparisonDateFilter.QuickPick = this._quickPick2;
 				this.ResizeFilterGroup();
 			}
-			else if (_currentTemplate != TemplateType.ReservationBalance && t == TemplateType.ReservationBalance)
+			else if (_currentTemplate != TemplateType.Report_Rez_Balance && t == TemplateType.Report_Rez_Balance)
 			{
 				this._dateSave1 = this.dateFilter.EndDate;
 				this._quickPick1 = this.dateFilter.QuickPick;
@@ -161,62 +161,62 @@ namespace Norvedex.Pms.Client
 			
 			switch (t)
 			{
-				case TemplateType.ReservationByStatus:
+				case TemplateType.Report_Rez_ByArrivalStatus:
 					grpSortBy.Enabled = true;
 					grpGroupBy.Enabled = false;
 					rbMonth.Text = "Month";
 					rbYear.Text = "Year";
 					filterStatus.SetFilters<Enum>(NameAttribute.GetValues(typeof(ReservationByStatus.Status)));
 					filterStatus.Enabled = true;
-					btnOk.TemplateType = TemplateType.ReservationByStatus;
+					btnOk.TemplateType = TemplateType.Report_Rez_ByArrivalStatus;
 					dateFilter.StartDateEnable = true;
 					break;
 
-				case TemplateType.ReservationByDateBooked:
+				case TemplateType.Report_Rez_ByPaymentStatus:
 					grpSortBy.Enabled = true;
 					grpGroupBy.Enabled = false;
 					rbMonth.Text = "Month";
 					rbYear.Text = "Year";
 					filterStatus.Enabled = true;
 					filterStatus.SetFilters<Enum>(NameAttribute.GetValues(typeof(ReservationByPaymentStatus.Status)));
-					btnOk.TemplateType = TemplateType.ReservationByDateBooked;
+					btnOk.TemplateType = TemplateType.Report_Rez_ByPaymentStatus;
 					dateFilter.StartDateEnable = true;
 					break;
 
-				case TemplateType.ReservationForecast:
+				case TemplateType.Report_Rez_Forecast:
 					grpSortBy.Enabled = false;
 					grpGroupBy.Enabled = false;
 					rbMonth.Text = "Month";
 					rbYear.Text = "Year";
 					filterStatus.Enabled = false;
 					filterStatus.SetFilters<string>(null);
-					btnOk.TemplateType = TemplateType.ReservationForecast;
+					btnOk.TemplateType = TemplateType.Report_Rez_Forecast;
 					dateFilter.StartDateEnable = true;
 					break;
 
-				case TemplateType.ReservationByBookingDateSummary:
+				case TemplateType.Report_Rez_ByBookingDateSum:
 					grpSortBy.Enabled = false;
 					grpGroupBy.Enabled = true;
 					rbMonth.Text = "Month";
 					rbYear.Text = "Year";
 					filterStatus.Enabled = false;
 					filterStatus.SetFilters<string>(null);
-					btnOk.TemplateType = TemplateType.ReservationByBookingDateSummary;
+					btnOk.TemplateType = TemplateType.Report_Rez_ByBookingDateSum;
 					dateFilter.StartDateEnable = true;
 					break;
 
-				case TemplateType.ReservationByBookingDateDetail:
+				case TemplateType.Report_Rez_ByBookingDateDetail:
 					grpSortBy.Enabled = false;
 					grpGroupBy.Enabled = true;
 					rbMonth.Text = "Month";
 					rbYear.Text = "Year";
 					filterStatus.Enabled = false;
 					filterStatus.SetFilters<string>(null);
-					btnOk.TemplateType = TemplateType.ReservationByBookingDateDetail;
+					btnOk.TemplateType = TemplateType.Report_Rez_ByBookingDateDetail;
 					dateFilter.StartDateEnable = true;
 					break;
 
-				case TemplateType.ReservationBalance:
+				case TemplateType.Report_Rez_Balance:
 					if (!rbNoBalanceDue.Checked && !rbBalanceDue.Checked)
 					{
 						rbAll.Checked = true;
@@ -230,13 +230,13 @@ namespace Norvedex.Pms.Client
 					rbGroupName.Text = "None";
 					filterStatus.Enabled = true;
 					filterStatus.SetFilters<Enum>(NameAttribute.GetValues(typeof(ReservationBalance.Status)), false);
-					btnOk.TemplateType = TemplateType.ReservationBalance;
+					btnOk.TemplateType = TemplateType.Report_Rez_Balance;
 					dateFilter.StartDateEnable = true;
 					dateFilter.EndDate = DateTime.Now.Date;
 					dateFilter.StartDate = DateTime.Now.Date.AddYears(-1);
 					break;
 
-				case TemplateType.ReservationByGroup:
+				case TemplateType.Report_Rez_Group:
 					grpSortBy.Enabled = false;
 					grpGroupBy.Enabled = true;
 					rbMonth.Text = "Month";
@@ -245,7 +245,7 @@ namespace Norvedex.Pms.Client
 					rbGroupName.Enabled = true;
 					filterStatus.Enabled = false;
 					filterStatus.SetFilters<string>(null);
-					btnOk.TemplateType = TemplateType.ReservationByGroup;
+					btnOk.TemplateType = TemplateType.Report_Rez_Group;
 					dateFilter.StartDateEnable = true;
 					break;
 
@@ -267,7 +267,7 @@ namespace Norvedex.Pms.Client
 				List<ReservationByPaymentStatus.Status> reservationPaymentStatusKeys;
 				switch (reportTypes.SelectedTemplate)
 				{
-					case TemplateType.ReservationByStatus:
+					case TemplateType.Report_Rez_ByArrivalStatus:
 						if (!GetKeysFromFilter<ReservationByStatus.Status>(filterStatus, out reservationStatusKeys, false))
 						{
 							return;
@@ -276,7 +276,7 @@ namespace Norvedex.Pms.Client
 						r = new ReservationByStatus(Session.State, dates, (ReservationReportBase.SortBy)grpSortBy.SelectedValue, reservationStatusKeys);
 						break;
 
-					case TemplateType.ReservationByDateBooked:
+					case TemplateType.Report_Rez_ByPaymentStatus:
 						if (!GetKeysFromFilter<ReservationByPaymentStatus.Status>(filterStatus, out reservationPaymentStatusKeys, false))
 						{
 							return;
@@ -285,44 +285,44 @@ namespace Norvedex.Pms.Client
 						r = new ReservationByPaymentStatus(Session.State, dates, (ReservationReportBase.SortBy)grpSortBy.SelectedValue, reservationPaymentStatusKeys);
 						break;
 
-					case TemplateType.ReservationForecast:
+					case TemplateType.Report_Rez_Forecast:
 						ShowWordInformation();
 						r = new ReservationForecast(Session.State, dates);
 						break;
 
-					case TemplateType.ReservationByBookingDateSummary:
+					case TemplateType.Report_Rez_ByBookingDateSum:
 						ShowWordInformation();
 						r = new ReservationByBookingDateSummary(Session.State, dates, rbMonth.Checked);
 						break;
 
-					case TemplateType.ReservationByBookingDateDetail:
+					case TemplateType.Report_Rez_ByBookingDateDetail:
 						ShowWordInformation();
 						r = new ReservationByBookingDateDetail(Session.State, dates, rbMonth.Checked);
 						break;
 
-					case TemplateType.ReservationBalance:
+					case TemplateType.Report_Rez_Balance:
 						List<ReservationBalance.Status> reservationBalanceKeys;
 						if (!GetKeysFromFilter(filterStatus, out reservationBalanceKeys, false))
 						{
 							return;
 						}
 						ShowWordInformation();
-						r = new ReservationBalance(Session.State, this.dateFilter.StartDate, this.dateFilter.EndDate, reservationBalanceKeys, this.rbNoBalanceDue.Checked? ReservationBalance.Filter.NoBalanceDue: this.rbBalanceDue.Checked? ReservationBalance.Filter.BalanceDue: ReservationBalance.Filter.ShowAll, this.rbYear.Checked?ReservationBalance.BalanceGrouping.Year: this.rbMonth.Checked? ReservationBalance.BalanceGrouping.Month: ReservationBalance.BalanceGrouping.Group);
+						r = new ReservationBalance(Session.State, this.dateFilter.StartDate, this.dateFilter.EndDate, reservationBalanceKeys, this.rbNoBalanceDue.Checked? ReservationBalance.Filter.NoBalanceDue: this.rbBalanceDue.Checked? ReservationBalance.Filter.BalanceDue: ReservationBalance.Filter.All, this.rbYear.Checked?ReservationBalance.BalanceGrouping.ByMonth: this.rbMonth.Checked? ReservationBalance.BalanceGrouping.ByStatus: ReservationBalance.BalanceGrouping.None);
 						break;
 
-					case TemplateType.ReservationByGroup:
+					case TemplateType.Report_Rez_Group:
 						ShowWordInformation();
-						ReservationByGroup.Grouping grouping = rbMonth.Checked ? ReservationByGroup.Grouping.Date : ReservationByGroup.Grouping.Status;
+						ReservationByGroup.Grouping grouping = rbMonth.Checked ? ReservationByGroup.Grouping.Month : ReservationByGroup.Grouping.Year;
 						if (rbGroupName.Checked)
 						{
-							grouping = ReservationByGroup.Grouping.Group;
+							grouping = ReservationByGroup.Grouping.Name;
 						}
 						r = new ReservationByGroup(Session.State, dates, grouping);
 						break;
 					default:
 						throw new NorvedexReportTemplateTypeNotSupportedException(reportTypes.SelectedTemplate);
 				}
-				var template = e.Args.Template[TemplateFormat.Word];
+				var template = e.Args.Template[TemplateFormat.Doc];
 				GenerateReport(r, template, r);
 			}
 			catch (ReportUtils.OfficeNotInstalledException ex)
@@ -539,7 +539,7 @@ namespace Norvedex.Pms.Client
 				return;
 			}
 
-			bool balanceDueReport = this.reportTypes.SelectedTemplate == TemplateType.ReservationBalance;
+			bool balanceDueReport = this.reportTypes.SelectedTemplate == TemplateType.Report_Rez_Balance;
 			bool comparisonChosen = this.rbComparison.Checked;
 			
 			//size to a known size

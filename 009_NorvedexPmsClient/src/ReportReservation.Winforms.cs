@@ -82,14 +82,14 @@ namespace Norvedex.Pms.Client
 			this.reportTypes.MinimumSize = new System.Drawing.Size(472, 107);
 			this.reportTypes.Name = "reportTypes";
 			this.reportTypes.ReportTypes = new Norvedex.Pms.Business.TemplateType[] {
-				Norvedex.Pms.Business.TemplateType.ReservationForecast,
-				Norvedex.Pms.Business.TemplateType.ReservationByStatus,
-				Norvedex.Pms.Business.TemplateType.ReservationByDateBooked,
-				Norvedex.Pms.Business.TemplateType.ReservationByGroup,
-				Norvedex.Pms.Business.TemplateType.ReservationByBookingDateSummary,
-				Norvedex.Pms.Business.TemplateType.ReservationByBookingDateDetail,
-				Norvedex.Pms.Business.TemplateType.ReservationBalance};
-			this.reportTypes.SelectedTemplate = Norvedex.Pms.Business.TemplateType.ReservationForecast; 
+				Norvedex.Pms.Business.TemplateType.Report_Rez_Forecast,
+				Norvedex.Pms.Business.TemplateType.Report_Rez_ByArrivalStatus,
+				Norvedex.Pms.Business.TemplateType.Report_Rez_ByPaymentStatus,
+				Norvedex.Pms.Business.TemplateType.Report_Rez_Group,
+				Norvedex.Pms.Business.TemplateType.Report_Rez_ByBookingDateSum,
+				Norvedex.Pms.Business.TemplateType.Report_Rez_ByBookingDateDetail,
+				Norvedex.Pms.Business.TemplateType.Report_Rez_Balance};
+			this.reportTypes.SelectedTemplate = Norvedex.Pms.Business.TemplateType.Report_Rez_Forecast; 
 			this.reportTypes.Size = new System.Drawing.Size(472, 107);
 			this.reportTypes.TabIndex = 0;
 			this.grpReportType.Controls.Add(tblReportType);

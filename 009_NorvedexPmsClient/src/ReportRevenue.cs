@@ -61,9 +61,9 @@ namespace Norvedex.Pms.Client
             _extras = ExtraCollection.Get(Session.State.Token);
             _packages = PackageCollection.Get(Session.State.Token);
             _rooms = RoomCollection.GetEvenDisabled(Session.State.Token);
-            _sources = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null,MetaCategory.RevenueTranType.ToString(),EnumeratorType.Source.ToString()));
-            _reasons = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null,MetaCategory.RevenueTranType.ToString(),EnumeratorType.ReasonCode.ToString()));
-            _takenbys = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null,MetaCategory.RevenueTranType.ToString(),EnumeratorType.TakenBy.ToString()));
+            _sources = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null,MetaCategory.Enumerators.ToString(),EnumeratorType.SourceType.ToString()));
+            _reasons = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null,MetaCategory.Enumerators.ToString(),EnumeratorType.ReasonType.ToString()));
+            _takenbys = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null,MetaCategory.Enumerators.ToString(),EnumeratorType.TakenBy.ToString()));
             _bookedons = RevenueByBookingAgentReport.GetFilterValues();
 
             // This binding keeps the button's TemplateType in step with the selected report, so
@@ -74,7 +74,7 @@ namespace Norvedex.Pms.Client
 
             // This value matches the default selection, so the force flag is needed below. Without
             // it, SetReportType would return before filling the filter list.
-            _currentTemplate = TemplateType.RevenueReservationReport;
+            _currentTemplate = TemplateType.Report_Revenue_ByDate;
             // The tags hold the GroupBy value behind each button. Report creation casts
             // SelectedValue to GroupBy.
             rbDay.Tag = GroupBy.Day;
@@ -117,58 +117,58 @@ namespace Norvedex.Pms.Client
             filters.Enabled = true;
             switch (_currentTemplate)
             {
-                case TemplateType.RevenueReservationReport:
-                case TemplateType.RevenueAccountDateRange:
-                    var enabled = _currentTemplate == TemplateType.RevenueAccountDateRange;
+                case TemplateType.Report_Revenue_ByDate:
+                case TemplateType.Report_Revenue_ByAccount:
+                    var enabled = _currentTemplate == TemplateType.Report_Revenue_ByAccount;
                     ToggleGroupByDay(enabled);
-                    foreach (var a in _accounts)
+                    foreach (RevenueAccount a in _accounts)
                     {
                         r.Add(a.ID,a.Name);
                     }
                     filters.Text = "Revenue Accounts:";
                     break;
-                case TemplateType.RevenueRateTypeDateRange:
+                case TemplateType.Report_Revenue_ByRateType:
                     ToggleGroupByDay(true);
-                    foreach (var a in _rateTypes)
+                    foreach (RateType a in _rateTypes)
                     {
                         r.Add(a.ID, a.Name);
                     }
                     filters.Text = "Rate Types:";
                     break;
-                case TemplateType.RevenueRoomDateRange:
+                case TemplateType.Report_Revenue_ByRoom:
                     ToggleGroupByDay(true);
-                    foreach (var a in _rooms)
+                    foreach (Room a in _rooms)
                     {
                         r.Add(a.ID, a.Name);
                     }
                     filters.SetFilters(r);
                     filters.Text = "Rooms:";
                     break;
-                case TemplateType.RevenueSourceDateRange:
+                case TemplateType.Report_Revenue_BySource:
                     ToggleGroupByDay(true);
-                    foreach (var a in _sources)
+                    foreach (MetaAttribute a in _sources)
                     {
                         r.Add(a.ID, a.StringValue);
                     }
                     filters.Text = "Sources:";
                     break;
-                case TemplateType.RevenueReasonDateRange:
+                case TemplateType.Report_Revenue_ByReason:
                     ToggleGroupByDay(true);
-                    foreach (var a in _reasons)
+                    foreach (MetaAttribute a in _reasons)
                     {
                         r.Add(a.ID, a.StringValue);
                     }
                     filters.Text = "Reasons:";
                     break;
-                case TemplateType.RevenueTakenByDateRange:
+                case TemplateType.Report_Revenue_ByTakenBy:
                     ToggleGroupByDay(true);
-                    foreach (var a in _takenbys)
+                    foreach (MetaAttribute a in _takenbys)
                     {
                         r.Add(a.ID, a.StringValue);
                     }
                     filters.Text = "Taken By:";
                     break;
-                case TemplateType.RevenueBookedByDateRange:
+                case TemplateType.Report_Revenue_ByBookingAgent:
                     ToggleGroupByDay(true);
                     for (var i = 0; i < _bookedons.Count; i++)
                     {
@@ -176,32 +176,32 @@ namespace Norvedex.Pms.Client
                     }
                     filters.Text = "Booked By:";
                     break;
-                case TemplateType.RevenueItemDateRange:
+                case TemplateType.Report_Revenue_ByItem:
                     ToggleGroupByDay(true);
                     // The index continues from rooms into extras, so the two sets share one key
                     // space. With three rooms, the first extra gets key 3.
                     var index = 0;
-                    foreach (var a in _rooms)
+                    foreach (Room a in _rooms)
                     {
                         r.Add(index++,"Room: " + a.Name);
                     }
-                    foreach (var a in _extras)
+                    foreach (Extra a in _extras)
                     {
                         r.Add(index++,"Extra: " + a.Name);
                     }
                     filters.Text = "Items:";
                     rbItem.Text = "Items";
                     break;
-                case TemplateType.RevenueSummaryDateRange:
+                case TemplateType.Report_Revenue_ByGroup:
                     ToggleGroupByDay(true);
                     // The summary has no filter. The list is disabled, and an empty dictionary
                     // still goes to SetFilters, which clears any earlier entries.
                     filters.Enabled = false;
                     break;
-                case TemplateType.RevenuePackageDateRange:
+                case TemplateType.Report_Revenue_ByPackage:
                     ToggleGroupByDay(true);
                     index = 0;
-                    foreach (var a in _packages)
+                    foreach (Package a in _packages)
                     {
                         r.Add(index++, a.PackageType + ": " + a.Name);
                     }
@@ -224,11 +224,11 @@ namespace Norvedex.Pms.Client
 
         void ToggleGroupByItem(TemplateType type)
         {
-            var enabled = (type == TemplateType.RevenueItemDateRange || type == TemplateType.RevenuePackageDateRange);
+            var enabled = (type == TemplateType.Report_Revenue_ByItem || type == TemplateType.Report_Revenue_ByPackage);
             rbItem.Visible = enabled;
             rbItem.Enabled = enabled;
-            rbAccount.Enabled = type == TemplateType.RevenueItemDateRange;
-            rbAccount.Visible = type == TemplateType.RevenueItemDateRange;
+            rbAccount.Enabled = type == TemplateType.Report_Revenue_ByItem;
+            rbAccount.Visible = type == TemplateType.Report_Revenue_ByItem;
             // Item is checked on every template switch. For templates without Item, the button is
             // disabled, so the check right after moves the choice to Year.
             rbItem.Checked = true;
@@ -236,7 +236,7 @@ namespace Norvedex.Pms.Client
             {
                 rbYear.Checked = true;
             }
-            rbItem.Text = type == TemplateType.RevenueItemDateRange ? "Item" : "Package";
+            rbItem.Text = type == TemplateType.Report_Revenue_ByItem ? "Item" : "Package";
         }
 
         void BtnOkActivated(object sender, ReportMgmtEventArgs<ReportTemplateTag> e)
@@ -252,7 +252,7 @@ namespace Norvedex.Pms.Client
                 var dates = (rbStandard.Checked) ? dateFilter.DateArray : new[] { dateFilter.Dates, comparisonDateFilter.Dates };
                 switch (e.Args.Template.Type)
                 {
-                    case TemplateType.RevenueReservationReport:
+                    case TemplateType.Report_Revenue_ByDate:
                         // A false result means no usable selection, and no report is built.
                         if (!this.GetKeysFromFilter<double>(filters, out keys))
                         {
@@ -260,28 +260,28 @@ namespace Norvedex.Pms.Client
                         }
                         report = new RevenueByDateDetailReport(Session.State, _accounts, keys, dates,(GroupBy) grpGroupBy.SelectedValue);
                         break;
-                    case TemplateType.RevenueRateTypeDateRange:
+                    case TemplateType.Report_Revenue_ByRateType:
                         if (!this.GetKeysFromFilter<double>(filters, out keys))
                         {
                             return;
                         }
                         report = new RevenueByRateTypeReport(Session.State, _rateTypes, keys, dates, (GroupBy)grpGroupBy.SelectedValue);
                         break;
-                    case TemplateType.RevenueAccountDateRange:
+                    case TemplateType.Report_Revenue_ByAccount:
                         if (!this.GetKeysFromFilter<double>(filters, out keys))
                         {
                             return;
                         }
                         report = new RevenueByAccountReport(Session.State, _accounts, keys, dates, (GroupBy)grpGroupBy.SelectedValue);
                         break;
-                    case TemplateType.RevenueRoomDateRange:
+                    case TemplateType.Report_Revenue_ByRoom:
                         if (!this.GetKeysFromFilter<double>(filters, out keys))
                         {
                             return;
                         }
                         report = new RevenueByRoomReport(Session.State, _rooms, keys, dates, (GroupBy)grpGroupBy.SelectedValue);
                         break;
-                    case TemplateType.RevenueSourceDateRange:
+                    case TemplateType.Report_Revenue_BySource:
                         if (!this.GetKeysFromFilter<double>(filters, out keys))
                         {
                             return;
@@ -289,14 +289,14 @@ namespace Norvedex.Pms.Client
                         // The report receives the labels of the selected sources, not their IDs.
                         report = new RevenueBySourceReport(Session.State, GetLabelsFromFilter(_sources,keys), dates, (GroupBy)grpGroupBy.SelectedValue);
                         break;
-                    case TemplateType.RevenueReasonDateRange:
+                    case TemplateType.Report_Revenue_ByReason:
                         if (!this.GetKeysFromFilter<double>(filters, out keys))
                         {
                             return;
                         }
                         report = new RevenueByReasonReport(Session.State, GetLabelsFromFilter(_reasons, keys), dates, (GroupBy)grpGroupBy.SelectedValue);
                         break;
-                    case TemplateType.RevenueBookedByDateRange:
+                    case TemplateType.Report_Revenue_ByBookingAgent:
                         // These lists are keyed by position, so their display values are passed to
                         // the report instead of keys.
                         if (!this.GetValuesFromFilter<double>(filters, out tags))
@@ -305,7 +305,7 @@ namespace Norvedex.Pms.Client
                         }
                         report = new RevenueByBookingAgentReport(Session.State,  tags, dates, (GroupBy)grpGroupBy.SelectedValue);
                         break;
-                    case TemplateType.RevenueItemDateRange:
+                    case TemplateType.Report_Revenue_ByItem:
                         if (!this.GetValuesFromFilter<double>(filters, out tags))
                         {
                             return;
@@ -314,10 +314,10 @@ namespace Norvedex.Pms.Client
                         // becomes GroupBy.None.
                         report = new RevenueByItem(Session.State, tags, dates, rbItem.Checked ? GroupBy.None : (GroupBy)grpGroupBy.SelectedValue);
                         break;
-                    case TemplateType.RevenueSummaryDateRange:
+                    case TemplateType.Report_Revenue_ByGroup:
                         report = new RevenueByGroup(Session.State, dates, (GroupBy)grpGroupBy.SelectedValue);
                         break;
-                    case TemplateType.RevenuePackageDateRange:
+                    case TemplateType.Report_Revenue_ByPackage:
                         if (!this.GetValuesFromFilter<double>(filters, out tags))
                         {
                             return;
@@ -574,7 +574,7 @@ namespace Norvedex.Pms.Client
 
         void InitializeComponent()
         {
-            components = new Container();
+            components = new System.ComponentModel.Container();
             btnCancel = new XButton();
             btnOk = new PmsTemplateButton();
             grpReportType = new GroupBox();

@@ -229,9 +229,9 @@ namespace Norvedex.Pms.Client
             this.reportTypes.Location = new System.Drawing.Point(13, 59);
             this.reportTypes.Name = "reportTypes";
             this.reportTypes.ReportTypes = new Norvedex.Pms.Business.TemplateType[] {
-        Norvedex.Pms.Business.TemplateType.SummarySimpleHotel,
-        Norvedex.Pms.Business.TemplateType.SummaryDaily};
-            this.reportTypes.SelectedTemplate = Norvedex.Pms.Business.TemplateType.SummarySimpleHotel;
+        Norvedex.Pms.Business.TemplateType.Report_Summary_Summary,
+        Norvedex.Pms.Business.TemplateType.Report_Summary_DailySummary};
+            this.reportTypes.SelectedTemplate = Norvedex.Pms.Business.TemplateType.Report_Summary_Summary;
             this.reportTypes.Size = new System.Drawing.Size(372, 53);
             this.reportTypes.TabIndex = 5;
             this.reportTypes.Text = "Choose report";
@@ -285,7 +285,7 @@ namespace Norvedex.Pms.Client
             // grab this before anything changes it
             _dialogHeight = this.Height;
 
-            this.btnOk.TemplateType = TemplateType.SummarySimpleHotel;
+            this.btnOk.TemplateType = TemplateType.Report_Summary_Summary;
             this.reportTypes.ReportTypes = SummaryReport.SupportedTemplates;
             this.dateFilter.StartDate = Norvedex.Common.Lib.GetThisMonthStart(DateTime.Now.AddMonths(-1));
             this.dateFilter.EndDate = Norvedex.Common.Lib.GetThisMonthEnd(DateTime.Now.AddMonths(-1));
@@ -314,16 +314,16 @@ namespace Norvedex.Pms.Client
         {
             // A zero selection is treated as SummarySimpleHotel, the same rule BtnOkActivated
             // uses.
-            TemplateType newType = (TemplateType) this.reportTypes.SelectedTemplate == 0 ? TemplateType.SummarySimpleHotel : this.reportTypes.SelectedTemplate;
+            TemplateType newType = (TemplateType) this.reportTypes.SelectedTemplate == 0 ? TemplateType.Report_Summary_Summary : this.reportTypes.SelectedTemplate;
             TemplateType oldType = this._savedSelectedTemplate;
 
 
             switch (oldType)
             {
-                case TemplateType.SummaryDaily:
+                case TemplateType.Report_Summary_DailySummary:
                     this._dailyDateValue = this.dateFilter.GetFormDefaults();
                     break;
-                case TemplateType.SummarySimpleHotel:
+                case TemplateType.Report_Summary_Summary:
                     this._standardDateValue = this.dateFilter.GetFormDefaults();
                     this._comparisonDateValue = this.comparisonDateFilter.GetFormDefaults();
                     // This remembers whether Standard was chosen, so returning from the daily
@@ -336,7 +336,7 @@ namespace Norvedex.Pms.Client
             {
                 // The daily report uses one day, the end date, so the start date is disabled and
                 // only Standard is allowed.
-                case TemplateType.SummaryDaily:
+                case TemplateType.Report_Summary_DailySummary:
                     this.rbStandard.Enabled = false;
                     this.rbStandard.Checked = true;
                     this.rbComparison.Enabled = false;
@@ -345,7 +345,7 @@ namespace Norvedex.Pms.Client
                     this.dateFilter.SetFormDefaults(_dailyDateValue);
                     break;
                     
-                case TemplateType.SummarySimpleHotel:
+                case TemplateType.Report_Summary_Summary:
                     this.rbStandard.Enabled = true;
                     this.rbStandard.Checked = _standardIsStandard;
                     this.rbComparison.Enabled = true;
@@ -377,12 +377,12 @@ namespace Norvedex.Pms.Client
                     bool thread = false;
                     DatePair[] dates;
 
-                    TemplateType reportType = (TemplateType)this.reportTypes.SelectedTemplate == 0 ? TemplateType.SummarySimpleHotel : this.reportTypes.SelectedTemplate;
+                    TemplateType reportType = (TemplateType)this.reportTypes.SelectedTemplate == 0 ? TemplateType.Report_Summary_Summary : this.reportTypes.SelectedTemplate;
                     object wordDoc = null;
                     DateTime date;
                     switch (reportType)
                     {
-                        case TemplateType.SummaryDaily:
+                        case TemplateType.Report_Summary_DailySummary:
                             date = this.dateFilter.EndDate;
                             // The single day becomes one date pair whose start and end are the
                             // same date.
@@ -395,7 +395,7 @@ namespace Norvedex.Pms.Client
                             thread = this.BeginLongReportOperation( () =>
                                 {
                                     DailySummaryReport simple = new DailySummaryReport(Session.State, date);
-                                    ReportTemplate reportTemplate = e.Args.Template[TemplateFormat.Native];
+                                    ReportTemplate reportTemplate = e.Args.Template[TemplateFormat.Rtf];
                                     wordDoc = ReportEngine.Generate(reportTemplate, simple.RetrieveData(null, Session.State), reportTemplate.Analyze(simple.FieldInfo), simple);
                                     RevenueByAccountSummaryReport revenueByAccount = new RevenueByAccountSummaryReport(Session.State, RevenueAccountCollection.Get(Session.State.Token.PortalAccountId), null, dates, GroupBy.Day);
                                     reportTemplate = ReportTemplate.CreateTemplateFromDocument(wordDoc);
@@ -406,7 +406,7 @@ namespace Norvedex.Pms.Client
                                 } );
                         break;
 
-                        case TemplateType.SummarySimpleHotel:
+                        case TemplateType.Report_Summary_Summary:
                             // In Comparison mode the report gets two date pairs, the primary range
                             // first and the comparison range second.
                             dates = this.rbStandard.Checked ? this.dateFilter.DateArray : new DatePair[] { this.dateFilter.Dates, this.comparisonDateFilter.Dates };
@@ -416,7 +416,7 @@ namespace Norvedex.Pms.Client
                                 thread = this.BeginLongReportOperation( () =>
                                 {
                                     SummaryReportRooms rooms = new SummaryReportRooms(Session.State, dates);
-                                    ReportTemplate reportTemplate = e.Args.Template[TemplateFormat.Native];
+                                    ReportTemplate reportTemplate = e.Args.Template[TemplateFormat.Rtf];
                                     wordDoc = ReportEngine.Generate(reportTemplate, rooms.RetrieveData(null, Session.State), reportTemplate.Analyze(rooms.FieldInfo), rooms);
 
                                     SummaryReportLiabilities liabilities = new SummaryReportLiabilities(Session.State, dates);

@@ -37,7 +37,7 @@ namespace Norvedex.Pms.Client
         {
             InitializeComponent();
 
-            btnOk.TemplateType = TemplateType.TAXES_REPORT;
+            btnOk.TemplateType = TemplateType.Report_Taxes_Tax;
             // Defaults to the whole previous calendar month, e.g. from 1 to 31 March when opened
             // in April.
             dateFilter.StartDate = Lib.GetThisMonthStart(DateTime.Now.AddMonths(-1));
@@ -78,7 +78,7 @@ namespace Norvedex.Pms.Client
 
         private void InitializeComponent()
         {
-            components = new Container();
+            components = new System.ComponentModel.Container();
             pnlFill = new XPanel();
             grpGroupBy = new XRadioGroupBox();
             tblGroupBy = new XTableLayoutPanel();
@@ -333,7 +333,7 @@ namespace Norvedex.Pms.Client
                 var report = new TaxReport(Session.State, _taxes, taxIDs, dateFilter.DateArray, (GroupBy)grpGroupBy.SelectedValue);
                 // Only the Word format of the chosen template is used, whatever other formats the
                 // tag holds.
-                ReportTemplate template = e.Args.Template[TemplateFormat.Word];  
+                ReportTemplate template = e.Args.Template[TemplateFormat.Doc];  
                 GenerateReport(report, template, report);
             }
             catch (ReportUtils.OfficeNotInstalledException ex)

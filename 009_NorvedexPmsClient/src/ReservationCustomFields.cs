@@ -38,8 +38,8 @@ namespace Norvedex.Pms.Client
             {
                 // Reservation definitions of type String feed the text boxes; type Bool below
                 // feeds the check boxes.
-                this._customText = Business.MetaAttributeCollection.Get(new Business.MetaAttributeCollection.Criteria(null, Business.MetaCategory.Reservation.ToString(), Business.EnumeratorType.String.ToString()));
-                this._customChecks = Business.MetaAttributeCollection.Get(new Business.MetaAttributeCollection.Criteria(null, Business.MetaCategory.Reservation.ToString(), Business.EnumeratorType.Bool.ToString()));
+                this._customText = Business.MetaAttributeCollection.Get(new Business.MetaAttributeCollection.Criteria(null, Business.MetaCategory.Enumerators.ToString(), Business.EnumeratorType.CustomInvoiceFieldType.ToString()));
+                this._customChecks = Business.MetaAttributeCollection.Get(new Business.MetaAttributeCollection.Criteria(null, Business.MetaCategory.Enumerators.ToString(), Business.EnumeratorType.CustomInvoiceBooleanType.ToString()));
                 // Runs only after both collections are loaded, since it decides which fields to
                 // hide from them.
                 this.RemoveUnusedFields();

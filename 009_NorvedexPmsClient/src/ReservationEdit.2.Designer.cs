@@ -716,7 +716,7 @@ namespace Norvedex.Pms.Client
             this.dateArrival.Name = "dateArrival";
             this.dateArrival.RangeSelect = false;
             this.dateArrival.Size = new System.Drawing.Size(96, 21);
-            this.dateArrival.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.DateOnly;
+            this.dateArrival.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.dateArrival.TabIndex = 2;
             this.dateArrival.Text = "09/05/2006";
             this.ruleValidationProvider.SetValidateRules(this.dateArrival, true);
@@ -746,7 +746,7 @@ namespace Norvedex.Pms.Client
             this.dateDeparture.Name = "dateDeparture";
             this.dateDeparture.RangeSelect = false;
             this.dateDeparture.Size = new System.Drawing.Size(101, 21);
-            this.dateDeparture.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.DateOnly;
+            this.dateDeparture.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.dateDeparture.TabIndex = 5;
             this.dateDeparture.Text = "09/05/2006";
             this.ruleValidationProvider.SetValidateRules(this.dateDeparture, true);
@@ -873,7 +873,7 @@ namespace Norvedex.Pms.Client
             this.dateOfSale.Name = "dateOfSale";
             this.dateOfSale.RangeSelect = false;
             this.dateOfSale.Size = new System.Drawing.Size(104, 21);
-            this.dateOfSale.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.DateOnly;
+            this.dateOfSale.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.dateOfSale.TabIndex = 1;
             this.dateOfSale.Text = "09/05/2006";
             this.ruleValidationProvider.SetValidateRules(this.dateOfSale, true);
@@ -1495,7 +1495,7 @@ namespace Norvedex.Pms.Client
             this.btnPrint.Name = "btnPrint";
             this.btnPrint.Size = new System.Drawing.Size(75, 23);
             this.btnPrint.TabIndex = 46;
-            this.btnPrint.TemplateType = Norvedex.Pms.Business.TemplateType.Reservation;
+            this.btnPrint.TemplateType = Norvedex.Pms.Business.TemplateType.Document_Confirmation;
             this.btnPrint.Text = "Print";
             this.btnPrint.UseVisualStyleBackColor = true;
             this.btnPrint.Activated +=
@@ -1511,7 +1511,7 @@ namespace Norvedex.Pms.Client
             this.btnEmail.Name = "btnEmail";
             this.btnEmail.Size = new System.Drawing.Size(75, 23);
             this.btnEmail.TabIndex = 49;
-            this.btnEmail.TemplateType = Norvedex.Pms.Business.TemplateType.Reservation;
+            this.btnEmail.TemplateType = Norvedex.Pms.Business.TemplateType.Document_Confirmation;
             this.btnEmail.Text = "Email";
             this.btnEmail.UseVisualStyleBackColor = true;
             this.btnEmail.Activated +=

@@ -31,13 +31,13 @@ namespace Norvedex.Pms.Client
         return false;
       }
 
-      if (_invoice.Type == Invoice.InvoiceType.GroupReservation && string.IsNullOrEmpty(_invoice.GroupName))
+      if (_invoice.Type == Invoice.InvoiceType.Group && string.IsNullOrEmpty(_invoice.GroupName))
       {
         ShowFormValidationError("The Group Reservation must have a valid Name before saving it");
         return false;
       }
 
-      bool requireSource = MetaAttribute.Ensure(Session.State.Token, MetaCategory.Reservation, "RequireReferral", false).BoolValue;
+      bool requireSource = MetaAttribute.Ensure(Session.State.Token, MetaCategory.PropertySettings, "RequireReferral", false).BoolValue;
       // The referral source is required only when the RequireReferral setting is on, and only for
       // reservations. The setting defaults to false when it is missing.
       if (requireSource && string.IsNullOrEmpty(ddlSource.Text) && _invoice.IsReservation)
@@ -48,7 +48,7 @@ namespace Norvedex.Pms.Client
 
       // For bookings not made online, the staff member shown in the dropdown is copied into
       // TakenBy as part of validation.
-      if (_invoice.BookedOn == ReservationBookedOn.NonInternet && _invoice.TakenBy != ddlTakenBy.Text)
+      if (_invoice.BookedOn == ReservationBookedOn.PMS && _invoice.TakenBy != ddlTakenBy.Text)
       {
         _invoice.TakenBy = ddlTakenBy.Text;
       }
@@ -199,12 +199,12 @@ namespace Norvedex.Pms.Client
 
     private void LinkSourceLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
-      ShowMetaEnumEdit(ddlSource, _sources, EnumeratorType.ReservationSource);
+      ShowMetaEnumEdit(ddlSource, _sources, EnumeratorType.SourceType);
     }
 
     private void LinkReasonLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
-      ShowMetaEnumEdit(ddlReason, _reasons, EnumeratorType.ReservationReason);
+      ShowMetaEnumEdit(ddlReason, _reasons, EnumeratorType.ReasonType);
     }
 
     private void ShowMetaEnumEdit(XComboBox box, MetaAttributeCollection values, EnumeratorType type)
@@ -286,16 +286,16 @@ namespace Norvedex.Pms.Client
       var reqType = (TransactionRequestType)((ToolStripItem)sender).Tag;
       // A credit card void targets the selected node only when it is a debit with a processor
       // transaction id. Otherwise no transaction is passed to the dialog.
-      if (reqType == TransactionRequestType.VoidCreditCard && treePayments.SelectedNode != null)
+      if (reqType == TransactionRequestType.RefundCreditCard && treePayments.SelectedNode != null)
       {
         var selectedTrans = treePayments.SelectedNode.Tag as Transaction;
-        if (selectedTrans != null && selectedTrans.Type == Transaction.TransactionType.Debit && !string.IsNullOrEmpty(selectedTrans.CreditCardTransactionId))
+        if (selectedTrans != null && selectedTrans.Type == Transaction.TransactionType.Payment && !string.IsNullOrEmpty(selectedTrans.CreditCardTransactionId))
         {
           voidTrans = selectedTrans;
         }
       }
 
-      if (DialogResult.OK == AddTransactionBaseForm.ShowTransaction(_invoice, _transManager, _autoCompleteUsers, reqType, TransactionActionType.Add, this, voidTrans))
+      if (DialogResult.OK == AddTransactionBaseForm.ShowTransaction(_invoice, _transManager, _autoCompleteUsers, reqType, TransactionActionType.Create, this, voidTrans))
       {
         SaveInvoiceAfterLineItemEdit(true);
          _bindHelp.TransactionManager = _transManager;
@@ -323,7 +323,7 @@ namespace Norvedex.Pms.Client
           var reqType = (TransactionRequestType)((ToolStripItem)sender).Tag;
           Transaction voidTrans = null;
 
-          form.AddBindings(reqType, TransactionActionType.Add, _autoCompleteUsers, _transManager, voidTrans, _invoice);
+          form.AddBindings(reqType, TransactionActionType.Create, _autoCompleteUsers, _transManager, voidTrans, _invoice);
           form.AccountUsed = groupInvoice.GroupAccount;
 
           if (DialogResult.OK == form.ShowDialog())
@@ -403,68 +403,68 @@ namespace Norvedex.Pms.Client
       // vouchers on a card open as AddCreditCard, while credits and credit vouchers on a card open
       // as VoidCreditCard. A CardHold opens as Adjustment regardless of account. Any combination
       // not listed returns without opening anything.
-      if ((selectedTransaction.Type == Transaction.TransactionType.Debit || selectedTransaction.Type == Transaction.TransactionType.Voucher) && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.CreditCard)
+      if ((selectedTransaction.Type == Transaction.TransactionType.Payment || selectedTransaction.Type == Transaction.TransactionType.Payment) && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.CreditCard)
       {
-        reqType = TransactionRequestType.AddCreditCard;
+        reqType = TransactionRequestType.PaymentCreditCard;
       }
-      else if ((selectedTransaction.Type == Transaction.TransactionType.Credit || selectedTransaction.Type == Transaction.TransactionType.CreditVoucher) && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.CreditCard)
+      else if ((selectedTransaction.Type == Transaction.TransactionType.Refund || selectedTransaction.Type == Transaction.TransactionType.Refund) && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.CreditCard)
       {
-        reqType = TransactionRequestType.VoidCreditCard;
+        reqType = TransactionRequestType.RefundCreditCard;
       }
-      else if (selectedTransaction.Type == Transaction.TransactionType.Debit && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Check)
+      else if (selectedTransaction.Type == Transaction.TransactionType.Payment && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Check)
       {
-        reqType = TransactionRequestType.AddCheck;
+        reqType = TransactionRequestType.PaymentCheck;
       }
-      else if (selectedTransaction.Type == Transaction.TransactionType.Credit && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Check)
+      else if (selectedTransaction.Type == Transaction.TransactionType.Refund && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Check)
       {
         reqType = TransactionRequestType.RefundCheck;
       }
-      else if (selectedTransaction.Type == Transaction.TransactionType.Debit && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Cash)
+      else if (selectedTransaction.Type == Transaction.TransactionType.Payment && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Cash)
       {
-        reqType = TransactionRequestType.AddCash;
+        reqType = TransactionRequestType.PaymentCash;
       }
-      else if (selectedTransaction.Type == Transaction.TransactionType.Credit && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Cash)
+      else if (selectedTransaction.Type == Transaction.TransactionType.Refund && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Cash)
       {
         reqType = TransactionRequestType.RefundCash;
       }
-      else if (selectedTransaction.Type == Transaction.TransactionType.Debit && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.GiftCertificate)
+      else if (selectedTransaction.Type == Transaction.TransactionType.Payment && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.GiftCertificate)
       {
         GiftCertificateAccount account = (GiftCertificateAccount)selectedTransaction.PaymentAccount;
-        reqType = (account.GiftCertificateType == GiftCertificateAccount.GcType.ThirdParty ? TransactionRequestType.AddThirdPartyGc : TransactionRequestType.AddHiGc);
+        reqType = (account.GiftCertificateType == GiftCertificateAccount.GcType.ThirdParty ? TransactionRequestType.PaymentThirdParty : TransactionRequestType.PaymentHouseGift);
       }
-      else if (selectedTransaction.Type == Transaction.TransactionType.Credit && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.GiftCertificate)
+      else if (selectedTransaction.Type == Transaction.TransactionType.Refund && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.GiftCertificate)
       {
         GiftCertificateAccount account = (GiftCertificateAccount)selectedTransaction.PaymentAccount;
-        reqType = (account.GiftCertificateType == GiftCertificateAccount.GcType.ThirdParty ? TransactionRequestType.Refund3Gc : TransactionRequestType.RefundHiGc);
+        reqType = (account.GiftCertificateType == GiftCertificateAccount.GcType.ThirdParty ? TransactionRequestType.RefundThirdParty : TransactionRequestType.RefundHouseGift);
       }
-      else if (selectedTransaction.Type == Transaction.TransactionType.Debit && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.MasterAccount)
+      else if (selectedTransaction.Type == Transaction.TransactionType.Payment && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.GroupAccount)
       {
-        reqType = TransactionRequestType.MasterUsed;
+        reqType = TransactionRequestType.PaymentGroup;
       }
-      else if (selectedTransaction.Type == Transaction.TransactionType.Credit && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.MasterAccount)
+      else if (selectedTransaction.Type == Transaction.TransactionType.Refund && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.GroupAccount)
       {
-        reqType = TransactionRequestType.MasterAdded;
+        reqType = TransactionRequestType.RefundGroup;
       }
-      else if (selectedTransaction.Type == Transaction.TransactionType.Debit && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Folio)
+      else if (selectedTransaction.Type == Transaction.TransactionType.Payment && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Other)
       {
-        reqType = TransactionRequestType.FolioUsed;
+        reqType = TransactionRequestType.PaymentOther;
       }
-      else if (selectedTransaction.Type == Transaction.TransactionType.Credit && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Folio)
+      else if (selectedTransaction.Type == Transaction.TransactionType.Refund && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Other)
       {
-        reqType = TransactionRequestType.FolioAdded;
+        reqType = TransactionRequestType.RefundOther;
       }
-      else if (selectedTransaction.Type == Transaction.TransactionType.Debit && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Points)
+      else if (selectedTransaction.Type == Transaction.TransactionType.Payment && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Other)
       {
-        reqType = TransactionRequestType.PointsUsed;
+        reqType = TransactionRequestType.PaymentOther;
       }
-      else if (selectedTransaction.Type == Transaction.TransactionType.Credit && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Points)
+      else if (selectedTransaction.Type == Transaction.TransactionType.Refund && selectedTransaction.PaymentAccount.Type == PaymentAccountBase.PaymentAccountType.Other)
       {
-        reqType = TransactionRequestType.PointsAdded;
+        reqType = TransactionRequestType.RefundOther;
       }
 
-      else if (selectedTransaction.Type == Transaction.TransactionType.CardHold)
+      else if (selectedTransaction.Type == Transaction.TransactionType.Hold)
       {
-        reqType = TransactionRequestType.Adjustment;
+        reqType = TransactionRequestType.CreditCardHold;
       }
       else
       {
@@ -537,7 +537,7 @@ namespace Norvedex.Pms.Client
         RefreshPayments();
         // A deleted card hold also clears CardOnHold on the invoice, so the invoice no longer
         // points at a removed transaction.
-        if (t != null && t.Type == Transaction.TransactionType.CardHold)
+        if (t != null && t.Type == Transaction.TransactionType.Hold)
         {
           _invoice.CardOnHold = null;
           _invoice.ApplyEdit();
@@ -556,7 +556,7 @@ namespace Norvedex.Pms.Client
       Transaction t = treePayments.SelectedNode.Tag as Transaction;
       // Payments whose account has the EvdaRia role, and direct deposit payments, are rejected with
       // a message and come back as null. Callers treat null as nothing to edit.
-      if (t != null && t.PaymentAccount.Role == PaymentAccountBase.AccountRole.EvdaRia)
+      if (t != null && t.PaymentAccount.Role == PaymentAccountBase.AccountRole.BeCommissions)
       {
         ShowError(Messages.CannotModifyTitle, Messages.CannotModifyEvdaRiaMessage);
         t = null;

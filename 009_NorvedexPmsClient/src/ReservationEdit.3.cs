@@ -50,7 +50,7 @@ namespace Norvedex.Pms.Client
                             // Capture" in place of the word Authorization, so the top node reads
                             // as a capture.
                             if (temp.Type == Transaction.TransactionType.Authorization
-                                && temp1.Type == Transaction.TransactionType.Capture)
+                                && temp1.Type == Transaction.TransactionType.Payment)
                             {
                                 node.Text = node.Text.Replace(Transaction.TransactionType.Authorization.ToString(), "Payment Capture");
                             }
@@ -299,11 +299,11 @@ namespace Norvedex.Pms.Client
                 // This marks rooms dirty before the permission and lock checks and before any
                 // confirmation. The rooms are saved even if the check-out is later refused or
                 // declined.
-                if (container.IsLodgingPackage || container.Type == Container.ContainerType.Room)
+                if (container.IsLodgingPackage || container.Type == Norvedex.Pms.Business.Container.ContainerType.Lodging)
                 {
                     foreach (LineItem item in container.LineItems)
                     {
-                        if (item.Type == LineItem.LineItemType.Subscription)
+                        if (item.Type == LineItem.LineItemType.Room)
                         {
                             if (item.ProductID.HasValue)
                             {
@@ -432,12 +432,12 @@ namespace Norvedex.Pms.Client
             if (AssertNotLocked(parentForm, Session.ActiveUser, invoice))
             {
                 // Bookings made through BB can never be cancelled from here.
-                if (invoice.BookedOn == ReservationBookedOn.BB)
+                if (invoice.BookedOn == ReservationBookedOn.EvdaRiaNetRate)
                 {
                     parentForm.ShowError(Messages.CannotCancelInvoiceTitle, Messages.CannotCancelEvdaRiaMessage);
                     allowCancellation = false;
                 }
-                else if (invoice.BookedOn != ReservationBookedOn.Pms)
+                else if (invoice.BookedOn != ReservationBookedOn.PMS)
                 {
                     // Bookings from other online channels can be cancelled only after a warning,
                     // and the user can choose to hide that warning.
@@ -549,7 +549,7 @@ namespace Norvedex.Pms.Client
 
                 // A BB booking leaves shouldDelete false, so it is never deleted, not even with
                 // warnings suppressed.
-                if (invoice.BookedOn == ReservationBookedOn.BB)
+                if (invoice.BookedOn == ReservationBookedOn.EvdaRiaNetRate)
                 {
                     if (!suppressWarnings)
                     {
@@ -565,7 +565,7 @@ namespace Norvedex.Pms.Client
                     {
                         shouldDelete = parentForm.ShowDefaultYesNoWarning(Messages.ConfirmCancellationTitle, Messages.ConfirmCheckInCancellationMessage) == DialogResult.Yes;
                     }
-                    else if (invoice.Type == Invoice.InvoiceType.Booking)
+                    else if (invoice.Type == Invoice.InvoiceType.Reservation)
                     {
                         shouldDelete = parentForm.ShowDefaultYesNoWarning(Messages.DeleteInvoiceTitle, Messages.DeleteInvoiceMessage) == DialogResult.Yes;
                     }
@@ -743,7 +743,7 @@ namespace Norvedex.Pms.Client
                                         edit.Text = PmsForm.GenerateFormTitle(isAdd, Messages.RetailSale, "");
                                         break;
                                     }
-                                case Invoice.InvoiceType.Booking:
+                                case Invoice.InvoiceType.Reservation:
                                     {
                                         edit.Text = PmsForm.GenerateFormTitle(isAdd, Messages.Reservation, "");
                                         break;
@@ -824,7 +824,7 @@ namespace Norvedex.Pms.Client
                     return;
 
                 // The card rules apply only when the CreditCardQuickbooksEnabled setting is on.
-                if (_settings.ByCategoryByName[MetaCategory.CreditCards]["CreditCardQuickbooksEnabled"].BoolValue)
+                if (_settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardQuickbooksEnabled"].BoolValue)
                 {
                     if (selectedTransaction.PaymentAccount is CreditCardAccount)
                     {
@@ -847,8 +847,8 @@ namespace Norvedex.Pms.Client
                                 foreach (Transaction child in _transManager.Transactions)
                                 {
                                     if (child.ReferencingTransactionID == selectedTransaction.ID.ToString() &&
-                                        child.Status == Transaction.TransactionStatus.Pending &&
-                                        child.Event == Transaction.TransactionEvent.OutstandingBalance)
+                                        child.Status == Transaction.TransactionStatus.Success &&
+                                        child.Event == Transaction.TransactionEvent.Begin)
                                     {
                                         if (child.Type == Transaction.TransactionType.Refund ||
                                             child.Type == Transaction.TransactionType.Void)
@@ -863,7 +863,7 @@ namespace Norvedex.Pms.Client
                                     btnPaymentAction.Visible = true;
                                 }
                             }
-                            else if (selectedTransaction.Type == Transaction.TransactionType.Capture &&
+                            else if (selectedTransaction.Type == Transaction.TransactionType.Payment &&
                                 !String.IsNullOrEmpty(selectedTransaction.CreditCardTransactionId))
                             {
                                 //don't show the capture action button in the root node of the tree (backtrack 1)
@@ -928,14 +928,14 @@ namespace Norvedex.Pms.Client
                 {
                     //you have an authorization being voided...
                     if (DialogResult.OK == AddTransactionBaseForm.ShowTransaction(_invoice,_transManager, _autoCompleteUsers,
-                        TransactionRequestType.UnderHotelLimitReservation, TransactionActionType.Choice, this, selectedTransaction))
+                        TransactionRequestType.CreditCardHold, TransactionActionType.Edit, this, selectedTransaction))
                     {
                         SaveInvoiceAfterLineItemEdit(true);
                         _bindHelp.TransactionManager = _transManager;
                         RefreshPayments();
                     }
                 }
-                else if (selectedTransaction.Type == Transaction.TransactionType.Capture &&
+                else if (selectedTransaction.Type == Transaction.TransactionType.Payment &&
                     !String.IsNullOrEmpty(selectedTransaction.CreditCardTransactionId))
                 {
                     //you have a capture being captured...

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
-using Norvedex.Pms.Client.Invoices;
-using Norvedex.Pms.Client.Transactions;
 using Norvedex.Pms.Business;
 using Norvedex.Common;
 
@@ -374,7 +372,7 @@ namespace Norvedex.Pms.Client
                                         errors = errors + error + "\n";
                                         continue;
                                     }
-                                    tranMgr.CommitTransactions(ref error, subInvoice);
+                                    tranMgr.CommitTransactions(out error, subInvoice);
                                     if (!String.IsNullOrEmpty(error))
                                     {
                                         errors = errors + error + "\n";
@@ -444,6 +442,9 @@ namespace Norvedex.Pms.Client
         {
             base.OnClick(e);
         }
+
+        // the transaction list this (unwired) handler reads; no designer file declares it
+        private ListBox ItemTransaction;
 
         private void btnDeleteTransaction_Click(object sender, EventArgs e)
         {

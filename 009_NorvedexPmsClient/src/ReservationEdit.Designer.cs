@@ -3,11 +3,8 @@ using Norvedex.Pms.UI.Win;
 
 using System.ComponentModel;
 using Norvedex.Common;
-using Norvedex.Common.Text;
 using Norvedex.Common.UI;
-using Norvedex.Common.UI.Win.Actions;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Client.LoyaltyComponents;
 using Norvedex.Pms.Client.ReportManagement;
 using Norvedex.Pms.Client.ReportManagement.Controls;
 using Norvedex.Common.Data;

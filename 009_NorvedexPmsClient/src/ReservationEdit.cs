@@ -2,12 +2,10 @@ using System;
 using System.Reflection;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ButtonImages = Norvedex.Common.UI.Win.ButtonImages;
 using Norvedex.Common;
 using Norvedex.Common.HAPI;
 using Norvedex.Common.Reporting;
 using Norvedex.Common.UI.Win;
-using ReportFormat = Norvedex.Pms.Business.ReportFormat;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.Business.Reporting;
 using Norvedex.Pms.Client.ReportManagement;
@@ -56,7 +54,7 @@ namespace Norvedex.Pms.Client
                         bool onhold = false;
                         foreach (Transaction t in _displayTransactions)
                         {
-                            if (t.Type == Transaction.TransactionType.Confirm
+                            if (t.Type == Transaction.TransactionType.Authorization
                             )
                             {
                                 onhold = true;
@@ -75,14 +73,14 @@ namespace Norvedex.Pms.Client
                             string msg;
                             _transManager.CreateTransaction(
                                                 _invoice.CardOnHold,
-                                                Transaction.TransactionType.Confirm,
+                                                Transaction.TransactionType.Authorization,
                                                 0,
                                                 new NonChargingCardGateway(),
-                                                "", DateTime.Now, out msg);
+                                                "", DateTime.Now, out msg, null, null, null, false, false);
                             // After the commit the display list is fetched again so the new
                             // Confirm shows up. Without the refetch the grid would show the list
                             // from before the commit.
-                            _transManager.CommitTransactions(ref msg, _invoice);
+                            _transManager.CommitTransactions(out msg, _invoice);
                             _displayTransactions =
                                 TransactionCollection.Get(_invoice.ID,
                             EntityTypeMap.GetTableNameByEntityType(
@@ -160,22 +158,22 @@ namespace Norvedex.Pms.Client
             });
             var criteria =
                 new MetaAttributeCollection.Criteria(
-                    category: MetaCategory.DropDowns.ToString(),
-                    key:
+                    recordId: null, category: MetaCategory.Enumerators.ToString(),
+                    name:
                         EnumeratorType
-                            .HowReservationTaken.ToString());
+                            .SourceType.ToString());
             criteria.OrderBy = @"StringValue";
             _sources = MetaAttributeCollection.Get(criteria);
             // The same criteria object is reused, so only its name changes to fetch the
             // cancellation reasons. The category and the StringValue ordering stay the same.
-            criteria.Name = EnumeratorType.ReservationCancellationReasons
+            criteria.Name = EnumeratorType.ReasonType
                 .ToString();
             _reasons = MetaAttributeCollection.Get(criteria);
             _settings = MetaAttributeCollection.Get(
                  new MetaAttributeCollection.Criteria(
                 Session.State.Token,
-                 MetaCategory.General,
-                 MetaCategory.UserDefinedFields));
+                 MetaCategory.PropertySettings,
+                 MetaCategory.PropertySettings));
             RefreshUsers();
             autoComplete.QueryDropdownVerticalExtent =
                 QueryDropdownVerticalExtent;
@@ -293,7 +291,7 @@ namespace Norvedex.Pms.Client
                         button.Text = @"Group";
                         button.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
                         button.Tag = TransactionRequestType
-                            .GroupAccountDeposit;
+                            .PaymentGroup;
                         dpi.DropDownItems.Add(button);
                         button.Click += GroupButtonClick;
 
@@ -307,7 +305,7 @@ namespace Norvedex.Pms.Client
                         button2.Text = @"Group";
                         button2.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
                         button2.Tag = TransactionRequestType
-                            .GroupAccountRefund;
+                            .RefundGroup;
 
                         if (dpi != null)
                             dpi.DropDownItems.Add(button2);
@@ -392,7 +390,7 @@ namespace Norvedex.Pms.Client
             _printManager = new InvoiceReportManager(btnPrint.TemplateManager);
             _emailManager = new InvoiceReportManager(btnEmail.TemplateManager);
 
-            if (type == Invoice.InvoiceType.Retail)
+            if (type == Invoice.InvoiceType.RetailSale)
             {
                 grpReservationInfo.Visible = false;
                 tblDateOfSale.Dock = DockStyle.Top;
@@ -543,7 +541,7 @@ namespace Norvedex.Pms.Client
         /// </summary>
         private void AddBindings()
         {
-            if (_invoice.Type == Invoice.InvoiceType.Retail ||
+            if (_invoice.Type == Invoice.InvoiceType.RetailSale ||
                 _retailSaleType != null)
             {
                 DefaultBind(
@@ -608,22 +606,22 @@ namespace Norvedex.Pms.Client
 
             // Set tags on account buttons
             dpi.DropDownItems[0].Tag =
-                TransactionRequestType.AccountPayment;
+                TransactionRequestType.PaymentCreditCard;
             dpi.DropDownItems[1].Tag =
-                TransactionRequestType.AccountCharge;
+                TransactionRequestType.PaymentOther;
             dpi.DropDownItems[2].Tag =
-                TransactionRequestType.AccountAdjustment;
+                TransactionRequestType.PaymentOther;
             dpi.DropDownItems[3].Tag =
-                TransactionRequestType.AccountDiscount;
+                TransactionRequestType.PaymentOther;
             dpi.DropDownItems[4].Tag =
-                TransactionRequestType.AccountRefund;
+                TransactionRequestType.RefundCreditCard;
             dpi.DropDownItems[5].Tag =
-                TransactionRequestType.AccountHold;
+                TransactionRequestType.CreditCardHold;
             dpi.DropDownItems[6].Tag =
-                TransactionRequestType.AccountFlatRateCommission;
+                TransactionRequestType.PaymentOther;
 
             // The third toolbar item is the button that applies group funds.
-            toolbarPayments.Items[2].Tag = TransactionRequestType.ApplyGroupAccountFunds;
+            toolbarPayments.Items[2].Tag = TransactionRequestType.PaymentGroup;
 
 
             dpi =
@@ -631,19 +629,19 @@ namespace Norvedex.Pms.Client
             // Set tags on refund buttons
 
             dpi.DropDownItems[0].Tag =
-                TransactionRequestType.CashRefund;
+                TransactionRequestType.RefundCash;
             dpi.DropDownItems[1].Tag =
-                TransactionRequestType.CheckRefund;
+                TransactionRequestType.RefundCheck;
             dpi.DropDownItems[2].Tag =
-                TransactionRequestType.CreditMemoRefund;
+                TransactionRequestType.RefundOther;
             dpi.DropDownItems[3].Tag =
-                TransactionRequestType.TravelerCheckRefund;
+                TransactionRequestType.RefundCheck;
             dpi.DropDownItems[4].Tag =
-                TransactionRequestType.CardRefund;
+                TransactionRequestType.RefundCreditCard;
             dpi.DropDownItems[5].Tag =
-                TransactionRequestType.GiftCardRefund;
+                TransactionRequestType.RefundHouseGift;
             dpi.DropDownItems[6].Tag =
-                TransactionRequestType.DirectBillRefund;
+                TransactionRequestType.RefundOther;
             toolbarPayments.BindSettings();
 
             // Add balance bindings
@@ -670,7 +668,7 @@ namespace Norvedex.Pms.Client
             // Internal, third-party and web bookings lock the TakenBy field and the confirmation
             // number. Internal bookings also fix the source to the booking name. Only the last
             // branch allows a free choice of staff member and source.
-            if (_invoice.BookedOn == ReservationBookedOn.Internal)
+            if (_invoice.BookedOn == ReservationBookedOn.EvdaRiaNetRate)
             {
                 ddlTakenBy.Text =
                     NameAttribute.GetValue(_invoice.BookedOn);
@@ -685,7 +683,7 @@ namespace Norvedex.Pms.Client
 
             }
             else if (_invoice.BookedOn ==
-                ReservationBookedOn.ThirdParty)
+                ReservationBookedOn.GDS)
             {
                 ddlTakenBy.Text =
                     NameAttribute.GetValue(_invoice.BookedOn);
@@ -696,9 +694,9 @@ namespace Norvedex.Pms.Client
                 ddlSource.Text = _invoice.Source;
             }
             else if (_invoice.BookedOn ==
-                        ReservationBookedOn.CorporateWeb ||
+                        ReservationBookedOn.Webervations ||
                         _invoice.BookedOn ==
-                        ReservationBookedOn.PublicWeb)
+                        ReservationBookedOn.BookingEngine)
             {
                 ddlTakenBy.Text =
                     NameAttribute.GetValue(_invoice.BookedOn);
@@ -784,7 +782,7 @@ namespace Norvedex.Pms.Client
             // For internal bookings, cancel and delete are turned off after the Enabled bindings
             // above were added. The binding can turn them back on when the CanCancel or CanDelete
             // properties change.
-            if (_invoice.BookedOn == ReservationBookedOn.Internal
+            if (_invoice.BookedOn == ReservationBookedOn.EvdaRiaNetRate
             )
             {
                 btnPrint.Enabled = true;
@@ -807,7 +805,7 @@ namespace Norvedex.Pms.Client
         {
             var source = new AutoCompleteStringCollection();
             UserCollection users =
-                UserCollection.Get(UserType.Staff);
+                UserCollection.Get(UserType.Innkeeper);
             if (users != null)
             {
                 foreach (User user in users)

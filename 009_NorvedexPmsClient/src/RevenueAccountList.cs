@@ -4,12 +4,11 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using Norvedex.Common.Constants;
 using Norvedex.Common.UI.Win;
+using Norvedex.Common;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.Business.Settings;
 using Norvedex.Pms.UI.Win;
-using Messages = Norvedex.Pms.Business.Messages;
 using System.Threading;
 
 namespace Norvedex.Pms.Client
@@ -65,7 +64,7 @@ namespace Norvedex.Pms.Client
 		{
 			// The tags are the option names, so the radio group can bind to the setting's
 			// StringValue and check the button whose tag matches.
-			rbDeparture.Tag = RevenueRecognizeOption.AtDeparture.ToString();
+			rbDeparture.Tag = RevenueRecognizeOption.DepartureDate.ToString();
 			rbEachNight.Tag = RevenueRecognizeOption.EachNight.ToString();
 			rbFinalPayment.Tag = RevenueRecognizeOption.FinalPayment.ToString();
             DefaultBind(grpRecognize, _recRevSetting, "StringValue");
@@ -246,8 +245,8 @@ namespace Norvedex.Pms.Client
 
 			// Get the attribute settings from the hotel needed for this screen
 			MetaAttributeCollection settings = MetaAttributeCollection.Get(
-				new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Hotel));
-			MetaAttribute recRevSetting = settings.ByCategoryByName[MetaCategory.Hotel]["RevenueRecognized"];
+				new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.AccountingSettings));
+			MetaAttribute recRevSetting = settings.ByCategoryByName[MetaCategory.AccountingSettings]["RevenueRecognized"];
 
 			// The collection and setting must be assigned before AddBindings, which binds to them.
 			using (RevenueAccountList form = new RevenueAccountList())

@@ -67,10 +67,10 @@ namespace Norvedex.Pms.Client
             this.gridPhotos.User = Session.UserSettings;
             this.gridPhotos.ParentForm = base.Name;
             base.LoadFormPositions("RoomEditPositions", Session.UserSettings);
-            this.gridPhotos.RowTemplate.Height = Photo.GetPhotoCheckMetrics(PhotoType.Compressed).Height;
+            this.gridPhotos.RowTemplate.Height = Photo.GetPhotoCheckMetrics(PhotoType.PropertyThumbnail).Height;
             this.txtName.Select();
 
-            UserCollection allUsers = UserCollection.Get(new[] {UserType.HKSTAF});
+            UserCollection allUsers = UserCollection.Get(new[] {UserType.Innkeeper});
             // The leading empty entry lets the housekeeper be left blank.
             _names = new List<string> {""};
             foreach (User user in allUsers)
@@ -79,7 +79,7 @@ namespace Norvedex.Pms.Client
             this.ddlHousekeeper.DataSource = _names;
 
             // RMO0 RAT0
-            if (Session.State.Server.RoomManagementType == ManagementType.None && Session.State.Server.RateManagementType == ManagementType.None)
+            if (Session.State.Server.RoomManagementType == ManagementType.ByRoomType && Session.State.Server.RateManagementType == ManagementType.ByRoomType)
             {
                 // Don't render GDS box
                 this.lblGdsRoomCode.Visible = false;
@@ -148,7 +148,7 @@ namespace Norvedex.Pms.Client
                 SizeGripStyle = SizeGripStyle.Hide;
             }
             // RMO1 RAT0
-            else if (Session.State.Server.RoomManagementType == ManagementType.One && Session.State.Server.RateManagementType == ManagementType.None)
+            else if (Session.State.Server.RoomManagementType == ManagementType.ByRoom && Session.State.Server.RateManagementType == ManagementType.ByRoomType)
             {
                 // Don't render GDS box
                 this.lblGdsRoomCode.Visible = false;
@@ -324,7 +324,7 @@ namespace Norvedex.Pms.Client
         private void LinkManageLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // Get the amenities sorted from MetaEnumEdit
-            MetaEnumEdit.ShowMetaEnumEdit(ref this._amenities, this, EnumeratorType.Room);
+            MetaEnumEdit.ShowMetaEnumEdit(ref this._amenities, this, EnumeratorType.AmenityType);
 
             this.listAmenities.Amenities = this._amenities;
 
@@ -337,7 +337,7 @@ namespace Norvedex.Pms.Client
         private void BtnOkClick(object sender, EventArgs e)
         {
             // Rate management mode that uses room types
-            if(Session.State.Server.RateManagementType == ManagementType.None)
+            if(Session.State.Server.RateManagementType == ManagementType.ByRoomType)
             {
                 if(ddlRoomType.SelectedValue == null)
                 {
@@ -349,7 +349,7 @@ namespace Norvedex.Pms.Client
                 }
                 
                 ProductType roomType = this._roomTypes.GetByID((double)this.ddlRoomType.SelectedValue);
-                this._selRoom.AssignProductType(roomType, Session.State.Server.RoomManagementType == ManagementType.None, Session.State.Server.RateManagementType == ManagementType.None);
+                this._selRoom.AssignProductType(roomType, Session.State.Server.RoomManagementType == ManagementType.ByRoomType, Session.State.Server.RateManagementType == ManagementType.ByRoomType);
             }
 
             // These checks run only when the room goes from active to inactive during this edit,

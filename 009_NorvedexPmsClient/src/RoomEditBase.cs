@@ -5,7 +5,6 @@ using System.Text;
 using Norvedex.Common;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Properties;
 using Norvedex.Pms.UI.Win;
 using System.Drawing;
 using System.Windows.Forms;
@@ -70,7 +69,7 @@ namespace Norvedex.Pms.Client
             if (Session.State != null)
             {
                 _accounts = RevenueAccountCollection.Get(Session.State.Token.PortalAccountId);
-                MetaAttributeCollection.Criteria criteria = new MetaAttributeCollection.Criteria(null, MetaCategory.Amenities.ToString(), EnumeratorType.Amenity.ToString());
+                MetaAttributeCollection.Criteria criteria = new MetaAttributeCollection.Criteria(null, MetaCategory.Enumerators.ToString(), EnumeratorType.AmenityType.ToString());
                 _amenities = MetaAttributeCollection.Get(criteria);
             }
         }
@@ -87,11 +86,11 @@ namespace Norvedex.Pms.Client
             // One criteria object is reused and only its category changes, so all three sizes come
             // from the same room.
             MetaAttributeCollection.Criteria criteria =
-                new MetaAttributeCollection.Criteria(referenceID, MetaCategory.RoomThumbnail.ToString(), "");
+                new MetaAttributeCollection.Criteria(referenceID, MetaCategory.PhotoThumb.ToString(), "");
             _thumbPhotos = MetaAttributeCollection.Get(criteria);
-            criteria.Category = MetaCategory.RoomLargeThumbnail.ToString();
+            criteria.Category = MetaCategory.PhotoLargeThumb.ToString();
             _largeThumbPhotos = MetaAttributeCollection.Get(criteria);
-            criteria.Category = MetaCategory.RoomFull.ToString();
+            criteria.Category = MetaCategory.PhotoLarge.ToString();
             _fullPhotos = MetaAttributeCollection.Get(criteria);
         }
 
@@ -132,9 +131,9 @@ namespace Norvedex.Pms.Client
                 fullsize.RecordID = referenceID;
                 fullsize.NumberValue = 1;
 
-                UpdateImage(thumbnail, PhotoType.Thumbnail, wizard.thumbnailImage, wizard.imageDesc);
-                UpdateImage(large, PhotoType.LargeThumbnail, wizard.largeThumbnailImage, wizard.imageDesc);
-                UpdateImage(fullsize, PhotoType.Fullsize, wizard.fullsizeImage, wizard.imageDesc);
+                UpdateImage(thumbnail, PhotoType.PropertyThumbnail, wizard.thumbnailImage, wizard.imageDesc);
+                UpdateImage(large, PhotoType.PropertyLargeThumbnail, wizard.largeThumbnailImage, wizard.imageDesc);
+                UpdateImage(fullsize, PhotoType.PropertyPhoto, wizard.fullsizeImage, wizard.imageDesc);
 
                 _thumbPhotos.ApplyEdit();
                 _largeThumbPhotos.ApplyEdit();
@@ -191,9 +190,9 @@ namespace Norvedex.Pms.Client
                     wizard.imageDesc = fullRecord.StringValue;
                     if (wizard.ShowDialog(this) == DialogResult.OK)
                     {
-                        UpdateImage(thumbRecord, PhotoType.Thumbnail, wizard.thumbnailImage, wizard.imageDesc);
-                        UpdateImage(largeRecord, PhotoType.LargeThumbnail, wizard.largeThumbnailImage, wizard.imageDesc);
-                        UpdateImage(fullRecord, PhotoType.Fullsize, wizard.fullsizeImage, wizard.imageDesc);
+                        UpdateImage(thumbRecord, PhotoType.PropertyThumbnail, wizard.thumbnailImage, wizard.imageDesc);
+                        UpdateImage(largeRecord, PhotoType.PropertyLargeThumbnail, wizard.largeThumbnailImage, wizard.imageDesc);
+                        UpdateImage(fullRecord, PhotoType.PropertyPhoto, wizard.fullsizeImage, wizard.imageDesc);
                         _thumbPhotos.ApplyEdit();
                         _largeThumbPhotos.ApplyEdit();
                         _fullPhotos.ApplyEdit();
@@ -225,7 +224,7 @@ namespace Norvedex.Pms.Client
             // Large thumbnails are scaled to 200 by 150 from the whole source image.
             image = Photo.ResizeImage(image, 200, 150, new Rectangle(new Point(), image.Size));
             largeThumbPhoto.RecordID = fullPhoto.RecordID;
-            UpdateImage(largeThumbPhoto, PhotoType.LargeThumbnail, image, fullPhoto.StringValue);
+            UpdateImage(largeThumbPhoto, PhotoType.PropertyLargeThumbnail, image, fullPhoto.StringValue);
         
         }
 

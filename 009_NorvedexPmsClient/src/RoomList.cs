@@ -55,7 +55,7 @@ namespace Norvedex.Pms.Client
             }
 
             // Rows start tall enough for a thumbnail; the Basic branch below resets this.
-            gridRooms.RowTemplate.Height = Photo.GetPhotoCheckMetrics(PhotoType.Thumbnail).Height;
+            gridRooms.RowTemplate.Height = Photo.GetPhotoCheckMetrics(PhotoType.PropertyThumbnail).Height;
             DataGridViewColumn[] columnsToHide = {
                 colStdAdult,
                 colMaxCap,
@@ -67,7 +67,7 @@ namespace Norvedex.Pms.Client
             // Basic room management hides the capacity, amenities, photo and description columns
             // and drops the row height back to the grid default, so rows are not sized for
             // thumbnails that never show.
-            if (Session.State.Server.RoomManagementType == ManagementType.Basic)
+            if (Session.State.Server.RoomManagementType == ManagementType.ByRoomType)
             {
                 foreach (DataGridViewColumn column in columnsToHide)
                 {
@@ -80,8 +80,8 @@ namespace Norvedex.Pms.Client
             {
                 // The room type column is hidden only when both rates and rooms are unmanaged;
                 // under Basic room management it stays visible.
-                if (Session.State.Server.RateManagementType == ManagementType.None &&
-                    Session.State.Server.RoomManagementType == ManagementType.None)
+                if (Session.State.Server.RateManagementType == ManagementType.ByRoom &&
+                    Session.State.Server.RoomManagementType == ManagementType.ByRoom)
                 {
                     colRoomType.Visible = false;
                 }

@@ -38,7 +38,7 @@ namespace Norvedex.Pms.Client
 
         void RefreshAmenities()
         {
-            var metaAttLookupCriteria = new MetaAttributeCollection.Criteria(null, MetaCategory.RoomAmenity.ToString(), EnumeratorType.RoomAmenities.ToString());
+            var metaAttLookupCriteria = new MetaAttributeCollection.Criteria(null, MetaCategory.Enumerators.ToString(), EnumeratorType.AmenityType.ToString());
             _amenities = MetaAttributeCollection.Get(metaAttLookupCriteria);
         }
 
@@ -50,7 +50,7 @@ namespace Norvedex.Pms.Client
                 return _thumbs[productId].BlobValue;
 
             // A record with no cached thumbnail gets a blank room image instead of an empty cell.
-            return Photo.CreateBlankImage(PhotoType.Room);
+            return Photo.CreateBlankImage(PhotoType.PropertyPhoto);
         }
 
         protected void RefreshCaches(ProductCollectionBase products)
@@ -58,7 +58,7 @@ namespace Norvedex.Pms.Client
             // With a null or empty list the previous thumbnail cache is kept as is.
             if (products != null && products.Count > 0)
             {
-                var thumbAttrCrit = new MetaAttributeCollectionRO.Criteria(null, MetaCategory.ThumbNail) { GetBlobs = true };
+                var thumbAttrCrit = new MetaAttributeCollectionRO.Criteria(null, MetaCategory.PhotoThumb, null) { GetBlobs = true };
                 // Only the ordinal-0 thumbnail of each record is fetched, one image per record.
                 thumbAttrCrit.ReturnOnlyOrdinalEqualTo = 0;
                 foreach (ProductBase product in products)

@@ -6,7 +6,6 @@ using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.ImmediateJobs;
 using Norvedex.Pms.UI.Win;
-using Messages = Norvedex.Pms.Client.Windows.Properties.Messages;
 
 namespace Norvedex.Pms.Client
 {
@@ -58,14 +57,14 @@ namespace Norvedex.Pms.Client
 			LoadFormPositions("RoomTypeEditPositions", Session.UserSettings);
 
 			// Rows are made as tall as a thumbnail so each photo shows without clipping.
-			gridPhotos.RowTemplate.Height = Photo.GetPhotoCheckMetrics( PhotoType.Thumbnail ).Height;
+			gridPhotos.RowTemplate.Height = Photo.GetPhotoCheckMetrics( PhotoType.PropertyThumbnail ).Height;
 
 			txtName.Select();
 
 			// Without room management the capacity, amenities and photos groups are hidden, the
 			// description moves into the capacity slot, and the form height is fixed to fit it:
 			// minimum and maximum height are both set to the new height.
-			if( Session.State.Server.RoomManagementType == ManagementType.None )
+			if( Session.State.Server.RoomManagementType == ManagementType.ByRoom )
 			{
 				grpCapacity.Visible = grpAmenities.Visible = grpPhotos.Visible = false;
 				grpDescription.Location = grpCapacity.Location;
@@ -215,7 +214,7 @@ namespace Norvedex.Pms.Client
 		private void LinkManageLinkClicked( object sender, LinkLabelLinkClickedEventArgs e )
 		{
 			// Pass in the cached list of amenities and refresh the display list upon exit
-			MetaEnumEdit.ShowMetaEnumEdit( ref _amenities, this, EnumeratorType.Amenity );
+			MetaEnumEdit.ShowMetaEnumEdit( ref _amenities, this, EnumeratorType.AmenityType );
 			listAmenities.RefreshAmenities();
 		}
 
@@ -330,7 +329,7 @@ namespace Norvedex.Pms.Client
 
 		private void InitializeComponent()
 		{
-			components = new Container();
+			components = new System.ComponentModel.Container();
 			DataGridViewCellStyle dataGridViewCellStyle1 = new DataGridViewCellStyle();
 			DataGridViewCellStyle dataGridViewCellStyle2 = new DataGridViewCellStyle();
 			DataGridViewCellStyle dataGridViewCellStyle3 = new DataGridViewCellStyle();

@@ -37,10 +37,10 @@ namespace Norvedex.Pms.Client
             gridRoomTypes.CellFormatting += gridRoomTypes_CellFormatting;
             // Rows start tall enough for a room photo; Light mode below drops back to the default
             // height because the photo column is hidden.
-            gridRoomTypes.RowTemplate.Height = Photo.GetPhotoCheckMetrics(PhotoType.Room).Height;
+            gridRoomTypes.RowTemplate.Height = Photo.GetPhotoCheckMetrics(PhotoType.PropertyPhoto).Height;
 
             var hideIfLight = new DataGridViewColumn[] { colStdAdult, colMaxCap, colAmenities, colPhoto };
-            if (Session.State.Server.RoomManagementType == ManagementType.Light)
+            if (Session.State.Server.RoomManagementType == ManagementType.ByRoom)
             {
                 foreach (var col in hideIfLight)
                     col.Visible = false;

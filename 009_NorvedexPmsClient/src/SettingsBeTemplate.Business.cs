@@ -140,7 +140,7 @@ namespace Norvedex.Pms.Client
 				var session = Session.State;
 
 				sp.AddBindings(MetaAttributeCollection.Get(
-						new MetaAttributeCollection.Criteria(session.Token, MetaCategory.BeWebParams, MetaCategory.BeWebContent)));
+						new MetaAttributeCollection.Criteria(session.Token, MetaCategory.DistributionSettings, MetaCategory.DistributionSettings)));
 
 				sp.ShowDialog(owner);
 			}

@@ -72,32 +72,32 @@ namespace Norvedex.Pms.Client
 
 			_settings = MetaAttributeCollection.Get
 				( new MetaAttributeCollection.Criteria( Session.State.Token,
-					new MetaCategory[] {MetaCategory.PmsConfiguration,
-										MetaCategory.AppMsg,
-										MetaCategory.Client,
-										MetaCategory.HapiGateway} ) );
+					new MetaCategory[] {MetaCategory.PropertySettings,
+										MetaCategory.CommerceSettings,
+										MetaCategory.ClientSettings,
+										MetaCategory.AccountingSettings} ) );
 
 			try
 			{
 				// If the stored ticket can't be decrypted, the box stays empty and _originalTicket
 				// stays null. Any ticket typed later then counts as changed and is checked against
 				// the gateway.
-				_originalTicket = txtQuickBooksTicket.Text = Lib.Decrypt(_settings.ByCategoryByName[MetaCategory.PmsConfiguration]["CreditCardQuickbooksTicket"].StringValue);
+				_originalTicket = txtQuickBooksTicket.Text = Lib.Decrypt(_settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardQuickbooksTicket"].StringValue);
 			}
 			catch
 			{
 			}
 
 			// Load true/false checkbox states
-			CreditCardBEProcessorOption beProcessor = Str.ToEnum<CreditCardBEProcessorOption>(MetaAttribute.Get(Session.State.Token, MetaCategory.PmsConfiguration, "CreditCardBEProcessor").StringValue);
+			CreditCardBEProcessorOption beProcessor = Str.ToEnum<CreditCardBEProcessorOption>(MetaAttribute.Get(Session.State.Token, MetaCategory.PropertySettings, "CreditCardBEProcessor").StringValue);
 			// Only Qbms checks the box. Hapi, Fd and other values leave it unchecked.
-			if (beProcessor == CreditCardBEProcessorOption.Qbms)
+			if (beProcessor == CreditCardBEProcessorOption.QuickBooks)
 				chkQuickbooksBooking.Checked = true;
 
-			chkQuickbooksPms.Checked = MetaAttribute.Get(Session.State.Token, MetaCategory.PmsConfiguration, "CreditCardQuickbooksEnabled").BoolValue;
+			chkQuickbooksPms.Checked = MetaAttribute.Get(Session.State.Token, MetaCategory.PropertySettings, "CreditCardQuickbooksEnabled").BoolValue;
 
-			_originalCreditCardQuickbooksBatchDef = _settings.ByCategoryByName[MetaCategory.PmsConfiguration]["CreditCardQuickbooksBatchDef"].BoolValue;
-			_originalCreditCardQuickbooksBatchTime = _settings.ByCategoryByName[MetaCategory.PmsConfiguration]["CreditCardQuickbooksBatchTime"].DateTimeValue;
+			_originalCreditCardQuickbooksBatchDef = _settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardQuickbooksBatchDef"].BoolValue;
+			_originalCreditCardQuickbooksBatchTime = _settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardQuickbooksBatchTime"].DateTimeValue;
 
 			_timeZone = TimeZone.CurrentTimeZone;
 			// Shows the zone name for the current daylight-saving state, matching the offset used
@@ -113,8 +113,8 @@ namespace Norvedex.Pms.Client
 		private void SetBatchTime()
 		{
 			// Load batch time settings
-			rbDefaultBatchTime.Checked = _settings.ByCategoryByName[MetaCategory.PmsConfiguration]["CreditCardQuickbooksBatchDef"].BoolValue;
-			rbSetBatchTime.Checked = !_settings.ByCategoryByName[MetaCategory.PmsConfiguration]["CreditCardQuickbooksBatchDef"].BoolValue;
+			rbDefaultBatchTime.Checked = _settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardQuickbooksBatchDef"].BoolValue;
+			rbSetBatchTime.Checked = !_settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardQuickbooksBatchDef"].BoolValue;
 			ddlBatchTime.Enabled = rbSetBatchTime.Checked;
 
 			// The stored time is UTC, so only the whole hours of the current local offset are
@@ -246,7 +246,7 @@ namespace Norvedex.Pms.Client
 				}
 
 				// Failure to create a new HAPI gateway should be treated as an error unless the property is set to Manual
-				if (Session.State.Accounting.HapiUsage != HapiUsage.Manual && ImmediateJobProcessor.HapiCreatePaymentGateWay(Session.State, txtQuickBooksTicket.Text).Result != ImmediateJobExecutionResult.ExecutionResult.Success)
+				if (Session.State.Accounting.HapiUsage != HapiUsage.None && ImmediateJobProcessor.HapiCreatePaymentGateWay(Session.State, txtQuickBooksTicket.Text).Result != ImmediateJobExecutionResult.ExecutionResult.Success)
 				{
 					ShowError("Configuration error", "Could not create new payment gateway for HAPI credit card processing.");
 					return false;
@@ -270,22 +270,22 @@ namespace Norvedex.Pms.Client
 		{
 			// Use QBMS for booking engine reservations when enabled, otherwise switch to HAPI unless set to FD
 			if (chkQuickbooksBooking.Checked)
-				_settings.ByCategoryByName[MetaCategory.PmsConfiguration]["CreditCardBEProcessor"].StringValue = CreditCardBEProcessorOption.Qbms.ToString();
-			else if (_settings.ByCategoryByName[MetaCategory.PmsConfiguration]["CreditCardBEProcessor"].StringValue != CreditCardBEProcessorOption.Fd.ToString())
-				_settings.ByCategoryByName[MetaCategory.PmsConfiguration]["CreditCardBEProcessor"].StringValue = CreditCardBEProcessorOption.Hapi.ToString();      // Switch to HAPI
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardBEProcessor"].StringValue = CreditCardBEProcessorOption.QuickBooks.ToString();
+			else if (_settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardBEProcessor"].StringValue != CreditCardBEProcessorOption.AuthorizeNet.ToString())
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardBEProcessor"].StringValue = CreditCardBEProcessorOption.Yapstone.ToString();      // Switch to HAPI
 
 			// Save settings
-			_settings.ByCategoryByName[MetaCategory.PmsConfiguration]["CreditCardQuickbooksEnabled"].BoolValue = chkQuickbooksPms.Checked;
-			_settings.ByCategoryByName[MetaCategory.PmsConfiguration]["CreditCardQuickbooksTicket"].StringValue = Lib.Encrypt(txtQuickBooksTicket.Text);
-			_settings.ByCategoryByName[MetaCategory.PmsConfiguration]["CreditCardQuickbooksBatchDef"].BoolValue = rbDefaultBatchTime.Checked;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardQuickbooksEnabled"].BoolValue = chkQuickbooksPms.Checked;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardQuickbooksTicket"].StringValue = Lib.Encrypt(txtQuickBooksTicket.Text);
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardQuickbooksBatchDef"].BoolValue = rbDefaultBatchTime.Checked;
 
 			// Increment the HAPI gateway count
-			if (!_settings.ByCategoryByName[MetaCategory.HapiGateway].ContainsKey("HapiGatewayCount"))
+			if (!_settings.ByCategoryByName[MetaCategory.AccountingSettings].ContainsKey("HapiGatewayCount"))
 			{
-				MetaAttribute gatewayCount = MetaAttribute.Ensure(Session.State.Token,MetaCategory.HapiGateway, "HapiGatewayCount", 0);
-				_settings.ByCategoryByName[MetaCategory.HapiGateway]["HapiGatewayCount"] = gatewayCount;
+				MetaAttribute gatewayCount = MetaAttribute.Ensure(Session.State.Token,MetaCategory.AccountingSettings, "HapiGatewayCount", 0);
+				_settings.ByCategoryByName[MetaCategory.AccountingSettings]["HapiGatewayCount"] = gatewayCount;
 			}
-			_settings.ByCategoryByName[MetaCategory.HapiGateway]["HapiGatewayCount"].NumberValueInt += 1;
+			_settings.ByCategoryByName[MetaCategory.AccountingSettings]["HapiGatewayCount"].NumberValueInt += 1;
 
 			// Parse selected time
 			DateTime batchTimeUtc;
@@ -308,11 +308,11 @@ namespace Norvedex.Pms.Client
 				// UTC at an offset of -6. "12 Noon" keeps 12 because no case changes it.
 				batchTimeUtc = DateTime.Now.Date.AddHours(hours).ToUniversalTime();
 
-				_settings.ByCategoryByName[MetaCategory.PmsConfiguration]["CreditCardQuickbooksBatchTime"].DateTimeValue = batchTimeUtc;
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardQuickbooksBatchTime"].DateTimeValue = batchTimeUtc;
 			}
 			else
 			{
-				_settings.ByCategoryByName[MetaCategory.PmsConfiguration]["CreditCardQuickbooksBatchTime"].DateTimeValue = null;
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardQuickbooksBatchTime"].DateTimeValue = null;
 				// Use current time for later comparison
 				batchTimeUtc = DateTime.Now;
 			}
@@ -334,10 +334,10 @@ namespace Norvedex.Pms.Client
 			}
 
 			// Store settings securely
-			_settings.ByCategoryByName[MetaCategory.PmsConfiguration]["CreditCardQuickbooksTicket"].StringValue = Lib.Encrypt(txtQuickBooksTicket.Text);
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardQuickbooksTicket"].StringValue = Lib.Encrypt(txtQuickBooksTicket.Text);
 
 			// Mark config as done
-			MetaAttribute.Ensure(Session.State.Token, MetaCategory.PmsConfiguration, "IsCCProcessingConfigured", (object)true);
+			MetaAttribute.Ensure(Session.State.Token, MetaCategory.PropertySettings, "IsCCProcessingConfigured", (object)true);
 
 			_settings.Save();
 
@@ -380,7 +380,7 @@ namespace Norvedex.Pms.Client
 			try
 			{
 				linkQuickbooksCreateTicket.LinkVisited = true;
-				var url = _settings.ByCategoryByName[MetaCategory.AppMsg]["QuickBooksUrl"].StringValue;
+				var url = _settings.ByCategoryByName[MetaCategory.CommerceSettings]["QuickBooksUrl"].StringValue;
 				Process.Start(@"C:\Program Files\Internet Explorer\iexplore.exe", url);
 			}
 			catch (Exception)

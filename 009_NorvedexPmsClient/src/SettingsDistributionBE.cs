@@ -1720,7 +1720,7 @@ namespace Norvedex.Pms.Client
             else
                 this.rbUseDefaultTemplate.Checked = true;
 
-            Dictionary<string, MetaAttribute> attrs = settings.ByCategoryByName[MetaCategory.Distribution];
+            Dictionary<string, MetaAttribute> attrs = settings.ByCategoryByName[MetaCategory.DistributionSettings];
             MetaAttribute attr;
             if (attrs.TryGetValue("GoogleCodeType", out attr))
             {
@@ -1743,52 +1743,52 @@ namespace Norvedex.Pms.Client
             if (attrs.TryGetValue("IntellAKeeperCode", out attr))
                 this.txtIntellACode.Text = attr.StringValue;
 
-            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.BookingEngine, "ShowPhotosOnAC", true);
+            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "ShowPhotosOnAC", true);
             this.cbShowPhotosOnAC.Checked = attr.BoolValue;
 
-            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.BookingEngine, "ShowMinStayOnAC", true);
+            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "ShowMinStayOnAC", true);
             this.cbShowMinStayOnAC.Checked = attr.BoolValue;
 
-            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.BookingEngine, "IgnoreMinStayForOrphanedRooms", false);
+            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "IgnoreMinStayForOrphanedRooms", false);
             this.cbIgnoreMinStay.Checked = attr.BoolValue;
 
-            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.BookingEngine, "BookPackagesOnly", false);
+            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "BookPackagesOnly", false);
             this.cbBookPackagesOnly.Checked = attr.BoolValue;
 
             // This setting has no fixed default. The first time the dialog opens, it is derived
             // from the room count and stored at once, even if the user later cancels. For example,
             // 8 rooms gives true and 12 rooms gives false.
-            attr = MetaAttribute.Get(Session.State.Token, MetaCategory.BookingEngine, "UseLargeThumbnails");
+            attr = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "UseLargeThumbnails");
             if (attr==null)
             {
                 RoomCollection rooms = RoomCollection.Get(Session.State.Token);
                 bool useLargeThumb = rooms.Count < 10;
-                MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.BookingEngine, "UseLargeThumbnails", useLargeThumb);
+                MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.DistributionSettings, "UseLargeThumbnails", useLargeThumb);
                 this.cbUseLargeThumbnails.Checked = useLargeThumb;
             }
             else
                 this.cbUseLargeThumbnails.Checked = attr.BoolValue;
 
-            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.BookingEngine, "ShowYouSave", true);
+            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "ShowYouSave", true);
             this.cbShowYouSave.Checked = attr.BoolValue;
 
             // The "display rooms by" row shows only for system-managed rooms with user-managed
             // rates. The same condition guards the save in ParseCustomBoundControls, so keep the
             // two in step.
-            if (Session.State.Server.RoomManagementType == ManagementType.System &&
-                Session.State.Server.RateManagementType == ManagementType.User)
+            if (Session.State.Server.RoomManagementType == ManagementType.ByRoom &&
+                Session.State.Server.RateManagementType == ManagementType.ByRoomType)
             {
                 this.tlpDisplayRoomsBy.Visible = true;
                 attr = MetaAttribute.Ensure(
                     Session.State.Token,
-                    MetaCategory.BookingEngine,
+                    MetaCategory.DistributionSettings,
                     "ForceAvailabilityByRoomType", false);
                 rbDisplayByType.Checked = attr.BoolValue;
             }
 
             // "Email" and "Ship" must match the strings written in ParseCustomBoundControls. Any
             // other stored value selects Both.
-            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.BookingEngine, "DeliverCertificatesUsing", DeliveryMethod.Any);
+            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "DeliverCertificatesUsing", DeliveryMethod.Any);
             switch (attr.StringValue)
             {
                 case "Email":
@@ -1804,7 +1804,7 @@ namespace Norvedex.Pms.Client
 
             // Without a system room-management type, the list has no "RoomAbbreviation" key. A
             // stored value of that key has no matching item there.
-            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.BookingEngine, "SortRoomsBy", "RoomName");
+            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "SortRoomsBy", "RoomName");
             // Set DisplayMember and ValueMember before SelectedValue, because SelectedValue is
             // matched against the Key of each pair.
             cbxSortRoomsBy.DataSource = GetRoomsSortTypes();
@@ -1813,22 +1813,22 @@ namespace Norvedex.Pms.Client
             cbxSortRoomsBy.SelectedValue = attr.StringValue;
 
 
-            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.BookingEngine, "SortPackagesBy", "PackageName");
+            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "SortPackagesBy", "PackageName");
             cbxSortPackagesBy.DataSource = GetPackagesSortTypes();
             cbxSortPackagesBy.DisplayMember = "Value";
             cbxSortPackagesBy.ValueMember = "Key";
             cbxSortPackagesBy.SelectedValue = attr.StringValue;
 
-            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.BookingEngine, "DisplayUnitName", "room");
+            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "DisplayUnitName", "room");
             txtUnitName.Text = attr.StringValue;
 
-            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.BookingEngine, "DisplayUnitPluralName", "rooms");
+            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "DisplayUnitPluralName", "rooms");
             txtUnitPluralName.Text = attr.StringValue;
 
             lblCustomTemplateStatus.Text = GetLastBeTemplateDateMessage();
-            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.BookingEngine, "ShowNotesField", false);
+            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "ShowNotesField", false);
             cbShowNotesField.Checked = attr.BoolValue;
-            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.BookingEngine, "NotesFeildName", "Notes");
+            attr = MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "NotesFeildName", "Notes");
             txtNotesField.Text = attr.StringValue;
             #endregion
 
@@ -1885,10 +1885,10 @@ namespace Norvedex.Pms.Client
         private BookingEngineStatus GetBeStatus(MetaAttributeCollection settings)
         {
             // If BeStatus is missing or does not parse, Deactivate is returned.
-            BookingEngineStatus status = BookingEngineStatus.Deactivate;
+            BookingEngineStatus status = BookingEngineStatus.Disabled;
             try
             {
-                status = Norvedex.Common.Str.ToEnum<BookingEngineStatus>(settings.ByCategoryByName[MetaCategory.Distribution]["BeStatus"].StringValue);
+                status = Norvedex.Common.Str.ToEnum<BookingEngineStatus>(settings.ByCategoryByName[MetaCategory.DistributionSettings]["BeStatus"].StringValue);
             }
             catch (Exception)
             {
@@ -1905,10 +1905,10 @@ namespace Norvedex.Pms.Client
         private BookingEngineTemplateType GetBeTemplateType(MetaAttributeCollection settings)
         {
             // If BeTemplateType is missing or does not parse, Default is returned.
-            BookingEngineTemplateType type = BookingEngineTemplateType.Default;
+            BookingEngineTemplateType type = BookingEngineTemplateType.Builtin_Blue;
             try
             {
-                type = Norvedex.Common.Str.ToEnum<BookingEngineTemplateType>(settings.ByCategoryByName[MetaCategory.Distribution]["BeTemplateType"].StringValue);
+                type = Norvedex.Common.Str.ToEnum<BookingEngineTemplateType>(settings.ByCategoryByName[MetaCategory.DistributionSettings]["BeTemplateType"].StringValue);
             }
             catch (Exception)
             {
@@ -1943,7 +1943,7 @@ namespace Norvedex.Pms.Client
 
         private static List<KeyValuePair<string, string>> GetRoomsSortTypes()
         {
-            if (Session.State.Server.RoomManagementType == ManagementType.System)
+            if (Session.State.Server.RoomManagementType == ManagementType.ByRoom)
             {
                 return new List<KeyValuePair<string, string>>() {
                     new KeyValuePair<string,string>("RoomName", "Room Name"),
@@ -1996,33 +1996,33 @@ namespace Norvedex.Pms.Client
             }
 
             #region Custom Code
-            _settings.ByCategoryByName[MetaCategory.Distribution]["BeTemplateType"].StringValue = this.rbUseCustomTemplate.Checked ? BookingEngineTemplateType.Custom.ToString() : BookingEngineTemplateType.Default.ToString();
+            _settings.ByCategoryByName[MetaCategory.DistributionSettings]["BeTemplateType"].StringValue = this.rbUseCustomTemplate.Checked ? BookingEngineTemplateType.Custom.ToString() : BookingEngineTemplateType.Builtin_Blue.ToString();
             // Choosing the default template clears any stored custom template blob.
             if (!this.rbUseCustomTemplate.Checked)
             {
-                _settings.ByCategoryByName[MetaCategory.Distribution]["BeCustomTemplate"].BlobValue = null;
+                _settings.ByCategoryByName[MetaCategory.DistributionSettings]["BeCustomTemplate"].BlobValue = null;
             }
 
             // These writes go through MetaAttribute directly, not through _settings, so
             // _settings.Save does not cover them.
-            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.BookingEngine, "ShowPhotosOnAC", this.cbShowPhotosOnAC.Checked);
-            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.BookingEngine, "ShowMinStayOnAC", this.cbShowMinStayOnAC.Checked);
-            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.BookingEngine, "IgnoreMinStayForOrphanedRooms", this.cbIgnoreMinStay.Checked);
-            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.BookingEngine, "BookPackagesOnly", this.cbBookPackagesOnly.Checked);
-            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.BookingEngine, "UseLargeThumbnails", this.cbUseLargeThumbnails.Checked);
-            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.BookingEngine, "ShowYouSave", this.cbShowYouSave.Checked);
-            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.BookingEngine, "SortRoomsBy", (string)cbxSortRoomsBy.SelectedValue);
-            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.BookingEngine, "SortPackagesBy", (string)cbxSortPackagesBy.SelectedValue);
+            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.DistributionSettings, "ShowPhotosOnAC", this.cbShowPhotosOnAC.Checked);
+            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.DistributionSettings, "ShowMinStayOnAC", this.cbShowMinStayOnAC.Checked);
+            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.DistributionSettings, "IgnoreMinStayForOrphanedRooms", this.cbIgnoreMinStay.Checked);
+            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.DistributionSettings, "BookPackagesOnly", this.cbBookPackagesOnly.Checked);
+            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.DistributionSettings, "UseLargeThumbnails", this.cbUseLargeThumbnails.Checked);
+            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.DistributionSettings, "ShowYouSave", this.cbShowYouSave.Checked);
+            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.DistributionSettings, "SortRoomsBy", (string)cbxSortRoomsBy.SelectedValue);
+            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.DistributionSettings, "SortPackagesBy", (string)cbxSortPackagesBy.SelectedValue);
             // Unit names are stored in lower case whatever the user typed.
-            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.BookingEngine, "DisplayUnitName", txtUnitName.Text.ToLower());
-            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.BookingEngine, "DisplayUnitPluralName", txtUnitPluralName.Text.ToLower());
-            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.BookingEngine, "ShowNotesField", this.cbShowNotesField.Checked);
-            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.BookingEngine, "NotesFeildName", this.txtNotesField.Text);
+            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.DistributionSettings, "DisplayUnitName", txtUnitName.Text.ToLower());
+            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.DistributionSettings, "DisplayUnitPluralName", txtUnitPluralName.Text.ToLower());
+            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.DistributionSettings, "ShowNotesField", this.cbShowNotesField.Checked);
+            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.DistributionSettings, "NotesFeildName", this.txtNotesField.Text);
 
-            if (Session.State.Server.RoomManagementType == ManagementType.System &&
-                Session.State.Server.RateManagementType == ManagementType.User)
+            if (Session.State.Server.RoomManagementType == ManagementType.ByRoom &&
+                Session.State.Server.RateManagementType == ManagementType.ByRoomType)
             {
-                Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.BookingEngine, "ForceAvailabilityByRoomType", rbDisplayByType.Checked);
+                Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.DistributionSettings, "ForceAvailabilityByRoomType", rbDisplayByType.Checked);
             }
 
             string method;
@@ -2032,13 +2032,13 @@ namespace Norvedex.Pms.Client
                 method = "Ship";
             else
                 method = DeliveryMethod.Any.ToString();
-            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.BookingEngine, "DeliverCertificatesUsing", method);
+            Norvedex.Pms.Business.MetaAttribute.SetOrCreate(Session.State.Token, Norvedex.Pms.Business.MetaCategory.DistributionSettings, "DeliverCertificatesUsing", method);
 
             MetaAttribute attr;
-            Dictionary<string, MetaAttribute> attrs = _settings.ByCategoryByName[MetaCategory.Distribution];
+            Dictionary<string, MetaAttribute> attrs = _settings.ByCategoryByName[MetaCategory.DistributionSettings];
             // A missing attribute is added to _settings so the later _settings.Save persists it.
             if (!attrs.TryGetValue("GoogleCodeType", out attr))
-                attr = _settings.AddNew(Session.State.Token, MetaCategory.Distribution, "GoogleCodeType");
+                attr = _settings.AddNew(Session.State.Token, MetaCategory.DistributionSettings, "GoogleCodeType");
             if (rbNewGA.Checked)
             {
                 attr.StringValue = "ga.js";
@@ -2053,10 +2053,10 @@ namespace Norvedex.Pms.Client
             }
 
             if (!attrs.TryGetValue("IntellAKeeperCustomerID", out attr))
-                attr = _settings.AddNew(Session.State.Token, MetaCategory.Distribution, "IntellAKeeperCustomerID");
+                attr = _settings.AddNew(Session.State.Token, MetaCategory.DistributionSettings, "IntellAKeeperCustomerID");
             attr.StringValue = this.txtIntellACustomer.Text;
             if (!attrs.TryGetValue("IntellAKeeperCode", out attr))
-                attr = _settings.AddNew(Session.State.Token, MetaCategory.Distribution, "IntellAKeeperCode");
+                attr = _settings.AddNew(Session.State.Token, MetaCategory.DistributionSettings, "IntellAKeeperCode");
             attr.StringValue = this.txtIntellACode.Text;
             #endregion
 
@@ -2074,7 +2074,7 @@ namespace Norvedex.Pms.Client
             {
                 // Both the Distribution and Commissions categories are loaded into one collection.
                 // AddBindings must run before ShowDialog so the controls are filled.
-                orc.AddBindings(MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Distribution, MetaCategory.Commissions)));
+                orc.AddBindings(MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.DistributionSettings, MetaCategory.DistributionSettings)));
                 orc.ShowDialog(owner);
             }
             owner.Cursor = Cursors.Default;

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using Norvedex.Common;
 using Norvedex.Common.UI.Win;
-using Norvedex.Common.UI.Win.ValidationRules;
 using Norvedex.Pms.Business;
 
 #endregion
@@ -44,7 +43,7 @@ namespace Norvedex.Pms.Client
 			if (account == null)
 			{
 				account = DirectDepositAccount.New(Session.State.Token, Session.State.Company);
-				account.Role = PaymentAccountBase.AccountRole.Direct;
+				account.Role = PaymentAccountBase.AccountRole.BePropertyPayments;
 			}
 
 			_account = account;
@@ -54,7 +53,7 @@ namespace Norvedex.Pms.Client
 			DefaultBind(txtAccountName, _account, "NameOnAccount");
 			DefaultBind(txtRoutingNumber, _account, "RoutingNumber");
 			DefaultBind(txtAccountNumber, _account, "AccountNumber");
-			DefaultBind(txtAccountID, settings.ByCategoryByName[MetaCategory.EvdaRiaDistributionSetup]["EvdaRiaPropertyID"], "NumberValueInt");
+			DefaultBind(txtAccountID, settings.ByCategoryByName[MetaCategory.DistributionSettings]["EvdaRiaPropertyID"], "NumberValueInt");
 
 			BindCancellationSettings();
 		}
@@ -63,8 +62,8 @@ namespace Norvedex.Pms.Client
 		{
 			// Limit1 holds the no-refund threshold and Limit2 holds the first-night fee threshold;
 			// swapping them would swap the two policies.
-			int noRefundThreshold = _settings.ByCategoryByName[MetaCategory.EvdaRiaDistributionSetup]["EvdaRiaNetRateCancelLimit1"].NumberValueInt;
-			int feeThreshold = _settings.ByCategoryByName[MetaCategory.EvdaRiaDistributionSetup]["EvdaRiaNetRateCancelLimit2"].NumberValueInt;
+			int noRefundThreshold = _settings.ByCategoryByName[MetaCategory.DistributionSettings]["EvdaRiaNetRateCancelLimit1"].NumberValueInt;
+			int feeThreshold = _settings.ByCategoryByName[MetaCategory.DistributionSettings]["EvdaRiaNetRateCancelLimit2"].NumberValueInt;
 
 			// Display and value members are set before DataSource, and SelectedValue after it, so
 			// selection matches a Key in the bound list.
@@ -82,8 +81,8 @@ namespace Norvedex.Pms.Client
 		private void ParseCancellationSettings()
 		{
 			// SelectedValue is cast to int, so each combo must hold a selected Key from its list.
-			_settings.ByCategoryByName[MetaCategory.EvdaRiaDistributionSetup]["EvdaRiaNetRateCancelLimit1"].NumberValueInt = (int)this.ddlNoRefundThreshold.SelectedValue;
-			_settings.ByCategoryByName[MetaCategory.EvdaRiaDistributionSetup]["EvdaRiaNetRateCancelLimit2"].NumberValueInt = (int)this.ddlFeeThreshold.SelectedValue;
+			_settings.ByCategoryByName[MetaCategory.DistributionSettings]["EvdaRiaNetRateCancelLimit1"].NumberValueInt = (int)this.ddlNoRefundThreshold.SelectedValue;
+			_settings.ByCategoryByName[MetaCategory.DistributionSettings]["EvdaRiaNetRateCancelLimit2"].NumberValueInt = (int)this.ddlFeeThreshold.SelectedValue;
 		}
 
 		#endregion
@@ -95,8 +94,8 @@ namespace Norvedex.Pms.Client
 			owner.Cursor = Cursors.WaitCursor;
 			using (SettingsDistributionEvdaRia form = new SettingsDistributionEvdaRia())
 			{
-				form.LoadData(Business.MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, Business.MetaCategory.EvdaRiaDistributionSetup)),
-				              DirectDepositAccount.Get(PaymentAccountBase.AccountRole.Direct, PaymentAccountBase.AccountReferenceTable.Company,
+				form.LoadData(Business.MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, Business.MetaCategory.DistributionSettings)),
+				              DirectDepositAccount.Get(PaymentAccountBase.AccountRole.BePropertyPayments, PaymentAccountBase.AccountReferenceTable.Companies,
 				                                       Session.State.Company.ID));
 				form.ShowDialog(owner);
 			}
@@ -186,7 +185,7 @@ namespace Norvedex.Pms.Client
 		{
 			Process process = new Process();
 			process.StartInfo.FileName = "iexplore";
-			process.StartInfo.Arguments = _settings.ByCategoryByName[MetaCategory.EvdaRiaDistributionSetup]["EvdaRiaBackEndUrl"].StringValue;
+			process.StartInfo.Arguments = _settings.ByCategoryByName[MetaCategory.DistributionSettings]["EvdaRiaBackEndUrl"].StringValue;
 			process.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
 			process.Start();
 		}
@@ -197,7 +196,7 @@ namespace Norvedex.Pms.Client
 			// validation is cancelled.
 			if (Str.IsEmpty(txtAccountID.Text))
 			{
-				_settings.ByCategoryByName[MetaCategory.EvdaRiaDistributionSetup]["EvdaRiaPropertyID"].NumberValueInt = 0;
+				_settings.ByCategoryByName[MetaCategory.DistributionSettings]["EvdaRiaPropertyID"].NumberValueInt = 0;
 				this.txtAccountID.Text = "0";
 				e.Cancel = true;
 			}

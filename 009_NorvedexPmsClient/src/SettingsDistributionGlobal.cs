@@ -29,36 +29,36 @@ public class SettingsDistributionGlobal : PmsForm
 	{
 		_settings = settings;
 				
-		DefaultBind(txtNotificationEmails, settings.ByCategoryByName[MetaCategory.Distribution]["NotificationEmails"], "StringValue");
+		DefaultBind(txtNotificationEmails, settings.ByCategoryByName[MetaCategory.DistributionSettings]["NotificationEmails"], "StringValue");
 
 		// Unlike the other settings, the SMS list is not bound. It is read through Ensure here and
 		// written back by SetOrCreate in ParseAdvanceResSettings.
 		MetaAttribute attr = MetaAttribute.Ensure(Session.State.Token,
-			MetaCategory.Distribution, "NotificationSMSes", string.Empty);
+			MetaCategory.DistributionSettings, "NotificationSMSes", string.Empty);
 		txtNotificationSMSes.Text = attr.StringValue;
 
-		BindPolicyRadioButtons(panHandicap,rbHandicapYes,rbHandicapNo,rbHandicapLimited,settings.ByCategoryByName[MetaCategory.Property]["HandicapAccess"]);
-		BindPolicyRadioButtons(panSmoking,rbSmokingYes,rbSmokingNo,rbSmokingLimited,settings.ByCategoryByName[MetaCategory.Property]["AllowSmoking"]);
-		BindPolicyRadioButtons(panPets,rbPetsYes,rbPetsNo,rbPetsLimited,settings.ByCategoryByName[MetaCategory.Property]["AllowPets"]);
-		BindPolicyRadioButtons(panKids,rbKidsYes,rbKidsNo,rbKidsLimited,settings.ByCategoryByName[MetaCategory.Property]["AllowChildren"]);
+		BindPolicyRadioButtons(panHandicap,rbHandicapYes,rbHandicapNo,rbHandicapLimited,settings.ByCategoryByName[MetaCategory.PropertySettings]["HandicapAccess"]);
+		BindPolicyRadioButtons(panSmoking,rbSmokingYes,rbSmokingNo,rbSmokingLimited,settings.ByCategoryByName[MetaCategory.PropertySettings]["AllowSmoking"]);
+		BindPolicyRadioButtons(panPets,rbPetsYes,rbPetsNo,rbPetsLimited,settings.ByCategoryByName[MetaCategory.PropertySettings]["AllowPets"]);
+		BindPolicyRadioButtons(panKids,rbKidsYes,rbKidsNo,rbKidsLimited,settings.ByCategoryByName[MetaCategory.PropertySettings]["AllowChildren"]);
 
 		ddlMinKidAge.DisplayMember = "Value";
 		ddlMinKidAge.ValueMember = "Key";
 		ddlMinKidAge.DataSource = EnumHelper.ChildAge;
-		DefaultBind(ddlMinKidAge,settings.ByCategoryByName[MetaCategory.Property]["ChildMinimumAge"],"NumberValueInt");
+		DefaultBind(ddlMinKidAge,settings.ByCategoryByName[MetaCategory.PropertySettings]["ChildMinimumAge"],"NumberValueInt");
 
 		BindAdvanceResSettings();
 
 		List<string> sBuf = new List<string>();
 		// Zero or negative limits are raised to 1 before the up-down controls are bound. Both
 		// controls have a minimum of 1, so this keeps the bound value inside their range.
-		if ( settings.ByCategoryByName[MetaCategory.Distribution]["MaxLengthOfStay"].NumberValueInt <= 0 ) {
+		if ( settings.ByCategoryByName[MetaCategory.DistributionSettings]["MaxLengthOfStay"].NumberValueInt <= 0 ) {
 			sBuf.Add ( "{0}. The Maximum Length of Stay was 0 and it should be at least set to 1 day." + Environment.NewLine );
-			settings.ByCategoryByName[MetaCategory.Distribution]["MaxLengthOfStay"].NumberValueInt = 1;
+			settings.ByCategoryByName[MetaCategory.DistributionSettings]["MaxLengthOfStay"].NumberValueInt = 1;
 		}
-		if ( settings.ByCategoryByName[MetaCategory.Distribution]["MaxDaysToCheckin"].NumberValueInt <= 0 ) {
+		if ( settings.ByCategoryByName[MetaCategory.DistributionSettings]["MaxDaysToCheckin"].NumberValueInt <= 0 ) {
 			sBuf.Add ( "{0}. The Maximum time to accept reservation in the future was 0 and should be at least set to 1 day." + Environment.NewLine );
-			settings.ByCategoryByName[MetaCategory.Distribution]["MaxDaysToCheckin"].NumberValueInt = 1;
+			settings.ByCategoryByName[MetaCategory.DistributionSettings]["MaxDaysToCheckin"].NumberValueInt = 1;
 		}
 
 		// Each message holds a {0} placeholder, which is filled with a running number, so two
@@ -74,8 +74,8 @@ public class SettingsDistributionGlobal : PmsForm
 			MessageBox.Show( this, sMes.ToString(), "Minimum settings required.", MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
 		}
 
-		DefaultBind(updnMaxLength, settings.ByCategoryByName[MetaCategory.Distribution]["MaxLengthOfStay"],"NumberValueInt");
-		DefaultBind(updnFutureDays,settings.ByCategoryByName[MetaCategory.Distribution]["MaxDaysToCheckin"],"NumberValueInt");
+		DefaultBind(updnMaxLength, settings.ByCategoryByName[MetaCategory.DistributionSettings]["MaxLengthOfStay"],"NumberValueInt");
+		DefaultBind(updnFutureDays,settings.ByCategoryByName[MetaCategory.DistributionSettings]["MaxDaysToCheckin"],"NumberValueInt");
 
 		// Setting Checked while binding may not raise CheckedChanged, so both handlers are called
 		// once to make each dropdown's enabled state match its radio button.
@@ -87,7 +87,7 @@ public class SettingsDistributionGlobal : PmsForm
 	{
 		// MinDaysToCheckin is read through NumberValue.Value, so a setting with no number throws
 		// here rather than defaulting to same-day booking.
-		int min = (int) _settings.ByCategoryByName[MetaCategory.Distribution]["MinDaysToCheckin"].NumberValue.Value;
+		int min = (int) _settings.ByCategoryByName[MetaCategory.DistributionSettings]["MinDaysToCheckin"].NumberValue.Value;
 
 		if (min == 0 )
 			rbSameDay.Checked = true;
@@ -108,8 +108,8 @@ public class SettingsDistributionGlobal : PmsForm
 	{
 		// Same-day booking is saved as 0. Otherwise the selected index plus one is saved, so index
 		// 0 becomes 1 day.
-		_settings.ByCategoryByName[MetaCategory.Distribution]["MinDaysToCheckin"].NumberValueInt = rbSameDay.Checked ? 0 : ddlAdvance.SelectedIndex+1;
-		MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.Distribution, "NotificationSMSes", txtNotificationSMSes.Text);
+		_settings.ByCategoryByName[MetaCategory.DistributionSettings]["MinDaysToCheckin"].NumberValueInt = rbSameDay.Checked ? 0 : ddlAdvance.SelectedIndex+1;
+		MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.DistributionSettings, "NotificationSMSes", txtNotificationSMSes.Text);
 	}
 
 	private void BindPolicyRadioButtons(XRadioGroupPanel radioPanel, XRadioButton buttonYes, XRadioButton buttonNo, XRadioButton buttonLimited, MetaAttribute attribute)
@@ -130,7 +130,7 @@ public class SettingsDistributionGlobal : PmsForm
 		owner.Cursor = Cursors.WaitCursor;
 		using ( SettingsDistributionGlobal dlg = new SettingsDistributionGlobal() ) {
 			dlg.LoadSettings( MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria(Session.State.Token,
-				new MetaCategory[] { MetaCategory.Property, MetaCategory.Distribution } ) ) );
+				new MetaCategory[] { MetaCategory.PropertySettings, MetaCategory.DistributionSettings } ) ) );
 			dlg.ShowDialog(owner);
 		}
 		owner.Cursor = Cursors.Default;

@@ -682,29 +682,29 @@ namespace Norvedex.Pms.Client {
       _settings =
         MetaAttributeCollection.Get(
           new MetaAttributeCollection.Criteria(Session.State.Token,
-            Norvedex.Pms.Business.MetaCategory.Email,
-            Norvedex.Pms.Business.MetaCategory.SMTP,
-            Norvedex.Pms.Business.MetaCategory.General,
-            Norvedex.Pms.Business.MetaCategory.Reservation));
-      DefaultBind(txtSmtpServer, _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.SMTP]["SmtpHost"], "StringValue");
-      DefaultBind(txtSmtpLogin, _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.SMTP]["SmtpLogin"], "StringValue");
-      DefaultBind(cbSsl, _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.SMTP]["SmtpIsSSL"], "BoolValue");
-      DefaultBind(cbResReminderEnabled, _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.Reservation]["ResReminder_Enabled"], "BoolValue");
-      DefaultBind(cbResFollowupEnabled, _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.Reservation]["ResFollowUp_Enabled"], "BoolValue");
-      DefaultBind(chkPreviewEmailsEnabled, _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.Email]["PreviewEmailEnabled"], "BoolValue");
+            Norvedex.Pms.Business.MetaCategory.PropertySettings,
+            Norvedex.Pms.Business.MetaCategory.ServerSettings,
+            Norvedex.Pms.Business.MetaCategory.PropertySettings,
+            Norvedex.Pms.Business.MetaCategory.AutoEmailSettings));
+      DefaultBind(txtSmtpServer, _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.ServerSettings]["SmtpHost"], "StringValue");
+      DefaultBind(txtSmtpLogin, _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.ServerSettings]["SmtpLogin"], "StringValue");
+      DefaultBind(cbSsl, _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.ServerSettings]["SmtpIsSSL"], "BoolValue");
+      DefaultBind(cbResReminderEnabled, _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.AutoEmailSettings]["ResReminder_Enabled"], "BoolValue");
+      DefaultBind(cbResFollowupEnabled, _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.AutoEmailSettings]["ResFollowUp_Enabled"], "BoolValue");
+      DefaultBind(chkPreviewEmailsEnabled, _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.PropertySettings]["PreviewEmailEnabled"], "BoolValue");
 
       // The spinners allow 0 to 365, so a stored value outside that range would be rejected when
       // assigned here.
-      updnResReminderDays.Value = _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.Reservation]["ResReminder_DaysBeforeCheckin"].NumberValueInt;
-      updnResFollowupDays.Value = _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.Reservation]["ResFollowUp_DaysAfterCheckout"].NumberValueInt;
-      DefaultBind(cbIgnoreMarketingAllowedFlag, _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.Reservation]["ResEmailIgnoreMarketFlag"], "BoolValue");
+      updnResReminderDays.Value = _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.AutoEmailSettings]["ResReminder_DaysBeforeCheckin"].NumberValueInt;
+      updnResFollowupDays.Value = _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.AutoEmailSettings]["ResFollowUp_DaysAfterCheckout"].NumberValueInt;
+      DefaultBind(cbIgnoreMarketingAllowedFlag, _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.AutoEmailSettings]["ResEmailIgnoreMarketFlag"], "BoolValue");
 
       // These handlers are called directly so the day spinners' enabled state matches the loaded
       // checkbox values.
       cbResReminderEnabled_CheckedChanged(null, null);
       cbResFollowupEnabled_CheckedChanged(null, null);
 
-      string smtpPassword = SmtpPassword(_settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.SMTP]["SmtpPassword"].StringValue);
+      string smtpPassword = SmtpPassword(_settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.ServerSettings]["SmtpPassword"].StringValue);
       txtSmtpPassword.Text = smtpPassword;
       txtConfirmSmtpPassword.Text = smtpPassword;
 
@@ -741,7 +741,7 @@ namespace Norvedex.Pms.Client {
 
         // A stored value without the markers is wrapped, encrypted and saved straight away while
         // the form loads. The original text is still returned, so the boxes show it unchanged.
-        _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.SMTP]["SmtpPassword"].StringValue = Lib.Encrypt("<$encrypt$>" + password + "<$encrypt$>",
+        _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.ServerSettings]["SmtpPassword"].StringValue = Lib.Encrypt("<$encrypt$>" + password + "<$encrypt$>",
                                                                                                 Session.State.Company.EncryptionKey);
         _settings.Save();
       }
@@ -772,14 +772,14 @@ namespace Norvedex.Pms.Client {
       Session.State.Server.SmtpPort = int.Parse(txtSmtpPort.Text);
       // When a schedule is turned off, its day count is stored as 1 rather than the value shown in
       // the spinner.
-      _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.Reservation]["ResReminder_DaysBeforeCheckin"].NumberValue = 
+      _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.AutoEmailSettings]["ResReminder_DaysBeforeCheckin"].NumberValue = 
         (cbResReminderEnabled.Checked) ? updnResReminderDays.Value : 1;
-      _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.Reservation]["ResFollowUp_DaysAfterCheckout"].NumberValue = 
+      _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.AutoEmailSettings]["ResFollowUp_DaysAfterCheckout"].NumberValue = 
         (cbResFollowupEnabled.Checked) ? updnResFollowupDays.Value : 1;
 
       // The password is always saved wrapped in the markers, so SmtpPassword recognises it on the
       // next load.
-      _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.SMTP]["SmtpPassword"].StringValue = Lib.Encrypt("<$encrypt$>" + txtSmtpPassword.Text + "<$encrypt$>",
+      _settings.ByCategoryByName[Norvedex.Pms.Business.MetaCategory.ServerSettings]["SmtpPassword"].StringValue = Lib.Encrypt("<$encrypt$>" + txtSmtpPassword.Text + "<$encrypt$>",
                                                                                                                  Session.State.Company.EncryptionKey); 
       _settings.Save();
       // The server object is refreshed after saving, so the values set on it above are reloaded.
@@ -920,11 +920,11 @@ namespace Norvedex.Pms.Client {
     }
 
     private void linkManageReminderTemplate_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
-      new ManageTemplates().ShowDialog("Scheduled Reservation Reminder Email", new TemplateType[] { TemplateType.Email_Reservation_Reminder_EN });
+      new ManageTemplates().ShowDialog("Scheduled Reservation Reminder Email", new TemplateType[] { TemplateType.Document_ReservSchdledReminder });
     }
 
     private void linkManageFollowupTemplate_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
-      new ManageTemplates().ShowDialog("Scheduled Reservation Follow-up Email", new TemplateType[] { TemplateType.Email_Reservation_Follow_Up_EN });
+      new ManageTemplates().ShowDialog("Scheduled Reservation Follow-up Email", new TemplateType[] { TemplateType.Document_ReservSchdledFollowUp });
     }
 
   }

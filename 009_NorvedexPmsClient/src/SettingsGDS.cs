@@ -5,12 +5,8 @@ using System.Windows.Forms;
 using Norvedex.Common;
 using Norvedex.Common.Data;
 using Norvedex.Common.UI.Win;
-using Norvedex.Common.UI.Win.Report;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Presenter;
-using Norvedex.Pms.UI;
 using Norvedex.Pms.UI.Win;
-using Norvedex.Pms.UI.Win.Report;
 
 namespace Norvedex.Pms.Client
 {
@@ -44,11 +40,11 @@ namespace Norvedex.Pms.Client
         {
             // Each key gets Ensure with its default value before its Get. Keep that pairing and
             // the same key string when adding or renaming a setting.
-            MetaAttribute.Ensure (Session.State.Token, MetaCategory.General, "GdsPropertyCode", "");
-            _propertyCode = MetaAttribute.Get (Session.State.Token, MetaCategory.General, "GdsPropertyCode");
+            MetaAttribute.Ensure (Session.State.Token, MetaCategory.DistributionSettings, "GdsPropertyCode", "");
+            _propertyCode = MetaAttribute.Get (Session.State.Token, MetaCategory.DistributionSettings, "GdsPropertyCode");
 
-            MetaAttribute.Ensure (Session.State.Token, MetaCategory.General, "GdsEnabled", false);
-            _isEnabled = MetaAttribute.Get (Session.State.Token, MetaCategory.General, "GdsEnabled");
+            MetaAttribute.Ensure (Session.State.Token, MetaCategory.DistributionSettings, "GdsEnabled", false);
+            _isEnabled = MetaAttribute.Get (Session.State.Token, MetaCategory.DistributionSettings, "GdsEnabled");
 
             //Bind attributes
             rdoEnabled.Checked = _isEnabled.BoolValue;

@@ -30,10 +30,10 @@ namespace Norvedex.Pms.Client
             updnMonths.DataBindings.Add("Enabled", rbExpireDate, "Checked");
 
             // Amounts show with two decimals, e.g. 25 becomes "25.00".
-            txtFaceValue.Text = String.Format("{0:F2}", settings.ByCategoryByName[MetaCategory.GiftCertificate]["DefaultFaceValue"].NumberValue);
-            txtSalePrice.Text = String.Format("{0:F2}", settings.ByCategoryByName[MetaCategory.GiftCertificate]["DefaultSalePrice"].NumberValue);
+            txtFaceValue.Text = String.Format("{0:F2}", settings.ByCategoryByName[MetaCategory.GiftCertificateSettings]["DefaultFaceValue"].NumberValue);
+            txtSalePrice.Text = String.Format("{0:F2}", settings.ByCategoryByName[MetaCategory.GiftCertificateSettings]["DefaultSalePrice"].NumberValue);
 
-            int? months = settings.ByCategoryByName[MetaCategory.GiftCertificate]["ExpirationMonths"].NumberValueInt;
+            int? months = settings.ByCategoryByName[MetaCategory.GiftCertificateSettings]["ExpirationMonths"].NumberValueInt;
             // A null or out-of-range stored month count (outside the 1 to 72 the spinner allows)
             // leaves "never expire" selected, so a bad value is shown as no expiration rather than
             // throwing when assigned to the spinner.
@@ -54,8 +54,8 @@ namespace Norvedex.Pms.Client
             if (CheckForError(!Str.IsDecimal(txtFaceValue.Text), Messages.InvalidMoney)) return;
             if (CheckForError(!Str.IsDecimal(txtSalePrice.Text), Messages.InvalidMoney)) return;
 
-            _settings.ByCategoryByName[MetaCategory.GiftCertificate]["DefaultFaceValue"].NumberValue = Str.ToDecimal(txtFaceValue.Text);
-            _settings.ByCategoryByName[MetaCategory.GiftCertificate]["DefaultSalePrice"].NumberValue = Str.ToDecimal(txtSalePrice.Text);
+            _settings.ByCategoryByName[MetaCategory.GiftCertificateSettings]["DefaultFaceValue"].NumberValue = Str.ToDecimal(txtFaceValue.Text);
+            _settings.ByCategoryByName[MetaCategory.GiftCertificateSettings]["DefaultSalePrice"].NumberValue = Str.ToDecimal(txtSalePrice.Text);
 
             // Null is what records "never expire"; any stored month count is always within 1 to
             // 72.
@@ -64,7 +64,7 @@ namespace Norvedex.Pms.Client
             {
                 gcExpirationMonths = (int)updnMonths.Value;
             }
-            _settings.ByCategoryByName[MetaCategory.GiftCertificate]["ExpirationMonths"].NumberValue = gcExpirationMonths;
+            _settings.ByCategoryByName[MetaCategory.GiftCertificateSettings]["ExpirationMonths"].NumberValue = gcExpirationMonths;
 
             Save(_settings);
             _settings.Save();
@@ -75,7 +75,7 @@ namespace Norvedex.Pms.Client
             owner.Cursor = Cursors.WaitCursor;
             using (SettingsHouseGiftCertificate popup = new SettingsHouseGiftCertificate())
             {
-                popup.AddBindings(MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, new MetaCategory[] { MetaCategory.GiftCertificate })));
+                popup.AddBindings(MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, new MetaCategory[] { MetaCategory.GiftCertificateSettings })));
                 popup.ShowDialog(owner);
             }
             owner.Cursor = Cursors.Default;

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.Business.Settings;
+using User = Norvedex.Pms.Business.Settings.User;
 
 namespace Norvedex.Pms.Client
 {
@@ -91,8 +92,8 @@ namespace Norvedex.Pms.Client
             // Ensure supplies the default (false, 85, 35) when the attribute does not yet exist.
             // AllowDefaultMarketing is kept under the Reservation category even though the group
             // box is labelled Customers.
-            this.cbRequireReferral.Checked = MetaAttribute.Ensure(Session.State.Token, MetaCategory.Reservation, "RequireReferral", false).BoolValue;
-            this.cbAllowMarketing.Checked = MetaAttribute.Ensure(Session.State.Token, MetaCategory.Reservation, "AllowDefaultMarketing", false).BoolValue;
+            this.cbRequireReferral.Checked = MetaAttribute.Ensure(Session.State.Token, MetaCategory.PropertySettings, "RequireReferral", false).BoolValue;
+            this.cbAllowMarketing.Checked = MetaAttribute.Ensure(Session.State.Token, MetaCategory.PropertySettings, "AllowDefaultMarketing", false).BoolValue;
             // The value must lie within the control's range (80-90 wide, 30-40 high), or assigning
             // it throws.
             this.nmCellWidth.Value = MetaAttribute.Ensure(Session.State.Token, MetaCategory.Other, "AddRoomCellWidth", 85).NumberValueInt;
@@ -134,8 +135,8 @@ namespace Norvedex.Pms.Client
                 // the same inversion or every warning setting flips on each save.
                 pi.SetValue(Session.UserSettings, !((CheckBox)ctl).Checked, null);
             }
-            MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.Reservation, "RequireReferral", this.cbRequireReferral.Checked);
-            MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.Reservation, "AllowDefaultMarketing", this.cbAllowMarketing.Checked);
+            MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.PropertySettings, "RequireReferral", this.cbRequireReferral.Checked);
+            MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.PropertySettings, "AllowDefaultMarketing", this.cbAllowMarketing.Checked);
             MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.Other, "AddRoomCellWidth", (int)this.nmCellWidth.Value);
             MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.Other, "AddRoomCellHeight", (int)this.nmCellHeight.Value);
         }

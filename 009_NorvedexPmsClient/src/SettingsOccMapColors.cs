@@ -342,7 +342,7 @@ namespace Norvedex.Pms.Client
                         // Scans every reservation meta attribute named ColorFlag. Any reservation
                         // whose flag value is a removed key has that flag reset to an empty string
                         // and is saved one invoice at a time.
-                        foreach (Business.MetaAttributeCollectionROInfo ai in Business.MetaAttributeCollectionRO.Get(new Business.MetaAttributeCollectionRO.Criteria(null, Business.MetaCategory.Reservation, "ColorFlag")))
+                        foreach (Business.MetaAttributeCollectionROInfo ai in Business.MetaAttributeCollectionRO.Get(new Business.MetaAttributeCollectionRO.Criteria(null, Business.MetaCategory.Invoices, "ColorFlag")))
                         {
                             if (ai.RecordID.HasValue && removedFlags.Contains(ai.StringValue))
                             {

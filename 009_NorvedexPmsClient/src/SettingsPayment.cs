@@ -97,31 +97,31 @@ namespace Norvedex.Pms.Client
 			// This reloads the settings with both the Reservation and Booking categories, because
 			// btnOK_Click writes the Booking "BeUseDeposit" flag through _settings. The controls
 			// below are filled from the settings parameter, but every save goes through _settings.
-			_settings = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Reservation, MetaCategory.Booking));
+			_settings = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.PropertySettings, MetaCategory.DistributionSettings));
 
-			cbVisa.Checked = settings.ByCategoryByName[MetaCategory.Reservation]["AcceptVisa"].BoolValue;
-			cbMasterCard.Checked = settings.ByCategoryByName[MetaCategory.Reservation]["AcceptMasterCard"].BoolValue;
-			cbAmEx.Checked = settings.ByCategoryByName[MetaCategory.Reservation]["AcceptAmEx"].BoolValue;
-			cbDiscover.Checked = settings.ByCategoryByName[MetaCategory.Reservation]["AcceptDiscover"].BoolValue;
-			cbCash.Checked = settings.ByCategoryByName[MetaCategory.Reservation]["AcceptCash"].BoolValue;
-			cbChecks.Checked = settings.ByCategoryByName[MetaCategory.Reservation]["AcceptChecks"].BoolValue;
-			cbGiftCertificates.Checked = settings.ByCategoryByName[MetaCategory.Reservation]["AcceptGiftCertificates"].BoolValue;
-			cbThirdPartyGC.Checked = settings.ByCategoryByName[MetaCategory.Reservation]["AcceptThirdPartyGCs"].BoolValue;
-			cbPrepaidAcc.Checked = settings.ByCategoryByName[MetaCategory.Reservation]["AcceptPrepaidAccounts"].BoolValue;
-			cbOther.Checked = settings.ByCategoryByName[MetaCategory.Reservation]["AcceptOtherPayments"].BoolValue;
+			cbVisa.Checked = settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptVisa"].BoolValue;
+			cbMasterCard.Checked = settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptMasterCard"].BoolValue;
+			cbAmEx.Checked = settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptAmEx"].BoolValue;
+			cbDiscover.Checked = settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptDiscover"].BoolValue;
+			cbCash.Checked = settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptCash"].BoolValue;
+			cbChecks.Checked = settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptChecks"].BoolValue;
+			cbGiftCertificates.Checked = settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptGiftCertificates"].BoolValue;
+			cbThirdPartyGC.Checked = settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptThirdPartyGCs"].BoolValue;
+			cbPrepaidAcc.Checked = settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptPrepaidAccounts"].BoolValue;
+			cbOther.Checked = settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptOtherPayments"].BoolValue;
             // Deleting a card after the charge is processed can only be chosen when
             // "CreditCardQuickbooksEnabled" is set. TryLockCCDeleteSettings may disable it
             // afterwards.
-            rdoDeleteCardAfterProcessed.Enabled = _settings.ByCategoryByName[MetaCategory.Reservation]["CreditCardQuickbooksEnabled"].BoolValue;
+            rdoDeleteCardAfterProcessed.Enabled = _settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardQuickbooksEnabled"].BoolValue;
 
 			rbDepositNo.Tag = DepositTypeOption.None.ToString();
 			rbDepositFixed.Tag = DepositTypeOption.Fixed.ToString();
 			rbDepositPercentBT.Tag = DepositTypeOption.PercentBeforeTax.ToString();
 			rbDepositPercentAT.Tag = DepositTypeOption.PercentAfterTax.ToString();
-			DefaultBind(grpDeposit, settings.ByCategoryByName[MetaCategory.Reservation]["DepositType"], "StringValue");
-			txtDepositFixed.Text = string.Format("{0:F2}", settings.ByCategoryByName[MetaCategory.Reservation]["DepositFixed"].NumberValue);
+			DefaultBind(grpDeposit, settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositType"], "StringValue");
+			txtDepositFixed.Text = string.Format("{0:F2}", settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositFixed"].NumberValue);
 
-			int percent = settings.ByCategoryByName[MetaCategory.Reservation]["DepositPercent"].PercentValue;
+			int percent = settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositPercent"].PercentValue;
 			// The percent up-down controls have a Minimum of 1, and setting Value below Minimum
 			// throws. A Fixed deposit is saved with DepositPercent 0, so reopening the dialog
 			// after that shows 1%.
@@ -129,31 +129,31 @@ namespace Norvedex.Pms.Client
 			updnDepositPercentBT.Value = updnDepositPercentAT.Value = percent;
 
 			BindComboBox(ddlDepositCalcBT, "Value", "Key", EnumHelper.BaseDepositOnDataSource);
-			ddlDepositCalcBT.SelectedValue = settings.ByCategoryByName[MetaCategory.Reservation]["DepositBaseOn"].StringValue;
+			ddlDepositCalcBT.SelectedValue = settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositBaseOn"].StringValue;
 			BindComboBox(ddlDepositCalcAT, "Value", "Key", EnumHelper.BaseDepositOnDataSource);
-			ddlDepositCalcAT.SelectedValue = settings.ByCategoryByName[MetaCategory.Reservation]["DepositBaseOn"].StringValue;
+			ddlDepositCalcAT.SelectedValue = settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositBaseOn"].StringValue;
 
-			cbSingleNight.Checked = settings.ByCategoryByName[MetaCategory.Reservation]["DepositFullSingleNight"].BoolValue;
+			cbSingleNight.Checked = settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositFullSingleNight"].BoolValue;
 			CardHoldCheckBox.Checked = Session.State.Property.HoldCreditCard;
-            rbFeeNo.Tag = CancelFeeTypeOption.No.ToString();
+            rbFeeNo.Tag = CancelFeeTypeOption.None.ToString();
 			rbFeeFixed.Tag = CancelFeeTypeOption.Fixed.ToString();
 			rbFeePercentBT.Tag = CancelFeeTypeOption.PercentBeforeTax.ToString();
 			rbFeePercentAT.Tag = CancelFeeTypeOption.PercentAfterTax.ToString();
-			DefaultBind(grpCancellation, settings.ByCategoryByName[MetaCategory.Reservation]["CancelFeeType"], "StringValue");
-			txtFeeFixed.Text = string.Format("{0:F2}", settings.ByCategoryByName[MetaCategory.Reservation]["CancelFeeFixed"].NumberValue);
-			DefaultBind(updnFeeBT, settings.ByCategoryByName[MetaCategory.Reservation]["CancelFeePercent"], "PercentValue");
-			DefaultBind(updnFeeAT, settings.ByCategoryByName[MetaCategory.Reservation]["CancelFeePercent"], "PercentValue");
+			DefaultBind(grpCancellation, settings.ByCategoryByName[MetaCategory.PropertySettings]["CancelFeeType"], "StringValue");
+			txtFeeFixed.Text = string.Format("{0:F2}", settings.ByCategoryByName[MetaCategory.PropertySettings]["CancelFeeFixed"].NumberValue);
+			DefaultBind(updnFeeBT, settings.ByCategoryByName[MetaCategory.PropertySettings]["CancelFeePercent"], "PercentValue");
+			DefaultBind(updnFeeAT, settings.ByCategoryByName[MetaCategory.PropertySettings]["CancelFeePercent"], "PercentValue");
 
 
 			// delete cards
-			numDaysAfterProcessed.Value = settings.ByCategoryByName[MetaCategory.Reservation]["DeleteCardDaysAfterProcessed"].NumberValue.Value;
-			numDaysAfterDeparture.Value = settings.ByCategoryByName[MetaCategory.Reservation]["DeleteCardDaysAfterDeparture"].NumberValue.Value;
+			numDaysAfterProcessed.Value = settings.ByCategoryByName[MetaCategory.PropertySettings]["DeleteCardDaysAfterProcessed"].NumberValue.Value;
+			numDaysAfterDeparture.Value = settings.ByCategoryByName[MetaCategory.PropertySettings]["DeleteCardDaysAfterDeparture"].NumberValue.Value;
 
-			rdoDeleteCardNever.Tag = DeleteCardSettingType.Never.ToString();
+			rdoDeleteCardNever.Tag = DeleteCardSettingType.NeverDelete.ToString();
             rdoDeleteCardDaysAfterDeparture.Tag = DeleteCardSettingType.DaysAfterDeparture.ToString();
-            rdoDeleteCardAfterProcessedPlusDays.Tag = DeleteCardSettingType.ProcessedPlusDays.ToString();
-            rdoDeleteCardAfterProcessed.Tag = DeleteCardSettingType.ProcessedAmount.ToString();			
-            DefaultBind(grpCreditCardDeletion, settings.ByCategoryByName[MetaCategory.Reservation]["DeleteCardSetting"], "StringValue");
+            rdoDeleteCardAfterProcessedPlusDays.Tag = DeleteCardSettingType.DaysAfterProcessed.ToString();
+            rdoDeleteCardAfterProcessed.Tag = DeleteCardSettingType.AfterProcessed.ToString();			
+            DefaultBind(grpCreditCardDeletion, settings.ByCategoryByName[MetaCategory.PropertySettings]["DeleteCardSetting"], "StringValue");
 
 
             // Card hold can only be edited while "No deposit" is selected. The binding updates on
@@ -171,7 +171,7 @@ namespace Norvedex.Pms.Client
 			owner.Cursor = Cursors.WaitCursor;
 			using (SettingsPayment dlg = new SettingsPayment())
 			{
-				dlg.AddBindings(MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Reservation)));
+				dlg.AddBindings(MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.PropertySettings)));
 				// This must run after AddBindings, so that a locked setting overrides the deletion
 				// option loaded from the settings.
 				dlg.TryLockCCDeleteSettings();
@@ -187,7 +187,7 @@ namespace Norvedex.Pms.Client
         /// </summary>
         public void TryLockCCDeleteSettings()
         {
-            MetaAttribute settingLock = MetaAttribute.Get(MetaCategory.Reservation, "LockCCDeleteSettings");
+            MetaAttribute settingLock = MetaAttribute.Get(MetaCategory.PropertySettings, "LockCCDeleteSettings");
 
             if (settingLock != null && settingLock.BoolValue == true)
             {
@@ -197,7 +197,7 @@ namespace Norvedex.Pms.Client
                 rdoDeleteCardAfterProcessed.Enabled = false;
 
                 rdoDeleteCardDaysAfterDeparture.Enabled = true;
-                MetaAttribute settingValue = MetaAttribute.Get(MetaCategory.Reservation, "DeleteCardDaysAfterDeparture");
+                MetaAttribute settingValue = MetaAttribute.Get(MetaCategory.PropertySettings, "DeleteCardDaysAfterDeparture");
                 // Example: a stored 0 or a missing attribute gives 1 day, and a stored 30 stays
                 // 30.
                 numDaysAfterDeparture.Value = settingValue != null && settingValue.NumberValue != 0 ? (decimal)settingValue.NumberValue : 1;
@@ -218,43 +218,43 @@ namespace Norvedex.Pms.Client
 			{
 				if (CheckForError(!Str.IsDecimal(this.txtDepositFixed.Text), Messages.InvalidDepositAmount))
 					return;
-				_settings.ByCategoryByName[MetaCategory.Reservation]["DepositFixed"].NumberValue = Str.ToDecimal(this.txtDepositFixed.Text);
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositFixed"].NumberValue = Str.ToDecimal(this.txtDepositFixed.Text);
 			}
 
 			// "BeUseDeposit" is true for every deposit type except None.
 			if (rbDepositNo.Checked)
 			{
-				_settings.ByCategoryByName[MetaCategory.Reservation]["DepositType"].StringValue = DepositTypeOption.None.ToString();
-				_settings.ByCategoryByName[MetaCategory.Booking]["BeUseDeposit"].BoolValue = false; // shared with BE
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositType"].StringValue = DepositTypeOption.None.ToString();
+				_settings.ByCategoryByName[MetaCategory.DistributionSettings]["BeUseDeposit"].BoolValue = false; // shared with BE
 				// The card-hold flag is written only when there is no deposit, which matches the
 				// checkbox being enabled only in that case.
 				Session.State.Property.HoldCreditCard = CardHoldCheckBox.Checked; // shared with BE
 			}
 			else
 			{
-				_settings.ByCategoryByName[MetaCategory.Booking]["BeUseDeposit"].BoolValue = true; // shared with BE
+				_settings.ByCategoryByName[MetaCategory.DistributionSettings]["BeUseDeposit"].BoolValue = true; // shared with BE
 				if (rbDepositPercentAT.Checked)
 				{
-					_settings.ByCategoryByName[MetaCategory.Reservation]["DepositType"].StringValue = DepositTypeOption.PercentAfterTax.ToString();
-					_settings.ByCategoryByName[MetaCategory.Reservation]["DepositBaseOn"].StringValue = (string)ddlDepositCalcAT.SelectedValue;
-					_settings.ByCategoryByName[MetaCategory.Reservation]["DepositPercent"].PercentValue = (int)updnDepositPercentAT.Value;
+					_settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositType"].StringValue = DepositTypeOption.PercentAfterTax.ToString();
+					_settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositBaseOn"].StringValue = (string)ddlDepositCalcAT.SelectedValue;
+					_settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositPercent"].PercentValue = (int)updnDepositPercentAT.Value;
 				}
 				else if (rbDepositPercentBT.Checked)
 				{
-					_settings.ByCategoryByName[MetaCategory.Reservation]["DepositType"].StringValue = DepositTypeOption.PercentBeforeTax.ToString();
-					_settings.ByCategoryByName[MetaCategory.Reservation]["DepositBaseOn"].StringValue = (string)ddlDepositCalcBT.SelectedValue;
-					_settings.ByCategoryByName[MetaCategory.Reservation]["DepositPercent"].PercentValue = (int)updnDepositPercentBT.Value;
+					_settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositType"].StringValue = DepositTypeOption.PercentBeforeTax.ToString();
+					_settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositBaseOn"].StringValue = (string)ddlDepositCalcBT.SelectedValue;
+					_settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositPercent"].PercentValue = (int)updnDepositPercentBT.Value;
 				}
 				else //Fixed
 				{
-					_settings.ByCategoryByName[MetaCategory.Reservation]["DepositType"].StringValue = DepositTypeOption.Fixed.ToString();
+					_settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositType"].StringValue = DepositTypeOption.Fixed.ToString();
 					// A fixed deposit is stored as a flat fee with percent 0. This is why
 					// AddBindings maps 0 back to 1.
-					_settings.ByCategoryByName[MetaCategory.Reservation]["DepositBaseOn"].StringValue = DepositBasedOnOption.FlatFee.ToString();
-					_settings.ByCategoryByName[MetaCategory.Reservation]["DepositPercent"].PercentValue = 0;
+					_settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositBaseOn"].StringValue = DepositBasedOnOption.FirstNight.ToString();
+					_settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositPercent"].PercentValue = 0;
 				}
 			}
-			_settings.ByCategoryByName[MetaCategory.Reservation]["DepositFullSingleNight"].BoolValue = this.cbSingleNight.Checked;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositFullSingleNight"].BoolValue = this.cbSingleNight.Checked;
 
 
 			// Only the chosen fee type's value is written. The values for the other fee types keep
@@ -263,55 +263,55 @@ namespace Norvedex.Pms.Client
 			{
 				if (CheckForError(!Str.IsDecimal(this.txtFeeFixed.Text), Messages.InvalidFeeAmount))
 					return;
-				_settings.ByCategoryByName[MetaCategory.Reservation]["CancelFeeType"].StringValue = CancelFeeTypeOption.Fixed.ToString();
-				_settings.ByCategoryByName[MetaCategory.Reservation]["CancelFeeFixed"].NumberValue = Str.ToDecimal(this.txtFeeFixed.Text);
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["CancelFeeType"].StringValue = CancelFeeTypeOption.Fixed.ToString();
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["CancelFeeFixed"].NumberValue = Str.ToDecimal(this.txtFeeFixed.Text);
 			}
 			else if (rbFeeNo.Checked)
 			{
-				_settings.ByCategoryByName[MetaCategory.Reservation]["CancelFeeType"].StringValue = CancelFeeTypeOption.No.ToString();
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["CancelFeeType"].StringValue = CancelFeeTypeOption.None.ToString();
 			}
 			else if (rbFeePercentAT.Checked)
 			{
-				_settings.ByCategoryByName[MetaCategory.Reservation]["CancelFeeType"].StringValue = CancelFeeTypeOption.PercentAfterTax.ToString();
-				_settings.ByCategoryByName[MetaCategory.Reservation]["CancelFeePercent"].PercentValue = (int) updnFeeAT.Value;
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["CancelFeeType"].StringValue = CancelFeeTypeOption.PercentAfterTax.ToString();
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["CancelFeePercent"].PercentValue = (int) updnFeeAT.Value;
 			}
 			else if (rbFeePercentBT.Checked)
 			{
-				_settings.ByCategoryByName[MetaCategory.Reservation]["CancelFeeType"].StringValue = CancelFeeTypeOption.PercentBeforeTax.ToString();
-				_settings.ByCategoryByName[MetaCategory.Reservation]["CancelFeePercent"].PercentValue = (int) updnFeeBT.Value;
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["CancelFeeType"].StringValue = CancelFeeTypeOption.PercentBeforeTax.ToString();
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["CancelFeePercent"].PercentValue = (int) updnFeeBT.Value;
 			}
 
-			_settings.ByCategoryByName[MetaCategory.Reservation]["AcceptVisa"].BoolValue = cbVisa.Checked;
-			_settings.ByCategoryByName[MetaCategory.Reservation]["AcceptMasterCard"].BoolValue = cbMasterCard.Checked;
-			_settings.ByCategoryByName[MetaCategory.Reservation]["AcceptAmEx"].BoolValue = cbAmEx.Checked;
-			_settings.ByCategoryByName[MetaCategory.Reservation]["AcceptDiscover"].BoolValue = cbDiscover.Checked;
-			_settings.ByCategoryByName[MetaCategory.Reservation]["AcceptCash"].BoolValue = cbCash.Checked;
-			_settings.ByCategoryByName[MetaCategory.Reservation]["AcceptChecks"].BoolValue = cbChecks.Checked;
-			_settings.ByCategoryByName[MetaCategory.Reservation]["AcceptGiftCertificates"].BoolValue = cbGiftCertificates.Checked;
-			_settings.ByCategoryByName[MetaCategory.Reservation]["AcceptThirdPartyGCs"].BoolValue = cbThirdPartyGC.Checked;
-			_settings.ByCategoryByName[MetaCategory.Reservation]["AcceptPrepaidAccounts"].BoolValue = cbPrepaidAcc.Checked;
-			_settings.ByCategoryByName[MetaCategory.Reservation]["AcceptOtherPayments"].BoolValue = cbOther.Checked;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptVisa"].BoolValue = cbVisa.Checked;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptMasterCard"].BoolValue = cbMasterCard.Checked;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptAmEx"].BoolValue = cbAmEx.Checked;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptDiscover"].BoolValue = cbDiscover.Checked;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptCash"].BoolValue = cbCash.Checked;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptChecks"].BoolValue = cbChecks.Checked;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptGiftCertificates"].BoolValue = cbGiftCertificates.Checked;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptThirdPartyGCs"].BoolValue = cbThirdPartyGC.Checked;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptPrepaidAccounts"].BoolValue = cbPrepaidAcc.Checked;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["AcceptOtherPayments"].BoolValue = cbOther.Checked;
 
 			if (this.rdoDeleteCardNever.Checked)
 			{
-				_settings.ByCategoryByName[MetaCategory.Reservation]["DeleteCardSetting"].StringValue = DeleteCardSettingType.Never.ToString();
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["DeleteCardSetting"].StringValue = DeleteCardSettingType.NeverDelete.ToString();
 			}
 			else if (this.rdoDeleteCardAfterProcessed.Checked)
 			{
-				_settings.ByCategoryByName[MetaCategory.Reservation]["DeleteCardSetting"].StringValue = DeleteCardSettingType.ProcessedAmount.ToString();
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["DeleteCardSetting"].StringValue = DeleteCardSettingType.AfterProcessed.ToString();
 			}
 			else if (this.rdoDeleteCardAfterProcessedPlusDays.Checked)
 			{
-				_settings.ByCategoryByName[MetaCategory.Reservation]["DeleteCardSetting"].StringValue = DeleteCardSettingType.ProcessedPlusDays.ToString();
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["DeleteCardSetting"].StringValue = DeleteCardSettingType.DaysAfterProcessed.ToString();
 			}
 			else if (this.rdoDeleteCardDaysAfterDeparture.Checked)
 			{
-				_settings.ByCategoryByName[MetaCategory.Reservation]["DeleteCardSetting"].StringValue = DeleteCardSettingType.DaysAfterDeparture.ToString();
+				_settings.ByCategoryByName[MetaCategory.PropertySettings]["DeleteCardSetting"].StringValue = DeleteCardSettingType.DaysAfterDeparture.ToString();
 			}
 
 			// Both day counts are saved whichever deletion option is selected.
-			_settings.ByCategoryByName[MetaCategory.Reservation]["DeleteCardDaysAfterProcessed"].NumberValue = this.numDaysAfterProcessed.Value;
-			_settings.ByCategoryByName[MetaCategory.Reservation]["DeleteCardDaysAfterDeparture"].NumberValue = this.numDaysAfterDeparture.Value;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["DeleteCardDaysAfterProcessed"].NumberValue = this.numDaysAfterProcessed.Value;
+			_settings.ByCategoryByName[MetaCategory.PropertySettings]["DeleteCardDaysAfterDeparture"].NumberValue = this.numDaysAfterDeparture.Value;
 
 			// The collection is passed to Save first and then saved itself.
 			Save(_settings);
@@ -436,11 +436,11 @@ namespace Norvedex.Pms.Client
         /// </summary>
         private bool creditCardCheckedChanged()
         {
-            MetaAttribute status = MetaAttribute.Get(Session.State.Token, MetaCategory.Booking, "BeStatus");
+            MetaAttribute status = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "BeStatus");
             BookingEngineStatus status2 = Str.ToEnum<BookingEngineStatus>(status.StringValue);
             // The non-short-circuit | is equivalent here, since all operands are plain bool reads.
             bool atLeastOneOther = cbDiscover.Checked | cbAmEx.Checked | cbVisa.Checked | cbMasterCard.Checked;
-            if (!atLeastOneOther && status2 == BookingEngineStatus.Active)
+            if (!atLeastOneOther && status2 == BookingEngineStatus.Enabled)
             {
                 PmsForm.ShowError(this, "Cannot Unselect CreditCard", "While Booking Engine is enabled at least one credit card must be actively accepted.");
                 return false;
@@ -458,7 +458,7 @@ namespace Norvedex.Pms.Client
         {
             RevenueAccountCollection r = RevenueAccountCollection.Get(Session.State.Token.PortalAccountId);
             TaxPlanCollection t = TaxPlanCollection.Get(Session.State.Token);
-            Extra ce = SpecialEntities.CancellationFeeExtra.Get(Session.State.Token);
+            double? ce = SpecialEntities.CancellationFeeExtra.Get(Session.State.Token);
             Extra canFee = Extra.Get(ce.Value);
             if (ExtraEdit.ShowExtraEdit(canFee, t, r, this) == DialogResult.OK)
             {

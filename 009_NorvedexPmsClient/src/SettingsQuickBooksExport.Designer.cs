@@ -9,14 +9,8 @@ using Norvedex.Common.UI.Win;
 
 using Norvedex.Pms.UI.Win;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Business.Costing;
-using Norvedex.Pms.Business.Querying;
-using Norvedex.Pms.Business.Querying.Criteria;
 using Norvedex.Pms.Business.Reporting;
-using Norvedex.Pms.Common;
-using Norvedex.Pms.Common.Business;
 using Norvedex.Pms.Business.Settings;
-using Norvedex.Pms.Business.Settings.Presentation;
 
 namespace Norvedex.Pms.Client {
 	/// <summary>
@@ -869,9 +863,9 @@ namespace Norvedex.Pms.Client {
 		private void BindLiabilityAccounts() {
 
 			_liabilityMappings = new List<QuickBooksMapping>();
-			_liabilityMappings.Add(new QuickBooksMapping(QuickBooksMappingType.DepositLiability, _accountingSettings.ByCategoryByName[MetaCategory.Accounting]["QuickBooksAccount4Deposits"], "Advance Deposits"));
-			_liabilityMappings.Add(new QuickBooksMapping(QuickBooksMappingType.GCLiability, _accountingSettings.ByCategoryByName[MetaCategory.Accounting]["QuickBooksAccount4GCLiability"], "House Gift Certificates"));
-			_liabilityMappings.Add(new QuickBooksMapping(QuickBooksMappingType.PrepaidLiability, _accountingSettings.ByCategoryByName[MetaCategory.Accounting]["QuickBooksAccount4PrepaidLiab"], "Pre-Paid Accounts"));
+			_liabilityMappings.Add(new QuickBooksMapping(QuickBooksMappingType.AdvanceDeposit, _accountingSettings.ByCategoryByName[MetaCategory.AccountingSettings]["QuickBooksAccount4Deposits"], "Advance Deposits"));
+			_liabilityMappings.Add(new QuickBooksMapping(QuickBooksMappingType.GiftCertificate, _accountingSettings.ByCategoryByName[MetaCategory.AccountingSettings]["QuickBooksAccount4GCLiability"], "House Gift Certificates"));
+			_liabilityMappings.Add(new QuickBooksMapping(QuickBooksMappingType.PrepaidAccount, _accountingSettings.ByCategoryByName[MetaCategory.AccountingSettings]["QuickBooksAccount4PrepaidLiab"], "Pre-Paid Accounts"));
 
 			foreach (Tax tax in _taxes) {
 				_liabilityMappings.Add(new QuickBooksMapping(tax));
@@ -887,8 +881,8 @@ namespace Norvedex.Pms.Client {
 		private void BindOtherAccounts() {
 
 			_otherMappings = new List<QuickBooksMapping>();
-			_otherMappings.Add(new QuickBooksMapping(QuickBooksMappingType.DepositLiability, _accountingSettings.ByCategoryByName[MetaCategory.Accounting]["QuickBooksAccount4AR"], "Accounts Receivable"));
-			_otherMappings.Add(new QuickBooksMapping(QuickBooksMappingType.GCLiability, _accountingSettings.ByCategoryByName[MetaCategory.Accounting]["QuickBooksAccount4GCExpense"], "Gift Certificate Expense"));
+			_otherMappings.Add(new QuickBooksMapping(QuickBooksMappingType.AdvanceDeposit, _accountingSettings.ByCategoryByName[MetaCategory.AccountingSettings]["QuickBooksAccount4AR"], "Accounts Receivable"));
+			_otherMappings.Add(new QuickBooksMapping(QuickBooksMappingType.GiftCertificate, _accountingSettings.ByCategoryByName[MetaCategory.AccountingSettings]["QuickBooksAccount4GCExpense"], "Gift Certificate Expense"));
 			gridOther.DataSource = _otherMappings;
 
 		}
@@ -899,12 +893,12 @@ namespace Norvedex.Pms.Client {
 		private void BindPaymentTypes() {
 
 			_paymentMappings = new List<QuickBooksMapping>();
-			_paymentMappings.Add(new QuickBooksMapping(QuickBooksMappingType.PaymentType, _accountingSettings.ByCategoryByName[MetaCategory.Accounting]["QuickBooksAccount4Cash"], "Cash"));
-			_paymentMappings.Add(new QuickBooksMapping(QuickBooksMappingType.PaymentType, _accountingSettings.ByCategoryByName[MetaCategory.Accounting]["QuickBooksAccount4Checks"], "Checks"));
-			_paymentMappings.Add(new QuickBooksMapping(QuickBooksMappingType.PaymentType, _accountingSettings.ByCategoryByName[MetaCategory.Accounting]["QuickBooksAccount4Cards"], "Credit Cards"));
-			_paymentMappings.Add(new QuickBooksMapping(QuickBooksMappingType.PaymentType, _accountingSettings.ByCategoryByName[MetaCategory.Accounting]["QuickBooksAccount4DirDeposits"], "Direct Deposits"));
-			_paymentMappings.Add(new QuickBooksMapping(QuickBooksMappingType.PaymentType, _accountingSettings.ByCategoryByName[MetaCategory.Accounting]["QuickBooksAccount4GCPayments"], "Third Party GCs"));
-			_paymentMappings.Add(new QuickBooksMapping(QuickBooksMappingType.PaymentType, _accountingSettings.ByCategoryByName[MetaCategory.Accounting]["QuickBooksAccount4Other"], "Other"));
+			_paymentMappings.Add(new QuickBooksMapping(QuickBooksMappingType.PaymentType, _accountingSettings.ByCategoryByName[MetaCategory.AccountingSettings]["QuickBooksAccount4Cash"], "Cash"));
+			_paymentMappings.Add(new QuickBooksMapping(QuickBooksMappingType.PaymentType, _accountingSettings.ByCategoryByName[MetaCategory.AccountingSettings]["QuickBooksAccount4Checks"], "Checks"));
+			_paymentMappings.Add(new QuickBooksMapping(QuickBooksMappingType.PaymentType, _accountingSettings.ByCategoryByName[MetaCategory.AccountingSettings]["QuickBooksAccount4Cards"], "Credit Cards"));
+			_paymentMappings.Add(new QuickBooksMapping(QuickBooksMappingType.PaymentType, _accountingSettings.ByCategoryByName[MetaCategory.AccountingSettings]["QuickBooksAccount4DirDeposits"], "Direct Deposits"));
+			_paymentMappings.Add(new QuickBooksMapping(QuickBooksMappingType.PaymentType, _accountingSettings.ByCategoryByName[MetaCategory.AccountingSettings]["QuickBooksAccount4GCPayments"], "Third Party GCs"));
+			_paymentMappings.Add(new QuickBooksMapping(QuickBooksMappingType.PaymentType, _accountingSettings.ByCategoryByName[MetaCategory.AccountingSettings]["QuickBooksAccount4Other"], "Other"));
 			gridPayments.DataSource = _paymentMappings;
 
 		}
@@ -949,7 +943,7 @@ namespace Norvedex.Pms.Client {
 			RevenueAccount acc = _revenueAccounts.GetByID((double)gridRevenue.SelectedRows[0].Cells[colRevenueAccountID.Name].Value);
 
 			QuickBooksEditMapping value;
-			if (QuickBooksEditMapping.ShowPopup("Map account to QuickBooks", acc.Name, acc.QuickBooksExportAccount, false, QuickBooksAccountType.Nothing, this, out value) == DialogResult.OK) {
+			if (QuickBooksEditMapping.ShowPopup("Map account to QuickBooks", acc.Name, acc.QuickBooksExportAccount, false, QuickBooksAccountType.Asset, this, out value) == DialogResult.OK) {
 				acc.QuickBooksExportAccount = value.QuickBooksAccount;
 				gridRevenue.DataSource = _revenueAccounts;
 			}

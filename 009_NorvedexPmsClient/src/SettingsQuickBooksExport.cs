@@ -5,14 +5,8 @@ using Norvedex.Common.UI.Win;
 
 using Norvedex.Pms.UI.Win;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Business.Costing;
-using Norvedex.Pms.Business.Querying;
-using Norvedex.Pms.Business.Querying.Criteria;
 using Norvedex.Pms.Business.Reporting;
-using Norvedex.Pms.Common;
-using Norvedex.Pms.Common.Business;
 using Norvedex.Pms.Business.Settings;
-using Norvedex.Pms.Business.Settings.Presentation;
 
 namespace Norvedex.Pms.Client {
 	public partial class SettingsQuickBooksExport : PmsForm {

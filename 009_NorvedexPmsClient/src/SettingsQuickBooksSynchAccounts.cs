@@ -648,7 +648,7 @@ namespace Norvedex.Pms.Client
             RevenueAccount revenueAccount = _revenueAccounts.GetByID((double)gridRevenue.SelectedRows[0].Cells[this.colRevenueAccountID.Name].Value);
             QuickBooksEditMapping quickBooksEditMapping;
             // The revenue side has no payment account type, so NotSet is passed.
-            if (QuickBooksEditMapping.ShowPopup("Map account to QuickBooks", revenueAccount.Name, revenueAccount.QuickBooksSynchAccount, false, QuickBooksAccountType.NotSet, this, out quickBooksEditMapping) == DialogResult.OK)
+            if (QuickBooksEditMapping.ShowPopup("Map account to QuickBooks", revenueAccount.Name, revenueAccount.QuickBooksSynchAccount, false, QuickBooksAccountType.Asset, this, out quickBooksEditMapping) == DialogResult.OK)
                 {
                 revenueAccount.QuickBooksSynchAccount = quickBooksEditMapping.QuickBooksAccount;
                 // Reassigning the same collection makes the grid show the newly mapped account

@@ -70,13 +70,13 @@ namespace Norvedex.Pms.Client
             cbReportWdState.Items.AddRange(new[] {"Maximized", "Minimized", "Normal"});
             switch (Session.State.Server.ReportWindowState)
             {
-                case ReportUtils.WdWindowState.Maximized:
+                case ReportUtils.WdWindowState.wdWindowStateMaximize:
                     cbReportWdState.SelectedIndex = 0;
                     break;
-                case ReportUtils.WdWindowState.Minimized:
+                case ReportUtils.WdWindowState.wdWindowStateMinimize:
                     cbReportWdState.SelectedIndex = 1;
                     break;
-                case ReportUtils.WdWindowState.Normal:
+                case ReportUtils.WdWindowState.wdWindowStateNormal:
                     cbReportWdState.SelectedIndex = 2;
                     break;
             }
@@ -142,15 +142,15 @@ namespace Norvedex.Pms.Client
             switch (cbReportWdState.SelectedIndex)
             {
                 case 2:
-                    Session.State.Server.ReportWindowState = ReportUtils.WdWindowState.Normal;
+                    Session.State.Server.ReportWindowState = ReportUtils.WdWindowState.wdWindowStateNormal;
                     break;
                 case 1:
-                    Session.State.Server.ReportWindowState = ReportUtils.WdWindowState.Minimized;
+                    Session.State.Server.ReportWindowState = ReportUtils.WdWindowState.wdWindowStateMinimize;
                     break;
                 // Also catches index -1 when nothing is selected, so the setting falls back to
                 // Maximized.
                 default:
-                    Session.State.Server.ReportWindowState = ReportUtils.WdWindowState.Maximized;
+                    Session.State.Server.ReportWindowState = ReportUtils.WdWindowState.wdWindowStateMaximize;
                     break;
             }
 
@@ -158,7 +158,7 @@ namespace Norvedex.Pms.Client
             // always selects an entry, so the cast has an item to read.
             Session.State.Server.NorvedexReportTimeout = ((TimeRate)cbTimeout.SelectedItem).Key;
             MetaAttribute.SetOrCreate(Session.State.Token,
-                MetaCategory.Rep, "NorvedexReportTimeout",
+                MetaCategory.ServerSettings, "NorvedexReportTimeout",
                 ((TimeRate) cbTimeout.SelectedItem).Key);
         }
 

@@ -32,11 +32,11 @@ namespace Norvedex.Pms.Client
 
         private void BindInitialViewOption()
         {
-            _initialViewSetting = MetaAttribute.Get(Session.State.Token, MetaCategory.PmsSettings, "PmsInitialViewOption");
+            _initialViewSetting = MetaAttribute.Get(Session.State.Token, MetaCategory.ServerSettings, "PmsInitialViewOption");
             if (_initialViewSetting == null)
             {
                 _initialViewSetting = MetaAttribute.New(Session.State.Token);
-                _initialViewSetting.Category = MetaCategory.PmsSettings.ToString();
+                _initialViewSetting.Category = MetaCategory.ServerSettings.ToString();
                 _initialViewSetting.Name = "PmsInitialViewOption";
             } // if
 
@@ -64,11 +64,11 @@ namespace Norvedex.Pms.Client
 
         private void BindLoginOption()
         {
-            _loginScreenSetting = MetaAttribute.Get(Session.State.Token, MetaCategory.PmsSettings, "PmsLoginOption");
+            _loginScreenSetting = MetaAttribute.Get(Session.State.Token, MetaCategory.ServerSettings, "PmsLoginOption");
             if (_loginScreenSetting == null)
             {
                 _loginScreenSetting = MetaAttribute.New(Session.State.Token);
-                _loginScreenSetting.Category = MetaCategory.PmsSettings.ToString();
+                _loginScreenSetting.Category = MetaCategory.ServerSettings.ToString();
                 _loginScreenSetting.Name = "PmsLoginOption";
             } // if
 
@@ -77,7 +77,7 @@ namespace Norvedex.Pms.Client
 
             // With more than one normal user the login screen cannot be turned off; a stored
             // Disabled is shown as login without passwords, and saving on OK persists that choice.
-            UserCollection users = UserCollection.Get(UserType.Normal);
+            UserCollection users = UserCollection.Get(UserType.Guest);
             if (users.Count > 1)
             {
                 this.rbDisableLogin.Enabled = false;

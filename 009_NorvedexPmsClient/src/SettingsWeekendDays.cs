@@ -44,7 +44,7 @@ namespace Norvedex.Pms.Client
 		/// </summary>
 		public void AddBindings()
 		{
-			_daysinWeek = MetaAttribute.Get(MetaCategory.WeekendDays, "WeekendDays");
+			_daysinWeek = MetaAttribute.Get(MetaCategory.PropertySettings, "WeekendDays");
 			DaysInWeek days = _daysinWeek.StringValue.ToEnum<DaysInWeek>();
 
 			// Each checkbox is ticked only when its day's flag bit is set in the stored value.
@@ -122,14 +122,14 @@ namespace Norvedex.Pms.Client
 		private bool ValidateWeekendRates()
 		{
 			// get the minimum weekend rate allowed
-			MetaAttribute.Ensure(Session.State.Token, MetaCategory.Settings, "EvdaRiaMinimumRoomRate", 10.00M);
-			decimal MinimumWeekendRate = MetaAttribute.Get(Session.State.Token, MetaCategory.Settings, "EvdaRiaMinimumRoomRate").NumberValue.Value;
+			MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "EvdaRiaMinimumRoomRate", 10.00M);
+			decimal MinimumWeekendRate = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "EvdaRiaMinimumRoomRate").NumberValue.Value;
 
 			// get the list of rate types to check for
 			List<RateType> rateTypes = new List<RateType>();
 
 			// With no weekend day selected, no base rate is checked and validation passes.
-			if (GetSelectedDays() != DaysInWeek.NONE)
+			if (GetSelectedDays() != DaysInWeek.None)
 			{				
 				RateTypeCollection rateTypeCollection = RateTypeCollection.Get(Session.State.Token);
 				BaseRateCollection baseRateCollection = BaseRateCollection.Get(Session.State.Token);

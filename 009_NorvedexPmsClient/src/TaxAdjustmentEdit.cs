@@ -49,8 +49,8 @@ namespace Norvedex.Pms.Client
         private void DefaultSettings()
         {
             //Initialize Fixed Tax Amount Selections
-            rbFixed.Tag = AmountType.Fixed;
-            rbPercent.Tag = AmountType.Percentage;
+            rbFixed.Tag = AmountType.FixedAdjust;
+            rbPercent.Tag = AmountType.PercentageAdjust;
             ddlFixedType.DisplayMember = "Value";
             ddlFixedType.ValueMember = "Key";
             ddlFixedType.DataSource = NameAttribute.GetValues( typeof (TaxCalculation) );
@@ -71,7 +71,7 @@ namespace Norvedex.Pms.Client
                 if (_tax == null)
                 {
                     // With no tax and no rate, a new rate defaults to 2% after lodging.
-                    SetTaxAmount(AmountType.Percentage, 0.02m, TaxCalculation.PercentageAfterLodging);
+                    SetTaxAmount(AmountType.PercentageAdjust, 0.02m, TaxCalculation.Once);
                 }
                 else
                 {
@@ -127,10 +127,10 @@ namespace Norvedex.Pms.Client
             ddlFixedType.SelectedValue = calculation;
             switch (amountType)
             {
-                case AmountType.Percentage:
+                case AmountType.PercentageAdjust:
                     rbPercent.Checked = true;
                     break;
-                case AmountType.Fixed:
+                case AmountType.FixedAdjust:
                     rbFixed.Checked = true;
                     break;
                 default:
@@ -227,7 +227,7 @@ namespace Norvedex.Pms.Client
             string message ="";
             // A percentage always uses PercentageAfterLodging. Only the fixed amount takes its
             // calculation from the drop-down.
-            calculation = TaxCalculation.PercentageAfterLodging;
+            calculation = TaxCalculation.Once;
             // amountType comes from the radio group's selected value, not from which radio button
             // is checked.
             amountType = (AmountType)grpAmount.SelectedValue;
@@ -240,7 +240,7 @@ namespace Norvedex.Pms.Client
                 }
                 else
                 {
-                    calculation = TaxCalculation.PercentageAfterLodging;
+                    calculation = TaxCalculation.Once;
                 }
                 // The percent box holds a whole percent, and the stored amount is a fraction.
                 // Example: "2.5" becomes 0.025. This line also runs after a failed parse, when

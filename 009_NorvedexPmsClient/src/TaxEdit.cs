@@ -649,8 +649,8 @@ namespace Norvedex.Pms.Client
 
                 // Setup the amount stuff
 
-                rbFixed.Tag = AmountType.FixedRate;
-                rbPercent.Tag = AmountType.Percentage;
+                rbFixed.Tag = AmountType.FixedAdjust;
+                rbPercent.Tag = AmountType.PercentageAdjust;
 
                 ddlFixedType.DisplayMember = "Value";
                 ddlFixedType.ValueMember = "Key";
@@ -659,7 +659,7 @@ namespace Norvedex.Pms.Client
                 ddlFixedType.SelectedItem = baseCalculation;
                 ddlFixedType.SelectedValue = baseCalculation;
 
-                if (baseAmountType == AmountType.Percentage)
+                if (baseAmountType == AmountType.PercentageAdjust)
                 {
                     rbPercent.Checked = true;
                 }
@@ -676,14 +676,14 @@ namespace Norvedex.Pms.Client
                 // so the boxes pick up the right enabled state from the start.
                 switch (baseAmountType)
                 {
-                    case AmountType.Percentage:
+                    case AmountType.PercentageAdjust:
                         rbPercent.Checked = true;
                         // The stored fraction is shown as a percent with four decimals, so 0.075
                         // is displayed as 7.5000. The sign is dropped in the text box.
                         txtPercent.Text = (Math.Abs(baseAmount) * 100).ToString("F4");
                         break;
 
-                    case AmountType.FixedRate:
+                    case AmountType.FixedAdjust:
                         rbFixed.Checked = true;
                         txtFixed.Text = Math.Abs(baseAmount).ToString("F2");
                         ddlFixedType.SelectedItem = baseCalculation;
@@ -788,7 +788,7 @@ namespace Norvedex.Pms.Client
         {
             amount = 0;
             error = "";
-            TaxCalculation calc = TaxCalculation.Amount;
+            TaxCalculation calc = TaxCalculation.Once;
             calculation = calc;
 
             // The selected value of the group box is assumed to be an AmountType, and the radio
@@ -797,7 +797,7 @@ namespace Norvedex.Pms.Client
             amountType = (AmountType)this.grpAmount.SelectedValue;
             switch (amountType)
             {
-                case AmountType.Percentage:
+                case AmountType.PercentageAdjust:
                     if (!decimal.TryParse(txtPercent.Text, out amount))
                     {
                         error = "The percentage entered is invalid. ";
@@ -813,7 +813,7 @@ namespace Norvedex.Pms.Client
                     amount /= 100;
                     break;
 
-                case AmountType.FixedRate:
+                case AmountType.FixedAdjust:
                     if (!decimal.TryParse(txtFixed.Text, out amount))
                     {
                         error = "The amount entered is invalid. ";
@@ -1038,12 +1038,12 @@ namespace Norvedex.Pms.Client
             this.grpAmount.SelectedValue = type;
             switch (type)
             {
-                case AmountType.Percentage:
+                case AmountType.PercentageAdjust:
                     rbPercent.Checked = true;
                     // Unlike AddBindings, this keeps the sign and uses default formatting.
                     txtPercent.Text = (amount * 100).ToString();
                     break;
-                case AmountType.FixedRate:
+                case AmountType.FixedAdjust:
                     rbFixed.Checked = true;
                     txtFixed.Text = amount.ToString();
                     ddlFixedType.SelectedValue = calculation;

@@ -4,7 +4,7 @@ using Norvedex.Common;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.UI.Win;
-using Norvedex.Pms.Business.SpecialEntities;
+using static Norvedex.Pms.Business.SpecialEntities;
 using Norvedex.Pms.Client;
 
 namespace Norvedex.Pms.Client
@@ -160,12 +160,12 @@ namespace Norvedex.Pms.Client
 				// by its calculation text in lower case.
 				switch (tax.GetAmountType(DateTime.Now))
 				{
-					case AmountType.Percentage:
+					case AmountType.PercentageAdjust:
 						decimal amount = tax.GetAmount(DateTime.Now);
 						val = amount.ToString("P4");
 						break;
 
-					case AmountType.Flat:
+					case AmountType.FixedAdjust:
 						val = tax.GetAmount(DateTime.Now).ToString("C2");
 						val += " " + tax.GetCalculation(DateTime.Now).GetValue().ToLower();
 						break;
@@ -235,7 +235,7 @@ namespace Norvedex.Pms.Client
 
                 if (result == TaxUpdateDialog.Result.UpdateNone)
                     updateTaxes = false;
-                else if (result == TaxUpdateDialog.Result.UpdateFromToday)
+                else if (result == TaxUpdateDialog.Result.UpdateSome)
                 {
                     // "Update from today" keeps only the date ranges from the apply date on:
                     // everything up to the day before is deleted from the edited ranges, so
@@ -363,7 +363,7 @@ namespace Norvedex.Pms.Client
 
                 if (result == TaxUpdateDialog.Result.UpdateNone)
                     updateTaxes = false;
-                else if (result == TaxUpdateDialog.Result.UpdateFromToday)
+                else if (result == TaxUpdateDialog.Result.UpdateSome)
                 {
                     // Unlike tax edits, a plan change has no edited date ranges, so one open-ended
                     // range starting at the apply date is built here; (null, null) below means

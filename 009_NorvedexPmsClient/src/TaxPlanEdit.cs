@@ -5,9 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Norvedex.Common;
 using Norvedex.Common.UI.Win;
-using Norvedex.Common.UI.Win.Validation;
 using Norvedex.Pms.UI.Win;
-using Norvedex.Pms.UI.Win.Validation;
 using Norvedex.Pms.Business;
 
 namespace Norvedex.Pms.Client
@@ -164,12 +162,12 @@ namespace Norvedex.Pms.Client
                     Tax tax = _taxes.GetByID(taxId);
                     switch (tax.GetAmountType(DateTime.Now))
                     {
-                        case AmountType.Flat:
+                        case AmountType.PercentageAdjust:
                             // A Flat amount is treated as a fraction and shown as a percentage,
                             // e.g. 0.0825 becomes "8.2500%".
                             lblDescription.Text += (tax.GetAmount(DateTime.Now) * 100).ToString("F4") + "%";
                             break;
-                        case AmountType.Amount:
+                        case AmountType.FixedAdjust:
                             lblDescription.Text += tax.GetAmount(DateTime.Now).ToString("C2");
                             lblDescription.Text += " " + NameAttribute.GetValue(tax.GetCalculation(DateTime.Now)).ToLower();
                             break;

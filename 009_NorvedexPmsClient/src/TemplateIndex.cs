@@ -26,92 +26,92 @@ namespace Norvedex.Pms.Client
             // below have to come after it.
             InitializeComponent();
 
-            _linkToTemplateTypeMap[linkHousekeeping] = new[] {TemplateType.Housekeeping};
+            _linkToTemplateTypeMap[linkHousekeeping] = new[] {TemplateType.Report_Housekeeping_HK};
 
             // One Reservations link covers all reservation-status report types.
             _linkToTemplateTypeMap[linkReservations] = new[]
                                               {
-                                                  TemplateType.Inhouse,
-                                                  TemplateType.Arrival,
-                                                  TemplateType.Departure,
-                                                  TemplateType.NoShow,
-                                                  TemplateType.Block,
-                                                  TemplateType.WaitList,
-                                                  TemplateType.NotInhouse
+                                                  TemplateType.Report_Rez_ByArrivalStatus,
+                                                  TemplateType.Report_Rez_ByPaymentStatus,
+                                                  TemplateType.Report_Rez_ByBookingDateSum,
+                                                  TemplateType.Report_Rez_ByBookingDateDetail,
+                                                  TemplateType.Report_Rez_Group,
+                                                  TemplateType.Report_Rez_Balance,
+                                                  TemplateType.Report_Rez_Forecast
                                               };
 
-                _linkToTemplateTypeMap[linkOccupancy] = new[] {TemplateType.RoomQueue};
+                _linkToTemplateTypeMap[linkOccupancy] = new[] {TemplateType.Report_Occupancy_Occupancy};
 
                 _linkToTemplateTypeMap[linkPayments] = new[]
                                              {
-                                                 TemplateType.BalanceDue,
-                                                 TemplateType.Credit,
-                                                 TemplateType.NoCheckoutScheduled
+                                                 TemplateType.Report_Payments_Summary,
+                                                 TemplateType.Report_Payments_Detail,
+                                                 TemplateType.Report_Payments_DepositsUsed
                                              };
 
                 _linkToTemplateTypeMap[linkGiftCertificates] = new[]
                                                     {
-                                                        TemplateType.GiftCertificateIssued,
-                                                        TemplateType.GiftCertificateSold,
-                                                        TemplateType.GiftCertificateRedeemed
+                                                        TemplateType.Report_GC_HouseGC,
+                                                        TemplateType.Report_GC_ThirdPartyGC,
+                                                        TemplateType.Report_GC_PrePaid
                                                     };
 
                 // Revenue covers every daily, monthly, year-to-date and flash variant, detail
                 // forms included.
                 _linkToTemplateTypeMap[linkRevenue] = new[]
                                                   {
-                                                      TemplateType.Departmental,
-                                                      TemplateType.Daily,
-                                                      TemplateType.Monthly,
-                                                      TemplateType.YearToDate, 
-                                                      TemplateType.Flash,
-                                                      TemplateType.DailyDetail, 
-                                                      TemplateType.MonthlyDetail,
-                                                      TemplateType.YearToDateDetail,
-                                                      TemplateType.DailyFlash, 
-                                                      TemplateType.DailyMonthToDate, 
+                                                      TemplateType.Report_Revenue_ByAccount,
+                                                      TemplateType.Report_Revenue_ByDate,
+                                                      TemplateType.Report_Revenue_ByRoom,
+                                                      TemplateType.Report_Revenue_ByRateType, 
+                                                      TemplateType.Report_Revenue_BySource,
+                                                      TemplateType.Report_Revenue_ByReason, 
+                                                      TemplateType.Report_Revenue_ByTakenBy,
+                                                      TemplateType.Report_Revenue_ByBookingAgent,
+                                                      TemplateType.Report_Revenue_ByItem, 
+                                                      TemplateType.Report_Revenue_ByPackage, 
 
                                                   };
 
-                _linkToTemplateTypeMap[linkTaxes] = new[] {TemplateType.Taxes};
+                _linkToTemplateTypeMap[linkTaxes] = new[] {TemplateType.Report_Taxes_Tax};
 
-                _linkToTemplateTypeMap[linkSummary] = new[] { TemplateType.DailySummary, TemplateType.MonthlySummary };
+                _linkToTemplateTypeMap[linkSummary] = new[] { TemplateType.Report_Summary_DailySummary, TemplateType.Report_Summary_Summary };
 
-                _linkToTemplateTypeMap[linkComparison] = new[] { TemplateType.Comparison };
+                _linkToTemplateTypeMap[linkComparison] = new[] { TemplateType.Report_Comparison_ByUnit };
 
-                _linkToTemplateTypeMap[linkBEConfirmation] = new[] { TemplateType.BEConfirmation };
+                _linkToTemplateTypeMap[linkBEConfirmation] = new[] { TemplateType.BE_RezReceipt };
 
-                _linkToTemplateTypeMap[linkBEItinerary] = new[] { TemplateType.BEItinerary };
+                _linkToTemplateTypeMap[linkBEItinerary] = new[] { TemplateType.BE_Itinerary };
 
                 // The reservation "Blank Email" link, named linkReservationEmail, maps to
                 // ReservationCustomEmail.
-                _linkToTemplateTypeMap[linkReservationEmail] = new[] { TemplateType.ReservationCustomEmail };
+                _linkToTemplateTypeMap[linkReservationEmail] = new[] { TemplateType.Document_ReservationBlankEmail };
 
                 //	Reservation Documents
-                _linkToTemplateTypeMap[linkCancellation] = new[] { TemplateType.Cancellation };
-                _linkToTemplateTypeMap[linkConfirmation] = new[] { TemplateType.Confirmation };
+                _linkToTemplateTypeMap[linkCancellation] = new[] { TemplateType.Document_Cancellation };
+                _linkToTemplateTypeMap[linkConfirmation] = new[] { TemplateType.Document_Confirmation };
                 // The Folio link opens both Invoice and Folio templates in one manager.
-                _linkToTemplateTypeMap[linkInvoice] = new[] { TemplateType.Invoice, TemplateType.Folio }; //maps to two since it applies to both Invoice and Folio
-                _linkToTemplateTypeMap[linkGiftCertificate] = new[] { TemplateType.GiftCertificate };
-                _linkToTemplateTypeMap[linkRegistration] = new[] { TemplateType.Registration };
-                _linkToTemplateTypeMap[linkSchedReminder] = new[] { TemplateType.ReservationReminderScheduled};
-                _linkToTemplateTypeMap[linkSchedFollowup] = new[] { TemplateType.ReservationFollowupScheduled};
+                _linkToTemplateTypeMap[linkInvoice] = new[] { TemplateType.Document_GroupFolio, TemplateType.Document_Folio }; //maps to two since it applies to both Invoice and Folio
+                _linkToTemplateTypeMap[linkGiftCertificate] = new[] { TemplateType.Document_GiftCertificate };
+                _linkToTemplateTypeMap[linkRegistration] = new[] { TemplateType.Document_RegistrationCard };
+                _linkToTemplateTypeMap[linkSchedReminder] = new[] { TemplateType.Document_ReservSchdledReminder};
+                _linkToTemplateTypeMap[linkSchedFollowup] = new[] { TemplateType.Document_ReservSchdledFollowUp};
                 // The reservation "Miscellaneous Letters" link uses GuestLetter, which is a
                 // different type from the customer one below that uses CustomerLetter.
-                _linkToTemplateTypeMap[linkReservationMisc] = new[] { TemplateType.GuestLetter};
+                _linkToTemplateTypeMap[linkReservationMisc] = new[] { TemplateType.Document_ReservMiscellaneous};
                 
                 //	Customer Documents
-                _linkToTemplateTypeMap[linkGuestLetters] = new[] { TemplateType.CustomerCustomEmail};
-                _linkToTemplateTypeMap[linkCustomerDetails] = new[] { TemplateType.CustomerDetails};
-                _linkToTemplateTypeMap[linkEnvelope] = new[] { TemplateType.Envelope};
-                _linkToTemplateTypeMap[linkScheduled] = new[] { TemplateType.CustomerOccasionReminderScheduled};
-                _linkToTemplateTypeMap[linkCustomerMisc] = new[] { TemplateType.CustomerLetter};
+                _linkToTemplateTypeMap[linkGuestLetters] = new[] { TemplateType.Document_BlankEmail};
+                _linkToTemplateTypeMap[linkCustomerDetails] = new[] { TemplateType.Document_CustomerDetail};
+                _linkToTemplateTypeMap[linkEnvelope] = new[] { TemplateType.Document_Envelope};
+                _linkToTemplateTypeMap[linkScheduled] = new[] { TemplateType.Document_CustomerScheduled};
+                _linkToTemplateTypeMap[linkCustomerMisc] = new[] { TemplateType.Document_CustMiscellaneous};
 
                 // The Discount link covers both Discount and BEDiscount templates.
-                _linkToTemplateTypeMap[xLinkDiscount] = new[] { TemplateType.Discount, TemplateType.BEDiscount}; //maps to two since it applies to both Discount codes
+                _linkToTemplateTypeMap[xLinkDiscount] = new[] { TemplateType.Report_Disc_DiscountDetail, TemplateType.Report_Disc_DiscountSummary}; //maps to two since it applies to both Discount codes
                 // The Accounts Receivable & Payable link lists receivable and payable templates
                 // together.
-                _linkToTemplateTypeMap[xLinkAccReceivable] = new[] { TemplateType.AccReceivable, TemplateType.AccPayable }; //maps to two since it applies to both acc receivable and acc payable
+                _linkToTemplateTypeMap[xLinkAccReceivable] = new[] { TemplateType.Report_AccReceivable_AR, TemplateType.Report_AccReceivable_AP }; //maps to two since it applies to both acc receivable and acc payable
 
         }
 

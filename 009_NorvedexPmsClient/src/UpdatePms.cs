@@ -44,7 +44,7 @@ namespace Norvedex.Pms.Client
 			Lib.WriteTextFile(tempFilePath, commandText);
 			// launch the update process and wait for the ready signal.
 
-			MetaAttribute impersonate = MetaAttribute.Get(Session.State.Token, MetaCategory.SignOnModule, "UpdatePMSAccountCredentials");
+			MetaAttribute impersonate = MetaAttribute.Get(Session.State.Token, MetaCategory.ServerSettings, "UpdatePMSAccountCredentials");
 			if (impersonate != null) {
 				try {
 					var impersonateInfo = impersonate.StringValue;

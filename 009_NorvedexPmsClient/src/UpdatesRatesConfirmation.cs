@@ -4,16 +4,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using Norvedex.Pms.Client.Properties;
 using Norvedex.Pms.UI.Win;
-using Norvedex.Pms.UI.Win.Reports.Wpf;
-using Norvedex.Common.Models;
-using Norvedex.Common.ReportServices;
 using Norvedex.Common.UI.Win;
 using System.Data.SqlClient;
 using System.Timers;
-using Norvedex.Pms.UI.Win.Reports;
-using Norvedex.Pms.Business.Common.Collections;
 using Business = Norvedex.Pms.Business;
-using Model = Norvedex.Common.Models;
 
 namespace Norvedex.Pms.Client
 {

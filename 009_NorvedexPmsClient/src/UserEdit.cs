@@ -808,7 +808,7 @@ namespace Norvedex.Pms.Client
 			users.BeginEdit();
 			User ee = users.AddNew(Session.State.Token);
 			ee.CompanyID = Session.State.Company.ID;
-			ee.Type = UserType.RegularUser;
+			ee.Type = UserType.Guest;
 			return(ShowEditForm(ee, true, owner));
 		}
 
@@ -860,11 +860,11 @@ namespace Norvedex.Pms.Client
 			txtConfirmPassword.Text = _user.Password;
 
 
-			bool hasReadAndModify = _user.HasPermission(FeatureClass.Customer, ObjectAction.Modify);
+			bool hasReadAndModify = _user.HasPermission(FeatureClass.CustomerAndInvoiceData, ObjectAction.Update);
 			rbDataReadAndModify.Checked = hasReadAndModify;
 			if ( !hasReadAndModify )
 			{
-				if ( _user.HasPermission(FeatureClass.Customer, ObjectAction.ReadOnly) )
+				if ( _user.HasPermission(FeatureClass.CustomerAndInvoiceData, ObjectAction.Read) )
 					rbDataReadOnly.Checked = true;
 				else
 					rbDataNoAccess.Checked = true;
@@ -873,29 +873,29 @@ namespace Norvedex.Pms.Client
 			rbConfigurationReadAndModify.Checked = _user.CanUpdatePmsConfiguration;
 			rbConfigurationNoAccess.Checked = !rbConfigurationReadAndModify.Checked;
 
-			cbHousekeepingReport.Checked = _user.CanViewReport(ReportClass.Housekeeping);
-			cbReservationsReport.Checked = _user.CanViewReport(ReportClass.Reservation);
-			cbOccupancyReport.Checked = _user.CanViewReport(ReportClass.Occupancy);
-			cbSummaryReport.Checked = _user.CanViewReport(ReportClass.Summary);
-			cbComparisonReport.Checked = _user.CanViewReport(ReportClass.ChangeSentinel);
+			cbHousekeepingReport.Checked = _user.CanViewReport(ReportClass.HousekeepingReport);
+			cbReservationsReport.Checked = _user.CanViewReport(ReportClass.ReservationsReport);
+			cbOccupancyReport.Checked = _user.CanViewReport(ReportClass.OccupancyReport);
+			cbSummaryReport.Checked = _user.CanViewReport(ReportClass.SummaryReport);
+			cbComparisonReport.Checked = _user.CanViewReport(ReportClass.ComparisonReport);
 			
-			cbPaymentsReport.Checked = _user.CanViewReport(ReportClass.Payments);
-			cbGiftCertificatesReport.Checked = _user.CanViewReport(ReportClass.GiftCertificate);
-			cbRevenueReport.Checked = _user.CanViewReport(ReportClass.Revenue);
-			cbTaxesReport.Checked = _user.CanViewReport(ReportClass.TransientOccupancyTax);
-            xchkReportAccReceivable.Checked = _user.CanViewReport(ReportClass.GLReconciliation);
-            xchkReportDiscount.Checked = _user.CanViewReport(ReportClass.DiscountReport);
+			cbPaymentsReport.Checked = _user.CanViewReport(ReportClass.PaymentReport);
+			cbGiftCertificatesReport.Checked = _user.CanViewReport(ReportClass.GiftCertificateReport);
+			cbRevenueReport.Checked = _user.CanViewReport(ReportClass.RevenueReport);
+			cbTaxesReport.Checked = _user.CanViewReport(ReportClass.TaxReport);
+            xchkReportAccReceivable.Checked = _user.CanViewReport(ReportClass.AccountsReceivable);
+            xchkReportDiscount.Checked = _user.CanViewReport(ReportClass.DiscountsReport);
 
 			cbDelete.Checked = _user.DeletePermission;
 			cbCancel.Checked = _user.CancelPermission;
 
 			cbQuickBooksAccess.Checked = _user.CanAccessExport(ExportClass.QuickBooks);
 			cbMarketingToolsAccess.Checked = _user.CanAccessExport(ExportClass.MarketingTools);
-			cbBackupDatabaseAccess.Checked = _user.CanAccessExport(ExportClass.BackupDatabase);
+			cbBackupDatabaseAccess.Checked = _user.CanAccessExport(ExportClass.DatabaseBackup);
 
-			cbViewCardNumbers.Checked = _user.HasPermission(FeatureClass.CardCode, ObjectAction.View, true);
-			cbViewCardNumbers.Checked = _user.HasPermission(FeatureClass.CardCode, ObjectAction.View, true);
-			cbRefundsWoReference.Checked = _user.HasPermission(FeatureClass.Refund, ObjectAction.WithoutReference, true);
+			cbViewCardNumbers.Checked = _user.HasPermission(FeatureClass.ViewCreditCardNumbers, ObjectAction.Read, true);
+			cbViewCardNumbers.Checked = _user.HasPermission(FeatureClass.ViewCreditCardNumbers, ObjectAction.Read, true);
+			cbRefundsWoReference.Checked = _user.HasPermission(FeatureClass.CcRefundsWithoutReference, ObjectAction.Execute, true);
 		}
 
 		private void btnNotOK_Click(object sender, EventArgs e)
@@ -949,40 +949,40 @@ namespace Norvedex.Pms.Client
 		private void ParseCustomControls()
 		{
 			// Report Access
-			_user.SetReportViewAccess(ReportClass.Housekeeping, cbHousekeepingReport.Checked);
-			_user.SetReportViewAccess(ReportClass.Reservation, cbReservationsReport.Checked);
-			_user.SetReportViewAccess(ReportClass.Occupancy, cbOccupancyReport.Checked);
-			_user.SetReportViewAccess(ReportClass.Summary, cbSummaryReport.Checked);
-			_user.SetReportViewAccess(ReportClass.Payments, cbPaymentsReport.Checked);
-			_user.SetReportViewAccess(ReportClass.GiftCertificate, cbGiftCertificatesReport.Checked);
-			_user.SetReportViewAccess(ReportClass.Revenue, cbRevenueReport.Checked);
-			_user.SetReportViewAccess(ReportClass.TransientOccupancyTax, cbTaxesReport.Checked);
-			_user.SetReportViewAccess(ReportClass.ChangeSentinel, cbComparisonReport.Checked);
-            _user.SetReportViewAccess(ReportClass.GLReconciliation, this.xchkReportAccReceivable.Checked);
-            _user.SetReportViewAccess(ReportClass.DiscountReport, this.xchkReportDiscount.Checked);
+			_user.SetReportViewAccess(ReportClass.HousekeepingReport, cbHousekeepingReport.Checked);
+			_user.SetReportViewAccess(ReportClass.ReservationsReport, cbReservationsReport.Checked);
+			_user.SetReportViewAccess(ReportClass.OccupancyReport, cbOccupancyReport.Checked);
+			_user.SetReportViewAccess(ReportClass.SummaryReport, cbSummaryReport.Checked);
+			_user.SetReportViewAccess(ReportClass.PaymentReport, cbPaymentsReport.Checked);
+			_user.SetReportViewAccess(ReportClass.GiftCertificateReport, cbGiftCertificatesReport.Checked);
+			_user.SetReportViewAccess(ReportClass.RevenueReport, cbRevenueReport.Checked);
+			_user.SetReportViewAccess(ReportClass.TaxReport, cbTaxesReport.Checked);
+			_user.SetReportViewAccess(ReportClass.ComparisonReport, cbComparisonReport.Checked);
+            _user.SetReportViewAccess(ReportClass.AccountsReceivable, this.xchkReportAccReceivable.Checked);
+            _user.SetReportViewAccess(ReportClass.DiscountsReport, this.xchkReportDiscount.Checked);
 
 			_user.SetDataExportAccess(ExportClass.QuickBooks, cbQuickBooksAccess.Checked);
 			_user.SetDataExportAccess(ExportClass.MarketingTools, cbMarketingToolsAccess.Checked);
-			_user.SetDataExportAccess(ExportClass.BackupDatabase, cbBackupDatabaseAccess.Checked);
+			_user.SetDataExportAccess(ExportClass.DatabaseBackup, cbBackupDatabaseAccess.Checked);
 
 			// Access to customer and reservation data
 			if ( rbDataReadAndModify.Checked )
-				_user.SetReadModify(FeatureClass.Customer);
+				_user.SetReadModify(FeatureClass.CustomerAndInvoiceData);
 			if ( rbDataReadOnly.Checked )
-				_user.SetReadOnly(FeatureClass.Customer);
+				_user.SetReadOnly(FeatureClass.CustomerAndInvoiceData);
 			if ( rbDataNoAccess.Checked )
-				_user.SetNoAccess(FeatureClass.Customer);
+				_user.SetNoAccess(FeatureClass.CustomerAndInvoiceData);
 
 			// Access to configuration
 			if ( rbConfigurationReadAndModify.Checked )
-				_user.SetReadModify(FeatureClass.ConfigFeatures);
+				_user.SetReadModify(FeatureClass.Configuration);
 			if ( rbConfigurationNoAccess.Checked )
-				_user.SetNoAccess(FeatureClass.ConfigFeatures);
+				_user.SetNoAccess(FeatureClass.Configuration);
 
-			_user.SetPermission(FeatureClass.Customer, ObjectAction.Cancel, cbCancel.Checked);
-			_user.SetPermission(FeatureClass.Customer, ObjectAction.Delete, cbDelete.Checked);
-			_user.SetPermission(FeatureClass.CardCode, ObjectAction.View, cbViewCardNumbers.Checked);
-			_user.SetPermission(FeatureClass.Refund, ObjectAction.WithoutReference, cbRefundsWoReference.Checked);
+			_user.SetPermission(FeatureClass.CustomerAndInvoiceData, ObjectAction.Cancel, cbCancel.Checked);
+			_user.SetPermission(FeatureClass.CustomerAndInvoiceData, ObjectAction.Delete, cbDelete.Checked);
+			_user.SetPermission(FeatureClass.ViewCreditCardNumbers, ObjectAction.Read, cbViewCardNumbers.Checked);
+			_user.SetPermission(FeatureClass.CcRefundsWithoutReference, ObjectAction.Execute, cbRefundsWoReference.Checked);
 		}
         
 		private bool CheckPasswordMatch()

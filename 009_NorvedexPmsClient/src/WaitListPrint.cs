@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 using Norvedex.Common;
 using Norvedex.Common.HtmlParser;
-using Norvedex.Common.Reporting.ReportUtils;
+using static Norvedex.Common.Reporting.ReportUtils;
 using Norvedex.Common.Reporting.EmbeddedOO;
 
 using Norvedex.Pms.Business;
@@ -580,7 +580,7 @@ namespace Norvedex.Pms.Client
             throw new OpenOfficeDetection.OpenOfficeException();
           }
 
-          Helpers.OpenWith(html, Helpers.OOApplications.Writer);
+          Helpers.OpenWith(html, Helpers.OOApplications.swriter);
         }
         else
         {

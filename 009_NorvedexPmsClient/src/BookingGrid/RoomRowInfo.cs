@@ -149,7 +149,7 @@ namespace Norvedex.Pms.Client.BookingGrid
                 _rateAdjustment = value;
                 // Only ExactRate keeps a typed value; switching to any other mode resets it to 0
                 // before prices are recomputed through AdjustedValue.
-                if (_rateAdjustment != RateAdjustmentType.ExactRate)
+                if (_rateAdjustment != RateAdjustmentType.Override)
                     AdjustedValue = 0;
             }
         }
@@ -417,16 +417,16 @@ namespace Norvedex.Pms.Client.BookingGrid
             // larger than the price gives a negative amount.
             switch (_rateAdjustment)
             {
-                case RateAdjustmentType.Discount:
+                case RateAdjustmentType.PercentDiscount:
                     value = price*Math.Max(100 - AdjustedValue, 0)/100;
                     break;
-                case RateAdjustmentType.FlatRate:
+                case RateAdjustmentType.FlatRatePerNight:
                     value = AdjustedValue;
                     break;
-                case RateAdjustmentType.FlatDiscount:
+                case RateAdjustmentType.FixedDiscount:
                     value = price - AdjustedValue;
                     break;
-                case RateAdjustmentType.Standard:
+                case RateAdjustmentType.None:
                     value = price;
                     break;
             }
@@ -552,7 +552,7 @@ namespace Norvedex.Pms.Client.BookingGrid
             if (this.Contact.SelectedGuest.ID != -1D)
             {
                 container.GuestInfo.Adults = new List<double>() { Contact.SelectedGuest.ID };
-                container.GuestAssignment = GuestAssignmentMode.Selected;
+                container.GuestAssignment = GuestAssignmentMode.ByName;
             }
             var oldRates = new List<decimal>();
             var baseRates = new List<decimal>();
@@ -562,7 +562,7 @@ namespace Norvedex.Pms.Client.BookingGrid
                 oldRates.Add(night.BaseRate);
                 // Override rates carry real values only under ExactRate; otherwise 0 is sent for
                 // each booked night, in the same order as oldRates.
-                baseRates.Add((_rateAdjustment == RateAdjustmentType.ExactRate) ? night.Amount : 0M);
+                baseRates.Add((_rateAdjustment == RateAdjustmentType.Override) ? night.Amount : 0M);
             }
             container.OldRates = oldRates;
             container.OverrideRates = baseRates;

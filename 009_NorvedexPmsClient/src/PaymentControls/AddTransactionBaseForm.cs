@@ -4,12 +4,10 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Windows.Forms;
 using Norvedex.Common;
-using Norvedex.Common.Services;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
+using Container = Norvedex.Pms.Business.Container;
 using Norvedex.Pms.UI.Win;
-using Norvedex.Pms.Business.Utility;
-using Norvedex.Pms.Client.Invoices;
 
 namespace Norvedex.Pms.Client.PaymentControls
 {
@@ -82,8 +80,8 @@ namespace Norvedex.Pms.Client.PaymentControls
             this.btnOk.Left = this.Width - 185;
 
             _settings = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token,
-                                                                                          MetaCategory.ClosingDefault,
-                                                                                          MetaCategory.Accounting));
+                                                                                          MetaCategory.PropertySettings,
+                                                                                          MetaCategory.AccountingSettings));
 
             _requestType = requestType;
             _actionType = actionType;
@@ -120,7 +118,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 if (!string.IsNullOrEmpty(transaction.CreditCardTransactionId))
                     LockForEdit();
             }
-            else if (_actionType == TransactionActionType.Add)
+            else if (_actionType == TransactionActionType.Create)
             {
                 Text = "Add " + Text;
             }
@@ -191,7 +189,7 @@ namespace Norvedex.Pms.Client.PaymentControls
         {
             // DepositType is read before the action type is checked, so the setting is looked up
             // on every call, including edits.
-            string depositTypeMeta = _settings.ByCategoryByName[MetaCategory.ClosingDefault]["DepositType"].ToString();
+            string depositTypeMeta = _settings.ByCategoryByName[MetaCategory.PropertySettings]["DepositType"].ToString();
 
             if (_actionType == TransactionActionType.Edit)
             {
@@ -199,7 +197,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 // 25.
                 return Math.Abs(_transaction.Amount);
             }
-            if (_actionType == TransactionActionType.Add)
+            if (_actionType == TransactionActionType.Create)
             {
                 // no suggested amount for group invoices or invoices without a check-in date
                 if (_invoice.Type == Invoice.InvoiceType.Group || !_invoice.CheckInDate.HasValue
@@ -248,7 +246,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                                 return null;
                             }
                             // if he's still pending, then check if we go by deposit schedule
-                            else if (_invoice.Status.In(Invoice.InvoiceStatus.Pending, Invoice.InvoiceStatus.Saved))
+                            else if (_invoice.Status.In(Invoice.InvoiceStatus.Pending, Invoice.InvoiceStatus.Confirmed))
                             {
                                 // Suggests the deposit less what has already been paid. For
                                 // example, a deposit of 150 with 40 paid suggests 110. This
@@ -389,7 +387,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 // setting is All or higher, or when the caller forces it. Otherwise it goes
                 // through IntuitGateway with the security code. An unprocessed entry uses
                 // NonChargingCardGateway, so no card is charged.
-                if (Session.State.Accounting.HapiUsage >= ClearentHapiUsageOption.All || useHapi)
+                if (Session.State.Accounting.HapiUsage >= HapiUsage.Throughout || useHapi)
                 {
                     gateway = new HapiCommerceGateway(Session.State);
                 }
@@ -439,7 +437,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             _transaction = trans;
 
             // commit the transaction
-            TransManager.CommitTransactions(ref error, _invoice);
+            TransManager.CommitTransactions(out error, _invoice);
 
             if (!String.IsNullOrEmpty(error))
             {
@@ -601,45 +599,45 @@ namespace Norvedex.Pms.Client.PaymentControls
                     AddTransactionBaseForm f;
                     // Each request type, or add/refund pair, maps to one concrete form. Any type
                     // not listed here gets AddTransactionOther.
-                    if (requestType == TransactionRequestType.Charge)
+                    if (requestType == TransactionRequestType.PaymentCreditCard)
                     {
                         f = new AddTransactionCreditCardForm();
                     }
-                    else if (requestType == TransactionRequestType.Refund)
+                    else if (requestType == TransactionRequestType.RefundCreditCard)
                     {
                         f = new AddTransactionCreditCardRefundForm();
                     }
-                    else if (requestType == TransactionRequestType.Hold)
+                    else if (requestType == TransactionRequestType.CreditCardHold)
                     {
                         f = new CreditCardHoldForm();
                     }
-                    else if (requestType == TransactionRequestType.Cash ||
-                             requestType == TransactionRequestType.CashRefund)
+                    else if (requestType == TransactionRequestType.PaymentCash ||
+                             requestType == TransactionRequestType.RefundCash)
                     {
                         f = new AddTransactionCashPayment();
                     }
-                    else if (requestType == TransactionRequestType.Check ||
-                             requestType == TransactionRequestType.CheckRefund)
+                    else if (requestType == TransactionRequestType.PaymentCheck ||
+                             requestType == TransactionRequestType.RefundCheck)
                     {
                         f = new AddTransactionCheck();
                     }
-                    else if (requestType == TransactionRequestType.HouseGiftCertificate ||
-                             requestType == TransactionRequestType.HouseGiftCertificateRefund)
+                    else if (requestType == TransactionRequestType.PaymentHouseGift ||
+                             requestType == TransactionRequestType.RefundHouseGift)
                     {
                         f = new AddTransactionHouseGiftCertificate();
                     }
-                    else if (requestType == TransactionRequestType.HousePrePaidCard ||
-                             requestType == TransactionRequestType.HousePrePaidCardRefund)
+                    else if (requestType == TransactionRequestType.PaymentPrePaid ||
+                             requestType == TransactionRequestType.RefundPrePaid)
                     {
                         f = new AddTransactionPrePaid();
                     }
-                    else if (requestType == TransactionRequestType.GroupAccount ||
-                             requestType == TransactionRequestType.GroupAccountRefund)
+                    else if (requestType == TransactionRequestType.PaymentGroup ||
+                             requestType == TransactionRequestType.RefundGroup)
                     {
                         f = new AddTransactionGroup();
                     }
-                    else if (requestType == TransactionRequestType.ThirdPartyGiftCertificate ||
-                             requestType == TransactionRequestType.ThirdPartyGiftCertificateRefund)
+                    else if (requestType == TransactionRequestType.PaymentThirdParty ||
+                             requestType == TransactionRequestType.RefundThirdParty)
                     {
                         f = new AddTransactionThirdPartyGC();
                     }
@@ -679,7 +677,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             Transaction transaction)
         {
             // This overload always opens the form in Add mode.
-            return ShowTransaction(invoice, transManager, autoCompleteUsers, requestType, TransactionActionType.Add, owner, transaction);
+            return ShowTransaction(invoice, transManager, autoCompleteUsers, requestType, TransactionActionType.Create, owner, transaction);
         }
 
         #endregion // ShowTransaction

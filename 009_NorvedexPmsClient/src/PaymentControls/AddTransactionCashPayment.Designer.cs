@@ -175,7 +175,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             this.dateTransaction.Name = "dateTransaction";
             this.dateTransaction.RangeSelect = false;
             this.dateTransaction.Size = new System.Drawing.Size(159, 21);
-            this.dateTransaction.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.WinXP;
+            this.dateTransaction.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.dateTransaction.TabIndex = 2;
             this.dateTransaction.Text = "9/24/2007";
             this.ruleValidationProvider.SetValidateRules(this.dateTransaction, true);

@@ -25,7 +25,7 @@ namespace Norvedex.Pms.Client.PaymentControls
 
 			// Updates keep the transaction's original date and new entries default to now. Other
 			// action types leave the picker at its designer value.
-			if (actionType == TransactionActionType.Update)
+			if (actionType == TransactionActionType.Edit)
             {
                 this.SetTransactionDate(dateTransaction, transaction.InsertDate);
 			}
@@ -34,7 +34,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 this.SetTransactionDate(dateTransaction, DateTime.Now);
 			}
 
-			if (requestType == TransactionRequestType.CashRefund)
+			if (requestType == TransactionRequestType.RefundCash)
 			{
                 btnPayFull.Text = "Refund in full";
 			}
@@ -59,7 +59,7 @@ namespace Norvedex.Pms.Client.PaymentControls
 			}
 
 			Transaction.TransactionType transType = Transaction.TransactionType.Payment;
-			if (_requestType == TransactionRequestType.CashRefund)
+			if (_requestType == TransactionRequestType.RefundCash)
 			{
                 transType = Transaction.TransactionType.Refund;
                 // Refunds are typed as positive amounts and stored as negative.
@@ -70,7 +70,7 @@ namespace Norvedex.Pms.Client.PaymentControls
 			_accountUsed.NameOnAccount = _selectedUser.FullNameFirstFirst;
 
 
-			if (_actionType == TransactionActionType.Update)
+			if (_actionType == TransactionActionType.Edit)
 			{
                 if (!UpdateExistingTransaction(_accountUsed, amount, false, GetTransactionDate()))
                 {
@@ -96,7 +96,7 @@ namespace Norvedex.Pms.Client.PaymentControls
 
 		private void BtnPayFullClick(object sender, EventArgs e)
 		{
-			if (_requestType == TransactionRequestType.CashRefund)
+			if (_requestType == TransactionRequestType.RefundCash)
 			{
                 // Refund in full offers the total of all payments on the invoice.
                 txtAmount.Amount = Invoice.GetTotalPayments().ToString("N");
@@ -104,7 +104,7 @@ namespace Norvedex.Pms.Client.PaymentControls
 			else
 			{
                 decimal transactionAmount = new decimal(0);
-				if (_actionType == TransactionActionType.Update)
+				if (_actionType == TransactionActionType.Edit)
 				{
                     transactionAmount = _transaction.Amount;
 				}

@@ -65,11 +65,11 @@ namespace Norvedex.Pms.Client.PaymentControls
                 txtBankName.Text = ((CheckAccount)_accountUsed).BankName;
                 txtBankPhone.Text = ((CheckAccount)_accountUsed).BankPhone;
             }
-            else if (actionType == TransactionActionType.New)
+            else if (actionType == TransactionActionType.Create)
                 SetTransactionDate(dateTransaction, DateTime.Now);
 
             // Override the text of the pay in full button if we are performing a refund
-            if (requestType == TransactionRequestType.Refund)
+            if (requestType == TransactionRequestType.RefundCheck)
                 btnPayFull.Text = "Refund in full";
         }
 
@@ -122,7 +122,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             // transaction step below fails.
             SaveAccount();
             var addTransactionType = Transaction.TransactionType.Payment;
-            if (_requestType == TransactionRequestType.Refund)
+            if (_requestType == TransactionRequestType.RefundCheck)
             {
                 addTransactionType = Transaction.TransactionType.Refund;
                 // Refunds are stored as negative amounts, so an entered 50.00 refund is recorded
@@ -139,7 +139,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                     return;
                 }
             }
-            else if (_actionType == TransactionActionType.New)
+            else if (_actionType == TransactionActionType.Create)
             {
                 string errorMsg;
                 if (!CreateAndPersistNewTransaction(false, amount, addTransactionType, GetTransactionDate(), null, null, out errorMsg, null, false, false, true, false))
@@ -157,7 +157,7 @@ namespace Norvedex.Pms.Client.PaymentControls
         private void BtnPayFullClick(object sender, EventArgs e)
         {
             // Pay in full button is labeled refund, so refund the total of the payments made
-            if (_requestType == TransactionRequestType.Refund)
+            if (_requestType == TransactionRequestType.RefundCheck)
             {
                 // Refunding in full uses the total paid on the invoice, not the amount due.
                 txtAmount.Amount = Invoice.GetTotalPayments().ToString("N");
@@ -434,7 +434,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             dateTransaction.Name = "dateTransaction";
             dateTransaction.RangeSelect = false;
             dateTransaction.Size = new Size(159, 21);
-            dateTransaction.Style = RichDatePicker.DatePickerStyle.PMS;
+            dateTransaction.Style = RichDatePicker.DatePickerStyle.Normal;
             dateTransaction.TabIndex = 2;
             dateTransaction.Text = "9/24/2007";
             ruleValidationProvider.SetValidateRules(dateTransaction, true);

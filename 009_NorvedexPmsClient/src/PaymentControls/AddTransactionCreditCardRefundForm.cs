@@ -32,7 +32,7 @@ namespace Norvedex.Pms.Client.PaymentControls
     public override void AddBindings(TransactionRequestType requestType, TransactionActionType actionType, UserCollectionROLite autoCompleteUsers,
                                      TransactionManager transManager, Transaction transaction, Invoice invoice)
     {
-      if (actionType == TransactionActionType.AddTransaction)
+      if (actionType == TransactionActionType.Create)
       {
         if (transaction != null) // must be a refund or void
         {
@@ -42,7 +42,7 @@ namespace Norvedex.Pms.Client.PaymentControls
           transaction = null;
         }
       }
-      else if (actionType == TransactionActionType.ProcessTransaction)
+      else if (actionType == TransactionActionType.Edit)
       {
         if (transaction.ReferencingTransactionID != null)
         {
@@ -62,7 +62,7 @@ namespace Norvedex.Pms.Client.PaymentControls
 
       // With this setting off, only record-only refunds without a referenced charge are possible,
       // and the choice controls are locked.
-      if (!_settings.ByCategoryByName[MetaCategory.General]["CreditCardQuickbooksEnabled"].BoolValue)
+      if (!_settings.ByCategoryByName[MetaCategory.PropertySettings]["CreditCardQuickbooksEnabled"].BoolValue)
       {
         rbTypeRecordOnly.Checked = true;
         rboNoTransaction.Checked = true;
@@ -92,8 +92,8 @@ namespace Norvedex.Pms.Client.PaymentControls
           decimal unrefundedAmt = 0;
           foreach (Transaction transT in _transManager.Transactions)
           {
-            if ((transT.ReferencingTransactionID == trans.ID.ToString()) && transT.Event == Transaction.TransactionEvent.TransactionCreated &&
-                transT.Status == Transaction.TransactionStatus.Committed && transT.Type == Transaction.TransactionType.Refund)
+            if ((transT.ReferencingTransactionID == trans.ID.ToString()) && transT.Event == Transaction.TransactionEvent.Commit &&
+                transT.Status == Transaction.TransactionStatus.Success && transT.Type == Transaction.TransactionType.Refund)
             {
               unrefundedAmt += transT.Amount;
             }
@@ -171,7 +171,7 @@ namespace Norvedex.Pms.Client.PaymentControls
       // is only available once the base is bound.
       creditCardControl.Amount = GetAmountDue();
 
-      if (actionType == TransactionActionType.ProcessTransaction)
+      if (actionType == TransactionActionType.Edit)
       {
         if (_transaction.PaymentAccount.ReferenceID != null)
         {
@@ -203,7 +203,7 @@ namespace Norvedex.Pms.Client.PaymentControls
 
 
       }
-      else if (actionType == TransactionActionType.AddTransaction && _refundedTransaction != null)
+      else if (actionType == TransactionActionType.Create && _refundedTransaction != null)
       {
         if (_refundedTransaction.PaymentAccount.ReferenceID != null)
         {
@@ -341,7 +341,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 //  count items against this refund
                 if (_refundedTransaction.ID.ToString() == tcoll[i].ReferencingTransactionID)
                 {
-                  if (tcoll[i].Event == Transaction.TransactionEvent.TransactionCreated)
+                  if (tcoll[i].Event == Transaction.TransactionEvent.Commit)
                   {
                     // The prompt is shown at most once, for the first earlier created refund
                     // found. Answering No leaves the dialog open without saving.
@@ -365,7 +365,7 @@ namespace Norvedex.Pms.Client.PaymentControls
         _accountUsed = creditCardControl.GetCurrentAccount(_selectedUser);
         var creditCardUsed = (CreditCardAccount)_accountUsed;
 
-        if (_actionType == TransactionActionType.AddTransaction)
+        if (_actionType == TransactionActionType.Create)
         {
           if (_refundedTransaction != null)
           {
@@ -398,7 +398,7 @@ namespace Norvedex.Pms.Client.PaymentControls
           }
 
         }
-        else if (_actionType == TransactionActionType.ProcessTransaction)
+        else if (_actionType == TransactionActionType.Edit)
         {
           if (!UpdateProcessedTransaction())
           {

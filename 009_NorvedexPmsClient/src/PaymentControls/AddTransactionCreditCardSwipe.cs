@@ -36,15 +36,15 @@ namespace Norvedex.Pms.Client.PaymentControls
         {
             InitializeComponent();
 
-            _swipe.Intialize(baseForm, HapiSensitiveForm.Type.CreditCard);
+            _swipe.Intialize(baseForm, HapiSensitiveForm.Type.TrackData);
             InitCardRead();
 
             _acceptedCards = Session.State.Property.AcceptedCardTypes;
             // Generic is removed so it never counts as accepted. TimerTick also treats a Generic
             // read as a read error.
-            if (_acceptedCards.Contains(CreditCardAccount.CreditCardType.Generic))
+            if (_acceptedCards.Contains(CreditCardAccount.CreditCardType.Other))
             {
-                _acceptedCards.Remove(CreditCardAccount.CreditCardType.Generic);
+                _acceptedCards.Remove(CreditCardAccount.CreditCardType.Other);
             }        
         }
 
@@ -170,7 +170,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             {
                 var cardInfo = _swipe.CardInfo;
 
-                if (cardInfo.CardType == CreditCardAccount.CreditCardType.Generic)
+                if (cardInfo.CardType == CreditCardAccount.CreditCardType.Other)
                 {
                     HandleCardReadError();
                 }

@@ -2,9 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Business.Interfaces;
 using Norvedex.Pms.UI.Win;
-using Norvedex.Pms.UI.Win.NORVEDEXServiceMan;
 
 namespace Norvedex.Pms.Client.PaymentControls
 {
@@ -50,7 +48,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             selectGuestControl.Text = "Assign Payment To";
             txtAmount.Amount = GetAmountDue();            
             
-            if (actionType == TransactionActionType.Reverse)
+            if (actionType == TransactionActionType.Edit)
             {
                 // This must be set before BindAccount, which casts it to GroupAccount.
                 _accountUsed = _transaction.PaymentAccount;
@@ -58,7 +56,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 BindAccount();
 
             }
-            else if (actionType == TransactionActionType.Add)
+            else if (actionType == TransactionActionType.Create)
             {
                 SetTransactionDate(dateTransaction, DateTime.Now);                
                 lblAccountOwner.Text = "";
@@ -116,7 +114,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             // Only payments are checked against the balance, and the check uses the amount as
             // entered, before a refund is negated. With a balance of 50.00, a payment of 80.00 is
             // rejected but a refund of 80.00 passes.
-            if (_requestType == TransactionRequestType.GroupPayment && account.Balance < amount)
+            if (_requestType == TransactionRequestType.PaymentGroup && account.Balance < amount)
             {
                 ShowFormValidationError("This payment exceeds the balance of the selected Group account");
                 Cursor.Current = Cursors.Default;
@@ -125,14 +123,14 @@ namespace Norvedex.Pms.Client.PaymentControls
 
             Transaction.TransactionType type = Transaction.TransactionType.Payment;
 
-            if (_requestType == TransactionRequestType.GroupRefund)
+            if (_requestType == TransactionRequestType.RefundGroup)
             {
                 type = Transaction.TransactionType.Refund;
                 // Refunds are stored as negative amounts, so 25.00 becomes -25.00.
                 amount *= -1; 
             }
 
-            if (_actionType == TransactionActionType.Reverse)
+            if (_actionType == TransactionActionType.Edit)
             {
                 // This is captured before the transaction is overwritten, so the balance can be
                 // adjusted by the difference.
@@ -156,7 +154,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 account.SuppressMarkAsChild();
                 account.Save();
             }
-            else if (_actionType == TransactionActionType.Add)
+            else if (_actionType == TransactionActionType.Create)
             {
                 string accountNumber; 
                 // Only the transaction is persisted here; this method makes no balance adjustment
@@ -425,7 +423,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             this.dateTransaction.Name = "dateTransaction";
             this.dateTransaction.RangeSelect = false;
             this.dateTransaction.Size = new System.Drawing.Size(159, 21);
-            this.dateTransaction.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.MicrosoftOffice;
+            this.dateTransaction.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.dateTransaction.TabIndex = 2;
             this.dateTransaction.Text = "9/24/2007";
             this.ruleValidationProvider.SetValidateRules(this.dateTransaction, true);

@@ -296,7 +296,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             this.dateTransaction.Name = "dateTransaction";
             this.dateTransaction.RangeSelect = false;
             this.dateTransaction.Size = new System.Drawing.Size(159, 21);
-            this.dateTransaction.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.SingleDate;
+            this.dateTransaction.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             this.dateTransaction.TabIndex = 2;
             this.dateTransaction.Text = "9/24/2007";
             this.ruleValidationProvider.SetValidateRules(this.dateTransaction, true);
@@ -355,7 +355,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             // by the certificate balance.
             txtAmount.Amount = GetAmountDue();
 
-            if (actionType == TransactionActionType.UpdateExisting)
+            if (actionType == TransactionActionType.Edit)
             {
                 // On an edit the certificate comes from the existing transaction, so OK can pass
                 // without a new search.
@@ -363,7 +363,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 SetTransactionDate(dateTransaction, transaction.InsertDate);
                 BindAccount();
             }
-            else if (actionType == TransactionActionType.AddNew)
+            else if (actionType == TransactionActionType.Create)
             {
                 SetTransactionDate(dateTransaction, DateTime.Now);
                 // A new payment starts with no certificate, so the designer placeholder texts are
@@ -439,7 +439,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             GiftCertificateAccount giftCert = (GiftCertificateAccount)_accountUsed;
             // Only partial payments are capped by the balance. A credit, or any other request
             // type, passes through with any parsed amount.
-            if (_requestType == TransactionRequestType.PartialPayment &&
+            if (_requestType == TransactionRequestType.PaymentHouseGift &&
                 giftCert.Balance < amount)
             {
                 ShowFormValidationError("This payment exceeds the value of the gift certificate");
@@ -447,15 +447,15 @@ namespace Norvedex.Pms.Client.PaymentControls
                 return;
             }
 
-            Transaction.TransactionType transType = Transaction.TransactionType.Debit;
-            if (_requestType == TransactionRequestType.Credit)
+            Transaction.TransactionType transType = Transaction.TransactionType.Payment;
+            if (_requestType == TransactionRequestType.RefundHouseGift)
             {
-                transType = Transaction.TransactionType.Credit; //charge shows as credit because the only way to generate then is through a new gc charge
+                transType = Transaction.TransactionType.Refund; //charge shows as credit because the only way to generate then is through a new gc charge
                 // A credit is stored as a negative amount, so entering 25.00 records -25.00. The
                 // balance check above has already run on the positive value.
                 amount = amount * -1m;
             }
-            if (_actionType == TransactionActionType.UpdateExisting)
+            if (_actionType == TransactionActionType.Edit)
             {
                 // Captured before UpdateExistingTransaction, which may change _transaction.Amount,
                 // so the balance adjustment can undo the old amount.
@@ -475,7 +475,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 giftCert.SuppressMarkAsChild();
                 giftCert.Save();
             }
-            else if (_actionType == TransactionActionType.AddNew)
+            else if (_actionType == TransactionActionType.Create)
             {
                 string errorMessage;
                 if (!CreateAndPersistNewTransaction(false, amount, transType,
@@ -508,9 +508,9 @@ namespace Norvedex.Pms.Client.PaymentControls
             for (int i = accounts.Count - 1; i >= 0; i--)
             {
                 var gc = (GiftCertificateAccount)accounts[i];
-                if ((_requestType == TransactionRequestType.Credit) && gc.Balance < 0)
+                if ((_requestType == TransactionRequestType.RefundHouseGift) && gc.Balance < 0)
                     accounts.RemoveAt(i);
-                else if (_requestType == TransactionRequestType.PartialPayment && gc.Balance <= 0)
+                else if (_requestType == TransactionRequestType.PaymentHouseGift && gc.Balance <= 0)
                     accounts.RemoveAt(i);
             }
 

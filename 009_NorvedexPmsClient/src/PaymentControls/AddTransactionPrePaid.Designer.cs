@@ -273,7 +273,7 @@ namespace Norvedex.Pms.Client.PaymentControls {
             dateTransaction.Name = "dateTransaction";
             dateTransaction.RangeSelect = false;
             dateTransaction.Size = new System.Drawing.Size(159, 21);
-            dateTransaction.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.WindowsStyle;
+            dateTransaction.Style = Norvedex.Common.UI.Win.RichDatePicker.DatePickerStyle.Normal;
             dateTransaction.TabIndex = 2;
             dateTransaction.Text = "9/24/2007";
             ruleValidationProvider.SetValidateRules(dateTransaction, true);

@@ -30,7 +30,7 @@ namespace Norvedex.Pms.Client.PaymentControls {
                 SetTransactionDate(dateTransaction, transaction.InsertDate);
                 BindAccount();
             }
-            else if (actionType == TransactionActionType.Add) {
+            else if (actionType == TransactionActionType.Create) {
                 SetTransactionDate(dateTransaction, DateTime.Now);
                 lblAccountOwner.Text = "";
                 lblAccountName.Text = "";
@@ -84,14 +84,14 @@ namespace Norvedex.Pms.Client.PaymentControls {
             PrePaidAccount prePaid = (PrePaidAccount)_accountUsed;
             // Only payments are checked against the balance, so a refund can go to an account
             // whose balance is zero.
-            if (_requestType == TransactionRequestType.PrePaidPayment && prePaid.Balance < _amount) {
+            if (_requestType == TransactionRequestType.PaymentPrePaid && prePaid.Balance < _amount) {
                 ShowFormValidationError("This payment exceeds the balance of the selected Pre-Paid account");
                 Cursor.Current = Cursors.Default;
                 return;
             }
             //handle refunds
             Transaction.TransactionType _transactionType = Transaction.TransactionType.Payment;
-            if (_requestType == TransactionRequestType.PrePaidRefund) {
+            if (_requestType == TransactionRequestType.RefundPrePaid) {
                 _transactionType = Transaction.TransactionType.Refund;
                 // Refunds are stored as negative amounts, so a refund of 50 is saved as -50 and
                 // the balance check above never sees it.
@@ -114,10 +114,10 @@ namespace Norvedex.Pms.Client.PaymentControls {
                 prePaid.SuppressMarkAsChild();
                 prePaid.Save();
             }
-            else if (_actionType == TransactionActionType.Add) {//if we are adding
+            else if (_actionType == TransactionActionType.Create) {//if we are adding
                 string _message;
                 if (!CreateAndPersistNewTransaction(false, _amount, _transactionType, GetTransactionDate(),
-                                                    null, null, out _message)) {
+                                                    null, null, out _message, null, false, false, true, false)) {
                     Cursor.Current = Cursors.Default;
                     return;
                 }

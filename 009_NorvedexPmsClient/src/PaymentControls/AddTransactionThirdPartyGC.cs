@@ -43,7 +43,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             BindComboBox(ddlIssuers, "Name", "ID", _thirdParties);
             txtAmount.Amount = GetAmountDue();
 
-            if (actionType == TransactionActionType.Modify)
+            if (actionType == TransactionActionType.Edit)
             {
                 // On modify the existing account is reused; BtnOkClick keeps it only while the
                 // certificate number is unchanged.
@@ -65,7 +65,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                     ddlIssuers.SelectedValue = double.Parse(gc.IssuerID);
                 }
             }
-            else if (actionType == TransactionActionType.New)
+            else if (actionType == TransactionActionType.Create)
             {
                 SetTransactionDate(dateTransaction, DateTime.Now);
             }
@@ -111,7 +111,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             }
 
             // Order number is required only for issuers whose ID format is Manual.
-            if (_issuer.IdFormat == GiftCertIdFormat.Manual && string.IsNullOrEmpty(txtOrderNumber.Text))
+            if (_issuer.IdFormat == GiftCertIdFormat.OrderNumAndCertNum && string.IsNullOrEmpty(txtOrderNumber.Text))
             {
                 this.ShowFormValidationError("You must enter a valid order number.");
                 Cursor.Current = Cursors.Default;
@@ -119,13 +119,13 @@ namespace Norvedex.Pms.Client.PaymentControls
                 return;
             }
 
-            Transaction.TransactionType trxType = Transaction.TransactionType.Debit;
+            Transaction.TransactionType trxType = Transaction.TransactionType.Payment;
 
             // Refunds are recorded as credits with the amount negated, e.g. 25.00 entered becomes
             // -25.00.
-            if (_requestType == TransactionRequestType.Refund)
+            if (_requestType == TransactionRequestType.RefundThirdParty)
             {
-                trxType = Transaction.TransactionType.Credit;
+                trxType = Transaction.TransactionType.Refund;
                 amount = amount * -1;
             }
 
@@ -158,7 +158,7 @@ namespace Norvedex.Pms.Client.PaymentControls
 
             // Only Modify and New are handled; any other action type closes with OK without
             // writing a transaction.
-            if (_actionType == TransactionActionType.Modify)
+            if (_actionType == TransactionActionType.Edit)
             {
                 if (!UpdateExistingTransaction(_accountUsed, 
                     amount, false, GetTransactionDate()))
@@ -167,7 +167,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                     return;
                 }
             }
-            else if (_actionType == TransactionActionType.New)
+            else if (_actionType == TransactionActionType.Create)
             {
                 string val;
                 if (!CreateAndPersistNewTransaction(false, 
@@ -176,7 +176,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                     GetTransactionDate(),
                     null,
                     null,
-                    out val))
+                    out val, null, false, false, true, false))
                 {
                     Cursor.Current = Cursors.Default;
                     return;

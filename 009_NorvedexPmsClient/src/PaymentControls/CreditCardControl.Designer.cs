@@ -4,7 +4,6 @@ using Norvedex.Common;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.UI.Win;
-using Norvedex.Pms.Common;
 namespace Norvedex.Pms.Client.PaymentControls
 {
     partial class CreditCardControl

@@ -6,7 +6,6 @@ using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.UI.Win;
 using CreditCardType = Norvedex.Pms.Business.CreditCardAccount.CreditCardType;
-using Norvedex.Pms.Common;
 using Norvedex.Common.HAPI;
 
 namespace Norvedex.Pms.Client.PaymentControls
@@ -61,9 +60,9 @@ namespace Norvedex.Pms.Client.PaymentControls
             // The accepted card list is not copied, so removing Hapi here changes the list held by
             // Session.State.Property itself.
             _acceptedCards = Session.State.Property.AcceptedCardTypes;
-            if (_acceptedCards.Contains(CreditCardType.Hapi))
+            if (_acceptedCards.Contains(CreditCardType.Other))
             {
-                _acceptedCards.Remove(CreditCardType.Hapi);
+                _acceptedCards.Remove(CreditCardType.Other);
             }
 
              _baseForm.BindComboBox(ddlCardType, "Value", "Value", BindableArrayWrapperHelper.CreateBindableIListWrapper((System.Collections.IList)_acceptedCards));
@@ -75,8 +74,8 @@ namespace Norvedex.Pms.Client.PaymentControls
                 btnPayFull.Text = "Refund in full";
             }  
             
-            this.txtCardNumber.Intialize(_baseForm, HapiSensitiveForm.Type.CreditCardNumber);
-            this.txtSecurityCode.Intialize(_baseForm, HapiSensitiveForm.Type.SecurityCode);
+            this.txtCardNumber.Intialize(_baseForm, HapiSensitiveForm.Type.Pan);
+            this.txtSecurityCode.Intialize(_baseForm, HapiSensitiveForm.Type.Cvn);
             // Assumes at least one accepted card type remains after Hapi is removed. An empty list
             // throws here.
             ddlCardType.SelectedValue = _acceptedCards[0];
@@ -132,9 +131,9 @@ namespace Norvedex.Pms.Client.PaymentControls
                 _acceptedCards = Session.State.Property.AcceptedCardTypes;
             }
 
-            if (_acceptedCards.Contains(CreditCardType.Hapi))
+            if (_acceptedCards.Contains(CreditCardType.Other))
             {
-                _acceptedCards.Remove(CreditCardType.Hapi);
+                _acceptedCards.Remove(CreditCardType.Other);
             }
 
             // The list is walked backwards so that RemoveAt does not shift entries that have not
@@ -432,7 +431,7 @@ namespace Norvedex.Pms.Client.PaymentControls
         {
             get
             {
-                CreditCardType returnValue = CreditCardType.Hapi;
+                CreditCardType returnValue = CreditCardType.Other;
                 try
                 {
                     returnValue = (CreditCardType) ddlCardType.SelectedValue;
@@ -465,7 +464,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 _accountUsed = value;
                 // The company encryption key is attached only to non-Hapi accounts, and only when
                 // Hapi usage is not set for all users.
-                if(value != null && Session.State.Accounting.HapiUsage != HapiUsage.AllUsers && !value.IsHapi)
+                if(value != null && Session.State.Accounting.HapiUsage != HapiUsage.Throughout && !value.IsHapi)
                 {
                     _accountUsed.EncryptionKey = Company.Get(Session.State.Token).CreditCardEncryptionKey;
                 }
@@ -722,7 +721,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             else
             {
                 decimal currentTransAmount = 0;
-                if (((AddTransactionBaseForm)_baseForm).ActionType == TransactionActionType.UpdatePayment)
+                if (((AddTransactionBaseForm)_baseForm).ActionType == TransactionActionType.Edit)
                 {
                     currentTransAmount = ((AddTransactionBaseForm)_baseForm).CurrentTransaction.Amount;
                 }
@@ -759,7 +758,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             if (txtCardNumber.TextBoxCard.Length <= 4)
             {
                 CreditCardType cardType = CreditCardAccount.GetCardTypeFromNumber(txtCardNumber.TextBoxCard, false);
-                if (cardType != CreditCardType.Hapi)
+                if (cardType != CreditCardType.Other)
                 {
                     ddlCardType.SelectedValue = cardType;
                 }

@@ -151,7 +151,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             // The hosted frame is used only when the company is set to sale authorization, and
             // then only for a new account, an account with no stored number, or a security-code
             // entry.
-            _usingIframe = Session.State.Accounting.HapiUsage == HapiUsage.SaleAuthorization && (_account == null || _account.AccountNumber == null || _iframeType == HapiSensitiveForm.Type.SecurityIFrame);
+            _usingIframe = Session.State.Accounting.HapiUsage == HapiUsage.Throughout && (_account == null || _account.AccountNumber == null || _iframeType == HapiSensitiveForm.Type.Cvn);
 
             // The visibility of the text box and the panel depends on _usingIframe, so this runs
             // after _usingIframe is recomputed.
@@ -165,7 +165,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 if (_hapiSession == null)
                 {
                     var result = ImmediateJobProcessor.HapiCreateSession(Session.State, out _hapiSession, out error);
-                    if (result.Result != ImmediateJobExecutionResult.ExecutionResult.Ok)
+                    if (result.Result != ImmediateJobExecutionResult.ExecutionResult.Success)
                     {
                         _parent.ShowError("Credit Card Initialization Error", error ?? "Error creating credit card session.");
                         return false;
@@ -175,7 +175,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 if (_hapiForm == null)
                 {
                     var result = ImmediateJobProcessor.HapiCreateSensitiveForm(Session.State, _hapiSession, _iframeType, out _hapiForm, out error);
-                    if (result.Result != ImmediateJobExecutionResult.ExecutionResult.Ok)
+                    if (result.Result != ImmediateJobExecutionResult.ExecutionResult.Success)
                     {
                         _parent.ShowError("Credit Card Initialization Error", error ?? "Error creating credit card form.");
                         return false;
@@ -188,7 +188,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 webBrowser.DocumentText = ifrmaeToUse;
                 webBrowser.Focus();
             }
-            else if (_iframeType == HapiSensitiveForm.Type.NumberIFrame && _account != null && _account.DisplayAccountNumber != null)
+            else if (_iframeType == HapiSensitiveForm.Type.Pan && _account != null && _account.DisplayAccountNumber != null)
             {
                 // The real number is kept aside so that CardNumber returns it while the box shows
                 // only the masked form.
@@ -197,13 +197,13 @@ namespace Norvedex.Pms.Client.PaymentControls
                 // For display purposes
                 txtBox.Text = _account.HapiDisplayAccountNumber;
             }
-            else if (_iframeType == HapiSensitiveForm.Type.SecurityIFrame && _account != null && _account.DisplayAccountNumber != null)
+            else if (_iframeType == HapiSensitiveForm.Type.Cvn && _account != null && _account.DisplayAccountNumber != null)
             {
                 txtBox.Text = "";
                 _verifyState = CardVerificationState.PercentB;
             }
 
-            if (_iframeType == HapiSensitiveForm.Type.Card)
+            if (_iframeType == HapiSensitiveForm.Type.TrackData)
             {
                 txtBox.Text = "";
                 _verifyState = CardVerificationState.PercentB;
@@ -245,7 +245,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                         // the hosted form, and any failure throws instead of returning a
                         // half-built account.
                         var result = ImmediateJobProcessor.HapiCreateUserPan(Session.State, HapiUtilities.GetPanName(_account.ID), _hapiForm, _hapiSession, out _pan);
-                        if (result.Result != ImmediateJobExecutionResult.ExecutionResult.Ok)
+                        if (result.Result != ImmediateJobExecutionResult.ExecutionResult.Success)
                         {
                             throw new Exception("Could not create Hapi Pan");
                         }
@@ -281,18 +281,18 @@ namespace Norvedex.Pms.Client.PaymentControls
         public Boolean Validate(Boolean isSilent)
         {
             String error;
-            if (_usingIframe && _iframeType != Norvedex.Common.HAPI.HapiSensitiveForm.Type.SecurityIFrame)
+            if (_usingIframe && _iframeType != Norvedex.Common.HAPI.HapiSensitiveForm.Type.Cvn)
             {
                 var result = ImmediateJobProcessor.HapiGetSensitiveForm(Session.State, _hapiSession, _hapiForm, out _hapiForm, out error);
                 // Only the first field is checked, because each sensitive form here carries one
                 // field.
-                return result.Result == ImmediateJobExecutionResult.ExecutionResult.Ok && _hapiForm.Field[0].Status == "VALID";
+                return result.Result == ImmediateJobExecutionResult.ExecutionResult.Success && _hapiForm.Field[0].Status == "VALID";
             }
             String message;
-            if (_usingIframe && _iframeType == Norvedex.Common.HAPI.HapiSensitiveForm.Type.SecurityIFrame)
+            if (_usingIframe && _iframeType == Norvedex.Common.HAPI.HapiSensitiveForm.Type.Cvn)
             {
                 var result = ImmediateJobProcessor.HapiGetSensitiveForm(Session.State, _hapiSession, _hapiForm, out _hapiForm, out message);
-                if (result.Result != ImmediateJobExecutionResult.ExecutionResult.Ok)
+                if (result.Result != ImmediateJobExecutionResult.ExecutionResult.Success)
                 {
                     return false;
                 }
@@ -307,7 +307,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 }
             }
                 
-            if (_iframeType == HapiSensitiveForm.Type.Card)
+            if (_iframeType == HapiSensitiveForm.Type.TrackData)
             {
                 if (!ValidateCardString())
                 {
@@ -319,7 +319,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 return true;
             }
 
-            if (_iframeType == HapiSensitiveForm.Type.SecurityIFrame)
+            if (_iframeType == HapiSensitiveForm.Type.Cvn)
             {
                 // The security code may be left empty; otherwise it must be 2 to 6 digits, e.g.
                 // "123" or "1234".

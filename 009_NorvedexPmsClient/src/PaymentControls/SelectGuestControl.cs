@@ -88,7 +88,7 @@ namespace Norvedex.Pms.Client.PaymentControls
 
         private void SetOtherGuest()
         {
-            this.autoComplete.CurrentMode = Norvedex.Pms.Client.PaymentControls.AutocompleteNamePanel.Mode.Waiting;
+            this.autoComplete.CurrentMode = Norvedex.Pms.Client.AutocompleteNamePanel.Mode.Waiting;
             // Other guest must be non-null here, since its name is shown as the wait text.
             this.autoComplete.WaitText = this._otherGuest.FullName;
             OnRaiseGuestSelectedEvent(new SelectGuestControlEventArgs());
@@ -248,7 +248,7 @@ namespace Norvedex.Pms.Client.PaymentControls
         {
             this.rbOtherGuest = new Norvedex.Common.UI.Win.XRadioButton();
             this.ddlGuests = new Norvedex.Common.UI.Win.XComboBox();
-            this.autoComplete = new Norvedex.Pms.Client.PaymentControls.AutocompleteNamePanel();
+            this.autoComplete = new Norvedex.Pms.Client.AutocompleteNamePanel();
             this.rbGuestOnRes = new Norvedex.Common.UI.Win.XRadioButton();
             this.xTableLayoutPanel1 = new Norvedex.Common.UI.Win.XTableLayoutPanel();
             this.txtGuestName = new Norvedex.Common.UI.Win.XTextBox();
@@ -286,7 +286,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             this.autoComplete.AutocompleteSource = null;
             this.autoComplete.Checked = false;
             this.autoComplete.CreateLabel = "Create New";
-            this.autoComplete.CurrentMode = Norvedex.Pms.Client.PaymentControls.AutocompleteNamePanel.Mode.Searching;
+            this.autoComplete.CurrentMode = Norvedex.Pms.Client.AutocompleteNamePanel.Mode.Searching;
             this.autoComplete.EditLabel = "Edit";
             this.autoComplete.IsDropdownResizeable = false;
             this.autoComplete.IsRadioButton = false;
@@ -301,7 +301,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             this.autoComplete.Size = new System.Drawing.Size(344, 23);
             this.autoComplete.TabIndex = 3;
             this.autoComplete.WaitText = "";
-            this.autoComplete.ItemActivated += new Norvedex.Pms.Client.PaymentControls.AutocompleteNamePanel.ItemActivatedHandler(this.autoComplete_ItemActivated);
+            this.autoComplete.ItemActivated += new Norvedex.Pms.Client.AutocompleteNamePanel.ItemActivatedHandler(this.autoComplete_ItemActivated);
             this.autoComplete.CreateClicked += new System.EventHandler(this.autoComplete_CreateClicked);
             this.autoComplete.SearchClicked += new System.EventHandler(this.autoComplete_SearchClicked);
             this.autoComplete.EditClicked += new System.EventHandler(this.autoComplete_EditClicked);

@@ -118,7 +118,7 @@ namespace Norvedex.Pms.Client.PaymentControls
 
             // The legacy gateway is used only when Hapi usage is below HapiForBatch and the card
             // is not a Hapi card. Every other case goes through Hapi.
-            if (Session.State.Accounting.HapiUsage < HapiUsageEnum.HapiForBatch && !cardmodel.IsHapi)
+            if (Session.State.Accounting.HapiUsage < HapiUsage.Throughout && !cardmodel.IsHapi)
             {
                 gateway = new IntuitGateway();
             }
@@ -129,8 +129,8 @@ namespace Norvedex.Pms.Client.PaymentControls
             
             // The capture is linked to the earlier authorization through its gateway transaction
             // id and this transaction's local ID.
-            var creditTrans = _transManager.CreateTransaction(_transaction.PaymentAccount, Transaction.TransactionType.Capture, 
-                amount, gateway, "", DateTime.Now, out error, _transaction.CreditCardTransactionId, _transaction.ID.ToString(),null, false);
+            var creditTrans = _transManager.CreateTransaction(_transaction.PaymentAccount, Transaction.TransactionType.Payment, 
+                amount, gateway, "", DateTime.Now, out error, _transaction.CreditCardTransactionId, _transaction.ID.ToString(),null, false, false);
 
             // A failed capture record is deleted so it is not committed with the invoice, and the
             // dialog stays open for another try.

@@ -468,10 +468,10 @@ namespace Norvedex.Pms.Client.QuickBooking
             // also by class gives by-type/by-type. Rates by class with rooms managed individually
             // gives by-type/by-room. Anything else gives by-room/by-room.
             _rmoType = RateManagementOption.RatesByRoomInfoByRoom;
-            if (Session.State.Server.RateManagementType == ManagementType.ByRoomClass)
+            if (Session.State.Server.RateManagementType == ManagementType.ByRoomType)
             {
                 _rmoType = RateManagementOption.RatesByRoomTypeInfoByRoom;
-                if (Session.State.Server.RoomManagementType == ManagementType.ByRoomClass)
+                if (Session.State.Server.RoomManagementType == ManagementType.ByRoomType)
                 {
                     _rmoType = RateManagementOption.RatesByRoomTypeInfoByRoomType;
                 }

@@ -213,7 +213,7 @@ namespace Norvedex.Pms.Client.QuickBooking
                 arrLineItems[i].TaxBreakdown = taxBreakdown;
                 arrLineItems[i].ProductID = roomId;
                 arrLineItems[i].Name = roomName;
-                arrLineItems[i].Type = LineItem.LineItemType.Lodging;
+                arrLineItems[i].Type = LineItem.LineItemType.Room;
                 arrLineItems[i].UnitPrice = roomRate;
                 arrLineItems[i].Quantity = 1.0M;
                 arrLineItems[i].RateID = rateTypeId;
@@ -222,7 +222,7 @@ namespace Norvedex.Pms.Client.QuickBooking
                 roomRateList.Add(roomRate);
             }
 
-            _container = new ContainerLite(Norvedex.Pms.Business.Container.ContainerType.Reservation, arrLineItems);
+            _container = new ContainerLite(Norvedex.Pms.Business.Container.ContainerType.Lodging, arrLineItems);
             _container.RateTypeID = rateTypeId;
             // OldRates holds two entries per night, the night's rate followed by 0. For nights of
             // 100 and 120 it is [100, 0, 120, 0]. OverrideRates is left empty.

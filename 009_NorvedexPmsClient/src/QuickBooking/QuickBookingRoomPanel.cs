@@ -76,7 +76,7 @@ namespace Norvedex.Pms.Client.QuickBooking
 		{
 			// RmoType.Rooms picks the per-room item; any other value uses the room-type item for
 			// the same row.
-			if (_bookingForm.RmoType == RmoType.Rooms)
+			if (_bookingForm.RmoType == QuickBookingForm.RateManagementOption.RatesByRoomInfoByRoom)
 			{
 				QuickBookingRoomItem item = new QuickBookingRoomItem();
 				item.InitItem(_isFirstRow, row, _bookingForm, type);
@@ -105,7 +105,7 @@ namespace Norvedex.Pms.Client.QuickBooking
 		/// </summary>
 		public void AddItemRow(Package package, DataRow drRoomRate)
 		{
-			if (_bookingForm.RmoType == RmoType.Rooms)
+			if (_bookingForm.RmoType == QuickBookingForm.RateManagementOption.RatesByRoomInfoByRoom)
 			{
 				QuickBookingRoomItem item = new QuickBookingRoomItem();
 				item.InitItem(_isFirstRow, package, drRoomRate, _bookingForm);

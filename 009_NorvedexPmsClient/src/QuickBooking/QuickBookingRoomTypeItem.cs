@@ -8,7 +8,6 @@ namespace Norvedex.Pms.Client.QuickBooking
 	using System.Data;
 	using Norvedex.Pms;
 	using Norvedex.Pms.Client;
-	using Norvedex.Pms.Client.Main;
 	using Norvedex.Pms.Business;
 	using Norvedex.Pms.UI.Win;
 	using Norvedex.Common;
@@ -411,7 +410,7 @@ namespace Norvedex.Pms.Client.QuickBooking
 				lineItems[i].TaxBreakdown = lineItemTax;
 				lineItems[i].ProductID = (double)_drData["roomId"];
 				lineItems[i].Name = roomName;
-				lineItems[i].Type = LineItem.LineItemType.Generic;
+				lineItems[i].Type = LineItem.LineItemType.Room;
 				lineItems[i].UnitPrice = actualRate;
 				lineItems[i].Quantity = 1;
 
@@ -420,7 +419,7 @@ namespace Norvedex.Pms.Client.QuickBooking
 				avgRate += actualRate;
 				oldRates.Add(actualRate);
 			}
-			_container = new ContainerLite(Norvedex.Pms.Business.Container.ContainerType.Line, lineItems);
+			_container = new ContainerLite(Norvedex.Pms.Business.Container.ContainerType.Lodging, lineItems);
 			_container.RateTypeID = rateTypeId;
 			List<decimal> newOldRates = new List<decimal>();
 			List<decimal> newOverrideRates = new List<decimal>();

@@ -5,9 +5,10 @@ using System.Text.RegularExpressions;
 using Norvedex.Common;
 using Norvedex.Common.Email;
 using Norvedex.Common.Reporting;
-using Norvedex.Common.Reporting.ReportUtils;
+using EmbeddedOO = Norvedex.Common.Reporting.EmbeddedOO;
+using static Norvedex.Common.Reporting.ReportUtils;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Business.Activity;
+using static Norvedex.Pms.Business.Activity;
 using Norvedex.Pms.UI.Win;
 
 namespace Norvedex.Pms.Client.ReportManagement
@@ -23,9 +24,9 @@ namespace Norvedex.Pms.Client.ReportManagement
 		{
 			_manager.TemplateTypes = new TemplateType[3]
 			{
-				TemplateType.Document_Correspondence_Customer,
-				TemplateType.Document_Postcard,
-				TemplateType.Document_Mailing_Labels
+				TemplateType.Document_CustMiscellaneous,
+				TemplateType.Document_Envelope,
+				TemplateType.Document_CustomerDetail
 			};
 		}
 
@@ -33,9 +34,9 @@ namespace Norvedex.Pms.Client.ReportManagement
 		{
 			_manager.TemplateTypes = new TemplateType[3]
 			{
-				TemplateType.Document_Email_Customer,
-				TemplateType.Document_Correspondence_Customer,
-				TemplateType.Document_Mailing_Labels
+				TemplateType.Document_BlankEmail,
+				TemplateType.Document_CustMiscellaneous,
+				TemplateType.Document_CustomerDetail
 			};
 		}
 
@@ -107,7 +108,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 		private string InternalPrint(ReportTemplateTag tag, User user)
 		{
 			CustomerReportBase customerReportBase = new CustomerReportBase(Session.State, user);
-			ReportTemplate reportTemplate = tag.Template[TemplateFormat.RTF];
+			ReportTemplate reportTemplate = tag.Template[TemplateFormat.Rtf];
 			return (string)(object)ReportEngine.Generate(reportTemplate, reportTemplate.Analyze(customerReportBase.FieldInfo), null, customerReportBase);
 		}
 
@@ -128,8 +129,8 @@ namespace Norvedex.Pms.Client.ReportManagement
 			}
 			// E-mail templates get a blank body holding a placeholder prompt; other template types
 			// are filled with the customer's fields.
-			CustomerReportBase impl = (tag.Template.Type != TemplateType.Document_Email_Customer) ? new CustomerReportBase(Session.State, user) : new BlankCustomerEmail(Session.State, user, "PLEASE ENTER TEXT");
-			ReportTemplate template = tag.Template[TemplateFormat.RTF];
+			CustomerReportBase impl = (tag.Template.Type != TemplateType.Document_BlankEmail) ? new CustomerReportBase(Session.State, user) : new BlankCustomerEmail(Session.State, user, "PLEASE ENTER TEXT");
+			ReportTemplate template = tag.Template[TemplateFormat.Rtf];
 			string rtfContent = null;
 			if (!HandleEmailWrapper(owner, delegate
 			{
@@ -152,7 +153,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 				if (EmailContent(owner, emailDetails, sendHtml))
 				{
 					// The activity is recorded only after the send reports success.
-					register(user, ActivityEvent.EmailSent, emailDetails.Subject);
+					register(user, ActivityEvent.Email, emailDetails.Subject);
 					return true;
 				}
 				return false;
@@ -213,7 +214,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 						// next user.
 						if (InternalEmail(register, owner, tag, user, details))
 						{
-							register(user, ActivityEvent.EmailSent, details.Subject);
+							register(user, ActivityEvent.Email, details.Subject);
 						}
 					}
 				}, true);
@@ -229,8 +230,8 @@ namespace Norvedex.Pms.Client.ReportManagement
 		{
 			// Newlines in the typed body become <br/> since the e-mail template is generated as
 			// HTML.
-			CustomerReportBase impl = (tag.Template.Type != TemplateType.Document_Email_Customer) ? new CustomerReportBase(Session.State, user) : new BlankCustomerEmail(Session.State, user, details.Body.Replace("\n", "<br/>"));
-			ReportTemplate template = tag.Template[TemplateFormat.HTML];
+			CustomerReportBase impl = (tag.Template.Type != TemplateType.Document_BlankEmail) ? new CustomerReportBase(Session.State, user) : new BlankCustomerEmail(Session.State, user, details.Body.Replace("\n", "<br/>"));
+			ReportTemplate template = tag.Template[TemplateFormat.Html];
 			return HandleEmailWrapper(owner, delegate
 			{
 				HtmlDocument htmldoc = (HtmlDocument)(object)ReportEngine.Generate(template, template.Analyze(impl.FieldInfo), null, impl);

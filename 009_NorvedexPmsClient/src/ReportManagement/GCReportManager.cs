@@ -37,7 +37,7 @@ namespace Norvedex.Pms.Client.ReportManagement
         return;
       }
 
-      ReportTemplate prev = template[TemplateFormat.HTML];
+      ReportTemplate prev = template[TemplateFormat.Html];
 
       string body = (string)ReportEngine.Generate(prev, prev.Analyze(gcdoc.FieldInfo), null, gcdoc);
 
@@ -79,7 +79,7 @@ namespace Norvedex.Pms.Client.ReportManagement
         details.To = Str.SmartConcatenate(",", invoice.PrimaryContact.Email1, invoice.PrimaryContact.Email2);
       }
 
-      ReportTemplate reportTemplate = template[TemplateFormat.HtmlEmail];
+      ReportTemplate reportTemplate = template[TemplateFormat.Html];
       // Generation, sending and logging run together, so a failed send records no activity.
       new LongOperation(form, delegate()
       {
@@ -98,7 +98,7 @@ namespace Norvedex.Pms.Client.ReportManagement
       act.ReferenceID = invoice.ID;
       act.ReferenceTableName = EntityTypeMap.GetTableNameByEntityType(invoice.GetType());
       act.UserID = Session.ActiveUser.ID;
-      act.Event = Activity.ActivityEvent.Sent_Email;
+      act.Event = Activity.ActivityEvent.Email;
       act.Name = details.Subject;
 
       invoice.Correspondence.ApplyEdit();

@@ -6,14 +6,11 @@ using Norvedex.Common;
 using Norvedex.Common.Data;
 using Norvedex.Common.Email;
 using Norvedex.Common.Reporting;
-using Norvedex.Common.Reporting.ReportUtils;
+using static Norvedex.Common.Reporting.ReportUtils;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Business.Activity;
+using static Norvedex.Pms.Business.Activity;
 using Norvedex.Pms.Business.Reporting;
-using Norvedex.Pms.Business.Validation.Invoice;
-using Norvedex.Pms.Client.Main;
 using Norvedex.Pms.UI.Win;
-using Norvedex.Pms.UI.Win.ValidationWizard;
 
 namespace Norvedex.Pms.Client.ReportManagement
 {
@@ -50,10 +47,10 @@ namespace Norvedex.Pms.Client.ReportManagement
 		{
 			// Retail folio appears twice on purpose. Index 0 is the plain folio and index 1 is the
 			// detailed one, so the index passed below must point at the second copy.
-			_manager.TemplateTypes = new [] {TemplateType.Document_RetailFolio,
-			                                 TemplateType.Document_RetailFolio,
-			                                 TemplateType.Document_NightAudit};
-			_manager.OverrideReportName(1, TemplateType.Document_RetailFolio.GetValue() + " - Detailed");
+			_manager.TemplateTypes = new [] {TemplateType.Document_Folio,
+			                                 TemplateType.Document_Folio,
+			                                 TemplateType.Document_RegistrationCard};
+			_manager.OverrideReportName(1, TemplateType.Document_Folio.GetValue() + " - Detailed");
 			_manager.SetIndexData(1, new IsDetailedFolio());
 		}
 
@@ -61,11 +58,11 @@ namespace Norvedex.Pms.Client.ReportManagement
 		{
 			// Email_General takes index 0 here, so every later entry is one place further on than
 			// in the print list. The detailed retail folio is therefore index 2.
-			_manager.TemplateTypes = new [] {TemplateType.Email_General,
-											TemplateType.Document_RetailFolio,
-											TemplateType.Document_RetailFolio,
-											TemplateType.Document_NightAudit};
-			_manager.OverrideReportName(2, TemplateType.Document_RetailFolio.GetValue() + " - Detailed");
+			_manager.TemplateTypes = new [] {TemplateType.Document_ReservationBlankEmail,
+											TemplateType.Document_Folio,
+											TemplateType.Document_Folio,
+											TemplateType.Document_RegistrationCard};
+			_manager.OverrideReportName(2, TemplateType.Document_Folio.GetValue() + " - Detailed");
 			_manager.SetIndexData(2, new IsDetailedFolio());
 			
 		}
@@ -74,46 +71,46 @@ namespace Norvedex.Pms.Client.ReportManagement
 		{
 			// The detailed retail folio is the second RetailFolio entry, at index 3. Any insertion
 			// before it must shift the index used below.
-			_manager.TemplateTypes = new [] {TemplateType.Email_ConfirmationIndividual,
+			_manager.TemplateTypes = new [] {TemplateType.Document_Confirmation,
 											 TemplateType.Document_Folio,
-											 TemplateType.Document_RetailFolio,
-											 TemplateType.Document_RetailFolio,
-											 TemplateType.Document_NightAudit,
-											 TemplateType.Document_MyLocation};
-			_manager.OverrideReportName(3, TemplateType.Document_RetailFolio.GetValue() + " - Detailed");
+											 TemplateType.Document_Folio,
+											 TemplateType.Document_Folio,
+											 TemplateType.Document_RegistrationCard,
+											 TemplateType.Document_ReservMiscellaneous};
+			_manager.OverrideReportName(3, TemplateType.Document_Folio.GetValue() + " - Detailed");
 			_manager.SetIndexData(3, new IsDetailedFolio());
 		}
 		
 		public void PopulatePrintGroupReservation()
 		{
-			_manager.TemplateTypes = new [] {TemplateType.Email_ConfirmationIndividual,
+			_manager.TemplateTypes = new [] {TemplateType.Document_Confirmation,
 				TemplateType.Document_Folio,
 				TemplateType.Document_GroupFolio,
-				TemplateType.Document_NightAudit,
-				TemplateType.Document_MyLocation};
+				TemplateType.Document_RegistrationCard,
+				TemplateType.Document_ReservMiscellaneous};
 		}
 		
 		public void PopulateEmailReservation()
 		{
 			// With Email_General first, the second RetailFolio is at index 4 and is the one marked
 			// detailed.
-			_manager.TemplateTypes = new [] {TemplateType.Email_General,
-											 TemplateType.Email_ConfirmationIndividual,
+			_manager.TemplateTypes = new [] {TemplateType.Document_ReservationBlankEmail,
+											 TemplateType.Document_Confirmation,
 											 TemplateType.Document_Folio,
-											 TemplateType.Document_RetailFolio,
-											 TemplateType.Document_RetailFolio,
-											 TemplateType.Document_NightAudit};
-			_manager.OverrideReportName(4, TemplateType.Document_RetailFolio.GetValue() + " - Detailed");
+											 TemplateType.Document_Folio,
+											 TemplateType.Document_Folio,
+											 TemplateType.Document_RegistrationCard};
+			_manager.OverrideReportName(4, TemplateType.Document_Folio.GetValue() + " - Detailed");
 			_manager.SetIndexData(4, new IsDetailedFolio());
 		}
 		
 		public void PopulateEmailGroupReservation()
 		{
-			_manager.TemplateTypes = new [] {TemplateType.Email_General,
-				TemplateType.Email_ConfirmationIndividual,
+			_manager.TemplateTypes = new [] {TemplateType.Document_ReservationBlankEmail,
+				TemplateType.Document_Confirmation,
 				TemplateType.Document_Folio,
 				TemplateType.Document_GroupFolio,
-				TemplateType.Document_NightAudit};
+				TemplateType.Document_RegistrationCard};
 		}
 
 		internal void PopulatePrintGiftCertificate()
@@ -173,14 +170,14 @@ namespace Norvedex.Pms.Client.ReportManagement
 			InvoiceReportBase report = new InvoiceReportBase(Session.State, invoice, transManager);
 			// A general e-mail starts from a placeholder body that the user is expected to replace
 			// in the editor.
-			if (tag.Template.Type == TemplateType.Email_General)
+			if (tag.Template.Type == TemplateType.Document_ReservationBlankEmail)
 				report = new BlankInvoiceEmail(Session.State, invoice, transManager, "PLEASE ENTER TEXT");
 			else
 				report = new InvoiceReportBase(Session.State, invoice, transManager);
 				
 			// The preview is generated from the text form of the template. The batch path uses the
 			// HTML form instead.
-			ReportTemplate template = tag.Template[TemplateFormat.Text];
+			ReportTemplate template = tag.Template[TemplateFormat.Rtf];
 			string result = null;
 			// If generation fails inside the wrapper, nothing is sent and nothing is logged.
 			if (!HandleEmailWrapper(owner, delegate
@@ -188,7 +185,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 			                        	bool isDetailedFolio = (_manager.GetIndexData(tag.Index) is IsDetailedFolio);
 			                        	switch (tag.Template.Type)
 			                        	{
-			                        		case TemplateType.Document_RetailFolio:
+			                        		case TemplateType.Document_Folio:
 			                        			result = (string) (object) Folio.Generate(template,
 			                        			                                          isDetailedFolio,
 			                        			                                          Session.State,
@@ -241,7 +238,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 				                 }))
 				{
 					// The activity is logged only after EmailContent reports the message as sent.
-					register(invoice, ActivityEvent.EmailGenerated, details.Subject);
+					register(invoice, ActivityEvent.Email, details.Subject);
 					return true;
 				}
 			}
@@ -320,7 +317,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 				                  		// failure does not undo earlier log entries.
 				                  		if (SendEmail(tag, invoice, invoice.TransactionManager, details))
 				                  		{
-				                  			register(invoice, ActivityEvent.EmailGenerated, details.Subject);
+				                  			register(invoice, ActivityEvent.Email, details.Subject);
 				                  		}
 				                  	}
 				                  }, true);
@@ -360,13 +357,13 @@ namespace Norvedex.Pms.Client.ReportManagement
 			
 			// A general e-mail uses the body typed in the details dialog, which is the same for
 			// every invoice in a batch.
-			if (template.Type == TemplateType.Email_General)
+			if (template.Type == TemplateType.Document_ReservationBlankEmail)
 				irb = new BlankInvoiceEmail(Session.State, invoice, transManager, emailDetails.Body);
 			else
 				irb = new InvoiceReportBase(Session.State, invoice, transManager);
 			
 			// The HTML form is required here because Email.SendHtml takes an HtmlDocument.
-			ReportTemplate rt = template[TemplateFormat.HTML];
+			ReportTemplate rt = template[TemplateFormat.Html];
 
 			HtmlDocument document = null;
 			
@@ -374,7 +371,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 			{
 				switch (template.Type)
 				{
-					case TemplateType.Document_RetailFolio:
+					case TemplateType.Document_Folio:
 						Exception folioException = null;
 						try
 						{
@@ -528,21 +525,20 @@ namespace Norvedex.Pms.Client.ReportManagement
 			
 			bool isDetailedFolio = (_manager.GetIndexData(index) is IsDetailedFolio);
 			
-			ReportTemplate rt = template[TemplateFormat.Text];
+			ReportTemplate rt = template[TemplateFormat.Rtf];
 			
 			string formattedData = null;
 			switch (template.Type)
 			{
-				case TemplateType.Document_RetailFolio:
+				case TemplateType.Document_Folio:
 					formattedData = (string) (object) Folio.Generate(rt, isDetailedFolio, Session.State, invoice, transactionManager, tag.SubValueId, tag.SubValueString);
 					break;
 				case TemplateType.Document_GroupFolio:
 					formattedData = (string) (object) GroupFolio.Generate(rt, isDetailedFolio, Session.State, invoice, transactionManager, tag.SubValueId, tag.SubValueString);
 					break;
-				case TemplateType.Email_ConfirmationIndividual:
-				case TemplateType.Document_Folio:
-				case TemplateType.Document_MyLocation:
-				case TemplateType.Document_NightAudit:
+				case TemplateType.Document_Confirmation:
+				case TemplateType.Document_ReservMiscellaneous:
+				case TemplateType.Document_RegistrationCard:
 					InvoiceReportBase irb = new InvoiceReportBase(Session.State, invoice, transactionManager);
 					formattedData = (string) (object) ReportEngine.Generate(rt, rt.Analyze(irb.FieldInfo), null, irb);
 					break;

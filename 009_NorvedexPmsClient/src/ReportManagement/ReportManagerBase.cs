@@ -5,9 +5,9 @@ using System.Reflection;
 using System.Text;
 using Norvedex.Common;
 using Norvedex.Common.Email;
-using Norvedex.Common.Reporting.ReportUtils;
+using static Norvedex.Common.Reporting.ReportUtils;
 using Norvedex.Pms.Business;
-using Norvedex.Pms.Business.Activity;
+using static Norvedex.Pms.Business.Activity;
 using Norvedex.Pms.UI.Win;
 
 namespace Norvedex.Pms.Client.ReportManagement

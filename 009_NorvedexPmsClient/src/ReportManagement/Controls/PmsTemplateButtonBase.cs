@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Norvedex.Pms.Business;
-using Selvirel.ReportTemplates.Controls;
 using System.Drawing;
 using Norvedex.Common.UI.Win;
 

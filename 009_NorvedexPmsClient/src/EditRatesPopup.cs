@@ -447,7 +447,7 @@ namespace Norvedex.Pms.Client
 			}
 			else if (rbRateAdjustFixed.Checked)
 			{
-				criteria.RateChange = RateMatrix.RateChange.Fixed;
+				criteria.RateChange = RateMatrix.RateChange.AdjustFixed;
 				criteria.RateAmount = decimal.Parse(txtRateAdjustFixed.Text);
 				if (updnRateAdjustFixed.Text == "-")
 				{

@@ -235,7 +235,7 @@ CREATE TABLE RateMatrix (
     Date datetime NULL,
     Rate decimal(19, 4) NULL,
     MinimumStay int NULL,
-    Available decimal(19, 4) NULL
+    Available int NULL
 )
 
 CREATE TABLE RateTypes (

@@ -1,0 +1,88 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace Norvedex.Pms.Business.Tests
+{
+    /// <summary>The rules the jobs rest on, on plain objects: no service, no database.</summary>
+    public class BusinessRuleTests
+    {
+        /// <summary>Company.ActivationKey and DbHelper.InitializeDatabase take the account from the key; anything that is not a
+        /// key (missing, empty, the placeholder demo keys, a key-shaped string whose hash does not match) gives nothing.</summary>
+        [Theory]
+        [InlineData(null), InlineData(""), InlineData("NO-DEMO-KEY-1"), InlineData("ZZZZZ-ZZZZZ-ZZZZZ-ZZZZZ-ZZZZZ")]
+        public void Activation_RefusesMalformedKeys(string key)
+        {
+            Assert.Null(Activation.DecryptActivationKey(key));
+        }
+
+        /// <summary>TaxEdit's changed date ranges: blocks that overlap or touch merge, others stay apart in order, and a
+        /// deleted range splits or trims the blocks it cuts (days of March 2024).</summary>
+        [Theory]
+        [InlineData("+1-5 +10-20 +4-12", "1-20")]
+        [InlineData("+1-5 +6-8", "1-8")]
+        [InlineData("+10-20 +1-5", "1-5 10-20")]
+        [InlineData("+1-10 -4-6", "1-3 7-10")]
+        [InlineData("+1-5 +10-20 -3-12", "1-2 13-20")]
+        public void DatePairList_MergesAddedAndCutsDeletedRanges(string changes, string blocks)
+        {
+            var list = new DatePairList();
+            foreach (string change in changes.Split(' '))
+            {
+                int[] days = change.Substring(1).Split('-').Select(int.Parse).ToArray();
+                DateTime from = new DateTime(2024, 3, days[0]), to = new DateTime(2024, 3, days[1]);
+                if (change[0] == '+') list.Add(from, to); else list.Delete(from, to);
+            }
+            Assert.Equal(blocks, string.Join(" ", list.Dates.Select(p => p.StartDate.Value.Day + "-" + p.EndDate.Value.Day)));
+        }
+
+        static LineItemLite Night(int day, AmountType type, decimal amount, TaxCalculation calculation)
+        {
+            TaxBreakdown taxes = TaxBreakdown.New(7.12, "Lodging", new DateTime(2024, 3, day), false);
+            taxes.Taxes.Add(new TaxSummary(8.12, amount, type, calculation));
+            return new LineItemLite { Date = new DateTime(2024, 3, day), Quantity = 1, UnitPrice = 100, TaxBreakdown = taxes };
+        }
+
+        /// <summary>InvoiceLite's tax on two rooms of two nights each and one extra (five lines of 100.00): a percentage on every
+        /// line, or a fixed amount per line, per night of the stay, once per reservation or once per lodging container; none when exempt.</summary>
+        [Theory]
+        [InlineData(AmountType.PercentageAdjust, 0.1, TaxCalculation.PerNight, false, 50)]
+        [InlineData(AmountType.FixedAdjust, 2, TaxCalculation.PerRoomPerNight, false, 10)]
+        [InlineData(AmountType.FixedAdjust, 2, TaxCalculation.PerNight, false, 4)]
+        [InlineData(AmountType.FixedAdjust, 2, TaxCalculation.Once, false, 2)]
+        [InlineData(AmountType.FixedAdjust, 2, TaxCalculation.OncePerLodgingContainer, false, 4)]
+        [InlineData(AmountType.PercentageAdjust, 0.1, TaxCalculation.PerNight, true, 0)]
+        public void InvoiceLite_ChargesEachTaxByItsAmountTypeAndCalculation(AmountType type, double amount, TaxCalculation calculation, bool exempt, int tax)
+        {
+            Func<int, LineItemLite> night = day => Night(day, type, (decimal)amount, calculation);
+            var invoice = new InvoiceLite(new ContainerLite(Container.ContainerType.Lodging, night(4), night(5))) { IsTaxExempt = exempt };
+            invoice.Containers.Add(new ContainerLite(Container.ContainerType.Lodging, night(5), night(4)));
+            LineItemLite extra = night(4);
+            extra.Type = LineItem.LineItemType.Extra;
+            invoice.ExtrasContainer.LineItems.Add(extra);
+
+            invoice.RecalculateTaxes(true, true, true);
+
+            Assert.Equal(tax, invoice.Tax);
+            Assert.Equal(500 + tax, invoice.Total);
+        }
+
+        /// <summary>A line's amount after its adjustment (PriceCalculator.ApplyAdjustment), two of 100.00 taxed 8% + 2.00: added, taken
+        /// as a fraction, replaced before tax, or replaced after tax with the price that gives it once taxed.</summary>
+        [Theory]
+        [InlineData(AmountType.None, 0, 200)]
+        [InlineData(AmountType.FixedAdjust, -10, 180)]
+        [InlineData(AmountType.PercentageAdjust, -0.25, 150)]
+        [InlineData(AmountType.FixedBeforeTax, 80, 160)]
+        [InlineData(AmountType.FixedAfterTax, 56, 100)]
+        public void LineItemLite_AdjustsItsPrice(AmountType type, double adjustment, int amount)
+        {
+            LineItemLite line = Night(4, AmountType.PercentageAdjust, 0.08m, TaxCalculation.PerNight);
+            line.TaxBreakdown.Taxes.Add(new TaxSummary(9.12, 2, AmountType.FixedAdjust, TaxCalculation.PerRoomPerNight));
+            line.Quantity = 2;
+            line.AdjustmentType = type;
+            line.AdjustmentValue = (decimal)adjustment;
+            Assert.Equal(amount, line.Amount);
+        }
+    }
+}

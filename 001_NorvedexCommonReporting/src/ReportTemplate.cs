@@ -21,6 +21,12 @@ namespace Norvedex.Common.Reporting
             throw new UnsupportedReportTemplateDocumentException("Cannot create a report template from a document of type: {0}", document.GetType());
         }
 
+        /// <summary>
+        /// The output format the generated document is meant for; a value containing "PDF" makes
+        /// the client open the result in the PDF viewer. Null when not set.
+        /// </summary>
+        public string OutputFormat { get; set; }
+
         public abstract void SaveTo(string path);
 
         public abstract void LoadFrom(string path);

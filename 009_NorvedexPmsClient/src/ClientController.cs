@@ -216,7 +216,7 @@ namespace Norvedex.Pms.Client
             if (!Session.State.Server.PmsLoginRequired)
             {
                 Log.Debug("Login not required - lookup the default innkeeper account");
-                User autoLoginUser = User.Get(UserType.Guest, Session.State.Company.ID);
+                User autoLoginUser = User.Get(UserType.Innkeeper, Session.State.Company.ID);
                 if (autoLoginUser == null)
                 {
                     return false;

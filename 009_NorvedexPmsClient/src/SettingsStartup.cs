@@ -77,7 +77,7 @@ namespace Norvedex.Pms.Client
 
             // With more than one normal user the login screen cannot be turned off; a stored
             // Disabled is shown as login without passwords, and saving on OK persists that choice.
-            UserCollection users = UserCollection.Get(UserType.Guest);
+            UserCollection users = UserCollection.Get(UserType.Innkeeper);
             if (users.Count > 1)
             {
                 this.rbDisableLogin.Enabled = false;

@@ -808,7 +808,7 @@ namespace Norvedex.Pms.Client
 			users.BeginEdit();
 			User ee = users.AddNew(Session.State.Token);
 			ee.CompanyID = Session.State.Company.ID;
-			ee.Type = UserType.Guest;
+			ee.Type = UserType.Innkeeper;
 			return(ShowEditForm(ee, true, owner));
 		}
 

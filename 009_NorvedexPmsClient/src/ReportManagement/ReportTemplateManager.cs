@@ -116,7 +116,7 @@ namespace Norvedex.Pms.Client.ReportManagement
                     // can serve every folder.
                     parentMenu.DropDownItemClicked += clickHandler.Invoke;
                 }
-                if (templ.Key == TemplateType.CustomerCompleteFolio && _folioSubTypes != null && _folioSubTypes.Count > 0)
+                if (templ.Key == TemplateType.Document_Folio && _folioSubTypes != null && _folioSubTypes.Count > 0)
                 {
                     // The generic "Complete Folio" entry comes first, with a null id, then one
                     // entry per guest.
@@ -233,7 +233,7 @@ namespace Norvedex.Pms.Client.ReportManagement
                     parentMenu.Click += clickHandler.Invoke;
                 }
 
-                if (templ.Key == TemplateType.CustomerCompleteFolio && _folioSubTypes != null && _folioSubTypes.Count > 0)
+                if (templ.Key == TemplateType.Document_Folio && _folioSubTypes != null && _folioSubTypes.Count > 0)
                 {
                     CustomerFolioSubmenu(i, includeParentMenuItems, templ, clickHandler, "Complete Folio", null, addTo);
                     foreach (var customer in _folioSubTypes)

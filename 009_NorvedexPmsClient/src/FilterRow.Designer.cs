@@ -56,13 +56,13 @@ namespace Norvedex.Pms.Client {
                         break;
                     case "ddlConditionalP":
                         string val = (string)de.Value;
-                        if (ddlConditionalP.Items.Contains((val))) {
+                        if (ddlConditionalP.FindStringExact(val) >= 0) {
                             ddlConditionalP.Text = val;
                         }
                         break;
                     case "ddlConditionalR":
                         val = (string)de.Value;
-                        if (ddlConditionalR.Items.Contains((val))) {
+                        if (ddlConditionalR.FindStringExact(val) >= 0) {
                             ddlConditionalR.Text = val;
                         }
                         break;

@@ -52,7 +52,7 @@ namespace Norvedex.Pms.Jobs
                     else
                     {
                         Job tmp = Job.Get(double.Parse(jobToDelete["ID"].ToString()));
-                        tmp.Status = Job.JobStatus.Scheduled;
+                        tmp.Status = Job.JobStatus.Deleted;
                         tmp.Save();
                     }
                 }

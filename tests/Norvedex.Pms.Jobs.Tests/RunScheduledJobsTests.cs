@@ -1,0 +1,134 @@
+using System;
+using System.Collections;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Serialization.Formatters;
+using Norvedex.Common;
+using Norvedex.Common.Data;
+using Norvedex.Pms.Business;
+using Xunit;
+
+namespace Norvedex.Pms.Jobs.Tests
+{
+    /// <summary>The service's side, in an app domain of its own as the service's is: the database as its Db.Instance, its
+    /// ID generators and its BusinessProcess and ServerDataPortal on a remoting port (014 Server.cs, Session.cs).</summary>
+    public class ServiceDomain : MarshalByRefObject
+    {
+        public int Start(string connection)
+        {
+            Db.Instance = DbInstance.FromConnectionString(connection, false);
+            PmsIDGenerator.Initialize(true);
+            var channel = new TcpChannel(new Hashtable { ["port"] = 0 }, new BinaryClientFormatterSinkProvider(),
+                new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full });
+            ChannelServices.RegisterChannel(channel, false);
+            RemotingConfiguration.RegisterWellKnownServiceType(typeof(BusinessProcess), "BusinessProcess.rem", WellKnownObjectMode.SingleCall);
+            RemotingConfiguration.RegisterWellKnownServiceType(typeof(ServerDataPortal), "ServerDataPortal.rem", WellKnownObjectMode.SingleCall);
+            return new Uri(((ChannelDataStore)channel.ChannelData).ChannelUris[0]).Port;
+        }
+    }
+
+    /// <summary>A new MelleRix database (Rm.def copied to MelleRix.mdf and attached) served by the service's side; this
+    /// domain is the jobs domain, set up as 004's Controller.RunJobsUntilUpdateIsNeeded sets it up: the database context
+    /// pushed and Session.Initialize against the service's port. Needs the SQL Server stand-in (tests/start.d/sqlserver.sh).</summary>
+    public sealed class JobsDomain : IDisposable
+    {
+        readonly string _dir = Path.Combine(Path.GetTempPath(), "pmsjobs-" + Guid.NewGuid().ToString("N"));
+        readonly string _mdf;
+        readonly AppDomain _service;
+        readonly DbContext _context;
+
+        public JobsDomain()
+        {
+            Directory.CreateDirectory(_dir);
+            _mdf = Path.Combine(_dir, "MelleRix.mdf");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Rm.def"), _mdf);
+            string connection = $"Data Source=127.0.0.1,1433;Initial Catalog=;AttachDBFileName={_mdf};User ID=sa;Password=sa;";
+            _service = AppDomain.CreateDomain("MelleRixPropertyManager", null, AppDomain.CurrentDomain.SetupInformation);
+            int port = ((ServiceDomain)_service.CreateInstanceAndUnwrap(typeof(ServiceDomain).Assembly.FullName, typeof(ServiceDomain).FullName)).Start(connection);
+
+            _context = Db.PushContext(connection, false);
+            Session.Initialize("127.0.0.1", port);
+        }
+
+        /// <summary>A job scheduled as the project schedules one (DbHelper.CreateMissingSystemJobs).</summary>
+        public static Job Schedule(Job.PmsJobs name, DateTime executeDate)
+        {
+            Job job = Job.New(Session.State.Token);
+            job.Name = name.ToString();
+            job.Type = Job.JobType.PmsOnly;
+            job.ExecuteDate = executeDate;
+            return (Job)job.Save();
+        }
+
+        /// <summary>The job run by RunScheduledJobs as its loop runs a due job (ExecuteJob).</summary>
+        public static Job.JobExecutionResult Run(Job job, bool isSchemaTooOld = false)
+        {
+            Type type = typeof(Controller).Assembly.GetType("Norvedex.Pms.Jobs.RunScheduledJobs", true);
+            object thread = Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public, null, new object[] { isSchemaTooOld }, null);
+            try
+            {
+                return (Job.JobExecutionResult)type.GetMethod("ExecuteJob", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(thread, new object[] { job });
+            }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        public static Job[] Jobs(Job.PmsJobs name)
+        {
+            var rows = new System.Data.DataTable();
+            Db.Select(rows, "SELECT ID FROM JobSchedule WHERE Name = @Name ORDER BY ID", DbParam.StringIn("@Name", name.ToString()));
+            return rows.Rows.Cast<System.Data.DataRow>().Select(r => Job.Get(Convert.ToDouble(r["ID"]))).ToArray();
+        }
+
+        public static string Statuses(Job.PmsJobs name) => string.Join(",", Jobs(name).Select(j => j.Status));
+
+        public void Dispose()
+        {
+            _context.Dispose();
+            AppDomain.Unload(_service);
+            SqlConnection.ClearAllPools();
+            DbInstance.FromConnectionString("Data Source=127.0.0.1,1433;Initial Catalog=\"Master\";User ID=sa;Password=sa;", false).Run(
+                "EXEC master.dbo.sp_detach_db @dbname = @pdbname, @skipchecks = 'true', @keepfulltextindexfile = 'false'", DbParam.StringIn("@pdbname", _mdf));
+            Directory.Delete(_dir, true);
+        }
+    }
+
+    public class RunScheduledJobsTests : IClassFixture<JobsDomain>
+    {
+        public RunScheduledJobsTests(JobsDomain domain) { }
+
+        /// <summary>PurgePmsJobsScheduledTooManyTimes, run by RunScheduledJobs: of a job scheduled three times the first
+        /// stays scheduled and the others are deleted, a job scheduled once stays; the purge job completes and schedules
+        /// itself again for the next day.</summary>
+        [Fact]
+        public void PurgeJob_DeletesDuplicateSchedules_AndReschedulesItself()
+        {
+            DateTime now = DateTime.Now;
+            for (int i = 0; i < 3; i++) JobsDomain.Schedule(Job.PmsJobs.SendScheduledEmails, now.AddHours(1));
+            JobsDomain.Schedule(Job.PmsJobs.PopulateRatesAndTaxes, now.AddHours(3));
+            Job purge = JobsDomain.Schedule(Job.PmsJobs.PurgePmsJobsScheduledTooManyTimes, now.AddMinutes(-1));
+
+            Assert.Equal(Job.JobExecutionResult.Success, JobsDomain.Run(purge));
+
+            Assert.Equal("Scheduled,Deleted,Deleted", JobsDomain.Statuses(Job.PmsJobs.SendScheduledEmails));
+            Assert.Equal("Scheduled", JobsDomain.Statuses(Job.PmsJobs.PopulateRatesAndTaxes));
+            Assert.Equal("Completed,Scheduled", JobsDomain.Statuses(Job.PmsJobs.PurgePmsJobsScheduledTooManyTimes));
+            Assert.InRange(JobsDomain.Jobs(Job.PmsJobs.PurgePmsJobsScheduledTooManyTimes)[1].ExecuteDate, now.AddDays(1), DateTime.Now.AddDays(1));
+        }
+
+        /// <summary>With a schema too old to reach the portal (as Controller finds it), RunScheduledJobs refuses to run
+        /// RestoreDatabaseFromPortal: it throws before the job starts, and the job stays scheduled.</summary>
+        [Fact]
+        public void RestoreFromPortal_IsRefused_WhenTheSchemaIsTooOld()
+        {
+            Job job = JobsDomain.Schedule(Job.PmsJobs.RestoreDatabaseFromPortal, DateTime.Now.AddMinutes(-1));
+
+            Assert.Contains("too old", Assert.Throws<ApplicationException>(() => JobsDomain.Run(job, true)).Message);
+            Assert.Equal("Scheduled", JobsDomain.Statuses(Job.PmsJobs.RestoreDatabaseFromPortal));
+        }
+    }
+}

@@ -70,7 +70,7 @@ namespace Norvedex.Pms.Client
 
                 // Only the Word format of the chosen template is used. Any other format on the tag
                 // is ignored.
-                ReportTemplate template = e.Args.Template[TemplateFormat.Doc];
+                ReportTemplate template = e.Args.Template[TemplateFormat.Rtf];
 
                 GenerateReport(report, template, report);
             }

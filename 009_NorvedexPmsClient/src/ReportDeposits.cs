@@ -45,7 +45,7 @@ namespace Norvedex.Pms.Client
                     (GroupBy)grpGroupBy.SelectedValue);
 
                 // Only the Word format of the chosen template is used.
-                ReportTemplate template = e.Args.Template[TemplateFormat.Doc];
+                ReportTemplate template = e.Args.Template[TemplateFormat.Rtf];
 
                 GenerateReport(rpt, template, rpt);
             }

@@ -67,7 +67,7 @@ namespace Norvedex.Pms.Client
                     (DiscountGrouping)grpGroupBy.SelectedValue);
             }
 
-            ReportTemplate template = e.Args.Template[TemplateFormat.Doc];
+            ReportTemplate template = e.Args.Template[TemplateFormat.Rtf];
             base.GenerateReport(report, template, report);
         }
 

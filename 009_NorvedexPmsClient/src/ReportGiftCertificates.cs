@@ -193,7 +193,7 @@ namespace Norvedex.Pms.Client
                 // returns before any Word notice is shown.
                 ShowWordInformation();
 
-                ReportTemplate template = e.Args.Template[TemplateFormat.Doc];
+                ReportTemplate template = e.Args.Template[TemplateFormat.Rtf];
                 GenerateReport(report, template, report);
             }
             catch (OfficeNotInstalledException ex)

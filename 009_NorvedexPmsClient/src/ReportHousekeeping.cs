@@ -87,7 +87,7 @@ namespace Norvedex.Pms.Client {
           (SortBy)grpSortBy.SelectedValue);
         // Only the Word format of the chosen template is used; the report is always rendered
         // through Word.
-        var template = e.Args.Template[TemplateFormat.Doc];
+        var template = e.Args.Template[TemplateFormat.Rtf];
 
         GenerateReport(report, template, report);
       }

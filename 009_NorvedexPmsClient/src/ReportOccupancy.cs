@@ -72,7 +72,7 @@ namespace Norvedex.Pms.Client
             // values are set in the constructor.
             OccupancyReport report = new OccupancyReport(Session.State, selectedKeys, datePairs, (GroupBy)this.grpGroupBy.SelectedValue);
            
-            ReportTemplate template = e.Args.Template[TemplateFormat.Doc];
+            ReportTemplate template = e.Args.Template[TemplateFormat.Rtf];
             this.GenerateReport(report, template, report);
         }
 

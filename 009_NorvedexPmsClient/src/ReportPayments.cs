@@ -202,7 +202,7 @@ namespace Norvedex.Pms.Client
                 // The Word notice is shown before generation. GenerateSample turns it off through
                 // DoShowWordInformation.
                 ShowWordInformation();
-                ReportTemplate theTemplate = e.Args.Template[TemplateFormat.Doc];
+                ReportTemplate theTemplate = e.Args.Template[TemplateFormat.Rtf];
                 GenerateReport(theReport, theTemplate, theReport);
             }
             catch (ReportUtils.OfficeNotInstalledException oe)

@@ -322,7 +322,7 @@ namespace Norvedex.Pms.Client
 					default:
 						throw new NorvedexReportTemplateTypeNotSupportedException(reportTypes.SelectedTemplate);
 				}
-				var template = e.Args.Template[TemplateFormat.Doc];
+				var template = e.Args.Template[TemplateFormat.Rtf];
 				GenerateReport(r, template, r);
 			}
 			catch (ReportUtils.OfficeNotInstalledException ex)

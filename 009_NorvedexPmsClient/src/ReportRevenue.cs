@@ -328,7 +328,7 @@ namespace Norvedex.Pms.Client
                         throw new SwitchCaseNotFoundException(e.Args.Template.Type);
                 }
                 // Every revenue report is produced from the Word (Doc) form of the template.
-                var template = e.Args.Template[TemplateFormat.Doc];
+                var template = e.Args.Template[TemplateFormat.Rtf];
                 GenerateReport(report, template, report);
             }
             catch (ReportUtils.OfficeNotInstalledException officeEx)

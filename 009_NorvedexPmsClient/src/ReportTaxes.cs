@@ -333,7 +333,7 @@ namespace Norvedex.Pms.Client
                 var report = new TaxReport(Session.State, _taxes, taxIDs, dateFilter.DateArray, (GroupBy)grpGroupBy.SelectedValue);
                 // Only the Word format of the chosen template is used, whatever other formats the
                 // tag holds.
-                ReportTemplate template = e.Args.Template[TemplateFormat.Doc];  
+                ReportTemplate template = e.Args.Template[TemplateFormat.Rtf];  
                 GenerateReport(report, template, report);
             }
             catch (ReportUtils.OfficeNotInstalledException ex)

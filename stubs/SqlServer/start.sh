@@ -1,11 +1,11 @@
 #!/bin/bash
 # Starts the SQL Server stand-in (see README.md): initialises once and starts a PostgreSQL 15 cluster under
-# DIR (default /tmp/sqlserver-stub), listening on 127.0.0.1 only, then the TDS endpoint in the background.
+# DIR (default $SQLSTUB_DIR or /tmp/sqlserver-stub), listening on 127.0.0.1 only, then the TDS endpoint in the background.
 #   start.sh [DIR]        env: SQLSTUB_PORT (TDS port, default 1433), SQLSTUB_PGPORT (PostgreSQL port, default 54329),
 #                              SQLSTUB_SCHEMA (schema script folder or file for newly attached databases)
 set -e
 HERE=$(cd "$(dirname "$0")" && pwd)
-DIR=${1:-/tmp/sqlserver-stub}
+DIR=${1:-${SQLSTUB_DIR:-/tmp/sqlserver-stub}}
 PORT=${SQLSTUB_PORT:-1433}
 PGPORT=${SQLSTUB_PGPORT:-54329}
 PGBIN=$(ls -d /usr/lib/postgresql/15/bin 2>/dev/null || dirname "$(command -v pg_ctl)")

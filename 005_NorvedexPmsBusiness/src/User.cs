@@ -741,7 +741,7 @@ namespace Norvedex.Pms.Business
 
 		public static User Login( string userName, string pw )
 		{
-			User retVal = (User)(ClientDataPortal.Fetch(new Criteria( userName, pw )));
+			User retVal = (User)(ClientDataPortal.Fetch(new Criteria( userName )));
 			if ( retVal != null )
 			{
 				if ( retVal.IsNew == true || retVal.Password != pw )

@@ -304,12 +304,15 @@ namespace Norvedex.Pms.Client
 
             FieldInfo info = Assembly.GetAssembly(typeof(System.Net.Mail.SmtpClient))
                                      .GetType("System.Net.Mail.SmtpAuthenticationManager")
-                                     .GetField("modules",
+                                     ?.GetField("modules",
                                                BindingFlags.NonPublic | BindingFlags.Static);
 
-            var lis = (ArrayList)info.GetValue(null); //Get the value from the field
-            lis.RemoveAt(0);                           //Remove the first element from the arraylist
-            lis.RemoveAt(0); 
+            if (info != null) // hosts without that type (Mono) have no such modules to remove
+            {
+                var lis = (ArrayList)info.GetValue(null); //Get the value from the field
+                lis.RemoveAt(0);                           //Remove the first element from the arraylist
+                lis.RemoveAt(0); 
+            }
             Log.Debug("Creating the main PMS window...");
 
             using (Desktop desktop = new Desktop())

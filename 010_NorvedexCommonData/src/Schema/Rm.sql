@@ -349,8 +349,6 @@ CREATE TABLE Transactions (
     PAID int NULL
 )
 
--- Password: nothing writes it (User.Password lives in the meta attributes), but the login fetch
--- filters on it (User.DataPortal_Fetch).
 CREATE TABLE Users (
     ID float NOT NULL PRIMARY KEY,
     Status varchar(30) NULL,
@@ -384,7 +382,6 @@ CREATE TABLE Users (
     CompanyName nvarchar(100) NULL,
     OtherNames nvarchar(100) NULL,
     Source nvarchar(100) NULL,
-    Password nvarchar(100) NULL,
     PAID int NULL
 )
 

@@ -11,8 +11,8 @@ for start in tests/start.d/*.sh; do [ -e "$start" ] && bash "$start"; done
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 rm -rf tests/bin/results && mkdir -p tests/bin/results
 status=0
-for dll in tests/bin/*/*.Tests.dll; do
-    name=$(basename "$dll" .dll)
+for dir in tests/bin/*.Tests; do
+    name=$(basename "$dir"); dll="$dir/$name.dll"
     mono "$runner" "$dll" -noshadow -xml "tests/bin/results/$name.xml" || status=1
 done
 python3 - <<'PY'

@@ -49,7 +49,8 @@ namespace MelleRixPropertyManager.Tests
         public LoaderService.ServerHealth Health;
         readonly AppDomain _domain;
 
-        public StartedService(bool activated)
+        /// <param name="setUp">the test's own setup data, run on the database before the service starts</param>
+        public StartedService(bool activated, Action<string> setUp = null)
         {
             string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "bin"));
             foreach (string folder in Directory.GetDirectories(bin, "*", SearchOption.AllDirectories).Prepend(bin))
@@ -71,6 +72,7 @@ namespace MelleRixPropertyManager.Tests
             // the test's own setup data: a database already activated (an active company), never a shipped default
             if (activated)
                 Sql("INSERT INTO Companies (ID, Status, Name, PAID) VALUES (1, 'Active', 'Test Inn', 0)");
+            setUp?.Invoke(ConnectionString);
 
             _domain = AppDomain.CreateDomain("MelleRixPropertyManager", null, new AppDomainSetup { ApplicationBase = Dir, ConfigurationFile = config });
             Host = (ServiceHost)_domain.CreateInstanceAndUnwrap(typeof(ServiceHost).Assembly.FullName, typeof(ServiceHost).FullName);

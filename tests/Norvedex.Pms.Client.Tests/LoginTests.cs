@@ -1,0 +1,64 @@
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Norvedex.Common.UI.Win;
+using Norvedex.Pms.Business;
+using Xunit;
+
+namespace Norvedex.Pms.Client.Tests
+{
+    [Collection("Client")]
+    public class LoginTests
+    {
+        readonly ClientFixture _client;
+
+        public LoginTests(ClientFixture client) { _client = client; }
+
+        /// <summary>The Login form as the client's start shows it: picks a user, types a password and presses Login.</summary>
+        static bool LogInThroughForm(string password, out System.Collections.Generic.List<string> messages)
+        {
+            Session.LogOut();
+            bool result = false;
+            using (var form = new Login())
+            {
+                var fields = typeof(Login).GetFields(BindingFlags.Instance | BindingFlags.NonPublic);
+                var users = (XComboBox)fields.Single(f => f.Name == "ddlLoginName").GetValue(form);
+                users.SelectedIndex = users.FindStringExact("Administrator");
+                ((TextBox)fields.Single(f => f.Name == "txtPassword").GetValue(form)).Text = password;
+                messages = ClientFixture.ClosingMessageBoxes(() => typeof(Login).GetMethod("DoLogin", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null));
+                result = (bool)fields.Single(f => f.Name == "_result").GetValue(form);
+            }
+            return result;
+        }
+
+        [Fact]
+        public void AdministratorLogsInAndAWrongPasswordIsRefused()
+        {
+            // the login screen set to ask for passwords, as Startup options saves it
+            MetaAttribute setting = MetaAttribute.Get(Session.State.Token, MetaCategory.ServerSettings, "PmsLoginOption");
+            string before = setting.StringValue;
+            setting.StringValue = LoginScreenOption.EnabledWithPasswords.ToString();
+            setting = (MetaAttribute)setting.Save();
+            Session.State.Server.Refresh();
+            System.Collections.Generic.List<string> messages;
+            try
+            {
+                Assert.False(LogInThroughForm("wrong", out messages));
+                Assert.Null(Session.ActiveUser);
+                Assert.Equal(new[] { Session.GetResourceString("LoginFailed") }, messages);
+
+                Assert.True(LogInThroughForm("password", out messages));
+                Assert.Empty(messages);
+                Assert.Equal("Administrator", Session.ActiveUser.LoginName);
+            }
+            finally
+            {
+                setting.StringValue = before;
+                setting.Save();
+                Session.State.Server.Refresh();
+                string error;
+                if (Session.ActiveUser == null) Session.Login("Administrator", "password", out error);
+            }
+        }
+    }
+}

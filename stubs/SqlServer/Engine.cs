@@ -204,6 +204,9 @@ namespace SqlServerStub
                     if (sev <= 10) { w.Message(false, 50000, 1, sev, Column.Text(m)); break; }
                     throw new TdsException(m is int n ? n : 50000, Column.Text(m), (byte)Math.Min(sev, 25));
                 }
+                case InsertBulkStatement b:   // SqlBulkCopy: the rows follow in a BULKLOAD message (Session.BulkLoad)
+                    _bulk = (PgEmit.Name(b.To), b.Options.Any(o => o.OptionKind == BulkInsertOptionKind.KeepIdentity));
+                    break;
                 case PredicateSetStatement p: if ((p.Options & SetOptions.NoCount) != 0) NoCount = p.IsOn; break;
                 case UseStatement u: Use(u.DatabaseName.Value, w); break;
                 case BackupDatabaseStatement b:

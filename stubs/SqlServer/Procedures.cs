@@ -81,6 +81,11 @@ namespace SqlServerStub
                         '0' AS blk, split_part(substr(shobj_description(datid, 'pg_database'), 7), '|', 1) AS dbname, coalesce(left(query, 16), '') AS cmd, 0 AS request_id
                         FROM pg_stat_activity WHERE shobj_description(datid, 'pg_database') LIKE 'mssql:%'", null, ctx), null, 0xC1);
                     return 0;
+                case "sp_tablecollations_100": case "sp_tablecollations_90":   // SqlBulkCopy asks for its target's columns
+                    Send(ctx, Query(@"SELECT attnum::int AS colid, coalesce(col_description(attrelid, attnum), attname::text) AS name, NULL::bytea AS tds_collation,
+                        NULL::text AS collation_name FROM pg_attribute WHERE attrelid = lower($1)::regclass AND attnum > 0 AND NOT attisdropped ORDER BY attnum",
+                        null, ctx, new object[] { Regex.Replace(Column.Text(A("@object", 0).Value), @"^.*\.|[\[\]]", "") }), null, 0xC1);
+                    return 0;
                 case "sp_detach_db":
                     Catalog.Detach(Column.Text(A("@dbname", 0).Value), Pg.ProcessID);
                     return 0;

@@ -44,6 +44,7 @@ namespace SqlServerStub
                             case 0x01: Batch(msg, w); break;
                             case 0x03: Rpc(msg, w); break;
                             case 0x0E: TransactionManager(msg, w); break;
+                            case 0x07: BulkLoad(msg, w); break;
                             case 0x06: w.Done(TdsWriter.DoneAttn, 0, 0); break;
                             default: throw new TdsException(4002, $"The incoming tabular data stream (TDS) protocol stream is incorrect (packet type {type}).");
                         }
@@ -117,6 +118,50 @@ namespace SqlServerStub
             catch (ReturnException) { }
             catch (Exception e) { Error(w, e); w.Done(TdsWriter.DoneError | InXact, 0, 0); return; }
             w.Done(InXact, 0, 0);
+        }
+
+        (string table, bool keepIdentity)? _bulk;
+
+        /// <summary>BULKLOAD after INSERT BULK: COLMETADATA, then ROW tokens whose values are laid out as RPC values after their
+        /// TYPE_INFO, inserted in one transaction (a savepoint inside the client's); identity columns get new values unless
+        /// KEEP_IDENTITY, as SQL Server does.</summary>
+        void BulkLoad(byte[] msg, TdsWriter w)
+        {
+            var (table, keepIdentity) = _bulk ?? throw new TdsException(4804, "The bulk load was not preceded by an INSERT BULK statement.");
+            _bulk = null;
+            var r = new TdsReader(msg);
+            if (r.U8() != 0x81) throw new TdsException(4804, "The BULKLOAD stream does not begin with COLMETADATA.");
+            int n = r.U16(); var names = new string[n]; var info = new byte[n][];
+            for (int i = 0; i < n; i++)
+            {
+                r.I32(); r.U16(); byte t = r.B[r.Pos];
+                info[i] = r.Bytes(t switch { 0x6A or 0x6C => 4, 0xA7 or 0xAF or 0xE7 or 0xEF => 8, 0xA5 or 0xAD => 3, 0x26 or 0x68 or 0x6D or 0x6E or 0x6F or 0x24 or 0x29 or 0x2A or 0x2B => 2, _ => 1 });
+                names[i] = r.BVarChar();
+            }
+            var identity = keepIdentity ? new HashSet<string>() : Query("SELECT attname::text FROM pg_attribute WHERE attrelid = $1::regclass AND attidentity <> ''", null, null, new object[] { table })
+                .Rows.Select(x => (string)x[0]).ToHashSet(StringComparer.OrdinalIgnoreCase);
+            var cols = Enumerable.Range(0, n).Where(i => !identity.Contains(names[i])).ToList();
+            string sql = $"INSERT INTO {table} ({string.Join(", ", cols.Select(i => PgEmit.Ident(names[i])))}) VALUES ({string.Join(", ", cols.Select((_, k) => "$" + (k + 1)))})";
+            bool own = TranCount == 0; long rows = 0;
+            Exec(own ? "BEGIN" : "SAVEPOINT __bulk");
+            try
+            {
+                while (r.U8() == 0xD1)
+                {
+                    var values = new object[n];
+                    for (int i = 0; i < n; i++)   // the value follows its column's TYPE_INFO, put back just before it in the consumed bytes
+                    {
+                        r.Pos -= info[i].Length; Array.Copy(info[i], 0, r.B, r.Pos, info[i].Length);
+                        r.TypedValue(out _, out values[i]);
+                    }
+                    using var cmd = new NpgsqlCommand(sql, Pg) { CommandTimeout = 0 };
+                    foreach (int i in cols) cmd.Parameters.Add(new NpgsqlParameter { Value = values[i] ?? DBNull.Value });
+                    cmd.ExecuteNonQuery(); rows++;
+                }
+                Exec(own ? "COMMIT" : "RELEASE SAVEPOINT __bulk");
+            }
+            catch (Exception) { Exec(own ? "ROLLBACK" : "ROLLBACK TO SAVEPOINT __bulk"); throw; }
+            w.Done(TdsWriter.DoneCount | InXact, 0, rows);
         }
 
         int InXact => TranCount > 0 ? TdsWriter.DoneInXact : 0;

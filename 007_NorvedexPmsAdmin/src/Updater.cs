@@ -941,7 +941,7 @@ namespace Norvedex.Pms.Admin
 
     private void linkFirewallClose_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
-      Exception x = Firewall.RemoveOpenRule(7413);
+      Exception x = Firewall.RemoveOpenRule(7412);
       if (x == null)
       {
         Log.Info("Successfully removed MelleRix GT firewall registration");

@@ -17,7 +17,7 @@ namespace Norvedex.Common
 		{
 			try
 			{
-				Type type2 = Type.GetTypeFromProgID("HNetCfg.FWOpenPort");
+				Type type2 = typeof(NetFwOpenPort);
 				INetFwOpenPort port2 = (INetFwOpenPort)Activator.CreateInstance(type2);
             
 				port2.Name = name;
@@ -26,7 +26,7 @@ namespace Norvedex.Common
 				// The port is opened only to the local subnet, not to every address.
 				port2.Scope = NET_FW_SCOPE_.NET_FW_SCOPE_LOCAL_SUBNET;
 				port2.Enabled = true;
-				Type type1 = Type.GetTypeFromProgID("HNetCfg.FwMgr");
+				Type type1 = typeof(NetFwMgr);
 				INetFwMgr mgr = (INetFwMgr)Activator.CreateInstance(type1);
 				mgr.LocalPolicy.CurrentProfile.GloballyOpenPorts.Add(port2);
 				return null;
@@ -41,7 +41,7 @@ namespace Norvedex.Common
 		{
 			try
 			{
-				Type type1 = Type.GetTypeFromProgID("HNetCfg.FwMgr");
+				Type type1 = typeof(NetFwMgr);
 				INetFwMgr mgr = (INetFwMgr)Activator.CreateInstance(type1);
 				// Only the TCP opening on the port is removed, which matches the protocol used
 				// when adding it.

@@ -224,7 +224,8 @@ namespace Norvedex.Common.Data
                 if (Str.IsEmpty(connectionString))
                     Log.DebugFormat("Could not determine '{0}'.", DefaultConnectionStringName);
             }
-            _connectionString = connectionString;
+            // Mono's SqlClient refuses |DataDirectory|: it is the application's folder, as SqlClient takes it
+            _connectionString = connectionString?.Replace("|DataDirectory|\\", AppDomain.CurrentDomain.BaseDirectory);
             _isOracle = isOracle;
             // This overrides the field initializer.
             _isolationLevel = isolationLevel;
@@ -2236,8 +2237,8 @@ namespace Norvedex.Common.Data
         /// <returns>Return the Connection String</returns>
         public static string ReadConnectionString(string appName, out bool isOracle)
         {
-            // The exe path is built from the command line, because a web app has no entry assembly
-            // path.
+            // The exe path is built from the domain's config file, because a web app has no entry assembly
+            // path and a service host's command line names the host.
             string exeFileName = "";
             string exeFilePath = "";
             isOracle = false;
@@ -2245,7 +2246,7 @@ namespace Norvedex.Common.Data
             try
             {
                 //Get the Location of the Executing App
-                exeFileName = System.Environment.GetCommandLineArgs()[0];
+                exeFileName = Path.ChangeExtension(System.AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, null);
                 // If args[0] is already a full path, Path.Combine returns it unchanged.
                 exeFilePath = Path.Combine(System.Environment.CurrentDirectory, exeFileName);
 

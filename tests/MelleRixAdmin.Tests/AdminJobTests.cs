@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Norvedex.Common.Data;
+using Norvedex.Common.Interop;
+using Norvedex.Pms.Admin;
+using Norvedex.Pms.Business;
+using Xunit;
+
+namespace MelleRixAdmin.Tests
+{
+    /// <summary>One of the service folder's programs in an app domain of its own, on its own config, as it runs.</summary>
+    public class ProgramHost : MarshalByRefObject
+    {
+        /// <summary>The admin tool's Connection string > Update: types the string and presses OK.</summary>
+        public List<string> UpdateConnectionString(string connectionString)
+        {
+            AppDomain.CurrentDomain.SetData("ServiceManagerEntryAssembly", typeof(Updater).Assembly);
+            using (var form = new UpdateConnectionString())
+            {
+                ((TextBox)Field(form, "ConnStringTextBox")).Text = connectionString;
+                return AdminJobTests.Answering(() => Call(form, "btnOk_Click"));
+            }
+        }
+
+        /// <summary>The connection string the service starts on (Server.cs: new DbInstance("MelleRixPropertyManager")).</summary>
+        public string ServiceConnectionString() { return new DbInstance("MelleRixPropertyManager").DATABASE_CONNECTION_STRING; }
+
+        /// <summary>The admin tool's Data tools > Rebuild EntityHistory, on the database its session opened.</summary>
+        public bool RebuildHistory(string sessionConnectionString)
+        {
+            AppDomain.CurrentDomain.SetData("ServiceManagerEntryAssembly", typeof(Updater).Assembly);
+            Db.Instance = DbInstance.FromConnectionString(sessionConnectionString, false);
+            return DbHelper.RebuildTableUsingFileSystem("EntityHistory", "Id", Db.SelectInteger("select top 1 PAID from Companies"));
+        }
+
+        internal static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
+        internal static void Call(object o, string name) { o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, null }); }
+    }
+
+    /// <summary>A copy of the build's bin/, the service folder where the admin tool sits, with its configs on the SQL Server
+    /// stand-in's port; its database (Mellerix.mdf there, as the admin's config names it) is made by the first connection.</summary>
+    public sealed class ServiceFolder : IDisposable
+    {
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "pmsadmin-" + Guid.NewGuid().ToString("N"));
+        public readonly string ConnectionString;
+        readonly List<AppDomain> _domains = new List<AppDomain>();
+        bool _attached;
+
+        public ServiceFolder()
+        {
+            string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "bin"));
+            Directory.CreateDirectory(Dir);
+            foreach (string file in Directory.GetFiles(bin).Where(f => !f.EndsWith(".mdf")).Append(typeof(ProgramHost).Assembly.Location))
+                File.Copy(file, Path.Combine(Dir, Path.GetFileName(file)));
+            string sqlPort = Environment.GetEnvironmentVariable("SQLSTUB_PORT") ?? "1433";
+            string admin = Path.Combine(Dir, "MelleRixAdmin.exe.config");
+            File.WriteAllText(admin, File.ReadAllText(admin).Replace("Data Source=127.0.0.1;", "Data Source=127.0.0.1," + sqlPort + ";"));
+            ConnectionString = $"Data Source=127.0.0.1,{sqlPort};AttachDBFilename={Path.Combine(Dir, "Mellerix.mdf")};User ID=sa;Password=sa;";
+        }
+
+        public ProgramHost Run(string program)
+        {
+            var domain = AppDomain.CreateDomain(program, null, new AppDomainSetup { ApplicationBase = Dir + Path.DirectorySeparatorChar, ConfigurationFile = Path.Combine(Dir, program + ".config") });
+            _domains.Add(domain);
+            return (ProgramHost)domain.CreateInstanceAndUnwrap(typeof(ProgramHost).Assembly.FullName, typeof(ProgramHost).FullName);
+        }
+
+        /// <summary>The rows of a query on the folder's database, each as one line of text.</summary>
+        public List<string> Select(string sql)
+        {
+            _attached = true;
+            using (var adapter = new SqlDataAdapter(sql, ConnectionString))
+            {
+                var table = new DataTable();
+                adapter.Fill(table);
+                return table.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray.Select(v => v is byte[] b ? BitConverter.ToString(b) : v.ToString()))).ToList();
+            }
+        }
+
+        public void Dispose()
+        {
+            _domains.ForEach(AppDomain.Unload);
+            SqlConnection.ClearAllPools();
+            if (_attached)
+            {
+                var master = new SqlConnectionStringBuilder(ConnectionString) { AttachDBFilename = "", InitialCatalog = "master" };
+                using (var connection = new SqlConnection(master.ConnectionString))
+                {
+                    connection.Open();
+                    new SqlCommand($"EXEC sp_detach_db @dbname = '{Path.Combine(Dir, "Mellerix.mdf")}'", connection).ExecuteNonQuery();
+                }
+            }
+            Directory.Delete(Dir, true);
+        }
+    }
+
+    public class AdminJobTests
+    {
+        /// <summary>Runs a handler that ends in message boxes, closing each as it shows; returns their texts.</summary>
+        internal static List<string> Answering(Action handler)
+        {
+            var texts = new List<string>();
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        texts.Add((string)ProgramHost.Field(box, "msgbox_text"));
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                handler();
+            }
+            return texts;
+        }
+
+        static IEnumerable<INetFwOpenPort> OpenPorts() { return new NetFwMgr().LocalPolicy.CurrentProfile.GloballyOpenPorts.Cast<INetFwOpenPort>(); }
+
+        /// <summary>The admin tool's links open the service's port 7412 (TCP, local subnet) to the clients and close it again.</summary>
+        [Fact]
+        public void FirewallLinksOpenAndCloseTheServicePort()
+        {
+            using (var updater = new Updater())
+            {
+                Assert.Equal(new[] { "Success" }, Answering(() => ProgramHost.Call(updater, "linkFirewallOpen_LinkClicked")));
+                INetFwOpenPort port = Assert.Single(OpenPorts(), p => p.Port == 7412);
+                Assert.Equal(("MellerixGT", NET_FW_IP_PROTOCOL_.NET_FW_IP_PROTOCOL_TCP, NET_FW_SCOPE_.NET_FW_SCOPE_LOCAL_SUBNET, true), (port.Name, port.Protocol, port.Scope, port.Enabled));
+
+                Assert.Equal(new[] { "Success" }, Answering(() => ProgramHost.Call(updater, "linkFirewallClose_LinkClicked")));
+                Assert.DoesNotContain(OpenPorts(), p => p.Port == 7412);
+            }
+        }
+
+        /// <summary>Connection string > Update writes the string encrypted into the service's config; the service, hosted with
+        /// its own config (as mono-service runs it), reads it back decrypted.</summary>
+        [Fact]
+        public void ServiceReadsTheUpdatedConnectionStringDecrypted()
+        {
+            using (var folder = new ServiceFolder())
+            {
+                const string updated = "Data Source=127.0.0.1,1433;AttachDBFilename=/srv/pms/MelleRix.mdf;User ID=sa;Password=Changed;";
+                Assert.Equal(new[] { "MelleRixPropertyManager Connection String Updated successfully\nMelleRixAdmin Connection String Updated successfully\nRestart the service for changes to take effect\n" },
+                    folder.Run("MelleRixAdmin.exe").UpdateConnectionString(updated).Select(t => t.Replace("\r", "")));
+                Assert.DoesNotContain("Changed", File.ReadAllText(Path.Combine(folder.Dir, "MelleRixPropertyManager.exe.config")));
+
+                Assert.Equal(updated, folder.Run("MelleRixPropertyManager.exe").ServiceConnectionString());
+            }
+        }
+
+        /// <summary>Data tools > Rebuild EntityHistory moves the company's history out to files and bulk-loads it back: every
+        /// row comes back as it was.</summary>
+        [Fact]
+        public void RebuildHistoryKeepsItsRows()
+        {
+            using (var folder = new ServiceFolder())
+            {
+                folder.Select("INSERT INTO Companies (ID, Status, Name, PAID) VALUES (1, 'Active', 'Test Inn', 7)");
+                for (int i = 1; i <= 3; i++)
+                    folder.Select($"INSERT INTO EntityHistory (ID, PAID, TableName, RecordID, BatchID, LocalTime, EntityBlob) VALUES ({100 + i}, 7, 'Rooms', {10 * i}, 1, '2026-03-0{i} 12:30', 0x0102{i:X2})");
+                const string history = "SELECT ID, PAID, TableName, RecordID, BatchID, LocalTime, EntityBlob FROM EntityHistory ORDER BY ID";
+                List<string> before = folder.Select(history);
+
+                Assert.True(folder.Run("MelleRixAdmin.exe").RebuildHistory(folder.ConnectionString));
+
+                Assert.Equal(before, folder.Select(history));
+                Assert.Equal(3, before.Count);
+            }
+        }
+    }
+}

@@ -225,7 +225,7 @@ namespace Norvedex.Common.Data
                     Log.DebugFormat("Could not determine '{0}'.", DefaultConnectionStringName);
             }
             // Mono's SqlClient refuses |DataDirectory|: it is the application's folder, as SqlClient takes it
-            _connectionString = connectionString?.Replace("|DataDirectory|\\", AppDomain.CurrentDomain.BaseDirectory);
+            _connectionString = connectionString?.Replace("|DataDirectory|\\", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/') + Path.DirectorySeparatorChar);
             _isOracle = isOracle;
             // This overrides the field initializer.
             _isolationLevel = isolationLevel;

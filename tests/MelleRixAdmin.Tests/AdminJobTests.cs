@@ -66,7 +66,7 @@ namespace MelleRixAdmin.Tests
 
         public ProgramHost Run(string program)
         {
-            var domain = AppDomain.CreateDomain(program, null, new AppDomainSetup { ApplicationBase = Dir + Path.DirectorySeparatorChar, ConfigurationFile = Path.Combine(Dir, program + ".config") });
+            var domain = AppDomain.CreateDomain(program, null, new AppDomainSetup { ApplicationBase = Dir, ConfigurationFile = Path.Combine(Dir, program + ".config") });
             _domains.Add(domain);
             return (ProgramHost)domain.CreateInstanceAndUnwrap(typeof(ProgramHost).Assembly.FullName, typeof(ProgramHost).FullName);
         }

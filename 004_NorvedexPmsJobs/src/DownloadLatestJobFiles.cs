@@ -54,7 +54,7 @@ namespace Norvedex.Pms.Jobs
                     try
                     {
                         // Allow you to run the OldDownloadMethod if NewJobDownload is to false.  Default to the NewDownloadMethod.
-                        MetaAttribute jobDlAttribute = MetaAttribute.Get(Session.State.Token, MetaCategory.Other, 
+                        MetaAttribute jobDlAttribute = MetaAttribute.Get(Session.State.Token, MetaCategory.JobSettings, 
                             "NewJobDownload");
                         if (jobDlAttribute != null && jobDlAttribute.BoolValue) // Default.
                         {

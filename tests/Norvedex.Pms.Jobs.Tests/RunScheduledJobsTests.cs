@@ -28,13 +28,38 @@ namespace Norvedex.Pms.Jobs.Tests
             ChannelServices.RegisterChannel(channel, false);
             RemotingConfiguration.RegisterWellKnownServiceType(typeof(BusinessProcess), "BusinessProcess.rem", WellKnownObjectMode.SingleCall);
             RemotingConfiguration.RegisterWellKnownServiceType(typeof(ServerDataPortal), "ServerDataPortal.rem", WellKnownObjectMode.SingleCall);
-            return new Uri(((ChannelDataStore)channel.ChannelData).ChannelUris[0]).Port;
+            int port = new Uri(((ChannelDataStore)channel.ChannelData).ChannelUris[0]).Port;
+            ClientManager.Initialize("127.0.0.1", port);
+            RemotingConfiguration.RegisterWellKnownServiceType(typeof(ClientManager), "ClientManager.rem", WellKnownObjectMode.Singleton);
+            return port;
+        }
+
+        /// <summary>The test's own setup data, behind the licence check: the state that activation and first-time setup
+        /// leave (an active company, DbHelper's settings and import flags; no key), the portal named by the database
+        /// setting NorvedexPortalUrl being the stand-in.</summary>
+        public const int PortalAccountId = 4242;
+
+        public void SeedReady(string portalUrl)
+        {
+            var token = new StateToken(PortalAccountId, true);
+            DbHelper.CreatePAIDTriggers(null);
+            Company company = Company.New(token);
+            typeof(Company).GetMethod("SetMetaProperty", BindingFlags.Instance | BindingFlags.NonPublic).MakeGenericMethod(typeof(int)).Invoke(company, new object[] { "PortalAccountID", PortalAccountId });
+            company.Name = "Test Inn";
+            company.AutoCorrectRules();
+            company.Save();
+            DbHelper.CreateOrUpdatePmsSettings(token, false);
+            DbHelper.SetImportCompleteFlags(token, true);
+            MetaAttribute url = MetaAttribute.Get(token, MetaCategory.ServerSettings, MetaNames.ServerSettings_NorvedexPortalUrl);
+            url.StringValue = portalUrl;
+            url.Save();
         }
     }
 
     /// <summary>A new MelleRix database (Rm.def copied to MelleRix.mdf and attached) served by the service's side; this
     /// domain is the jobs domain, set up as 004's Controller.RunJobsUntilUpdateIsNeeded sets it up: the database context
-    /// pushed and Session.Initialize against the service's port. Needs the SQL Server stand-in (tests/start.d/sqlserver.sh).</summary>
+    /// pushed, Session and ClientManager initialized against the service's port and the settings created; the database
+    /// setting NorvedexPortalUrl names the portal stand-in. Needs the SQL Server and portal stand-ins (tests/start.d).</summary>
     public sealed class JobsDomain : IDisposable
     {
         readonly string _dir = Path.Combine(Path.GetTempPath(), "pmsjobs-" + Guid.NewGuid().ToString("N"));
@@ -49,10 +74,13 @@ namespace Norvedex.Pms.Jobs.Tests
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Rm.def"), _mdf);
             string connection = $"Data Source=127.0.0.1,1433;Initial Catalog=;AttachDBFileName={_mdf};User ID=sa;Password=sa;";
             _service = AppDomain.CreateDomain("MelleRixPropertyManager", null, AppDomain.CurrentDomain.SetupInformation);
-            int port = ((ServiceDomain)_service.CreateInstanceAndUnwrap(typeof(ServiceDomain).Assembly.FullName, typeof(ServiceDomain).FullName)).Start(connection);
+            var service = (ServiceDomain)_service.CreateInstanceAndUnwrap(typeof(ServiceDomain).Assembly.FullName, typeof(ServiceDomain).FullName);
+            int port = service.Start(connection);
+            service.SeedReady($"http://127.0.0.1:{Environment.GetEnvironmentVariable("PORTAL_PORT") ?? "7413"}/Api/PmsApi.asmx");
 
             _context = Db.PushContext(connection, false);
             Session.Initialize("127.0.0.1", port);
+            ClientManager.Initialize("127.0.0.1", port);
         }
 
         /// <summary>A job scheduled as the project schedules one (DbHelper.CreateMissingSystemJobs).</summary>
@@ -129,6 +157,49 @@ namespace Norvedex.Pms.Jobs.Tests
 
             Assert.Contains("too old", Assert.Throws<ApplicationException>(() => JobsDomain.Run(job, true)).Message);
             Assert.Equal("Scheduled", JobsDomain.Statuses(Job.PmsJobs.RestoreDatabaseFromPortal));
+        }
+
+        /// <summary>UpdatePortalTimeDifference takes the portal's time (the stand-in's clock, this machine's): the portal time
+        /// the business layer estimates is then now, no longer the minimum date; the job schedules itself a minute on.</summary>
+        [Fact]
+        public void PortalTimeDifference_IsTakenFromThePortal()
+        {
+            Job job = JobsDomain.Schedule(Job.PmsJobs.UpdatePortalTimeDifference, DateTime.Now.AddMinutes(-1));
+
+            Assert.Equal(Job.JobExecutionResult.Success, JobsDomain.Run(job));
+
+            Assert.InRange(State.GetPortalTime(new StateToken(Session.State.Token.PortalAccountId, true)), DateTime.Now.AddSeconds(-10), DateTime.Now.AddSeconds(10));
+            Assert.Equal("Completed,Scheduled", JobsDomain.Statuses(Job.PmsJobs.UpdatePortalTimeDifference));
+            Assert.InRange(JobsDomain.Jobs(Job.PmsJobs.UpdatePortalTimeDifference)[1].ExecuteDate, DateTime.Now, DateTime.Now.AddMinutes(1));
+        }
+
+        /// <summary>GetMovementTicket stores the ticket the portal hands out for the account; SetMovementTicket sends the
+        /// stored ticket, which the portal accepts, and another ticket, which it refuses (the movement ticket status).</summary>
+        [Fact]
+        public void MovementTicket_FromThePortal_IsStoredAndAccepted()
+        {
+            Assert.Equal(Job.JobExecutionResult.Success, JobsDomain.Run(JobsDomain.Schedule(Job.PmsJobs.GetMovementTicket, DateTime.Now)));
+            var ticket = new MovementTicket(Session.State);
+            Assert.True(ticket.Set);
+            Assert.Equal(Session.State.Token.PortalAccountId, ticket.AccountId);
+
+            Assert.Equal(Job.JobExecutionResult.Success, JobsDomain.Run(JobsDomain.Schedule(Job.PmsJobs.SetMovementTicket, DateTime.Now)));
+            Assert.Equal(MovementTicketJobStatus.Success, ClientManager.Current.GetMovementTicketStatus());
+
+            new MovementTicket(Session.State.Token.PortalAccountId, DateTime.Now.AddDays(-1)).Save(Session.State);
+            JobsDomain.Run(JobsDomain.Schedule(Job.PmsJobs.SetMovementTicket, DateTime.Now));
+            Assert.Equal(MovementTicketJobStatus.Failure, ClientManager.Current.GetMovementTicketStatus());
+        }
+
+        /// <summary>GetLastUpdateId asks the portal for the last update it imported from the account: none (uploads carry
+        /// the activation key's clientInfo), so the job stores 0 and the status is Failure.</summary>
+        [Fact]
+        public void LastUpdateId_IsThePortals()
+        {
+            Assert.Equal(Job.JobExecutionResult.Success, JobsDomain.Run(JobsDomain.Schedule(Job.PmsJobs.GetLastUpdateId, DateTime.Now)));
+
+            Assert.Equal(MovementTicketJobStatus.Failure, ClientManager.Current.GetMovementTicketStatus());
+            Assert.Equal(0m, Session.State.Server.LastUpdateId);
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Specialized;
+using System.Reflection;
+using System.Runtime.Serialization;
 
 namespace Norvedex.Common
 {
@@ -49,11 +51,15 @@ namespace Norvedex.Common
 		}
 
 		/// <summary>
-		/// Runs the named method of the object where the data is and returns what it returns.
+		/// Runs the named method of the object where the data is and returns what it returns; what the
+		/// method left on the object (run on a copy by a remote portal) is copied back onto it.
 		/// </summary>
 		public static object Invoke(object obj, string methodName, params object[] args)
 		{
-			return Call(obj, delegate(ServerDataPortal portal, DataPortalContext context) { return portal.Invoke(obj, methodName, args, context); });
+			object[] result = (object[])Call(obj, delegate(ServerDataPortal portal, DataPortalContext context) { return portal.Invoke(obj, methodName, args, context); });
+			MemberInfo[] members = result[1] == obj ? new MemberInfo[0] : FormatterServices.GetSerializableMembers(obj.GetType());
+			FormatterServices.PopulateObjectMembers(obj, members, FormatterServices.GetObjectData(result[1], members));
+			return result[0];
 		}
 
 		/// <summary>

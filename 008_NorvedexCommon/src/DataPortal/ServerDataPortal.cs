@@ -60,7 +60,7 @@ namespace Norvedex.Common
 
 		public DataPortalResult Invoke(object obj, string methodName, object[] args, DataPortalContext context)
 		{
-			return Run(context, obj, delegate { return CallMethod(obj, methodName, args ?? new object[0], true); });
+			return Run(context, obj, delegate { return new[] { CallMethod(obj, methodName, args ?? new object[0], true), obj }; });
 		}
 
 		/// <summary>

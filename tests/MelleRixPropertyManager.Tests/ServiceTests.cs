@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.Remoting;
 using System.Threading;
+using Norvedex.Common;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.Loader;
 using Norvedex.Pms.Server;
@@ -65,7 +66,8 @@ namespace MelleRixPropertyManager.Tests
             string sqlPort = Environment.GetEnvironmentVariable("SQLSTUB_PORT") ?? "1433";
             string config = Path.Combine(Dir, "MelleRixPropertyManager.exe.config");
             File.WriteAllText(config, File.ReadAllText(Path.Combine(bin, "MelleRixPropertyManager.exe.config"))
-                .Replace("\"7412\"", "\"" + Port + "\"").Replace("127.0.0.1,1433;", "127.0.0.1," + sqlPort + ";"));
+                .Replace("\"7412\"", "\"" + Port + "\"").Replace("127.0.0.1,1433;", "127.0.0.1," + sqlPort + ";")
+                .Replace("localhost:7413", "localhost:" + (Environment.GetEnvironmentVariable("PORTAL_PORT") ?? "7413")));
             ConnectionString = $"Data Source=127.0.0.1,{sqlPort};AttachDBFilename={Path.Combine(Dir, "MelleRix.mdf")};User ID=sa;Password=sa;";
 
             // the test's own setup data: a database already activated (an active company), never a shipped default
@@ -137,6 +139,25 @@ namespace MelleRixPropertyManager.Tests
                 Assert.Equal("Service OK", service.Health.Message);
                 for (int i = 0; i < 60 && !service.Host.JobControllerRuns(); i++) Thread.Sleep(500);
                 Assert.True(service.Host.JobControllerRuns());
+            }
+        }
+
+        /// <summary>An immediate job as a client runs it (ImmediateJobBase.Run through the service's data portal, the portal
+        /// named by the service's config): GetMovementTicket hands back the ticket the portal stand-in handed out and
+        /// stored for the account, which the portal then accepts from SetMovementTicket.</summary>
+        [Fact]
+        public void ImmediateJobGetsTheMovementTicketThePortalStored()
+        {
+            using (var service = new StartedService(true))
+            {
+                DataPortalSettings.PortalServer = $"tcp://127.0.0.1:{service.Port}/ServerDataPortal.rem";
+                try
+                {
+                    Assert.Equal(Norvedex.Pms.ImmediateJobs.ImmediateJobExecutionResult.ExecutionResult.Success, Norvedex.Pms.ImmediateJobs.GetMovementTicket.Run(4242, out string ticket).Result);
+                    Assert.Equal(4242, new MovementTicket(ticket).AccountId);
+                    Assert.Equal(Norvedex.Pms.ImmediateJobs.ImmediateJobExecutionResult.ExecutionResult.Success, Norvedex.Pms.ImmediateJobs.SetMovementTicket.Run(4242, ticket).Result);
+                }
+                finally { DataPortalSettings.PortalServer = ""; }
             }
         }
 

@@ -201,5 +201,18 @@ namespace Norvedex.Pms.Jobs.Tests
             Assert.Equal(MovementTicketJobStatus.Failure, ClientManager.Current.GetMovementTicketStatus());
             Assert.Equal(0m, Session.State.Server.LastUpdateId);
         }
+
+        /// <summary>The controller's authorization check (AuthorizedModeCheck) asks the portal only in the authorized mode
+        /// that the activation key gives: with no key it stops at the key and stores no authorization (the stand-in, asked,
+        /// would answer Unauthorized).</summary>
+        [Fact]
+        public void AuthorizationCheck_StopsAtTheActivationKey()
+        {
+            Type type = typeof(Controller).Assembly.GetType("Norvedex.Pms.Jobs.AuthorizedModeCheck", true);
+            object check = Activator.CreateInstance(type, true);
+
+            Assert.Equal(Job.JobExecutionResult.Success, type.GetMethod("Execute", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(check, null));
+            Assert.Null(MetaAttribute.Get(Session.State.Token, MetaCategory.ServerSettings, "AuthorizationTimestamp"));
+        }
     }
 }

@@ -34,11 +34,11 @@ namespace Norvedex.Pms.Jobs.Tests
             return port;
         }
 
+        public const int PortalAccountId = 4242;
+
         /// <summary>The test's own setup data, behind the licence check: the state that activation and first-time setup
         /// leave (an active company, DbHelper's settings and import flags; no key), the portal named by the database
         /// setting NorvedexPortalUrl being the stand-in.</summary>
-        public const int PortalAccountId = 4242;
-
         public void SeedReady(string portalUrl)
         {
             var token = new StateToken(PortalAccountId, true);

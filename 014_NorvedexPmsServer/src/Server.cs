@@ -165,8 +165,7 @@ namespace Norvedex.Pms.Server
                 {
                     // Force a ping attempt.
                     Db.Instance = new DbInstance("MelleRixPropertyManager");
-                    // Mono's SqlClient refuses |DataDirectory|: resolve it to the service folder, as JobManager does for the jobs
-                    string connectionString = Db.DatabaseConnectionString.Replace("|DataDirectory|\\", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/') + Path.DirectorySeparatorChar);
+                    string connectionString = Db.DatabaseConnectionString;
                     SqlConnectionStringBuilder conSB = new SqlConnectionStringBuilder(connectionString);
 
                     //mask of the attached database file to test with a generic conneciton

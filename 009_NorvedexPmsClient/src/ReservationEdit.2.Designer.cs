@@ -796,7 +796,7 @@ namespace Norvedex.Pms.Client
                                          | System.Windows.Forms.AnchorStyles.Left)
                                         | System.Windows.Forms.AnchorStyles.Right)));
             this.tblNumKids.ColumnCount = 2;
-            this.tblReservationInfo.SetColumnSpan(this.tblNumKids, 2);
+            this.tblReservationInfo.SetColumnSpan(this.tblNumKids, 1);
             this.tblNumKids.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.tblNumKids.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(
                                                  System.Windows.Forms.SizeType.Percent, 100F));

@@ -27,11 +27,11 @@ namespace Norvedex.Pms.Client
             form.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             form.Padding = new Padding(8);
 
-            Table = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Dock = DockStyle.Top };
+            Table = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Location = new Point(8, 8) };
             Table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
             Table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
 
-            FlowLayoutPanel buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, Dock = DockStyle.Bottom, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Padding = new Padding(0, 8, 0, 0) };
+            FlowLayoutPanel buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Padding = new Padding(0, 8, 0, 0) };
             CancelButton = new XButton { Text = "&Cancel", DialogResult = DialogResult.Cancel, Size = new Size(75, 23) };
             OkButton = new XButton { Text = "&OK", Size = new Size(75, 23) };
             OkButton.Click += delegate(object sender, EventArgs e) { form.DialogResult = DialogResult.OK; okClick(sender, e); };
@@ -42,6 +42,7 @@ namespace Norvedex.Pms.Client
             form.Controls.Add(buttons);
             form.AcceptButton = OkButton;
             form.CancelButton = CancelButton;
+            form.Load += delegate { buttons.Location = new Point(Table.Right - buttons.Width, Table.Bottom); };
         }
 
         /// <summary>Adds a row: the label (none when null) and the control.</summary>

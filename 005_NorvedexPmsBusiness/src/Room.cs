@@ -111,13 +111,13 @@ namespace Norvedex.Pms.Business
         }
 
         /// <summary>
-        /// Always taken from the room type; a room carries no revenue account of its own.
+        /// Taken from the room type; a room that is its own type (rooms managed one by one) carries its own.
         /// </summary>
         public override double? RevenueAccountID
         {
             get
             {
-                return ProductType.RevenueAccountID;
+                return ProductTypeID == ID ? base.RevenueAccountID : ProductType.RevenueAccountID;
             }
         }
 

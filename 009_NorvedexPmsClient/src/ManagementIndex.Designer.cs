@@ -11,6 +11,11 @@ namespace Norvedex.Pms.Client
     // optional property settings, online reservations, lists and fields, additional settings.
     public partial class ManagementIndex
     {
+        private XPanel panSecurity;
+        private XLinkLabel linkSecurity;
+        private XPanel panMoveServer;
+        private XLinkLabel linkMoveServer;
+
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
@@ -88,9 +93,11 @@ namespace Norvedex.Pms.Client
                 this.tblAdditionalSettings = Table("tblAdditionalSettings", 1),
                 Row(this.panStartupOptions = new XPanel(), "panStartupOptions", this.linkStartupOptions = new XLinkLabel(), "linkStartupOptions", "Startup Options", this.linkStartupOptions_LinkClicked),
                 Row(this.panUsers = new XPanel(), "panUsers", this.linkUsers = new XLinkLabel(), "linkUsers", "Users", this.linkUsers_LinkClicked),
+                Row(this.panSecurity = new XPanel(), "panSecurity", this.linkSecurity = new XLinkLabel(), "linkSecurity", "Security", this.linkSecurity_LinkClicked),
                 Row(this.panListsAndOccMap = new XPanel(), "panListsAndOccMap", this.linkListsAndOccMap = new XLinkLabel(), "linkListsAndOccMap", "Lists and Occupancy Map", this.linkListsAndOccMap_LinkClicked),
                 Row(this.PanelGeneral = new XPanel(), "PanelGeneral", this.linkCustomColors = new XLinkLabel(), "linkCustomColors", "Occupancy Map Colors", this.linkGeneral_LinkClicked),
-                Row(this.panReports = new XPanel(), "panReports", this.linkReports = new XLinkLabel(), "linkReports", "Reports", this.linkReports_LinkClicked));
+                Row(this.panReports = new XPanel(), "panReports", this.linkReports = new XLinkLabel(), "linkReports", "Reports", this.linkReports_LinkClicked),
+                Row(this.panMoveServer = new XPanel(), "panMoveServer", this.linkMoveServer = new XLinkLabel(), "linkMoveServer", "Move Server", this.linkMoveServer_LinkClicked));
 
             Stack(this.tblLayoutLeft, this.lblTopStatus, this.xPanel1, this.grpRequiredPropertySettings, this.grpPaymentAndAccouting);
             Stack(this.tblLayoutRight, this.grpOptionalPropertySettings, this.grpOnlineReservationSettings, this.grpListsAndFields, this.grpAdditionalSettings);
@@ -143,7 +150,7 @@ namespace Norvedex.Pms.Client
 
         private static XGroupBox Group(string name, string text, XTableLayoutPanel table, params XPanel[] rows)
         {
-            XGroupBox group = new XGroupBox { Name = name, Text = text, Dock = DockStyle.Fill, AutoSize = true };
+            XGroupBox group = new XGroupBox { Name = name, Text = text, Dock = DockStyle.Fill, Height = rows.Length * 22 + 24 };
             table.RowCount = rows.Length;
             for (int i = 0; i < rows.Length; i++)
             {

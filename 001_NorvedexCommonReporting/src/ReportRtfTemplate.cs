@@ -272,7 +272,10 @@ namespace Norvedex.Common.Reporting
             // 0.
             rowStarts.Add(0);
 
-            int curRowStart = -1;
+            // The document's head (paragraph 0, before the first \pard, \par or \trowd) is a row of its own, so that
+            // no report copy repeats it.
+            int curRowStart = 0;
+            _rows.Add(new List<int>() { 0 });
 
             RtfLex rtfLex = new RtfLex(new StringReader(_rtf));
             List<int> curRow = new List<int>();
@@ -306,11 +309,13 @@ namespace Norvedex.Common.Reporting
                         PrintDebug(token, "in table " + (rowStarts.Count - 1));
                     }
 
-                    if (token.key == "par" || token.key == "pard")
+                    // A table row's \trowd…\cellx definition starts its row, ahead of its first cell paragraph.
+                    if (token.key == "par" || token.key == "pard" || token.key == "trowd")
                     {
                         rowStarts.Add(_tokens.Count); // Start a new paragraph
                         _tokens.Add(token);
                         inTable = false;
+                        if (token.key == "trowd") curRow.Add(rowStarts.Count - 1);
                         PrintDebug(token, "start paragraph " + rowStarts.Count);
                     }
                     else if (token.key == "row")
@@ -368,8 +373,8 @@ namespace Norvedex.Common.Reporting
 
                 int index = _rows[i][_rows[i].Count - 1] + 1;
                 // A row ends one token before the next paragraph starts; the last paragraph runs
-                // to the final token.
-                int last = index >= rowStarts.Count ? _tokens.Count - 1: rowStarts[index] - 1;
+                // to the document's closing brace.
+                int last = index >= rowStarts.Count ? _tokens.FindLastIndex(t => t.type == TOKEN_TYPE.GROUP_END) - 1 : rowStarts[index] - 1;
                 _rowEnds.Add(last);
             }
         }

@@ -20,7 +20,7 @@ namespace Norvedex.Pms.Business {
 
 			_groupBy = groupBy;
 
-			DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Payments_DepositsUsed));
+			DefineFrameworkField(Field.Template.Description, NameAttribute.GetValue(TemplateType.Report_Deposits_Deposits));
 			DefineFrameworkField(Field.Template.GroupBy, groupBy.ToString());
 			DefineField(FieldType.Group, PopulationType.Selected, Field.GroupHeaderTitle);
 			DefineFields(FieldType.Details, PopulationType.Selected, Field.Date, Field.GuestName, Field.Payments.Note, Field.Payments.AccountName, Field.Payments.AccountType,

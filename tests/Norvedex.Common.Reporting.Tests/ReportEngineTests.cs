@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Norvedex.Common;
 using Norvedex.Common.Reporting;
@@ -76,6 +77,24 @@ namespace Norvedex.Common.Reporting.Tests
             string result = (string)Run(rtf, Stays);
 
             Assert.Equal(Expected, Words(Regex.Replace(result, @"\\[a-z]+-?\d* ?|[{}]", " ")));
+        }
+
+        /// <summary>Two data tables (two periods) fill the report rows twice in one document: its head and closing brace stay
+        /// once, and each detail row keeps its own row definition (two cells), not the next row's.</summary>
+        [Fact]
+        public void RtfTemplateRepeatsOnlyTheReportRowsForEachTable()
+        {
+            string rtf = @"{\rtf1\ansi\deff0\pard [Title]\par\trowd\cellx4000\pard\intbl [Room]\cell\row\trowd\cellx2000\cellx4000" +
+                @"\pard\intbl [Guest]\cell [Amount]\cell\row\trowd\cellx4000\pard\intbl Sub [SubTotal]\cell\row\pard Total [Total]\par}";
+            RoomReport report = new RoomReport();
+            ReportTemplate template = ReportTemplate.CreateTemplateFromDocument(rtf);
+            string result = (string)ReportEngine.Generate(template, new[] { Stays, RoomReport.Data(103, "Di", 4m) }, template.Analyze(report.FieldInfo), report);
+
+            Assert.Equal(Expected + " 103 Di 4 Sub 4 Total 4", Words(Regex.Replace(result, @"\\[a-z]+-?\d* ?|[{}]", " ")));
+            int depth = 0;
+            Assert.Equal(result.Length - 1, result.Select((c, i) => (c == '{' ? ++depth : c == '}' ? --depth : depth, i)).First(d => d.Item1 == 0).i);
+            Assert.Equal("1 101,2 Ann,2 Bob,1 Sub,1 102,2 Cy,1 Sub,1 103,2 Di,1 Sub", string.Join(",", Regex.Matches(result, @"\\trowd((\\cellx\d+)+)\\pard(\\intbl)+ (\w+)")
+                .Cast<Match>().Select(m => m.Groups[2].Captures.Count + " " + m.Groups[4].Value)));
         }
 
         /// <summary>A new group starts wherever a database group field changes; an empty table has no groups.</summary>

@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.Remoting;
 using System.Threading;
+using Norvedex.Common.Data;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.Loader;
 using Norvedex.Pms.Server;
@@ -49,7 +50,7 @@ namespace MelleRixPropertyManager.Tests
         public LoaderService.ServerHealth Health;
         readonly AppDomain _domain;
 
-        public StartedService(bool activated)
+        public StartedService(bool activated, bool ready = false)
         {
             string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "bin"));
             foreach (string folder in Directory.GetDirectories(bin, "*", SearchOption.AllDirectories).Prepend(bin))
@@ -69,8 +70,10 @@ namespace MelleRixPropertyManager.Tests
             ConnectionString = $"Data Source=127.0.0.1,{sqlPort};AttachDBFilename={Path.Combine(Dir, "MelleRix.mdf")};User ID=sa;Password=sa;";
 
             // the test's own setup data: a database already activated (an active company), never a shipped default
-            if (activated)
+            if (activated && !ready)
                 Sql("INSERT INTO Companies (ID, Status, Name, PAID) VALUES (1, 'Active', 'Test Inn', 0)");
+            if (ready)
+                SetUpAsActivated();
 
             _domain = AppDomain.CreateDomain("MelleRixPropertyManager", null, new AppDomainSetup { ApplicationBase = Dir, ConfigurationFile = config });
             Host = (ServiceHost)_domain.CreateInstanceAndUnwrap(typeof(ServiceHost).Assembly.FullName, typeof(ServiceHost).FullName);
@@ -80,6 +83,28 @@ namespace MelleRixPropertyManager.Tests
                 Thread.Sleep(500);
                 try { Health = Remote<LoaderService>().CurrentServerHealth; } catch (Exception) { }
             }
+        }
+
+        /// <summary>The database as activation and first-time setup leave it (DbHelper's own steps for portal account 4242, as
+        /// shared/tries/SeedReady.cs runs them; no key): ready for use.</summary>
+        void SetUpAsActivated()
+        {
+            object Call(string name, params object[] args) => typeof(DbHelper).GetMethod(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, args);
+            Db.Instance = DbInstance.FromConnectionString(ConnectionString, false);
+            ClientBusinessProcess.Initialize(null, 0);
+            Call("CleanOutDBData");
+            Call("CreatePAIDTriggers", new object[] { null });
+            var token = new StateToken(4242, true);
+            Company company = Company.New(token);
+            typeof(Company).GetMethod("SetMetaProperty", BindingFlags.Instance | BindingFlags.NonPublic).MakeGenericMethod(typeof(int)).Invoke(company, new object[] { "PortalAccountID", 4242 });
+            company.Name = "Test Inn";
+            company.AutoCorrectRules();
+            company.Save();
+            DbHelper.CreateOrUpdatePmsSettings(token, true);
+            Call("PopulateTables");
+            Call("CreateMissingSystemJobs", token);
+            DbHelper.CreateInitialEntities(token, company.ID);
+            DbHelper.SetImportCompleteFlags(token, true);
         }
 
         public T Remote<T>() { return (T)Activator.GetObject(typeof(T), $"tcp://127.0.0.1:{Port}/{typeof(T).Name}.rem"); }
@@ -137,6 +162,26 @@ namespace MelleRixPropertyManager.Tests
                 Assert.Equal("Service OK", service.Health.Message);
                 for (int i = 0; i < 60 && !service.Host.JobControllerRuns(); i++) Thread.Sleep(500);
                 Assert.True(service.Host.JobControllerRuns());
+            }
+        }
+
+        /// <summary>On a database ready for use, the service's daemon loads the shipped built-in templates (bin/templates, made
+        /// by the template packager at build) into it: each type of the archive, with its RTF, HTML and .doc blobs.</summary>
+        [Fact]
+        public void LoadsTheBuiltinTemplatesIntoAReadyDatabase()
+        {
+            using (var service = new StartedService(true, ready: true))
+            {
+                int types;
+                using (Stream archive = File.OpenRead(Path.Combine(service.Dir, "templates")))
+                    types = ((TemplateArchiveDirectory)Template.ZipArchive.ZipDeserialize(archive)).Keys.Count;
+                int loaded = 0;
+                for (int i = 0; i < 240 && (loaded = Convert.ToInt32(service.Sql("SELECT COUNT(DISTINCT Type) FROM Templates WHERE IsBuiltin = 1 AND Status = 'Active'"))) < types; i++)
+                    Thread.Sleep(500);
+
+                Assert.True(types >= 60);
+                Assert.Equal(types, loaded);
+                Assert.Equal(3 * types, Convert.ToInt32(service.Sql("SELECT COUNT(*) FROM MetaAttributes WHERE Category = 'TemplateBlob'")));
             }
         }
 

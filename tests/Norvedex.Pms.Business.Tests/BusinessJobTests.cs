@@ -4,6 +4,11 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using Norvedex.Common.Reporting;
+using Norvedex.Pms.Business.Reporting;
+using System.Reflection;
 using Norvedex.Common.Data;
 using Xunit;
 
@@ -33,6 +38,34 @@ namespace Norvedex.Pms.Business.Tests
                 INSERT INTO TaxPlans (ID, Status, Name, PAID) VALUES (7.12, 'Active', 'Lodging', 12)
                 INSERT INTO TaxPlansTaxesLink (ID, Status, TaxPlanID, TaxID) VALUES (1.12, 'Active', 7.12, 8.12), (2.12, 'Active', 7.12, 9.12)
                 INSERT INTO TaxMatrix (ID, PAID, Status, TaxID, Date, Amount, AmountType, Calculation) VALUES " + taxDays);
+        }
+
+        public State State;
+        Invoice _stay;
+
+        /// <summary>A stay booked as the booking form books one (InvoiceLite.CreateInvoice): room 5.12 on 4–6 March at 100, 120
+        /// and 80, confirmed; the state that reports read (the test's own company row, account 12).</summary>
+        public Invoice BookStay()
+        {
+            if (_stay != null) return _stay;
+            DbHelper.CreatePAIDTriggers(null);
+            Company company = Company.New(Token);
+            company.Name = "Test Inn";
+            // the account that activation stores (as shared/tries/SeedReady.cs sets it; no key)
+            typeof(Company).GetMethod("SetMetaProperty", BindingFlags.Instance | BindingFlags.NonPublic).MakeGenericMethod(typeof(int)).Invoke(company, new object[] { "PortalAccountID", 12 });
+            company.AutoCorrectRules();
+            company.Save();
+            Db.Run(@"INSERT INTO Taxes (ID, Status, Name, Amount, AmountType, Calculation, PAID) VALUES (8.12, 'Active', 'Sales', 0.08, 'PercentageAdjust', 'PerNight', 12),
+                (9.12, 'Active', 'Levy', 2, 'FixedAdjust', 'OncePerLodgingContainer', 12)");
+            State = new State(12, false);
+            RateMatrix.UpdateRates(new RateMatrix.UpdateCriteria(Token, new DateTime(2024, 3, 4), new DateTime(2024, 3, 6), 5.12, 6.12)
+                { RateChange = RateMatrix.RateChange.Fixed, RateAmount = 100, AvailableChange = RateMatrix.AvailableChange.Fixed, AvailableAmount = 1 });
+            ContainerLite lodging = Lodging(new DateTime(2024, 3, 4), new DateTime(2024, 3, 7), 100, 120, 80);
+            lodging.OldRates = new List<decimal> { 100, 120, 80 };
+            lodging.OverrideRates = new List<decimal>();
+            _stay = InvoiceLite.CreateInvoice(Token, new List<ContainerLite> { lodging });
+            _stay.ReallySetStatus(Invoice.InvoiceStatus.Confirmed);
+            return _stay = _stay.Save();
         }
 
         /// <summary>Lodging in room 5.12 at rate 6.12, taxes included, as AddRoom asks LineItemGenerator for it; check-out is the
@@ -147,6 +180,72 @@ namespace Norvedex.Pms.Business.Tests
             RateMatrix week = RateMatrix.Get(Mar4, Mar4.AddDays(6), new List<double> { 5.12 }, 6.12);
             Assert.Equal(Enumerable.Range(0, 7).Select(d => Mar4.AddDays(d)), week.Cast<EffectiveRateSubsetInfo>().Select(r => r.Date));
             Assert.Equal("100,100,100,110,165,165,100", Join(week.Cast<EffectiveRateSubsetInfo>().Select(r => r.Rate), "0.##"));
+        }
+
+        /// <summary>A type's shipped template as the service loads it (bin/templates, DbHelper.SynchBuiltinTemplates) and Template[Rtf] reads it.</summary>
+        static ReportTemplate ShippedTemplate(TemplateType type)
+        {
+            using (Stream archive = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "bin", "templates")))
+            {
+                long zero = ((TemplateArchiveDirectory)Template.ZipArchive.ZipDeserialize(archive))[type].Single().rtf + archive.Position;
+                archive.Position = zero;
+                return ReportTemplate.CreateTemplateFromDocument(Encoding.ASCII.GetString((byte[])Template.ZipArchive.ZipDeserialize((byte[])Template.ZipArchive.ZipFetch(archive))));
+            }
+        }
+
+        /// <summary>A report's data filled into the template, as ReportFormBase.GenerateReport fills it; the document's text.</summary>
+        static (object doc, string text) Fill(ReportTemplate template, PmsReportBase report, State state)
+        {
+            report.CreateActivityLog = false;
+            object doc = ReportEngine.Generate(template, report.RetrieveData(null, state), template.Analyze(report.FieldInfo), report);
+            return (doc, Regex.Replace(Regex.Replace((string)doc, @"\\[a-z]+-?\d* ?|[{}]", " "), @"\s+", " "));
+        }
+
+        static readonly DatePair[] StayDates = { new DatePair { StartDate = Mar4, EndDate = Mar7.AddDays(-1) } };
+        static readonly DatePair[] TwoYears = { StayDates[0], new DatePair { StartDate = Mar4.AddYears(-1), EndDate = Mar7.AddYears(-1).AddDays(-1) } };
+
+        static readonly Dictionary<TemplateType, Func<State, PmsReportBase>> ReportForms = new Dictionary<TemplateType, Func<State, PmsReportBase>>
+        {
+            [TemplateType.Report_Occupancy_Occupancy] = s => new OccupancyReport(s, new List<double> { 5.12 }, StayDates, GroupBy.Day),
+            [TemplateType.Report_Taxes_Tax] = s => new TaxReport(s, TaxCollection.GetIncludingDeleted(PropertyDatabase.Token), new List<double> { 8.12, 9.12 }, StayDates, GroupBy.Day),
+            [TemplateType.Report_Comparison_ByUnit] = s => new ComparisonByUnitReport(s, null, null, TwoYears),
+        };
+
+        /// <summary>A report form's report over the stay booked for 4–6 March (rooms 300.00, taxes 8% + 2.00 = 26.00), filled into its
+        /// shipped template: its heading and totals ({n} a currency amount).</summary>
+        [Theory]
+        [InlineData(TemplateType.Report_Occupancy_Occupancy, "Occupancy report", "Revenue Sub Total: {300} ", "Num Nights Booked Total: 3 ")]
+        [InlineData(TemplateType.Report_Taxes_Tax, "Tax Report", "Tax Collected Sub Total: {10} ", "Taxable Sales Total: {300} ", "Total Tax Collected: {26} ")]
+        [InlineData(TemplateType.Report_Comparison_ByUnit, "Unit Revenue", "Blue Room 3 {300} {26} {326} ", "Blue Room 0 {0} {0} {0} ")]
+        public void ReportForm_FillsItsShippedTemplateWithTheStay(TemplateType type, string heading, params string[] totals)
+        {
+            _db.BookStay();
+            string text = Fill(ShippedTemplate(type), ReportForms[type](_db.State), _db.State).text;
+
+            Assert.Contains(" " + heading + " Print Date: ", text);
+            foreach (string total in totals)
+                Assert.Contains(Regex.Replace(total, @"\{(\d+)\}", m => decimal.Parse(m.Groups[1].Value).ToString("C2")), text);
+        }
+
+        /// <summary>The summary report over two periods, filled section by section into its shipped template as ReportSummary's
+        /// comparison fills it: one document holding both periods of each section.</summary>
+        [Fact]
+        public void SummaryReport_HoldsBothPeriodsInOneDocument()
+        {
+            _db.BookStay();
+            State s = _db.State;
+            object doc = null;
+            string text = null;
+            foreach (PmsReportBase section in new PmsReportBase[] { new SummaryReportRooms(s, TwoYears), new SummaryReportLiabilities(s, TwoYears), new SummaryReportSales(s, TwoYears),
+                new RevenueByAccountSummaryReport(s, RevenueAccountCollection.Get(12), null, TwoYears, GroupBy.Day),
+                new TaxSummaryReport(s, TaxCollection.GetIncludingDeleted(PropertyDatabase.Token), null, TwoYears, GroupBy.Day), new PaymentsSummary(s, TwoYears, GroupBy.Day, 6) })
+                (doc, text) = Fill(doc == null ? ShippedTemplate(TemplateType.Report_Summary_Summary) : ReportTemplate.CreateTemplateFromDocument(doc), section, s);
+
+            Assert.Single(Regex.Matches((string)doc, @"\\rtf1"));
+            Assert.Contains("Date Range1: March 4 - 6, 2024 Room Nights Possible: 3 Room Nights Occupied: 3 ", text);
+            Assert.Contains("Date Range1: March 4 - 6, 2023 Room Nights Possible: 3 Room Nights Occupied: 0 ", text);
+            Assert.Contains("Date Range3: March 4 - 6, 2024 Value Room Sales: " + 326m.ToString("C2"), text);
+            Assert.Contains("Date Range3: March 4 - 6, 2023 Value Room Sales: " + 0m.ToString("C2"), text);
         }
 
         /// <summary>A season's From–To days in the date's year, wrapping over the new year, with 29 February in other years as the 28th.</summary>

@@ -35,7 +35,9 @@ namespace TemplatePackager.Tests
 
         static int Run(string file, string arguments)
         {
-            using (Process p = Process.Start(new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardOutput = true }))
+            var start = new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["DISPLAY"] = ""; // as the build runs it: the Word stand-in shows nothing
+            using (Process p = Process.Start(start))
             {
                 p.StandardOutput.ReadToEnd();
                 p.WaitForExit();

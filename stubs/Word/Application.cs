@@ -1,7 +1,8 @@
 // Stands in for Microsoft Word's automation objects (ProgID "Word.Application"): only the members that 001's
 // ReportUtils.WordApplication and ReportCleaner call late-bound (Application.Documents/Visible/WindowState/
 // ScreenUpdating/Quit, Documents.Open/Close/Item, Document.SaveAs/Close/Activate/Saved/PrintOut). Word's own work,
-// reading a document and writing it as RTF, HTML or .doc, or printing it, is handed to LibreOffice headless (soffice).
+// reading a document and writing it as RTF, HTML or .doc, or printing it, is handed to LibreOffice headless (soffice);
+// a document activated in the visible application is shown in LibreOffice on the X display (none: nothing to show on).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -14,7 +15,7 @@ namespace Word
     [ProgId("Word.Application")]
     public class Application
     {
-        public Application() { Documents = new Documents(); }
+        public Application() { Documents = new Documents(this); }
         public Documents Documents { get; }
         public bool Visible { get; set; }
         public object WindowState { get; set; }
@@ -26,6 +27,9 @@ namespace Word
     public class Documents
     {
         internal readonly List<Document> list = new List<Document>();
+        internal readonly Application app;
+
+        internal Documents(Application app) { this.app = app; }
 
         public Document Open(object FileName, object ConfirmConversions = null, object ReadOnly = null, object AddToRecentFiles = null, object PasswordDocument = null,
             object PasswordTemplate = null, object Revert = null, object WritePasswordDocument = null, object WritePasswordTemplate = null, object Format = null,
@@ -56,7 +60,8 @@ namespace Word
 
         public bool Saved { get; set; } = true;
 
-        public void Activate() { }
+        /// <summary>Word brings a document of its visible window to the front; here it is shown in LibreOffice.</summary>
+        public void Activate() { if (_docs.app.Visible) Soffice.View(_path); }
 
         /// <summary>Writes the document to FileName in the WdSaveFormat given; the document then is that file, as in Word.</summary>
         public void SaveAs(object FileName, object FileFormat = null)
@@ -154,6 +159,13 @@ namespace Word
                 sb.Append("&#").Append(code).Append(';');
             }
             File.WriteAllText(target, sb.ToString(), Encoding.ASCII);
+        }
+
+        /// <summary>Opens the document in LibreOffice, read-only with the user's own profile, and leaves it open.</summary>
+        internal static void View(string path)
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"))) return;
+            Process.Start(new ProcessStartInfo("soffice", "--view --norestore \"" + path + "\"") { UseShellExecute = false })?.Dispose();
         }
 
         internal static void Run(string arguments)

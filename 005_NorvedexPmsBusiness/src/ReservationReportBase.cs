@@ -1060,7 +1060,8 @@ namespace Norvedex.Pms.Business
 						averageAmountWithoutTax = lineItemsCount == 0 ? decimal.Zero : amountWithoutTaxSum/lineItemsCount;
 						
 						// END deposit parameters
-						if (container.Type == Container.ContainerType.Lodging && !container.IsLodgingPackage)
+						// A room booked on its own has no container name (AddRoom names only packages), as in the first pass.
+						if (container.Type == Container.ContainerType.Lodging && !container.IsLodgingPackage && container.Name != null)
 						{
 							DateTime? first = container.GetFirstDate();
 							DateTime? last = container.GetLastDate();

@@ -207,15 +207,18 @@ namespace Norvedex.Pms.Business.Tests
         static readonly Dictionary<TemplateType, Func<State, PmsReportBase>> ReportForms = new Dictionary<TemplateType, Func<State, PmsReportBase>>
         {
             [TemplateType.Report_Occupancy_Occupancy] = s => new OccupancyReport(s, new List<double> { 5.12 }, StayDates, GroupBy.Day),
+            [TemplateType.Report_Rez_ByArrivalStatus] = s => new ReservationByStatus(s, StayDates, ReservationReportBase.SortBy.Guest,
+                Enum.GetValues(typeof(ReservationByStatus.Status)).Cast<ReservationByStatus.Status>().ToList()),
             [TemplateType.Report_Rez_Forecast] = s => new ReservationForecast(s, StayDates),
             [TemplateType.Report_Taxes_Tax] = s => new TaxReport(s, TaxCollection.GetIncludingDeleted(PropertyDatabase.Token), new List<double> { 8.12, 9.12 }, StayDates, GroupBy.Day),
             [TemplateType.Report_Comparison_ByUnit] = s => new ComparisonByUnitReport(s, null, null, TwoYears),
         };
 
         /// <summary>A report form's report over the stay booked for 4–6 March (rooms 300.00, taxes 8% + 2.00 = 26.00), filled into its
-        /// shipped template: its heading and totals ({n} a currency amount).</summary>
+        /// shipped template: its heading and totals ({n} a currency amount; the arrival-status report lists the stay each night).</summary>
         [Theory]
         [InlineData(TemplateType.Report_Occupancy_Occupancy, "Occupancy report", "Revenue Sub Total: {300} ", "Num Nights Booked Total: 3 ")]
+        [InlineData(TemplateType.Report_Rez_ByArrivalStatus, "Reservation By Arrival Status", "Rooms Assigned: Blue Room ", "Total Costs: {326} ", "Balance Due Total: {978} ")]
         [InlineData(TemplateType.Report_Rez_Forecast, "Guest Forecast", "Number Of Arrivals Total: 1 ", "Number Of Stay Overs Total: 2 ", "Revenue Total: {300} ", "Total Cost: {326} ")]
         [InlineData(TemplateType.Report_Taxes_Tax, "Tax Report", "Tax Collected Sub Total: {10} ", "Taxable Sales Total: {300} ", "Total Tax Collected: {26} ")]
         [InlineData(TemplateType.Report_Comparison_ByUnit, "Unit Revenue", "Blue Room 3 {300} {26} {326} ", "Blue Room 0 {0} {0} {0} ")]

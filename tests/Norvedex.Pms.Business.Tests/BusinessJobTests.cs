@@ -43,8 +43,8 @@ namespace Norvedex.Pms.Business.Tests
         public State State;
         Invoice _stay;
 
-        /// <summary>A stay booked as the booking form books one (InvoiceLite.CreateInvoice): room 5.12 on 4–6 March at 100, 120
-        /// and 80, confirmed; the state that reports read (the test's own company row, account 12).</summary>
+        /// <summary>A stay booked as the booking form books one (InvoiceLite.CreateInvoice): guest Ann Lee in room 5.12 on 4–6 March
+        /// at 100, 120 and 80, confirmed; the state that reports read (the test's own company, account 12).</summary>
         public Invoice BookStay()
         {
             if (_stay != null) return _stay;
@@ -63,7 +63,11 @@ namespace Norvedex.Pms.Business.Tests
             ContainerLite lodging = Lodging(new DateTime(2024, 3, 4), new DateTime(2024, 3, 7), 100, 120, 80);
             lodging.OldRates = new List<decimal> { 100, 120, 80 };
             lodging.OverrideRates = new List<decimal>();
+            User guest = User.New(Token);
+            guest.FirstName = "Ann";
+            guest.LastName = "Lee";
             _stay = InvoiceLite.CreateInvoice(Token, new List<ContainerLite> { lodging });
+            _stay.PrimaryContactID = guest.Save().ID;
             _stay.ReallySetStatus(Invoice.InvoiceStatus.Confirmed);
             return _stay = _stay.Save();
         }
@@ -207,6 +211,8 @@ namespace Norvedex.Pms.Business.Tests
         static readonly Dictionary<TemplateType, Func<State, PmsReportBase>> ReportForms = new Dictionary<TemplateType, Func<State, PmsReportBase>>
         {
             [TemplateType.Report_Occupancy_Occupancy] = s => new OccupancyReport(s, new List<double> { 5.12 }, StayDates, GroupBy.Day),
+            [TemplateType.Report_AccReceivable_AR] = s => new AccountsReceivable(s, new[] { new DatePair { StartDate = new DateTime(1990, 1, 1), EndDate = Mar7 } },
+                AccountsReceivableGrouping.Status, Enum.GetValues(typeof(AccountsReceivable.Status)).Cast<AccountsReceivable.Status>().ToList(), true, false),
             [TemplateType.Report_Rez_ByArrivalStatus] = s => new ReservationByStatus(s, StayDates, ReservationReportBase.SortBy.Guest,
                 Enum.GetValues(typeof(ReservationByStatus.Status)).Cast<ReservationByStatus.Status>().ToList()),
             [TemplateType.Report_Rez_Forecast] = s => new ReservationForecast(s, StayDates),
@@ -218,6 +224,7 @@ namespace Norvedex.Pms.Business.Tests
         /// shipped template: its heading and totals ({n} a currency amount; the arrival-status report lists the stay each night).</summary>
         [Theory]
         [InlineData(TemplateType.Report_Occupancy_Occupancy, "Occupancy report", "Revenue Sub Total: {300} ", "Num Nights Booked Total: 3 ")]
+        [InlineData(TemplateType.Report_AccReceivable_AR, "Accounts Receivable", "Primary Guest Name: Lee, Ann ", "Acct Rec Total: {326} ", "Total Tax Collected: {26} ")]
         [InlineData(TemplateType.Report_Rez_ByArrivalStatus, "Reservation By Arrival Status", "Rooms Assigned: Blue Room ", "Total Costs: {326} ", "Balance Due Total: {978} ")]
         [InlineData(TemplateType.Report_Rez_Forecast, "Guest Forecast", "Number Of Arrivals Total: 1 ", "Number Of Stay Overs Total: 2 ", "Revenue Total: {300} ", "Total Cost: {326} ")]
         [InlineData(TemplateType.Report_Taxes_Tax, "Tax Report", "Tax Collected Sub Total: {10} ", "Taxable Sales Total: {300} ", "Total Tax Collected: {26} ")]

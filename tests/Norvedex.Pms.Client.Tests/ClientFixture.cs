@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using MelleRixPropertyManager.Tests;
-using Norvedex.Common.Data;
 using Norvedex.Pms.Business;
 using Xunit;
 
@@ -15,8 +14,8 @@ namespace Norvedex.Pms.Client.Tests
 {
     /// <summary>
     /// The client behind the activation check, as the client's job tests share it: a database brought to the state that
-    /// activation and first-time setup leave by DbHelper's own steps (no key is made or stored), the service started on
-    /// it, the client's Session initialized against it and logged in as the Administrator, and ClientManager initialized.
+    /// activation and first-time setup leave by DbHelper's own steps (StartedService's ready database; no key is made or
+    /// stored), the service started on it, the client's Session initialized against it and logged in as the Administrator, and ClientManager initialized.
     /// </summary>
     public sealed class ClientFixture : IDisposable
     {
@@ -25,38 +24,12 @@ namespace Norvedex.Pms.Client.Tests
 
         public ClientFixture()
         {
-            Service = new StartedService(false, SetUpActivatedDatabase);
+            Service = new StartedService(true, ready: true);
             Session.Initialize("127.0.0.1", Service.Port);
             string error;
             if (!Session.Login("Administrator", "password", out error))
                 throw new InvalidOperationException(error);
             ClientManager.Initialize(Session.ServerName, Session.ServerPortNumber);
-        }
-
-        static object Call(string name, params object[] args)
-        {
-            return typeof(DbHelper).GetMethod(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, args);
-        }
-
-        /// <summary>The steps that a completed activation and first-time setup run for a portal account.</summary>
-        static void SetUpActivatedDatabase(string connectionString)
-        {
-            Db.Instance = DbInstance.FromConnectionString(connectionString);
-            ClientBusinessProcess.Initialize(null, 0);
-            Call("CleanOutDBData");
-            Call("CreatePAIDTriggers", new object[] { null });
-            var token = new StateToken(PortalAccountId, true);
-            Company company = Company.New(token);
-            typeof(Company).GetMethod("SetMetaProperty", BindingFlags.Instance | BindingFlags.NonPublic).MakeGenericMethod(typeof(int))
-                .Invoke(company, new object[] { "PortalAccountID", PortalAccountId });
-            company.Name = "Test Inn";
-            company.AutoCorrectRules();
-            company.Save();
-            DbHelper.CreateOrUpdatePmsSettings(token, true);
-            Call("PopulateTables");
-            Call("CreateMissingSystemJobs", token);
-            DbHelper.CreateInitialEntities(token, company.ID);
-            DbHelper.SetImportCompleteFlags(token, true);
         }
 
         public object Sql(string sql) { return Service.Sql(sql); }

@@ -44,7 +44,7 @@ namespace Norvedex.Pms.Business.Tests
         Invoice _stay;
 
         /// <summary>A stay booked as the booking form books one (InvoiceLite.CreateInvoice): guest Ann Lee in room 5.12 on 4–6 March
-        /// at 100, 120 and 80, confirmed; the state that reports read (the test's own company, account 12).</summary>
+        /// at 100, 120 and 80, confirmed, paid 100.00 in cash; the state that reports read (the test's own company, account 12).</summary>
         public Invoice BookStay()
         {
             if (_stay != null) return _stay;
@@ -69,7 +69,12 @@ namespace Norvedex.Pms.Business.Tests
             _stay = InvoiceLite.CreateInvoice(Token, new List<ContainerLite> { lodging });
             _stay.PrimaryContactID = guest.Save().ID;
             _stay.ReallySetStatus(Invoice.InvoiceStatus.Confirmed);
-            return _stay = _stay.Save();
+            _stay = _stay.Save();
+            // a cash payment of 100.00, taken today as the payment form takes one
+            TransactionManager payments = _stay.TransactionManager;
+            payments.CreateTransaction(CashAccount.GetByUser(Token, _stay.PrimaryContact), Transaction.TransactionType.Payment, 100, new NonChargingCardGateway(), out string error);
+            Assert.True(payments.CommitTransactions(out error, _stay), error);
+            return _stay;
         }
 
         /// <summary>Lodging in room 5.12 at rate 6.12, taxes included, as AddRoom asks LineItemGenerator for it; check-out is the
@@ -216,6 +221,7 @@ namespace Norvedex.Pms.Business.Tests
             [TemplateType.Report_Rez_ByArrivalStatus] = s => new ReservationByStatus(s, StayDates, ReservationReportBase.SortBy.Guest,
                 Enum.GetValues(typeof(ReservationByStatus.Status)).Cast<ReservationByStatus.Status>().ToList()),
             [TemplateType.Report_Rez_Forecast] = s => new ReservationForecast(s, StayDates),
+            [TemplateType.Report_Payments_Summary] = s => new PaymentsSummary(s, new[] { new DatePair { StartDate = DateTime.Today, EndDate = DateTime.Today } }, GroupBy.Day, 6),
             [TemplateType.Report_Taxes_Tax] = s => new TaxReport(s, TaxCollection.GetIncludingDeleted(PropertyDatabase.Token), new List<double> { 8.12, 9.12 }, StayDates, GroupBy.Day),
             [TemplateType.Report_Comparison_ByUnit] = s => new ComparisonByUnitReport(s, null, null, TwoYears),
         };
@@ -225,8 +231,9 @@ namespace Norvedex.Pms.Business.Tests
         [Theory]
         [InlineData(TemplateType.Report_Occupancy_Occupancy, "Occupancy report", "Revenue Sub Total: {300} ", "Num Nights Booked Total: 3 ")]
         [InlineData(TemplateType.Report_AccReceivable_AR, "Accounts Receivable", "Primary Guest Name: Lee, Ann ", "Acct Rec Total: {326} ", "Total Tax Collected: {26} ")]
-        [InlineData(TemplateType.Report_Rez_ByArrivalStatus, "Reservation By Arrival Status", "Rooms Assigned: Blue Room ", "Total Costs: {326} ", "Balance Due Total: {978} ")]
+        [InlineData(TemplateType.Report_Rez_ByArrivalStatus, "Reservation By Arrival Status", "Rooms Assigned: Blue Room ", "Total Costs: {326} ", "Amount Paid: {100} ", "Balance Due Total: {678} ")]
         [InlineData(TemplateType.Report_Rez_Forecast, "Guest Forecast", "Number Of Arrivals Total: 1 ", "Number Of Stay Overs Total: 2 ", "Revenue Total: {300} ", "Total Cost: {326} ")]
+        [InlineData(TemplateType.Report_Payments_Summary, "Payments Summary", "Cash Payment Detail: {100} ", "Cash Total: {100} ", "Payment Total: {100} ")]
         [InlineData(TemplateType.Report_Taxes_Tax, "Tax Report", "Tax Collected Sub Total: {10} ", "Taxable Sales Total: {300} ", "Total Tax Collected: {26} ")]
         [InlineData(TemplateType.Report_Comparison_ByUnit, "Unit Revenue", "Blue Room 3 {300} {26} {326} ", "Blue Room 0 {0} {0} {0} ")]
         public void ReportForm_FillsItsShippedTemplateWithTheStay(TemplateType type, string heading, params string[] totals)
@@ -234,7 +241,7 @@ namespace Norvedex.Pms.Business.Tests
             _db.BookStay();
             string text = Fill(ShippedTemplate(type), ReportForms[type](_db.State), _db.State).text;
 
-            Assert.Contains(" " + heading + " Print Date: ", text);
+            Assert.Contains(" " + heading + " Name: Test Inn ", text);
             foreach (string total in totals)
                 Assert.Contains(Regex.Replace(total, @"\{(\d+)\}", m => decimal.Parse(m.Groups[1].Value).ToString("C2")), text);
         }

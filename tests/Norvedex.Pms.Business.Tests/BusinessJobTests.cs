@@ -213,6 +213,8 @@ namespace Norvedex.Pms.Business.Tests
         static readonly DatePair[] StayDates = { new DatePair { StartDate = Mar4, EndDate = Mar7.AddDays(-1) } };
         static readonly DatePair[] TwoYears = { StayDates[0], new DatePair { StartDate = Mar4.AddYears(-1), EndDate = Mar7.AddYears(-1).AddDays(-1) } };
 
+        static readonly DatePair[] Today = { new DatePair { StartDate = DateTime.Today, EndDate = DateTime.Today } };
+
         static readonly Dictionary<TemplateType, Func<State, PmsReportBase>> ReportForms = new Dictionary<TemplateType, Func<State, PmsReportBase>>
         {
             [TemplateType.Report_Occupancy_Occupancy] = s => new OccupancyReport(s, new List<double> { 5.12 }, StayDates, GroupBy.Day),
@@ -221,7 +223,8 @@ namespace Norvedex.Pms.Business.Tests
             [TemplateType.Report_Rez_ByArrivalStatus] = s => new ReservationByStatus(s, StayDates, ReservationReportBase.SortBy.Guest,
                 Enum.GetValues(typeof(ReservationByStatus.Status)).Cast<ReservationByStatus.Status>().ToList()),
             [TemplateType.Report_Rez_Forecast] = s => new ReservationForecast(s, StayDates),
-            [TemplateType.Report_Payments_Summary] = s => new PaymentsSummary(s, new[] { new DatePair { StartDate = DateTime.Today, EndDate = DateTime.Today } }, GroupBy.Day, 6),
+            [TemplateType.Report_Payments_Summary] = s => new PaymentsSummary(s, Today, GroupBy.Day, 6),
+            [TemplateType.Report_Deposits_Deposits] = s => new DepositReport(s, Today, GroupBy.Day),
             [TemplateType.Report_Taxes_Tax] = s => new TaxReport(s, TaxCollection.GetIncludingDeleted(PropertyDatabase.Token), new List<double> { 8.12, 9.12 }, StayDates, GroupBy.Day),
             [TemplateType.Report_Comparison_ByUnit] = s => new ComparisonByUnitReport(s, null, null, TwoYears),
         };
@@ -234,6 +237,7 @@ namespace Norvedex.Pms.Business.Tests
         [InlineData(TemplateType.Report_Rez_ByArrivalStatus, "Reservation By Arrival Status", "Rooms Assigned: Blue Room ", "Total Costs: {326} ", "Amount Paid: {100} ", "Balance Due Total: {678} ")]
         [InlineData(TemplateType.Report_Rez_Forecast, "Guest Forecast", "Number Of Arrivals Total: 1 ", "Number Of Stay Overs Total: 2 ", "Revenue Total: {300} ", "Total Cost: {326} ")]
         [InlineData(TemplateType.Report_Payments_Summary, "Payments Summary", "Cash Payment Detail: {100} ", "Cash Total: {100} ", "Payment Total: {100} ")]
+        [InlineData(TemplateType.Report_Deposits_Deposits, "Advance Deposits", "Guest Name: Ann Lee ", "Deposit Used Total: {100} ")]
         [InlineData(TemplateType.Report_Taxes_Tax, "Tax Report", "Tax Collected Sub Total: {10} ", "Taxable Sales Total: {300} ", "Total Tax Collected: {26} ")]
         [InlineData(TemplateType.Report_Comparison_ByUnit, "Unit Revenue", "Blue Room 3 {300} {26} {326} ", "Blue Room 0 {0} {0} {0} ")]
         public void ReportForm_FillsItsShippedTemplateWithTheStay(TemplateType type, string heading, params string[] totals)

@@ -1087,7 +1087,7 @@ namespace Norvedex.Pms.Business
 					}
 
 					detail[Field.Sales.AddonPackages] = sb.ToString();
-					detail[Field.Sales.RoomsDescription] = GetRoomsDescription(invoice);
+					detail[Field.Sales.RoomsDescription] = GetRoomsDescription(invoice)[RoomReportData.Description];
 					detail[Field.Sales.DepositDue] = PriceCalculator.CalculateDepositAmount(_state, amountSum, amountWithoutTaxSum, amountMin, amountMinWithoutTax, averageAmount, averageAmountWithoutTax, amountMax, amountMaxWithoutTax, lineItemsCount);
 				}
 				else

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using Norvedex.Common;
 using Norvedex.Common.Reporting;
 using Norvedex.Pms.Business.Reporting;
 using System.Reflection;
@@ -192,13 +193,14 @@ namespace Norvedex.Pms.Business.Tests
         }
 
         /// <summary>A type's shipped template as the service loads it (bin/templates, DbHelper.SynchBuiltinTemplates) and Template[Rtf] reads it.</summary>
-        static ReportTemplate ShippedTemplate(TemplateType type)
+        static ReportTemplate ShippedTemplate(TemplateType type, TemplateFormat format = TemplateFormat.Rtf)
         {
             using (Stream archive = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "bin", "templates")))
             {
-                long zero = ((TemplateArchiveDirectory)Template.ZipArchive.ZipDeserialize(archive))[type].Single().rtf + archive.Position;
-                archive.Position = zero;
-                return ReportTemplate.CreateTemplateFromDocument(Encoding.ASCII.GetString((byte[])Template.ZipArchive.ZipDeserialize((byte[])Template.ZipArchive.ZipFetch(archive))));
+                TemplateArchiveDirectoryEntry entry = ((TemplateArchiveDirectory)Template.ZipArchive.ZipDeserialize(archive))[type].Single();
+                archive.Position += format == TemplateFormat.Rtf ? entry.rtf : entry.html;
+                object blob = Template.ZipArchive.ZipDeserialize((byte[])Template.ZipArchive.ZipFetch(archive));
+                return ReportTemplate.CreateTemplateFromDocument(format == TemplateFormat.Rtf ? Encoding.ASCII.GetString((byte[])blob) : blob);
             }
         }
 
@@ -248,6 +250,24 @@ namespace Norvedex.Pms.Business.Tests
             Assert.Contains(" " + heading + " Name: Test Inn ", text);
             foreach (string total in totals)
                 Assert.Contains(Regex.Replace(total, @"\{(\d+)\}", m => decimal.Parse(m.Groups[1].Value).ToString("C2")), text);
+        }
+
+        /// <summary>A stay's documents, the confirmation printed (Word format) and the scheduled reminder e-mailed (HTML), filled from
+        /// their shipped templates as InvoiceReportManager and SendScheduledEmails fill them: the guest and stay, every field resolved.</summary>
+        [Theory]
+        [InlineData(TemplateType.Document_Confirmation, TemplateFormat.Rtf)]
+        [InlineData(TemplateType.Document_ReservSchdledReminder, TemplateFormat.Html)]
+        public void StayDocument_FillsItsShippedTemplate(TemplateType type, TemplateFormat format)
+        {
+            Invoice stay = _db.BookStay();
+            ReportTemplate template = ShippedTemplate(type, format);
+            var report = new InvoiceReportBase(_db.State, stay, stay.TransactionManager);
+            object doc = ReportEngine.Generate(template, template.Analyze(report.FieldInfo), null, report);
+            string text = Regex.Replace(Regex.Replace(doc is HtmlDocument html ? html.html : (string)doc, @"<[^>]*>|\\[a-z]+-?\d* ?|[{}]", " "), @"\s+", " ");
+
+            Assert.Contains(" Full Name: Ann Lee ", text);
+            Assert.Contains(" Confirmation Num: " + stay.ConfirmationNumber + " ", text);
+            Assert.DoesNotMatch(@"\[[a-zA-Z0-9]+\]", text);
         }
 
         /// <summary>The summary report over two periods, filled section by section into its shipped template as ReportSummary's

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using Norvedex.Common;
 using Norvedex.Common.Reporting;
 using Norvedex.Pms.Business.Reporting;
 using System.Reflection;
@@ -44,7 +45,7 @@ namespace Norvedex.Pms.Business.Tests
         Invoice _stay;
 
         /// <summary>A stay booked as the booking form books one (InvoiceLite.CreateInvoice): guest Ann Lee in room 5.12 on 4–6 March
-        /// at 100, 120 and 80, confirmed; the state that reports read (the test's own company, account 12).</summary>
+        /// at 100, 120 and 80, confirmed, paid 100.00 in cash; the state that reports read (the test's own company, account 12).</summary>
         public Invoice BookStay()
         {
             if (_stay != null) return _stay;
@@ -69,7 +70,12 @@ namespace Norvedex.Pms.Business.Tests
             _stay = InvoiceLite.CreateInvoice(Token, new List<ContainerLite> { lodging });
             _stay.PrimaryContactID = guest.Save().ID;
             _stay.ReallySetStatus(Invoice.InvoiceStatus.Confirmed);
-            return _stay = _stay.Save();
+            _stay = _stay.Save();
+            // a cash payment of 100.00, taken today as the payment form takes one
+            TransactionManager payments = _stay.TransactionManager;
+            payments.CreateTransaction(CashAccount.GetByUser(Token, _stay.PrimaryContact), Transaction.TransactionType.Payment, 100, new NonChargingCardGateway(), out string error);
+            Assert.True(payments.CommitTransactions(out error, _stay), error);
+            return _stay;
         }
 
         /// <summary>Lodging in room 5.12 at rate 6.12, taxes included, as AddRoom asks LineItemGenerator for it; check-out is the
@@ -187,13 +193,14 @@ namespace Norvedex.Pms.Business.Tests
         }
 
         /// <summary>A type's shipped template as the service loads it (bin/templates, DbHelper.SynchBuiltinTemplates) and Template[Rtf] reads it.</summary>
-        static ReportTemplate ShippedTemplate(TemplateType type)
+        static ReportTemplate ShippedTemplate(TemplateType type, TemplateFormat format = TemplateFormat.Rtf)
         {
             using (Stream archive = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "bin", "templates")))
             {
-                long zero = ((TemplateArchiveDirectory)Template.ZipArchive.ZipDeserialize(archive))[type].Single().rtf + archive.Position;
-                archive.Position = zero;
-                return ReportTemplate.CreateTemplateFromDocument(Encoding.ASCII.GetString((byte[])Template.ZipArchive.ZipDeserialize((byte[])Template.ZipArchive.ZipFetch(archive))));
+                TemplateArchiveDirectoryEntry entry = ((TemplateArchiveDirectory)Template.ZipArchive.ZipDeserialize(archive))[type].Single();
+                archive.Position += format == TemplateFormat.Rtf ? entry.rtf : entry.html;
+                object blob = Template.ZipArchive.ZipDeserialize((byte[])Template.ZipArchive.ZipFetch(archive));
+                return ReportTemplate.CreateTemplateFromDocument(format == TemplateFormat.Rtf ? Encoding.ASCII.GetString((byte[])blob) : blob);
             }
         }
 
@@ -208,6 +215,8 @@ namespace Norvedex.Pms.Business.Tests
         static readonly DatePair[] StayDates = { new DatePair { StartDate = Mar4, EndDate = Mar7.AddDays(-1) } };
         static readonly DatePair[] TwoYears = { StayDates[0], new DatePair { StartDate = Mar4.AddYears(-1), EndDate = Mar7.AddYears(-1).AddDays(-1) } };
 
+        static readonly DatePair[] Today = { new DatePair { StartDate = DateTime.Today, EndDate = DateTime.Today } };
+
         static readonly Dictionary<TemplateType, Func<State, PmsReportBase>> ReportForms = new Dictionary<TemplateType, Func<State, PmsReportBase>>
         {
             [TemplateType.Report_Occupancy_Occupancy] = s => new OccupancyReport(s, new List<double> { 5.12 }, StayDates, GroupBy.Day),
@@ -216,6 +225,8 @@ namespace Norvedex.Pms.Business.Tests
             [TemplateType.Report_Rez_ByArrivalStatus] = s => new ReservationByStatus(s, StayDates, ReservationReportBase.SortBy.Guest,
                 Enum.GetValues(typeof(ReservationByStatus.Status)).Cast<ReservationByStatus.Status>().ToList()),
             [TemplateType.Report_Rez_Forecast] = s => new ReservationForecast(s, StayDates),
+            [TemplateType.Report_Payments_Summary] = s => new PaymentsSummary(s, Today, GroupBy.Day, 6),
+            [TemplateType.Report_Deposits_Deposits] = s => new DepositReport(s, Today, GroupBy.Day),
             [TemplateType.Report_Taxes_Tax] = s => new TaxReport(s, TaxCollection.GetIncludingDeleted(PropertyDatabase.Token), new List<double> { 8.12, 9.12 }, StayDates, GroupBy.Day),
             [TemplateType.Report_Comparison_ByUnit] = s => new ComparisonByUnitReport(s, null, null, TwoYears),
         };
@@ -225,8 +236,10 @@ namespace Norvedex.Pms.Business.Tests
         [Theory]
         [InlineData(TemplateType.Report_Occupancy_Occupancy, "Occupancy report", "Revenue Sub Total: {300} ", "Num Nights Booked Total: 3 ")]
         [InlineData(TemplateType.Report_AccReceivable_AR, "Accounts Receivable", "Primary Guest Name: Lee, Ann ", "Acct Rec Total: {326} ", "Total Tax Collected: {26} ")]
-        [InlineData(TemplateType.Report_Rez_ByArrivalStatus, "Reservation By Arrival Status", "Rooms Assigned: Blue Room ", "Total Costs: {326} ", "Balance Due Total: {978} ")]
+        [InlineData(TemplateType.Report_Rez_ByArrivalStatus, "Reservation By Arrival Status", "Rooms Assigned: Blue Room ", "Rooms Description: Blue Room: Blue ", "Total Costs: {326} ", "Amount Paid: {100} ", "Balance Due Total: {678} ")]
         [InlineData(TemplateType.Report_Rez_Forecast, "Guest Forecast", "Number Of Arrivals Total: 1 ", "Number Of Stay Overs Total: 2 ", "Revenue Total: {300} ", "Total Cost: {326} ")]
+        [InlineData(TemplateType.Report_Payments_Summary, "Payments Summary", "Cash Payment Detail: {100} ", "Cash Total: {100} ", "Payment Total: {100} ")]
+        [InlineData(TemplateType.Report_Deposits_Deposits, "Advance Deposits", "Guest Name: Ann Lee ", "Deposit Used Total: {100} ")]
         [InlineData(TemplateType.Report_Taxes_Tax, "Tax Report", "Tax Collected Sub Total: {10} ", "Taxable Sales Total: {300} ", "Total Tax Collected: {26} ")]
         [InlineData(TemplateType.Report_Comparison_ByUnit, "Unit Revenue", "Blue Room 3 {300} {26} {326} ", "Blue Room 0 {0} {0} {0} ")]
         public void ReportForm_FillsItsShippedTemplateWithTheStay(TemplateType type, string heading, params string[] totals)
@@ -234,9 +247,27 @@ namespace Norvedex.Pms.Business.Tests
             _db.BookStay();
             string text = Fill(ShippedTemplate(type), ReportForms[type](_db.State), _db.State).text;
 
-            Assert.Contains(" " + heading + " Print Date: ", text);
+            Assert.Contains(" " + heading + " Name: Test Inn ", text);
             foreach (string total in totals)
                 Assert.Contains(Regex.Replace(total, @"\{(\d+)\}", m => decimal.Parse(m.Groups[1].Value).ToString("C2")), text);
+        }
+
+        /// <summary>A stay's documents, the confirmation printed (Word format) and the scheduled reminder e-mailed (HTML), filled from
+        /// their shipped templates as InvoiceReportManager and SendScheduledEmails fill them: the guest and stay, every field resolved.</summary>
+        [Theory]
+        [InlineData(TemplateType.Document_Confirmation, TemplateFormat.Rtf)]
+        [InlineData(TemplateType.Document_ReservSchdledReminder, TemplateFormat.Html)]
+        public void StayDocument_FillsItsShippedTemplate(TemplateType type, TemplateFormat format)
+        {
+            Invoice stay = _db.BookStay();
+            ReportTemplate template = ShippedTemplate(type, format);
+            var report = new InvoiceReportBase(_db.State, stay, stay.TransactionManager);
+            object doc = ReportEngine.Generate(template, template.Analyze(report.FieldInfo), null, report);
+            string text = Regex.Replace(Regex.Replace(doc is HtmlDocument html ? html.html : (string)doc, @"<[^>]*>|\\[a-z]+-?\d* ?|[{}]", " "), @"\s+", " ");
+
+            Assert.Contains(" Full Name: Ann Lee ", text);
+            Assert.Contains(" Confirmation Num: " + stay.ConfirmationNumber + " ", text);
+            Assert.DoesNotMatch(@"\[[a-zA-Z0-9]+\]", text);
         }
 
         /// <summary>The summary report over two periods, filled section by section into its shipped template as ReportSummary's

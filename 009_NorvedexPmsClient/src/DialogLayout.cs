@@ -34,7 +34,17 @@ namespace Norvedex.Pms.Client
             FlowLayoutPanel buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Padding = new Padding(0, 8, 0, 0) };
             CancelButton = new XButton { Text = "&Cancel", DialogResult = DialogResult.Cancel, Size = new Size(75, 23) };
             OkButton = new XButton { Text = "&OK", Size = new Size(75, 23) };
-            OkButton.Click += delegate(object sender, EventArgs e) { form.DialogResult = DialogResult.OK; okClick(sender, e); };
+            // the handler runs as the dialog closes with OK (Mono starts closing a modal form as soon as its
+            // DialogResult is set); a handler that sets DialogResult back to None keeps it open
+            bool okPressed = false;
+            OkButton.Click += delegate { okPressed = true; form.DialogResult = DialogResult.OK; };
+            form.FormClosing += delegate(object sender, FormClosingEventArgs e)
+            {
+                if (!okPressed) return;
+                okPressed = false;
+                okClick(OkButton, e);
+                e.Cancel = form.DialogResult == DialogResult.None;
+            };
             buttons.Controls.Add(CancelButton);
             buttons.Controls.Add(OkButton);
 

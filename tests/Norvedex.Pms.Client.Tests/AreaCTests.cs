@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using Norvedex.Common.UI.Win;
+using Norvedex.Pms.Business;
+using Xunit;
+
+namespace Norvedex.Pms.Client.Tests
+{
+    /// <summary>Area C: customers and marketing, started as the Desktop's handlers start them.</summary>
+    [Collection("Client")]
+    public class AreaCTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        readonly ClientFixture _client;
+
+        public AreaCTests(ClientFixture client)
+        {
+            _client = client;
+            // as the client's start does (ClientController.Run → PreWizardClientInitialize) before any screen is made
+            XForm.IsReallyDesignMode = false;
+        }
+
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, Any).GetValue(owner);
+        }
+
+        /// <summary>Calls a member of the client's (mostly internal) screens, as their handlers do.</summary>
+        static object Call(object owner, string name, params object[] args)
+        {
+            MethodInfo method = owner.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length);
+            try { return method.Invoke(owner, args); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        /// <summary>The customer list as the Desktop makes it (All Customers, loaded).</summary>
+        static Control NewCustomerList()
+        {
+            var list = (Control)Activator.CreateInstance(typeof(Desktop).Assembly.GetType("Norvedex.Pms.Client.CustomerList"));
+            Call(list, "RefreshData", false);
+            return list;
+        }
+
+        static DataGridView Grid(Control list) { return Field<DataGridView>(list, "gridCustomers"); }
+
+        static List<double> ListedIds(Control list)
+        {
+            return Grid(list).Rows.Cast<DataGridViewRow>().Select(r => (double)r.Cells[0].Value).ToList();
+        }
+
+        static void Select(Control list, params User[] users)
+        {
+            foreach (DataGridViewRow row in Grid(list).Rows)
+                row.Selected = users.Any(u => u.ID == (double)row.Cells[0].Value);
+        }
+
+        static User NewCustomer(string first, string last, string company = "")
+        {
+            User user = User.New(Session.State.Token);
+            user.FirstName = first;
+            user.LastName = last;
+            user.CompanyName = company;
+            return user.Save();
+        }
+
+        /// <summary>Names custom slot 0 of the kind and puts it in use, as the Customer Fields settings do.</summary>
+        static void UseCustomSlot(string kind, string label)
+        {
+            var criteria = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, kind) { IncludeInactive = true };
+            MetaAttributeCollection slots = MetaAttributeCollection.Get(criteria);
+            MetaAttribute slot = slots.Cast<MetaAttribute>().Single(m => m.NumberValueInt == 0);
+            slot.StringValue = label;
+            slot.Status = Status.Active;
+            slots.Save();
+        }
+
+        /// <summary>Presses the dialog's OK once the timer's turn is over, as a click would come.</summary>
+        static void PressOk(Form form)
+        {
+            form.BeginInvoke((Action)(() => form.AcceptButton.PerformClick()));
+        }
+
+        [Fact]
+        public void CustomerListShowsAllCustomersAndFiltersBusinessGuests()
+        {
+            User guest = NewCustomer("Listed", "Guest");
+            User business = NewCustomer("Listed", "Buyer", "Acme Ltd");
+            using (Control list = NewCustomerList())
+            {
+                Assert.Contains(guest.ID, ListedIds(list));
+                Assert.Contains(business.ID, ListedIds(list));
+
+                Field<RadioButton>(list, "rbBusinessGuests").Checked = true;
+                Assert.Contains(business.ID, ListedIds(list));
+                Assert.DoesNotContain(guest.ID, ListedIds(list));
+            }
+        }
+
+        [Fact]
+        public void CustomerAddedThroughCustomerEditIsSavedWithItsWholeRecord()
+        {
+            UseCustomSlot("CustomUserFieldType", "Member No");
+            UseCustomSlot("CustomUserBooleanType", "VIP");
+            var messages = new List<string>();
+            int okPresses = 0;
+            using (Control list = NewCustomerList())
+            {
+                ClientFixture.Drive(() => Call(list, "ShowAdd"), form =>
+                {
+                    if (form.GetType().Name == "MessageBoxForm")
+                    {
+                        messages.Add((string)form.GetType().GetField("msgbox_text", Any).GetValue(form));
+                        form.Close();
+                    }
+                    else if (form is CustomerEdit && okPresses == 0)
+                    {
+                        okPresses++;
+                        PressOk(form); // no name: refused, the dialog stays
+                    }
+                    else if (form is CustomerEdit && okPresses == 1 && messages.Count == 1)
+                    {
+                        okPresses++;
+                        Field<XTextBox>(form, "txtFirstName").Text = "Ada";
+                        Field<XTextBox>(form, "txtLastName").Text = "Byron";
+                        Field<XTextBox>(form, "txtCompany").Text = "Analytical Engines";
+                        Field<XTextBox>(form, "txtOtherNames").Text = "Countess of Lovelace";
+                        Field<XTextBox>(form, "txt2City").Text = "London";
+                        Field<XComboBox>(form, "ddlSource").Text = "Walk-in";
+                        var custom = Field<CustomerCustomFields>(form, "customFields");
+                        custom.Controls.Find("txt1", true)[0].Text = "M-17";
+                        ((CheckBox)custom.Controls.Find("cb1", true)[0]).Checked = true;
+                        PressOk(form);
+                    }
+                });
+                Assert.Equal(new[] { "The name is required." }, messages);
+                Assert.Equal(2, okPresses);
+                User saved = User.Get((double)_client.Sql("select max(id) from users where lastname = 'Byron'"));
+                Assert.Equal(new object[] { "Ada", "Analytical Engines", "Countess of Lovelace", "London", "Walk-in", "M-17", true },
+                    new object[] { saved.FirstName, saved.CompanyName, saved.OtherNames, saved.Address2City, saved.Source, saved.CustomFields[0], saved.CustomBooleans[0] });
+                Assert.Contains(saved.ID, ListedIds(list));
+            }
+        }
+    }
+}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
 using Norvedex.Common;
 using Norvedex.Common.Email;
@@ -62,10 +63,9 @@ namespace Norvedex.Pms.Client
             ddlSource.Text = user.Source ?? "";
             chkMarketing = layout.Add(null, new XCheckBox { Text = "May receive marketing", AutoSize = true, Checked = user.MarketingPermission });
             txtNotes = layout.Add("Notes:", new XTextBox { Multiline = true, Height = 60, ScrollBars = ScrollBars.Vertical, Text = user.Notes ?? "" });
-            customFields = layout.Add(null, new CustomerCustomFields { FieldValues = new List<string>(user.CustomFields), CheckValues = new List<bool>(user.CustomBooleans) });
+            customFields = layout.Add(null, new CustomerCustomFields { MinimumSize = new Size(260, 0), FieldValues = new List<string>(user.CustomFields), CheckValues = new List<bool>(user.CustomBooleans) });
             foreach (TableLayoutPanel table in customFields.Controls)
                 table.AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            customFields.Height = 0;
             StartPosition = FormStartPosition.CenterScreen;
         }
 

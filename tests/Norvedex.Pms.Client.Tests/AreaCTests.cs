@@ -7,6 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
+using Norvedex.Pms.UI.Win;
 using Xunit;
 
 namespace Norvedex.Pms.Client.Tests
@@ -17,10 +18,12 @@ namespace Norvedex.Pms.Client.Tests
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         readonly ClientFixture _client;
+        static Func<string, object> _clientSql;
 
         public AreaCTests(ClientFixture client)
         {
             _client = client;
+            _clientSql = client.Sql;
             // as the client's start does (ClientController.Run → PreWizardClientInitialize) before any screen is made
             XForm.IsReallyDesignMode = false;
         }
@@ -78,6 +81,26 @@ namespace Norvedex.Pms.Client.Tests
             slot.Status = Status.Active;
             slots.Save();
         }
+
+        /// <summary>The customer list on a form of the client's, as the Desktop holds it.</summary>
+        static Control NewCustomerListOnForm(out PmsForm host)
+        {
+            host = new PmsForm();
+            Control list = NewCustomerList();
+            host.Controls.Add(list);
+            return list;
+        }
+
+        /// <summary>Answers a message box with the button of that text; returns the box's message.</summary>
+        static string Answer(Form box, string button)
+        {
+            string text = (string)box.GetType().GetField("msgbox_text", Any).GetValue(box);
+            Button answer = box.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == button);
+            if (answer != null) box.BeginInvoke((Action)(() => answer.PerformClick())); else box.Close();
+            return text;
+        }
+
+        static string StatusOf(User user) { return (string)_clientSql("select status from users where id = " + user.ID.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 
         /// <summary>Presses the dialog's OK once the timer's turn is over, as a click would come.</summary>
         static void PressOk(Form form)
@@ -143,6 +166,92 @@ namespace Norvedex.Pms.Client.Tests
                 Assert.Equal(new object[] { "Ada", "Analytical Engines", "Countess of Lovelace", "London", "Walk-in", "M-17", true },
                     new object[] { saved.FirstName, saved.CompanyName, saved.OtherNames, saved.Address2City, saved.Source, saved.CustomFields[0], saved.CustomBooleans[0] });
                 Assert.Contains(saved.ID, ListedIds(list));
+            }
+        }
+            [Fact]
+        public void MergingKeepsTheChosenCustomerAndDeletesTheOther()
+        {
+            User keep = NewCustomer("Merge", "Keeper");
+            User other = NewCustomer("Merge", "Other", "Other Co");
+            PmsForm host;
+            using (Control list = NewCustomerListOnForm(out host))
+            using (host)
+            {
+                Select(list, keep, other);
+                ClientFixture.Drive(() => Call(list, "ShowMerge"), form =>
+                {
+                    if (!(form is CustomerMerge) || form.Tag != null) return;
+                    form.Tag = "pressed";
+                    var users = Field<XListBox>(form, "listUsers");
+                    users.SelectedItem = users.Items.Cast<User>().Single(u => u.ID == keep.ID);
+                    PressOk(form);
+                });
+                Assert.Equal("Deleted", StatusOf(other));
+                Assert.Equal("Active", StatusOf(keep));
+                Assert.Equal("Other Co", User.Get(keep.ID).CompanyName);
+                Assert.DoesNotContain(other.ID, ListedIds(list));
+            }
+        }
+
+        [Fact]
+        public void DeletingACustomerAsksFirstAndMarksItDeleted()
+        {
+            User user = NewCustomer("Delete", "Me");
+            PmsForm host;
+            using (Control list = NewCustomerListOnForm(out host))
+            using (host)
+            {
+                foreach (string reply in new[] { "No", "Yes" })
+                {
+                    Select(list, user);
+                    var asked = new List<string>();
+                    ClientFixture.Drive(() => Call(list, "PerformDelete"), form => { if (form.GetType().Name == "MessageBoxForm" && asked.Count == 0) asked.Add(Answer(form, reply)); });
+                    Assert.Equal(new[] { "Are you sure you want to delete the customer Me, Delete?" }, asked);
+                    Assert.Equal(reply == "Yes" ? "Deleted" : "Active", StatusOf(user));
+                }
+                Assert.DoesNotContain(user.ID, ListedIds(list));
+            }
+        }
+
+        [Fact]
+        public void MarketingListsHoldTheListedCustomers()
+        {
+            User user = NewCustomer("Mail", "Able", "Post Co");
+            user.Email1 = "able@example.com";
+            user.AddressCity = "Leeds";
+            user = user.Save();
+            using (Control list = NewCustomerList())
+            {
+                foreach (MarketingListType type in new[] { MarketingListType.Email, MarketingListType.Mailing })
+                {
+                    var stream = new MemoryStream();
+                    Call(list, "GenerateMarketingList", type, stream);
+                    string[] lines = Encoding.UTF8.GetString(stream.ToArray()).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+                    Assert.StartsWith(type == MarketingListType.Email ? "FirstName,LastName,Email1," : "FirstName,LastName,Street1,", lines[0]);
+                    Assert.Contains(lines, l => l.StartsWith("Mail,Able,") && l.Contains(type == MarketingListType.Email ? "able@example.com" : "Leeds"));
+                }
+            }
+        }
+
+        [Fact]
+        public void ExportWritesOnlyTheChosenColumns()
+        {
+            User user = NewCustomer("Export", "Baker", "Bread Co");
+            using (Control list = NewCustomerList())
+            {
+                var stream = new MemoryStream();
+                ClientFixture.Drive(() => Call(list, "GenerateExportList", stream), form =>
+                {
+                    if (!(form is SelectReporFields) || form.Tag != null) return;
+                    form.Tag = "pressed";
+                    var fields = Field<CheckedListBox>(form, "listFields");
+                    for (int i = 0; i < fields.Items.Count; i++)
+                        fields.SetItemChecked(i, new[] { "LastName", "CompanyName" }.Contains((string)fields.Items[i]));
+                    PressOk(form);
+                });
+                string[] lines = Encoding.UTF8.GetString(stream.ToArray()).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal("LastName,CompanyName", lines[0]);
+                Assert.Contains("Baker,Bread Co", lines);
             }
         }
     }

@@ -608,20 +608,20 @@ namespace Norvedex.Pms.Client
             dpi.DropDownItems[0].Tag =
                 TransactionRequestType.PaymentCreditCard;
             dpi.DropDownItems[1].Tag =
-                TransactionRequestType.PaymentOther;
+                TransactionRequestType.PaymentCash;
             dpi.DropDownItems[2].Tag =
-                TransactionRequestType.PaymentOther;
+                TransactionRequestType.PaymentCheck;
             dpi.DropDownItems[3].Tag =
-                TransactionRequestType.PaymentOther;
+                TransactionRequestType.PaymentHouseGift;
             dpi.DropDownItems[4].Tag =
-                TransactionRequestType.RefundCreditCard;
+                TransactionRequestType.PaymentThirdParty;
             dpi.DropDownItems[5].Tag =
-                TransactionRequestType.CreditCardHold;
+                TransactionRequestType.PaymentPrePaid;
             dpi.DropDownItems[6].Tag =
                 TransactionRequestType.PaymentOther;
 
-            // The third toolbar item is the button that applies group funds.
-            toolbarPayments.Items[2].Tag = TransactionRequestType.PaymentGroup;
+            // The third toolbar item is the card hold button.
+            toolbarPayments.Items[2].Tag = TransactionRequestType.CreditCardHold;
 
 
             dpi =
@@ -629,17 +629,17 @@ namespace Norvedex.Pms.Client
             // Set tags on refund buttons
 
             dpi.DropDownItems[0].Tag =
-                TransactionRequestType.RefundCash;
-            dpi.DropDownItems[1].Tag =
-                TransactionRequestType.RefundCheck;
-            dpi.DropDownItems[2].Tag =
-                TransactionRequestType.RefundOther;
-            dpi.DropDownItems[3].Tag =
-                TransactionRequestType.RefundCheck;
-            dpi.DropDownItems[4].Tag =
                 TransactionRequestType.RefundCreditCard;
-            dpi.DropDownItems[5].Tag =
+            dpi.DropDownItems[1].Tag =
+                TransactionRequestType.RefundCash;
+            dpi.DropDownItems[2].Tag =
+                TransactionRequestType.RefundCheck;
+            dpi.DropDownItems[3].Tag =
                 TransactionRequestType.RefundHouseGift;
+            dpi.DropDownItems[4].Tag =
+                TransactionRequestType.RefundThirdParty;
+            dpi.DropDownItems[5].Tag =
+                TransactionRequestType.RefundPrePaid;
             dpi.DropDownItems[6].Tag =
                 TransactionRequestType.RefundOther;
             toolbarPayments.BindSettings();

@@ -1,0 +1,140 @@
+using System;
+using System.Linq;
+using System.Globalization;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Norvedex.Common.UI.Win;
+using Norvedex.Pms.Business;
+using Xunit;
+
+namespace Norvedex.Pms.Client.Tests
+{
+    /// <summary>The folio's jobs (area B), on a reservation opened as the invoice list opens it.</summary>
+    [Collection("Client")]
+    public class AreaBTests : IDisposable
+    {
+        readonly ClientFixture _client;
+        readonly CultureInfo _culture = Thread.CurrentThread.CurrentCulture;
+
+        public AreaBTests(ClientFixture client)
+        {
+            _client = client;
+            XForm.IsReallyDesignMode = false; // as the client's start does before its first form (ClientController)
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US"); // the amount boxes read and write dollars
+        }
+
+        public void Dispose() { Thread.CurrentThread.CurrentCulture = _culture; }
+
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        static object Get(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, Any | BindingFlags.DeclaredOnly);
+                if (f != null) return f.GetValue(o);
+            }
+            return o.GetType().GetProperty(name, Any).GetValue(o, null);
+        }
+
+        static object Call(object o, string name, params object[] args)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethods(Any | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
+                if (m != null) return m.Invoke(o, args);
+            }
+            throw new MissingMethodException(o.GetType().Name, name);
+        }
+
+        /// <summary>A reservation for tonight with a guest, saved as ReservationEdit saves a new one.</summary>
+        static Invoice NewReservation()
+        {
+            User guest = User.New(Session.State.Token);
+            guest.FirstName = "Ann";
+            guest.LastName = "Folio" + DateTime.Now.Ticks;
+            guest = guest.Save();
+            Invoice invoice = Invoice.New(Session.State.Token);
+            invoice.PrimaryContact = guest;
+            invoice.CheckInDate = DateTime.Today;
+            invoice.CheckOutDate = DateTime.Today.AddDays(1);
+            return invoice.Save();
+        }
+
+        /// <summary>
+        /// Opens the reservation as the invoice list's Edit does; once it shows, act(edit) runs (later, on the
+        /// form's own loop) and handle gets each other form; the reservation is saved with OK when act returns.
+        /// </summary>
+        static DialogResult OpenFolio(Invoice invoice, Action<ReservationEdit> act, Action<Form> handle)
+        {
+            bool started = false;
+            DialogResult result = DialogResult.None;
+            using (var owner = new Form())
+                ClientFixture.Drive(() => result = ReservationEdit.ShowReservationEdit(invoice, false, owner), form =>
+                {
+                    var edit = form as ReservationEdit;
+                    if (edit == null) { handle(form); return; }
+                    if (started) return;
+                    started = true;
+                    edit.BeginInvoke((Action)(() =>
+                    {
+                        act(edit);
+                        edit.DialogResult = DialogResult.OK;
+                    }));
+                });
+            return result;
+        }
+
+        /// <summary>Hands each form once to the action named for its type; closes any other form (and notes it).</summary>
+        static Action<Form> Once(System.Collections.Generic.List<string> others, params (string type, Action<Form> act)[] acts)
+        {
+            var seen = new System.Collections.Generic.HashSet<Form>();
+            return form =>
+            {
+                if (!seen.Add(form)) return;
+                var a = acts.FirstOrDefault(x => x.type == form.GetType().Name);
+                if (a.act != null) form.BeginInvoke(a.act, form);
+                else { others.Add(form.GetType().Name + ": " + (form.GetType().Name == "MessageBoxForm" ? Get(form, "msgbox_text") : form.Text)); form.Close(); }
+            };
+        }
+
+        static void Click(object form, string button) { ((IButtonControl)Get(form, button)).PerformClick(); }
+
+        static void PayOrRefund(ReservationEdit edit, string item) { ((ToolStripItem)Get(Get(edit, "toolbarPayments"), item)).PerformClick(); }
+
+        decimal Scalar(string sql, Invoice invoice) { return Convert.ToDecimal(_client.Sql(sql.Replace("@ID", invoice.ID.ToString(CultureInfo.InvariantCulture)))); }
+
+        // B1 and B6: an extra added from the folio's toolbar at a fixed price, then a cash payment of what is due; saved with OK
+        [Fact]
+        public void AnExtraAndACashPaymentAreAddedAndSaved()
+        {
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            DialogResult result = OpenFolio(invoice, edit =>
+            {
+                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddExtraClick", null, EventArgs.Empty);
+                PayOrRefund(edit, "_addPaymentCashBtn");
+            }, Once(others,
+                ("AddExtra", f =>
+                {
+                    var grid = (DataGridView)Get(f, "gridExtras");
+                    grid.ClearSelection();
+                    grid.Rows.Cast<DataGridViewRow>().Single(r => ((ProductBase)r.DataBoundItem).Name == "General Extra").Selected = true;
+                    ((RadioButton)Get(f, "rbFixed")).Checked = true;
+                    ((TextBox)Get(f, "txtFixedPrice")).Text = "25";
+                    ((NumericUpDown)Get(f, "updnQuantity")).Value = 2;
+                    Click(f, "btnSave");
+                }),
+                ("AddTransactionCashPayment", f =>
+                {
+                    ((XCurrencyMaskTextBox)Get(f, "txtAmount")).Amount = "50";
+                    Click(f, "btnOk");
+                })));
+            Assert.Empty(others);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(50m, Scalar("select sum(amount) from lineitems where invoiceid = @ID and name = 'General Extra' and quantity = 2", invoice));
+            Assert.Equal(50m, Scalar("select sum(amount) from transactions where referenceid = @ID and type = 'Payment' and event = 'Commit'", invoice));
+        }
+    }
+}

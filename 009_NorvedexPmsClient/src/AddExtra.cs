@@ -582,6 +582,7 @@ namespace Norvedex.Pms.Client
         /// <param name="showExtras"></param>
         private void SetProductView(bool showExtras)
         {
+            gridExtras.AutoGenerateColumns = false; // the designer's columns only
             if(showExtras)
             {
                 Text = ((_lineItem == null) ? "Add" : "Edit") + " Extra";

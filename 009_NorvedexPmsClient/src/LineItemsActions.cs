@@ -25,6 +25,7 @@ namespace Norvedex.Pms.Client
         {
             InitializeComponent();
             gridLineItems.User = Session.UserSettings;
+            gridLineItems.AutoGenerateColumns = false; // the designer's columns only
             gridLineItems.ParentForm = this.Name;
             this.onDataBindings += new ReservationActions.ExecuteAction(AddBindings);
             Toolbar = toolbarLineItems;

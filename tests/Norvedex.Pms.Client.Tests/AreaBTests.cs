@@ -136,5 +136,33 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(50m, Scalar("select sum(amount) from lineitems where invoiceid = @ID and name = 'General Extra' and quantity = 2", invoice));
             Assert.Equal(50m, Scalar("select sum(amount) from transactions where referenceid = @ID and type = 'Payment' and event = 'Commit'", invoice));
         }
+
+        // B3 and B6: a gratuity typed on the folio (the form written for the build), then an "other" refund, paid back by voucher
+        [Fact]
+        public void AGratuityAndAnOtherRefundAreAddedAndSaved()
+        {
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            DialogResult result = OpenFolio(invoice, edit =>
+            {
+                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddGratuityClick", null, EventArgs.Empty);
+                PayOrRefund(edit, "_addRefundOtherBtn");
+            }, Once(others,
+                ("AddGratuity", f =>
+                {
+                    ((TextBox)Get(f, "txtAmount")).Text = "12.50";
+                    Call(f, "btnOK_Click", null, EventArgs.Empty);
+                }),
+                ("AddTransactionOther", f =>
+                {
+                    ((XCurrencyMaskTextBox)Get(f, "txtAmount")).Amount = "5";
+                    ((TextBox)Get(f, "txtDescription")).Text = "Voucher";
+                    Click(f, "btnOk");
+                })));
+            Assert.Empty(others);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(12.5m, Scalar("select sum(amount) from lineitems where invoiceid = @ID and name = 'Gratuity' and status = 'Active'", invoice));
+            Assert.Equal(-5m, Scalar("select sum(t.amount) from transactions t join paymentaccounts a on a.id = t.paymentaccountid where t.referenceid = @ID and t.type = 'Refund' and t.event = 'Commit' and a.name = 'Voucher'", invoice));
+        }
     }
 }

@@ -99,6 +99,13 @@ namespace Norvedex.Pms.Client.Tests
             };
         }
 
+        /// <summary>Answers a Yes/No message box with Yes.</summary>
+        static void Yes(Form box)
+        {
+            foreach (Control c in box.Controls)
+                if (c is Button && c.Text.Replace("&", "") == "Yes") ((Button)c).PerformClick();
+        }
+
         static void Click(object form, string button) { ((IButtonControl)Get(form, button)).PerformClick(); }
 
         static void PayOrRefund(ReservationEdit edit, string item) { ((ToolStripItem)Get(Get(edit, "toolbarPayments"), item)).PerformClick(); }
@@ -163,6 +170,35 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(DialogResult.OK, result);
             Assert.Equal(12.5m, Scalar("select sum(amount) from lineitems where invoiceid = @ID and name = 'Gratuity' and status = 'Active'", invoice));
             Assert.Equal(-5m, Scalar("select sum(t.amount) from transactions t join paymentaccounts a on a.id = t.paymentaccountid where t.referenceid = @ID and t.type = 'Refund' and t.event = 'Commit' and a.name = 'Voucher'", invoice));
+        }
+
+        // B4, B5 and B10: the stay made tax exempt, an extra deleted from the line items and a payment deleted, each confirmed
+        [Fact]
+        public void ALineItemAndAPaymentAreDeletedAndTheStayMadeTaxExempt()
+        {
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            DialogResult result = OpenFolio(invoice, edit =>
+            {
+                object lines = Get(edit, "_lineItems");
+                ((CheckBox)Get(lines, "cbTaxExempt")).Checked = true;
+                Call(lines, "toolbarLineItems_AddGratuityClick", null, EventArgs.Empty);
+                PayOrRefund(edit, "_addPaymentCashBtn");
+                var grid = (DataGridView)Get(lines, "gridLineItems");
+                grid.Rows[0].Selected = true;
+                Call(lines, "toolbarLineItems_DeleteClick", null, EventArgs.Empty);
+                var tree = (TreeView)Get(edit, "treePayments");
+                tree.SelectedNode = tree.Nodes[0];
+                Call(edit, "BtnDeletePaymentClick", null, EventArgs.Empty);
+            }, Once(others,
+                ("AddGratuity", f => { ((TextBox)Get(f, "txtAmount")).Text = "10"; Call(f, "btnOK_Click", null, EventArgs.Empty); }),
+                ("AddTransactionCashPayment", f => { ((XCurrencyMaskTextBox)Get(f, "txtAmount")).Amount = "10"; Click(f, "btnOk"); }),
+                ("MessageBoxForm", Yes)));
+            Assert.Empty(others);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.True(Invoice.Get(invoice.ID).IsTaxExempt);
+            Assert.Equal(0m, Scalar("select count(*) from lineitems where invoiceid = @ID and status = 'Active'", invoice));
+            Assert.Equal(0m, Scalar("select count(*) from transactions where referenceid = @ID and event = 'Commit' and status <> 'Deleted'", invoice));
         }
     }
 }

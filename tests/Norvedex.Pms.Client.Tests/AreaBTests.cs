@@ -112,6 +112,18 @@ namespace Norvedex.Pms.Client.Tests
 
         decimal Scalar(string sql, Invoice invoice) { return Convert.ToDecimal(_client.Sql(sql.Replace("@ID", invoice.ID.ToString(CultureInfo.InvariantCulture)))); }
 
+        /// <summary>In the Add Extra form: the General Extra, at a fixed price before tax, saved.</summary>
+        static void AddGeneralExtra(Form f, int quantity, string price)
+        {
+            var grid = (DataGridView)Get(f, "gridExtras");
+            grid.ClearSelection();
+            grid.Rows.Cast<DataGridViewRow>().Single(r => ((ProductBase)r.DataBoundItem).Name == "General Extra").Selected = true;
+            ((RadioButton)Get(f, "rbFixed")).Checked = true;
+            ((TextBox)Get(f, "txtFixedPrice")).Text = price;
+            ((NumericUpDown)Get(f, "updnQuantity")).Value = quantity;
+            Click(f, "btnSave");
+        }
+
         // B1 and B6: an extra added from the folio's toolbar at a fixed price, then a cash payment of what is due; saved with OK
         [Fact]
         public void AnExtraAndACashPaymentAreAddedAndSaved()
@@ -123,16 +135,7 @@ namespace Norvedex.Pms.Client.Tests
                 Call(Get(edit, "_lineItems"), "toolbarLineItems_AddExtraClick", null, EventArgs.Empty);
                 PayOrRefund(edit, "_addPaymentCashBtn");
             }, Once(others,
-                ("AddExtra", f =>
-                {
-                    var grid = (DataGridView)Get(f, "gridExtras");
-                    grid.ClearSelection();
-                    grid.Rows.Cast<DataGridViewRow>().Single(r => ((ProductBase)r.DataBoundItem).Name == "General Extra").Selected = true;
-                    ((RadioButton)Get(f, "rbFixed")).Checked = true;
-                    ((TextBox)Get(f, "txtFixedPrice")).Text = "25";
-                    ((NumericUpDown)Get(f, "updnQuantity")).Value = 2;
-                    Click(f, "btnSave");
-                }),
+                ("AddExtra", f => AddGeneralExtra(f, 2, "25")),
                 ("AddTransactionCashPayment", f =>
                 {
                     ((XCurrencyMaskTextBox)Get(f, "txtAmount")).Amount = "50";
@@ -199,6 +202,29 @@ namespace Norvedex.Pms.Client.Tests
             Assert.True(Invoice.Get(invoice.ID).IsTaxExempt);
             Assert.Equal(0m, Scalar("select count(*) from lineitems where invoiceid = @ID and status = 'Active'", invoice));
             Assert.Equal(0m, Scalar("select count(*) from transactions where referenceid = @ID and event = 'Commit' and status <> 'Deleted'", invoice));
+        }
+
+        // B2: a manual fixed discount applied to the stay's charges
+        [Fact]
+        public void AManualDiscountIsApplied()
+        {
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            DialogResult result = OpenFolio(invoice, edit =>
+            {
+                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddExtraClick", null, EventArgs.Empty);
+                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddDiscountClick", null, EventArgs.Empty);
+            }, Once(others,
+                ("AddExtra", f => AddGeneralExtra(f, 1, "100")),
+                ("ApplyDiscount", f =>
+                {
+                    ((RadioButton)Get(f, "rbManualFixed")).Checked = true;
+                    ((TextBox)Get(f, "txtManualFixed")).Text = "10";
+                    Click(f, "btnOk");
+                })));
+            Assert.Empty(others);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(90m, Scalar("select sum(amount) from lineitems where invoiceid = @ID and status = 'Active'", invoice));
         }
     }
 }

@@ -226,5 +226,26 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(DialogResult.OK, result);
             Assert.Equal(90m, Scalar("select sum(amount) from lineitems where invoiceid = @ID and status = 'Active'", invoice));
         }
+
+        // B10: a cash payment edited from the payments list to another amount
+        [Fact]
+        public void APaymentIsEdited()
+        {
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            var amounts = new System.Collections.Generic.Queue<string>(new[] { "20", "30" });
+            DialogResult result = OpenFolio(invoice, edit =>
+            {
+                PayOrRefund(edit, "_addPaymentCashBtn");
+                var tree = (TreeView)Get(edit, "treePayments");
+                tree.SelectedNode = tree.Nodes[0];
+                Call(edit, "ToolbarPaymentsEditClick", null, EventArgs.Empty);
+            }, Once(others,
+                ("AddTransactionCashPayment", f => { ((XCurrencyMaskTextBox)Get(f, "txtAmount")).Amount = amounts.Dequeue(); Click(f, "btnOk"); })));
+            Assert.Empty(others);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Empty(amounts);
+            Assert.Equal(30m, Scalar("select sum(amount) from transactions where referenceid = @ID and event = 'Commit' and status <> 'Deleted'", invoice));
+        }
     }
 }

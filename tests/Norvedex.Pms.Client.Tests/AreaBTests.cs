@@ -247,5 +247,25 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Empty(amounts);
             Assert.Equal(30m, Scalar("select sum(amount) from transactions where referenceid = @ID and event = 'Commit' and status <> 'Deleted'", invoice));
         }
+
+        // B7 and B8 up to the card key: the card payment and the card hold forms open for the guest, the name on the card
+        // filled in; saving a card reads the key derived from the activation key (CreditCardControl.SaveAccount), so both are cancelled
+        [Fact]
+        public void TheCardPaymentAndHoldFormsOpenForTheGuest()
+        {
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            var names = new System.Collections.Generic.List<string>();
+            Action<Form> cancel = f => { names.Add(f.GetType().Name + ": " + Get(Get(f, "_creditCardControl"), "NameOnCard")); Click(f, "btnCancel"); };
+            DialogResult result = OpenFolio(invoice, edit =>
+            {
+                PayOrRefund(edit, "_addPaymentCreditCardBtn");
+                PayOrRefund(edit, "_addCreditCardHoldBtn");
+            }, Once(others, ("AddTransactionCreditCardForm", cancel), ("CreditCardHoldForm", cancel)));
+            Assert.Empty(others);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(new[] { "AddTransactionCreditCardForm: " + invoice.PrimaryContact.FullName, "CreditCardHoldForm: " + invoice.PrimaryContact.FullName }, names);
+            Assert.Equal(0m, Scalar("select count(*) from transactions where referenceid = @ID", invoice));
+        }
     }
 }

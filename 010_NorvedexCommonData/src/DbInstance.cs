@@ -115,16 +115,20 @@ namespace Norvedex.Common.Data
         /// </summary>
         public void SetTransactionID(IDbTransaction transaction, double transactionID)
         {
-            _openTransactions[transaction] = transactionID;
+            lock (_openTransactions)
+                _openTransactions[transaction] = transactionID;
         }
         /// <summary>
         /// Returns null for transactions that were never registered.
         /// </summary>
         public double? GetTransactionID(IDbTransaction transaction)
         {
-            if (!_openTransactions.ContainsKey(transaction))
-                return null;
-            return _openTransactions[transaction];
+            lock (_openTransactions) // the service's threads share it
+            {
+                if (!_openTransactions.ContainsKey(transaction))
+                    return null;
+                return _openTransactions[transaction];
+            }
         }
 
         #region Public Properties

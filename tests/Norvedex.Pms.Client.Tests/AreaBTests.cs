@@ -267,5 +267,33 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(new[] { "AddTransactionCreditCardForm: " + invoice.PrimaryContact.FullName, "CreditCardHoldForm: " + invoice.PrimaryContact.FullName }, names);
             Assert.Equal(0m, Scalar("select count(*) from transactions where referenceid = @ID", invoice));
         }
+
+        // B11: a cash payment into the group's funds on the group folio, then part of it applied to the member stay
+        [Fact]
+        public void GroupFundsAreAppliedToAMemberStay()
+        {
+            Invoice member = NewReservation();
+            member.GroupName = "Choir";
+            GroupInvoice group = GroupInvoice.Get(member.CreateGroupInvoice());
+            var others = new System.Collections.Generic.List<string>();
+            DialogResult result = OpenFolio(group, edit =>
+            {
+                PayOrRefund(edit, "_addPaymentCashBtn");
+                Call(edit, "BtnApplyFundsClick", null, EventArgs.Empty);
+            }, Once(others,
+                ("AddTransactionCashPayment", f => { ((XCurrencyMaskTextBox)Get(f, "txtAmount")).Amount = "40"; Click(f, "btnOk"); }),
+                ("ApplyGroupPayments", f =>
+                {
+                    ((DataGridView)Get(f, "gridMembers")).Rows[0].Cells["colApply"].Value = "15";
+                    Call(f, "btnOK_Click", null, EventArgs.Empty);
+                }),
+                ("MessageBoxForm", f => { others.Add("box: " + Get(f, "msgbox_text")); f.Close(); })));
+            Assert.Equal(new[] { "box: All Payments had been applied successfuly" }, others);
+            Assert.Equal(DialogResult.OK, result);
+            // the stay becomes the group's master and its guest's room a new member stay
+            Invoice stay = Invoice.Get(group.SubInvoicesInfo.Single().ID);
+            Assert.Equal(15m, Scalar("select sum(amount) from transactions where referenceid = @ID and event = 'Commit'", stay));
+            Assert.Equal(25m, GroupInvoice.Get(group.ID).GroupAccount.Balance);
+        }
     }
 }

@@ -1,0 +1,299 @@
+using System;
+using System.Linq;
+using System.Globalization;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Norvedex.Common.UI.Win;
+using Norvedex.Pms.Business;
+using Xunit;
+
+namespace Norvedex.Pms.Client.Tests
+{
+    /// <summary>The folio's jobs (area B), on a reservation opened as the invoice list opens it.</summary>
+    [Collection("Client")]
+    public class AreaBTests : IDisposable
+    {
+        readonly ClientFixture _client;
+        readonly CultureInfo _culture = Thread.CurrentThread.CurrentCulture;
+
+        public AreaBTests(ClientFixture client)
+        {
+            _client = client;
+            XForm.IsReallyDesignMode = false; // as the client's start does before its first form (ClientController)
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US"); // the amount boxes read and write dollars
+        }
+
+        public void Dispose() { Thread.CurrentThread.CurrentCulture = _culture; }
+
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        static object Get(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, Any | BindingFlags.DeclaredOnly);
+                if (f != null) return f.GetValue(o);
+            }
+            return o.GetType().GetProperty(name, Any).GetValue(o, null);
+        }
+
+        static object Call(object o, string name, params object[] args)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethods(Any | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
+                if (m != null) return m.Invoke(o, args);
+            }
+            throw new MissingMethodException(o.GetType().Name, name);
+        }
+
+        /// <summary>A reservation for tonight with a guest, saved as ReservationEdit saves a new one.</summary>
+        static Invoice NewReservation()
+        {
+            User guest = User.New(Session.State.Token);
+            guest.FirstName = "Ann";
+            guest.LastName = "Folio" + DateTime.Now.Ticks;
+            guest = guest.Save();
+            Invoice invoice = Invoice.New(Session.State.Token);
+            invoice.PrimaryContact = guest;
+            invoice.CheckInDate = DateTime.Today;
+            invoice.CheckOutDate = DateTime.Today.AddDays(1);
+            return invoice.Save();
+        }
+
+        /// <summary>
+        /// Opens the reservation as the invoice list's Edit does; once it shows, act(edit) runs (later, on the
+        /// form's own loop) and handle gets each other form; the reservation is saved with OK when act returns.
+        /// </summary>
+        static DialogResult OpenFolio(Invoice invoice, Action<ReservationEdit> act, Action<Form> handle)
+        {
+            bool started = false;
+            DialogResult result = DialogResult.None;
+            using (var owner = new Form())
+                ClientFixture.Drive(() => result = ReservationEdit.ShowReservationEdit(invoice, false, owner), form =>
+                {
+                    var edit = form as ReservationEdit;
+                    if (edit == null) { handle(form); return; }
+                    if (started) return;
+                    started = true;
+                    edit.BeginInvoke((Action)(() =>
+                    {
+                        act(edit);
+                        edit.DialogResult = DialogResult.OK;
+                    }));
+                });
+            return result;
+        }
+
+        /// <summary>Hands each form once to the action named for its type; closes any other form (and notes it).</summary>
+        static Action<Form> Once(System.Collections.Generic.List<string> others, params (string type, Action<Form> act)[] acts)
+        {
+            var seen = new System.Collections.Generic.HashSet<Form>();
+            return form =>
+            {
+                if (!seen.Add(form)) return;
+                var a = acts.FirstOrDefault(x => x.type == form.GetType().Name);
+                if (a.act != null) form.BeginInvoke(a.act, form);
+                else { others.Add(form.GetType().Name + ": " + (form.GetType().Name == "MessageBoxForm" ? Get(form, "msgbox_text") : form.Text)); form.Close(); }
+            };
+        }
+
+        /// <summary>Answers a Yes/No message box with Yes.</summary>
+        static void Yes(Form box)
+        {
+            foreach (Control c in box.Controls)
+                if (c is Button && c.Text.Replace("&", "") == "Yes") ((Button)c).PerformClick();
+        }
+
+        static void Click(object form, string button) { ((IButtonControl)Get(form, button)).PerformClick(); }
+
+        static void PayOrRefund(ReservationEdit edit, string item) { ((ToolStripItem)Get(Get(edit, "toolbarPayments"), item)).PerformClick(); }
+
+        decimal Scalar(string sql, Invoice invoice) { return Convert.ToDecimal(_client.Sql(sql.Replace("@ID", invoice.ID.ToString(CultureInfo.InvariantCulture)))); }
+
+        /// <summary>In the Add Extra form: the General Extra, at a fixed price before tax, saved.</summary>
+        static void AddGeneralExtra(Form f, int quantity, string price)
+        {
+            var grid = (DataGridView)Get(f, "gridExtras");
+            grid.ClearSelection();
+            grid.Rows.Cast<DataGridViewRow>().Single(r => ((ProductBase)r.DataBoundItem).Name == "General Extra").Selected = true;
+            ((RadioButton)Get(f, "rbFixed")).Checked = true;
+            ((TextBox)Get(f, "txtFixedPrice")).Text = price;
+            ((NumericUpDown)Get(f, "updnQuantity")).Value = quantity;
+            Click(f, "btnSave");
+        }
+
+        // B1 and B6: an extra added from the folio's toolbar at a fixed price, then a cash payment of what is due; saved with OK
+        [Fact]
+        public void AnExtraAndACashPaymentAreAddedAndSaved()
+        {
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            DialogResult result = OpenFolio(invoice, edit =>
+            {
+                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddExtraClick", null, EventArgs.Empty);
+                PayOrRefund(edit, "_addPaymentCashBtn");
+            }, Once(others,
+                ("AddExtra", f => AddGeneralExtra(f, 2, "25")),
+                ("AddTransactionCashPayment", f =>
+                {
+                    ((XCurrencyMaskTextBox)Get(f, "txtAmount")).Amount = "50";
+                    Click(f, "btnOk");
+                })));
+            Assert.Empty(others);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(50m, Scalar("select sum(amount) from lineitems where invoiceid = @ID and name = 'General Extra' and quantity = 2", invoice));
+            Assert.Equal(50m, Scalar("select sum(amount) from transactions where referenceid = @ID and type = 'Payment' and event = 'Commit'", invoice));
+        }
+
+        // B3 and B6: a gratuity typed on the folio (the form written for the build), then an "other" refund, paid back by voucher
+        [Fact]
+        public void AGratuityAndAnOtherRefundAreAddedAndSaved()
+        {
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            DialogResult result = OpenFolio(invoice, edit =>
+            {
+                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddGratuityClick", null, EventArgs.Empty);
+                PayOrRefund(edit, "_addRefundOtherBtn");
+            }, Once(others,
+                ("AddGratuity", f =>
+                {
+                    ((TextBox)Get(f, "txtAmount")).Text = "12.50";
+                    Call(f, "btnOK_Click", null, EventArgs.Empty);
+                }),
+                ("AddTransactionOther", f =>
+                {
+                    ((XCurrencyMaskTextBox)Get(f, "txtAmount")).Amount = "5";
+                    ((TextBox)Get(f, "txtDescription")).Text = "Voucher";
+                    Click(f, "btnOk");
+                })));
+            Assert.Empty(others);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(12.5m, Scalar("select sum(amount) from lineitems where invoiceid = @ID and name = 'Gratuity' and status = 'Active'", invoice));
+            Assert.Equal(-5m, Scalar("select sum(t.amount) from transactions t join paymentaccounts a on a.id = t.paymentaccountid where t.referenceid = @ID and t.type = 'Refund' and t.event = 'Commit' and a.name = 'Voucher'", invoice));
+        }
+
+        // B4, B5 and B10: the stay made tax exempt, an extra deleted from the line items and a payment deleted, each confirmed
+        [Fact]
+        public void ALineItemAndAPaymentAreDeletedAndTheStayMadeTaxExempt()
+        {
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            DialogResult result = OpenFolio(invoice, edit =>
+            {
+                object lines = Get(edit, "_lineItems");
+                ((CheckBox)Get(lines, "cbTaxExempt")).Checked = true;
+                Call(lines, "toolbarLineItems_AddGratuityClick", null, EventArgs.Empty);
+                PayOrRefund(edit, "_addPaymentCashBtn");
+                var grid = (DataGridView)Get(lines, "gridLineItems");
+                grid.Rows[0].Selected = true;
+                Call(lines, "toolbarLineItems_DeleteClick", null, EventArgs.Empty);
+                var tree = (TreeView)Get(edit, "treePayments");
+                tree.SelectedNode = tree.Nodes[0];
+                Call(edit, "BtnDeletePaymentClick", null, EventArgs.Empty);
+            }, Once(others,
+                ("AddGratuity", f => { ((TextBox)Get(f, "txtAmount")).Text = "10"; Call(f, "btnOK_Click", null, EventArgs.Empty); }),
+                ("AddTransactionCashPayment", f => { ((XCurrencyMaskTextBox)Get(f, "txtAmount")).Amount = "10"; Click(f, "btnOk"); }),
+                ("MessageBoxForm", Yes)));
+            Assert.Empty(others);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.True(Invoice.Get(invoice.ID).IsTaxExempt);
+            Assert.Equal(0m, Scalar("select count(*) from lineitems where invoiceid = @ID and status = 'Active'", invoice));
+            Assert.Equal(0m, Scalar("select count(*) from transactions where referenceid = @ID and event = 'Commit' and status <> 'Deleted'", invoice));
+        }
+
+        // B2: a manual fixed discount applied to the stay's charges
+        [Fact]
+        public void AManualDiscountIsApplied()
+        {
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            DialogResult result = OpenFolio(invoice, edit =>
+            {
+                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddExtraClick", null, EventArgs.Empty);
+                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddDiscountClick", null, EventArgs.Empty);
+            }, Once(others,
+                ("AddExtra", f => AddGeneralExtra(f, 1, "100")),
+                ("ApplyDiscount", f =>
+                {
+                    ((RadioButton)Get(f, "rbManualFixed")).Checked = true;
+                    ((TextBox)Get(f, "txtManualFixed")).Text = "10";
+                    Click(f, "btnOk");
+                })));
+            Assert.Empty(others);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(90m, Scalar("select sum(amount) from lineitems where invoiceid = @ID and status = 'Active'", invoice));
+        }
+
+        // B10: a cash payment edited from the payments list to another amount
+        [Fact]
+        public void APaymentIsEdited()
+        {
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            var amounts = new System.Collections.Generic.Queue<string>(new[] { "20", "30" });
+            DialogResult result = OpenFolio(invoice, edit =>
+            {
+                PayOrRefund(edit, "_addPaymentCashBtn");
+                var tree = (TreeView)Get(edit, "treePayments");
+                tree.SelectedNode = tree.Nodes[0];
+                Call(edit, "ToolbarPaymentsEditClick", null, EventArgs.Empty);
+            }, Once(others,
+                ("AddTransactionCashPayment", f => { ((XCurrencyMaskTextBox)Get(f, "txtAmount")).Amount = amounts.Dequeue(); Click(f, "btnOk"); })));
+            Assert.Empty(others);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Empty(amounts);
+            Assert.Equal(30m, Scalar("select sum(amount) from transactions where referenceid = @ID and event = 'Commit' and status <> 'Deleted'", invoice));
+        }
+
+        // B7 and B8 up to the card key: the card payment and the card hold forms open for the guest, the name on the card
+        // filled in; saving a card reads the key derived from the activation key (CreditCardControl.SaveAccount), so both are cancelled
+        [Fact]
+        public void TheCardPaymentAndHoldFormsOpenForTheGuest()
+        {
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            var names = new System.Collections.Generic.List<string>();
+            Action<Form> cancel = f => { names.Add(f.GetType().Name + ": " + Get(Get(f, "_creditCardControl"), "NameOnCard")); Click(f, "btnCancel"); };
+            DialogResult result = OpenFolio(invoice, edit =>
+            {
+                PayOrRefund(edit, "_addPaymentCreditCardBtn");
+                PayOrRefund(edit, "_addCreditCardHoldBtn");
+            }, Once(others, ("AddTransactionCreditCardForm", cancel), ("CreditCardHoldForm", cancel)));
+            Assert.Empty(others);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(new[] { "AddTransactionCreditCardForm: " + invoice.PrimaryContact.FullName, "CreditCardHoldForm: " + invoice.PrimaryContact.FullName }, names);
+            Assert.Equal(0m, Scalar("select count(*) from transactions where referenceid = @ID", invoice));
+        }
+
+        // B11: a cash payment into the group's funds on the group folio, then part of it applied to the member stay
+        [Fact]
+        public void GroupFundsAreAppliedToAMemberStay()
+        {
+            Invoice member = NewReservation();
+            member.GroupName = "Choir";
+            GroupInvoice group = GroupInvoice.Get(member.CreateGroupInvoice());
+            var others = new System.Collections.Generic.List<string>();
+            DialogResult result = OpenFolio(group, edit =>
+            {
+                PayOrRefund(edit, "_addPaymentCashBtn");
+                Call(edit, "BtnApplyFundsClick", null, EventArgs.Empty);
+            }, Once(others,
+                ("AddTransactionCashPayment", f => { ((XCurrencyMaskTextBox)Get(f, "txtAmount")).Amount = "40"; Click(f, "btnOk"); }),
+                ("ApplyGroupPayments", f =>
+                {
+                    ((DataGridView)Get(f, "gridMembers")).Rows[0].Cells["colApply"].Value = "15";
+                    Call(f, "btnOK_Click", null, EventArgs.Empty);
+                }),
+                ("MessageBoxForm", f => { others.Add("box: " + Get(f, "msgbox_text")); f.Close(); })));
+            Assert.Equal(new[] { "box: All Payments had been applied successfuly" }, others);
+            Assert.Equal(DialogResult.OK, result);
+            // the stay becomes the group's master and its guest's room a new member stay
+            Invoice stay = Invoice.Get(group.SubInvoicesInfo.Single().ID);
+            Assert.Equal(15m, Scalar("select sum(amount) from transactions where referenceid = @ID and event = 'Commit'", stay));
+            Assert.Equal(25m, GroupInvoice.Get(group.ID).GroupAccount.Balance);
+        }
+    }
+}

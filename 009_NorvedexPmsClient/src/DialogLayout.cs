@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.UI.Win;
@@ -34,7 +35,15 @@ namespace Norvedex.Pms.Client
             FlowLayoutPanel buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, Dock = DockStyle.Bottom, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Padding = new Padding(0, 8, 0, 0) };
             CancelButton = new XButton { Text = "&Cancel", DialogResult = DialogResult.Cancel, Size = new Size(75, 23) };
             OkButton = new XButton { Text = "&OK", Size = new Size(75, 23) };
-            OkButton.Click += delegate(object sender, EventArgs e) { form.DialogResult = DialogResult.OK; okClick(sender, e); };
+            OkButton.Click += delegate(object sender, EventArgs e)
+            {
+                // OK is preset without the setter, which under Mono closes a modal form at once, so that a handler
+                // that refuses (None) keeps the dialog open; a handler that accepts closes it.
+                FieldInfo result = typeof(Form).GetField("dialog_result", BindingFlags.Instance | BindingFlags.NonPublic);
+                if (result != null) result.SetValue(form, DialogResult.OK); else form.DialogResult = DialogResult.OK;
+                okClick(sender, e);
+                if (form.DialogResult == DialogResult.OK) form.DialogResult = DialogResult.OK;
+            };
             buttons.Controls.Add(CancelButton);
             buttons.Controls.Add(OkButton);
 

@@ -52,21 +52,54 @@ namespace Norvedex.Pms.Client.Tests
         {
             var messages = new List<string>();
             int next = 0;
+            DateTime last = DateTime.Now;
             ClientFixture.Drive(start, form =>
             {
+                if (Environment.GetEnvironmentVariable("UIDEBUG") != null) Console.Error.WriteLine(DateTime.Now.ToString("HH:mm:ss.f") + " " + form.GetType().Name + " step " + next);
+                if (DateTime.Now - last > TimeSpan.FromSeconds(30))
+                {
+                    // stuck: the form the next step waits for never came
+                    messages.Add("stuck before step " + next + " on " + form.GetType().Name);
+                    if (form != _owner) form.Close();
+                    return;
+                }
                 if (form.GetType().Name == "MessageBoxForm")
                 {
                     FieldInfo text = form.GetType().GetField("msgbox_text", Any);
                     messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                    form.Close();
+                    Button yes = Controls(form).OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.OK || b.DialogResult == DialogResult.Yes);
+                    if (yes != null) yes.PerformClick(); else form.Close();
                 }
                 else if (next < steps.Length && form.GetType().Name == steps[next].Item1)
                 {
                     if (Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.Owner == form)) return;
                     steps[next++].Item2(form);
+                    last = DateTime.Now;
                 }
             });
             return messages;
+        }
+
+        public static IEnumerable<Control> Controls(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                yield return child;
+                foreach (Control inner in Controls(child)) yield return inner;
+            }
+        }
+
+        /// <summary>A text of the client's Messages resources.</summary>
+        public static string Message(string name)
+        {
+            return (string)typeof(PropertyInfo).Assembly.GetType("Norvedex.Pms.Client.Messages").GetProperty(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+        }
+
+        /// <summary>Picks the revenue account by name in a dialog's account list.</summary>
+        public static void Account(Form form, string name)
+        {
+            ComboBox accounts = Get<ComboBox>(form, "ddlAccount");
+            accounts.SelectedItem = accounts.Items.OfType<RevenueAccount>().Single(a => a.Name == name);
         }
 
         static Form _owner;
@@ -124,6 +157,97 @@ namespace Norvedex.Pms.Client.Tests
                 Ui.On("RoomList", f => Ui.Click(f, "btnClose_Click")));
             Assert.Empty(messages);
             Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Products WHERE Name = 'Rose Room' AND Code = 'ROSE' AND Type = 'Room'")));
+        }
+    }
+
+    [Collection("Client")]
+    public class AreaETests
+    {
+        readonly ClientFixture _client;
+        public AreaETests(ClientFixture client) { _client = client; }
+
+        long Count(string where) { return Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM " + where)); }
+
+        [Fact]
+        public void ExtrasAddAnExtraAndRefuseOneWithoutAName()
+        {
+            var messages = Ui.Steps(() => ExtraList.ShowExtrasList(ExtraCollection.Get(Session.State.Token), Ui.Owner),
+                Ui.On("ExtraList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
+                Ui.On("ExtraEdit", f => Ui.Ok(f)),
+                Ui.On("ExtraEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = "Breakfast hamper";
+                    Ui.Get<TextBox>(f, "txtPrice").Text = "12.50";
+                    Ui.Account(f, "Extras");
+                    Ui.Ok(f);
+                }),
+                Ui.On("ExtraList", f => Ui.Click(f, "btnClose_Click")));
+            Assert.Equal(new[] { Ui.Message("NameRequired") }, messages);
+            Assert.Equal(12.5m, Convert.ToDecimal(_client.Sql("SELECT Price FROM Products WHERE Name = 'Breakfast hamper' AND Type = 'Extra'")));
+        }
+
+        [Fact]
+        public void TaxesAddATaxAndAPlanHoldingIt()
+        {
+            var messages = Ui.Steps(() => TaxList.ShowTaxList(TaxCollection.Get(Session.State.Token), TaxPlanCollection.Get(Session.State.Token), Ui.Owner),
+                Ui.On("TaxList", f => Ui.Click(f, "toolbarTaxes_AddClick")),
+                Ui.On("TaxEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = "City tax";
+                    Ui.Get<RadioButton>(f, "rbPercent").Checked = true;
+                    Ui.Get<TextBox>(f, "txtPercent").Text = "5";
+                    Ui.Click(f, "btnOK_Click");
+                }),
+                Ui.On("TaxList", f => Ui.Click(f, "toolbarTaxPlans_AddClick")),
+                Ui.On("TaxPlanEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = "City plan";
+                    Ui.Controls(f).OfType<CheckBox>().Single(c => c.Text == "City tax").Checked = true;
+                    Ui.Click(f, "btnOK_Click");
+                }),
+                Ui.On("TaxList", f => Ui.Click(f, "btnClose_Click")));
+            Assert.Empty(messages);
+            Assert.Equal(0.05m, Convert.ToDecimal(_client.Sql("SELECT Amount FROM Taxes WHERE Name = 'City tax'")));
+            Assert.Equal(1L, Count("TaxPlansTaxesLink l JOIN TaxPlans p ON p.ID = l.TaxPlanID JOIN Taxes t ON t.ID = l.TaxID WHERE p.Name = 'City plan' AND t.Name = 'City tax'"));
+        }
+
+        [Fact]
+        public void PackagesAddALodgingPackage()
+        {
+            var messages = Ui.Steps(() => PackageList.ShowPackagesList(PackageCollection.Get(Session.State.Token), Ui.Owner),
+                Ui.On("PackageList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
+                Ui.On("PackageEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = "Romantic weekend";
+                    Ui.Get<TextBox>(f, "txtMinLength").Text = "2";
+                    Ui.Ok(f);
+                }),
+                Ui.On("PackageList", f => Ui.Click(f, "btnClose_Click")));
+            Assert.Empty(messages);
+            Assert.Equal(1L, Count("Products WHERE Name = 'Romantic weekend' AND Type = 'Package'"));
+        }
+
+        [Fact]
+        public void DiscountsAddACouponAndRefuseANoughtAmount()
+        {
+            var messages = Ui.Steps(() => DiscountList.ShowDiscountList(Ui.Owner),
+                Ui.On("DiscountList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
+                Ui.On("AddDiscount", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = "Spring offer";
+                    Ui.Get<TextBox>(f, "txtCode").Text = "SPRING";
+                    Ui.Get<TextBox>(f, "txtAmount").Text = "0";
+                    Ui.Ok(f);
+                }),
+                Ui.On("AddDiscount", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtAmount").Text = "15";
+                    Ui.Account(f, "Lodging");
+                    Ui.Ok(f);
+                }),
+                Ui.On("DiscountList", f => f.BeginInvoke((Action)f.Close)));
+            Assert.Equal(new[] { Ui.Message("InvalidMoney") }, messages);
+            Assert.Equal(1L, Count("Products WHERE Name = 'Spring offer' AND Code = 'SPRING' AND Type = 'Coupon'"));
         }
     }
 }

@@ -12,6 +12,28 @@ namespace Norvedex.Common.UI.Win
     {
         private BindingSource _bindSource;
 
+        /// <summary>Raised with the selection, for bindings to HasSingleSelectedItem and HasSelectedItems.</summary>
+        public event System.EventHandler HasSingleSelectedItemChanged, HasSelectedItemsChanged;
+
+        public bool HasSingleSelectedItem
+        {
+            get { return SelectedItems.Count == 1; }
+        }
+
+        public bool HasSelectedItems
+        {
+            get { return SelectedItems.Count > 0; }
+        }
+
+        protected override void OnSelectedIndexChanged(System.EventArgs e)
+        {
+            base.OnSelectedIndexChanged(e);
+            if (HasSingleSelectedItemChanged != null)
+                HasSingleSelectedItemChanged(this, e);
+            if (HasSelectedItemsChanged != null)
+                HasSelectedItemsChanged(this, e);
+        }
+
         public new object DataSource
         {
             get

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Norvedex.Pms.Business;
+using Norvedex.Pms.UI.Win;
 using Xunit;
 
 namespace Norvedex.Pms.Client.Tests
@@ -67,7 +68,7 @@ namespace Norvedex.Pms.Client.Tests
                 {
                     FieldInfo text = form.GetType().GetField("msgbox_text", Any);
                     messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                    Button yes = Controls(form).OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.OK || b.DialogResult == DialogResult.Yes);
+                    Button yes = Controls(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "OK" || b.Text.Replace("&", "") == "Yes");
                     if (yes != null) yes.PerformClick(); else form.Close();
                 }
                 else if (next < steps.Length && form.GetType().Name == steps[next].Item1)
@@ -157,6 +158,59 @@ namespace Norvedex.Pms.Client.Tests
                 Ui.On("RoomList", f => Ui.Click(f, "btnClose_Click")));
             Assert.Empty(messages);
             Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Products WHERE Name = 'Rose Room' AND Code = 'ROSE' AND Type = 'Room'")));
+        }
+        /// <summary>A room of the property (added by the business objects when the rooms test has not run).</summary>
+        internal static Room ARoom()
+        {
+            RoomCollection rooms = RoomCollection.Get(Session.State.Token);
+            if (rooms.Count == 0)
+            {
+                Room room = rooms.AddNew(Session.State.Token);
+                room.Name = "Garden Room";
+                room.Code = "GDN";
+                room.RevenueAccountID = (double)SpecialEntities.LodgingRevenueAccount.Get(Session.State.Token);
+                rooms = (RoomCollection)rooms.Save();
+            }
+            return rooms[0];
+        }
+
+        [Fact]
+        public void RoomAmenitiesAddAnAmenity()
+        {
+            var messages = Ui.Steps(() =>
+                {
+                    MetaAttributeCollection amenities = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.Enumerators.ToString(), EnumeratorType.AmenityType.ToString()));
+                    MetaEnumEdit.ShowMetaEnumEdit(ref amenities, Ui.Owner, EnumeratorType.AmenityType);
+                },
+                Ui.On("MetaEnumEdit", f => Ui.Click(f, "_addEdDel_AddClick")),
+                Ui.On("XInputBox", f =>
+                {
+                    Ui.Get<TextBox>(f, "_textBox").Text = "Sea view";
+                    Ui.Click(f, "_okButton_Click");
+                }),
+                Ui.On("MetaEnumEdit", f => Ui.Click(f, "_okBtn_Click")));
+            Assert.Empty(messages);
+            Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM MetaAttributes WHERE Category = 'Enumerators' AND Name = 'AmenityType' AND StringValue = 'Sea view'")));
+        }
+
+        [Fact]
+        public void OutOfServiceMarksTheRoomForToday()
+        {
+            Room room = ARoom();
+            var messages = Ui.Steps(() =>
+                {
+                    if (LockablePmsForm.AssertNotLocked(Ui.Owner, Session.ActiveUser, ClientFormLock.ManageOOS))
+                        new ManageOutOfService().ShowDialogWithLock(Ui.Owner, Session.ActiveUser, Session.UserSettings, ClientFormLock.ManageOOS);
+                },
+                Ui.On("ManageOutOfService", f =>
+                {
+                    Ui.Get<ReportFilterList>(f, "filterRooms").SelectAll();
+                    Ui.Get<RadioButton>(f, "rbMark").Checked = true;
+                    Ui.Get<TextBox>(f, "txtLabel").Text = "Painting";
+                    f.BeginInvoke((Action)Ui.Get<Button>(f, "btnOk").PerformClick);
+                }));
+            Assert.Empty(messages);
+            Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM LineItems WHERE Type = 'OutOfService' AND ProductID = " + room.ID.ToString(System.Globalization.CultureInfo.InvariantCulture))));
         }
     }
 
@@ -248,6 +302,44 @@ namespace Norvedex.Pms.Client.Tests
                 Ui.On("DiscountList", f => f.BeginInvoke((Action)f.Close)));
             Assert.Equal(new[] { Ui.Message("InvalidMoney") }, messages);
             Assert.Equal(1L, Count("Products WHERE Name = 'Spring offer' AND Code = 'SPRING' AND Type = 'Coupon'"));
+        }
+
+        [Fact]
+        public void WeekendDaysAddSundayAfterTheWarning()
+        {
+            var messages = Ui.Steps(() => typeof(PropertyInfo).Assembly.GetType("Norvedex.Pms.Client.SettingsOccMapColors").GetMethod("ShowSettingsOccMapColors", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { Ui.Owner }),
+                Ui.On("SettingsOccMapColors", f => f.BeginInvoke((Action)(() => Ui.Call(f, "weekendLink_LinkClicked", null, null)))),
+                Ui.On("SettingsWeekendDays", f =>
+                {
+                    Ui.Get<CheckBox>(f, "cbSunday").Checked = true;
+                    Ui.Click(f, "button1_Click");
+                }),
+                Ui.On("SettingsOccMapColors", f => f.BeginInvoke((Action)f.Close)));
+            Assert.Equal(new[] { Ui.Message("ConfirmWeekendChange") }, messages);
+            var days = (DaysInWeek)Enum.Parse(typeof(DaysInWeek), (string)_client.Sql("SELECT StringValue FROM MetaAttributes WHERE Category = 'PropertySettings' AND Name = 'WeekendDays'"));
+            Assert.Equal(DaysInWeek.Friday | DaysInWeek.Saturday | DaysInWeek.Sunday, days);
+        }
+
+        [Fact]
+        public void BaseRatesSetTheRoomsRackRate()
+        {
+            Room room = AreaDTests.ARoom();
+            var messages = Ui.Steps(() => BaseRateList.ShowBaseRatesEdit(BaseRateCollection.Get(Session.State.Token), RoomCollection.Get(Session.State.Token), Ui.Owner),
+                Ui.On("BaseRateList", f =>
+                {
+                    DataGridView grid = Ui.Get<DataGridView>(f, "gridRates");
+                    grid.Rows[0].Selected = true;
+                    Ui.Click(f, "toolbarEdit_EditClick");
+                }),
+                Ui.On("BaseRateEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtWeekday").Text = "120";
+                    Ui.Get<TextBox>(f, "txtWeekend").Text = "140";
+                    Ui.Click(f, "btnOK_Click");
+                }),
+                Ui.On("BaseRateList", f => Ui.Click(f, "btnClose_Click")));
+            Assert.Equal(new[] { Ui.Message("ConfirmBaseRateChange") }, messages);
+            Assert.Equal(120m, Convert.ToDecimal(_client.Sql("SELECT WeekdayRate FROM BaseRates WHERE ProductID = " + room.ID.ToString(System.Globalization.CultureInfo.InvariantCulture))));
         }
     }
 }

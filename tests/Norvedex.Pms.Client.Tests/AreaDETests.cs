@@ -37,7 +37,11 @@ namespace Norvedex.Pms.Client.Tests
         /// <summary>Clicks a handler taking (sender, EventArgs) later, from the form's message loop.</summary>
         public static void Click(Form form, string handler)
         {
-            form.BeginInvoke((Action)(() => Call(form, handler, null, EventArgs.Empty)));
+            form.BeginInvoke((Action)(() =>
+            {
+                try { Call(form, handler, null, EventArgs.Empty); }
+                catch (TargetInvocationException e) { Errors.Add(e.InnerException.ToString()); }
+            }));
         }
 
         public static void Ok(Form form)
@@ -51,12 +55,12 @@ namespace Norvedex.Pms.Client.Tests
         /// </summary>
         public static List<string> Steps(Action start, params Tuple<string, Action<Form>>[] steps)
         {
-            var messages = new List<string>();
+            var messages = Errors;
+            messages.Clear();
             int next = 0;
             DateTime last = DateTime.Now;
             ClientFixture.Drive(start, form =>
             {
-                if (Environment.GetEnvironmentVariable("UIDEBUG") != null) Console.Error.WriteLine(DateTime.Now.ToString("HH:mm:ss.f") + " " + form.GetType().Name + " step " + next);
                 if (DateTime.Now - last > TimeSpan.FromSeconds(30))
                 {
                     // stuck: the form the next step waits for never came
@@ -78,7 +82,7 @@ namespace Norvedex.Pms.Client.Tests
                     last = DateTime.Now;
                 }
             });
-            return messages;
+            return new List<string>(messages);
         }
 
         public static IEnumerable<Control> Controls(Control c)
@@ -103,6 +107,9 @@ namespace Norvedex.Pms.Client.Tests
             accounts.SelectedItem = accounts.Items.OfType<RevenueAccount>().Single(a => a.Name == name);
         }
 
+        /// <summary>What the handlers clicked threw (a user would see it as an error).</summary>
+        public static readonly List<string> Errors = new List<string>();
+
         static Form _owner;
 
         /// <summary>The window the Settings index would be: the dialogs' owner.</summary>
@@ -122,7 +129,7 @@ namespace Norvedex.Pms.Client.Tests
     public class AreaDTests
     {
         readonly ClientFixture _client;
-        public AreaDTests(ClientFixture client) { _client = client; }
+        public AreaDTests(ClientFixture client) { _client = client; Norvedex.Common.UI.Win.XForm.IsReallyDesignMode = false; /* as the client's start sets it */ }
 
         [Fact]
         public void PropertyInformationSavesTheAddressAndRefusesABadEmail()
@@ -156,7 +163,7 @@ namespace Norvedex.Pms.Client.Tests
                     Ui.Click(f, "BtnOkClick");
                 }),
                 Ui.On("RoomList", f => Ui.Click(f, "btnClose_Click")));
-            Assert.Empty(messages);
+            Assert.Equal(new string[0], messages);
             Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Products WHERE Name = 'Rose Room' AND Code = 'ROSE' AND Type = 'Room'")));
         }
         /// <summary>A room of the property (added by the business objects when the rooms test has not run).</summary>
@@ -189,7 +196,7 @@ namespace Norvedex.Pms.Client.Tests
                     Ui.Click(f, "_okButton_Click");
                 }),
                 Ui.On("MetaEnumEdit", f => Ui.Click(f, "_okBtn_Click")));
-            Assert.Empty(messages);
+            Assert.Equal(new string[0], messages);
             Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM MetaAttributes WHERE Category = 'Enumerators' AND Name = 'AmenityType' AND StringValue = 'Sea view'")));
         }
 
@@ -209,8 +216,24 @@ namespace Norvedex.Pms.Client.Tests
                     Ui.Get<TextBox>(f, "txtLabel").Text = "Painting";
                     f.BeginInvoke((Action)Ui.Get<Button>(f, "btnOk").PerformClick);
                 }));
-            Assert.Empty(messages);
+            Assert.Equal(new string[0], messages);
             Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM LineItems WHERE Type = 'OutOfService' AND ProductID = " + room.ID.ToString(System.Globalization.CultureInfo.InvariantCulture))));
+        }
+        [Fact]
+        public void RoomTypesAddARoomType()
+        {
+            var messages = Ui.Steps(() => RoomTypeList.ShowRoomTypesList(ProductTypeCollection.Get(Session.State.Token), Ui.Owner),
+                Ui.On("RoomTypeList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
+                Ui.On("RoomTypeEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = "Double";
+                    ComboBox accounts = Ui.Get<ComboBox>(f, "ddlRevenueAccount");
+                    accounts.SelectedItem = accounts.Items.OfType<RevenueAccount>().Single(a => a.Name == "Lodging");
+                    Ui.Click(f, "BtnOkClick");
+                }),
+                Ui.On("RoomTypeList", f => Ui.Click(f, "btnClose_Click")));
+            Assert.Equal(new string[0], messages);
+            Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Products WHERE Name = 'Double' AND Type = 'ProductType'")));
         }
     }
 
@@ -218,7 +241,7 @@ namespace Norvedex.Pms.Client.Tests
     public class AreaETests
     {
         readonly ClientFixture _client;
-        public AreaETests(ClientFixture client) { _client = client; }
+        public AreaETests(ClientFixture client) { _client = client; Norvedex.Common.UI.Win.XForm.IsReallyDesignMode = false; /* as the client's start sets it */ }
 
         long Count(string where) { return Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM " + where)); }
 
@@ -260,7 +283,7 @@ namespace Norvedex.Pms.Client.Tests
                     Ui.Click(f, "btnOK_Click");
                 }),
                 Ui.On("TaxList", f => Ui.Click(f, "btnClose_Click")));
-            Assert.Empty(messages);
+            Assert.Equal(new string[0], messages);
             Assert.Equal(0.05m, Convert.ToDecimal(_client.Sql("SELECT Amount FROM Taxes WHERE Name = 'City tax'")));
             Assert.Equal(1L, Count("TaxPlansTaxesLink l JOIN TaxPlans p ON p.ID = l.TaxPlanID JOIN Taxes t ON t.ID = l.TaxID WHERE p.Name = 'City plan' AND t.Name = 'City tax'"));
         }
@@ -277,7 +300,7 @@ namespace Norvedex.Pms.Client.Tests
                     Ui.Ok(f);
                 }),
                 Ui.On("PackageList", f => Ui.Click(f, "btnClose_Click")));
-            Assert.Empty(messages);
+            Assert.Equal(new string[0], messages);
             Assert.Equal(1L, Count("Products WHERE Name = 'Romantic weekend' AND Type = 'Package'"));
         }
 
@@ -340,6 +363,24 @@ namespace Norvedex.Pms.Client.Tests
                 Ui.On("BaseRateList", f => Ui.Click(f, "btnClose_Click")));
             Assert.Equal(new[] { Ui.Message("ConfirmBaseRateChange") }, messages);
             Assert.Equal(120m, Convert.ToDecimal(_client.Sql("SELECT WeekdayRate FROM BaseRates WHERE ProductID = " + room.ID.ToString(System.Globalization.CultureInfo.InvariantCulture))));
+        }
+
+        [Fact]
+        public void RateTypesAddARateType()
+        {
+            // the Webervations password is not stored encrypted, so the form reads no key
+            Assert.False(MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "WebervationsPasswordEncrypted").BoolValue);
+            var messages = Ui.Steps(() => RateTypeList.ShowRateTypesList(RateTypeCollection.Get(Session.State.Token), Ui.Owner),
+                Ui.On("RateTypeList", f => Ui.Click(f, "toolbarCopyAddEdDel_AddClick")),
+                Ui.On("RateTypeEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = "Corporate";
+                    Ui.Get<ComboBox>(f, "ddlTaxPlan").SelectedIndex = 0;
+                    Ui.Click(f, "BtnOkClick");
+                }),
+                Ui.On("RateTypeList", f => Ui.Click(f, "btnClose_Click")));
+            Assert.Equal(new string[0], messages);
+            Assert.Equal(1L, Count("RateTypes WHERE Name = 'Corporate'"));
         }
     }
 }

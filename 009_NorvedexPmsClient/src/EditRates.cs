@@ -320,7 +320,7 @@ namespace Norvedex.Pms.Client
 		}
 
 		/// <summary>
-		/// Reads back the displayed adjusted rate text, formatted as "$#0.00", and parses it with
+		/// Reads back the displayed adjusted rate text, formatted as "$#0.00", and parses it as US
 		/// currency style. Null cells contribute nothing, so the list can be shorter than the
 		/// selection.
 		/// </summary>
@@ -332,7 +332,7 @@ namespace Norvedex.Pms.Client
 			foreach (XCalendarView.SelectionCell cell in cells)
 			{
 				if (_content[xVirtualTabControl1.SelectedIndex, cell.Row, cell.Col] != null)
-					results.Add(decimal.Parse(_content[xVirtualTabControl1.SelectedIndex, cell.Row, cell.Col].AdjustedRate, NumberStyles.Currency));
+					results.Add(decimal.Parse(_content[xVirtualTabControl1.SelectedIndex, cell.Row, cell.Col].AdjustedRate, NumberStyles.Currency, CultureInfo.GetCultureInfo("en-US")));
 			}
 
 			return results;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Norvedex.Pms.Business;
+using Norvedex.Pms.UI.Win;
 using Xunit;
 
 namespace Norvedex.Pms.Client.Tests
@@ -36,7 +37,11 @@ namespace Norvedex.Pms.Client.Tests
         /// <summary>Clicks a handler taking (sender, EventArgs) later, from the form's message loop.</summary>
         public static void Click(Form form, string handler)
         {
-            form.BeginInvoke((Action)(() => Call(form, handler, null, EventArgs.Empty)));
+            form.BeginInvoke((Action)(() =>
+            {
+                try { Call(form, handler, null, EventArgs.Empty); }
+                catch (TargetInvocationException e) { Errors.Add(e.InnerException.ToString()); }
+            }));
         }
 
         public static void Ok(Form form)
@@ -50,24 +55,60 @@ namespace Norvedex.Pms.Client.Tests
         /// </summary>
         public static List<string> Steps(Action start, params Tuple<string, Action<Form>>[] steps)
         {
-            var messages = new List<string>();
+            var messages = Errors;
+            messages.Clear();
             int next = 0;
+            DateTime last = DateTime.Now;
             ClientFixture.Drive(start, form =>
             {
+                if (DateTime.Now - last > TimeSpan.FromSeconds(30))
+                {
+                    // stuck: the form the next step waits for never came
+                    messages.Add("stuck before step " + next + " on " + form.GetType().Name);
+                    if (form != _owner) form.Close();
+                    return;
+                }
                 if (form.GetType().Name == "MessageBoxForm")
                 {
                     FieldInfo text = form.GetType().GetField("msgbox_text", Any);
                     messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                    form.Close();
+                    Button yes = Controls(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "OK" || b.Text.Replace("&", "") == "Yes");
+                    if (yes != null) yes.PerformClick(); else form.Close();
                 }
                 else if (next < steps.Length && form.GetType().Name == steps[next].Item1)
                 {
                     if (Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.Owner == form)) return;
                     steps[next++].Item2(form);
+                    last = DateTime.Now;
                 }
             });
-            return messages;
+            return new List<string>(messages);
         }
+
+        public static IEnumerable<Control> Controls(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                yield return child;
+                foreach (Control inner in Controls(child)) yield return inner;
+            }
+        }
+
+        /// <summary>A text of the client's Messages resources.</summary>
+        public static string Message(string name)
+        {
+            return (string)typeof(PropertyInfo).Assembly.GetType("Norvedex.Pms.Client.Messages").GetProperty(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+        }
+
+        /// <summary>Picks the revenue account by name in a dialog's account list.</summary>
+        public static void Account(Form form, string name)
+        {
+            ComboBox accounts = Get<ComboBox>(form, "ddlAccount");
+            accounts.SelectedItem = accounts.Items.OfType<RevenueAccount>().Single(a => a.Name == name);
+        }
+
+        /// <summary>What the handlers clicked threw (a user would see it as an error).</summary>
+        public static readonly List<string> Errors = new List<string>();
 
         static Form _owner;
 
@@ -88,7 +129,7 @@ namespace Norvedex.Pms.Client.Tests
     public class AreaDTests
     {
         readonly ClientFixture _client;
-        public AreaDTests(ClientFixture client) { _client = client; }
+        public AreaDTests(ClientFixture client) { _client = client; Norvedex.Common.UI.Win.XForm.IsReallyDesignMode = false; /* as the client's start sets it */ }
 
         [Fact]
         public void PropertyInformationSavesTheAddressAndRefusesABadEmail()
@@ -122,8 +163,224 @@ namespace Norvedex.Pms.Client.Tests
                     Ui.Click(f, "BtnOkClick");
                 }),
                 Ui.On("RoomList", f => Ui.Click(f, "btnClose_Click")));
-            Assert.Empty(messages);
+            Assert.Equal(new string[0], messages);
             Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Products WHERE Name = 'Rose Room' AND Code = 'ROSE' AND Type = 'Room'")));
+        }
+        /// <summary>A room of the property (added by the business objects when the rooms test has not run).</summary>
+        internal static Room ARoom()
+        {
+            RoomCollection rooms = RoomCollection.Get(Session.State.Token);
+            if (rooms.Count == 0)
+            {
+                Room room = rooms.AddNew(Session.State.Token);
+                room.Name = "Garden Room";
+                room.Code = "GDN";
+                room.RevenueAccountID = (double)SpecialEntities.LodgingRevenueAccount.Get(Session.State.Token);
+                rooms = (RoomCollection)rooms.Save();
+            }
+            return rooms[0];
+        }
+
+        [Fact]
+        public void RoomAmenitiesAddAnAmenity()
+        {
+            var messages = Ui.Steps(() =>
+                {
+                    MetaAttributeCollection amenities = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(default(double?), MetaCategory.Enumerators.ToString(), EnumeratorType.AmenityType.ToString()));
+                    MetaEnumEdit.ShowMetaEnumEdit(ref amenities, Ui.Owner, EnumeratorType.AmenityType);
+                },
+                Ui.On("MetaEnumEdit", f => Ui.Click(f, "_addEdDel_AddClick")),
+                Ui.On("XInputBox", f =>
+                {
+                    Ui.Get<TextBox>(f, "_textBox").Text = "Sea view";
+                    Ui.Click(f, "_okButton_Click");
+                }),
+                Ui.On("MetaEnumEdit", f => Ui.Click(f, "_okBtn_Click")));
+            Assert.Equal(new string[0], messages);
+            Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM MetaAttributes WHERE Category = 'Enumerators' AND Name = 'AmenityType' AND StringValue = 'Sea view'")));
+        }
+
+        [Fact]
+        public void OutOfServiceMarksTheRoomForToday()
+        {
+            Room room = ARoom();
+            var messages = Ui.Steps(() =>
+                {
+                    if (LockablePmsForm.AssertNotLocked(Ui.Owner, Session.ActiveUser, ClientFormLock.ManageOOS))
+                        new ManageOutOfService().ShowDialogWithLock(Ui.Owner, Session.ActiveUser, Session.UserSettings, ClientFormLock.ManageOOS);
+                },
+                Ui.On("ManageOutOfService", f =>
+                {
+                    Ui.Get<ReportFilterList>(f, "filterRooms").SelectAll();
+                    Ui.Get<RadioButton>(f, "rbMark").Checked = true;
+                    Ui.Get<TextBox>(f, "txtLabel").Text = "Painting";
+                    f.BeginInvoke((Action)Ui.Get<Button>(f, "btnOk").PerformClick);
+                }));
+            Assert.Equal(new string[0], messages);
+            Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM LineItems WHERE Type = 'OutOfService' AND ProductID = " + room.ID.ToString(System.Globalization.CultureInfo.InvariantCulture))));
+        }
+        [Fact]
+        public void RoomTypesAddARoomType()
+        {
+            var messages = Ui.Steps(() => RoomTypeList.ShowRoomTypesList(ProductTypeCollection.Get(Session.State.Token), Ui.Owner),
+                Ui.On("RoomTypeList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
+                Ui.On("RoomTypeEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = "Double";
+                    ComboBox accounts = Ui.Get<ComboBox>(f, "ddlRevenueAccount");
+                    accounts.SelectedItem = accounts.Items.OfType<RevenueAccount>().Single(a => a.Name == "Lodging");
+                    Ui.Click(f, "BtnOkClick");
+                }),
+                Ui.On("RoomTypeList", f => Ui.Click(f, "btnClose_Click")));
+            Assert.Equal(new string[0], messages);
+            Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Products WHERE Name = 'Double' AND Type = 'ProductType'")));
+        }
+    }
+
+    [Collection("Client")]
+    public class AreaETests
+    {
+        readonly ClientFixture _client;
+        public AreaETests(ClientFixture client) { _client = client; Norvedex.Common.UI.Win.XForm.IsReallyDesignMode = false; /* as the client's start sets it */ }
+
+        long Count(string where) { return Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM " + where)); }
+
+        [Fact]
+        public void ExtrasAddAnExtraAndRefuseOneWithoutAName()
+        {
+            var messages = Ui.Steps(() => ExtraList.ShowExtrasList(ExtraCollection.Get(Session.State.Token), Ui.Owner),
+                Ui.On("ExtraList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
+                Ui.On("ExtraEdit", f => Ui.Ok(f)),
+                Ui.On("ExtraEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = "Breakfast hamper";
+                    Ui.Get<TextBox>(f, "txtPrice").Text = "12.50";
+                    Ui.Account(f, "Extras");
+                    Ui.Ok(f);
+                }),
+                Ui.On("ExtraList", f => Ui.Click(f, "btnClose_Click")));
+            Assert.Equal(new[] { Ui.Message("NameRequired") }, messages);
+            Assert.Equal(12.5m, Convert.ToDecimal(_client.Sql("SELECT Price FROM Products WHERE Name = 'Breakfast hamper' AND Type = 'Extra'")));
+        }
+
+        [Fact]
+        public void TaxesAddATaxAndAPlanHoldingIt()
+        {
+            var messages = Ui.Steps(() => TaxList.ShowTaxList(TaxCollection.Get(Session.State.Token), TaxPlanCollection.Get(Session.State.Token), Ui.Owner),
+                Ui.On("TaxList", f => Ui.Click(f, "toolbarTaxes_AddClick")),
+                Ui.On("TaxEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = "City tax";
+                    Ui.Get<RadioButton>(f, "rbPercent").Checked = true;
+                    Ui.Get<TextBox>(f, "txtPercent").Text = "5";
+                    Ui.Click(f, "btnOK_Click");
+                }),
+                Ui.On("TaxList", f => Ui.Click(f, "toolbarTaxPlans_AddClick")),
+                Ui.On("TaxPlanEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = "City plan";
+                    Ui.Controls(f).OfType<CheckBox>().Single(c => c.Text == "City tax").Checked = true;
+                    Ui.Click(f, "btnOK_Click");
+                }),
+                Ui.On("TaxList", f => Ui.Click(f, "btnClose_Click")));
+            Assert.Equal(new string[0], messages);
+            Assert.Equal(0.05m, Convert.ToDecimal(_client.Sql("SELECT Amount FROM Taxes WHERE Name = 'City tax'")));
+            Assert.Equal(1L, Count("TaxPlansTaxesLink l JOIN TaxPlans p ON p.ID = l.TaxPlanID JOIN Taxes t ON t.ID = l.TaxID WHERE p.Name = 'City plan' AND t.Name = 'City tax'"));
+        }
+
+        [Fact]
+        public void PackagesAddALodgingPackage()
+        {
+            var messages = Ui.Steps(() => PackageList.ShowPackagesList(PackageCollection.Get(Session.State.Token), Ui.Owner),
+                Ui.On("PackageList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
+                Ui.On("PackageEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = "Romantic weekend";
+                    Ui.Get<TextBox>(f, "txtMinLength").Text = "2";
+                    Ui.Ok(f);
+                }),
+                Ui.On("PackageList", f => Ui.Click(f, "btnClose_Click")));
+            Assert.Equal(new string[0], messages);
+            Assert.Equal(1L, Count("Products WHERE Name = 'Romantic weekend' AND Type = 'Package'"));
+        }
+
+        [Fact]
+        public void DiscountsAddACouponAndRefuseANoughtAmount()
+        {
+            var messages = Ui.Steps(() => DiscountList.ShowDiscountList(Ui.Owner),
+                Ui.On("DiscountList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
+                Ui.On("AddDiscount", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = "Spring offer";
+                    Ui.Get<TextBox>(f, "txtCode").Text = "SPRING";
+                    Ui.Get<TextBox>(f, "txtAmount").Text = "0";
+                    Ui.Ok(f);
+                }),
+                Ui.On("AddDiscount", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtAmount").Text = "15";
+                    Ui.Account(f, "Lodging");
+                    Ui.Ok(f);
+                }),
+                Ui.On("DiscountList", f => f.BeginInvoke((Action)f.Close)));
+            Assert.Equal(new[] { Ui.Message("InvalidMoney") }, messages);
+            Assert.Equal(1L, Count("Products WHERE Name = 'Spring offer' AND Code = 'SPRING' AND Type = 'Coupon'"));
+        }
+
+        [Fact]
+        public void WeekendDaysAddSundayAfterTheWarning()
+        {
+            var messages = Ui.Steps(() => typeof(PropertyInfo).Assembly.GetType("Norvedex.Pms.Client.SettingsOccMapColors").GetMethod("ShowSettingsOccMapColors", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { Ui.Owner }),
+                Ui.On("SettingsOccMapColors", f => f.BeginInvoke((Action)(() => Ui.Call(f, "weekendLink_LinkClicked", null, null)))),
+                Ui.On("SettingsWeekendDays", f =>
+                {
+                    Ui.Get<CheckBox>(f, "cbSunday").Checked = true;
+                    Ui.Click(f, "button1_Click");
+                }),
+                Ui.On("SettingsOccMapColors", f => f.BeginInvoke((Action)f.Close)));
+            Assert.Equal(new[] { Ui.Message("ConfirmWeekendChange") }, messages);
+            var days = (DaysInWeek)Enum.Parse(typeof(DaysInWeek), (string)_client.Sql("SELECT StringValue FROM MetaAttributes WHERE Category = 'PropertySettings' AND Name = 'WeekendDays'"));
+            Assert.Equal(DaysInWeek.Friday | DaysInWeek.Saturday | DaysInWeek.Sunday, days);
+        }
+
+        [Fact]
+        public void BaseRatesSetTheRoomsRackRate()
+        {
+            Room room = AreaDTests.ARoom();
+            var messages = Ui.Steps(() => BaseRateList.ShowBaseRatesEdit(BaseRateCollection.Get(Session.State.Token), RoomCollection.Get(Session.State.Token), Ui.Owner),
+                Ui.On("BaseRateList", f =>
+                {
+                    DataGridView grid = Ui.Get<DataGridView>(f, "gridRates");
+                    grid.Rows[0].Selected = true;
+                    Ui.Click(f, "toolbarEdit_EditClick");
+                }),
+                Ui.On("BaseRateEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtWeekday").Text = "120";
+                    Ui.Get<TextBox>(f, "txtWeekend").Text = "140";
+                    Ui.Click(f, "btnOK_Click");
+                }),
+                Ui.On("BaseRateList", f => Ui.Click(f, "btnClose_Click")));
+            Assert.Equal(new[] { Ui.Message("ConfirmBaseRateChange") }, messages);
+            Assert.Equal(120m, Convert.ToDecimal(_client.Sql("SELECT WeekdayRate FROM BaseRates WHERE ProductID = " + room.ID.ToString(System.Globalization.CultureInfo.InvariantCulture))));
+        }
+
+        [Fact]
+        public void RateTypesAddARateType()
+        {
+            // the Webervations password is not stored encrypted, so the form reads no key
+            Assert.False(MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "WebervationsPasswordEncrypted").BoolValue);
+            var messages = Ui.Steps(() => RateTypeList.ShowRateTypesList(RateTypeCollection.Get(Session.State.Token), Ui.Owner),
+                Ui.On("RateTypeList", f => Ui.Click(f, "toolbarCopyAddEdDel_AddClick")),
+                Ui.On("RateTypeEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = "Corporate";
+                    Ui.Get<ComboBox>(f, "ddlTaxPlan").SelectedIndex = 0;
+                    Ui.Click(f, "BtnOkClick");
+                }),
+                Ui.On("RateTypeList", f => Ui.Click(f, "btnClose_Click")));
+            Assert.Equal(new string[0], messages);
+            Assert.Equal(1L, Count("RateTypes WHERE Name = 'Corporate'"));
         }
     }
 }

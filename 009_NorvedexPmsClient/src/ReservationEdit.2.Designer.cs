@@ -597,7 +597,7 @@ namespace Norvedex.Pms.Client
             this.tblReservationInfo.Dock = System.Windows.Forms.DockStyle.Top;
             this.tblReservationInfo.Location = new System.Drawing.Point(3, 16);
             this.tblReservationInfo.Name = "tblReservationInfo";
-            this.tblReservationInfo.RowCount = 2;
+            this.tblReservationInfo.RowCount = 3;
             this.tblReservationInfo.RowStyles.Add(new System.Windows.Forms.RowStyle());
             this.tblReservationInfo.RowStyles.Add(new System.Windows.Forms.RowStyle());
             this.tblReservationInfo.RowStyles.Add(

@@ -324,6 +324,18 @@ namespace SqlServerStub
                 Replace(e.ColumnName, (Is(Prev(e.ColumnName.FirstTokenIndex), "AS") ? "" : "AS ") + Ident(alias));
         }
 
+        public override void Visit(QueryDerivedTable d)
+        {
+            // a bare NULL column of a derived table is int in SQL Server (so it unions with numbers); PostgreSQL would make it text
+            if (d.QueryExpression is QuerySpecification q)
+                foreach (var e in q.SelectElements.OfType<SelectScalarExpression>())
+                {
+                    var x = e.Expression;
+                    while (x is ParenthesisExpression p) x = p.Expression;
+                    if (x is NullLiteral) Replace(x, "NULL::integer");
+                }
+        }
+
         public override void Visit(NamedTableReference t)
         {
             if (t.TableHints.Count == 0) return;

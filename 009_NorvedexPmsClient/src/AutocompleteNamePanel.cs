@@ -900,7 +900,7 @@ namespace Norvedex.Pms.Client
 					return;
 				}
 				_lastMouseLocation = e.Location;
-				ListViewHitTestInfo info = HitTest(new Point(e.X, e.Y));
+				ListViewHitTestInfo info = ClientRectangle.Contains(e.Location) ? HitTest(new Point(e.X, e.Y)) : new ListViewHitTestInfo(null, null, ListViewHitTestLocations.None); // Mono throws outside the list
 				if ((info.Location & ListViewHitTestLocations.Label) != 0)
 				{
 					// The hover timer restarts only when the pointer reaches a new row, or after
@@ -963,7 +963,7 @@ namespace Norvedex.Pms.Client
 			{
 				_hoverTimer.Stop();
 				Point point = PointToClient(Cursor.Position);
-				ListViewHitTestInfo info = HitTest(new Point(point.X, point.Y));
+				ListViewHitTestInfo info = ClientRectangle.Contains(point) ? HitTest(new Point(point.X, point.Y)) : new ListViewHitTestInfo(null, null, ListViewHitTestLocations.None);
 				if ((info.Location & ListViewHitTestLocations.Label) != 0)
 				{
 					// The tooltip is dropped below the cursor by the cursor height, so the pointer

@@ -64,15 +64,16 @@ namespace Norvedex.Pms.Business
             // the table.
             if (_byTable == null)
             {
-                _byTable = new Hashtable();
+                var byTable = new Hashtable();
                 for (int i = 0; i < _map.Length; i++)
                 {
                     // Several types share a table (for example "Products"), so only the first
                     // entry listed for each table is kept; reordering the map changes which type a
                     // table resolves to.
-                    if (!_byTable.Contains(_map[i][0]))
-                        _byTable.Add(_map[i][0], _map[i][1]);
+                    if (!byTable.Contains(_map[i][0]))
+                        byTable.Add(_map[i][0], _map[i][1]);
                 }
+                _byTable = byTable;
             }
 
             // Unknown names throw EntityTypeMapException rather than returning null.
@@ -92,13 +93,15 @@ namespace Norvedex.Pms.Business
 		{
             if (_byType == null)
             {
-                _byType = new Hashtable();
+                // Filled before it is published, so a concurrent first call never sees part of it.
+                var byType = new Hashtable();
                 for (int i = 0; i < _map.Length; i++)
                 {
                     // Each type must appear only once in the map; a duplicate type makes
-                    // Hashtable.Add throw and leaves _byType half filled and non-null.
-                    _byType.Add(_map[i][1], _map[i][0]);
+                    // Hashtable.Add throw.
+                    byType.Add(_map[i][1], _map[i][0]);
                 }
+                _byType = byType;
             }
 
             if (!_byType.ContainsKey(entityType))

@@ -32,10 +32,11 @@ namespace Norvedex.Pms.Client.Tests
             {
                 Room room = rooms.AddNew(token);
                 room.Name = name;
-                room.AssignProductType(_queen, true, true);
+                room.AssignProductType(_queen, Session.State.Server.RoomManagementType == ManagementType.ByRoomType,   // as the room editor does
+                    Session.State.Server.RateManagementType == ManagementType.ByRoomType);
             }
             _rooms = ((RoomCollection)rooms.Save()).Cast<Room>().OrderBy(r => r.Name).ToArray();
-            RateMatrix.UpdateRates(new RateMatrix.UpdateCriteria(token, DateTime.Today.AddDays(-30), DateTime.Today.AddDays(365), _queen.ID,
+            RateMatrix.UpdateRates(new RateMatrix.UpdateCriteria(token, DateTime.Today.AddDays(-30), DateTime.Today.AddDays(365), _rooms.Select(r => r.ProductTypeID).Distinct().ToList(),
                 RateTypeCollection.Get(token).Cast<RateType>().First().ID)
                 { RateChange = RateMatrix.RateChange.Fixed, RateAmount = 100, AvailableChange = RateMatrix.AvailableChange.Fixed, AvailableAmount = 3 });
         }

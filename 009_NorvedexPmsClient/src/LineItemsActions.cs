@@ -31,7 +31,7 @@ namespace Norvedex.Pms.Client
             GridView = gridLineItems;
             // Kept for the control's lifetime and disposed in Dispose; CellFormatting applies it
             // to the amount of cancelled items.
-            _strikeFont = new Font(colLineItemAmount.InheritedStyle.Font, FontStyle.Strikeout);
+            _strikeFont = new Font(colLineItemAmount.InheritedStyle.Font ?? gridLineItems.DefaultCellStyle.Font, FontStyle.Strikeout);
             // The lookup is built once from all rooms; Dictionary.Add throws if two rooms share an
             // ID.
             if (Session.State.Server.ShowRoomsCodeAndName)

@@ -592,7 +592,7 @@ namespace Norvedex.Pms.Client
             this.tblReservationInfo.Controls.Add(this.txtArrivalTime, 2, 0);
             this.tblReservationInfo.Controls.Add(this.txtDepartureTime, 5, 0);
             this.tblReservationInfo.Controls.Add(this.lblDeparture, 3, 0);
-            this.tblReservationInfo.Controls.Add(this.tblNumKids, 0, 2);
+            this.tblReservationInfo.Controls.Add(this.tblNumKids, 5, 1);
             this.tblReservationInfo.Controls.Add(this.linkGroupLabel, 4, 1);
             this.tblReservationInfo.Dock = System.Windows.Forms.DockStyle.Top;
             this.tblReservationInfo.Location = new System.Drawing.Point(3, 16);

@@ -19,7 +19,6 @@ namespace Norvedex.Pms.Client.Tests
         public AreaATests(ClientFixture client)
         {
             _client = client;
-            Norvedex.Common.UI.Win.XForm.IsReallyDesignMode = false; // as the client's start does before its wizard
             if (_rooms != null) return;
             StateToken token = Session.State.Token;
             var types = ProductTypeCollection.Get(token);

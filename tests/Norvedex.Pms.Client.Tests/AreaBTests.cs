@@ -20,7 +20,6 @@ namespace Norvedex.Pms.Client.Tests
         public AreaBTests(ClientFixture client)
         {
             _client = client;
-            XForm.IsReallyDesignMode = false; // as the client's start does before its first form (ClientController)
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US"); // the amount boxes read and write dollars
         }
 

@@ -24,8 +24,6 @@ namespace Norvedex.Pms.Client.Tests
         {
             _client = client;
             _clientSql = client.Sql;
-            // as the client's start does (ClientController.Run → PreWizardClientInitialize) before any screen is made
-            XForm.IsReallyDesignMode = false;
         }
 
         static T Field<T>(object owner, string name)

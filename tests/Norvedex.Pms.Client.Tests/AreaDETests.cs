@@ -129,7 +129,7 @@ namespace Norvedex.Pms.Client.Tests
     public class AreaDTests
     {
         readonly ClientFixture _client;
-        public AreaDTests(ClientFixture client) { _client = client; Norvedex.Common.UI.Win.XForm.IsReallyDesignMode = false; /* as the client's start sets it */ }
+        public AreaDTests(ClientFixture client) { _client = client; }
 
         [Fact]
         public void PropertyInformationSavesTheAddressAndRefusesABadEmail()
@@ -241,7 +241,7 @@ namespace Norvedex.Pms.Client.Tests
     public class AreaETests
     {
         readonly ClientFixture _client;
-        public AreaETests(ClientFixture client) { _client = client; Norvedex.Common.UI.Win.XForm.IsReallyDesignMode = false; /* as the client's start sets it */ }
+        public AreaETests(ClientFixture client) { _client = client; }
 
         long Count(string where) { return Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM " + where)); }
 

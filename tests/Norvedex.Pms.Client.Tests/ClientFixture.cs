@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using MelleRixPropertyManager.Tests;
+using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
 using Xunit;
 
@@ -25,6 +26,7 @@ namespace Norvedex.Pms.Client.Tests
         public ClientFixture()
         {
             Service = new StartedService(true, ready: true);
+            XForm.IsReallyDesignMode = false; // as the client's start sets it (ClientController.PreWizardClientInitialize)
             Session.Initialize("127.0.0.1", Service.Port);
             string error;
             if (!Session.Login("Administrator", "password", out error))

@@ -21,9 +21,11 @@ namespace Norvedex.Pms.Business
 
         public void SetServerLogginMode(LoggingModes mode)
         {
-            // The server file sits under the Windows temp folder; the client file sits under the
+            // The server file sits under the Windows temp folder (the service's own temp path where
+            // there is no %systemroot%, as PmsLogHelper places it); the client file sits under the
             // current user's temp path.
-            string temppath = Path.Combine(Environment.GetEnvironmentVariable("systemroot"), "temp\\MelleRixGT");
+            string systemroot = Environment.GetEnvironmentVariable("systemroot");
+            string temppath = systemroot == null ? Path.Combine(Path.GetTempPath(), "MelleRixGT") : Path.Combine(systemroot, "temp\\MelleRixGT");
             var logginFile = new FileInfo(Path.Combine(temppath, "logging.config"));            
             ChangeFile(logginFile, mode);            
         }

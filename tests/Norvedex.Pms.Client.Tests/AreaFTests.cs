@@ -18,7 +18,6 @@ namespace Norvedex.Pms.Client.Tests
         public AreaFTests(ClientFixture client)
         {
             _client = client;
-            XForm.IsReallyDesignMode = false; // as the client's start sets it (ClientController.PreWizardClientInitialize)
         }
 
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;

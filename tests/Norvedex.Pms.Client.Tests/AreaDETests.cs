@@ -382,5 +382,30 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(new string[0], messages);
             Assert.Equal(1L, Count("RateTypes WHERE Name = 'Corporate'"));
         }
+
+        [Fact]
+        public void RateMatrixSetsTheSelectedRates()
+        {
+            Room room = AreaDTests.ARoom();
+            var messages = Ui.Steps(() => EditRates.ShowEditRates(Ui.Owner),
+                Ui.On("EditRates", f =>
+                {
+                    // the user clicks the room's first day
+                    XRateGrid grid = Ui.Get<XRateGrid>(f, "xRateGrid");
+                    Type position = grid.GetType().GetMethod("AddToSelection", BindingFlags.Instance | BindingFlags.NonPublic).GetParameters()[0].ParameterType;
+                    Ui.Call(grid, "AddToSelection", Activator.CreateInstance(position, grid.HeaderRows, grid.HeaderColumns));
+                    Ui.Call(grid, "OnSelectionChanged");
+                    Ui.Click(f, "BtnEditSelectionClick");
+                }),
+                Ui.On("EditRatesPopup", f =>
+                {
+                    Ui.Get<RadioButton>(f, "rbRateSet").Checked = true;
+                    Ui.Get<NumericUpDown>(f, "updnRateAmount").Value = 88;
+                    f.BeginInvoke((Action)Ui.Get<Button>(f, "btnOK").PerformClick);
+                }),
+                Ui.On("EditRates", f => f.BeginInvoke((Action)f.Close)));
+            Assert.Equal(new string[0], messages);
+            Assert.True(Count("RateMatrix WHERE Rate = 88 AND ProductID = " + room.ID.ToString(System.Globalization.CultureInfo.InvariantCulture)) > 0);
+        }
     }
 }

@@ -386,7 +386,7 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void RateMatrixSetsTheSelectedRates()
         {
-            Room room = AreaDTests.ARoom();
+            AreaDTests.ARoom();
             var messages = Ui.Steps(() => EditRates.ShowEditRates(Ui.Owner),
                 Ui.On("EditRates", f =>
                 {
@@ -405,7 +405,7 @@ namespace Norvedex.Pms.Client.Tests
                 }),
                 Ui.On("EditRates", f => f.BeginInvoke((Action)f.Close)));
             Assert.Equal(new string[0], messages);
-            Assert.True(Count("RateMatrix WHERE Rate = 88 AND ProductID = " + room.ID.ToString(System.Globalization.CultureInfo.InvariantCulture)) > 0);
+            Assert.Equal(1L, Count("RateMatrix WHERE Rate = 88"));
         }
     }
 }

@@ -51,7 +51,7 @@ namespace Norvedex.Pms.Business
       GroupDecimalAggregate(Field.RevenueSubTotal, Field.RevenueDetail);
       GroupDecimalAggregate(Field.TaxCollectedSubTotal, Field.TaxCollectedDetail);
       GroupDecimalAggregate(Field.CostSubTotal, Field.CostDetail);
-      DefineFields(FieldType.Group, PopulationType.Selected, Field.Room.Name, Field.NumNightsBooked);
+      DefineFields(FieldType.Details, PopulationType.Selected, Field.Room.Name, Field.NumNightsBooked);
 
       DefineFields(FieldType.Details, PopulationType.Computed, Field.OccPercentDetail, Field.DaysInMonth);
       GroupFloatAggregate(Field.OccPercentSubTotal, Field.OccPercentDetail);

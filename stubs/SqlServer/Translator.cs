@@ -254,13 +254,15 @@ namespace SqlServerStub
         public override void Visit(CoalesceExpression c) => LiteralsTyped(c.Expressions);
 
         /// <summary>ISNULL(date, 0), COALESCE(float, ''): T-SQL converts the literal to the first argument's type (0 as a date is
-        /// 1900-01-01, '' as a number is 0); PostgreSQL does not, so the literal goes through mssql.as_type(first, literal).</summary>
+        /// 1900-01-01, '' as a number is 0); PostgreSQL does not, so the literal goes through mssql.as_type(first, literal), and any
+        /// other argument (ISNULL(date, string)) through mssql.as_first(first, argument).</summary>
         void LiteralsTyped(IList<ScalarExpression> args)
         {
             if (args.Count < 2 || args[0] is Literal) return;
             foreach (var a in args.Skip(1))
                 if (a is IntegerLiteral || a is StringLiteral { Value: "" } || a is UnaryExpression { Expression: IntegerLiteral })
                     Replace(a, $"mssql.as_type({Sub().Emit(args[0])}, {Sub().Emit(a)})");
+                else if (a is not Literal) { Before(a.FirstTokenIndex, $"mssql.as_first({Sub().Emit(args[0])}, "); After(a.LastTokenIndex, ")"); }
         }
 
         public override void Visit(ConvertCall c)

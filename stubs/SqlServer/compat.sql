@@ -48,6 +48,10 @@ CREATE OR REPLACE FUNCTION datename(u text, d timestamp) RETURNS text LANGUAGE s
 CREATE OR REPLACE FUNCTION year(d timestamp) RETURNS int LANGUAGE sql IMMUTABLE AS $$ SELECT extract(year FROM d)::int $$;
 CREATE OR REPLACE FUNCTION month(d timestamp) RETURNS int LANGUAGE sql IMMUTABLE AS $$ SELECT extract(month FROM d)::int $$;
 CREATE OR REPLACE FUNCTION day(d timestamp) RETURNS int LANGUAGE sql IMMUTABLE AS $$ SELECT extract(day FROM d)::int $$;
+-- a string where a datetime is wanted is converted to datetime (YEAR('20240304'), date = '3/1/2024')
+CREATE OR REPLACE FUNCTION year(d text) RETURNS int LANGUAGE sql IMMUTABLE AS $$ SELECT year(d::timestamp) $$;
+CREATE OR REPLACE FUNCTION month(d text) RETURNS int LANGUAGE sql IMMUTABLE AS $$ SELECT month(d::timestamp) $$;
+CREATE OR REPLACE FUNCTION day(d text) RETURNS int LANGUAGE sql IMMUTABLE AS $$ SELECT day(d::timestamp) $$;
 -- CONVERT(varchar, date, style)
 CREATE OR REPLACE FUNCTION convert_style(d timestamp, style int) RETURNS text LANGUAGE sql IMMUTABLE AS $$
   SELECT CASE style
@@ -104,12 +108,17 @@ BEGIN
   IF s = '' AND pg_typeof(t) IN ('timestamp'::regtype, 'date'::regtype) THEN RETURN timestamp '1900-01-01'; END IF;
   RETURN s;
 END $$;
+-- ISNULL(date, string): T-SQL converts the later arguments to the first one's type (mssql.as_first(first, later))
+CREATE OR REPLACE FUNCTION mssql.as_first(t anycompatible, v anycompatible) RETURNS anycompatible LANGUAGE sql IMMUTABLE AS $$ SELECT v $$;
+CREATE OR REPLACE FUNCTION mssql.as_first(t timestamp, v text) RETURNS timestamp LANGUAGE sql IMMUTABLE AS $$ SELECT v::timestamp $$;
 CREATE OR REPLACE FUNCTION mssql.textplus(a text, b text) RETURNS text LANGUAGE sql IMMUTABLE AS $$ SELECT a || b $$;
 CREATE OR REPLACE FUNCTION mssql.tsplusint(a timestamp, b int) RETURNS timestamp LANGUAGE sql IMMUTABLE AS $$ SELECT a + make_interval(days => b) $$;
 CREATE OR REPLACE FUNCTION mssql.tsminusint(a timestamp, b int) RETURNS timestamp LANGUAGE sql IMMUTABLE AS $$ SELECT a - make_interval(days => b) $$;
 CREATE OR REPLACE FUNCTION mssql.booleqint(a boolean, b int) RETURNS boolean LANGUAGE sql IMMUTABLE AS $$ SELECT a = (b <> 0) $$;
 CREATE OR REPLACE FUNCTION mssql.boolneint(a boolean, b int) RETURNS boolean LANGUAGE sql IMMUTABLE AS $$ SELECT a <> (b <> 0) $$;
 CREATE OR REPLACE FUNCTION mssql.inteqbool(a int, b boolean) RETURNS boolean LANGUAGE sql IMMUTABLE AS $$ SELECT (a <> 0) = b $$;
+CREATE OR REPLACE FUNCTION mssql.tstoint(a timestamp) RETURNS int LANGUAGE sql IMMUTABLE AS $$ SELECT round(extract(epoch FROM a - timestamp '1900-01-01') / 86400)::int $$;
+CREATE OR REPLACE FUNCTION mssql.inttots(n int) RETURNS timestamp LANGUAGE sql IMMUTABLE AS $$ SELECT timestamp '1900-01-01' + make_interval(days => n) $$;
 DO $$ DECLARE src text; dst text; BEGIN
   -- 'a' + 'b' on strings, datetime +/- days, bit = 1
   IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '+' AND oprleft = 'text'::regtype AND oprright = 'text'::regtype) THEN
@@ -122,6 +131,16 @@ DO $$ DECLARE src text; dst text; BEGIN
     CREATE OPERATOR mssql.= (LEFTARG = boolean, RIGHTARG = int, FUNCTION = mssql.booleqint, NEGATOR = OPERATOR(mssql.<>));
     CREATE OPERATOR mssql.<> (LEFTARG = boolean, RIGHTARG = int, FUNCTION = mssql.boolneint, NEGATOR = OPERATOR(mssql.=));
     CREATE OPERATOR mssql.= (LEFTARG = int, RIGHTARG = boolean, FUNCTION = mssql.inteqbool); END IF;
+  FOR src, dst IN SELECT * FROM (VALUES ('=', 'eq'), ('<>', 'ne'), ('<', 'lt'), ('>', 'gt'), ('<=', 'le'), ('>=', 'ge')) v LOOP
+    EXECUTE format('CREATE OR REPLACE FUNCTION mssql.ts%stext(a timestamp, b text) RETURNS boolean LANGUAGE sql IMMUTABLE AS $f$ SELECT a %s b::timestamp $f$', dst, src);
+    EXECUTE format('CREATE OR REPLACE FUNCTION mssql.text%sts(a text, b timestamp) RETURNS boolean LANGUAGE sql IMMUTABLE AS $f$ SELECT a::timestamp %s b $f$', dst, src);
+    IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = src AND oprleft = 'timestamp'::regtype AND oprright = 'text'::regtype) THEN
+      EXECUTE format('CREATE OPERATOR mssql.%s (LEFTARG = timestamp, RIGHTARG = text, FUNCTION = mssql.ts%stext)', src, dst);
+      EXECUTE format('CREATE OPERATOR mssql.%s (LEFTARG = text, RIGHTARG = timestamp, FUNCTION = mssql.text%sts)', src, dst); END IF;
+  END LOOP;
+  -- CAST(datetime AS int) is the nearest day number from 1900-01-01, CAST(int AS datetime) that day
+  IF NOT EXISTS (SELECT 1 FROM pg_cast WHERE castsource = 'timestamp'::regtype AND casttarget = 'int4'::regtype) THEN
+    CREATE CAST (timestamp AS int) WITH FUNCTION mssql.tstoint(timestamp); CREATE CAST (int AS timestamp) WITH FUNCTION mssql.inttots(int); END IF;
   -- T-SQL converts on assignment: 0/1 into bit, strings into numbers and dates
   UPDATE pg_cast SET castcontext = 'a' WHERE castsource = 'int4'::regtype AND casttarget = 'bool'::regtype;
   FOR src, dst IN SELECT * FROM (VALUES ('text', 'int4'), ('text', 'int8'), ('text', 'float8'), ('text', 'numeric'), ('text', 'timestamp'),

@@ -229,6 +229,8 @@ namespace Norvedex.Pms.Business.Tests
             [TemplateType.Report_Deposits_Deposits] = s => new DepositReport(s, Today, GroupBy.Day),
             [TemplateType.Report_Taxes_Tax] = s => new TaxReport(s, TaxCollection.GetIncludingDeleted(PropertyDatabase.Token), new List<double> { 8.12, 9.12 }, StayDates, GroupBy.Day),
             [TemplateType.Report_Comparison_ByUnit] = s => new ComparisonByUnitReport(s, null, null, TwoYears),
+            [TemplateType.Report_Housekeeping_HK] = s => new HousekeepingReport(s, StayDates, HousekeepingReport.FilterBy.StayOvers, GroupBy.Day, SortBy.Room),
+            [TemplateType.Report_Revenue_ByRoom] = s => new RevenueByRoomReport(s, RoomCollection.Get(PropertyDatabase.Token), null, StayDates, GroupBy.Day),
         };
 
         /// <summary>A report form's report over the stay booked for 4–6 March (rooms 300.00, taxes 8% + 2.00 = 26.00), filled into its
@@ -242,6 +244,8 @@ namespace Norvedex.Pms.Business.Tests
         [InlineData(TemplateType.Report_Deposits_Deposits, "Advance Deposits", "Guest Name: Ann Lee ", "Deposit Used Total: {100} ")]
         [InlineData(TemplateType.Report_Taxes_Tax, "Tax Report", "Tax Collected Sub Total: {10} ", "Taxable Sales Total: {300} ", "Total Tax Collected: {26} ")]
         [InlineData(TemplateType.Report_Comparison_ByUnit, "Unit Revenue", "Blue Room 3 {300} {26} {326} ", "Blue Room 0 {0} {0} {0} ")]
+        [InlineData(TemplateType.Report_Housekeeping_HK, "Housekeeping report", "Reservation Status: Stay Over | Name: Blue Room ", "Num Nights Booked Total: 3 ")]
+        [InlineData(TemplateType.Report_Revenue_ByRoom, "Revenue by Room", "Blue Room 3 {100} {10} {110} 0 ", "Revenue Total: {300} ")]
         public void ReportForm_FillsItsShippedTemplateWithTheStay(TemplateType type, string heading, params string[] totals)
         {
             _db.BookStay();

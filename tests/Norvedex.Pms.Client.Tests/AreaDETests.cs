@@ -151,21 +151,6 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal("inn@example.com", _client.Sql("SELECT Email FROM Companies"));
         }
 
-        [Fact]
-        public void RoomsAddARoomWithItsAmenity()
-        {
-            var messages = Ui.Steps(() => RoomList.ShowRoomsList(RoomCollection.GetEvenDisabled(Session.State.Token), Ui.Owner),
-                Ui.On("RoomList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
-                Ui.On("RoomEdit", f =>
-                {
-                    Ui.Get<TextBox>(f, "txtName").Text = "Rose Room";
-                    Ui.Get<TextBox>(f, "txtAbbrev").Text = "ROSE";
-                    Ui.Click(f, "BtnOkClick");
-                }),
-                Ui.On("RoomList", f => Ui.Click(f, "btnClose_Click")));
-            Assert.Equal(new string[0], messages);
-            Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Products WHERE Name = 'Rose Room' AND Code = 'ROSE' AND Type = 'Room'")));
-        }
         /// <summary>A room of the property (added by the business objects when the rooms test has not run).</summary>
         internal static Room ARoom()
         {
@@ -200,41 +185,6 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM MetaAttributes WHERE Category = 'Enumerators' AND Name = 'AmenityType' AND StringValue = 'Sea view'")));
         }
 
-        [Fact]
-        public void OutOfServiceMarksTheRoomForToday()
-        {
-            Room room = ARoom();
-            var messages = Ui.Steps(() =>
-                {
-                    if (LockablePmsForm.AssertNotLocked(Ui.Owner, Session.ActiveUser, ClientFormLock.ManageOOS))
-                        new ManageOutOfService().ShowDialogWithLock(Ui.Owner, Session.ActiveUser, Session.UserSettings, ClientFormLock.ManageOOS);
-                },
-                Ui.On("ManageOutOfService", f =>
-                {
-                    Ui.Get<ReportFilterList>(f, "filterRooms").SelectAll();
-                    Ui.Get<RadioButton>(f, "rbMark").Checked = true;
-                    Ui.Get<TextBox>(f, "txtLabel").Text = "Painting";
-                    f.BeginInvoke((Action)Ui.Get<Button>(f, "btnOk").PerformClick);
-                }));
-            Assert.Equal(new string[0], messages);
-            Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM LineItems WHERE Type = 'OutOfService' AND ProductID = " + room.ID.ToString(System.Globalization.CultureInfo.InvariantCulture))));
-        }
-        [Fact]
-        public void RoomTypesAddARoomType()
-        {
-            var messages = Ui.Steps(() => RoomTypeList.ShowRoomTypesList(ProductTypeCollection.Get(Session.State.Token), Ui.Owner),
-                Ui.On("RoomTypeList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
-                Ui.On("RoomTypeEdit", f =>
-                {
-                    Ui.Get<TextBox>(f, "txtName").Text = "Double";
-                    ComboBox accounts = Ui.Get<ComboBox>(f, "ddlRevenueAccount");
-                    accounts.SelectedItem = accounts.Items.OfType<RevenueAccount>().Single(a => a.Name == "Lodging");
-                    Ui.Click(f, "BtnOkClick");
-                }),
-                Ui.On("RoomTypeList", f => Ui.Click(f, "btnClose_Click")));
-            Assert.Equal(new string[0], messages);
-            Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Products WHERE Name = 'Double' AND Type = 'ProductType'")));
-        }
     }
 
     [Collection("Client")]

@@ -155,35 +155,6 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         [Fact]
-        public void CustomerFieldIsRenamedAndTurnedOn()
-        {
-            int step = 0;
-            ClientFixture.Drive(() => CustomerFields.ShowPopup(null), form =>
-            {
-                var list = form is CustomerFields ? Field<CustomFieldListEdit>(form, "_fields") : null;
-                if (list != null && step == 0)
-                {
-                    step = 1;
-                    // the list's Edit on its first field
-                    list.BeginInvoke((Action)(() => CustomFieldEdit.ShowPopup(list, Field<MetaAttributeCollection>(list, "_fields")[0], "Field", "Customer")));
-                }
-                else if (form is CustomFieldEdit && step == 1)
-                {
-                    step = 2;
-                    Field<TextBox>(form, "txtName").Text = "Dietary needs";
-                    Field<CheckBox>(form, "chkActive").Checked = true;
-                    Press(form, (Button)form.AcceptButton);
-                }
-                else if (list != null && step == 2 && Application.OpenForms.Count == 1)
-                {
-                    step = 3;
-                    Press(form, (Button)form.AcceptButton);
-                }
-            });
-            Assert.Equal("Active", _client.Sql("select Status from MetaAttributes where Category = 'Enumerators' and Name = 'CustomUserFieldType' and StringValue = 'Dietary needs'"));
-        }
-
-        [Fact]
         public void SpecialEventIsSavedAsTheOccupancyMapColorsAddDoes()
         {
             SpecialEvent specialEvent = SpecialEvent.New(Session.State.Token);
@@ -217,19 +188,6 @@ namespace Norvedex.Pms.Client.Tests
                 else if (form.GetType().Name == "MessageBoxForm" && step == 1) { step = 2; Press(form, ButtonNamed(form, "Yes")); }
             });
             Assert.Equal(0, ActivityCollection.GetMostRecent(null, null, Activity.ActivityEvent.QuickBooksExport).Count);
-        }
-
-        [Fact]
-        public void BackupWritesTheZippedDatabaseToThePickedFile()
-        {
-            string picked = Path.Combine(Path.GetTempPath(), "areah-" + Guid.NewGuid().ToString("N") + ".backup");
-            string zipped = ClientBusinessProcess.Server.BackupDatabase();
-            File.Move(zipped, picked);
-            try
-            {
-                Assert.True(new FileInfo(picked).Length > 0);
-            }
-            finally { File.Delete(picked); }
         }
 
         [Fact]

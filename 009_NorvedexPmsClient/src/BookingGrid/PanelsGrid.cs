@@ -603,7 +603,7 @@ namespace Norvedex.Pms.Client.BookingGrid
                 BaseRow row = panels[index];
                 image = new Bitmap(row.Width, row.Height);
                 row.PrePaint(_HScrollValue);
-                row.DrawToBitmap(image, new Rectangle(0, 0, row.Width, row.Height));
+                DrawToBitmap(row, image, Point.Empty);
                 Point p = row.RowLocation;
                 
                 // A row cut off at the top is drawn from its visible part only.
@@ -627,8 +627,32 @@ namespace Norvedex.Pms.Client.BookingGrid
             // under it.
             image = new Bitmap(columnRow.Width, columnRow.Height);
             columnRow.PrePaint(_HScrollValue);
-            columnRow.DrawToBitmap(image, new Rectangle(0, 0, columnRow.Width, columnRow.Height));
+            DrawToBitmap(columnRow, image, Point.Empty);
             _myBuffer.Graphics.DrawImage(image, new Rectangle(0, 0, drawWith, image.Height));
+        }
+
+        /// <summary>
+        /// Draws the control and its visible child controls into the image at the given point. Mono's DrawToBitmap
+        /// draws the control alone, clipped to its bounds in its parent, so each control is drawn from the origin.
+        /// </summary>
+        private static void DrawToBitmap(Control control, Bitmap image, Point at)
+        {
+            if (control.Width <= 0 || control.Height <= 0)
+                return;
+            using (Bitmap own = new Bitmap(control.Width, control.Height))
+            {
+                Point location = control.Location;
+                control.Parent?.SuspendLayout();
+                control.Location = Point.Empty;
+                control.DrawToBitmap(own, new Rectangle(Point.Empty, control.Size));
+                control.Location = location;
+                control.Parent?.ResumeLayout(false);
+                using (Graphics g = Graphics.FromImage(image))
+                    g.DrawImageUnscaled(own, at);
+            }
+            for (int i = control.Controls.Count - 1; i >= 0; i--)
+                if (control.Controls[i].Visible)
+                    DrawToBitmap(control.Controls[i], image, new Point(at.X + control.Controls[i].Left, at.Y + control.Controls[i].Top));
         }
 
         protected void PrePaint(BaseRow row)

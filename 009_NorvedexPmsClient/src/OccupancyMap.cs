@@ -25,6 +25,7 @@ namespace Norvedex.Pms.Client
       _xToolStrip1.Visible = true;
       foreach (ToolStripItem item in _xToolStrip1.Items)
         _toolbarItems.Add(item);
+      _xToolStrip1.Items.Clear();   // Mono leaves an item in its first strip, which lays it out over the desktop toolbar's buttons
 
       _ddlSortBy.Items.Add(new KeyValuePair<OccupancyMapView.SortMethod, string>(OccupancyMapView.SortMethod.Name, "Room Name"));
       _ddlSortBy.Items.Add(new KeyValuePair<OccupancyMapView.SortMethod, string>(OccupancyMapView.SortMethod.Code, "Room Abbr"));

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Globalization;
 using System.Reflection;
@@ -6,6 +7,8 @@ using System.Threading;
 using System.Windows.Forms;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
+using Norvedex.Pms.Client.ReportManagement;
+using Norvedex.Pms.Client.ReportManagement.Controls;
 using Xunit;
 
 namespace Norvedex.Pms.Client.Tests
@@ -247,24 +250,155 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(30m, Scalar("select sum(amount) from transactions where referenceid = @ID and event = 'Commit' and status <> 'Deleted'", invoice));
         }
 
-        // B7 and B8 up to the card key: the card payment and the card hold forms open for the guest, the name on the card
-        // filled in; saving a card reads the key derived from the activation key (CreditCardControl.SaveAccount), so both are cancelled
+        // B7 and B8 up to the card key: a card typed in the card payment and in the card hold form, each pressed OK; the
+        // card is looked up with the key derived from the activation key (HapiSecureForm.GetCurrentAccount): both stop there
         [Fact]
-        public void TheCardPaymentAndHoldFormsOpenForTheGuest()
+        public void TheCardPaymentAndHoldStopAtTheCardKey()
         {
             Invoice invoice = NewReservation();
             var others = new System.Collections.Generic.List<string>();
-            var names = new System.Collections.Generic.List<string>();
-            Action<Form> cancel = f => { names.Add(f.GetType().Name + ": " + Get(Get(f, "_creditCardControl"), "NameOnCard")); Click(f, "btnCancel"); };
+            var stops = new System.Collections.Generic.List<string>();
+            Action<Form> ok = f =>
+            {
+                object card = Get(f, "_creditCardControl");
+                ((TextBox)Get(Get(card, "txtCardNumber"), "TextBox")).Text = "4111111111111111";
+                ((TextBox)Get(Get(card, "txtSecurityCode"), "TextBox")).Text = "123";
+                card.GetType().GetProperty("Amount").SetValue(card, "10");
+                Exception stop = Record.Exception(() => Call(f, "BtnOkClick", null, EventArgs.Empty));
+                stops.Add(f.GetType().Name + ": " + Get(card, "NameOnCard") + ", " + (stop?.InnerException?.StackTrace ?? "").Contains("Company.get_CreditCardEncryptionKey"));
+                Click(f, "btnCancel");
+            };
             DialogResult result = OpenFolio(invoice, edit =>
             {
                 PayOrRefund(edit, "_addPaymentCreditCardBtn");
                 PayOrRefund(edit, "_addCreditCardHoldBtn");
-            }, Once(others, ("AddTransactionCreditCardForm", cancel), ("CreditCardHoldForm", cancel)));
+            }, Once(others, ("AddTransactionCreditCardForm", ok), ("CreditCardHoldForm", ok)));
             Assert.Empty(others);
             Assert.Equal(DialogResult.OK, result);
-            Assert.Equal(new[] { "AddTransactionCreditCardForm: " + invoice.PrimaryContact.FullName, "CreditCardHoldForm: " + invoice.PrimaryContact.FullName }, names);
+            string name = invoice.PrimaryContact.FullName;
+            Assert.Equal(new[] { "AddTransactionCreditCardForm: " + name + ", True", "CreditCardHoldForm: " + name + ", True" }, stops);
             Assert.Equal(0m, Scalar("select count(*) from transactions where referenceid = @ID", invoice));
+            Assert.Null(Invoice.Get(invoice.ID).CardOnHold);
+        }
+
+        // B1: an add-on package (its extra at a fixed price) added from the folio's toolbar, then an extra put into that package
+        [Fact]
+        public void AnAddOnPackageIsAddedAndAnExtraPutIntoIt()
+        {
+            PackageCollection packages = PackageCollection.Get(Session.State.Token);
+            Package package = packages.AddNew(Session.State.Token);
+            package.Name = "Spa " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            package.PackageType = Package.PackageTypes.AddOn;
+            PackageExtraLink link = package.LinkedExtras.AddNew(Session.State.Token, package.ID);
+            link.ProductId = ExtraCollection.GetActive(Session.State.Token).Cast<Extra>().Single(x => x.Name == "General Extra").ID;
+            link.AdjustmentType = AmountType.FixedBeforeTax;
+            link.Adjustment = 30;
+            packages.Save();
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            DialogResult result = OpenFolio(invoice, edit =>
+            {
+                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddAddOnPackageClick", null, EventArgs.Empty);
+                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddExtraClick", null, EventArgs.Empty);
+            }, Once(others,
+                ("AddExtra", f =>
+                {
+                    var grid = (DataGridView)Get(f, "gridExtras");
+                    if (f.Text.EndsWith("Extra")) { AddGeneralExtra(f, 1, "25"); return; }
+                    grid.ClearSelection();
+                    grid.Rows.Cast<DataGridViewRow>().Single(r => ((ProductBase)r.DataBoundItem).Name == package.Name).Selected = true;
+                    Click(f, "btnSave");
+                }),
+                ("AddExtraToPackage", f =>
+                {
+                    ((RadioButton)Get(f, "rbPackage")).Checked = true;
+                    Click(f, "btnOK");
+                })));
+            Assert.Empty(others);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(55m, Scalar("select sum(l.amount) from lineitems l join containers c on c.id = l.containerid where c.invoiceid = @ID and c.packageid is not null and l.status = 'Active'", invoice));
+        }
+
+        /// <summary>The type's default template, once the service has loaded the built-in ones (it does so after its start).</summary>
+        static Template Default(TemplateType type)
+        {
+            for (int i = 0; i < 120 && TemplateCollection.Get(Session.State.Token, type).Count == 0; i++)
+                Thread.Sleep(500);
+            TemplateCollection templates = TemplateCollection.Get(Session.State.Token, type);
+            return templates.LatestActiveRevisions.Values.Single(t => t.Code == templates.DefaultCode);
+        }
+
+        // B12: each document of the folio's Print menu (confirmation, folio, detailed folio, registration card, miscellaneous)
+        // filled from its shipped template and handed to the viewer (written to TEMP as Word's stand-in gets it, no display)
+        [Fact]
+        public void TheStayDocumentsArePrinted()
+        {
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            string temp = Path.Combine(Path.GetTempPath(), "areab-" + Guid.NewGuid().ToString("N")), tempWas = Environment.GetEnvironmentVariable("TEMP"), display = Environment.GetEnvironmentVariable("DISPLAY");
+            Directory.CreateDirectory(temp);
+            var types = new System.Collections.Generic.List<TemplateType>();
+            Environment.SetEnvironmentVariable("TEMP", temp);
+            Environment.SetEnvironmentVariable("DISPLAY", null);
+            try
+            {
+                DialogResult result = OpenFolio(invoice, edit =>
+                {
+                    var print = (PmsTemplateButtonBase)Get(edit, "btnPrint");
+                    types.AddRange(print.TemplateTypes);
+                    for (int i = 0; i < types.Count; i++)
+                        print.ActivateTemplate(Default(types[i]), i);
+                }, Once(others));
+                Assert.Empty(others);
+                Assert.Equal(DialogResult.OK, result);
+                string[] docs = Directory.GetFiles(temp, "*.rtf").Select(File.ReadAllText).ToArray();
+                Assert.Equal(types.Count, docs.Length);
+                Assert.All(docs, d => Assert.Contains("Last Name: " + invoice.PrimaryContact.LastName, d));
+                Assert.All(docs, d => Assert.DoesNotContain("[cLast]", d));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TEMP", tempWas);
+                Environment.SetEnvironmentVariable("DISPLAY", display);
+                Directory.Delete(temp, true);
+            }
+        }
+
+        // B12 e-mail up to the key: with an outgoing mail server and its password stored, e-mailing the confirmation reads the
+        // password with the key derived from the activation key (Settings.Server.SmtpPassword) and stops there, as not configured
+        [Fact]
+        public void EmailingAConfirmationStopsAtTheMailPasswordKey()
+        {
+            var settings = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.ServerSettings));
+            var server = settings.ByCategoryByName[MetaCategory.ServerSettings];
+            string host = server["SmtpHost"].StringValue, password = server["SmtpPassword"].StringValue;
+            server["SmtpHost"].StringValue = "localhost";
+            server["SmtpPassword"].StringValue = "secret";
+            settings = (MetaAttributeCollection)settings.Save();
+            Session.State.Server.Refresh();
+            try
+            {
+                Invoice invoice = NewReservation();
+                var others = new System.Collections.Generic.List<string>();
+                DialogResult result = OpenFolio(invoice, edit =>
+                {
+                    var email = (PmsTemplateButtonBase)Get(edit, "btnEmail");
+                    email.ActivateTemplate(Default(TemplateType.Document_Confirmation), email.TemplateTypes.IndexOf(TemplateType.Document_Confirmation));
+                }, Once(others));
+                Assert.Equal(new[] { "MessageBoxForm: Email cannot be sent until the outgoing mail settings and the property's email address are entered in the settings." }, others);
+                Assert.Equal(DialogResult.OK, result);
+                Exception stop = Record.Exception(() => Session.State.Server.EmailDeliveryInfo);
+                Assert.Contains("Company.get_EncryptionKey", stop.InnerException.StackTrace);
+                Assert.Contains("SmtpPassword", stop.InnerException.StackTrace);
+            }
+            finally
+            {
+                server = settings.ByCategoryByName[MetaCategory.ServerSettings];
+                server["SmtpHost"].StringValue = host;
+                server["SmtpPassword"].StringValue = password;
+                settings.Save();
+                Session.State.Server.Refresh();
+            }
         }
 
         // B11: a cash payment into the group's funds on the group folio, then part of it applied to the member stay

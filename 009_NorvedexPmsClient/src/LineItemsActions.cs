@@ -98,9 +98,9 @@ namespace Norvedex.Pms.Client
                 toolbarLineItems.AddPrePaidAcctEnabled = false;
                 cbTaxExempt.Enabled = false;
             }
-            // Retail sales never add rooms. When a sale type is set, only the opposite kind of
-            // account may be added: a prepaid account sale allows gift certificates, and any other
-            // type allows prepaid accounts.
+            // Retail sales never add rooms. When a sale type is set, only that kind of account may
+            // be added: a prepaid account sale allows prepaid accounts, and any other type allows
+            // gift certificates.
             if (_invoice.Type == Invoice.InvoiceType.RetailSale)
             {
                 toolbarLineItems.AddRoomVisible = false;
@@ -108,7 +108,7 @@ namespace Norvedex.Pms.Client
                 {
                     toolbarLineItems.AddAddOnPackageEnabled = false;
                     toolbarLineItems.AddExtraEnabled = false;
-                    if (RetailSaleType.Value == PaymentAccountBase.PaymentAccountType.PrePaid)
+                    if (RetailSaleType.Value != PaymentAccountBase.PaymentAccountType.PrePaid)
                     {
                         toolbarLineItems.AddPrePaidAcctEnabled = false;
                         toolbarLineItems.AddGCEnabled = true;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -33,29 +34,77 @@ namespace Norvedex.Pms.Client.Tests
             return templates.LatestActiveRevisions.Values.Single(t => t.Code == templates.DefaultCode);
         }
 
-        /// <summary>The housekeeping report's Create Report, as the template manager's preview runs it (every filter), over the
-        /// next week on the ready property: the shipped template filled and handed to the viewer, written to TEMP as Word's
-        /// stand-in gets it (no display: the stand-in shows nothing).</summary>
-        [Fact]
-        public void HousekeepingReportPreviewsItsShippedTemplateFilled()
+        static string _guest, _room;
+
+        /// <summary>A two-night stay from tomorrow in a room of its own, booked as quick booking does and saved.</summary>
+        static void BookStay()
         {
-            // a room with rates over the next week, as the room and rate screens leave it (the ready property has none)
-            _client.Sql("INSERT INTO Products (ID, Status, Type, Name, Description, StandardAdults, ExtendedProductID, ExtendedRateID, PAID) VALUES (5.4242, 'Active', 'Room', 'Blue Room', 'Blue', 2, 5.4242, 5.4242, 4242) "
-                + "INSERT INTO RateMatrix (ID, PAID, Status, RateTypeID, ProductID, Date, Rate, Available) SELECT 6.4242 + g, 4242, 'Active', 0, 5.4242, DATEADD(day, g, CAST(CONVERT(char(8), GETDATE(), 112) AS datetime)), 100, 1 FROM (SELECT 0 AS g UNION SELECT 1 UNION SELECT 2) d");
+            if (_guest != null) return;
+            StateToken token = Session.State.Token;
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var types = ProductTypeCollection.Get(token);
+            ProductType type = types.AddNew(token);
+            type.Name = "G" + tag;
+            type.RevenueAccountID = RevenueAccountCollection.Get(token.PortalAccountId).Cast<RevenueAccount>().First().ID;
+            type = ((ProductTypeCollection)types.Save()).Cast<ProductType>().First(t => t.Name == "G" + tag);
+            var rooms = RoomCollection.Get(token);
+            Room room = rooms.AddNew(token);
+            room.Name = "R" + tag;
+            room.AssignProductType(type, Session.State.Server.RoomManagementType == ManagementType.ByRoomType, Session.State.Server.RateManagementType == ManagementType.ByRoomType);
+            room = ((RoomCollection)rooms.Save()).Cast<Room>().First(r => r.Name == "R" + tag);
+            RateType rate = RateTypeCollection.Get(token).Cast<RateType>().First();
+            RateMatrix.UpdateRates(new RateMatrix.UpdateCriteria(token, DateTime.Today, DateTime.Today.AddDays(7), new List<double> { room.ProductTypeID }, rate.ID)
+                { RateChange = RateMatrix.RateChange.Fixed, RateAmount = 100, AvailableChange = RateMatrix.AvailableChange.Fixed, AvailableAmount = 1 });
+            User guest = User.New(token);
+            guest.FirstName = "Gina";
+            guest.LastName = "Stay" + tag;
+            guest = (User)guest.Save();
+            ContainerLite lodging = new LineItemGenerator(new EntityCache()).GenerateLodging(DateTime.Today.AddDays(1), DateTime.Today.AddDays(3), room.ID, rate, new List<decimal> { 100, 100 }, true);
+            lodging.OldRates = new List<decimal> { 100, 100, 0 };
+            lodging.OverrideRates = new List<decimal>();
+            Invoice invoice = InvoiceLite.CreateInvoice(token, new List<ContainerLite> { lodging });
+            invoice.PrimaryContact = guest;
+            invoice.Save();
+            _guest = guest.LastName;
+            _room = room.Name;
+        }
+
+        /// <summary>Each report form's Create Report with its shipped template, as the template manager's preview runs it, over
+        /// the week of a stay booked for it: the filled document is handed to the viewer, written to TEMP as Word's stand-in
+        /// gets it (no display: the stand-in shows nothing).</summary>
+        [Theory]
+        [InlineData("ReportHousekeeping", TemplateType.Report_Housekeeping_HK, "room")]
+        [InlineData("ReportReservation", TemplateType.Report_Rez_ByArrivalStatus, "guest")]
+        [InlineData("ReportOccupancy", TemplateType.Report_Occupancy_Occupancy, "room")]
+        [InlineData("ReportTaxes", TemplateType.Report_Taxes_Tax, "Taxable Sales Sub Total")]
+        [InlineData("ReportSummary", TemplateType.Report_Summary_Summary, "Test Inn")]
+        [InlineData("ReportComparison", TemplateType.Report_Comparison_ByUnit, "room")]
+        public void ReportFormPreviewsItsShippedTemplateOnABookedStay(string formName, TemplateType type, string shows)
+        {
+            BookStay();
             string temp = Path.Combine(Path.GetTempPath(), "areag-" + Guid.NewGuid().ToString("N")), display = Environment.GetEnvironmentVariable("DISPLAY");
             Directory.CreateDirectory(temp);
             string tempWas = Environment.GetEnvironmentVariable("TEMP");
-            var form = new ReportHousekeeping();
+            var form = (ReportFormBase)Activator.CreateInstance(typeof(ReportFormBase).Assembly.GetType("Norvedex.Pms.Client." + formName));
+            foreach (string name in new[] { "dateFilter", "dateRange2" })
+            {
+                var field = form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                if (field == null) continue;
+                object filter = field.GetValue(form);
+                filter.GetType().GetProperty("StartDate").SetValue(filter, DateTime.Today);
+                filter.GetType().GetProperty("EndDate").SetValue(filter, DateTime.Today.AddDays(7));
+            }
+            var standard = form.GetType().GetField("rbStandard", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            if (standard != null) ((RadioButton)standard.GetValue(form)).Checked = true;    // as the shown form has it
             Environment.SetEnvironmentVariable("TEMP", temp);
             Environment.SetEnvironmentVariable("DISPLAY", null);
             try
             {
-                var messages = ClientFixture.ClosingMessageBoxes(() => form.GenerateSample(Default(TemplateType.Report_Housekeeping_HK), TemplateType.Report_Housekeeping_HK));
-                Assert.Empty(messages);
+                var messages = ClientFixture.ClosingMessageBoxes(() => form.GenerateSample(Default(type), type));
+                Assert.Equal("", string.Join("|", messages));
                 string doc = File.ReadAllText(Directory.GetFiles(temp, "*.rtf").Single());
-                Assert.Contains("Housekeeping report", doc);
-                Assert.Contains("Name: Test Inn", doc);
-                Assert.DoesNotContain("[pName]", doc);
+                Assert.Contains("Test Inn", doc);
+                Assert.Contains(shows == "room" ? _room : shows == "guest" ? _guest : shows, doc);
             }
             finally
             {
@@ -71,6 +120,7 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void ManageTemplatesDuplicatesSetsDefaultAndDeletes()
         {
+            string name = "Ours " + Guid.NewGuid().ToString("N").Substring(0, 8);
             Default(TemplateType.Report_Housekeeping_HK);
             var panel = new ManageTemplatesPanel { FormParent = null };
             var form = new Form();
@@ -80,17 +130,17 @@ namespace Norvedex.Pms.Client.Tests
             var grid = Ui.Get<DataGridView>(panel, "gridTemplates");
             Select(grid, Default(TemplateType.Report_Housekeeping_HK).Name);
             var messages = Ui.Steps(() => Ui.Call(panel, "BtnDuplicateClick", null, EventArgs.Empty),
-                Ui.On("XInputBox", f => { f.Controls.Find("_textBox", true).OfType<TextBox>().Single().Text = "Our Housekeeping"; Ui.Ok(f); }));
+                Ui.On("XInputBox", f => { f.Controls.Find("_textBox", true).OfType<TextBox>().Single().Text = name; Ui.Ok(f); }));
             Assert.Empty(messages);
-            Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Templates WHERE Name = 'Our Housekeeping' AND Status = 'Active'")));
+            Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Templates WHERE Name = '" + name + "' AND Status = 'Active'")));
 
-            Select(grid, "Our Housekeeping");
+            Select(grid, name);
             Ui.Call(panel, "BtnSetAsDefaultClick", null, EventArgs.Empty);
-            Assert.Equal("Our Housekeeping", Default(TemplateType.Report_Housekeeping_HK).Name);
+            Assert.Equal(name, Default(TemplateType.Report_Housekeeping_HK).Name);
 
-            Select(grid, "Our Housekeeping");
+            Select(grid, name);
             Ui.Call(panel, "BtnDeleteClick", null, EventArgs.Empty);
-            Assert.Equal(0L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Templates WHERE Name = 'Our Housekeeping' AND Status = 'Active'")));
+            Assert.Equal(0L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Templates WHERE Name = '" + name + "' AND Status = 'Active'")));
             form.Close();
         }
 

@@ -1,0 +1,224 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Norvedex.Pms.Business;
+using Norvedex.Pms.Client.QuickBooking;
+using Xunit;
+
+namespace Norvedex.Pms.Client.Tests
+{
+    /// <summary>Area A: quick booking, the availability search, date changes and the occupancy map, on two rooms of
+    /// this class's own (uniquely named, 100.00 a night on the Rack rate); each test books its own nights.</summary>
+    [Collection("Client")]
+    public class AreaAMapTests
+    {
+        readonly ClientFixture _client;
+        static Room[] _rooms;
+
+        public AreaAMapTests(ClientFixture client)
+        {
+            _client = client;
+            if (_rooms != null) return;
+            StateToken token = Session.State.Token;
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+            var types = ProductTypeCollection.Get(token);
+            ProductType type = types.AddNew(token);
+            type.Name = "Map" + tag;
+            type.RevenueAccountID = RevenueAccountCollection.Get(token.PortalAccountId).Cast<RevenueAccount>().First().ID;
+            ProductType saved = ((ProductTypeCollection)types.Save()).Cast<ProductType>().First(t => t.Name == type.Name);
+            var rooms = RoomCollection.Get(token);
+            foreach (string name in new[] { "M" + tag + "a", "M" + tag + "b" })
+            {
+                Room room = rooms.AddNew(token);
+                room.Name = name;
+                room.AssignProductType(saved, Session.State.Server.RoomManagementType == ManagementType.ByRoomType,   // as the room editor does
+                    Session.State.Server.RateManagementType == ManagementType.ByRoomType);
+            }
+            _rooms = ((RoomCollection)rooms.Save()).Cast<Room>().Where(r => r.Name.StartsWith("M" + tag)).OrderBy(r => r.Name).ToArray();
+            foreach (double product in _rooms.Select(r => r.ProductTypeID).Distinct())   // one product a call, as the rate editor saves them
+                RateMatrix.UpdateRates(new RateMatrix.UpdateCriteria(token, DateTime.Today, DateTime.Today.AddDays(60), product, Rack.ID)
+                    { RateChange = RateMatrix.RateChange.Fixed, RateAmount = 100, AvailableChange = RateMatrix.AvailableChange.Fixed, AvailableAmount = 1 });
+        }
+
+        static RateType Rack => RateTypeCollection.Get(Session.State.Token).Cast<RateType>().First();
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        /// <summary>A field or property, public or not.</summary>
+        static object Get(object target, string name) =>
+            target.GetType().GetField(name, Any)?.GetValue(target) ?? target.GetType().GetProperty(name, Any).GetValue(target);
+        static void Set(object target, string property, object value) => target.GetType().GetProperty(property).SetValue(target, value);
+        static object Call(object target, string method, params object[] args) =>
+            target.GetType().GetMethod(method, Any, null,
+                args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args);
+        static string Str(double id) => id.ToString(System.Globalization.CultureInfo.InvariantCulture);
+
+        /// <summary>Presses OK or Yes on a message box.</summary>
+        static void Confirm(Form box)
+        {
+            Button ok = All(box).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "OK" || b.Text.Replace("&", "") == "Yes");
+            if (ok != null) ok.PerformClick(); else box.Close();
+        }
+
+        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+
+        static User Guest(string lastName)
+        {
+            User guest = User.New(Session.State.Token);
+            guest.FirstName = "Map";
+            guest.LastName = lastName + Guid.NewGuid().ToString("N").Substring(0, 6);
+            return (User)guest.Save();
+        }
+
+        /// <summary>Opens the reservation form as the callers do, lets act work on the open forms, then presses Save.</summary>
+        static void ShowAndSave(Invoice invoice, bool isAdd, Action<ReservationEdit> act = null, Action<Form> other = null)
+        {
+            bool saved = false;
+            using (var owner = new Form())
+                ClientFixture.Drive(() => ReservationEdit.ShowReservationEdit(invoice, isAdd, owner), form =>
+                {
+                    if (form is ReservationEdit edit)
+                    {
+                        if (saved) return;
+                        saved = true;
+                        // posted, so that the forms it opens are handled too (a timer's tick does not run inside itself)
+                        edit.BeginInvoke((Action)(() =>
+                        {
+                            act?.Invoke(edit);
+                            Call(edit, "SaveBtnClick", edit, EventArgs.Empty);
+                        }));
+                    }
+                    else if (other != null) other(form);
+                    else if (form.GetType().Name == "MessageBoxForm") form.Close();
+                });
+        }
+
+        /// <summary>A stored stay of the given nights in one of this class's rooms, made as the map's booking makes it.</summary>
+        Invoice Stored(Room room, DateTime arrival, int nights, string lastName)
+        {
+            ContainerLite lodging = new LineItemGenerator(new EntityCache()).GenerateLodging(arrival, arrival.AddDays(nights), room.ID, Rack,
+                Enumerable.Repeat(100m, nights).ToList(), true);
+            lodging.OldRates = Enumerable.Repeat(100m, nights).Concat(new[] { 0m }).ToList();
+            lodging.OverrideRates = new List<decimal>();
+            Invoice invoice = InvoiceLite.CreateInvoice(Session.State.Token, new List<ContainerLite> { lodging });
+            invoice.PrimaryContact = Guest(lastName);
+            ShowAndSave(invoice, true);
+            return Invoice.Get((double)_client.Sql($"SELECT ID FROM Invoices WHERE PrimaryContactID = {Str(invoice.PrimaryContact.ID)}"));
+        }
+
+        long RoomNights(double invoiceId, Room room) => Convert.ToInt64(_client.Sql(
+            $"SELECT COUNT(*) FROM LineItems WHERE Type = 'Room' AND Status = 'Active' AND InvoiceID = {Str(invoiceId)} AND ProductID = {Str(room.ID)}"));
+
+        /// <summary>Books the room's nights in the add-room grid, as clicking its night cells does.</summary>
+        static void BookRoom(Form addRoom, Room room)
+        {
+            object row = ((IEnumerable)Get(addRoom, "_visibleRoomNights")).Cast<object>().Single(r => (double)Get(r, "RoomID") == room.ID);
+            foreach (object night in (Array)Get(row, "Nights")) night.GetType().GetProperty("Booked").SetValue(night, true);
+        }
+
+        [Fact]
+        public void QuickBookingBooksTheChosenRoomTonight()
+        {
+            Invoice booked = null;
+            int perDayRows = 0;
+            using (var form = new QuickBookingForm())
+            {
+                ClientFixture.Drive(() => form.ShowDialog(), f =>
+                {
+                    if (f != form) return;
+                    Control item = All(form).Single(c => c is ISelectionItem s && s.RoomId == _rooms[1].ID && !s.IsPackage);
+                    form.SelectedControl = item;
+                    using (var perDay = new QuickBookingPerdayForm("room", ((ISelectionItem)item).Container))   // as a double click on the row opens it
+                        perDayRows = All(perDay).OfType<DataGridView>().Single().Rows.Count;
+                    Call(form, "btnBook_Click", form, EventArgs.Empty);
+                });
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                // as the Desktop's handler goes on (LoadQuickBooking)
+                ContainerLite cl = form.SelectedContainer;
+                cl.GuestInfo.AdultCount = form.NumGuests;
+                booked = InvoiceLite.CreateInvoice(Session.State.Token, new List<ContainerLite> { cl });
+            }
+            Assert.Equal(1, perDayRows);
+            booked.PrimaryContact = Guest("Quick");
+            ShowAndSave(booked, true);
+            double id = (double)_client.Sql($"SELECT ID FROM Invoices WHERE PrimaryContactID = {Str(booked.PrimaryContact.ID)}");
+            Assert.Equal(1L, RoomNights(id, _rooms[1]));
+            Assert.Equal(100m, Convert.ToDecimal(_client.Sql($"SELECT SUM(Amount) FROM LineItems WHERE Status = 'Active' AND InvoiceID = {Str(id)}")));
+        }
+
+        [Fact]
+        public void AddRoomBooksASecondRoomOnTheStay()
+        {
+            Invoice stay = Stored(_rooms[0], DateTime.Today.AddDays(10), 2, "Addroom");
+            bool added = false;
+            ShowAndSave(stay, false, edit => Call(Get(edit, "_lineItems"), "toolbarLineItems_AddRoomClick", edit, EventArgs.Empty), form =>
+            {
+                if (form.GetType().Name == "MessageBoxForm")   // "the number of room nights ... has changed. Do you wish to continue?"
+                {
+                    if (((string)Get(form, "msgbox_text")).Contains("room nights")) Confirm(form); else form.Close();
+                }
+                if (form.GetType().Name != "AddRoomForm" || added) return;
+                added = true;
+                BookRoom(form, _rooms[1]);
+                form.BeginInvoke((Action)(() => Call(form, "btnBook_Click", form, EventArgs.Empty)));
+            });
+            Assert.Equal(2L, RoomNights(stay.ID, _rooms[0]));
+            Assert.Equal(2L, RoomNights(stay.ID, _rooms[1]));
+        }
+
+        [Fact]
+        public void ChangeDatesMovesTheStayOneDayLater()
+        {
+            Invoice stay = Stored(_rooms[0], DateTime.Today.AddDays(20), 2, "Mover");
+            bool result = false, pressed = false;
+            using (var form = new Norvedex.Pms.UI.Win.PmsForm())
+                ClientFixture.Drive(() => result = ReservationEdit.ChangeInvoiceDates(ref stay, form), f =>
+                {
+                    if (f is InvoiceChangeDates dialog && !pressed)
+                    {
+                        pressed = true;
+                        Set(Get(dialog, "dateDepart"), "Value", DateTime.Today.AddDays(23));
+                        Set(Get(dialog, "dateArrive"), "Value", DateTime.Today.AddDays(21));
+                        dialog.BeginInvoke((Action)(() => ((Button)Get(dialog, "btnOK")).PerformClick()));
+                    }
+                    else if (f.GetType().Name == "MessageBoxForm") Confirm(f);
+                });
+            Assert.True(result);
+            stay.Save();   // as the reservation list saves it (BtnMenuChangeDatesClick)
+            Assert.Equal(DateTime.Today.AddDays(21), (DateTime)_client.Sql($"SELECT CheckInDate FROM Invoices WHERE ID = {Str(stay.ID)}"));
+            Assert.Equal(1L, Convert.ToInt64(_client.Sql(
+                $"SELECT COUNT(*) FROM LineItems WHERE Status = 'Active' AND InvoiceID = {Str(stay.ID)} AND Date = '{DateTime.Today.AddDays(22):yyyy-MM-dd}'")));
+        }
+
+        /// <summary>The map from today on, as the occupancy map screen shows it, and the grid cell of a room's day.</summary>
+        static OccupancyMapView Map(out Func<Room, DateTime, SourceGrid2.Position> cell)
+        {
+            var view = new OccupancyMapView(DateTime.Today, 60, OccupancyMapView.SortMethod.Name);
+            Call(view, "RefreshInvoices");
+            cell = (room, day) => new SourceGrid2.Position(Enumerable.Range(view.HeaderRows, view.Grid.RowsCount - view.HeaderRows)
+                .Single(r => ((Room)Get(Call(view, "GetDataForCell", r, view.HeaderColumns), "Room")).ID == room.ID), view.HeaderColumns + (day - DateTime.Today).Days);
+            return view;
+        }
+
+        [Fact]
+        public void MapShowsTheStayAndItsFlagAndDoNotMove()
+        {
+            DateTime day = DateTime.Today.AddDays(30);
+            Invoice stay = Stored(_rooms[1], day, 1, "Mapped");
+            using (OccupancyMapView view = Map(out var cell))
+            {
+                object data = Call(view, "GetDataForCell", cell(_rooms[1], day));
+                Assert.Equal(stay.ID, (double)Get(Get(Get(Get(data, "DayInfo"), "BlobDay"), "Blob"), "InvoiceID"));
+                MenuItem[] menu = view.GetGridContextMenu(cell(_rooms[1], day)).ToArray();
+                menu.First(m => m.Text.StartsWith("Flag as ")).PerformClick();
+                menu.Single(m => m.Text == "Do Not Move").PerformClick();
+                Assert.False(string.IsNullOrEmpty(Invoice.Get(stay.ID).ColorFlag));
+                Assert.True(Invoice.Get(stay.ID).CantBeMoved);
+                menu = view.GetGridContextMenu(cell(_rooms[1], day)).ToArray();
+                Assert.Contains(menu, m => m.Text == "Clear Do Not Move");
+                Assert.False(menu.Single(m => m.Text == "Edit Room").Enabled);
+            }
+        }
+    }
+}

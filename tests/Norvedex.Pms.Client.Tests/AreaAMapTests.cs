@@ -220,5 +220,27 @@ namespace Norvedex.Pms.Client.Tests
                 Assert.False(menu.Single(m => m.Text == "Edit Room").Enabled);
             }
         }
+
+        [Fact]
+        public void PrintWritesTheMapWithTheRooms()
+        {
+            DateTime started = DateTime.Now.AddSeconds(-1);
+            bool pressed = false;
+            using (var map = (Control)Activator.CreateInstance(typeof(ReservationEdit).Assembly.GetType("Norvedex.Pms.Client.OccupancyMap"), true))
+                ClientFixture.Drive(() => Call(map, "PerformPrint"), f =>   // as the Desktop's Print button does on the map
+                {
+                    if (f is PrintOccupancyMap dialog && !pressed)
+                    {
+                        pressed = true;
+                        Set(Get(dialog, "rbDisplayName"), "Checked", true);
+                        dialog.BeginInvoke((Action)(() => ((Button)Get(dialog, "btnPrint")).PerformClick()));
+                    }
+                    else if (f.GetType().Name == "MessageBoxForm") f.Close();
+                });
+            // the map is written as a web page for the spreadsheet program; here neither it nor a browser can open it
+            string html = System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), "*.htm").Where(file => System.IO.File.GetLastWriteTime(file) >= started)
+                .Select(System.IO.File.ReadAllText).Single(text => text.Contains(">" + _rooms[0].Name + "<"));
+            Assert.Contains(">" + _rooms[1].Name + "<", html);
+        }
     }
 }

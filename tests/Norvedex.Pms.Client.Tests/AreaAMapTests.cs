@@ -36,6 +36,7 @@ namespace Norvedex.Pms.Client.Tests
                 room.Name = name;
                 room.AssignProductType(saved, Session.State.Server.RoomManagementType == ManagementType.ByRoomType,   // as the room editor does
                     Session.State.Server.RateManagementType == ManagementType.ByRoomType);
+                room.RevenueAccountID = saved.RevenueAccountID;   // the editor's revenue account (a room managed alone is listed among the room types)
             }
             _rooms = ((RoomCollection)rooms.Save()).Cast<Room>().Where(r => r.Name.StartsWith("M" + tag)).OrderBy(r => r.Name).ToArray();
             foreach (double product in _rooms.Select(r => r.ProductTypeID).Distinct())   // one product a call, as the rate editor saves them

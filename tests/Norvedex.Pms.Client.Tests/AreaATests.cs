@@ -33,6 +33,7 @@ namespace Norvedex.Pms.Client.Tests
                 room.Name = name;
                 room.AssignProductType(_queen, Session.State.Server.RoomManagementType == ManagementType.ByRoomType,   // as the room editor does
                     Session.State.Server.RateManagementType == ManagementType.ByRoomType);
+                room.RevenueAccountID = _queen.RevenueAccountID;
             }
             _rooms = ((RoomCollection)rooms.Save()).Cast<Room>().OrderBy(r => r.Name).ToArray();
             RateMatrix.UpdateRates(new RateMatrix.UpdateCriteria(token, DateTime.Today.AddDays(-30), DateTime.Today.AddDays(365), _rooms.Select(r => r.ProductTypeID).Distinct().ToList(),

@@ -59,7 +59,8 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         static object Call(object target, string method, params object[] args) =>
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+            target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args);
 
         /// <summary>Opens the reservation form as the list's Add and Edit do, lets act work on it, then presses Save.</summary>
         static DialogResult ShowAndSave(Invoice invoice, bool isAdd, Action<ReservationEdit> act = null)
@@ -152,6 +153,278 @@ namespace Norvedex.Pms.Client.Tests
             using (var form = new Norvedex.Pms.UI.Win.PmsForm())
                 Assert.True(ReservationEdit.DeleteInvoice(ref invoice, form, true, true));
             Assert.Equal("Deleted", Status(invoice.ID));
+        }
+
+        // ---- lists, groups, guests, the wait list and correspondence ----
+
+        static string Unique(string name) => name + Guid.NewGuid().ToString("N").Substring(0, 8);
+        static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        static Invoice Form(ReservationEdit edit) => Field<Invoice>(edit, "_invoice");
+
+        /// <summary>The reservation list as the Desktop makes it, loaded with its default (Recent) view.</summary>
+        static Control NewInvoiceList()
+        {
+            var list = (Control)Activator.CreateInstance(typeof(Desktop).Assembly.GetType("Norvedex.Pms.Client.InvoiceList"));
+            new Form().Controls.Add(list);   // the list's forms open over its parent form, as over the Desktop
+            Call(list, "RefreshData", false);
+            return list;
+        }
+
+        static double[] Listed(Control list) => Field<DataGridView>(list, "gridInvoices").Rows.Cast<DataGridViewRow>()
+            .Select(r => (double)r.Cells["colID"].Value).ToArray();
+
+        static void SelectRows(Control list, params double[] ids)
+        {
+            foreach (DataGridViewRow row in Field<DataGridView>(list, "gridInvoices").Rows)
+                row.Selected = ids.Contains((double)row.Cells["colID"].Value);
+        }
+
+        /// <summary>Runs start, answering Yes to a question, picking the named group in the group search, pressing
+        /// OK in the form that act handles, and closing other message boxes; returns the messages.</summary>
+        static System.Collections.Generic.List<string> Answering(Action start, string group = null, Func<Form, bool> act = null)
+        {
+            var messages = new System.Collections.Generic.List<string>();
+            var done = new System.Collections.Generic.HashSet<Form>();
+            Action<Form> handle = null;
+            handle = form =>
+            {
+                if (done.Contains(form)) return;
+                if (form.GetType().Name == "MessageBoxForm")
+                {
+                    done.Add(form);
+                    messages.Add(Field<string>(form, "msgbox_text"));
+                    Button yes = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+                    if (yes != null) yes.PerformClick(); else form.Close();
+                }
+                else if (form is Norvedex.Pms.UI.Win.InfoBoxWithMemory)
+                {
+                    done.Add(form);
+                    ((Button)form.AcceptButton).PerformClick();   // Yes
+                }
+                else if (form is GroupInvoiceSearch search)
+                {
+                    done.Add(form);
+                    foreach (DataGridViewRow row in Field<DataGridView>(search, "gridGroups").Rows)
+                        row.Selected = (string)row.Cells[0].Value == group;
+                    search.DialogResult = DialogResult.OK;
+                }
+                else if (act != null)
+                {
+                    done.Add(form);   // act may show forms of its own: they are handled while it runs
+                    bool acted = false;
+                    ClientFixture.Drive(() => acted = act(form), handle);
+                    if (!acted) done.Remove(form);
+                }
+            };
+            ClientFixture.Drive(start, handle);
+            return messages;
+        }
+
+        [Fact]
+        public void ReservationListFindsAStayByQuickSearch()
+        {
+            string name = Unique("Lister");
+            Invoice stay = Stored(name);
+            Control list = NewInvoiceList();
+            Assert.Contains(stay.ID, Listed(list));
+            list.GetType().GetField("_quicksearchtext", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(list, name);
+            Call(list, "FindNow");
+            Assert.Equal(new[] { stay.ID }, Listed(list));
+        }
+
+        [Fact]
+        public void NewRetailSaleIsSavedAsASale()
+        {
+            User buyer = User.New(Session.State.Token);
+            buyer.LastName = Unique("Buyer");
+            buyer = buyer.Save();
+            Control list = NewInvoiceList();
+            ClientFixture.Drive(() => Call(list, "ShowAddAlternate", 0), form =>
+            {
+                if (!(form is ReservationEdit edit) || !edit.Visible || Form(edit).PrimaryContactID == buyer.ID) return;
+                Call(edit, "SwitchPrimaryGuest", buyer);
+                Call(edit, "SaveBtnClick", edit, EventArgs.Empty);
+            });
+            Assert.Equal("RetailSale", _client.Sql($"SELECT Type FROM Invoices WHERE PrimaryContactID = {Str(buyer.ID)}"));
+        }
+
+        static bool Save(Form form)
+        {
+            if (!(form is ReservationEdit)) return false;
+            Call(form, "SaveBtnClick", form, EventArgs.Empty);
+            return true;
+        }
+
+        static User Guest(string lastName)
+        {
+            User guest = User.New(Session.State.Token);
+            guest.FirstName = "Gus";
+            guest.LastName = lastName;
+            return guest.Save();
+        }
+
+        static GroupInvoice NewGroup(string name) => (GroupInvoice)GroupInvoice.Get(GroupInvoice.NewGroup(Session.State.Token, name, Guest(name).ID).ID);
+
+        [Fact]
+        public void NewGroupAsksForItsNameAndContactThenIsSaved()
+        {
+            using (var dialog = new AssignGuestForm(0, true))
+            {
+                Assert.Equal(new[] { "Group name is required" }, ClientFixture.ClosingMessageBoxes(() => Call(dialog, "btnOk_Click", dialog, EventArgs.Empty)));
+                Field<TextBox>(dialog, "txtInfo").Text = "Anything";
+                Assert.Equal(new[] { "Group Contact is required." }, ClientFixture.ClosingMessageBoxes(() => Call(dialog, "btnOk_Click", dialog, EventArgs.Empty)));
+                Assert.NotEqual(DialogResult.OK, dialog.DialogResult);
+            }
+            string name = Unique("Choir");
+            User contact = Guest(name);
+            Answering(() => Call(NewInvoiceList(), "ShowAddAlternate", 1), act: form =>
+            {
+                if (!(form is AssignGuestForm dialog)) return Save(form);
+                Field<TextBox>(dialog, "txtInfo").Text = name;
+                Call(dialog, "SetUser", contact.ID);
+                Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                return true;
+            });
+            Assert.Equal("Group", _client.Sql($"SELECT Type FROM Invoices WHERE GroupName = '{name}' AND PrimaryContactID = {Str(contact.ID)}"));
+        }
+
+        [Fact]
+        public void StaysAreAddedToAGroupAndAStayIsConvertedToOne()
+        {
+            string name = Unique("Band");
+            GroupInvoice group = NewGroup(name);
+            Invoice stay = Stored(Unique("Member")), other = Stored(Unique("Leader"));
+            Control list = NewInvoiceList();
+            SelectRows(list, stay.ID);
+            Assert.Equal(new[] { name + " has been sucessfully updated" }, Answering(() => Call(list, "AddToGroupToolStripMenuItemClick", list, EventArgs.Empty), name));
+            Assert.Equal(group.ID, Invoice.Get(stay.ID).GroupInvoiceID);
+            Assert.Equal(name, _client.Sql($"SELECT GroupName FROM Invoices WHERE ID = {Str(stay.ID)}"));
+            // a stay already in a group can't be added again
+            SelectRows(list, stay.ID);
+            Assert.StartsWith("The current selection is not valid", Answering(() => Call(list, "AddToGroupToolStripMenuItemClick", list, EventArgs.Empty), name).Single());
+
+            // convert: refused without a group name, then the stay becomes the member of a new group
+            SelectRows(list, other.ID);
+            Assert.Contains("Please enter a Group name", string.Join("|", Answering(() => Call(list, "ConvertToGroupToolStripMenuItemClick", list, EventArgs.Empty))));
+            string second = Unique("Club");
+            other = Invoice.Get(other.ID);
+            other.GroupName = second;
+            other = other.Save();
+            SelectRows(list, other.ID);
+            Answering(() => Call(list, "ConvertToGroupToolStripMenuItemClick", list, EventArgs.Empty), act: Save);
+            Assert.Equal("Group", _client.Sql($"SELECT Type FROM Invoices WHERE GroupName = '{second}' AND Type = 'Group'"));
+        }
+
+        [Fact]
+        public void GroupFolioRemovesAMember()
+        {
+            string name = Unique("Team");
+            GroupInvoice group = NewGroup(name);
+            Invoice stay = Stored(Unique("Player"));
+            group.AddSubInvoice(stay.ID);
+            group = (GroupInvoice)group.Save();
+            Answering(() => ReservationEdit.ShowReservationEdit(GroupInvoice.Get(group.ID), false, new Form()), act: form =>
+            {
+                if (!(form is ReservationEdit edit)) return false;
+                object members = Field<object>(edit, "_lineItems");
+                var grid = Field<DataGridView>(members, "gridInvoices");
+                foreach (DataGridViewRow row in grid.Rows)
+                    row.Selected = ((GroupInvoice.InvoicesInfo)row.DataBoundItem).ID == stay.ID;
+                Call(members, "toolbarLineItems_DeleteClick", members, EventArgs.Empty);
+                return Save(form);
+            });
+            Assert.Null(Invoice.Get(stay.ID).GroupInvoiceID);
+            Assert.Null(_client.Sql($"SELECT GroupName FROM Invoices WHERE ID = {Str(stay.ID)}") as string);
+        }
+
+        [Fact]
+        public void GuestIsCreatedAndEditedFromTheReservation()
+        {
+            Invoice stay = Stored(Unique("Host"));
+            string last = Unique("Newguest");
+            Answering(() => ReservationEdit.ShowReservationEdit(Invoice.Get(stay.ID), false, new Form()), act: form =>
+            {
+                if (form is CustomerEdit customer)
+                {
+                    Field<TextBox>(customer, "txtPhone1").Text = "555-0101";
+                    ((Button)customer.AcceptButton).PerformClick();
+                    return true;
+                }
+                if (!(form is ReservationEdit edit)) return false;
+                var names = Field<AutocompleteNamePanel>(edit, "autoComplete");
+                Call(names, "_buttonSearch_Click", names, EventArgs.Empty);   // Search, then a name no one has, then Create
+                Field<TextBox>(names, "_textboxLast").Text = last;
+                Call(edit, "AutoCompleteCreateClicked", edit, EventArgs.Empty);
+                return Save(form);
+            });
+            double guest = (double)_client.Sql($"SELECT PrimaryContactID FROM Invoices WHERE ID = {Str(stay.ID)}");
+            Assert.Equal(last, User.Get(guest).LastName);
+            Assert.Equal("555-0101", User.Get(guest).Phone1);
+        }
+
+        [Fact]
+        public void StayPutOnTheWaitListIsListedAndOpened()
+        {
+            Invoice stay = Stored(Unique("Waiter"));
+            Answering(() => ReservationEdit.ShowReservationEdit(Invoice.Get(stay.ID), false, new Form()), act: form =>
+            {
+                if (!(form is ReservationEdit)) return false;
+                Call(form, "BtnWaitlistResClick", form, EventArgs.Empty);
+                form.Close();
+                return true;
+            });
+            Assert.Equal("WaitList", Status(stay.ID));
+            Assert.Contains(WaitList.GetInvoices(null, null, false).Cast<InvoiceCollectionRO.InvoiceCollectionROInfo>(), i => i.ID == stay.ID);
+            bool opened = false;
+            Answering(() => WaitList.ShowWaitList(new Form(), null, null, false), act: form =>
+            {
+                if (form is ReservationEdit edit)
+                {
+                    opened = Form(edit).ID == stay.ID;
+                    form.Close();
+                    return true;
+                }
+                if (!(form is WaitList list)) return false;
+                var grid = Field<DataGridView>(list, "gridInvoices");
+                foreach (DataGridViewRow row in grid.Rows)
+                    row.Selected = ((InvoiceCollectionRO.InvoiceCollectionROInfo)row.DataBoundItem).ID == stay.ID;
+                Call(list, "OpenSelected");
+                list.Close();
+                return true;
+            });
+            Assert.True(opened);
+        }
+
+        [Fact]
+        public void CorrespondenceIsAddedEditedAndDeleted()
+        {
+            Invoice stay = Stored(Unique("Writer"));
+            string subject = Unique("Parking");
+            Func<string, long> stored = text => Convert.ToInt64(_client.Sql(
+                $"SELECT COUNT(*) FROM ActivityLog WHERE Status = 'Active' AND ReferenceID = {Str(stay.ID)} AND Name = '{text}'"));
+            // opens the reservation, runs the correspondence toolbar's handler on the entry named old (typing text into
+            // the entry form it opens) and saves the reservation
+            Action<string, string, string> run = (handler, old, text) => Answering(() => ReservationEdit.ShowReservationEdit(Invoice.Get(stay.ID), false, new Form()), act: form =>
+            {
+                if (form is CorrespondenceEdit entry)
+                {
+                    Field<TextBox>(entry, "txtName").Text = text;
+                    ((Button)entry.AcceptButton).PerformClick();
+                    return true;
+                }
+                if (!(form is ReservationEdit edit)) return false;
+                foreach (DataGridViewRow row in Field<DataGridView>(edit, "gridCorrespondence").Rows)
+                    row.Selected = ((Activity)row.DataBoundItem).Name == old;
+                Call(edit, handler, edit, EventArgs.Empty);
+                return Save(form);
+            });
+            run("CorresAddEdDelAddClick", null, subject);
+            Assert.Equal(1L, stored(subject));
+            run("CorresAddEdDelEditClick", subject, subject + "b");
+            Assert.Equal(1L, stored(subject + "b"));
+            run("CorresAddEdDelDeleteClick", subject + "b", null);
+            Assert.Equal(0L, stored(subject + "b"));
         }
     }
 }

@@ -150,7 +150,7 @@ namespace Norvedex.Pms.Client
 			this.panRadioButtons.Controls.Add(this.rbCancelled);
 			this.panRadioButtons.Controls.Add(this.rbAllSales);
 			this.panRadioButtons.Controls.Add(this.rbCustomFilter);
-			this.panRadioButtons.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.panRadioButtons.Dock = System.Windows.Forms.DockStyle.None; // docked, Mono wraps it to the list's first (small) size and the group box keeps that size
 			this.panRadioButtons.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
 			this.panRadioButtons.Location = new System.Drawing.Point(3, 16);
 			this.panRadioButtons.Name = "panRadioButtons";

@@ -34,6 +34,8 @@ namespace Norvedex.Pms.Client
             this.btnClear.Enabled = false;
 
             this.txtQuickSearchName.TextChanged += new System.EventHandler(this.txtQuickSearchName_TextChanged);
+            // Mono lays a hosted control out at its preferred size (an empty text box's is a few pixels wide)
+            this.txtQuickSearchName.Control.MinimumSize = this.txtQuickSearchName.Size;
 
             // by default, all input keys are handled.
             this.txtQuickSearchName.IsHandlingEscape = true;

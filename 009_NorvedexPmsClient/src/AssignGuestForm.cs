@@ -543,7 +543,7 @@ namespace Norvedex.Pms.Client
             this.AdditionalInfoTable.Name = "AdditionalInfoTable";
             this.AdditionalInfoTable.RowCount = 2;
             this.AdditionalInfoTable.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.AdditionalInfoTable.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
+            this.AdditionalInfoTable.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F)); // what the instruction leaves (Mono gave the table's spare height to the instruction, leaving the group name 20 px)
             this.AdditionalInfoTable.Size = new System.Drawing.Size(639, 77);
             this.AdditionalInfoTable.TabIndex = 3;
             // 

@@ -91,7 +91,8 @@ namespace Norvedex.Pms.Client
                 DataBindings =
                 {
                     {"Text", button, "Text", true, DataSourceUpdateMode.OnPropertyChanged},
-                    {"Enabled", button, "Enabled", true, DataSourceUpdateMode.OnPropertyChanged},
+                    // Never: Mono disables the menu while a modal form is open, which must not disable the button
+                    {"Enabled", button, "Enabled", true, DataSourceUpdateMode.Never},
                     {"Image", button, "Image" , true, DataSourceUpdateMode.OnPropertyChanged}
                 }
             };

@@ -403,6 +403,7 @@ namespace Norvedex.Pms.Client.Tests
             string subject = Unique("Parking");
             Func<string, long> stored = text => Convert.ToInt64(_client.Sql(
                 $"SELECT COUNT(*) FROM ActivityLog WHERE Status = 'Active' AND ReferenceID = {Str(stay.ID)} AND Name = '{text}'"));
+            bool addable = false;
             // opens the reservation, runs the correspondence toolbar's handler on the entry named old (typing text into
             // the entry form it opens) and saves the reservation
             Action<string, string, string> run = (handler, old, text) => Answering(() => ReservationEdit.ShowReservationEdit(Invoice.Get(stay.ID), false, new Form()), act: form =>
@@ -417,10 +418,12 @@ namespace Norvedex.Pms.Client.Tests
                 foreach (DataGridViewRow row in Field<DataGridView>(edit, "gridCorrespondence").Rows)
                     row.Selected = ((Activity)row.DataBoundItem).Name == old;
                 Call(edit, handler, edit, EventArgs.Empty);
+                addable = Field<AddEditDeletePanel>(edit, "toolbarCorrespondence").AddEnabled;
                 return Save(form);
             });
             run("CorresAddEdDelAddClick", null, subject);
             Assert.Equal(1L, stored(subject));
+            Assert.True(addable);   // the toolbar is usable again once the entry form is closed
             run("CorresAddEdDelEditClick", subject, subject + "b");
             Assert.Equal(1L, stored(subject + "b"));
             run("CorresAddEdDelDeleteClick", subject + "b", null);

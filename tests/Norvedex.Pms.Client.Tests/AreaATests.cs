@@ -366,14 +366,22 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void StayPutOnTheWaitListIsListedAndOpened()
         {
-            Invoice stay = Stored(Unique("Waiter"));
-            Answering(() => ReservationEdit.ShowReservationEdit(Invoice.Get(stay.ID), false, new Form()), act: form =>
-            {
-                if (!(form is ReservationEdit)) return false;
-                Call(form, "BtnWaitlistResClick", form, EventArgs.Empty);
-                form.Close();
-                return true;
-            });
+            // only a pending reservation without rooms may go on the wait list
+            Invoice stay = Invoice.New(Session.State.Token), booked = Stored(Unique("Booked"));
+            stay.PrimaryContact = Guest(Unique("Waiter"));
+            ShowAndSave(stay, true);
+            stay = Invoice.Get(Saved(stay));
+            var offered = new System.Collections.Generic.List<bool>();
+            foreach (Invoice invoice in new[] { booked, stay })
+                Answering(() => ReservationEdit.ShowReservationEdit(Invoice.Get(invoice.ID), false, new Form()), act: form =>
+                {
+                    if (!(form is ReservationEdit)) return false;
+                    offered.Add(Field<ToolStripItem>(form, "btnWaitlistRes").Enabled);
+                    if (offered.Last()) Call(form, "BtnWaitlistResClick", form, EventArgs.Empty);
+                    form.Close();
+                    return true;
+                });
+            Assert.Equal(new[] { false, true }, offered);
             Assert.Equal("WaitList", Status(stay.ID));
             Assert.Contains(WaitList.GetInvoices(null, null, false).Cast<InvoiceCollectionRO.InvoiceCollectionROInfo>(), i => i.ID == stay.ID);
             bool opened = false;

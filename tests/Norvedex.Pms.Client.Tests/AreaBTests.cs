@@ -401,6 +401,78 @@ namespace Norvedex.Pms.Client.Tests
             }
         }
 
+        // B6: on a member stay of a group, a house gift certificate and a prepaid account sold, then paid from: each of the
+        // house certificate, the prepaid account, a check, a third-party certificate and the group's funds
+        [Fact]
+        public void TheOtherPaymentFormsAreStored()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var issuers = ThirdPartyGiftCertificateCollection.Get(Session.State.Token);
+            issuers.AddNew(Session.State.Token).Name = "Issuer " + tag;
+            issuers.Save();
+            Invoice member = NewReservation();
+            member.GroupName = "Band " + tag;
+            GroupInvoice group = GroupInvoice.Get(member.CreateGroupInvoice());
+            var others = new System.Collections.Generic.List<string>();
+            Action<Form> pay10 = f =>
+            {
+                ((XCurrencyMaskTextBox)Get(f, "txtAmount")).Amount = "10";
+                Click(f, "btnOk");
+                if (f.DialogResult != DialogResult.OK) { others.Add(f.GetType().Name + " stays open"); f.Close(); }
+            };
+            Action<Form> search = f => { Call(f, "BtnSearchClick", null, EventArgs.Empty); pay10(f); };
+            OpenFolio(group, edit => PayOrRefund(edit, "_addPaymentCashBtn"), Once(others, ("AddTransactionCashPayment", pay10)));
+            Invoice stay = Invoice.Get(GroupInvoice.Get(group.ID).SubInvoicesInfo.Single().ID);
+            DialogResult result = OpenFolio(stay, edit =>
+            {
+                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddGiftCertificateClick", null, EventArgs.Empty);
+                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddPrePaidAccountClick", null, EventArgs.Empty);
+                foreach (string item in new[] { "_addPaymentHouseGiftBtn", "_addPaymentPrePaidBtn", "_addPaymentCheckBtn", "_addPaymentThirdGiftBtn" })
+                    PayOrRefund(edit, item);
+                ((ToolStripDropDownButton)((ToolStrip)Get(edit, "toolbarPayments")).Items["_addPaymentBtn"]).DropDownItems["_addGroupAccountPaymentBtn"].PerformClick();
+            }, Once(others,
+                ("AddGiftCertificate", f =>
+                {
+                    ((Control)Get(f, "txtNumber")).Text = "GC-" + tag;
+                    ((Control)Get(f, "txtFaceValue")).Text = "75.00";
+                    ((Control)Get(f, "txtSalePrice")).Text = "60.00";
+                    Call(f, "btnSave_Click", null, EventArgs.Empty);
+                }),
+                ("AddPrePaidAccount", f =>
+                {
+                    ((Control)Get(f, "txtAccountName")).Text = "PP-" + tag;
+                    ((Control)Get(f, "txtAccountNumber")).Text = tag;
+                    ((Control)Get(f, "txtAmount")).Text = "200.00";
+                    Call(f, "btnSave_Click", null, EventArgs.Empty);
+                }),
+                ("PaymentAccountList", f =>
+                {
+                    var grid = (DataGridView)Get(f, "gridAccounts");
+                    grid.ClearSelection();
+                    grid.Rows.Cast<DataGridViewRow>().Single(r => (((PaymentAccountBase)r.DataBoundItem).Name + ((PaymentAccountBase)r.DataBoundItem).AccountNumber).Contains(tag)).Selected = true;
+                    f.ActiveControl = grid; // OK with the search box focused searches
+                    Call(f, "BtnOKClick", null, EventArgs.Empty);
+                }),
+                ("AddTransactionHouseGiftCertificate", search),
+                ("AddTransactionPrePaid", search),
+                ("AddTransactionCheck", f => { ((TextBox)Get(f, "txtCheckNumber")).Text = "501"; pay10(f); }),
+                ("AddTransactionThirdPartyGC", f =>
+                {
+                    ((ComboBox)Get(f, "ddlIssuers")).SelectedIndex = ((ComboBox)Get(f, "ddlIssuers")).FindStringExact("Issuer " + tag);
+                    ((TextBox)Get(f, "txtCertificateNumber")).Text = "TP-" + tag;
+                    pay10(f);
+                }),
+                ("AddTransactionGroup", pay10)));
+            Assert.Empty(others);
+            Assert.Equal(DialogResult.OK, result);
+            var paid = new System.Collections.Generic.Dictionary<string, decimal>();
+            foreach (string type in new[] { "GiftCertificate", "PrePaid", "Check", "GroupAccount" })
+                paid[type] = Scalar("select coalesce(sum(t.amount), 0) from transactions t join paymentaccounts a on a.id = t.paymentaccountid where t.referenceid = @ID and t.type = 'Payment' and t.event = 'Commit' and a.type = '" + type + "'", stay);
+            Assert.Equal(new System.Collections.Generic.Dictionary<string, decimal> { ["GiftCertificate"] = 20, ["PrePaid"] = 10, ["Check"] = 10, ["GroupAccount"] = 10 }, paid);
+            Assert.Equal(65m, Scalar("select balance from paymentaccounts where name = 'GC-" + tag + "'", stay));
+            Assert.Equal(190m, Scalar("select balance from paymentaccounts where name = 'PP-" + tag + "'", stay));
+        }
+
         // B11: a cash payment into the group's funds on the group folio, then part of it applied to the member stay
         [Fact]
         public void GroupFundsAreAppliedToAMemberStay()

@@ -536,6 +536,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                 // selected.
                 _accountUsed = account;
                 _accountUsed.ApplyEdit();
+                _accountUsed.SuppressMarkAsChild(); // the commit saves the certificate's balance on its own
                 BindAccount();
             }
         }

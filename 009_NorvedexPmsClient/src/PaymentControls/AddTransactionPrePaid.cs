@@ -147,6 +147,7 @@ namespace Norvedex.Pms.Client.PaymentControls {
             if (_fromAccount != null) {
                 _accountUsed = _fromAccount;
                 _accountUsed.ApplyEdit();
+                _accountUsed.SuppressMarkAsChild(); // the commit saves the account's balance on its own
                 BindAccount();
             }
         }

@@ -473,6 +473,52 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(190m, Scalar("select balance from paymentaccounts where name = 'PP-" + tag + "'", stay));
         }
 
+        // B9 and B13 up to the key: capturing an authorized card payment reads the card key derived from the activation key
+        // (TransactionCaptureDialog on OK), revealing a stored card sends the portal parameters built from it
+        // (ImmediateJobProcessor.HapiCreatePanReveal): each stops there, with the reveal set up to go by e-mail
+        [Fact]
+        public void CaptureAndCardRevealStopAtTheKey()
+        {
+            Invoice invoice = NewReservation();
+            User guest = invoice.PrimaryContact;
+            CreditCardAccount card = CreditCardAccount.NewHapiCard(Session.State.Token, guest);
+            card.NameOnAccount = guest.FullName;
+            card.UpdateHapiCard(CreditCardAccount.CreditCardType.Visa, "XXXXXXXXXXXX1111");
+            Transaction authorized = Transaction.New(Session.State.Token, card);
+            authorized.Type = Transaction.TransactionType.Payment;
+            authorized.Amount = 20;
+            authorized.CreditCardTransactionId = "T-20";
+            MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.AccountingSettings, "HapiSmsNumber", "Email=" + guest.LastName + "@example.com");
+            var others = new System.Collections.Generic.List<string>();
+            var stops = new System.Collections.Generic.List<string>();
+            Action<Form> press = f =>
+            {
+                Exception stop = Record.Exception(() => Call(f, f is CreditCardReveal ? "BtnRevealClick" : "btnOk_Click", null, EventArgs.Empty));
+                string trace = stop?.InnerException?.StackTrace ?? "";
+                stops.Add(f.GetType().Name + ": " + (trace.Contains("Company.get_CreditCardEncryptionKey") || trace.Contains("State.get_ApiParameterString")));
+                f.Close();
+            };
+            try
+            {
+                using (var owner = new Form())
+                    ClientFixture.Drive(() =>
+                    {
+                        typeof(Desktop).Assembly.GetType("Norvedex.Pms.Client.PaymentControls.TransactionCaptureDialog").GetMethod("ShowCaptureDialog")
+                            .Invoke(null, new object[] { owner, authorized, invoice.TransactionManager, invoice });
+                        CreditCardReveal.ShowDialog(owner, card);
+                    }, Once(others, ("TransactionCaptureDialog", press), ("CreditCardReveal", press)));
+            }
+            finally
+            {
+                MetaAttribute reveal = MetaAttribute.Get(Session.State.Token, MetaCategory.AccountingSettings, "HapiSmsNumber");
+                reveal.Status = Status.Inactive;
+                reveal.Save();
+            }
+            Assert.Empty(others);
+            Assert.Equal(new[] { "TransactionCaptureDialog: True", "CreditCardReveal: True" }, stops);
+            Assert.Equal(0m, Scalar("select count(*) from transactions where referenceid = @ID", invoice));
+        }
+
         // B11: a cash payment into the group's funds on the group folio, then part of it applied to the member stay
         [Fact]
         public void GroupFundsAreAppliedToAMemberStay()

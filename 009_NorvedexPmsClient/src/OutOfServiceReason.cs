@@ -26,6 +26,14 @@ namespace Norvedex.Pms.Client
             LoadFormPositions("OutOfServiceReason", Session.UserSettings);
         }
 
+        /// <summary>The fixed size grows with the controls when they are scaled to the font, as Windows scales it.</summary>
+        protected override void ScaleControl(System.Drawing.SizeF factor, BoundsSpecified specified)
+        {
+            MaximumSize = new System.Drawing.Size((int)(MaximumSize.Width * factor.Width), (int)(MaximumSize.Height * factor.Height));
+            MinimumSize = new System.Drawing.Size((int)(MinimumSize.Width * factor.Width), (int)(MinimumSize.Height * factor.Height));
+            base.ScaleControl(factor, specified);
+        }
+
         #region Properties
 
         public string Reason { get; protected set; }
@@ -136,6 +144,7 @@ namespace Norvedex.Pms.Client
             this.btnCancel.Size = new System.Drawing.Size(75, 23);
             this.btnCancel.TabIndex = 3;
             this.btnCancel.Text = "Cancel";
+            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnCancel.UseVisualStyleBackColor = true;
             // 
             // OutOfServiceReason

@@ -16,10 +16,10 @@ namespace Norvedex.Pms.Client
 		{
 			text1 = new Label { Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right, Location = new Point(24, 13), Size = new Size(591, 53), Text = PhotoUpload.PhotoUpload.Step2Text1 };
 			photoArea = new PhotoArea { Area = new Size(1, 1), CornerBoxSize = 8, DefaultArea = 0.6D, Location = new Point(44, 69), MinimumScale = 30, Size = new Size(550, 355) };
+			Size = new Size(640, 450); // before the controls, so the label anchored right keeps its width
 			Controls.Add(text1);
 			Controls.Add(photoArea);
 			Name = "PhotoUploadStep2";
-			Size = new Size(640, 450);
 			SetActive += step2_SetActive;
 			WizardNext += step2_WizardNext;
 		}

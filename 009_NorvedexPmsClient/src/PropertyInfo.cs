@@ -83,6 +83,7 @@ namespace Norvedex.Pms.Client {
 			} else {
 				_logo = null;
 			}
+			gridPhotos.AutoGenerateColumns = false; // the designer's columns only
 			gridPhotos.DataSource = _thumbPhotos;
 			toolbarImages.DataBindings.Add("EditEnabled", gridPhotos, "HasSingleSelectedRow");
 			toolbarImages.DataBindings.Add("DeleteEnabled", gridPhotos, "HasSelectedRows");

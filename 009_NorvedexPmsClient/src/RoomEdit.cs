@@ -241,6 +241,7 @@ namespace Norvedex.Pms.Client
 
 
                 // Photos
+                this.gridPhotos.AutoGenerateColumns = false; // the designer's columns only
                 this.gridPhotos.DataSource = _thumbPhotos;
                 this.toolbarImages.DataBindings.Add("EditEnabled", this.gridPhotos, "HasSingleSelectedRow");
                 this.toolbarImages.DataBindings.Add("DeleteEnabled", this.gridPhotos, "HasSelectedRows");

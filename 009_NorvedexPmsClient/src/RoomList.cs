@@ -130,6 +130,7 @@ namespace Norvedex.Pms.Client
 
         private void AddBindings()
         {
+            gridRooms.AutoGenerateColumns = false; // the designer's columns only
             gridRooms.DataSource = _rooms;
             toolbarAddEdDel.DataBindings.Add("EditEnabled", gridRooms, "HasSingleSelectedRow");
             toolbarAddEdDel.DataBindings.Add("DeleteEnabled", gridRooms, "HasSelectedRows");

@@ -136,6 +136,7 @@ namespace Norvedex.Pms.Client
 			updnStdCapacity.Maximum = updnMaxCapacity.Value;
 
 			// Photos
+			gridPhotos.AutoGenerateColumns = false; // the designer's columns only
 			gridPhotos.DataSource = _thumbPhotos;
 
 			// Make the toolbar's edit, delete and view buttons enabled only when one row is selected

@@ -31,6 +31,7 @@ namespace Norvedex.Pms.Client.Tests
             {
                 Room room = rooms.AddNew(token);
                 room.Name = name;
+                room.RevenueAccountID = _queen.RevenueAccountID; // as the room editor requires
                 room.AssignProductType(_queen, Session.State.Server.RoomManagementType == ManagementType.ByRoomType,   // as the room editor does
                     Session.State.Server.RateManagementType == ManagementType.ByRoomType);
             }

@@ -252,5 +252,105 @@ namespace Norvedex.Pms.Client.Tests
                 Assert.Contains("Baker,Bread Co", lines);
             }
         }
+
+
+        /// <summary>Answers an open-file dialog with the file, as a user types its name and presses Open.</summary>
+        static bool OpenFile(Form form, string path)
+        {
+            if (form.GetType().Name != "DialogForm" || form.Tag != null) return false;
+            form.Tag = "answered";
+            object dialog = form.GetType().GetField("owner", Any).GetValue(form);
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
+            form.BeginInvoke((Action)(() => typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(dialog, new object[] { null, EventArgs.Empty })));
+            return true;
+        }
+
+        /// <summary>
+        /// File, Import Customers: the file's valid lines are stored as customers and the line without a last name is
+        /// reported in the import results; a file with no header line is refused with a message.
+        /// </summary>
+        [Fact]
+        public void ImportStoresTheFilesCustomersAndReportsTheLinesItRefuses()
+        {
+            string last = "Imp" + Guid.NewGuid().ToString("N").Substring(0, 8), refused = "Ref" + last;
+            string file = Path.Combine(Path.GetTempPath(), last + ".csv"), empty = Path.Combine(Path.GetTempPath(), last + "-empty.csv");
+            File.WriteAllText(file, "FirstName,LastName,City,Country\r\nIris," + last + ",Bath,UK\r\n" + refused + ",,Leeds,UK\r\n");
+            File.WriteAllText(empty, "");
+            string results = null;
+            var messages = new List<string>();
+            using (var desktop = new Desktop()) // not shown: the File menu's handlers are its own
+            foreach (string path in new[] { file, empty })
+                ClientFixture.Drive(() => Call(desktop, "menuImportCustomers_Click", null, EventArgs.Empty), form =>
+                {
+                    if (OpenFile(form, path)) return;
+                    if (form is ImportResults)
+                    {
+                        results = Field<XTextBox>(form, "txtMessages").Text;
+                        form.Close();
+                    }
+                    else if (form.GetType().Name == "MessageBoxForm") messages.Add(Answer(form, "OK"));
+                });
+            File.Delete(file);
+            File.Delete(empty);
+            Assert.Equal("Bath", _client.Sql("select addrcity from users where firstname = 'Iris' and lastname = '" + last + "'"));
+            Assert.Equal(0L, Convert.ToInt64(_client.Sql("select count(*) from users where firstname = '" + refused + "'")));
+            Assert.Contains("Error in customer number #2", results);
+            Assert.Contains("1 records were successfully imported", results);
+            Assert.Equal(new[] { "The customer list could not be imported.  Please check the error log for details.  Once you have corrected the errors please try importing again." }, messages);
+        }
+
+        /// <summary>The customer list's print or e-mail drop-down item, as the Desktop's toolbar fills it: the documents' kind, then the template.</summary>
+        static ToolStripItem DocumentItem(Control list, string fill, string kind, string template)
+        {
+            for (int i = 0; i < 120 && TemplateCollection.Get(Session.State.Token, TemplateType.Document_CustomerDetail).Count == 0; i++)
+                System.Threading.Thread.Sleep(500); // the service loads the shipped templates after its start
+            var dropDown = new ToolStripDropDownMenu();
+            Call(list, fill, dropDown);
+            var kinds = dropDown.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == kind);
+            return kinds.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == template);
+        }
+
+        /// <summary>
+        /// Print, Customer Details: the shipped template filled with the selected customer, handed to the viewer (written to
+        /// TEMP as Word's stand-in gets it; no display: it shows nothing). E-mail with no outgoing mail settings stops with
+        /// the message (with a stored SMTP password it would read the activation key, Server.cs:193).
+        /// </summary>
+        [Fact]
+        public void CustomerDetailsArePrintedFilledAndNotEmailedWithoutMailSettings()
+        {
+            string last = "Doc" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            User user = NewCustomer("Dora", last);
+            string temp = Path.Combine(Path.GetTempPath(), "areac-" + last), tempWas = Environment.GetEnvironmentVariable("TEMP"), display = Environment.GetEnvironmentVariable("DISPLAY");
+            Directory.CreateDirectory(temp);
+            PmsForm host;
+            using (Control list = NewCustomerListOnForm(out host))
+            using (host)
+            {
+                Select(list, user);
+                Environment.SetEnvironmentVariable("TEMP", temp);
+                Environment.SetEnvironmentVariable("DISPLAY", null);
+                try
+                {
+                    var item = DocumentItem(list, "PerformPrintMulti", "Customer Details", "Standard");
+                    Assert.Empty(ClientFixture.ClosingMessageBoxes(() => Call(list, "PrintClicked", null, new ToolStripItemClickedEventArgs(item))));
+                    string doc = File.ReadAllText(Directory.GetFiles(temp, "*.rtf").Single());
+                    Assert.Contains("Customer Details", doc);
+                    Assert.Contains("Last Name: " + last, doc);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("TEMP", tempWas);
+                    Environment.SetEnvironmentVariable("DISPLAY", display);
+                    Directory.Delete(temp, true);
+                }
+                using (var desktop = new Desktop())
+                {
+                    list.GetType().GetField("_desktop", Any).SetValue(list, desktop); // as the Desktop connects its screens
+                    var email = DocumentItem(list, "PerformEmailMulti", "Customer Details", "Standard");
+                    Assert.Equal(new[] { "Email cannot be sent until the outgoing mail settings and the property's email address are entered in the settings." },
+                        ClientFixture.ClosingMessageBoxes(() => Call(list, "EmailClicked", null, new ToolStripItemClickedEventArgs(email))));
+                }
+            }
+        }
     }
 }

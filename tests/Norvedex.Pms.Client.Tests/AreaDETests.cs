@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -164,6 +166,177 @@ namespace Norvedex.Pms.Client.Tests
                 rooms = (RoomCollection)rooms.Save();
             }
             return rooms[0];
+        }
+
+        static string Unique(string prefix) { return prefix + " " + Guid.NewGuid().ToString("N").Substring(0, 8); }
+
+        long Count(string where) { return Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM " + where)); }
+
+        /// <summary>A room of the test's own, added by the business objects.</summary>
+        static Room NewRoom()
+        {
+            string name = Unique("Room");
+            RoomCollection rooms = RoomCollection.Get(Session.State.Token);
+            Room room = rooms.AddNew(Session.State.Token);
+            room.Name = name;
+            room.Code = name.Substring(5, 6).ToUpperInvariant();
+            room.RevenueAccountID = (double)SpecialEntities.LodgingRevenueAccount.Get(Session.State.Token);
+            rooms.Save();
+            return RoomCollection.Get(Session.State.Token).Cast<Room>().Single(r => r.Name == name);
+        }
+
+        [Fact]
+        public void RoomsAddARoomWithItsAmenity()
+        {
+            string name = Unique("Rose"), code = name.Substring(5, 6).ToUpperInvariant();
+            var messages = Ui.Steps(() => RoomList.ShowRoomsList(RoomCollection.GetEvenDisabled(Session.State.Token), Ui.Owner),
+                Ui.On("RoomList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
+                Ui.On("RoomEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = name;
+                    Ui.Get<TextBox>(f, "txtAbbrev").Text = code;
+                    Ui.Click(f, "BtnOkClick");
+                }),
+                Ui.On("RoomList", f => Ui.Click(f, "btnClose_Click")));
+            Assert.Equal(new string[0], messages);
+            Assert.Equal(1L, Count("Products WHERE Name = '" + name + "' AND Code = '" + code + "' AND Type = 'Room'"));
+        }
+
+        [Fact]
+        public void RoomTypesAddARoomType()
+        {
+            string name = Unique("Double");
+            var messages = Ui.Steps(() => RoomTypeList.ShowRoomTypesList(ProductTypeCollection.Get(Session.State.Token), Ui.Owner),
+                Ui.On("RoomTypeList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
+                Ui.On("RoomTypeEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtName").Text = name;
+                    ComboBox accounts = Ui.Get<ComboBox>(f, "ddlRevenueAccount");
+                    accounts.SelectedItem = accounts.Items.OfType<RevenueAccount>().Single(a => a.Name == "Lodging");
+                    Ui.Click(f, "BtnOkClick");
+                }),
+                Ui.On("RoomTypeList", f => Ui.Click(f, "btnClose_Click")));
+            Assert.Equal(new string[0], messages);
+            Assert.Equal(1L, Count("Products WHERE Name = '" + name + "' AND Type = 'ProductType'"));
+        }
+
+        [Fact]
+        public void OutOfServiceMarksTheRoomForToday()
+        {
+            Room room = NewRoom();
+            var messages = Ui.Steps(() =>
+                {
+                    if (LockablePmsForm.AssertNotLocked(Ui.Owner, Session.ActiveUser, ClientFormLock.ManageOOS))
+                        new ManageOutOfService().ShowDialogWithLock(Ui.Owner, Session.ActiveUser, Session.UserSettings, ClientFormLock.ManageOOS);
+                },
+                Ui.On("ManageOutOfService", f =>
+                {
+                    Ui.Get<ReportFilterList>(f, "filterRooms").SetSelectedValues(new[] { room.Name });
+                    Ui.Get<RadioButton>(f, "rbMark").Checked = true;
+                    Ui.Get<TextBox>(f, "txtLabel").Text = "Painting";
+                    f.BeginInvoke((Action)Ui.Get<Button>(f, "btnOk").PerformClick);
+                }));
+            Assert.Equal(new string[0], messages);
+            Assert.Equal(1L, Count("LineItems WHERE Type = 'OutOfService' AND ProductID = " + room.ID.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>
+        /// A photo added to a room through the upload wizard (a blank image), then its description changed in the photo
+        /// dialog, kept in the three sizes on the room's OK.
+        /// </summary>
+        [Fact]
+        public void PhotoIsUploadedToARoomAndItsDescriptionEdited()
+        {
+            Room room = NewRoom();
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+            using (var blank = new Bitmap(320, 240)) blank.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            var messages = Ui.Steps(() => RoomList.ShowRoomsList(RoomCollection.GetEvenDisabled(Session.State.Token), Ui.Owner),
+                Ui.On("RoomList", f =>
+                {
+                    foreach (DataGridViewRow row in Ui.Get<DataGridView>(f, "gridRooms").Rows)
+                        row.Selected = (double)row.Cells["colRoomID"].Value == room.ID;
+                    Ui.Click(f, "toolbarAddEdDel_EditClick");
+                }),
+                Ui.On("RoomEdit", f => Ui.Click(f, "ToolbarImagesAddClick")),
+                Ui.On("WizardDialog", f => f.BeginInvoke((Action)(() =>
+                {
+                    var pages = ((WizardDialog)f).Pages;
+                    Ui.Get<TextBox>(pages[0], "filePathBox").Text = file;
+                    for (int i = 0; i < 3; i++) Ui.Get<Button>(f, "btnNext").PerformClick();
+                    Ui.Get<TextBox>(pages[3], "descBox").Text = "Sea view";
+                    Ui.Get<Button>(f, "btnFinish").PerformClick();
+                }))),
+                Ui.On("RoomEdit", f =>
+                {
+                    Ui.Get<DataGridView>(f, "gridPhotos").Rows[0].Selected = true;
+                    Ui.Click(f, "ToolbarImagesEditClick");
+                }),
+                Ui.On("PhotoEdit", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtDescription").Text = "Sea view, east";
+                    Ui.Ok(f);
+                }),
+                Ui.On("RoomEdit", f => Ui.Click(f, "BtnOkClick")),
+                Ui.On("RoomList", f => Ui.Click(f, "btnClose_Click")));
+            File.Delete(file);
+            Assert.Equal(new string[0], messages);
+            Assert.Equal(3L, Count("MetaAttributes WHERE StringValue = 'Sea view, east' AND BlobValue IS NOT NULL AND Category IN ('PhotoThumb', 'PhotoLargeThumb', 'PhotoLarge') AND RecordID = "
+                + room.ID.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+        }
+
+        const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        /// <summary>The right-click menu of the map's cell (its room's row, days from today; -1 is the room's name), the item of that text clicked.</summary>
+        static List<string> Choose(OccupancyMapView map, Room room, int day, string text, params Tuple<string, Action<Form>>[] steps)
+        {
+            var rooms = (Room[])typeof(OccupancyMapView).GetField("_roomArray", Private).GetValue(map);
+            int row = map.HeaderRows + Array.FindIndex(rooms, r => r.ID == room.ID), column = day < 0 ? 0 : map.HeaderColumns + 3 + day;
+            MethodInfo menu = typeof(OccupancyMapView).GetMethod("GetGridContextMenu");
+            if (day >= 0)
+            {
+                // the user drags over the day: the map's selection holds it
+                object selection = Activator.CreateInstance(typeof(OccupancyMapView).GetNestedType("BlobSilhouette", BindingFlags.NonPublic), true);
+                foreach (var v in new[] { Tuple.Create("X", (object)column), Tuple.Create("Y", (object)row), Tuple.Create("Length", (object)1), Tuple.Create("IsActive", (object)true) })
+                    selection.GetType().GetField(v.Item1).SetValue(selection, v.Item2);
+                object manager = typeof(OccupancyMapView).GetField("_multibookManager", Private).GetValue(map);
+                ((System.Collections.IList)manager.GetType().GetField("Children").GetValue(manager)).Add(selection);
+                typeof(OccupancyMapView).GetField("_isMultibooking", Private).SetValue(map, true);
+            }
+            var items = (IEnumerable<MenuItem>)menu.Invoke(map, new[] { Activator.CreateInstance(menu.GetParameters()[0].ParameterType, row, column) });
+            return Ui.Steps(items.Single(m => m.Text == text).PerformClick, steps);
+        }
+
+        /// <summary>
+        /// On the occupancy map: today marked out of service on a room (the reason asked; Cancel marks nothing), then cleared; the room marked
+        /// dirty from its name's menu, then clean.
+        /// </summary>
+        [Fact]
+        public void OccupancyMapMarksAndClearsOutOfServiceAndTheDirtyFlag()
+        {
+            Room room = NewRoom();
+            string id = room.ID.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            using (var host = new Form { ShowInTaskbar = false })
+            {
+                var map = new OccupancyMapView(DateTime.Today.AddDays(-3), 14, OccupancyMapView.SortMethod.Name) { Dock = DockStyle.Fill };
+                host.Controls.Add(map);
+                host.Show();
+                Assert.Empty(Choose(map, room, 0, "Mark Out of Service", Ui.On("OutOfServiceReason", f => f.BeginInvoke((Action)Ui.Get<Button>(f, "btnCancel").PerformClick))));
+                Assert.Equal(0L, Count("LineItems WHERE Type = 'OutOfService' AND ProductID = " + id));
+                Assert.Empty(Choose(map, room, 0, "Mark Out of Service", Ui.On("OutOfServiceReason", f =>
+                {
+                    Ui.Get<TextBox>(f, "txtReason").Text = "Painting";
+                    Ui.Click(f, "btnAccept_Click");
+                })));
+                Assert.Equal(1L, Count("LineItems WHERE Type = 'OutOfService' AND Status = 'Active' AND Name = 'Painting' AND ProductID = " + id));
+                Assert.Empty(Choose(map, room, 0, "Remove Out of Service", Ui.On("WaitList", f => f.BeginInvoke((Action)f.Close))));
+                Assert.Equal(0L, Count("LineItems WHERE Type = 'OutOfService' AND Status = 'Active' AND ProductID = " + id));
+
+                string dirty = "SELECT DateValue FROM MetaAttributes WHERE Name = 'IsRoomDirty' AND RecordID = " + id;
+                Assert.Empty(Choose(map, room, -1, "Mark room as dirty"));
+                Assert.Equal(DateTime.Today, (DateTime)_client.Sql(dirty));
+                Assert.Empty(Choose(map, room, -1, "Mark room as clean"));
+                Assert.True((DateTime)_client.Sql(dirty) > DateTime.Today.AddYears(100));
+            }
         }
 
         [Fact]

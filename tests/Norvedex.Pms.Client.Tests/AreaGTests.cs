@@ -40,7 +40,8 @@ namespace Norvedex.Pms.Client.Tests
         public void HousekeepingReportPreviewsItsShippedTemplateFilled()
         {
             // a room with rates over the next week, as the room and rate screens leave it (the ready property has none)
-            _client.Sql("INSERT INTO Products (ID, Status, Type, Name, Description, StandardAdults, ExtendedProductID, ExtendedRateID, PAID) VALUES (5.4242, 'Active', 'Room', 'Blue Room', 'Blue', 2, 5.4242, 5.4242, 4242) "
+            _client.Sql("INSERT INTO Products (ID, Status, Type, Name, Description, StandardAdults, ExtendedProductID, ExtendedRateID, PAID, RevenueAccountID) VALUES (5.4242, 'Active', 'Room', 'Blue Room', 'Blue', 2, 5.4242, 5.4242, 4242, "
+                + ((double)SpecialEntities.LodgingRevenueAccount.Get(Session.State.Token)).ToString(System.Globalization.CultureInfo.InvariantCulture) + ") "
                 + "INSERT INTO RateMatrix (ID, PAID, Status, RateTypeID, ProductID, Date, Rate, Available) SELECT 6.4242 + g, 4242, 'Active', 0, 5.4242, DATEADD(day, g, CAST(CONVERT(char(8), GETDATE(), 112) AS datetime)), 100, 1 FROM (SELECT 0 AS g UNION SELECT 1 UNION SELECT 2) d");
             string temp = Path.Combine(Path.GetTempPath(), "areag-" + Guid.NewGuid().ToString("N")), display = Environment.GetEnvironmentVariable("DISPLAY");
             Directory.CreateDirectory(temp);

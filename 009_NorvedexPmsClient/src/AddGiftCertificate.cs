@@ -184,7 +184,7 @@ namespace Norvedex.Pms.Client
 
 		private void SetLineItemValues(LineItem li)
 		{
-			li.Type = LineItem.LineItemType.Extra;
+			li.Type = LineItem.LineItemType.GiftCertificate;
 			li.InvoiceID = _invoice.ID;
 			li.Date = dateSale.Value;
 			// The line points at the certificate through its product ID, the same key the LineItem

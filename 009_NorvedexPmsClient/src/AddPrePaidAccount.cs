@@ -453,7 +453,7 @@ namespace Norvedex.Pms.Client
 
         private void SetLineItemValues(LineItem li)
         {
-            li.Type = LineItem.LineItemType.Extra;
+            li.Type = LineItem.LineItemType.PrePaidAccount;
             li.InvoiceID = _invoice.ID;
             li.Date = DateTime.Now;
             li.ProductID = _account.PrePaidAccountProductID;

@@ -68,6 +68,7 @@ namespace Norvedex.Pms.Client
 			rbEachNight.Tag = RevenueRecognizeOption.EachNight.ToString();
 			rbFinalPayment.Tag = RevenueRecognizeOption.FinalPayment.ToString();
             DefaultBind(grpRecognize, _recRevSetting, "StringValue");
+			gridAccounts.AutoGenerateColumns = false;
 			gridAccounts.DataSource = _accounts;
 			toolbarAddEdDel.DataBindings.Add("EditEnabled", gridAccounts, "HasSingleSelectedRow");
 			toolbarAddEdDel.DataBindings.Add("DeleteEnabled", this, "IsDeletable");
@@ -230,8 +231,12 @@ namespace Norvedex.Pms.Client
 		{
 		    // Save returns a new collection instance. It must replace _accounts and be rebound, or
 		    // the grid and later edits would use the stale list.
+		    object discountAccount = cbRevenueAccounts.SelectedValue;
 		    _accounts = (RevenueAccountCollection) _accounts.Save();
 			gridAccounts.DataSource = _accounts;
+			cbRevenueAccounts.DataSource = _accounts;
+			if (discountAccount != null)
+				cbRevenueAccounts.SelectedValue = discountAccount;
 		}
 
 		protected override void SetCollection(BusinessCollectionBase collection)

@@ -661,8 +661,6 @@ namespace Norvedex.Pms.Client
 			Controls.Add(btnOK);
 			Controls.Add(btnCancel);
 			FormBorderStyle = FormBorderStyle.FixedDialog;
-			MaximumSize = new Size(419, 334);
-			MinimumSize = new Size(419, 334);
 			Name = "SettingsCreditCardProcessing";
 			controlPositionProvider.SetPersistLayout(this, true);
 			tabOrderProvider.SetTabScheme(this, XTabOrderManager.TabScheme.AcrossFirst);

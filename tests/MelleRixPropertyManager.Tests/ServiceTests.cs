@@ -106,6 +106,7 @@ namespace MelleRixPropertyManager.Tests
             Call("PopulateTables");
             Call("CreateMissingSystemJobs", token);
             DbHelper.CreateInitialEntities(token, company.ID);
+            DataUpdates.ApplyUpdates(token); // the setup's last step runs them (InitProcess.PerformFinalTasks)
             DbHelper.SetImportCompleteFlags(token, true);
         }
 

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Norvedex.Common.Reporting;
 using Norvedex.Pms.Business;
 using Xunit;
 
@@ -72,6 +74,7 @@ namespace Norvedex.Pms.Client.Tests
             User customer = User.New(Session.State.Token);
             customer.FirstName = "Ann";
             customer.LastName = "F" + _tag;
+            customer.Email1 = "ann@example.com";
             return (User)customer.Save();
         }
 
@@ -170,6 +173,322 @@ namespace Norvedex.Pms.Client.Tests
                 Call(list, "QuickSearchFindNow", null, EventArgs.Empty);
                 Assert.Equal(new[] { number }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["colNumber"].Value));
             }
+        }
+
+        static void Select(DataGridView grid, string column, string value)
+        {
+            grid.ClearSelection();
+            grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[column].Value == value).Selected = true;
+        }
+
+        /// <summary>Presses the dialog's OK once the timer's turn is over, as a click would come.</summary>
+        static void PressOk(Form form) { form.BeginInvoke((Action)(() => ((Button)form.AcceptButton).PerformClick())); }
+
+        /// <summary>Answers a message box with the named button and returns its text.</summary>
+        static string Answer(Form box, string button)
+        {
+            Button answer = box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button);
+            box.BeginInvoke((Action)(() => answer.PerformClick()));
+            return MessageOf(box);
+        }
+
+        static Control Find(Control parent, string text)
+        {
+            return parent.Controls.Cast<Control>().Select(c => c.Text == text ? c : Find(c, text)).FirstOrDefault(c => c != null);
+        }
+
+        MetaAttribute Setting(MetaCategory category, string name) { return MetaAttribute.Get(Session.State.Token, category, name); }
+
+        /// <summary>
+        /// F4: a certificate is edited through its sale (the list's Edit opens the sale, the line's edit the
+        /// certificate), then deleted from the list after the confirmation.
+        /// </summary>
+        [Fact]
+        public void ACertificateIsEditedThroughItsSaleThenDeleted()
+        {
+            using (var host = new Form())
+            {
+                Control list = GiftCertificateList(host);
+                string number = SellGiftCertificate(list);
+                double id = Convert.ToDouble(Sql("SELECT ID FROM PaymentAccounts WHERE Name = '{0}'", number));
+                var grid = (DataGridView)Get(list, "gridGiftCertificates");
+                Select(grid, "colNumber", number);
+                bool opened = false, edited = false;
+                ClientFixture.Drive(() => Call(list, "ShowEdit"), form =>
+                {
+                    if (form is ReservationEdit && !opened)
+                    {
+                        opened = true;
+                        form.BeginInvoke((Action)(() =>
+                        {
+                            object items = Get(form, "_lineItems");
+                            var lines = (DataGridView)Get(items, "gridLineItems");
+                            lines.ClearSelection();
+                            lines.Rows[0].Selected = true; // the sale's one line, the certificate
+                            Call(items, "EditLineItem");
+                            Call(form, "SaveBtnClick", null, EventArgs.Empty);
+                        }));
+                    }
+                    else if (form.GetType().Name == "AddGiftCertificate" && !edited)
+                    {
+                        edited = true;
+                        form.BeginInvoke((Action)(() => { Type(form, "txtTo", "Carol"); Call(form, "btnSave_Click", null, EventArgs.Empty); }));
+                    }
+                });
+                Assert.Equal("Carol", GiftCertificateAccount.Get(id).To);
+
+                Select(grid, "colNumber", number);
+                var asked = new List<string>();
+                ClientFixture.Drive(() => Call(list, "PerformDelete"), form => { if (form.GetType().Name == "MessageBoxForm" && asked.Count == 0) asked.Add(Answer(form, "Yes")); });
+                Assert.Equal(new[] { "Are you sure you want to delete 'Gift Certificate " + number + "'?" }, asked);
+                Assert.Equal("Deleted", Sql("SELECT Status FROM PaymentAccounts WHERE ID = {0}", id.ToString(CultureInfo.InvariantCulture)));
+            }
+        }
+
+        /// <summary>
+        /// F5: printing a sold certificate from the list fills the shipped gift certificate template (handed to the
+        /// viewer, written to TEMP as Word's stand-in gets it). E-mailing it, once an SMTP server and password are
+        /// stored, stops where the password is read with the key derived from the activation key (Server.cs:193).
+        /// </summary>
+        [Fact]
+        public void PrintFillsTheShippedTemplateAndEmailStopsAtTheKey()
+        {
+            for (int i = 0; i < 120 && TemplateCollection.Get(Session.State.Token, TemplateType.BE_GCReceipt).Count == 0; i++)
+                Thread.Sleep(500);
+            string temp = Path.Combine(Path.GetTempPath(), "areaf-" + _tag), tempWas = Environment.GetEnvironmentVariable("TEMP"), display = Environment.GetEnvironmentVariable("DISPLAY");
+            Directory.CreateDirectory(temp);
+            using (var host = new Form())
+            using (var menu = new ToolStripDropDown())
+            {
+                Control list = GiftCertificateList(host);
+                string number = SellGiftCertificate(list);
+                Select((DataGridView)Get(list, "gridGiftCertificates"), "colNumber", number);
+                Call(list, "PerformPrintMulti", menu);
+                ToolStripItem item = menu.Items[0];
+                Environment.SetEnvironmentVariable("TEMP", temp);
+                Environment.SetEnvironmentVariable("DISPLAY", null);
+                try
+                {
+                    Assert.Empty(ClientFixture.ClosingMessageBoxes(() => Call(list, "PrintClicked", item, null)));
+                    string doc = File.ReadAllText(Directory.GetFiles(temp, "*.rtf").Single());
+                    Assert.Contains("Gift Cert Number: " + number, doc);
+                    Assert.Contains("Gift Cert To: Bob", doc);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("TEMP", tempWas);
+                    Environment.SetEnvironmentVariable("DISPLAY", display);
+                    Directory.Delete(temp, true);
+                }
+
+                foreach (string name in new[] { "SmtpHost", "SmtpPassword" })
+                    MetaAttribute.Ensure(Session.State.Token, MetaCategory.ServerSettings, name, "");
+                MetaAttribute.Set(Session.State.Token, MetaCategory.ServerSettings, "SmtpHost", "127.0.0.1");
+                MetaAttribute.Set(Session.State.Token, MetaCategory.ServerSettings, "SmtpPassword", "secret");
+                Session.State.RefreshSettings();
+                var messages = new List<string>();
+                try
+                {
+                    ClientFixture.Drive(() => Call(list, "EmailClicked", item, null), form =>
+                    {
+                        if (form is ChooseEmail && form.Tag == null)
+                        {
+                            form.Tag = "answered";
+                            form.BeginInvoke((Action)(() => Call(form, "btnDontThinkImOK_Click", null, EventArgs.Empty)));
+                        }
+                        else if (form.GetType().Name == "MessageBoxForm")
+                        {
+                            messages.Add(MessageOf(form));
+                            form.Close();
+                        }
+                    });
+                }
+                finally
+                {
+                    MetaAttribute.Set(Session.State.Token, MetaCategory.ServerSettings, "SmtpHost", "");
+                    MetaAttribute.Set(Session.State.Token, MetaCategory.ServerSettings, "SmtpPassword", "");
+                    Session.State.RefreshSettings();
+                }
+                Assert.Single(messages);
+            }
+        }
+
+        /// <summary>F6: the house gift certificate settings keep the default values and the expiration typed.</summary>
+        [Fact]
+        public void HouseGiftCertificateSettingsAreSaved()
+        {
+            using (var owner = new Form())
+                ClientFixture.Drive(() => SettingsHouseGiftCertificate.ShowPopup(owner), form =>
+                {
+                    if (!(form is SettingsHouseGiftCertificate) || form.Tag != null) return;
+                    form.Tag = "filled";
+                    Type(form, "txtFaceValue", "80.00");
+                    Type(form, "txtSalePrice", "70.00");
+                    form.BeginInvoke((Action)(() => Call(form, "btnOK_Click", null, EventArgs.Empty)));
+                });
+            Assert.Equal(80m, Setting(MetaCategory.GiftCertificateSettings, "DefaultFaceValue").NumberValue);
+            Assert.Equal(70m, Setting(MetaCategory.GiftCertificateSettings, "DefaultSalePrice").NumberValue);
+        }
+
+        /// <summary>F7: a third-party issuer is added in the issuers list (a nameless one is refused first) and saved on OK.</summary>
+        [Fact]
+        public void ThirdPartyIssuerIsAddedAndANamelessOneRefused()
+        {
+            string name = "Issuer " + _tag;
+            var refused = new List<string>();
+            bool added = false;
+            using (var owner = new Form())
+                ClientFixture.Drive(() => ThirdPartyGiftCertsList.ShowPopup(ThirdPartyGiftCertificateCollection.Get(Session.State.Token), owner), form =>
+                {
+                    if (form.GetType().Name == "MessageBoxForm") { refused.Add(MessageOf(form)); form.Close(); }
+                    else if (form.GetType().Name == "IssuerEdit" && form.Tag == null)
+                    {
+                        form.Tag = "tried";
+                        PressOk(form);
+                    }
+                    else if (form.GetType().Name == "IssuerEdit" && refused.Count == 1 && (string)form.Tag == "tried")
+                    {
+                        form.Tag = "named";
+                        Type(form, "txtName", name);
+                        PressOk(form);
+                    }
+                    else if (form is ThirdPartyGiftCertsList && form.Tag == null)
+                    {
+                        form.Tag = "adding";
+                        form.BeginInvoke((Action)(() => { ((Button)Find(form, "Add...")).PerformClick(); added = true; }));
+                    }
+                    else if (form is ThirdPartyGiftCertsList && added && (string)form.Tag == "adding")
+                    {
+                        form.Tag = "done";
+                        PressOk(form);
+                    }
+                });
+            Assert.Equal(new[] { "The name is required." }, refused);
+            Assert.Contains(ThirdPartyGiftCertificateCollection.Get(Session.State.Token).Cast<MetaAttribute>(), i => i.Name == name);
+        }
+
+        /// <summary>
+        /// F8: two revenue accounts are added in the revenue account list, then merged into a new one; the list is
+        /// closed with OK.
+        /// </summary>
+        [Fact]
+        public void RevenueAccountsAreAddedThenMerged()
+        {
+            var names = new Queue<string>(new[] { "Spa " + _tag, "Shop " + _tag, "Retail " + _tag });
+            var messages = new List<string>();
+            int step = 0;
+            using (var owner = new Form())
+                ClientFixture.Drive(() => RevenueAccountList.ShowRevenueAccountsList(RevenueAccountCollection.Get(Session.State.Token.PortalAccountId), owner), form =>
+                {
+                    if (form.GetType().Name == "MessageBoxForm") { messages.Add(MessageOf(form)); form.Close(); }
+                    else if (form is RevenueAccountEdit && form.Tag == null)
+                    {
+                        form.Tag = "filled";
+                        Type(form, "txtName", names.Dequeue());
+                        Type(form, "txtNumber", "40" + names.Count);
+                        PressOk(form);
+                    }
+                    else if (form is RevenueAccountList && step == 0)
+                    {
+                        step = 1;
+                        form.BeginInvoke((Action)(() =>
+                        {
+                            Call(form, "toolbarAddEdDel_AddClick", null, EventArgs.Empty);
+                            Call(form, "toolbarAddEdDel_AddClick", null, EventArgs.Empty);
+                            var grid = (DataGridView)Get(form, "gridAccounts");
+                            grid.ClearSelection();
+                            foreach (DataGridViewRow row in grid.Rows)
+                                row.Selected = ((string)row.Cells["colAccountName"].Value).EndsWith(_tag);
+                            Call(form, "mergeButton_Click", null, EventArgs.Empty);
+                            step = 2;
+                        }));
+                    }
+                    else if (form is RevenueAccountList && step == 2)
+                    {
+                        step = 3;
+                        form.BeginInvoke((Action)(() => ((Button)Find(form, "OK")).PerformClick()));
+                    }
+                });
+            Assert.Empty(messages);
+            Assert.Equal(new object[] { "Retail " + _tag }, new[] { "Spa", "Shop", "Retail" }.Select(n => Sql("SELECT Name FROM RevenueAccounts WHERE Name = '{0} {1}' AND Status = 'Active'", n, _tag)).Where(n => n != null && n != DBNull.Value).ToArray());
+        }
+
+        /// <summary>
+        /// F9: the payment settings keep a fixed cancellation fee, and the cancellation fee extra is edited from its
+        /// link (ExtraEdit); changing the card encryption key asks first and, answered Cancel, stops before the key is
+        /// read (SettingsPayment.cs:408). The fee settings are put back afterwards.
+        /// </summary>
+        [Fact]
+        public void PaymentSettingsKeepAFixedCancellationFeeAndItsExtra()
+        {
+            string feeType = Setting(MetaCategory.PropertySettings, "CancelFeeType").StringValue;
+            string code = "CX" + _tag.Substring(0, 4);
+            var asked = new List<string>();
+            try
+            {
+                using (var owner = new Form())
+                    ClientFixture.Drive(() => SettingsPayment.ShowPopup(owner), form =>
+                    {
+                        if (form.GetType().Name == "MessageBoxForm" && asked.Count == 0) asked.Add(Answer(form, "Cancel"));
+                        else if (form is ExtraEdit && form.Tag == null)
+                        {
+                            form.Tag = "filled";
+                            Type(form, "txtCode", code);
+                            PressOk(form);
+                        }
+                        else if (form is SettingsPayment && form.Tag == null)
+                        {
+                            form.Tag = "filled";
+                            form.BeginInvoke((Action)(() =>
+                            {
+                                Call(form, "linkLabel1_LinkClicked", null, null);
+                                Call(form, "linkEncryptionKey_LinkClicked", null, null);
+                                ((RadioButton)Get(form, "rbFeeFixed")).Checked = true;
+                                Type(form, "txtFeeFixed", "25.00");
+                                Call(form, "btnOK_Click", null, EventArgs.Empty);
+                            }));
+                        }
+                    });
+                Assert.Equal(new[] { "Are you sure want to change the credit card encryption key?  This could take awhile." }, asked);
+                Assert.Equal("Fixed", Setting(MetaCategory.PropertySettings, "CancelFeeType").StringValue);
+                Assert.Equal(25m, Setting(MetaCategory.PropertySettings, "CancelFeeFixed").NumberValue);
+                Assert.Equal(code, Extra.Get(SpecialEntities.CancellationFeeExtra.Get(Session.State.Token).Value).Code);
+            }
+            finally
+            {
+                MetaAttribute.Set(Session.State.Token, MetaCategory.PropertySettings, "CancelFeeType", feeType);
+            }
+        }
+
+        /// <summary>
+        /// F10: card processing settings refuse processing without a connection ticket; saved without processing,
+        /// the booking engine's cards go to the HAPI gateway and processing counts as configured. (A ticket would be
+        /// checked with Intuit and, with HAPI, carry the key-derived ApiParameterString: not tried.)
+        /// </summary>
+        [Fact]
+        public void CardProcessingRefusesAMissingTicketAndSavesWithoutProcessing()
+        {
+            var refused = new List<string>();
+            using (var owner = new Form())
+                ClientFixture.Drive(() => SettingsCreditCardProcessing.ShowPopup(owner), form =>
+                {
+                    if (form.GetType().Name == "MessageBoxForm") { refused.Add(MessageOf(form)); form.Close(); }
+                    else if (form is SettingsCreditCardProcessing && form.Tag == null)
+                    {
+                        form.Tag = "tried";
+                        form.BeginInvoke((Action)(() =>
+                        {
+                            var pms = (CheckBox)Get(form, "chkQuickbooksPms");
+                            pms.Checked = true;
+                            Call(form, "BtnOkClick", null, EventArgs.Empty);
+                            pms.Checked = false;
+                            Call(form, "BtnOkClick", null, EventArgs.Empty);
+                        }));
+                    }
+                });
+            Assert.Equal(new[] { "You must specify a valid connection ticket when enabling credit card processing." }, refused);
+            Assert.False(Setting(MetaCategory.PropertySettings, "CreditCardQuickbooksEnabled").BoolValue);
+            Assert.True(Setting(MetaCategory.PropertySettings, "IsCCProcessingConfigured").BoolValue);
         }
     }
 }

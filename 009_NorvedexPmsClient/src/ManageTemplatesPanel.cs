@@ -348,6 +348,8 @@ namespace Norvedex.Pms.Client
             toolbarTemplates.DataBindings.Add( "SetAsDefaultEnabled",  gridTemplates, "HasSingleSelectedRow" );
 
             gridTemplates.PropertyChanged += GridTemplatesPropertyChanged;
+            // Mono does not copy the column's UseColumnTextForLinkValue to the rows' cells, which then show no "Preview"
+            gridTemplates.DataBindingComplete += delegate { foreach (DataGridViewRow row in gridTemplates.Rows) ((DataGridViewLinkCell)row.Cells[colLinkPreview.Index]).UseColumnTextForLinkValue = true; };
         }
 
         /// <summary>
@@ -369,6 +371,7 @@ namespace Norvedex.Pms.Client
 
             // Row order in the grid matches _templateRecords, so SelectedIndex can be used to
             // index the list directly.
+            gridTemplates.AutoGenerateColumns = false; // the designer's columns only
             gridTemplates.DataSource = _templateRecords;
             gridTemplates.ContextMenuStrip = toolbarTemplates.DerivedContextMenuStrip;
             // Template types with no preview report get no Preview link and no extra menu items,

@@ -115,8 +115,8 @@ namespace Norvedex.Pms.Client.Tests
             }
         }
 
-        /// <summary>Managing the housekeeping templates: duplicate the built-in one under a new name (a new row), set the copy as
-        /// the default, then delete it (its rows archived).</summary>
+        /// <summary>Managing the housekeeping templates: duplicate the built-in one under a new name (a new row, with its Preview
+        /// link), give it an e-mail subject, set the copy as the default, then delete it (its rows archived).</summary>
         [Fact]
         public void ManageTemplatesDuplicatesSetsDefaultAndDeletes()
         {
@@ -135,6 +135,14 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Templates WHERE Name = '" + name + "' AND Status = 'Active'")));
 
             Select(grid, name);
+            Assert.Equal("Preview", grid.SelectedRows[0].Cells["colLinkPreview"].FormattedValue);
+            double id = Convert.ToDouble(_client.Sql("SELECT ID FROM Templates WHERE Name = '" + name + "' AND Status = 'Active'"));
+            Assert.Empty(Ui.Steps(() => Ui.Call(panel, "TemplateClick", null, EventArgs.Empty),     // the grid's menu item Email Subject
+                Ui.On("TemplateCustomName", f => { Ui.Get<TextBox>(f, "txtName").Text = "Your stay at Test Inn"; Ui.Ok(f); })));
+            Assert.Equal("Your stay at Test Inn", _client.Sql("SELECT StringValue FROM MetaAttributes WHERE Name = 'TemplateCustomName' AND Status = 'Active' AND RecordID = "
+                + id.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+
+            Select(grid, name);
             Ui.Call(panel, "BtnSetAsDefaultClick", null, EventArgs.Empty);
             Assert.Equal(name, Default(TemplateType.Report_Housekeeping_HK).Name);
 
@@ -142,6 +150,42 @@ namespace Norvedex.Pms.Client.Tests
             Ui.Call(panel, "BtnDeleteClick", null, EventArgs.Empty);
             Assert.Equal(0L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Templates WHERE Name = '" + name + "' AND Status = 'Active'")));
             form.Close();
+        }
+
+        /// <summary>E-mail settings as the Settings index's Email link opens them (no SMTP password stored, so none is decrypted):
+        /// OK refuses a bad port, a login without a server, unmatched passwords and a bad reply-to address; with all valid it
+        /// encrypts the SMTP password with the company's key, which stops it here (no key).</summary>
+        [Theory]
+        [InlineData("70000", "", "", "", "", "SMTP port is invalid")]
+        [InlineData("25", "", "pw", "pw", "", "The SMTP server is required.")]
+        [InlineData("25", "localhost", "pw", "other", "", "Passwords do not match")]
+        [InlineData("25", "localhost", "pw", "pw", "nobody", "The Reply To email address has an invalid format.")]
+        [InlineData("25", "localhost", "pw", "pw", "desk@test.inn", null)]
+        public void EmailSettingsCheckTheirFieldsThenStopAtTheCompanyKey(string port, string server, string password, string confirm, string replyTo, string message)
+        {
+            // the setting the first-time setup's data updates add (DataUpdates.DataUpdateV008, run by PerformFinalTasks), which the
+            // fixture's ready database skips
+            MetaAttribute.Ensure(Session.State.Token, MetaCategory.PropertySettings, "PreviewEmailEnabled", false);
+            using (var form = new SettingsEmailOptions())
+            {
+                Ui.Call(form, "AddBindings");
+                Ui.Get<CheckBox>(form, "cbResReminderEnabled").Checked = true;     // the scheduled reminder's days open with it
+                Assert.True(Ui.Get<NumericUpDown>(form, "updnResReminderDays").Enabled);
+                foreach (var box in new[] { Tuple.Create("txtSmtpPort", port), Tuple.Create("txtSmtpServer", server), Tuple.Create("txtSmtpPassword", password),
+                    Tuple.Create("txtConfirmSmtpPassword", confirm), Tuple.Create("txtReplyTo", replyTo) })
+                    Ui.Get<TextBox>(form, box.Item1).Text = box.Item2;
+                Exception error = null;
+                var messages = ClientFixture.ClosingMessageBoxes(() =>
+                {
+                    try { Ui.Call(form, "btnOK_Click", null, EventArgs.Empty); }
+                    catch (System.Reflection.TargetInvocationException e) { error = e.InnerException; }
+                });
+                if (message != null)
+                    Assert.Equal(new[] { message }, messages);
+                else
+                    Assert.Contains("EncryptionKey", error.StackTrace);
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+            }
         }
 
         /// <summary>Report settings: the room order and the out-of-service choice are kept in the server settings on OK.</summary>

@@ -42,12 +42,12 @@ namespace Norvedex.Pms.Client.Tests
             if (_guest != null) return;
             StateToken token = Session.State.Token;
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
-            var types = ProductTypeCollection.Get(token);
+            var types = ProductTypeCollection.New();     // only its own (the stored ones are not all valid beside other tests)
             ProductType type = types.AddNew(token);
             type.Name = "G" + tag;
             type.RevenueAccountID = RevenueAccountCollection.Get(token.PortalAccountId).Cast<RevenueAccount>().First().ID;
             type = ((ProductTypeCollection)types.Save()).Cast<ProductType>().First(t => t.Name == "G" + tag);
-            var rooms = RoomCollection.Get(token);
+            var rooms = RoomCollection.New();
             Room room = rooms.AddNew(token);
             room.Name = "R" + tag;
             room.AssignProductType(type, Session.State.Server.RoomManagementType == ManagementType.ByRoomType, Session.State.Server.RateManagementType == ManagementType.ByRoomType);

@@ -11,6 +11,7 @@ namespace Norvedex.Common.UI.Win
         /// </summary>
         List<RadioButton> _list = new List<RadioButton>();
         public event System.EventHandler SelectedIndexChanged;
+        public event System.EventHandler SelectedValueChanged;
 
         public int SelectedIndex
         {
@@ -118,6 +119,11 @@ namespace Norvedex.Common.UI.Win
             if (this.SelectedIndexChanged != null)
             {
                 this.SelectedIndexChanged(this, System.EventArgs.Empty);
+            }
+            // a binding of SelectedValue writes its source on this change event
+            if (this.SelectedValueChanged != null)
+            {
+                this.SelectedValueChanged(this, System.EventArgs.Empty);
             }
         }
 

@@ -84,7 +84,7 @@ namespace Norvedex.Pms.Client.Tests
                     Field<CheckBox>(form, "cbQuickBooksAccess").Checked = false;
                     Press(form, Field<Button>(form, "btnNotOK"));
                 }
-                else if (form is UserList && step == 2)
+                else if (form is UserList && step == 2 && !Application.OpenForms.OfType<UserEdit>().Any(f => f.Visible))
                 {
                     step = 3;
                     ListBox users = Field<ListBox>(form, "listUsers");
@@ -154,6 +154,46 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal("ReservationList", Meta("PmsInitialViewOption"));
         }
 
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void CustomFieldIsRenamedAndTurnedOn(bool reservation)
+        {
+            string name = "Field " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            MetaAttribute field = null;
+            int step = 0;
+            ClientFixture.Drive(() => { if (reservation) InvoiceFields.ShowPopup(null); else CustomerFields.ShowPopup(null); }, form =>
+            {
+                var list = form is CustomerFields ? Field<CustomFieldListEdit>(form, "_fields") : null;
+                if (list != null && step == 0)
+                {
+                    step = 1;
+                    // the list's Edit on its last slot (area C's tests use the first)
+                    ListBox fields = Field<ListBox>(list, "listFields");
+                    fields.SelectedIndex = fields.Items.Count - 1;
+                    field = (MetaAttribute)fields.SelectedItem;
+                    list.BeginInvoke((Action)(() =>
+                    {
+                        typeof(CustomFieldListEdit).GetMethod("toolbarAddEdDel_EditClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { null, null });
+                        step = 3;
+                    }));
+                }
+                else if (form is CustomFieldEdit && step == 1)
+                {
+                    step = 2;
+                    Field<TextBox>(form, "txtName").Text = name;
+                    Field<CheckBox>(form, "chkActive").Checked = true;
+                    Press(form, (Button)form.AcceptButton);
+                }
+                else if (list != null && step == 3)
+                {
+                    step = 4;
+                    Press(form, (Button)form.AcceptButton);
+                }
+            });
+            Assert.Equal("Active", _client.Sql("select Status from MetaAttributes where ID = " + field.ID.ToString(System.Globalization.CultureInfo.InvariantCulture) + " and StringValue = '" + name + "' and Name = '" + (reservation ? "CustomInvoiceFieldType" : "CustomUserFieldType") + "'"));
+        }
+
         [Fact]
         public void SpecialEventIsSavedAsTheOccupancyMapColorsAddDoes()
         {
@@ -191,6 +231,19 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         [Fact]
+        public void BackupWritesTheZippedDatabaseToThePickedFile()
+        {
+            string picked = Path.Combine(Path.GetTempPath(), "areah-" + Guid.NewGuid().ToString("N") + ".backup");
+            string zipped = ClientBusinessProcess.Server.BackupDatabase();
+            File.Move(zipped, picked);
+            try
+            {
+                Assert.True(new FileInfo(picked).Length > 0);
+            }
+            finally { File.Delete(picked); }
+        }
+
+        [Fact]
         public void BookingEngineAndAutomaticUpdateSwitchesToggleTheirSettings()
         {
             string be = (string)_client.Sql("select StringValue from MetaAttributes where Category = 'DistributionSettings' and Name = 'BeStatus'");
@@ -214,6 +267,220 @@ namespace Norvedex.Pms.Client.Tests
                 form.Close();
             });
             Assert.Equal("", ticket);
+        }
+
+        static string Unique(string prefix) { return prefix + " " + Guid.NewGuid().ToString("N").Substring(0, 8); }
+
+        static MetaAttribute Setting(MetaCategory category, string name) { return MetaAttribute.Get(Session.State.Token, category, name); }
+
+        /// <summary>Acts once on the first form of type T that comes up.</summary>
+        static Action<Form> Once<T>(Action<Form> act) where T : Form
+        {
+            return form => { if (form is T && form.Tag == null) { form.Tag = "done"; act(form); } };
+        }
+
+        [Fact]
+        public void CommonOnlineSettingsSaveTheNotificationAddressAndAPolicy()
+        {
+            string email = Unique("areah").Replace(" ", "") + "@example.com";
+            ClientFixture.Drive(() => ClickLink("linkCommonSettings"), Once<SettingsDistributionGlobal>(form =>
+            {
+                Field<TextBox>(form, "txtNotificationEmails").Text = email;
+                Field<RadioButton>(form, "rbSmokingLimited").PerformClick();
+                Press(form, Field<Button>(form, "btnOK"));
+            }));
+            Assert.Equal(email, Setting(MetaCategory.DistributionSettings, "NotificationEmails").StringValue);
+            Assert.Equal("Limited", Setting(MetaCategory.PropertySettings, "AllowSmoking").StringValue);
+        }
+
+        [Fact]
+        public void BookingEngineSettingsSaveTheTermsAndCancellationPolicy()
+        {
+            // as the activation's data update 9 leaves it (the seeded database skips the data updates)
+            MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "BeLinkToCalendar", false);
+            string terms = Unique("Terms"), policy = Unique("Policy");
+            ClientFixture.Drive(() => ClickLink("linkBESettings"), Once<SettingsDistributionBE>(form =>
+            {
+                Field<TextBox>(form, "txtTerms").Text = terms;
+                Field<TextBox>(form, "txtCancellationPolicy").Text = policy;
+                Press(form, Field<Button>(form, "btnOK"));
+            }));
+            Assert.Equal(terms, Setting(MetaCategory.DistributionSettings, "BeTermsAndConditions").StringValue);
+            Assert.Equal(policy, Setting(MetaCategory.DistributionSettings, "BeCancellationPolicy").StringValue);
+        }
+
+        [Fact]
+        public void BedandBreakfastSettingsSaveTheBankAccountAndRefuseAShortMemberId()
+        {
+            string bank = Unique("Bank");
+            var messages = new System.Collections.Generic.List<string>();
+            int presses = 0;
+            ClientFixture.Drive(() => ClickLink("linkEvdaRiaSettings"), form =>
+            {
+                if (form.GetType().Name == "MessageBoxForm") { messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)); form.Close(); }
+                else if (form is SettingsDistributionEvdaRia && presses < 2 && messages.Count == presses)
+                {
+                    Field<Control>(form, "txtAccountID").Text = presses++ == 0 ? "123" : "123456";
+                    Field<TextBox>(form, "txtBankName").Text = bank;
+                    Field<TextBox>(form, "txtAccountName").Text = "Try Inn";
+                    Field<TextBox>(form, "txtRoutingNumber").Text = "021000021";
+                    Field<TextBox>(form, "txtAccountNumber").Text = "12345678";
+                    Press(form, Field<Button>(form, "btnOK"));
+                }
+            });
+            DirectDepositAccount account = DirectDepositAccount.Get(PaymentAccountBase.AccountRole.BePropertyPayments, PaymentAccountBase.AccountReferenceTable.Companies, Session.State.Company.ID);
+            try
+            {
+                Assert.Equal(1, messages.Count);
+                Assert.Equal(new[] { bank, "12345678" }, new[] { account.BankName, account.AccountNumber });
+                Assert.Equal(123456, Setting(MetaCategory.DistributionSettings, "EvdaRiaPropertyID").NumberValueInt);
+            }
+            finally
+            {
+                // the settings index reads the card key once such an account exists (the licence in force): other tests open the index
+                _client.Sql("delete from PaymentAccounts where ID = " + account.ID.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            }
+        }
+
+        [Theory]
+        [InlineData("linkInterests", "InterestType")]
+        [InlineData("linkSources", "SourceType")]
+        [InlineData("linkReasons", "ReasonType")]
+        public void PickListGetsAnEntryAdded(string link, string type)
+        {
+            string entry = Unique("Entry");
+            int step = 0;
+            ClientFixture.Drive(() => ClickLink(link), form =>
+            {
+                if (form is MetaEnumEdit && step == 0)
+                {
+                    step = 1;
+                    form.BeginInvoke((Action)(() =>
+                    {
+                        typeof(MetaEnumEdit).GetMethod("_addEdDel_AddClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, null });
+                        step = 3;
+                    }));
+                }
+                else if (form is XInputBox && step == 1)
+                {
+                    step = 2;
+                    Field<TextBox>(form, "_textBox").Text = entry;
+                    Press(form, Field<Button>(form, "_okButton"));
+                }
+                else if (form is MetaEnumEdit && step == 3) { step = 4; Press(form, Field<Button>(form, "btnOK")); }
+            });
+            Assert.Equal("Active", _client.Sql("select Status from MetaAttributes where Category = 'Enumerators' and Name = '" + type + "' and StringValue = '" + entry + "'"));
+        }
+
+        [Fact]
+        public void OccasionIsAddedWithItsScheduledEmail()
+        {
+            string occasion = Unique("Anniversary");
+            int step = 0;
+            ClientFixture.Drive(() => ClickLink("linkOccasions"), form =>
+            {
+                if (form is MetaEnumEdit && step == 0)
+                {
+                    step = 1;
+                    form.BeginInvoke((Action)(() =>
+                    {
+                        typeof(MetaEnumEdit).GetMethod("_addEdDel_AddClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, null });
+                        step = 3;
+                    }));
+                }
+                else if (form is OccasionTypeEdit && step == 1)
+                {
+                    step = 2;
+                    Field<TextBox>(form, "txtOccasionName").Text = occasion;
+                    Field<CheckBox>(form, "cbSendAutoEmail").Checked = true;
+                    Field<RadioButton>(form, "rbRecurring").Checked = true;
+                    Field<NumericUpDown>(form, "updnDaysBeforeOccasion").Value = 9;
+                    Press(form, Field<Button>(form, "btnOK"));
+                }
+                else if (form is MetaEnumEdit && step == 3) { step = 4; Press(form, Field<Button>(form, "btnOK")); }
+            });
+            double id = (double)_client.Sql("select ID from MetaAttributes where Name = 'OccasionType' and StringValue = '" + occasion + "'");
+            MetaAttributeCollection settings = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.OccasionTypeSettings, id));
+            var byName = settings.ByCategoryByName[MetaCategory.OccasionTypeSettings];
+            Assert.Equal(new object[] { true, true, 9 }, new object[] { byName["SendAutoEmail"].BoolValue, byName["IsRecurring"].BoolValue, byName["Email1_DaysBeforeOccasion"].NumberValueInt });
+        }
+
+        [Fact]
+        public void ListsAndMapSettingsSaveTheReferralRuleAndCellSize()
+        {
+            int width = 0;
+            bool referral = false;
+            ClientFixture.Drive(() => ClickLink("linkListsAndOccMap"), Once<SettingsListsAndOccMap>(form =>
+            {
+                NumericUpDown cell = Field<NumericUpDown>(form, "nmCellWidth");
+                width = (int)(cell.Value == cell.Minimum ? cell.Value + 1 : cell.Value - 1);
+                cell.Value = width;
+                CheckBox require = Field<CheckBox>(form, "cbRequireReferral");
+                referral = require.Checked = !require.Checked;
+                Press(form, Field<Button>(form, "btnOk"));
+            }));
+            Assert.Equal(width, Setting(MetaCategory.Other, "AddRoomCellWidth").NumberValueInt);
+            Assert.Equal(referral, Setting(MetaCategory.PropertySettings, "RequireReferral").BoolValue);
+        }
+
+        [Fact]
+        public void QuickBooksSettingsMapARevenueAccount()
+        {
+            RevenueAccount account = RevenueAccount.New(Session.State.Token);
+            account.Name = Unique("Revenue");
+            account = (RevenueAccount)account.Save();
+            string mapped = Unique("Income");
+            int step = 0;
+            ClientFixture.Drive(() => ClickLink("linkQuickBooksExport"), form =>
+            {
+                if (form is SettingsQuickBooksExport && step == 0)
+                {
+                    step = 1;
+                    DataGridView grid = Field<DataGridView>(form, "gridRevenue");
+                    grid.ClearSelection();
+                    grid.Rows.Cast<DataGridViewRow>().Single(r => (double)r.Cells["colRevenueAccountID"].Value == account.ID).Selected = true;
+                    form.BeginInvoke((Action)(() =>
+                    {
+                        typeof(SettingsQuickBooksExport).GetMethod("EditRevenueAccount", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                        step = 3;
+                    }));
+                }
+                else if (form is QuickBooksEditMapping && step == 1)
+                {
+                    step = 2;
+                    Field<TextBox>(form, "txtAccountName").Text = mapped;
+                    Press(form, Field<Button>(form, "btnOK"));
+                }
+                else if (form is SettingsQuickBooksExport && step == 3) { step = 4; Press(form, Field<Button>(form, "btnOk")); }
+            });
+            Assert.Equal(mapped, RevenueAccountCollection.Get(Session.State.Token.PortalAccountId).GetByID(account.ID).QuickBooksExportAccount);
+        }
+
+        [Fact]
+        public void QuickBooksExportWritesTheIifFile()
+        {
+            // the deposits mapping the export requires (receivables default to their own account), as the QuickBooks export settings store it
+            MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.AccountingSettings, "QuickBooksAccount4Deposits", "Advance Deposits");
+            string file = Path.Combine(Path.GetTempPath(), Unique("areah").Replace(" ", "") + ".iif");
+            var messages = new System.Collections.Generic.List<string>();
+            using (var owner = new Form())
+                ClientFixture.Drive(() => QuickBooksExport.ShowPopup(owner), form =>
+                {
+                    if (form.GetType().Name == "MessageBoxForm") { messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)); form.Close(); }
+                    else if (form is QuickBooksExport && messages.Count > 0) form.Close();
+                    else if (form is QuickBooksExport && form.Tag == null)
+                    {
+                        form.Tag = "done";
+                        Field<TextBox>(form, "txtOpenFile").Text = file;
+                        Press(form, Field<Button>(form, "btnOK"));
+                    }
+                });
+            try
+            {
+                Assert.True(File.Exists(file), string.Join(" / ", messages));
+                Assert.Contains("TRNS", File.ReadAllText(file));
+            }
+            finally { File.Delete(file); }
         }
 
         static string Texts(Control parent)

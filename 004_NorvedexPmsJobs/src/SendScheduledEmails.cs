@@ -110,7 +110,7 @@ namespace Norvedex.Pms.Jobs
 
                     try
                     {
-                        MetaAttributeCollection occasions = MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, MetaCategory.Occasion, EnumeratorType.OccasionType.ToString() ) );
+                        MetaAttributeCollection occasions = MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, MetaCategory.Enumerators, EnumeratorType.OccasionType.ToString() ) );
                         foreach( MetaAttribute occasion in occasions )
                         {
                             MetaAttributeCollection occasionSettings = MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, MetaCategory.OccasionTypeSettings, occasion.ID ) );

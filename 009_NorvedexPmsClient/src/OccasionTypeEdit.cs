@@ -296,7 +296,7 @@ namespace Norvedex.Pms.Client
 		{
 			// The new occasion is added to the collection before the dialog opens. Cancel must
 			// undo it through btnCancel_Click.
-			MetaAttribute newOccasion = occasions.AddNew(Session.State.Token, MetaCategory.Occasion, EnumeratorType.OccasionType.ToString());
+			MetaAttribute newOccasion = occasions.AddNew(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.OccasionType.ToString());
 			return ShowEditForm(occasions, newOccasion, true, owner);
 		}
 

@@ -399,7 +399,7 @@ namespace Norvedex.Pms.Client.Tests
                 }
                 else if (form is MetaEnumEdit && step == 3) { step = 4; Press(form, Field<Button>(form, "btnOK")); }
             });
-            double id = (double)_client.Sql("select ID from MetaAttributes where Name = 'OccasionType' and StringValue = '" + occasion + "'");
+            double id = (double)_client.Sql("select ID from MetaAttributes where Category = 'Enumerators' and Name = 'OccasionType' and StringValue = '" + occasion + "'");
             MetaAttributeCollection settings = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.OccasionTypeSettings, id));
             var byName = settings.ByCategoryByName[MetaCategory.OccasionTypeSettings];
             Assert.Equal(new object[] { true, true, 9 }, new object[] { byName["SendAutoEmail"].BoolValue, byName["IsRecurring"].BoolValue, byName["Email1_DaysBeforeOccasion"].NumberValueInt });
@@ -471,6 +471,9 @@ namespace Norvedex.Pms.Client.Tests
                     else if (form is QuickBooksExport && form.Tag == null)
                     {
                         form.Tag = "done";
+                        // days no other test books on (each stay of the range needs all its accounts mapped)
+                        Field<RichDatePicker>(form, "dateFrom").Value = new DateTime(2001, 1, 1);
+                        Field<RichDatePicker>(form, "dateTo").Value = new DateTime(2001, 1, 2);
                         Field<TextBox>(form, "txtOpenFile").Text = file;
                         Press(form, Field<Button>(form, "btnOK"));
                     }
@@ -478,7 +481,7 @@ namespace Norvedex.Pms.Client.Tests
             try
             {
                 Assert.True(File.Exists(file), string.Join(" / ", messages));
-                Assert.Contains("TRNS", File.ReadAllText(file));
+                Assert.Contains("!TRNS", File.ReadAllText(file));
             }
             finally { File.Delete(file); }
         }

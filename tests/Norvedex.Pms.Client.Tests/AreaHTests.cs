@@ -423,17 +423,19 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(referral, Setting(MetaCategory.PropertySettings, "RequireReferral").BoolValue);
         }
 
-        [Fact]
-        public void QuickBooksSettingsMapARevenueAccount()
+        [Theory]
+        [InlineData("linkQuickBooksExport", typeof(SettingsQuickBooksExport), "QuickBooksExportAccount")]
+        [InlineData("linkQuickbooksSynch", typeof(SettingsQuickBooksSynchAccounts), "QuickBooksSynchAccount")] // its row is hidden; the link's handler
+        public void QuickBooksSettingsMapARevenueAccount(string link, Type settings, string mapping)
         {
             RevenueAccount account = RevenueAccount.New(Session.State.Token);
             account.Name = Unique("Revenue");
             account = (RevenueAccount)account.Save();
             string mapped = Unique("Income");
             int step = 0;
-            ClientFixture.Drive(() => ClickLink("linkQuickBooksExport"), form =>
+            ClientFixture.Drive(() => ClickLink(link), form =>
             {
-                if (form is SettingsQuickBooksExport && step == 0)
+                if (form.GetType() == settings && step == 0)
                 {
                     step = 1;
                     DataGridView grid = Field<DataGridView>(form, "gridRevenue");
@@ -441,7 +443,7 @@ namespace Norvedex.Pms.Client.Tests
                     grid.Rows.Cast<DataGridViewRow>().Single(r => (double)r.Cells["colRevenueAccountID"].Value == account.ID).Selected = true;
                     form.BeginInvoke((Action)(() =>
                     {
-                        typeof(SettingsQuickBooksExport).GetMethod("EditRevenueAccount", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                        settings.GetMethod("EditRevenueAccount", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
                         step = 3;
                     }));
                 }
@@ -451,9 +453,9 @@ namespace Norvedex.Pms.Client.Tests
                     Field<TextBox>(form, "txtAccountName").Text = mapped;
                     Press(form, Field<Button>(form, "btnOK"));
                 }
-                else if (form is SettingsQuickBooksExport && step == 3) { step = 4; Press(form, Field<Button>(form, "btnOk")); }
+                else if (form.GetType() == settings && step == 3) { step = 4; Press(form, Field<Button>(form, "btnOk")); }
             });
-            Assert.Equal(mapped, RevenueAccountCollection.Get(Session.State.Token.PortalAccountId).GetByID(account.ID).QuickBooksExportAccount);
+            Assert.Equal(mapped, typeof(RevenueAccount).GetProperty(mapping).GetValue(RevenueAccountCollection.Get(Session.State.Token.PortalAccountId).GetByID(account.ID)));
         }
 
         [Fact]

@@ -488,6 +488,24 @@ namespace Norvedex.Pms.Client.Tests
             finally { File.Delete(file); }
         }
 
+        [Fact]
+        public void UpdateFileIsFoundAndUnpackedForTheAdminTool()
+        {
+            // an update package in the service's update folder, as the scheduled download leaves it: its files, zipped
+            string folder = Path.Combine(_client.Service.Dir, Session.State.Server.UpdateFolderName), name = Unique("areah").Replace(" ", "") + ".txt";
+            Directory.CreateDirectory(folder);
+            File.WriteAllBytes(Path.Combine(folder, "MelleRix_9_9_9_9.update"),
+                Norvedex.Common.Lib.BinarySerialize(new[] { new Norvedex.Common.FileDescriptor(name) { FileContents = Norvedex.Common.Lib.Zip(System.Text.Encoding.UTF8.GetBytes("new build")) } }));
+            try
+            {
+                Assert.True(ClientBusinessProcess.Server.CheckForUpdateFile(Session.State.Server.UpdateFolderName));
+                Assert.Equal(new Version(9, 9, 9, 9), ClientBusinessProcess.Server.GetUpdateFileVersion(Session.State.Server.UpdateFolderName));
+                Assert.Null(ClientBusinessProcess.Server.UnpackAdminUpdateProcess(Session.State.Server.UpdateFolderName));
+                Assert.Equal("new build", File.ReadAllText(Path.Combine(folder, "AdminBase", name)));
+            }
+            finally { Directory.Delete(folder, true); }
+        }
+
         static string Texts(Control parent)
         {
             return string.Join("|", parent.Controls.Cast<Control>().Select(c => c.Text + "|" + Texts(c)));

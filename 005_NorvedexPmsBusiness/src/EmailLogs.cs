@@ -62,7 +62,9 @@ namespace Norvedex.Pms.Business
 					if (fieldInfo.FieldType.Equals(typeof(FileDescriptor)))
 					{
 						fdescriptor = (FileDescriptor)fieldInfo.GetValue(null);
-						file.Add(fdescriptor.Name);
+						// a log the Upload step could not gather (SendLogFiles lists those it did) is left out
+						if (File.Exists(fdescriptor.Name))
+							file.Add(fdescriptor.Name);
 					}
 				}
 				
@@ -404,8 +406,9 @@ namespace Norvedex.Pms.Business
 		/// </summary>
 		public byte[] FetchServiceLog(string fileName, int maxSize)
 		{
+			// the service's own temp path where there is no %systemroot%, as PmsLogHelper places its logs
 			string systemdir = Environment.GetEnvironmentVariable("systemroot");
-			DirectoryInfo tempFolder = new DirectoryInfo(Path.Combine( systemdir,"temp"));
+			DirectoryInfo tempFolder = new DirectoryInfo(systemdir == null ? Path.GetTempPath() : Path.Combine( systemdir,"temp"));
 			DirectoryInfo[] dirList = tempFolder.GetDirectories();
 			foreach (DirectoryInfo dir in dirList)
 			{

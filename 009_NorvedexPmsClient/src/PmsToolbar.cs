@@ -112,8 +112,8 @@ namespace Norvedex.Pms.Client
         protected override void Dispose(bool disposing)
         {
             // _buttons stays null until the context menu has been requested. Both the menu items
-            // and the mirrored buttons are disposed here.
-            if (_buttons != null)
+            // and the mirrored buttons are disposed here, when disposed (not when finalized).
+            if (disposing && _buttons != null)
             {
                 foreach (var pair in _buttons)
                 {

@@ -238,7 +238,7 @@ namespace Norvedex.Pms.Client.Tests
                     }
                     else if (f.GetType().Name == "MessageBoxForm") f.Close();
                 });
-            // the map is written as a web page for the spreadsheet program; here neither it nor a browser can open it
+            // the map is written as a web page for the spreadsheet program (the Excel stand-in, not in the tests' folder)
             string html = System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), "*.htm").Where(file => System.IO.File.GetLastWriteTime(file) >= started)
                 .Select(System.IO.File.ReadAllText).Single(text => text.Contains(">" + _rooms[0].Name + "<"));
             Assert.Contains(">" + _rooms[1].Name + "<", html);

@@ -26,7 +26,7 @@ namespace Norvedex.Pms.Client.QuickBooking
             Size = new Size(741, 20);
             Font boldFont = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold);
             foreach (Tuple<string, int, int> column in columns)
-                Controls.Add(new Label { Text = column.Item1, Font = boldFont, AutoEllipsis = true, Location = new Point(column.Item2, 4), Size = new Size(column.Item3, 13) });
+                Controls.Add(new Label { Text = column.Item1, Font = boldFont, AutoEllipsis = true, Location = new Point(column.Item2, 4), Size = new Size(column.Item3, 16) });
         }
     }
 }

@@ -299,6 +299,9 @@ namespace Norvedex.Pms.Client.Tests
             SelectRows(list, stay.ID);
             Assert.Equal(new[] { name + " has been sucessfully updated" }, Answering(() => Call(list, "AddToGroupToolStripMenuItemClick", list, EventArgs.Empty), name));
             Assert.Equal(group.ID, Invoice.Get(stay.ID).GroupInvoiceID);
+            Field<RadioButton>(list, "rbGroups").Checked = true;   // the list's Groups view
+            Assert.Contains(group.ID, Listed(list));
+            Field<RadioButton>(list, "rbRecent").Checked = true;
             Assert.Equal(name, _client.Sql($"SELECT GroupName FROM Invoices WHERE ID = {Str(stay.ID)}"));
             // a stay already in a group can't be added again
             SelectRows(list, stay.ID);
@@ -382,6 +385,9 @@ namespace Norvedex.Pms.Client.Tests
                     return true;
                 });
             Assert.Equal(new[] { false, true }, offered);
+            Control view = NewInvoiceList();
+            Field<RadioButton>(view, "rbWaitList").Checked = true;   // the list's Waitlist view
+            Assert.Equal(new[] { true, false }, new[] { stay.ID, booked.ID }.Select(id => Listed(view).Contains(id)));
             Assert.Equal("WaitList", Status(stay.ID));
             Assert.Contains(WaitList.GetInvoices(null, null, false).Cast<InvoiceCollectionRO.InvoiceCollectionROInfo>(), i => i.ID == stay.ID);
             bool opened = false;

@@ -36,7 +36,8 @@ namespace Norvedex.Pms.Client.Tests
 
         static string _guest, _room;
 
-        /// <summary>A two-night stay from tomorrow in a room of its own, booked as quick booking does and saved.</summary>
+        /// <summary>A two-night stay from tomorrow in a room of its own, booked as quick booking does and saved, then paid in
+        /// full in cash from its folio.</summary>
         static void BookStay()
         {
             if (_guest != null) return;
@@ -64,7 +65,18 @@ namespace Norvedex.Pms.Client.Tests
             lodging.OverrideRates = new List<decimal>();
             Invoice invoice = InvoiceLite.CreateInvoice(token, new List<ContainerLite> { lodging });
             invoice.PrimaryContact = guest;
-            invoice.Save();
+            invoice = (Invoice)invoice.Save();
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");   // the amount box reads dollars
+            try
+            {
+                // paid in cash from its folio: Payment, Cash, OK, then Save
+                Assert.Empty(Ui.Steps(() => ReservationEdit.ShowReservationEdit(invoice, false, Ui.Owner),
+                    Ui.On("ReservationEdit", f => f.BeginInvoke((Action)(() => Ui.Get<ToolStripItem>(Ui.Get<object>(f, "toolbarPayments"), "_addPaymentCashBtn").PerformClick()))),
+                    Ui.On("AddTransactionCashPayment", f => { Ui.Get<Norvedex.Common.UI.Win.XCurrencyMaskTextBox>(f, "txtAmount").Amount = "200"; f.BeginInvoke((Action)(() => Ui.Get<Button>(f, "btnOk").PerformClick())); }),
+                    Ui.On("ReservationEdit", f => Ui.Click(f, "SaveBtnClick"))));
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
             _guest = guest.LastName;
             _room = room.Name;
         }
@@ -79,6 +91,8 @@ namespace Norvedex.Pms.Client.Tests
         [InlineData("ReportTaxes", TemplateType.Report_Taxes_Tax, "Taxable Sales Sub Total")]
         [InlineData("ReportSummary", TemplateType.Report_Summary_Summary, "Test Inn")]
         [InlineData("ReportComparison", TemplateType.Report_Comparison_ByUnit, "room")]
+        [InlineData("ReportPayments", TemplateType.Report_Payments_Detail, "guest")]
+        [InlineData("ReportRevenue", TemplateType.Report_Revenue_ByRoom, "room")]
         public void ReportFormPreviewsItsShippedTemplateOnABookedStay(string formName, TemplateType type, string shows)
         {
             BookStay();

@@ -70,10 +70,17 @@ namespace Norvedex.Pms.Client.Tests
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");   // the amount box reads dollars
             try
             {
-                // paid in cash from its folio: Payment, Cash, OK, then Save
+                // from its folio: a manual discount of 10, then paid in cash (Payment, Cash, OK), then Save
                 Assert.Empty(Ui.Steps(() => ReservationEdit.ShowReservationEdit(invoice, false, Ui.Owner),
+                    Ui.On("ReservationEdit", f => f.BeginInvoke((Action)(() => Ui.Call(Ui.Get<object>(f, "_lineItems"), "toolbarLineItems_AddDiscountClick", null, EventArgs.Empty)))),
+                    Ui.On("ApplyDiscount", f =>
+                    {
+                        Ui.Get<RadioButton>(f, "rbManualFixed").Checked = true;
+                        Ui.Get<TextBox>(f, "txtManualFixed").Text = "10";
+                        f.BeginInvoke((Action)(() => Ui.Get<Button>(f, "btnOk").PerformClick()));
+                    }),
                     Ui.On("ReservationEdit", f => f.BeginInvoke((Action)(() => Ui.Get<ToolStripItem>(Ui.Get<object>(f, "toolbarPayments"), "_addPaymentCashBtn").PerformClick()))),
-                    Ui.On("AddTransactionCashPayment", f => { Ui.Get<Norvedex.Common.UI.Win.XCurrencyMaskTextBox>(f, "txtAmount").Amount = "200"; f.BeginInvoke((Action)(() => Ui.Get<Button>(f, "btnOk").PerformClick())); }),
+                    Ui.On("AddTransactionCashPayment", f => { Ui.Get<Norvedex.Common.UI.Win.XCurrencyMaskTextBox>(f, "txtAmount").Amount = "190"; f.BeginInvoke((Action)(() => Ui.Get<Button>(f, "btnOk").PerformClick())); }),
                     Ui.On("ReservationEdit", f => Ui.Click(f, "SaveBtnClick"))));
             }
             finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
@@ -93,6 +100,7 @@ namespace Norvedex.Pms.Client.Tests
         [InlineData("ReportComparison", TemplateType.Report_Comparison_ByUnit, "room")]
         [InlineData("ReportPayments", TemplateType.Report_Payments_Detail, "guest")]
         [InlineData("ReportRevenue", TemplateType.Report_Revenue_ByRoom, "room")]
+        [InlineData("ReportDiscounts", TemplateType.Report_Disc_DiscountDetail, "guest")]
         public void ReportFormPreviewsItsShippedTemplateOnABookedStay(string formName, TemplateType type, string shows)
         {
             BookStay();

@@ -231,6 +231,22 @@ namespace Norvedex.Pms.Client.Tests
             list.GetType().GetField("_quicksearchtext", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(list, name);
             Call(list, "FindNow");
             Assert.Equal(new[] { stay.ID }, Listed(list));
+
+            // shown as the Desktop shows it (made 143 x 234, then filling the window, its search items on the Desktop's
+            // toolbar), every view can be chosen and the search box keeps its width
+            var host = (Form)list.Parent;
+            var toolbar = new ToolStrip();
+            host.Controls.Add(toolbar);
+            list.Size = new System.Drawing.Size(143, 234);
+            host.Size = new System.Drawing.Size(900, 600);
+            host.Show();
+            list.Dock = DockStyle.Fill;
+            foreach (ToolStripItem item in Field<System.Collections.Generic.List<ToolStripItem>>(list, "_toolbarItems").ToList())
+                toolbar.Items.Add(item);
+            Application.DoEvents();
+            Assert.Single(Field<Control>(list, "panRadioButtons").Controls.Cast<Control>().Select(c => c.Left).Distinct());
+            Assert.True(toolbar.Items.OfType<ToolStripControlHost>().Single().Width >= 160);
+            host.Close();
         }
 
         [Fact]

@@ -84,7 +84,8 @@ namespace Norvedex.Pms.Client.Tests
                     Field<CheckBox>(form, "cbQuickBooksAccess").Checked = false;
                     Press(form, Field<Button>(form, "btnNotOK"));
                 }
-                else if (form is UserList && step == 2 && !Application.OpenForms.OfType<UserEdit>().Any(f => f.Visible))
+                // once the Add button's handler has saved and listed the user (its dialog's loop has ended)
+                else if (form is UserList && step == 2 && Field<ListBox>(form, "listUsers").Items.Cast<User>().Any(u => u.LoginName == "jclerk"))
                 {
                     step = 3;
                     ListBox users = Field<ListBox>(form, "listUsers");
@@ -465,7 +466,9 @@ namespace Norvedex.Pms.Client.Tests
             MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.AccountingSettings, "QuickBooksAccount4Deposits", "Advance Deposits");
             string file = Path.Combine(Path.GetTempPath(), Unique("areah").Replace(" ", "") + ".iif");
             var messages = new System.Collections.Generic.List<string>();
+            QuickBooksExport shown = null;
             using (var owner = new Form())
+            {
                 ClientFixture.Drive(() => QuickBooksExport.ShowPopup(owner), form =>
                 {
                     if (form.GetType().Name == "MessageBoxForm") { messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)); form.Close(); }
@@ -473,6 +476,7 @@ namespace Norvedex.Pms.Client.Tests
                     else if (form is QuickBooksExport && form.Tag == null)
                     {
                         form.Tag = "done";
+                        shown = (QuickBooksExport)form;
                         // days no other test books on (each stay of the range needs all its accounts mapped)
                         Field<RichDatePicker>(form, "dateFrom").Value = new DateTime(2001, 1, 1);
                         Field<RichDatePicker>(form, "dateTo").Value = new DateTime(2001, 1, 2);
@@ -480,6 +484,8 @@ namespace Norvedex.Pms.Client.Tests
                         Press(form, Field<Button>(form, "btnOK"));
                     }
                 });
+                shown.Dispose(); // ShowPopup leaves it undisposed, to a finalizer at the end of the run
+            }
             try
             {
                 Assert.True(File.Exists(file), string.Join(" / ", messages));

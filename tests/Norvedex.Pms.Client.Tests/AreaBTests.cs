@@ -339,11 +339,11 @@ namespace Norvedex.Pms.Client.Tests
             Directory.CreateDirectory(temp);
             var types = new System.Collections.Generic.List<TemplateType>();
             Environment.SetEnvironmentVariable("TEMP", temp);
-            Environment.SetEnvironmentVariable("DISPLAY", null);
             try
             {
                 DialogResult result = OpenFolio(invoice, edit =>
                 {
+                    Environment.SetEnvironmentVariable("DISPLAY", null); // Word's stand-in shows nothing (the client is on the display by now)
                     var print = (PmsTemplateButtonBase)Get(edit, "btnPrint");
                     types.AddRange(print.TemplateTypes);
                     for (int i = 0; i < types.Count; i++)

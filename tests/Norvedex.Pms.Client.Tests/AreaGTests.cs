@@ -185,9 +185,6 @@ namespace Norvedex.Pms.Client.Tests
         [InlineData("25", "localhost", "pw", "pw", "desk@test.inn", null)]
         public void EmailSettingsCheckTheirFieldsThenStopAtTheCompanyKey(string port, string server, string password, string confirm, string replyTo, string message)
         {
-            // the setting the first-time setup's data updates add (DataUpdates.DataUpdateV008, run by PerformFinalTasks), which the
-            // fixture's ready database skips
-            MetaAttribute.Ensure(Session.State.Token, MetaCategory.PropertySettings, "PreviewEmailEnabled", false);
             using (var form = new SettingsEmailOptions())
             {
                 Ui.Call(form, "AddBindings");

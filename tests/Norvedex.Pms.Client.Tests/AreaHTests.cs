@@ -297,8 +297,6 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void BookingEngineSettingsSaveTheTermsAndCancellationPolicy()
         {
-            // as the activation's data update 9 leaves it (the seeded database skips the data updates)
-            MetaAttribute.Ensure(Session.State.Token, MetaCategory.DistributionSettings, "BeLinkToCalendar", false);
             string terms = Unique("Terms"), policy = Unique("Policy");
             ClientFixture.Drive(() => ClickLink("linkBESettings"), Once<SettingsDistributionBE>(form =>
             {

@@ -62,9 +62,10 @@ namespace Norvedex.Common.Reporting
 
 		protected override string[] RowTexts { get { return _rowTexts; } }
 
+		/// <summary>RTF is read in its code page, not as UTF-8: characters beyond ASCII go as \uN? escapes.</summary>
 		public override object CreateDocumentFromText(string text)
 		{
-			return text;
+			return Regex.Replace(text, @"[^\x00-\x7F]", m => @"\u" + (short)m.Value[0] + "?");
 		}
 
 		/// <summary>

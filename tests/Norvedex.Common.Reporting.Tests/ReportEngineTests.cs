@@ -79,6 +79,17 @@ namespace Norvedex.Common.Reporting.Tests
             Assert.Equal(Expected, Words(Regex.Replace(result, @"\\[a-z]+-?\d* ?|[{}]", " ")));
         }
 
+        /// <summary>RTF is read in its code page, not as UTF-8: a guest's name beyond ASCII is filled as \uN? escapes.</summary>
+        [Fact]
+        public void RtfTemplateFillsNonAsciiTextAsUnicodeEscapes()
+        {
+            string rtf = @"{\rtf1\ansi\trowd\cellx4000\pard\intbl [Room]\cell\row\trowd\cellx4000\pard\intbl [Guest]\cell\row}";
+            string result = (string)Run(rtf, RoomReport.Data(101, "Zo\u00eb M\u00fcller", 10m));
+
+            Assert.Contains(@"Zo\u235? M\u252?ller", result);
+            Assert.True(result.All(c => c < 128), result);
+        }
+
         /// <summary>Two data tables (two periods) fill the report rows twice in one document: its head and closing brace stay
         /// once, and each detail row keeps its own row definition (two cells), not the next row's.</summary>
         [Fact]

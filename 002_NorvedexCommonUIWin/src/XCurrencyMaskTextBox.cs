@@ -2,6 +2,7 @@ namespace Norvedex.Common.UI.Win
 {
     using System;
     using System.ComponentModel;
+    using System.Globalization;
     using System.Drawing;
     using System.Windows.Forms;
 
@@ -32,8 +33,8 @@ namespace Norvedex.Common.UI.Win
         }
 
         /// <summary>
-        /// Strips $, commas and spaces, parses with the current culture and formats as currency
-        /// with two decimals. For example, "1,234.5" becomes "$1,234.50" under en-US. Empty input
+        /// Strips the current culture's currency symbol and group separators and spaces, parses with that culture and
+        /// formats as currency with two decimals. For example, "1,234.5" becomes "$1,234.50" under en-US. Empty input
         /// and unparseable input both return "$0.00"; unparseable input also shows a message.
         /// </summary>
         public string CurrencyMask(string value)
@@ -42,13 +43,13 @@ namespace Norvedex.Common.UI.Win
             {
                 return "$0.00";
             }
-            if (value.Contains("$"))
+            if (value.Contains(NumberFormatInfo.CurrentInfo.CurrencySymbol))
             {
-                value = value.Replace("$", "");
+                value = value.Replace(NumberFormatInfo.CurrentInfo.CurrencySymbol, "");
             }
-            if (value.Contains(","))
+            if (value.Contains(NumberFormatInfo.CurrentInfo.NumberGroupSeparator))
             {
-                value = value.Replace(",", "");
+                value = value.Replace(NumberFormatInfo.CurrentInfo.NumberGroupSeparator, "");
             }
             if (value.Contains(" "))
             {
@@ -80,13 +81,13 @@ namespace Norvedex.Common.UI.Win
         /// </summary>
         public string CurrencyUnMask(string value)
         {
-            if (value.Contains("$"))
+            if (value.Contains(NumberFormatInfo.CurrentInfo.CurrencySymbol))
             {
-                value = value.Replace("$", "");
+                value = value.Replace(NumberFormatInfo.CurrentInfo.CurrencySymbol, "");
             }
-            if (value.Contains(","))
+            if (value.Contains(NumberFormatInfo.CurrentInfo.NumberGroupSeparator))
             {
-                value = value.Replace(",", "");
+                value = value.Replace(NumberFormatInfo.CurrentInfo.NumberGroupSeparator, "");
             }
             if (value.Contains(" "))
             {
@@ -127,9 +128,9 @@ namespace Norvedex.Common.UI.Win
         private void XCurrencyMaskTextBoxTextChanged(object sender, EventArgs e)
         {
             decimal result;
-            // Only $ is removed here, because decimal.TryParse already accepts thousands
+            // Only the currency symbol is removed here, because decimal.TryParse already accepts thousands
             // separators; "$1,234.50" parses to 1234.50.
-            string parseValue = Text.Replace("$", "");
+            string parseValue = Text.Replace(NumberFormatInfo.CurrentInfo.CurrencySymbol, "");
             if (decimal.TryParse(parseValue, out result))
             {
                 // Do not allow negative amount

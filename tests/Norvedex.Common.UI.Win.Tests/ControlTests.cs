@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
+using System.Threading;
 using System.Windows.Forms;
 using Norvedex.Common;
 using Norvedex.Common.UI.Win;
@@ -107,6 +109,28 @@ namespace Norvedex.Common.UI.Win.Tests
             Assert.Same(page, wizard.SelectedPage);
             wizard.Controls.Remove(page);
             Assert.Same(intro, wizard.SelectedPage);
+        }
+
+        /// <summary>The amount box ("Pay In Full" sets the amount due) shows it as the current culture's currency and
+        /// reads its own text back, in a culture whose symbol is not "$" or whose decimal separator is ",".</summary>
+        [Theory]
+        [InlineData("")]
+        [InlineData("de-DE")]
+        public void CurrencyBoxReadsBackTheAmountItShowsInTheCurrentCulture(string culture)
+        {
+            CultureInfo old = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+            try
+            {
+                using (var box = new XCurrencyMaskTextBox())
+                {
+                    box.Amount = 1234.5m.ToString("N");
+                    Assert.Equal(1234.5m.ToString("C2"), box.Text);
+                    Assert.Equal(1234.5m, box.InstantValue);
+                    Assert.Equal(1234.5m, decimal.Parse(box.Amount));
+                }
+            }
+            finally { Thread.CurrentThread.CurrentCulture = old; }
         }
     }
 }

@@ -120,12 +120,11 @@ namespace Norvedex.Common.UI.Win
         {
             base.OnSelectionChanged(e);
 
-            // Only the two flags bound most often are announced; nothing is raised for
-            // HasMultipleSelectedRows.
             if (_propertyChanged != null)
             {
                 _propertyChanged(this, new PropertyChangedEventArgs("HasSelectedRows"));
                 _propertyChanged(this, new PropertyChangedEventArgs("HasSingleSelectedRow"));
+                _propertyChanged(this, new PropertyChangedEventArgs("HasMultipleSelectedRows"));
             }
         }
 

@@ -129,6 +129,9 @@ namespace Norvedex.Pms.Client.Tests
             return number;
         }
 
+        /// <summary>A house certificate sold as F2 sells it, for the gift certificates report (AreaGTests).</summary>
+        internal string SoldCertificate() { using (var host = new Form()) return SellGiftCertificate(GiftCertificateList(host)); }
+
         /// <summary>F2: a house gift certificate sold from the list on a retail sale is stored with its value.</summary>
         [Fact]
         public void HouseGiftCertificateIsSoldOnARetailSale()
@@ -369,8 +372,7 @@ namespace Norvedex.Pms.Client.Tests
 
         /// <summary>
         /// F8: a revenue account is added in the revenue account list, then renamed through its Edit; the list is
-        /// closed with OK. (Merging re-saves every stored product type and extra, so it is left to the screen: the
-        /// shared database holds other classes' rooms without a revenue account, which refuse that save.)
+        /// closed with OK.
         /// </summary>
         [Fact]
         public void RevenueAccountIsAddedThenRenamed()
@@ -404,6 +406,62 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Empty(messages);
             Assert.Equal("4010", Sql("SELECT Number FROM RevenueAccounts WHERE Name = 'Wellness {0}' AND Status = 'Active'", _tag));
             Assert.Null(Sql("SELECT Number FROM RevenueAccounts WHERE Name = 'Spa {0}'", _tag));
+        }
+
+        /// <summary>
+        /// F8: two accounts of its own are merged in the list into a new account (the merge form names it); the product type
+        /// and the extra that used them now use the new account, and the merged ones are deleted.
+        /// </summary>
+        [Fact]
+        public void MergedRevenueAccountsHandTheirProductTypesAndExtrasToTheNewOne()
+        {
+            StateToken token = Session.State.Token;
+            var accounts = RevenueAccountCollection.Get(token.PortalAccountId);
+            foreach (string name in new[] { "Bar " + _tag, "Cafe " + _tag })
+                accounts.AddNew(token).Name = name;
+            accounts = (RevenueAccountCollection)accounts.Save();
+            Func<string, double> account = name => accounts.Cast<RevenueAccount>().Single(a => a.Name == name + " " + _tag).ID;
+            var types = ProductTypeCollection.New();
+            ProductType type = types.AddNew(token);
+            type.Name = "M" + _tag;
+            type.RevenueAccountID = account("Bar");
+            types.Save();
+            Extra extra = Extra.New(token);
+            extra.Name = "Snack " + _tag;
+            extra.RevenueAccountID = account("Cafe");
+            extra.TaxPlanID = TaxPlanCollection.Get(token).Cast<TaxPlan>().First().ID;
+            extra = (Extra)extra.Save();
+
+            var messages = new List<string>();
+            using (var owner = new Form())
+                ClientFixture.Drive(() => RevenueAccountList.ShowRevenueAccountsList(RevenueAccountCollection.Get(token.PortalAccountId), owner), form =>
+                {
+                    if (form.GetType().Name == "MessageBoxForm") { messages.Add(MessageOf(form)); form.Close(); }
+                    else if (form is RevenueAccountEdit && form.Tag == null)
+                    {
+                        form.Tag = "filled";
+                        Type(form, "txtName", "Merged " + _tag);
+                        PressOk(form);
+                    }
+                    else if (form is RevenueAccountList && form.Tag == null)
+                    {
+                        form.Tag = "merged";
+                        form.BeginInvoke((Action)(() =>
+                        {
+                            var grid = (DataGridView)Get(form, "gridAccounts");
+                            grid.ClearSelection();
+                            foreach (DataGridViewRow row in grid.Rows)
+                                row.Selected = ((string)row.Cells["colAccountName"].Value).EndsWith(" " + _tag);
+                            ((ToolStripItem)Get(form, "mergeButton")).PerformClick();   // enabled by the selection
+                            Call(form, "btnClose_Click", null, EventArgs.Empty); // OK's handler
+                        }));
+                    }
+                });
+            Assert.Empty(messages);
+            double merged = Convert.ToDouble(Sql("SELECT ID FROM RevenueAccounts WHERE Name = 'Merged {0}' AND Status = 'Active'", _tag));
+            Assert.Equal(merged, ProductTypeCollection.Get(token).Cast<ProductType>().Single(t => t.Name == "M" + _tag).RevenueAccountID);
+            Assert.Equal(merged, Extra.Get(extra.ID).RevenueAccountID);
+            Assert.Equal(0L, Convert.ToInt64(Sql("SELECT COUNT(*) FROM RevenueAccounts WHERE Name IN ('Bar {0}', 'Cafe {0}') AND Status = 'Active'", _tag)));
         }
 
         /// <summary>

@@ -101,9 +101,13 @@ namespace Norvedex.Pms.Client.Tests
         [InlineData("ReportPayments", TemplateType.Report_Payments_Detail, "guest")]
         [InlineData("ReportRevenue", TemplateType.Report_Revenue_ByRoom, "room")]
         [InlineData("ReportDiscounts", TemplateType.Report_Disc_DiscountDetail, "guest")]
-        public void ReportFormPreviewsItsShippedTemplateOnABookedStay(string formName, TemplateType type, string shows)
+        [InlineData("ReportGiftCertificates", TemplateType.Report_GC_HouseGC, "certificate")]
+        [InlineData("ReportAccReceivable", TemplateType.Report_AccReceivable_AP, "guest", "rbAccountPayable")]   // paid today for a stay to come
+        public void ReportFormPreviewsItsShippedTemplateOnABookedStay(string formName, TemplateType type, string shows, string option = "rbStandard")
         {
             BookStay();
+            if (shows == "certificate")
+                using (var sale = new AreaFTests(_client)) shows = sale.SoldCertificate();
             string temp = Path.Combine(Path.GetTempPath(), "areag-" + Guid.NewGuid().ToString("N")), display = Environment.GetEnvironmentVariable("DISPLAY");
             Directory.CreateDirectory(temp);
             string tempWas = Environment.GetEnvironmentVariable("TEMP");
@@ -116,8 +120,10 @@ namespace Norvedex.Pms.Client.Tests
                 filter.GetType().GetProperty("StartDate").SetValue(filter, DateTime.Today);
                 filter.GetType().GetProperty("EndDate").SetValue(filter, DateTime.Today.AddDays(7));
             }
-            var standard = form.GetType().GetField("rbStandard", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            var standard = form.GetType().GetField(option, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
             if (standard != null) ((RadioButton)standard.GetValue(form)).Checked = true;    // as the shown form has it
+            var to = form.GetType().GetField("dateTo", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            if (to != null) ((Norvedex.Common.UI.Win.XDateTimePicker)to.GetValue(form)).Value = DateTime.Today;
             Environment.SetEnvironmentVariable("TEMP", temp);
             Environment.SetEnvironmentVariable("DISPLAY", null);
             try

@@ -96,6 +96,9 @@ namespace Norvedex.Common.UI.Win
             get { return SelectedRows.Count > 1; }
         }
 
+        /// <summary>Raised with the selection, for bindings to HasMultipleSelectedRows.</summary>
+        public event EventHandler HasMultipleSelectedRowsChanged;
+
         /// <summary>
         /// Pair with ApplyEdit; until it is called, list changes do not reach the grid.
         /// </summary>
@@ -120,12 +123,15 @@ namespace Norvedex.Common.UI.Win
         {
             base.OnSelectionChanged(e);
 
+            // Only the two flags bound most often are announced; HasMultipleSelectedRows has its own
+            // Changed event, which Mono's bindings listen to.
             if (_propertyChanged != null)
             {
                 _propertyChanged(this, new PropertyChangedEventArgs("HasSelectedRows"));
                 _propertyChanged(this, new PropertyChangedEventArgs("HasSingleSelectedRow"));
-                _propertyChanged(this, new PropertyChangedEventArgs("HasMultipleSelectedRows"));
             }
+            if (HasMultipleSelectedRowsChanged != null)
+                HasMultipleSelectedRowsChanged(this, e);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)

@@ -280,6 +280,7 @@ namespace Norvedex.Pms.Client
             {
                 selectedAccounts.Add((double)gridAccounts.SelectedRows[i].Cells[colAccountID.Name].Value);
             }
+            object discountAccount = cbRevenueAccounts.SelectedValue;
             gridAccounts.BeginEdit();
             RevenueAccount result = RevenueAccountEdit.ShowRevenueAccountMerge(this._accounts, this);
             if (result != null)
@@ -297,6 +298,9 @@ namespace Norvedex.Pms.Client
                     // The old accounts are removed and saved before any extras or product types
                     // are moved to the merged account.
                     this.SaveAndUpdateDataSource();
+                    // The built-in discounts follow their account into the merged one (saved on OK).
+                    if (discountAccount is double && selectedAccounts.Contains((double)discountAccount))
+                        cbRevenueAccounts.SelectedValue = result.ID;
                     ExtraCollection extraCollection = ExtraCollection.Get(Session.State.Token);
                     foreach (Extra extra in extraCollection)
                     {

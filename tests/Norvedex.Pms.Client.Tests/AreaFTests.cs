@@ -409,8 +409,8 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         /// <summary>
-        /// F8: two accounts of its own are merged in the list into a new account (the merge form names it); the product type
-        /// and the extra that used them now use the new account, and the merged ones are deleted.
+        /// F8: two accounts of its own are merged in the list into a new account (the merge form names it); the product type,
+        /// the extra and the built-in discounts that used them now use the new account, and the merged ones are deleted.
         /// </summary>
         [Fact]
         public void MergedRevenueAccountsHandTheirProductTypesAndExtrasToTheNewOne()
@@ -431,8 +431,12 @@ namespace Norvedex.Pms.Client.Tests
             extra.RevenueAccountID = account("Cafe");
             extra.TaxPlanID = TaxPlanCollection.Get(token).Cast<TaxPlan>().First().ID;
             extra = (Extra)extra.Save();
+            Discount discount = Discount.Get((double)SpecialEntities.ManualFixedDiscount.Get(token));   // the list's built-in discounts
+            discount.RevenueAccountID = account("Bar");
+            discount.Save();
 
             var messages = new List<string>();
+            bool mergeEnabled = false;
             using (var owner = new Form())
                 ClientFixture.Drive(() => RevenueAccountList.ShowRevenueAccountsList(RevenueAccountCollection.Get(token.PortalAccountId), owner), form =>
                 {
@@ -452,15 +456,19 @@ namespace Norvedex.Pms.Client.Tests
                             grid.ClearSelection();
                             foreach (DataGridViewRow row in grid.Rows)
                                 row.Selected = ((string)row.Cells["colAccountName"].Value).EndsWith(" " + _tag);
-                            ((ToolStripItem)Get(form, "mergeButton")).PerformClick();   // enabled by the selection
+                            var merge = (ToolStripItem)Get(form, "mergeButton");
+                            mergeEnabled = merge.Enabled;   // by the selection
+                            merge.PerformClick();
                             Call(form, "btnClose_Click", null, EventArgs.Empty); // OK's handler
                         }));
                     }
                 });
             Assert.Empty(messages);
+            Assert.True(mergeEnabled);
             double merged = Convert.ToDouble(Sql("SELECT ID FROM RevenueAccounts WHERE Name = 'Merged {0}' AND Status = 'Active'", _tag));
             Assert.Equal(merged, ProductTypeCollection.Get(token).Cast<ProductType>().Single(t => t.Name == "M" + _tag).RevenueAccountID);
             Assert.Equal(merged, Extra.Get(extra.ID).RevenueAccountID);
+            Assert.Equal(merged, Discount.Get(discount.ID).RevenueAccountID);
             Assert.Equal(0L, Convert.ToInt64(Sql("SELECT COUNT(*) FROM RevenueAccounts WHERE Name IN ('Bar {0}', 'Cafe {0}') AND Status = 'Active'", _tag)));
         }
 

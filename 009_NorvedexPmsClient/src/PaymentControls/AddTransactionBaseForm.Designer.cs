@@ -200,7 +200,6 @@ namespace Norvedex.Pms.Client.PaymentControls
             // 
             // AddTransactionBaseForm
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(613, 480);
             this.Controls.Add(this.pnlBody);

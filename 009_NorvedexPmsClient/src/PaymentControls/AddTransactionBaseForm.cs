@@ -74,10 +74,9 @@ namespace Norvedex.Pms.Client.PaymentControls
             , TransactionManager transManager, Transaction transaction, Invoice invoice)
         {
             // The buttons are placed from the form's width so they follow a resized subclass.
-            // Cancel sits at width - 100 and OK at width - 185; with 75-pixel buttons this leaves
-            // a 10-pixel gap between them.
+            // Cancel sits at width - 100 and OK 10 pixels to its left, however wide the scaled buttons are.
             this.btnCancel.Left = this.Width - 100;
-            this.btnOk.Left = this.Width - 185;
+            this.btnOk.Left = this.btnCancel.Left - this.btnOk.Width - 10;
 
             _settings = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token,
                                                                                           MetaCategory.PropertySettings,

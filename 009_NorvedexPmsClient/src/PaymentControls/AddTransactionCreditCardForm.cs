@@ -147,6 +147,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             btnOk.Click += BtnOkClick;
             AcceptButton = btnOk;
             CancelButton = btnCancel;
+            AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             ClientSize = new System.Drawing.Size(563, 480);
             Name = "AddTransactionCreditCardForm";
             Text = "Credit Card";

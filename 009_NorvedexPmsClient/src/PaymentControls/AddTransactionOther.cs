@@ -42,6 +42,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             btnOk.Click += BtnOkClick;
             AcceptButton = btnOk;
             CancelButton = btnCancel;
+            AutoScaleDimensions = new SizeF(6F, 13F);
         }
 
         public override void AddBindings(TransactionRequestType requestType, TransactionActionType actionType, UserCollectionROLite autoCompleteUsers,

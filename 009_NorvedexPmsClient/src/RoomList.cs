@@ -94,7 +94,7 @@ namespace Norvedex.Pms.Client
 
         private void gridRooms_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (e.Value == null)
+            if (e.Value == null && e.ColumnIndex != colPhoto.Index)
             {
                 return;
             }

@@ -1225,7 +1225,6 @@ namespace Norvedex.Pms.Client
             // 
             // panBottom
             // 
-            this.panBottom.AutoSize = true;
             this.panBottom.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.panBottom.Controls.Add(this.btnCancel);
             this.panBottom.Controls.Add(this.btnOK);

@@ -47,7 +47,7 @@ namespace Norvedex.Pms.Client
             // _thumbs is filled only by RefreshCaches with a non-empty list, so calling this
             // before that throws on a null dictionary.
             if (_thumbs.ContainsKey(productId))
-                return _thumbs[productId].BlobValue;
+                return Lib.ConvertToImage(_thumbs[productId].BlobValue);
 
             // A record with no cached thumbnail gets a blank room image instead of an empty cell.
             return Photo.CreateBlankImage(PhotoType.PropertyPhoto);

@@ -223,6 +223,48 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         [Fact]
+        public void BookReservationBooksTheNightsSelectedOnTheMap()
+        {
+            DateTime day = DateTime.Today.AddDays(40);
+            User guest = Guest("Multi");
+            using (var desktop = new Desktop())   // not shown: ExecuteMultibook takes the map off the Desktop's key handlers
+            using (OccupancyMapView view = Map(out var cell))
+            {
+                desktop.Controls.Add(view);   // the map's form owns the forms it opens
+                SourceGrid2.Position at = cell(_rooms[0], day);
+                // two nights selected, as dragging across the room's free cells leaves them
+                object span = Activator.CreateInstance(typeof(OccupancyMapView).GetNestedType("BlobSilhouette", BindingFlags.NonPublic));
+                foreach (var f in new[] { ("X", (object)at.Column), ("Y", at.Row), ("Length", 2), ("IsActive", true) }) span.GetType().GetField(f.Item1).SetValue(span, f.Item2);
+                object manager = Get(view, "_multibookManager");
+                manager.GetType().GetMethod("Register").MakeGenericMethod(span.GetType()).Invoke(manager, new[] { span });
+                view.GetType().GetField("_isMultibooking", Any).SetValue(view, true);
+                MenuItem book = view.GetGridContextMenu(at).Single(m => m.Text == "Book Reservation");
+                bool pressed = false, saved = false;
+                ClientFixture.Drive(() => book.PerformClick(), form =>
+                {
+                    if (form.GetType().Name == "AddRoomForm" && !pressed)
+                    {
+                        pressed = true;
+                        form.BeginInvoke((Action)(() => Call(form, "btnBook_Click", form, EventArgs.Empty)));
+                    }
+                    else if (form is ReservationEdit edit && !saved)
+                    {
+                        saved = true;
+                        edit.BeginInvoke((Action)(() =>
+                        {
+                            ((Invoice)Get(edit, "_invoice")).PrimaryContact = guest;
+                            Call(edit, "SaveBtnClick", edit, EventArgs.Empty);
+                        }));
+                    }
+                    else if (form.GetType().Name == "MessageBoxForm") form.Close();
+                });
+            }
+            double id = (double)_client.Sql($"SELECT ID FROM Invoices WHERE PrimaryContactID = {Str(guest.ID)}");
+            Assert.Equal(2L, RoomNights(id, _rooms[0]));
+            Assert.Equal(day, (DateTime)_client.Sql($"SELECT CheckInDate FROM Invoices WHERE ID = {Str(id)}"));
+        }
+
+        [Fact]
         public void PrintWritesTheMapWithTheRooms()
         {
             DateTime started = DateTime.Now.AddSeconds(-1);

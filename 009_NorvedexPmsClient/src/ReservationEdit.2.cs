@@ -709,6 +709,8 @@ namespace Norvedex.Pms.Client
       lblKids.Text = _invoice.NumberOfKids.ToString();
       _emailManager._manager.FolioSubTypes = _printManager._manager.FolioSubTypes = this.GetCustomersInRooms();
       _bindHelp.Invoice = _invoice;
+      // Mono's bindings do not listen to the helper's PropertyChanged: the totals are read again
+      foreach (Binding b in BindingContext[_bindHelp].Bindings) b.ReadValue();
     }
 
     private void RefreshPayments()

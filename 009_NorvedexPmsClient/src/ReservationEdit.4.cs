@@ -50,7 +50,7 @@ namespace Norvedex.Pms.Client
                         PropChange("AmountDue");
                         PropChange("PreviousAmountDue");
                         PropChange("BalanceDue");
-                        PropChange("AvailabeFunds");
+                        PropChange("AvailableFunds");
                     }
                 }
             }
@@ -66,7 +66,7 @@ namespace Norvedex.Pms.Client
                         PropChange("Balance");
                         PropChange("BalanceDue");
                         PropChange("BalanceColor");
-                        PropChange("AvailabeFunds");
+                        PropChange("AvailableFunds");
                     }
                 }
             }
@@ -256,7 +256,7 @@ namespace Norvedex.Pms.Client
                         PropChange("AmountDue");
                         PropChange("PreviousAmountDue");
                         PropChange("BalanceDue");
-                        PropChange("AvailabeFunds");
+                        PropChange("AvailableFunds");
                     }
                 }
             }

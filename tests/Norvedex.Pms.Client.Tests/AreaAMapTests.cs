@@ -153,7 +153,14 @@ namespace Norvedex.Pms.Client.Tests
         {
             Invoice stay = Stored(_rooms[0], DateTime.Today.AddDays(10), 2, "Addroom");
             bool added = false;
-            ShowAndSave(stay, false, edit => Call(Get(edit, "_lineItems"), "toolbarLineItems_AddRoomClick", edit, EventArgs.Empty), form =>
+            string[] shown = null, meant = null;
+            ShowAndSave(stay, false, edit =>
+            {
+                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddRoomClick", edit, EventArgs.Empty);
+                // the open form's "Total Charges with Tax" and Balance Due show the stay's new totals
+                shown = new[] { ((Control)Get(Get(edit, "_lineItems"), "lblCharges")).Text, ((Control)Get(edit, "lblBalance")).Text };
+                meant = new[] { "AmountDue", "BalanceDue" }.Select(p => ((decimal)Get(Get(edit, "_bindHelp"), p)).ToString("C2")).ToArray();
+            }, form =>
             {
                 if (form.GetType().Name == "MessageBoxForm")   // "the number of room nights ... has changed. Do you wish to continue?"
                 {
@@ -166,6 +173,7 @@ namespace Norvedex.Pms.Client.Tests
             });
             Assert.Equal(2L, RoomNights(stay.ID, _rooms[0]));
             Assert.Equal(2L, RoomNights(stay.ID, _rooms[1]));
+            Assert.Equal(meant, shown);
         }
 
         [Fact]

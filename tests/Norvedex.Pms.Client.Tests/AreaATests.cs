@@ -359,6 +359,50 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         [Fact]
+        public void ConvertToGroupInTheReservationFormOpensTheNewGroup()
+        {
+            Invoice stay = Stored(Unique("Splitter"));
+            string name = Unique("Party");
+            Invoice shown = null;
+            Answering(() => ReservationEdit.ShowReservationEdit(stay, false, new Form()), act: form =>
+            {
+                if (!(form is ReservationEdit edit)) return false;
+                if (Form(edit).Type == Invoice.InvoiceType.Group) { shown = Form(edit); return Save(form); }
+                Form(edit).GroupName = name;   // then the Actions menu's Convert to Group Reservation
+                Call(edit, "BtnGroupReservationClick", edit, EventArgs.Empty);
+                return true;
+            });
+            // the stay becomes the group, its room a member reservation of the group
+            Assert.Equal(stay.ID, shown.ID);
+            Assert.Equal("Group", _client.Sql($"SELECT Type FROM Invoices WHERE ID = {Str(stay.ID)} AND GroupName = '{name}'"));
+            Assert.Equal("Reservation", Invoice.Get(GroupInvoice.Get(stay.ID).SubInvoicesInfo.Single().ID).Type.ToString());
+        }
+
+        [Fact]
+        public void GroupFolioEditsAMember()
+        {
+            GroupInvoice group = NewGroup(Unique("Crew"));
+            Invoice stay = Stored(Unique("Sailor"));
+            group.AddSubInvoice(stay.ID);
+            group = (GroupInvoice)group.Save();
+            Answering(() => ReservationEdit.ShowReservationEdit(GroupInvoice.Get(group.ID), false, new Form()), act: form =>
+            {
+                if (!(form is ReservationEdit edit)) return false;
+                if (Form(edit).Type != Invoice.InvoiceType.Group)   // the member's form, opened by the folio's Edit
+                {
+                    Form(edit).GuestNotes = "Bunk beds";
+                    return Save(form);
+                }
+                object members = Field<object>(edit, "_lineItems");
+                foreach (DataGridViewRow row in Field<DataGridView>(members, "gridInvoices").Rows)
+                    row.Selected = ((GroupInvoice.InvoicesInfo)row.DataBoundItem).ID == stay.ID;
+                Call(members, "toolbarLineItems_EditClick", members, EventArgs.Empty);
+                return Save(form);
+            });
+            Assert.Equal("Bunk beds", _client.Sql($"SELECT GuestNotes FROM Invoices WHERE ID = {Str(stay.ID)}"));
+        }
+
+        [Fact]
         public void GuestIsCreatedAndEditedFromTheReservation()
         {
             Invoice stay = Stored(Unique("Host"));

@@ -173,13 +173,13 @@ namespace Norvedex.Common.Reporting
             public void Open(string fname)
             {
                 object[] parameters = new object[] { fname };
-                doc = docsCollectionType.InvokeMember("Open", BindingFlags.Public | BindingFlags.InvokeMethod, null, docsCollection, parameters);
+                doc = docsCollectionType.InvokeMember("Open", BindingFlags.Public | BindingFlags.Instance | BindingFlags.InvokeMethod, null, docsCollection, parameters);
                 docType = doc.GetType();
 
                 // The window state can only be applied to a visible application, so Visible is set
                 // first.
                 SetBoolean(app, "Visible", true);
-                app.GetType().InvokeMember("WindowState", BindingFlags.Public | BindingFlags.SetProperty, null, app, new object[] { WindowState });
+                app.GetType().InvokeMember("WindowState", BindingFlags.Public | BindingFlags.Instance | BindingFlags.SetProperty, null, app, new object[] { WindowState });
 
                 docType.InvokeMember("Activate", BindingFlags.InvokeMethod, null, doc, null);
             }

@@ -153,7 +153,14 @@ namespace Norvedex.Pms.Client.Tests
         {
             Invoice stay = Stored(_rooms[0], DateTime.Today.AddDays(10), 2, "Addroom");
             bool added = false;
-            ShowAndSave(stay, false, edit => Call(Get(edit, "_lineItems"), "toolbarLineItems_AddRoomClick", edit, EventArgs.Empty), form =>
+            string[] shown = null, meant = null;
+            ShowAndSave(stay, false, edit =>
+            {
+                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddRoomClick", edit, EventArgs.Empty);
+                // the open form's "Total Charges with Tax" and Balance Due show the stay's new totals
+                shown = new[] { ((Control)Get(Get(edit, "_lineItems"), "lblCharges")).Text, ((Control)Get(edit, "lblBalance")).Text };
+                meant = new[] { "AmountDue", "BalanceDue" }.Select(p => ((decimal)Get(Get(edit, "_bindHelp"), p)).ToString("C2")).ToArray();
+            }, form =>
             {
                 if (form.GetType().Name == "MessageBoxForm")   // "the number of room nights ... has changed. Do you wish to continue?"
                 {
@@ -166,6 +173,7 @@ namespace Norvedex.Pms.Client.Tests
             });
             Assert.Equal(2L, RoomNights(stay.ID, _rooms[0]));
             Assert.Equal(2L, RoomNights(stay.ID, _rooms[1]));
+            Assert.Equal(meant, shown);
         }
 
         [Fact]
@@ -220,6 +228,48 @@ namespace Norvedex.Pms.Client.Tests
                 Assert.Contains(menu, m => m.Text == "Clear Do Not Move");
                 Assert.False(menu.Single(m => m.Text == "Edit Room").Enabled);
             }
+        }
+
+        [Fact]
+        public void BookReservationBooksTheNightsSelectedOnTheMap()
+        {
+            DateTime day = DateTime.Today.AddDays(40);
+            User guest = Guest("Multi");
+            using (var desktop = new Desktop())   // not shown: ExecuteMultibook takes the map off the Desktop's key handlers
+            using (OccupancyMapView view = Map(out var cell))
+            {
+                desktop.Controls.Add(view);   // the map's form owns the forms it opens
+                SourceGrid2.Position at = cell(_rooms[0], day);
+                // two nights selected, as dragging across the room's free cells leaves them
+                object span = Activator.CreateInstance(typeof(OccupancyMapView).GetNestedType("BlobSilhouette", BindingFlags.NonPublic));
+                foreach (var f in new[] { ("X", (object)at.Column), ("Y", at.Row), ("Length", 2), ("IsActive", true) }) span.GetType().GetField(f.Item1).SetValue(span, f.Item2);
+                object manager = Get(view, "_multibookManager");
+                manager.GetType().GetMethod("Register").MakeGenericMethod(span.GetType()).Invoke(manager, new[] { span });
+                view.GetType().GetField("_isMultibooking", Any).SetValue(view, true);
+                MenuItem book = view.GetGridContextMenu(at).Single(m => m.Text == "Book Reservation");
+                bool pressed = false, saved = false;
+                ClientFixture.Drive(() => book.PerformClick(), form =>
+                {
+                    if (form.GetType().Name == "AddRoomForm" && !pressed)
+                    {
+                        pressed = true;
+                        form.BeginInvoke((Action)(() => Call(form, "btnBook_Click", form, EventArgs.Empty)));
+                    }
+                    else if (form is ReservationEdit edit && !saved)
+                    {
+                        saved = true;
+                        edit.BeginInvoke((Action)(() =>
+                        {
+                            ((Invoice)Get(edit, "_invoice")).PrimaryContact = guest;
+                            Call(edit, "SaveBtnClick", edit, EventArgs.Empty);
+                        }));
+                    }
+                    else if (form.GetType().Name == "MessageBoxForm") form.Close();
+                });
+            }
+            double id = (double)_client.Sql($"SELECT ID FROM Invoices WHERE PrimaryContactID = {Str(guest.ID)}");
+            Assert.Equal(2L, RoomNights(id, _rooms[0]));
+            Assert.Equal(day, (DateTime)_client.Sql($"SELECT CheckInDate FROM Invoices WHERE ID = {Str(id)}"));
         }
 
         [Fact]

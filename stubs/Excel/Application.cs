@@ -1,6 +1,6 @@
 // Stands in for Microsoft Excel's automation objects (ProgID "Excel.Application"): only the members that 001's
 // ReportUtils.ExcelApplication calls late-bound (Application.Workbooks/Visible/WindowState/Quit, Workbooks.Open,
-// Workbook.Activate). A workbook activated in the visible application is shown in LibreOffice Calc on the X display
+// Workbook.Activate). A workbook activated in the visible application is shown in LibreOffice on the X display
 // (none: nothing to show on).
 using System;
 using System.Diagnostics;
@@ -41,7 +41,8 @@ namespace Excel
 
         internal Workbook(Application app, string path) { _app = app; _path = path; }
 
-        /// <summary>Excel brings a workbook of its visible window to the front; here it is shown in LibreOffice Calc.</summary>
+        /// <summary>Excel brings a workbook of its visible window to the front; here it is shown in LibreOffice (a web page
+        /// such as the printed map opens as one).</summary>
         public void Activate()
         {
             if (!_app.Visible || string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"))) return;

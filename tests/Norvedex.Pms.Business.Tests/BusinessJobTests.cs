@@ -204,12 +204,15 @@ namespace Norvedex.Pms.Business.Tests
             }
         }
 
+        /// <summary>The RTF's \uN? escapes (\uN ? once a chained report reads them again) read back as their characters.</summary>
+        static string Unescaped(string rtf) => Regex.Replace(rtf, @"\\u(-?\d+) ?\?", m => ((char)(short)int.Parse(m.Groups[1].Value)).ToString());
+
         /// <summary>A report's data filled into the template, as ReportFormBase.GenerateReport fills it; the document's text.</summary>
         static (object doc, string text) Fill(ReportTemplate template, PmsReportBase report, State state)
         {
             report.CreateActivityLog = false;
             object doc = ReportEngine.Generate(template, report.RetrieveData(null, state), template.Analyze(report.FieldInfo), report);
-            return (doc, Regex.Replace(Regex.Replace((string)doc, @"\\[a-z]+-?\d* ?|[{}]", " "), @"\s+", " "));
+            return (doc, Regex.Replace(Regex.Replace(Unescaped((string)doc), @"\\[a-z]+-?\d* ?|[{}]", " "), @"\s+", " "));
         }
 
         static readonly DatePair[] StayDates = { new DatePair { StartDate = Mar4, EndDate = Mar7.AddDays(-1) } };
@@ -267,7 +270,7 @@ namespace Norvedex.Pms.Business.Tests
             ReportTemplate template = ShippedTemplate(type, format);
             var report = new InvoiceReportBase(_db.State, stay, stay.TransactionManager);
             object doc = ReportEngine.Generate(template, template.Analyze(report.FieldInfo), null, report);
-            string text = Regex.Replace(Regex.Replace(doc is HtmlDocument html ? html.html : (string)doc, @"<[^>]*>|\\[a-z]+-?\d* ?|[{}]", " "), @"\s+", " ");
+            string text = Regex.Replace(Regex.Replace(doc is HtmlDocument html ? html.html : Unescaped((string)doc), @"<[^>]*>|\\[a-z]+-?\d* ?|[{}]", " "), @"\s+", " ");
 
             Assert.Contains(" Full Name: Ann Lee ", text);
             Assert.Contains(" Confirmation Num: " + stay.ConfirmationNumber + " ", text);

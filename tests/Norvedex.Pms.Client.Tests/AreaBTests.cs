@@ -10,6 +10,7 @@ using Norvedex.Pms.Business;
 using Norvedex.Pms.Client.ReportManagement;
 using Norvedex.Pms.Client.ReportManagement.Controls;
 using Xunit;
+using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
@@ -27,28 +28,6 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         public void Dispose() { Thread.CurrentThread.CurrentCulture = _culture; }
-
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-
-        static object Get(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, Any | BindingFlags.DeclaredOnly);
-                if (f != null) return f.GetValue(o);
-            }
-            return o.GetType().GetProperty(name, Any).GetValue(o, null);
-        }
-
-        static object Call(object o, string name, params object[] args)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethods(Any | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
-                if (m != null) return m.Invoke(o, args);
-            }
-            throw new MissingMethodException(o.GetType().Name, name);
-        }
 
         /// <summary>A reservation for tonight with a guest, saved as ReservationEdit saves a new one.</summary>
         static Invoice NewReservation()

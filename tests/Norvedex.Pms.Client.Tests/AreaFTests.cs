@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Norvedex.Common.Reporting;
 using Norvedex.Pms.Business;
 using Xunit;
+using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
@@ -32,26 +33,6 @@ namespace Norvedex.Pms.Client.Tests
         public void Dispose() { Thread.CurrentThread.CurrentCulture = _culture; }
 
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-
-        static object Get(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, All | BindingFlags.DeclaredOnly);
-                if (f != null) return f.GetValue(o);
-            }
-            return o.GetType().GetProperty(name, All).GetValue(o, null);
-        }
-
-        static object Call(object o, string name, params object[] args)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethods(All | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
-                if (m != null) return m.Invoke(m.IsStatic ? null : o, args);
-            }
-            throw new MissingMethodException(o.GetType().Name, name);
-        }
 
         static void Type(object form, string field, string text) { ((Control)Get(form, field)).Text = text; }
 

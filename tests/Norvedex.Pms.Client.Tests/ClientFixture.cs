@@ -68,6 +68,30 @@ namespace Norvedex.Pms.Client.Tests
             return messages;
         }
 
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        /// <summary>A field of the object or its base types, else a property, by name, whatever its access.</summary>
+        public static object Get(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, Any | BindingFlags.DeclaredOnly);
+                if (f != null) return f.GetValue(o);
+            }
+            return o.GetType().GetProperty(name, Any).GetValue(o, null);
+        }
+
+        /// <summary>A method of the object or its base types with that many arguments, whatever its access, called.</summary>
+        public static object Call(object o, string name, params object[] args)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethods(Any | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
+                if (m != null) return m.Invoke(m.IsStatic ? null : o, args);
+            }
+            throw new MissingMethodException(o.GetType().Name, name);
+        }
+
         public void Dispose()
         {
             Session.LogOut();

@@ -49,7 +49,7 @@ namespace Norvedex.Pms.Jobs
 
 						// check if jobs are scheduled to be run
 						// if the job is scheduled to run after 1 min setp wait till the time, the wait can be interrupted by connection_opened event
-						JobCollection col = JobCollection.Get(new JobCollection.Criteria(DateTime.Now, Job.JobStatus.Scheduled, 0));
+						JobCollection col = JobCollection.Get(new JobCollection.Criteria(DateTime.Now, Job.JobStatus.Scheduled, Session.State.Token.PortalAccountId));
 						foreach (Job job in col)
 						{
 							Job.PmsJobs pmsJob = Str.ToEnum<Job.PmsJobs>(job.Name);

@@ -156,7 +156,26 @@ namespace Norvedex.Pms.Jobs.Tests
             Job job = JobsDomain.Schedule(Job.PmsJobs.RestoreDatabaseFromPortal, DateTime.Now.AddMinutes(-1));
 
             Assert.Contains("too old", Assert.Throws<ApplicationException>(() => JobsDomain.Run(job, true)).Message);
-            Assert.Equal("Scheduled", JobsDomain.Statuses(Job.PmsJobs.RestoreDatabaseFromPortal));
+            Assert.Equal(Job.JobStatus.Scheduled, Job.Get(job.ID).Status);
+        }
+
+        /// <summary>RunScheduledJobs' loop, started as the controller starts it, picks up a due job of the property's account
+        /// (the account the PAID trigger gives the row) and runs it: RestoreDatabaseFromPortal, the job the loop runs without
+        /// its minute's wait, scheduled before any other test's job; it stops at the activation key (there is none), so the
+        /// job is marked failed.</summary>
+        [Fact]
+        public void Loop_RunsADueJobOfThePropertysAccount()
+        {
+            Job job = JobsDomain.Schedule(Job.PmsJobs.RestoreDatabaseFromPortal, DateTime.Now.AddHours(-1));
+            var loop = (JobThread)Activator.CreateInstance(typeof(Controller).Assembly.GetType("Norvedex.Pms.Jobs.RunScheduledJobs", true), new object[] { false });
+
+            loop.Start();
+            for (var watch = System.Diagnostics.Stopwatch.StartNew(); Job.Get(job.ID).Status == Job.JobStatus.Scheduled && watch.Elapsed.TotalSeconds < 20;)
+                System.Threading.Thread.Sleep(500);
+            loop.Stop();
+            loop.Join(10000);
+
+            Assert.Equal(Job.JobStatus.Failed, Job.Get(job.ID).Status);
         }
 
         /// <summary>UpdatePortalTimeDifference takes the portal's time (the stand-in's clock, this machine's): the portal time

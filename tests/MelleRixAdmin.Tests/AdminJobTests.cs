@@ -39,6 +39,17 @@ namespace MelleRixAdmin.Tests
             return DbHelper.RebuildTableUsingFileSystem("EntityHistory", "Id", Db.SelectInteger("select top 1 PAID from Companies"));
         }
 
+        /// <summary>The service's start reaching its database by its config (Server.InitializeDatabase), which makes it the first time.</summary>
+        public void StartOnDatabase() { new DbInstance("MelleRixPropertyManager").SelectInteger("SELECT count(*) FROM Companies"); }
+
+        /// <summary>The admin tool's window loading (Updater_Load): its session initialized from its config; the companies of the
+        /// database it opened.</summary>
+        public string InitializeSession()
+        {
+            typeof(Updater).GetMethod("InitializeSessionState", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(int) }, null).Invoke(null, new object[] { 0 });
+            return Db.SelectString("SELECT Name FROM Companies");
+        }
+
         internal static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
         internal static void Call(object o, string name) { o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, null }); }
     }
@@ -61,12 +72,15 @@ namespace MelleRixAdmin.Tests
             string sqlPort = Environment.GetEnvironmentVariable("SQLSTUB_PORT") ?? "1433";
             string admin = Path.Combine(Dir, "MelleRixAdmin.exe.config");
             File.WriteAllText(admin, File.ReadAllText(admin).Replace("Data Source=127.0.0.1;", "Data Source=127.0.0.1," + sqlPort + ";"));
+            string service = Path.Combine(Dir, "MelleRixPropertyManager.exe.config");
+            File.WriteAllText(service, File.ReadAllText(service).Replace("127.0.0.1,1433;", "127.0.0.1," + sqlPort + ";"));
             ConnectionString = $"Data Source=127.0.0.1,{sqlPort};AttachDBFilename={Path.Combine(Dir, "Mellerix.mdf")};User ID=sa;Password=sa;";
         }
 
+        /// <summary>The program in an app domain based in the folder, its base directory ending in a separator as a started program's does.</summary>
         public ProgramHost Run(string program)
         {
-            var domain = AppDomain.CreateDomain(program, null, new AppDomainSetup { ApplicationBase = Dir, ConfigurationFile = Path.Combine(Dir, program + ".config") });
+            var domain = AppDomain.CreateDomain(program, null, new AppDomainSetup { ApplicationBase = Dir + Path.DirectorySeparatorChar, ConfigurationFile = Path.Combine(Dir, program + ".config") });
             _domains.Add(domain);
             return (ProgramHost)domain.CreateInstanceAndUnwrap(typeof(ProgramHost).Assembly.FullName, typeof(ProgramHost).FullName);
         }
@@ -152,6 +166,20 @@ namespace MelleRixAdmin.Tests
                 Assert.DoesNotContain("Changed", File.ReadAllText(Path.Combine(folder.Dir, "MelleRixPropertyManager.exe.config")));
 
                 Assert.Equal(updated, folder.Run("MelleRixPropertyManager.exe").ServiceConnectionString());
+            }
+        }
+
+        /// <summary>Started as the README says once the service has made its database in its folder, the admin tool's session opens
+        /// on that database (its config's |DataDirectory|\Mellerix.mdf, the file found there as SQL Express leaves it).</summary>
+        [Fact]
+        public void SessionOpensOnTheDatabaseTheServiceMade()
+        {
+            using (var folder = new ServiceFolder())
+            {
+                folder.Run("MelleRixPropertyManager.exe").StartOnDatabase();
+                folder.Select("INSERT INTO Companies (ID, Status, Name, PAID) VALUES (1, 'Active', 'Service Inn', 7)");
+
+                Assert.Equal("Service Inn", folder.Run("MelleRixAdmin.exe").InitializeSession());
             }
         }
 

@@ -59,7 +59,7 @@ namespace Norvedex.Pms.Business
             DefineFields(FieldType.Details, PopulationType.Selected, Field.Room.Name, Field.NumNightsBooked, Field.RevenueDetail, Field.TaxCollectedDetail, Field.CostDetail, Field.RoomNightsOutofService);
             DefineFields(FieldType.Details, PopulationType.Computed, Field.OccPercentDetail, Field.AverageRateDetail);
             DefineFields(FieldType.Group, PopulationType.Computed, Field.NumNightsBookedSubTotal, Field.RevenueSubTotal, Field.TaxCollectedSubTotal, Field.RevenueSubTotal, Field.RoomNightsOutofServiceSubTotal, Field.OccPercentSubTotal, Field.AverageRateSubTotal);
-            DefineFields(FieldType.Report, PopulationType.Computed, Field.NumNightsBookedTotal, Field.RevenueSubTotal, Field.TaxCollectedTotal, Field.CostSubTotal, Field.RoomNightsOutofServiceTotal, Field.OccPercentTotal, Field.AverageRateTotal);
+            DefineFields(FieldType.Report, PopulationType.Computed, Field.NumNightsBookedTotal, Field.RevenueTotal, Field.TaxCollectedTotal, Field.CostSubTotal, Field.RoomNightsOutofServiceTotal, Field.OccPercentTotal, Field.AverageRateTotal);
 
 
             GroupIntAggregate(Field.NumNightsBookedSubTotal, Field.NumNightsBooked);
@@ -68,7 +68,7 @@ namespace Norvedex.Pms.Business
             GroupDecimalAggregate(Field.CostSubTotal, Field.CostDetail);
             GroupIntAggregate(Field.RoomNightsOutofServiceSubTotal, Field.RoomNightsOutofService);
             ReportIntAggregate(Field.NumNightsBookedTotal, Field.NumNightsBooked);
-            ReportDecimalAggregate(Field.RevenueSubTotal, Field.RevenueDetail);
+            ReportDecimalAggregate(Field.RevenueTotal, Field.RevenueDetail);
             ReportDecimalAggregate(Field.TaxCollectedTotal, Field.TaxCollectedDetail);
             ReportDecimalAggregate(Field.CostTotal, Field.CostDetail);
             ReportIntAggregate(Field.RoomNightsOutofServiceTotal, Field.RoomNightsOutofService);

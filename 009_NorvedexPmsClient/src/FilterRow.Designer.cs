@@ -41,7 +41,7 @@ namespace Norvedex.Pms.Client {
         }
 
         public void SetFilters(System.Collections.Generic.IList<Norvedex.Pms.Business.IFilterTemplate> filterTemplates) {
-            this._filterTemplates = filterTemplates;
+            this._filterTemplates = System.Linq.Enumerable.ToArray(filterTemplates);
             this.ddlField.DisplayMember = "FieldText";
             this.ddlField.DataSource = this._filterTemplates;
             this.ddlField.SelectedIndex = 0;

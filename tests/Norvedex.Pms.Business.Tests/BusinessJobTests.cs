@@ -259,6 +259,29 @@ namespace Norvedex.Pms.Business.Tests
                 Assert.Contains(Regex.Replace(total, @"\{(\d+)\}", m => decimal.Parse(m.Groups[1].Value).ToString("C2")), text);
         }
 
+        /// <summary>The comparison by room, range 2 holding two room nights on 1 June 2022 (rooms Lake at 80.00 and Rose at 100.00):
+        /// the range's average rate sub total is its revenue over its nights booked, 90.00.</summary>
+        [Fact]
+        public void ComparisonByUnit_AveragesTheRangesRevenueOverItsNights()
+        {
+            _db.BookStay();
+            Db.Run(@"INSERT INTO Products (ID, Status, Type, Name, PAID) VALUES (901.12, 'Active', 'Room', 'Lake', 12), (902.12, 'Active', 'Room', 'Rose', 12)
+                INSERT INTO LineItems (ID, Status, Type, Date, ProductID, Amount, Tax, PAID) VALUES (903.12, 'Active', 'Room', '20220601', 901.12, 80, 0, 12), (904.12, 'Active', 'Room', '20220601', 902.12, 100, 0, 12)");
+            try
+            {
+                DatePair[] ranges = { new DatePair { StartDate = new DateTime(2022, 5, 1), EndDate = new DateTime(2022, 5, 1) }, new DatePair { StartDate = new DateTime(2022, 6, 1), EndDate = new DateTime(2022, 6, 1) } };
+                string text = Fill(ShippedTemplate(TemplateType.Report_Comparison_ByUnit), new ComparisonByUnitReport(_db.State, null, null, ranges), _db.State).text;
+
+                Assert.Contains("Num Nights Booked Sub Total: 2 Revenue Sub Total: " + 180m.ToString("C2") + " ", text);
+                Assert.Contains("Average Rate Sub Total: " + 90m.ToString("C2") + " ", text);
+            }
+            finally
+            {
+                // the rooms leave the other tests' reports as they were
+                Db.Run("DELETE FROM LineItems WHERE ID IN (903.12, 904.12) DELETE FROM Products WHERE ID IN (901.12, 902.12)");
+            }
+        }
+
         /// <summary>A stay's documents, the confirmation printed (Word format) and the scheduled reminder e-mailed (HTML), filled from
         /// their shipped templates as InvoiceReportManager and SendScheduledEmails fill them: the guest and stay, every field resolved.</summary>
         [Theory]

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Norvedex.Pms.Business;
 using Xunit;
+using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
@@ -58,10 +59,6 @@ namespace Norvedex.Pms.Client.Tests
             invoice.PrimaryContact = guest;
             return invoice;
         }
-
-        static object Call(object target, string method, params object[] args) =>
-            target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args);
 
         /// <summary>Opens the reservation form as the list's Add and Edit do, lets act work on it, then presses Save.</summary>
         static DialogResult ShowAndSave(Invoice invoice, bool isAdd, Action<ReservationEdit> act = null)
@@ -159,9 +156,7 @@ namespace Norvedex.Pms.Client.Tests
         // ---- lists, groups, guests, the wait list and correspondence ----
 
         static string Unique(string name) => name + Guid.NewGuid().ToString("N").Substring(0, 8);
-        static T Field<T>(object owner, string name) =>
-            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-        static Invoice Form(ReservationEdit edit) => Field<Invoice>(edit, "_invoice");
+        static Invoice Form(ReservationEdit edit) => (Invoice)Get(edit, "_invoice");
 
         /// <summary>The reservation list as the Desktop makes it, loaded with its default (Recent) view.</summary>
         static Control NewInvoiceList()
@@ -172,12 +167,12 @@ namespace Norvedex.Pms.Client.Tests
             return list;
         }
 
-        static double[] Listed(Control list) => Field<DataGridView>(list, "gridInvoices").Rows.Cast<DataGridViewRow>()
+        static double[] Listed(Control list) => ((DataGridView)Get(list, "gridInvoices")).Rows.Cast<DataGridViewRow>()
             .Select(r => (double)r.Cells["colID"].Value).ToArray();
 
         static void SelectRows(Control list, params double[] ids)
         {
-            foreach (DataGridViewRow row in Field<DataGridView>(list, "gridInvoices").Rows)
+            foreach (DataGridViewRow row in ((DataGridView)Get(list, "gridInvoices")).Rows)
                 row.Selected = ids.Contains((double)row.Cells["colID"].Value);
         }
 
@@ -194,7 +189,7 @@ namespace Norvedex.Pms.Client.Tests
                 if (form.GetType().Name == "MessageBoxForm")
                 {
                     done.Add(form);
-                    messages.Add(Field<string>(form, "msgbox_text"));
+                    messages.Add((string)Get(form, "msgbox_text"));
                     Button yes = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
                     if (yes != null) yes.PerformClick(); else form.Close();
                 }
@@ -206,7 +201,7 @@ namespace Norvedex.Pms.Client.Tests
                 else if (form is GroupInvoiceSearch search)
                 {
                     done.Add(form);
-                    foreach (DataGridViewRow row in Field<DataGridView>(search, "gridGroups").Rows)
+                    foreach (DataGridViewRow row in ((DataGridView)Get(search, "gridGroups")).Rows)
                         row.Selected = (string)row.Cells[0].Value == group;
                     search.DialogResult = DialogResult.OK;
                 }
@@ -242,10 +237,10 @@ namespace Norvedex.Pms.Client.Tests
             host.Size = new System.Drawing.Size(900, 600);
             host.Show();
             list.Dock = DockStyle.Fill;
-            foreach (ToolStripItem item in Field<System.Collections.Generic.List<ToolStripItem>>(list, "_toolbarItems").ToList())
+            foreach (ToolStripItem item in ((System.Collections.Generic.List<ToolStripItem>)Get(list, "_toolbarItems")).ToList())
                 toolbar.Items.Add(item);
             Application.DoEvents();
-            Assert.Single(Field<Control>(list, "panRadioButtons").Controls.Cast<Control>().Select(c => c.Left).Distinct());
+            Assert.Single(((Control)Get(list, "panRadioButtons")).Controls.Cast<Control>().Select(c => c.Left).Distinct());
             Assert.True(toolbar.Items.OfType<ToolStripControlHost>().Single().Width >= 160);
             host.Close();
         }
@@ -289,7 +284,7 @@ namespace Norvedex.Pms.Client.Tests
             using (var dialog = new AssignGuestForm(0, true))
             {
                 Assert.Equal(new[] { "Group name is required" }, ClientFixture.ClosingMessageBoxes(() => Call(dialog, "btnOk_Click", dialog, EventArgs.Empty)));
-                Field<TextBox>(dialog, "txtInfo").Text = "Anything";
+                ((TextBox)Get(dialog, "txtInfo")).Text = "Anything";
                 Assert.Equal(new[] { "Group Contact is required." }, ClientFixture.ClosingMessageBoxes(() => Call(dialog, "btnOk_Click", dialog, EventArgs.Empty)));
                 Assert.NotEqual(DialogResult.OK, dialog.DialogResult);
             }
@@ -298,7 +293,7 @@ namespace Norvedex.Pms.Client.Tests
             Answering(() => Call(NewInvoiceList(), "ShowAddAlternate", 1), act: form =>
             {
                 if (!(form is AssignGuestForm dialog)) return Save(form);
-                Field<TextBox>(dialog, "txtInfo").Text = name;
+                ((TextBox)Get(dialog, "txtInfo")).Text = name;
                 Call(dialog, "SetUser", contact.ID);
                 Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
                 return true;
@@ -316,9 +311,9 @@ namespace Norvedex.Pms.Client.Tests
             SelectRows(list, stay.ID);
             Assert.Equal(new[] { name + " has been sucessfully updated" }, Answering(() => Call(list, "AddToGroupToolStripMenuItemClick", list, EventArgs.Empty), name));
             Assert.Equal(group.ID, Invoice.Get(stay.ID).GroupInvoiceID);
-            Field<RadioButton>(list, "rbGroups").Checked = true;   // the list's Groups view
+            ((RadioButton)Get(list, "rbGroups")).Checked = true;   // the list's Groups view
             Assert.Contains(group.ID, Listed(list));
-            Field<RadioButton>(list, "rbRecent").Checked = true;
+            ((RadioButton)Get(list, "rbRecent")).Checked = true;
             Assert.Equal(name, _client.Sql($"SELECT GroupName FROM Invoices WHERE ID = {Str(stay.ID)}"));
             // a stay already in a group can't be added again
             SelectRows(list, stay.ID);
@@ -347,8 +342,8 @@ namespace Norvedex.Pms.Client.Tests
             Answering(() => ReservationEdit.ShowReservationEdit(GroupInvoice.Get(group.ID), false, new Form()), act: form =>
             {
                 if (!(form is ReservationEdit edit)) return false;
-                object members = Field<object>(edit, "_lineItems");
-                var grid = Field<DataGridView>(members, "gridInvoices");
+                object members = Get(edit, "_lineItems");
+                var grid = (DataGridView)Get(members, "gridInvoices");
                 foreach (DataGridViewRow row in grid.Rows)
                     row.Selected = ((GroupInvoice.InvoicesInfo)row.DataBoundItem).ID == stay.ID;
                 Call(members, "toolbarLineItems_DeleteClick", members, EventArgs.Empty);
@@ -393,8 +388,8 @@ namespace Norvedex.Pms.Client.Tests
                     Form(edit).GuestNotes = "Bunk beds";
                     return Save(form);
                 }
-                object members = Field<object>(edit, "_lineItems");
-                foreach (DataGridViewRow row in Field<DataGridView>(members, "gridInvoices").Rows)
+                object members = Get(edit, "_lineItems");
+                foreach (DataGridViewRow row in ((DataGridView)Get(members, "gridInvoices")).Rows)
                     row.Selected = ((GroupInvoice.InvoicesInfo)row.DataBoundItem).ID == stay.ID;
                 Call(members, "toolbarLineItems_EditClick", members, EventArgs.Empty);
                 return Save(form);
@@ -411,14 +406,14 @@ namespace Norvedex.Pms.Client.Tests
             {
                 if (form is CustomerEdit customer)
                 {
-                    Field<TextBox>(customer, "txtPhone1").Text = "555-0101";
+                    ((TextBox)Get(customer, "txtPhone1")).Text = "555-0101";
                     ((Button)customer.AcceptButton).PerformClick();
                     return true;
                 }
                 if (!(form is ReservationEdit edit)) return false;
-                var names = Field<AutocompleteNamePanel>(edit, "autoComplete");
+                var names = (AutocompleteNamePanel)Get(edit, "autoComplete");
                 Call(names, "_buttonSearch_Click", names, EventArgs.Empty);   // Search, then a name no one has, then Create
-                Field<TextBox>(names, "_textboxLast").Text = last;
+                ((TextBox)Get(names, "_textboxLast")).Text = last;
                 Call(edit, "AutoCompleteCreateClicked", edit, EventArgs.Empty);
                 return Save(form);
             });
@@ -440,14 +435,14 @@ namespace Norvedex.Pms.Client.Tests
                 Answering(() => ReservationEdit.ShowReservationEdit(Invoice.Get(invoice.ID), false, new Form()), act: form =>
                 {
                     if (!(form is ReservationEdit)) return false;
-                    offered.Add(Field<ToolStripItem>(form, "btnWaitlistRes").Enabled);
+                    offered.Add(((ToolStripItem)Get(form, "btnWaitlistRes")).Enabled);
                     if (offered.Last()) Call(form, "BtnWaitlistResClick", form, EventArgs.Empty);
                     form.Close();
                     return true;
                 });
             Assert.Equal(new[] { false, true }, offered);
             Control view = NewInvoiceList();
-            Field<RadioButton>(view, "rbWaitList").Checked = true;   // the list's Waitlist view
+            ((RadioButton)Get(view, "rbWaitList")).Checked = true;   // the list's Waitlist view
             Assert.Equal(new[] { true, false }, new[] { stay.ID, booked.ID }.Select(id => Listed(view).Contains(id)));
             Assert.Equal("WaitList", Status(stay.ID));
             Assert.Contains(WaitList.GetInvoices(null, null, false).Cast<InvoiceCollectionRO.InvoiceCollectionROInfo>(), i => i.ID == stay.ID);
@@ -461,7 +456,7 @@ namespace Norvedex.Pms.Client.Tests
                     return true;
                 }
                 if (!(form is WaitList list)) return false;
-                var grid = Field<DataGridView>(list, "gridInvoices");
+                var grid = (DataGridView)Get(list, "gridInvoices");
                 foreach (DataGridViewRow row in grid.Rows)
                     row.Selected = ((InvoiceCollectionRO.InvoiceCollectionROInfo)row.DataBoundItem).ID == stay.ID;
                 Call(list, "OpenSelected");
@@ -485,15 +480,15 @@ namespace Norvedex.Pms.Client.Tests
             {
                 if (form is CorrespondenceEdit entry)
                 {
-                    Field<TextBox>(entry, "txtName").Text = text;
+                    ((TextBox)Get(entry, "txtName")).Text = text;
                     ((Button)entry.AcceptButton).PerformClick();
                     return true;
                 }
                 if (!(form is ReservationEdit edit)) return false;
-                foreach (DataGridViewRow row in Field<DataGridView>(edit, "gridCorrespondence").Rows)
+                foreach (DataGridViewRow row in ((DataGridView)Get(edit, "gridCorrespondence")).Rows)
                     row.Selected = ((Activity)row.DataBoundItem).Name == old;
                 Call(edit, handler, edit, EventArgs.Empty);
-                addable = Field<AddEditDeletePanel>(edit, "toolbarCorrespondence").AddEnabled;
+                addable = ((AddEditDeletePanel)Get(edit, "toolbarCorrespondence")).AddEnabled;
                 return Save(form);
             });
             run("CorresAddEdDelAddClick", null, subject);

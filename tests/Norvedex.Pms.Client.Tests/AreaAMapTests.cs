@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.Client.QuickBooking;
 using Xunit;
+using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
@@ -46,13 +47,7 @@ namespace Norvedex.Pms.Client.Tests
 
         static RateType Rack => RateTypeCollection.Get(Session.State.Token).Cast<RateType>().First();
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-        /// <summary>A field or property, public or not.</summary>
-        static object Get(object target, string name) =>
-            target.GetType().GetField(name, Any)?.GetValue(target) ?? target.GetType().GetProperty(name, Any).GetValue(target);
         static void Set(object target, string property, object value) => target.GetType().GetProperty(property).SetValue(target, value);
-        static object Call(object target, string method, params object[] args) =>
-            target.GetType().GetMethod(method, Any, null,
-                args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args);
         static string Str(double id) => id.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
         /// <summary>Presses OK or Yes on a message box.</summary>

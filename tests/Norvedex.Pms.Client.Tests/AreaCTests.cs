@@ -9,6 +9,7 @@ using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.UI.Win;
 using Xunit;
+using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
@@ -26,19 +27,6 @@ namespace Norvedex.Pms.Client.Tests
             _clientSql = client.Sql;
         }
 
-        static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, Any).GetValue(owner);
-        }
-
-        /// <summary>Calls a member of the client's (mostly internal) screens, as their handlers do.</summary>
-        static object Call(object owner, string name, params object[] args)
-        {
-            MethodInfo method = owner.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length);
-            try { return method.Invoke(owner, args); }
-            catch (TargetInvocationException e) { throw e.InnerException; }
-        }
-
         /// <summary>The customer list as the Desktop makes it (All Customers, loaded).</summary>
         static Control NewCustomerList()
         {
@@ -47,7 +35,7 @@ namespace Norvedex.Pms.Client.Tests
             return list;
         }
 
-        static DataGridView Grid(Control list) { return Field<DataGridView>(list, "gridCustomers"); }
+        static DataGridView Grid(Control list) { return (DataGridView)Get(list, "gridCustomers"); }
 
         static List<double> ListedIds(Control list)
         {
@@ -116,7 +104,7 @@ namespace Norvedex.Pms.Client.Tests
                 Assert.Contains(guest.ID, ListedIds(list));
                 Assert.Contains(business.ID, ListedIds(list));
 
-                Field<RadioButton>(list, "rbBusinessGuests").Checked = true;
+                ((RadioButton)Get(list, "rbBusinessGuests")).Checked = true;
                 Assert.Contains(business.ID, ListedIds(list));
                 Assert.DoesNotContain(guest.ID, ListedIds(list));
             }
@@ -146,13 +134,13 @@ namespace Norvedex.Pms.Client.Tests
                     else if (form is CustomerEdit && okPresses == 1 && messages.Count == 1)
                     {
                         okPresses++;
-                        Field<XTextBox>(form, "txtFirstName").Text = "Ada";
-                        Field<XTextBox>(form, "txtLastName").Text = "Byron";
-                        Field<XTextBox>(form, "txtCompany").Text = "Analytical Engines";
-                        Field<XTextBox>(form, "txtOtherNames").Text = "Countess of Lovelace";
-                        Field<XTextBox>(form, "txt2City").Text = "London";
-                        Field<XComboBox>(form, "ddlSource").Text = "Walk-in";
-                        var custom = Field<CustomerCustomFields>(form, "customFields");
+                        ((XTextBox)Get(form, "txtFirstName")).Text = "Ada";
+                        ((XTextBox)Get(form, "txtLastName")).Text = "Byron";
+                        ((XTextBox)Get(form, "txtCompany")).Text = "Analytical Engines";
+                        ((XTextBox)Get(form, "txtOtherNames")).Text = "Countess of Lovelace";
+                        ((XTextBox)Get(form, "txt2City")).Text = "London";
+                        ((XComboBox)Get(form, "ddlSource")).Text = "Walk-in";
+                        var custom = (CustomerCustomFields)Get(form, "customFields");
                         custom.Controls.Find("txt1", true)[0].Text = "M-17";
                         ((CheckBox)custom.Controls.Find("cb1", true)[0]).Checked = true;
                         PressOk(form);
@@ -180,7 +168,7 @@ namespace Norvedex.Pms.Client.Tests
                 {
                     if (!(form is CustomerMerge) || form.Tag != null) return;
                     form.Tag = "pressed";
-                    var users = Field<XListBox>(form, "listUsers");
+                    var users = (XListBox)Get(form, "listUsers");
                     users.SelectedItem = users.Items.Cast<User>().Single(u => u.ID == keep.ID);
                     PressOk(form);
                 });
@@ -242,7 +230,7 @@ namespace Norvedex.Pms.Client.Tests
                 {
                     if (!(form is SelectReporFields) || form.Tag != null) return;
                     form.Tag = "pressed";
-                    var fields = Field<CheckedListBox>(form, "listFields");
+                    var fields = (CheckedListBox)Get(form, "listFields");
                     for (int i = 0; i < fields.Items.Count; i++)
                         fields.SetItemChecked(i, new[] { "LastName", "CompanyName" }.Contains((string)fields.Items[i]));
                     PressOk(form);
@@ -285,7 +273,7 @@ namespace Norvedex.Pms.Client.Tests
                     if (OpenFile(form, path)) return;
                     if (form is ImportResults)
                     {
-                        results = Field<XTextBox>(form, "txtMessages").Text;
+                        results = ((XTextBox)Get(form, "txtMessages")).Text;
                         form.Close();
                     }
                     else if (form.GetType().Name == "MessageBoxForm") messages.Add(Answer(form, "OK"));

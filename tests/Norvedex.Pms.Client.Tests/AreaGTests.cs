@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Norvedex.Common.Reporting;
 using Norvedex.Pms.Business;
 using Xunit;
+using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
@@ -72,15 +73,15 @@ namespace Norvedex.Pms.Client.Tests
             {
                 // from its folio: a manual discount of 10, then paid in cash (Payment, Cash, OK), then Save
                 Assert.Empty(Ui.Steps(() => ReservationEdit.ShowReservationEdit(invoice, false, Ui.Owner),
-                    Ui.On("ReservationEdit", f => f.BeginInvoke((Action)(() => Ui.Call(Ui.Get<object>(f, "_lineItems"), "toolbarLineItems_AddDiscountClick", null, EventArgs.Empty)))),
+                    Ui.On("ReservationEdit", f => f.BeginInvoke((Action)(() => Call(Get(f, "_lineItems"), "toolbarLineItems_AddDiscountClick", null, EventArgs.Empty)))),
                     Ui.On("ApplyDiscount", f =>
                     {
-                        Ui.Get<RadioButton>(f, "rbManualFixed").Checked = true;
-                        Ui.Get<TextBox>(f, "txtManualFixed").Text = "10";
-                        f.BeginInvoke((Action)(() => Ui.Get<Button>(f, "btnOk").PerformClick()));
+                        ((RadioButton)Get(f, "rbManualFixed")).Checked = true;
+                        ((TextBox)Get(f, "txtManualFixed")).Text = "10";
+                        f.BeginInvoke((Action)(() => ((Button)Get(f, "btnOk")).PerformClick()));
                     }),
-                    Ui.On("ReservationEdit", f => f.BeginInvoke((Action)(() => Ui.Get<ToolStripItem>(Ui.Get<object>(f, "toolbarPayments"), "_addPaymentCashBtn").PerformClick()))),
-                    Ui.On("AddTransactionCashPayment", f => { Ui.Get<Norvedex.Common.UI.Win.XCurrencyMaskTextBox>(f, "txtAmount").Amount = "190"; f.BeginInvoke((Action)(() => Ui.Get<Button>(f, "btnOk").PerformClick())); }),
+                    Ui.On("ReservationEdit", f => f.BeginInvoke((Action)(() => ((ToolStripItem)Get(Get(f, "toolbarPayments"), "_addPaymentCashBtn")).PerformClick()))),
+                    Ui.On("AddTransactionCashPayment", f => { ((Norvedex.Common.UI.Win.XCurrencyMaskTextBox)Get(f, "txtAmount")).Amount = "190"; f.BeginInvoke((Action)(() => ((Button)Get(f, "btnOk")).PerformClick())); }),
                     Ui.On("ReservationEdit", f => Ui.Click(f, "SaveBtnClick"))));
             }
             finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
@@ -155,9 +156,9 @@ namespace Norvedex.Pms.Client.Tests
             form.Controls.Add(panel);
             panel.TemplateType = TemplateType.Report_Housekeeping_HK;
             form.Show();
-            var grid = Ui.Get<DataGridView>(panel, "gridTemplates");
+            var grid = (DataGridView)Get(panel, "gridTemplates");
             Select(grid, Default(TemplateType.Report_Housekeeping_HK).Name);
-            var messages = Ui.Steps(() => Ui.Call(panel, "BtnDuplicateClick", null, EventArgs.Empty),
+            var messages = Ui.Steps(() => Call(panel, "BtnDuplicateClick", null, EventArgs.Empty),
                 Ui.On("XInputBox", f => { f.Controls.Find("_textBox", true).OfType<TextBox>().Single().Text = name; Ui.Ok(f); }));
             Assert.Empty(messages);
             Assert.Equal(1L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Templates WHERE Name = '" + name + "' AND Status = 'Active'")));
@@ -165,17 +166,17 @@ namespace Norvedex.Pms.Client.Tests
             Select(grid, name);
             Assert.Equal("Preview", grid.SelectedRows[0].Cells["colLinkPreview"].FormattedValue);
             double id = Convert.ToDouble(_client.Sql("SELECT ID FROM Templates WHERE Name = '" + name + "' AND Status = 'Active'"));
-            Assert.Empty(Ui.Steps(() => Ui.Call(panel, "TemplateClick", null, EventArgs.Empty),     // the grid's menu item Email Subject
-                Ui.On("TemplateCustomName", f => { Ui.Get<TextBox>(f, "txtName").Text = "Your stay at Test Inn"; Ui.Ok(f); })));
+            Assert.Empty(Ui.Steps(() => Call(panel, "TemplateClick", null, EventArgs.Empty),     // the grid's menu item Email Subject
+                Ui.On("TemplateCustomName", f => { ((TextBox)Get(f, "txtName")).Text = "Your stay at Test Inn"; Ui.Ok(f); })));
             Assert.Equal("Your stay at Test Inn", _client.Sql("SELECT StringValue FROM MetaAttributes WHERE Name = 'TemplateCustomName' AND Status = 'Active' AND RecordID = "
                 + id.ToString(System.Globalization.CultureInfo.InvariantCulture)));
 
             Select(grid, name);
-            Ui.Call(panel, "BtnSetAsDefaultClick", null, EventArgs.Empty);
+            Call(panel, "BtnSetAsDefaultClick", null, EventArgs.Empty);
             Assert.Equal(name, Default(TemplateType.Report_Housekeeping_HK).Name);
 
             Select(grid, name);
-            Ui.Call(panel, "BtnDeleteClick", null, EventArgs.Empty);
+            Call(panel, "BtnDeleteClick", null, EventArgs.Empty);
             Assert.Equal(0L, Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM Templates WHERE Name = '" + name + "' AND Status = 'Active'")));
             form.Close();
         }
@@ -193,16 +194,16 @@ namespace Norvedex.Pms.Client.Tests
         {
             using (var form = new SettingsEmailOptions())
             {
-                Ui.Call(form, "AddBindings");
-                Ui.Get<CheckBox>(form, "cbResReminderEnabled").Checked = true;     // the scheduled reminder's days open with it
-                Assert.True(Ui.Get<NumericUpDown>(form, "updnResReminderDays").Enabled);
+                Call(form, "AddBindings");
+                ((CheckBox)Get(form, "cbResReminderEnabled")).Checked = true;     // the scheduled reminder's days open with it
+                Assert.True(((NumericUpDown)Get(form, "updnResReminderDays")).Enabled);
                 foreach (var box in new[] { Tuple.Create("txtSmtpPort", port), Tuple.Create("txtSmtpServer", server), Tuple.Create("txtSmtpPassword", password),
                     Tuple.Create("txtConfirmSmtpPassword", confirm), Tuple.Create("txtReplyTo", replyTo) })
-                    Ui.Get<TextBox>(form, box.Item1).Text = box.Item2;
+                    ((TextBox)Get(form, box.Item1)).Text = box.Item2;
                 Exception error = null;
                 var messages = ClientFixture.ClosingMessageBoxes(() =>
                 {
-                    try { Ui.Call(form, "btnOK_Click", null, EventArgs.Empty); }
+                    try { Call(form, "btnOK_Click", null, EventArgs.Empty); }
                     catch (System.Reflection.TargetInvocationException e) { error = e.InnerException; }
                 });
                 if (message != null)
@@ -220,8 +221,8 @@ namespace Norvedex.Pms.Client.Tests
             var messages = Ui.Steps(() => SettingsReport.ShowPopup(Ui.Owner),
                 Ui.On("SettingsReport", f =>
                 {
-                    Ui.Get<RadioButton>(f, "rbRoomType").Checked = true;
-                    Ui.Get<CheckBox>(f, "cbOccupancy").Checked = false;
+                    ((RadioButton)Get(f, "rbRoomType")).Checked = true;
+                    ((CheckBox)Get(f, "cbOccupancy")).Checked = false;
                     Ui.Ok(f);
                 }));
             Assert.Empty(messages);

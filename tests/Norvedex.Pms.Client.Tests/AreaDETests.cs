@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Norvedex.Pms.Business;
 using Norvedex.Pms.UI.Win;
 using Xunit;
+using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
@@ -15,26 +16,6 @@ namespace Norvedex.Pms.Client.Tests
     static class Ui
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        public static T Get<T>(object o, string field)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, Any | BindingFlags.DeclaredOnly);
-                if (f != null) return (T)f.GetValue(o);
-            }
-            throw new MissingFieldException(o.GetType().Name, field);
-        }
-
-        public static object Call(object o, string method, params object[] args)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethods(Any | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-                if (m != null) return m.Invoke(o, args);
-            }
-            throw new MissingMethodException(o.GetType().Name, method);
-        }
 
         /// <summary>Clicks a handler taking (sender, EventArgs) later, from the form's message loop.</summary>
         public static void Click(Form form, string handler)
@@ -105,7 +86,7 @@ namespace Norvedex.Pms.Client.Tests
         /// <summary>Picks the revenue account by name in a dialog's account list.</summary>
         public static void Account(Form form, string name)
         {
-            ComboBox accounts = Get<ComboBox>(form, "ddlAccount");
+            ComboBox accounts = (ComboBox)Get(form, "ddlAccount");
             accounts.SelectedItem = accounts.Items.OfType<RevenueAccount>().Single(a => a.Name == name);
         }
 
@@ -139,13 +120,13 @@ namespace Norvedex.Pms.Client.Tests
             var messages = Ui.Steps(() => PropertyInfo.ShowPopup(Ui.Owner),
                 Ui.On("PropertyInfo", f =>
                 {
-                    Ui.Get<TextBox>(f, "txtCity").Text = "Portsea";
-                    Ui.Get<TextBox>(f, "txtEmail").Text = "not an address";
+                    ((TextBox)Get(f, "txtCity")).Text = "Portsea";
+                    ((TextBox)Get(f, "txtEmail")).Text = "not an address";
                     Ui.Click(f, "btnOK_Click");
                 }),
                 Ui.On("PropertyInfo", f =>
                 {
-                    Ui.Get<TextBox>(f, "txtEmail").Text = "inn@example.com";
+                    ((TextBox)Get(f, "txtEmail")).Text = "inn@example.com";
                     Ui.Click(f, "btnOK_Click");
                 }));
             Assert.Single(messages);
@@ -193,8 +174,8 @@ namespace Norvedex.Pms.Client.Tests
                 Ui.On("RoomList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
                 Ui.On("RoomEdit", f =>
                 {
-                    Ui.Get<TextBox>(f, "txtName").Text = name;
-                    Ui.Get<TextBox>(f, "txtAbbrev").Text = code;
+                    ((TextBox)Get(f, "txtName")).Text = name;
+                    ((TextBox)Get(f, "txtAbbrev")).Text = code;
                     Ui.Click(f, "BtnOkClick");
                 }),
                 Ui.On("RoomList", f => Ui.Click(f, "btnClose_Click")));
@@ -210,8 +191,8 @@ namespace Norvedex.Pms.Client.Tests
                 Ui.On("RoomTypeList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
                 Ui.On("RoomTypeEdit", f =>
                 {
-                    Ui.Get<TextBox>(f, "txtName").Text = name;
-                    ComboBox accounts = Ui.Get<ComboBox>(f, "ddlRevenueAccount");
+                    ((TextBox)Get(f, "txtName")).Text = name;
+                    ComboBox accounts = (ComboBox)Get(f, "ddlRevenueAccount");
                     accounts.SelectedItem = accounts.Items.OfType<RevenueAccount>().Single(a => a.Name == "Lodging");
                     Ui.Click(f, "BtnOkClick");
                 }),
@@ -231,10 +212,10 @@ namespace Norvedex.Pms.Client.Tests
                 },
                 Ui.On("ManageOutOfService", f =>
                 {
-                    Ui.Get<ReportFilterList>(f, "filterRooms").SetSelectedValues(new[] { room.Name });
-                    Ui.Get<RadioButton>(f, "rbMark").Checked = true;
-                    Ui.Get<TextBox>(f, "txtLabel").Text = "Painting";
-                    f.BeginInvoke((Action)Ui.Get<Button>(f, "btnOk").PerformClick);
+                    ((ReportFilterList)Get(f, "filterRooms")).SetSelectedValues(new[] { room.Name });
+                    ((RadioButton)Get(f, "rbMark")).Checked = true;
+                    ((TextBox)Get(f, "txtLabel")).Text = "Painting";
+                    f.BeginInvoke((Action)((Button)Get(f, "btnOk")).PerformClick);
                 }));
             Assert.Equal(new string[0], messages);
             Assert.Equal(1L, Count("LineItems WHERE Type = 'OutOfService' AND ProductID = " + room.ID.ToString(System.Globalization.CultureInfo.InvariantCulture)));
@@ -253,7 +234,7 @@ namespace Norvedex.Pms.Client.Tests
             var messages = Ui.Steps(() => RoomList.ShowRoomsList(RoomCollection.GetEvenDisabled(Session.State.Token), Ui.Owner),
                 Ui.On("RoomList", f =>
                 {
-                    foreach (DataGridViewRow row in Ui.Get<DataGridView>(f, "gridRooms").Rows)
+                    foreach (DataGridViewRow row in ((DataGridView)Get(f, "gridRooms")).Rows)
                         row.Selected = (double)row.Cells["colRoomID"].Value == room.ID;
                     Ui.Click(f, "toolbarAddEdDel_EditClick");
                 }),
@@ -261,19 +242,19 @@ namespace Norvedex.Pms.Client.Tests
                 Ui.On("WizardDialog", f => f.BeginInvoke((Action)(() =>
                 {
                     var pages = ((WizardDialog)f).Pages;
-                    Ui.Get<TextBox>(pages[0], "filePathBox").Text = file;
-                    for (int i = 0; i < 3; i++) Ui.Get<Button>(f, "btnNext").PerformClick();
-                    Ui.Get<TextBox>(pages[3], "descBox").Text = "Sea view";
-                    Ui.Get<Button>(f, "btnFinish").PerformClick();
+                    ((TextBox)Get(pages[0], "filePathBox")).Text = file;
+                    for (int i = 0; i < 3; i++) ((Button)Get(f, "btnNext")).PerformClick();
+                    ((TextBox)Get(pages[3], "descBox")).Text = "Sea view";
+                    ((Button)Get(f, "btnFinish")).PerformClick();
                 }))),
                 Ui.On("RoomEdit", f =>
                 {
-                    Ui.Get<DataGridView>(f, "gridPhotos").Rows[0].Selected = true;
+                    ((DataGridView)Get(f, "gridPhotos")).Rows[0].Selected = true;
                     Ui.Click(f, "ToolbarImagesEditClick");
                 }),
                 Ui.On("PhotoEdit", f =>
                 {
-                    Ui.Get<TextBox>(f, "txtDescription").Text = "Sea view, east";
+                    ((TextBox)Get(f, "txtDescription")).Text = "Sea view, east";
                     Ui.Ok(f);
                 }),
                 Ui.On("RoomEdit", f => Ui.Click(f, "BtnOkClick")),
@@ -320,11 +301,11 @@ namespace Norvedex.Pms.Client.Tests
                 var map = new OccupancyMapView(DateTime.Today.AddDays(-3), 14, OccupancyMapView.SortMethod.Name) { Dock = DockStyle.Fill };
                 host.Controls.Add(map);
                 host.Show();
-                Assert.Empty(Choose(map, room, 0, "Mark Out of Service", Ui.On("OutOfServiceReason", f => f.BeginInvoke((Action)Ui.Get<Button>(f, "btnCancel").PerformClick))));
+                Assert.Empty(Choose(map, room, 0, "Mark Out of Service", Ui.On("OutOfServiceReason", f => f.BeginInvoke((Action)((Button)Get(f, "btnCancel")).PerformClick))));
                 Assert.Equal(0L, Count("LineItems WHERE Type = 'OutOfService' AND ProductID = " + id));
                 Assert.Empty(Choose(map, room, 0, "Mark Out of Service", Ui.On("OutOfServiceReason", f =>
                 {
-                    Ui.Get<TextBox>(f, "txtReason").Text = "Painting";
+                    ((TextBox)Get(f, "txtReason")).Text = "Painting";
                     Ui.Click(f, "btnAccept_Click");
                 })));
                 Assert.Equal(1L, Count("LineItems WHERE Type = 'OutOfService' AND Status = 'Active' AND Name = 'Painting' AND ProductID = " + id));
@@ -350,7 +331,7 @@ namespace Norvedex.Pms.Client.Tests
                 Ui.On("MetaEnumEdit", f => Ui.Click(f, "_addEdDel_AddClick")),
                 Ui.On("XInputBox", f =>
                 {
-                    Ui.Get<TextBox>(f, "_textBox").Text = "Sea view";
+                    ((TextBox)Get(f, "_textBox")).Text = "Sea view";
                     Ui.Click(f, "_okButton_Click");
                 }),
                 Ui.On("MetaEnumEdit", f => Ui.Click(f, "_okBtn_Click")));
@@ -376,8 +357,8 @@ namespace Norvedex.Pms.Client.Tests
                 Ui.On("ExtraEdit", f => Ui.Ok(f)),
                 Ui.On("ExtraEdit", f =>
                 {
-                    Ui.Get<TextBox>(f, "txtName").Text = "Breakfast hamper";
-                    Ui.Get<TextBox>(f, "txtPrice").Text = "12.50";
+                    ((TextBox)Get(f, "txtName")).Text = "Breakfast hamper";
+                    ((TextBox)Get(f, "txtPrice")).Text = "12.50";
                     Ui.Account(f, "Extras");
                     Ui.Ok(f);
                 }),
@@ -393,15 +374,15 @@ namespace Norvedex.Pms.Client.Tests
                 Ui.On("TaxList", f => Ui.Click(f, "toolbarTaxes_AddClick")),
                 Ui.On("TaxEdit", f =>
                 {
-                    Ui.Get<TextBox>(f, "txtName").Text = "City tax";
-                    Ui.Get<RadioButton>(f, "rbPercent").Checked = true;
-                    Ui.Get<TextBox>(f, "txtPercent").Text = "5";
+                    ((TextBox)Get(f, "txtName")).Text = "City tax";
+                    ((RadioButton)Get(f, "rbPercent")).Checked = true;
+                    ((TextBox)Get(f, "txtPercent")).Text = "5";
                     Ui.Click(f, "btnOK_Click");
                 }),
                 Ui.On("TaxList", f => Ui.Click(f, "toolbarTaxPlans_AddClick")),
                 Ui.On("TaxPlanEdit", f =>
                 {
-                    Ui.Get<TextBox>(f, "txtName").Text = "City plan";
+                    ((TextBox)Get(f, "txtName")).Text = "City plan";
                     Ui.Controls(f).OfType<CheckBox>().Single(c => c.Text == "City tax").Checked = true;
                     Ui.Click(f, "btnOK_Click");
                 }),
@@ -418,8 +399,8 @@ namespace Norvedex.Pms.Client.Tests
                 Ui.On("PackageList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
                 Ui.On("PackageEdit", f =>
                 {
-                    Ui.Get<TextBox>(f, "txtName").Text = "Romantic weekend";
-                    Ui.Get<TextBox>(f, "txtMinLength").Text = "2";
+                    ((TextBox)Get(f, "txtName")).Text = "Romantic weekend";
+                    ((TextBox)Get(f, "txtMinLength")).Text = "2";
                     Ui.Ok(f);
                 }),
                 Ui.On("PackageList", f => Ui.Click(f, "btnClose_Click")));
@@ -434,14 +415,14 @@ namespace Norvedex.Pms.Client.Tests
                 Ui.On("DiscountList", f => Ui.Click(f, "toolbarAddEdDel_AddClick")),
                 Ui.On("AddDiscount", f =>
                 {
-                    Ui.Get<TextBox>(f, "txtName").Text = "Spring offer";
-                    Ui.Get<TextBox>(f, "txtCode").Text = "SPRING";
-                    Ui.Get<TextBox>(f, "txtAmount").Text = "0";
+                    ((TextBox)Get(f, "txtName")).Text = "Spring offer";
+                    ((TextBox)Get(f, "txtCode")).Text = "SPRING";
+                    ((TextBox)Get(f, "txtAmount")).Text = "0";
                     Ui.Ok(f);
                 }),
                 Ui.On("AddDiscount", f =>
                 {
-                    Ui.Get<TextBox>(f, "txtAmount").Text = "15";
+                    ((TextBox)Get(f, "txtAmount")).Text = "15";
                     Ui.Account(f, "Lodging");
                     Ui.Ok(f);
                 }),
@@ -454,10 +435,10 @@ namespace Norvedex.Pms.Client.Tests
         public void WeekendDaysAddSundayAfterTheWarning()
         {
             var messages = Ui.Steps(() => typeof(PropertyInfo).Assembly.GetType("Norvedex.Pms.Client.SettingsOccMapColors").GetMethod("ShowSettingsOccMapColors", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { Ui.Owner }),
-                Ui.On("SettingsOccMapColors", f => f.BeginInvoke((Action)(() => Ui.Call(f, "weekendLink_LinkClicked", null, null)))),
+                Ui.On("SettingsOccMapColors", f => f.BeginInvoke((Action)(() => Call(f, "weekendLink_LinkClicked", null, null)))),
                 Ui.On("SettingsWeekendDays", f =>
                 {
-                    Ui.Get<CheckBox>(f, "cbSunday").Checked = true;
+                    ((CheckBox)Get(f, "cbSunday")).Checked = true;
                     Ui.Click(f, "button1_Click");
                 }),
                 Ui.On("SettingsOccMapColors", f => f.BeginInvoke((Action)f.Close)));
@@ -473,14 +454,14 @@ namespace Norvedex.Pms.Client.Tests
             var messages = Ui.Steps(() => BaseRateList.ShowBaseRatesEdit(BaseRateCollection.Get(Session.State.Token), RoomCollection.Get(Session.State.Token), Ui.Owner),
                 Ui.On("BaseRateList", f =>
                 {
-                    DataGridView grid = Ui.Get<DataGridView>(f, "gridRates");
+                    DataGridView grid = (DataGridView)Get(f, "gridRates");
                     grid.Rows[0].Selected = true;
                     Ui.Click(f, "toolbarEdit_EditClick");
                 }),
                 Ui.On("BaseRateEdit", f =>
                 {
-                    Ui.Get<TextBox>(f, "txtWeekday").Text = "120";
-                    Ui.Get<TextBox>(f, "txtWeekend").Text = "140";
+                    ((TextBox)Get(f, "txtWeekday")).Text = "120";
+                    ((TextBox)Get(f, "txtWeekend")).Text = "140";
                     Ui.Click(f, "btnOK_Click");
                 }),
                 Ui.On("BaseRateList", f => Ui.Click(f, "btnClose_Click")));
@@ -497,8 +478,8 @@ namespace Norvedex.Pms.Client.Tests
                 Ui.On("RateTypeList", f => Ui.Click(f, "toolbarCopyAddEdDel_AddClick")),
                 Ui.On("RateTypeEdit", f =>
                 {
-                    Ui.Get<TextBox>(f, "txtName").Text = "Corporate";
-                    Ui.Get<ComboBox>(f, "ddlTaxPlan").SelectedIndex = 0;
+                    ((TextBox)Get(f, "txtName")).Text = "Corporate";
+                    ((ComboBox)Get(f, "ddlTaxPlan")).SelectedIndex = 0;
                     Ui.Click(f, "BtnOkClick");
                 }),
                 Ui.On("RateTypeList", f => Ui.Click(f, "btnClose_Click")));
@@ -514,17 +495,17 @@ namespace Norvedex.Pms.Client.Tests
                 Ui.On("EditRates", f =>
                 {
                     // the user clicks the room's first day
-                    XRateGrid grid = Ui.Get<XRateGrid>(f, "xRateGrid");
+                    XRateGrid grid = (XRateGrid)Get(f, "xRateGrid");
                     Type position = grid.GetType().GetMethod("AddToSelection", BindingFlags.Instance | BindingFlags.NonPublic).GetParameters()[0].ParameterType;
-                    Ui.Call(grid, "AddToSelection", Activator.CreateInstance(position, grid.HeaderRows, grid.HeaderColumns));
-                    Ui.Call(grid, "OnSelectionChanged");
+                    Call(grid, "AddToSelection", Activator.CreateInstance(position, grid.HeaderRows, grid.HeaderColumns));
+                    Call(grid, "OnSelectionChanged");
                     Ui.Click(f, "BtnEditSelectionClick");
                 }),
                 Ui.On("EditRatesPopup", f =>
                 {
-                    Ui.Get<RadioButton>(f, "rbRateSet").Checked = true;
-                    Ui.Get<NumericUpDown>(f, "updnRateAmount").Value = 88;
-                    f.BeginInvoke((Action)Ui.Get<Button>(f, "btnOK").PerformClick);
+                    ((RadioButton)Get(f, "rbRateSet")).Checked = true;
+                    ((NumericUpDown)Get(f, "updnRateAmount")).Value = 88;
+                    f.BeginInvoke((Action)((Button)Get(f, "btnOK")).PerformClick);
                 }),
                 Ui.On("EditRates", f => f.BeginInvoke((Action)f.Close)));
             Assert.Equal(new string[0], messages);

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Norvedex.Common.UI.Win;
 using Norvedex.Pms.Business;
 using Xunit;
+using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
@@ -16,16 +17,6 @@ namespace Norvedex.Pms.Client.Tests
         readonly ClientFixture _client;
 
         public AreaHTests(ClientFixture client) { _client = client; }
-
-        static T Field<T>(object owner, string name)
-        {
-            for (Type t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return (T)f.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
 
         /// <summary>Presses a button the way a click does, once the form's message loop runs it (it may open a dialog of its own).</summary>
         static void Press(Form form, Button button) { form.BeginInvoke((Action)button.PerformClick); }
@@ -46,7 +37,7 @@ namespace Norvedex.Pms.Client.Tests
         {
             using (var index = new ManagementIndex())
             {
-                var label = Field<LinkLabel>(index, link);
+                var label = (LinkLabel)Get(index, link);
                 typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(label, new object[] { new LinkLabelLinkClickedEventArgs(label.Links[0]) });
             }
@@ -76,26 +67,26 @@ namespace Norvedex.Pms.Client.Tests
                 else if (form is UserEdit && step == 1)
                 {
                     step = 2;
-                    Field<TextBox>(form, "txtFirstName").Text = "Jane";
-                    Field<TextBox>(form, "txtLastName").Text = "Clerk";
-                    Field<TextBox>(form, "txtLoginName").Text = "jclerk";
-                    Field<TextBox>(form, "txtPassword").Text = Field<TextBox>(form, "txtConfirmPassword").Text = "first1";
-                    Field<RadioButton>(form, "rbDataReadOnly").Checked = true;
-                    Field<CheckBox>(form, "cbQuickBooksAccess").Checked = false;
-                    Press(form, Field<Button>(form, "btnNotOK"));
+                    ((TextBox)Get(form, "txtFirstName")).Text = "Jane";
+                    ((TextBox)Get(form, "txtLastName")).Text = "Clerk";
+                    ((TextBox)Get(form, "txtLoginName")).Text = "jclerk";
+                    ((TextBox)Get(form, "txtPassword")).Text = ((TextBox)Get(form, "txtConfirmPassword")).Text = "first1";
+                    ((RadioButton)Get(form, "rbDataReadOnly")).Checked = true;
+                    ((CheckBox)Get(form, "cbQuickBooksAccess")).Checked = false;
+                    Press(form, (Button)Get(form, "btnNotOK"));
                 }
                 // once the Add button's handler has saved and listed the user (its dialog's loop has ended)
-                else if (form is UserList && step == 2 && Field<ListBox>(form, "listUsers").Items.Cast<User>().Any(u => u.LoginName == "jclerk"))
+                else if (form is UserList && step == 2 && ((ListBox)Get(form, "listUsers")).Items.Cast<User>().Any(u => u.LoginName == "jclerk"))
                 {
                     step = 3;
-                    ListBox users = Field<ListBox>(form, "listUsers");
+                    ListBox users = (ListBox)Get(form, "listUsers");
                     users.SelectedItem = users.Items.Cast<User>().Single(u => u.LoginName == "jclerk");
                     Press(form, ButtonNamed(form, "Set Password..."));
                 }
                 else if (form is UserSetPassword && step == 3)
                 {
                     step = 4;
-                    Field<TextBox>(form, "txtPassword").Text = Field<TextBox>(form, "txtConfirmPassword").Text = "second2";
+                    ((TextBox)Get(form, "txtPassword")).Text = ((TextBox)Get(form, "txtConfirmPassword")).Text = "second2";
                     form.BeginInvoke((Action)(() => typeof(UserSetPassword).GetMethod("SetPassword", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null)));
                 }
                 else if (form is UserList && step == 4) form.Close();
@@ -120,10 +111,10 @@ namespace Norvedex.Pms.Client.Tests
                 using (var form = new UserEdit())
                 {
                     typeof(UserEdit).GetField("_user", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, UserCollection.Get(UserType.Innkeeper).AddNew(Session.State.Token));
-                    Field<TextBox>(form, "txtLastName").Text = lastName;
-                    Field<TextBox>(form, "txtLoginName").Text = "Administrator";
-                    Field<TextBox>(form, "txtPassword").Text = password;
-                    Field<TextBox>(form, "txtConfirmPassword").Text = confirm;
+                    ((TextBox)Get(form, "txtLastName")).Text = lastName;
+                    ((TextBox)Get(form, "txtLoginName")).Text = "Administrator";
+                    ((TextBox)Get(form, "txtPassword")).Text = password;
+                    ((TextBox)Get(form, "txtConfirmPassword")).Text = confirm;
                     typeof(UserEdit).GetMethod("btnNotOK_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
                     Assert.NotEqual(DialogResult.OK, form.DialogResult);
                 }
@@ -137,7 +128,7 @@ namespace Norvedex.Pms.Client.Tests
             ClientFixture.Drive(() => ClickLink("linkSecurity"), form =>
             {
                 if (!(form is SettingsSecurity)) return;
-                Field<CheckBox>(form, "chkLoginRequired").Checked = true;
+                ((CheckBox)Get(form, "chkLoginRequired")).Checked = true;
                 ((Button)form.AcceptButton).PerformClick();
             });
             Assert.Equal("Y", Meta("PmsLoginRequired"));
@@ -149,8 +140,8 @@ namespace Norvedex.Pms.Client.Tests
             ClientFixture.Drive(() => { using (var owner = new Form()) SettingsStartup.ShowPopup(owner); }, form =>
             {
                 if (!(form is SettingsStartup)) return;
-                Field<RadioButton>(form, "rbReservationList").Checked = true;
-                Field<Button>(form, "btnOK").PerformClick();
+                ((RadioButton)Get(form, "rbReservationList")).Checked = true;
+                ((Button)Get(form, "btnOK")).PerformClick();
             });
             Assert.Equal("ReservationList", Meta("PmsInitialViewOption"));
         }
@@ -165,12 +156,12 @@ namespace Norvedex.Pms.Client.Tests
             int step = 0;
             ClientFixture.Drive(() => { if (reservation) InvoiceFields.ShowPopup(null); else CustomerFields.ShowPopup(null); }, form =>
             {
-                var list = form is CustomerFields ? Field<CustomFieldListEdit>(form, "_fields") : null;
+                var list = form is CustomerFields ? (CustomFieldListEdit)Get(form, "_fields") : null;
                 if (list != null && step == 0)
                 {
                     step = 1;
                     // the list's Edit on its last slot (area C's tests use the first)
-                    ListBox fields = Field<ListBox>(list, "listFields");
+                    ListBox fields = (ListBox)Get(list, "listFields");
                     fields.SelectedIndex = fields.Items.Count - 1;
                     field = (MetaAttribute)fields.SelectedItem;
                     list.BeginInvoke((Action)(() =>
@@ -182,8 +173,8 @@ namespace Norvedex.Pms.Client.Tests
                 else if (form is CustomFieldEdit && step == 1)
                 {
                     step = 2;
-                    Field<TextBox>(form, "txtName").Text = name;
-                    Field<CheckBox>(form, "chkActive").Checked = true;
+                    ((TextBox)Get(form, "txtName")).Text = name;
+                    ((CheckBox)Get(form, "chkActive")).Checked = true;
                     Press(form, (Button)form.AcceptButton);
                 }
                 else if (list != null && step == 3)
@@ -204,10 +195,10 @@ namespace Norvedex.Pms.Client.Tests
             {
                 if (!(form is EditSpecialEvent) || form.Tag != null) return;
                 form.Tag = "done";
-                Field<TextBox>(form, "txtName").Text = "Harvest Fair";
-                Field<DateTimePicker>(form, "dtStart").Value = new DateTime(2030, 9, 12);
-                Field<DateTimePicker>(form, "dtEnd").Value = new DateTime(2030, 9, 14);
-                Field<CheckBox>(form, "chkRecurring").Checked = true;
+                ((TextBox)Get(form, "txtName")).Text = "Harvest Fair";
+                ((DateTimePicker)Get(form, "dtStart")).Value = new DateTime(2030, 9, 12);
+                ((DateTimePicker)Get(form, "dtEnd")).Value = new DateTime(2030, 9, 14);
+                ((CheckBox)Get(form, "chkRecurring")).Checked = true;
                 Press(form, (Button)form.AcceptButton);
             });
             Assert.Equal(DialogResult.OK, result);
@@ -264,7 +255,7 @@ namespace Norvedex.Pms.Client.Tests
             ClientFixture.Drive(() => ClickLink("linkMoveServer"), form =>
             {
                 if (!(form is SettingsMovingServer)) return;
-                ticket = Field<TextBox>(form, "txtTicket").Text;
+                ticket = ((TextBox)Get(form, "txtTicket")).Text;
                 form.Close();
             });
             Assert.Equal("", ticket);
@@ -286,9 +277,9 @@ namespace Norvedex.Pms.Client.Tests
             string email = Unique("areah").Replace(" ", "") + "@example.com";
             ClientFixture.Drive(() => ClickLink("linkCommonSettings"), Once<SettingsDistributionGlobal>(form =>
             {
-                Field<TextBox>(form, "txtNotificationEmails").Text = email;
-                Field<RadioButton>(form, "rbSmokingLimited").PerformClick();
-                Press(form, Field<Button>(form, "btnOK"));
+                ((TextBox)Get(form, "txtNotificationEmails")).Text = email;
+                ((RadioButton)Get(form, "rbSmokingLimited")).PerformClick();
+                Press(form, (Button)Get(form, "btnOK"));
             }));
             Assert.Equal(email, Setting(MetaCategory.DistributionSettings, "NotificationEmails").StringValue);
             Assert.Equal("Limited", Setting(MetaCategory.PropertySettings, "AllowSmoking").StringValue);
@@ -300,9 +291,9 @@ namespace Norvedex.Pms.Client.Tests
             string terms = Unique("Terms"), policy = Unique("Policy");
             ClientFixture.Drive(() => ClickLink("linkBESettings"), Once<SettingsDistributionBE>(form =>
             {
-                Field<TextBox>(form, "txtTerms").Text = terms;
-                Field<TextBox>(form, "txtCancellationPolicy").Text = policy;
-                Press(form, Field<Button>(form, "btnOK"));
+                ((TextBox)Get(form, "txtTerms")).Text = terms;
+                ((TextBox)Get(form, "txtCancellationPolicy")).Text = policy;
+                Press(form, (Button)Get(form, "btnOK"));
             }));
             Assert.Equal(terms, Setting(MetaCategory.DistributionSettings, "BeTermsAndConditions").StringValue);
             Assert.Equal(policy, Setting(MetaCategory.DistributionSettings, "BeCancellationPolicy").StringValue);
@@ -319,12 +310,12 @@ namespace Norvedex.Pms.Client.Tests
                 if (form.GetType().Name == "MessageBoxForm") { messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)); form.Close(); }
                 else if (form is SettingsDistributionEvdaRia && presses < 2 && messages.Count == presses)
                 {
-                    Field<Control>(form, "txtAccountID").Text = presses++ == 0 ? "123" : "123456";
-                    Field<TextBox>(form, "txtBankName").Text = bank;
-                    Field<TextBox>(form, "txtAccountName").Text = "Try Inn";
-                    Field<TextBox>(form, "txtRoutingNumber").Text = "021000021";
-                    Field<TextBox>(form, "txtAccountNumber").Text = "12345678";
-                    Press(form, Field<Button>(form, "btnOK"));
+                    ((Control)Get(form, "txtAccountID")).Text = presses++ == 0 ? "123" : "123456";
+                    ((TextBox)Get(form, "txtBankName")).Text = bank;
+                    ((TextBox)Get(form, "txtAccountName")).Text = "Try Inn";
+                    ((TextBox)Get(form, "txtRoutingNumber")).Text = "021000021";
+                    ((TextBox)Get(form, "txtAccountNumber")).Text = "12345678";
+                    Press(form, (Button)Get(form, "btnOK"));
                 }
             });
             DirectDepositAccount account = DirectDepositAccount.Get(PaymentAccountBase.AccountRole.BePropertyPayments, PaymentAccountBase.AccountReferenceTable.Companies, Session.State.Company.ID);
@@ -363,10 +354,10 @@ namespace Norvedex.Pms.Client.Tests
                 else if (form is XInputBox && step == 1)
                 {
                     step = 2;
-                    Field<TextBox>(form, "_textBox").Text = entry;
-                    Press(form, Field<Button>(form, "_okButton"));
+                    ((TextBox)Get(form, "_textBox")).Text = entry;
+                    Press(form, (Button)Get(form, "_okButton"));
                 }
-                else if (form is MetaEnumEdit && step == 3) { step = 4; Press(form, Field<Button>(form, "btnOK")); }
+                else if (form is MetaEnumEdit && step == 3) { step = 4; Press(form, (Button)Get(form, "btnOK")); }
             });
             Assert.Equal("Active", _client.Sql("select Status from MetaAttributes where Category = 'Enumerators' and Name = '" + type + "' and StringValue = '" + entry + "'"));
         }
@@ -390,13 +381,13 @@ namespace Norvedex.Pms.Client.Tests
                 else if (form is OccasionTypeEdit && step == 1)
                 {
                     step = 2;
-                    Field<TextBox>(form, "txtOccasionName").Text = occasion;
-                    Field<CheckBox>(form, "cbSendAutoEmail").Checked = true;
-                    Field<RadioButton>(form, "rbRecurring").Checked = true;
-                    Field<NumericUpDown>(form, "updnDaysBeforeOccasion").Value = 9;
-                    Press(form, Field<Button>(form, "btnOK"));
+                    ((TextBox)Get(form, "txtOccasionName")).Text = occasion;
+                    ((CheckBox)Get(form, "cbSendAutoEmail")).Checked = true;
+                    ((RadioButton)Get(form, "rbRecurring")).Checked = true;
+                    ((NumericUpDown)Get(form, "updnDaysBeforeOccasion")).Value = 9;
+                    Press(form, (Button)Get(form, "btnOK"));
                 }
-                else if (form is MetaEnumEdit && step == 3) { step = 4; Press(form, Field<Button>(form, "btnOK")); }
+                else if (form is MetaEnumEdit && step == 3) { step = 4; Press(form, (Button)Get(form, "btnOK")); }
             });
             double id = (double)_client.Sql("select ID from MetaAttributes where Category = 'Enumerators' and Name = 'OccasionType' and StringValue = '" + occasion + "'");
             MetaAttributeCollection settings = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.OccasionTypeSettings, id));
@@ -411,12 +402,12 @@ namespace Norvedex.Pms.Client.Tests
             bool referral = false;
             ClientFixture.Drive(() => ClickLink("linkListsAndOccMap"), Once<SettingsListsAndOccMap>(form =>
             {
-                NumericUpDown cell = Field<NumericUpDown>(form, "nmCellWidth");
+                NumericUpDown cell = (NumericUpDown)Get(form, "nmCellWidth");
                 width = (int)(cell.Value == cell.Minimum ? cell.Value + 1 : cell.Value - 1);
                 cell.Value = width;
-                CheckBox require = Field<CheckBox>(form, "cbRequireReferral");
+                CheckBox require = (CheckBox)Get(form, "cbRequireReferral");
                 referral = require.Checked = !require.Checked;
-                Press(form, Field<Button>(form, "btnOk"));
+                Press(form, (Button)Get(form, "btnOk"));
             }));
             Assert.Equal(width, Setting(MetaCategory.Other, "AddRoomCellWidth").NumberValueInt);
             Assert.Equal(referral, Setting(MetaCategory.PropertySettings, "RequireReferral").BoolValue);
@@ -437,7 +428,7 @@ namespace Norvedex.Pms.Client.Tests
                 if (form.GetType() == settings && step == 0)
                 {
                     step = 1;
-                    DataGridView grid = Field<DataGridView>(form, "gridRevenue");
+                    DataGridView grid = (DataGridView)Get(form, "gridRevenue");
                     grid.ClearSelection();
                     grid.Rows.Cast<DataGridViewRow>().Single(r => (double)r.Cells["colRevenueAccountID"].Value == account.ID).Selected = true;
                     form.BeginInvoke((Action)(() =>
@@ -449,10 +440,10 @@ namespace Norvedex.Pms.Client.Tests
                 else if (form is QuickBooksEditMapping && step == 1)
                 {
                     step = 2;
-                    Field<TextBox>(form, "txtAccountName").Text = mapped;
-                    Press(form, Field<Button>(form, "btnOK"));
+                    ((TextBox)Get(form, "txtAccountName")).Text = mapped;
+                    Press(form, (Button)Get(form, "btnOK"));
                 }
-                else if (form.GetType() == settings && step == 3) { step = 4; Press(form, Field<Button>(form, "btnOk")); }
+                else if (form.GetType() == settings && step == 3) { step = 4; Press(form, (Button)Get(form, "btnOk")); }
             });
             Assert.Equal(mapped, typeof(RevenueAccount).GetProperty(mapping).GetValue(RevenueAccountCollection.Get(Session.State.Token.PortalAccountId).GetByID(account.ID)));
         }
@@ -476,10 +467,10 @@ namespace Norvedex.Pms.Client.Tests
                         form.Tag = "done";
                         shown = (QuickBooksExport)form;
                         // days no other test books on (each stay of the range needs all its accounts mapped)
-                        Field<RichDatePicker>(form, "dateFrom").Value = new DateTime(2001, 1, 1);
-                        Field<RichDatePicker>(form, "dateTo").Value = new DateTime(2001, 1, 2);
-                        Field<TextBox>(form, "txtOpenFile").Text = file;
-                        Press(form, Field<Button>(form, "btnOK"));
+                        ((RichDatePicker)Get(form, "dateFrom")).Value = new DateTime(2001, 1, 1);
+                        ((RichDatePicker)Get(form, "dateTo")).Value = new DateTime(2001, 1, 2);
+                        ((TextBox)Get(form, "txtOpenFile")).Text = file;
+                        Press(form, (Button)Get(form, "btnOK"));
                     }
                 });
                 shown.Dispose(); // ShowPopup leaves it undisposed, to a finalizer at the end of the run

@@ -50,7 +50,7 @@ namespace Norvedex.Pms.Client
             {
                 if (_discountCollection == null)
                 {
-                    _discountCollection = DiscountCollectionRO.Get(Session.State.Token, SalesRestrictions.Online, false);
+                    _discountCollection = DiscountCollectionRO.Get(Session.State.Token, SalesRestrictions.All, false);
                 }
                 return _discountCollection;
             }
@@ -304,7 +304,7 @@ namespace Norvedex.Pms.Client
         {
             if (_discount != null)
             {
-                if (_discount.SalesTarget == SalesRestrictions.PMS)
+                if (_discount.SalesTarget == SalesRestrictions.Online)
                 {
                     grpBxDiscounts.Enabled = false;
                     switch (_discount.TypeOfDiscount)

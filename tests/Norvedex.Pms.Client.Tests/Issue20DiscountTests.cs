@@ -120,6 +120,7 @@ namespace Norvedex.Pms.Client.Tests
             coupon.Amount.DiscountType = DiscountAmount.DiscountsType.Fixed;
             coupon.Amount.Value = 15;
             coupon.SalesTarget = SalesRestrictions.All;
+            coupon.RevenueAccountID = RevenueAccountCollection.Get(Session.State.Token.PortalAccountId).Cast<RevenueAccount>().First().ID;
             coupon.Save();
             var others = new List<string>();
             decimal total = FolioWithDiscount(false, f =>

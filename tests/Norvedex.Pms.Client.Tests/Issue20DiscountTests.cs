@@ -38,7 +38,7 @@ namespace Norvedex.Pms.Client.Tests
             invoice.CheckInDate = DateTime.Today.AddDays(20);
             invoice.CheckOutDate = DateTime.Today.AddDays(21);
             invoice = invoice.Save();
-            var seen = new HashSet<Form>();
+            var seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());    // any form left open before is not this test's
             DialogResult result = DialogResult.None;
             try
             {

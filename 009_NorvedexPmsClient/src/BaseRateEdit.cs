@@ -157,7 +157,7 @@ namespace Norvedex.Pms.Client
       if (_rateType.IsRackRate && RateType.IsNetRateEnabled )
         InfoBoxWithMemory.ShowDialog(this, "Rack Rate changed",
           "If this rate change also applies to BedandBreakfast.com Online Reservations, please make sure to copy your changes to your BedandBreakfast.com rate.",
-          "ShowEvdaRiaRate", Session.UserSettings);
+          "ShowEvdaRiaRate", Session.UserSettings, MessageBoxButtons.OK);
 		}
 
 		/// <summary>

@@ -285,7 +285,7 @@ namespace Norvedex.Pms.Client
 				// operation having finished.
 				if (RackRate != null && RateType.IsNetRateEnabled)
 				{
-					InfoBoxWithMemory.ShowDialog(this, "Rack Rate changed", "If this rate change also applies to BedandBreakfast.com Online Reservations, please make sure to copy your changes to your BedandBreakfast.com rate.", "ShowEvdaRiaRate", Session.UserSettings);
+					InfoBoxWithMemory.ShowDialog(this, "Rack Rate changed", "If this rate change also applies to BedandBreakfast.com Online Reservations, please make sure to copy your changes to your BedandBreakfast.com rate.", "ShowEvdaRiaRate", Session.UserSettings, MessageBoxButtons.OK);
 				}
 
 				DialogResult = DialogResult.OK;

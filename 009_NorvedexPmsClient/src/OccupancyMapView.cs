@@ -1764,7 +1764,7 @@ namespace Norvedex.Pms.Client {
 									// Only product lines on the dragged blob's old room are moved
 									// to the new room. Other lines are kept.
 									foreach (LineItem li in cont.LineItems) {
-										if (li.Type == LineItem.LineItemType.Extra) {
+										if (li.Type == LineItem.LineItemType.Room) {
 											if (li.ProductID == _dragBlob.RoomID) {
 												li.ProductID = room.ID;
 												li.Description = room.Description;
@@ -1864,7 +1864,7 @@ namespace Norvedex.Pms.Client {
 			}
 			// compare with existing line items
 			foreach (LineItem li in container.LineItems) {
-				if (li.Type == LineItem.LineItemType.Extra) {
+				if (li.Type == LineItem.LineItemType.Room) {
 					if (collRate.ContainsKey(li.Date) && collRate[li.Date] != li.UnitPrice) {
 						return false;
 					}

@@ -61,7 +61,7 @@ namespace Norvedex.Pms.UI.Win
 
         public static bool ShowDialog(IWin32Window owner, string title, string text, string key, UserSettings settings)
         {
-            return ShowDialog(owner, title, text, key, settings, MessageBoxButtons.OK);
+            return ShowDialog(owner, title, text, key, settings, MessageBoxButtons.YesNo);
         }
 
         /// <summary>True when the message is skipped or answered with OK or Yes.</summary>

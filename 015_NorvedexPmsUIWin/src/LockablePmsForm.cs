@@ -83,7 +83,7 @@ namespace Norvedex.Pms.UI.Win
             {
                 InfoBoxWithMemory.ShowDialog(owner, "Read Only",
                     LockedMessage(what, byUser, onComputer) + " It opens read only: changes made now will not be saved.",
-                    "HideReadOnlyFormWarning", settings);
+                    "HideReadOnlyFormWarning", settings, MessageBoxButtons.OK);
                 ShowDialog(owner);
                 return DialogResult.Cancel;
             }

@@ -23,12 +23,12 @@ namespace Norvedex.Pms.Client.Tests
             if (_rooms != null) return;
             StateToken token = Session.State.Token;
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-            var types = ProductTypeCollection.Get(token);
+            var types = ProductTypeCollection.New();     // only its own (the stored ones are not all valid beside other tests)
             ProductType type = types.AddNew(token);
             type.Name = "I20" + tag;
             type.RevenueAccountID = RevenueAccountCollection.Get(token.PortalAccountId).Cast<RevenueAccount>().First().ID;
             ProductType saved = ((ProductTypeCollection)types.Save()).Cast<ProductType>().First(t => t.Name == type.Name);
-            var rooms = RoomCollection.Get(token);
+            var rooms = RoomCollection.New();
             foreach (string name in new[] { "I" + tag + "a", "I" + tag + "b" })
             {
                 Room room = rooms.AddNew(token);
@@ -38,8 +38,9 @@ namespace Norvedex.Pms.Client.Tests
                 room.RevenueAccountID = saved.RevenueAccountID;
             }
             _rooms = ((RoomCollection)rooms.Save()).Cast<Room>().Where(r => r.Name.StartsWith("I" + tag)).OrderBy(r => r.Name).ToArray();
-            RateMatrix.UpdateRates(new RateMatrix.UpdateCriteria(token, DateTime.Today, DateTime.Today.AddDays(30), saved.ID, Rack.ID)
-                { RateChange = RateMatrix.RateChange.Fixed, RateAmount = 100, AvailableChange = RateMatrix.AvailableChange.Fixed, AvailableAmount = 2 });
+            foreach (double rates in _rooms.Select(r => r.ExtendedRateID).Distinct())   // the room type's or each room's, as the property manages rates
+                RateMatrix.UpdateRates(new RateMatrix.UpdateCriteria(token, DateTime.Today, DateTime.Today.AddDays(30), rates, Rack.ID)
+                    { RateChange = RateMatrix.RateChange.Fixed, RateAmount = 100, AvailableChange = RateMatrix.AvailableChange.Fixed, AvailableAmount = 1 });
         }
 
         static RateType Rack => RateTypeCollection.Get(Session.State.Token).Cast<RateType>().First();

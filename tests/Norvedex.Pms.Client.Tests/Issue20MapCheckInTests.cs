@@ -46,7 +46,7 @@ namespace Norvedex.Pms.Client.Tests
         static RateType Rack => RateTypeCollection.Get(Session.State.Token).Cast<RateType>().First();
         static string Str(double id) => id.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
-        /// <summary>A stored stay in the room, made as the map's booking makes it and saved as the reservation form saves it.</summary>
+        /// <summary>A stored stay in the room, made as the map's booking makes it.</summary>
         Invoice Stored(Room room, DateTime arrival, int nights, string lastName)
         {
             ContainerLite lodging = new LineItemGenerator(new EntityCache()).GenerateLodging(arrival, arrival.AddDays(nights), room.ID, Rack,
@@ -58,18 +58,7 @@ namespace Norvedex.Pms.Client.Tests
             guest.FirstName = "Issue";
             guest.LastName = lastName + Guid.NewGuid().ToString("N").Substring(0, 6);
             invoice.PrimaryContact = (User)guest.Save();
-            bool saved = false;
-            using (var owner = new Form())
-                ClientFixture.Drive(() => ReservationEdit.ShowReservationEdit(invoice, true, owner), form =>
-                {
-                    if (form is ReservationEdit edit && !saved)
-                    {
-                        saved = true;
-                        edit.BeginInvoke((Action)(() => ClientFixture.Call(edit, "SaveBtnClick", edit, EventArgs.Empty)));
-                    }
-                    else if (form.GetType().Name == "MessageBoxForm") form.Close();
-                });
-            return Invoice.Get((double)_client.Sql($"SELECT ID FROM Invoices WHERE PrimaryContactID = {Str(invoice.PrimaryContact.ID)}"));
+            return invoice.Save();
         }
 
         long RoomNights(double invoiceId, Room room) => Convert.ToInt64(_client.Sql(

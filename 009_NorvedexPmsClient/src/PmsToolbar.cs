@@ -112,7 +112,8 @@ namespace Norvedex.Pms.Client
         protected override void Dispose(bool disposing)
         {
             // _buttons stays null until the context menu has been requested. Both the menu items
-            // and the mirrored buttons are disposed here, when disposed (not when finalized).
+            // and the mirrored buttons are disposed here, and the renderer let go, when disposed (not when finalized:
+            // setting the renderer lays out the parent, whose font may already be gone).
             if (disposing && _buttons != null)
             {
                 foreach (var pair in _buttons)
@@ -123,7 +124,8 @@ namespace Norvedex.Pms.Client
                 }
             }
 
-            Renderer = null;
+            if (disposing)
+                Renderer = null;
 
             base.Dispose(disposing);
         }

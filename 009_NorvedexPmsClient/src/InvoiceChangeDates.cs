@@ -387,14 +387,6 @@ namespace Norvedex.Pms.Client
 		}
 		#endregion
 
-		/// <summary>The fixed size grows with the controls when they are scaled to the font, as Windows scales it.</summary>
-		protected override void ScaleControl(System.Drawing.SizeF factor, BoundsSpecified specified)
-		{
-			MaximumSize = new System.Drawing.Size((int)(MaximumSize.Width * factor.Width), (int)(MaximumSize.Height * factor.Height));
-			MinimumSize = new System.Drawing.Size((int)(MinimumSize.Width * factor.Width), (int)(MinimumSize.Height * factor.Height));
-			base.ScaleControl(factor, specified);
-		}
-
         public InvoiceChangeDates()
         {
             //

@@ -18,13 +18,6 @@ public class SettingsDistributionGlobal : PmsForm
 {
 	private MetaAttributeCollection _settings;
 
-	/// <summary>The minimum size grows with the controls when they are scaled to the font, as Windows scales it.</summary>
-	protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
-	{
-		MinimumSize = new Size((int)(MinimumSize.Width * factor.Width), (int)(MinimumSize.Height * factor.Height));
-		base.ScaleControl(factor, specified);
-	}
-
 	public SettingsDistributionGlobal() : base()
 	{
 		InitializeComponent();

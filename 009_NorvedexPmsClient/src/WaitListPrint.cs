@@ -379,14 +379,6 @@ namespace Norvedex.Pms.Client
 
     #region Constructors
 
-    /// <summary>The fixed size grows with the controls when they are scaled to the font, as Windows scales it.</summary>
-    protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
-    {
-      MaximumSize = new Size((int)(MaximumSize.Width * factor.Width), (int)(MaximumSize.Height * factor.Height));
-      MinimumSize = new Size((int)(MinimumSize.Width * factor.Width), (int)(MinimumSize.Height * factor.Height));
-      base.ScaleControl(factor, specified);
-    }
-
     /// <summary>
     /// Initializes a new instance of the <see cref="WaitListPrint"/> class.
     /// </summary>

@@ -34,6 +34,15 @@ namespace Norvedex.Pms.UI.Win
                 helpProvider.HelpNamespace = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, HelpFile);
         }
 
+        /// <summary>A fixed minimum and maximum size grow with the controls when they are scaled to the font, as Windows scales
+        /// them (Mono scales the controls, not the limits).</summary>
+        protected override void ScaleControl(System.Drawing.SizeF factor, BoundsSpecified specified)
+        {
+            MaximumSize = new System.Drawing.Size((int)(MaximumSize.Width * factor.Width), (int)(MaximumSize.Height * factor.Height));
+            MinimumSize = new System.Drawing.Size((int)(MinimumSize.Width * factor.Width), (int)(MinimumSize.Height * factor.Height));
+            base.ScaleControl(factor, specified);
+        }
+
         /// <summary>False while the client runs; true in the forms designer.</summary>
         public new bool IsReallyDesignMode
         {

@@ -96,7 +96,9 @@ namespace Norvedex.Common.UI.Win
             get { return SelectedRows.Count > 1; }
         }
 
-        /// <summary>Raised with the selection, for bindings to HasMultipleSelectedRows.</summary>
+        /// <summary>Raised with the selection, for bindings to HasSelectedRows, HasSingleSelectedRow and HasMultipleSelectedRows.</summary>
+        public event EventHandler HasSelectedRowsChanged;
+        public event EventHandler HasSingleSelectedRowChanged;
         public event EventHandler HasMultipleSelectedRowsChanged;
 
         /// <summary>
@@ -123,13 +125,16 @@ namespace Norvedex.Common.UI.Win
         {
             base.OnSelectionChanged(e);
 
-            // Only the two flags bound most often are announced; HasMultipleSelectedRows has its own
-            // Changed event, which Mono's bindings listen to.
+            // Each flag also has its own Changed event, which Mono's bindings listen to.
             if (_propertyChanged != null)
             {
                 _propertyChanged(this, new PropertyChangedEventArgs("HasSelectedRows"));
                 _propertyChanged(this, new PropertyChangedEventArgs("HasSingleSelectedRow"));
             }
+            if (HasSelectedRowsChanged != null)
+                HasSelectedRowsChanged(this, e);
+            if (HasSingleSelectedRowChanged != null)
+                HasSingleSelectedRowChanged(this, e);
             if (HasMultipleSelectedRowsChanged != null)
                 HasMultipleSelectedRowsChanged(this, e);
         }

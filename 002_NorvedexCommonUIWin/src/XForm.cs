@@ -171,6 +171,8 @@ namespace Norvedex.Common.UI.Win
 			{
 				_propertyHandler(this, new System.ComponentModel.PropertyChangedEventArgs(prop));
 			}
+			// Mono's bindings do not listen to PropertyChanged: the bindings to this property of the form are read again
+			foreach (Binding b in BindingContext[this].Bindings) if (b.BindingMemberInfo.BindingField == prop) b.ReadValue();
 		}
 
 		protected virtual void OnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs args)

@@ -191,7 +191,12 @@ namespace Norvedex.Pms.Client
             {
                 if (PropertyChanged != null)
                     PropertyChanged(this, new PropertyChangedEventArgs("TotalLabel"));
+                if (TotalLabelChanged != null)
+                    TotalLabelChanged(this, EventArgs.Empty);
             }
+
+            /// <summary>Raised with PropertyChanged("TotalLabel"), for the binding to TotalLabel.</summary>
+            public event EventHandler TotalLabelChanged;
 
             #region INotifyPropertyChanged Members
 

@@ -14,7 +14,7 @@ namespace Norvedex.Pms.Client
 {
     /// <summary>
     /// Wraps an XRadioGroupBox with one radio button per TemplateType and raises
-    /// PropertyChanged("SelectedTemplate") whenever the selection may have moved.
+    /// PropertyChanged("SelectedTemplate") and SelectedTemplateChanged whenever the selection may have moved.
     /// </summary>
     public class ReportTypeRadioGroup : PmsUserControl, INotifyPropertyChanged
     {
@@ -116,6 +116,8 @@ namespace Norvedex.Pms.Client
                 // read SelectedTemplate again rather than assume a value.
                 if (_propertyChanged != null)
                     _propertyChanged.Invoke(this, new PropertyChangedEventArgs("SelectedTemplate"));
+                if (SelectedTemplateChanged != null)
+                    SelectedTemplateChanged(this, EventArgs.Empty);
             }
         }
 
@@ -140,8 +142,13 @@ namespace Norvedex.Pms.Client
 
                 if (_propertyChanged != null)
                     _propertyChanged.Invoke(this, new PropertyChangedEventArgs("SelectedTemplate"));
+                if (SelectedTemplateChanged != null)
+                    SelectedTemplateChanged(this, EventArgs.Empty);
             }
         }
+
+        /// <summary>Raised with PropertyChanged("SelectedTemplate"), for bindings to SelectedTemplate.</summary>
+        public event EventHandler SelectedTemplateChanged;
         #endregion
 
         #region CTor/Dtor
@@ -276,6 +283,8 @@ namespace Norvedex.Pms.Client
         {
             if (_propertyChanged != null)
                 _propertyChanged.Invoke(this, new PropertyChangedEventArgs("SelectedTemplate"));
+            if (SelectedTemplateChanged != null)
+                SelectedTemplateChanged(this, e);
         }
 
         private void ReportTypeRadioGroup_Resize(object sender, EventArgs e)

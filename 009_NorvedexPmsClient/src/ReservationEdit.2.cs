@@ -764,6 +764,8 @@ namespace Norvedex.Pms.Client
       // depends on the current transactions.
       _invoice.RefreshPendingConfirmedStatus(Session.State.Property, _transManager);
       _bindHelp.Invoice = _invoice;
+      // As in RefreshLineItems: Total Payments and Balance Due are read again (a deleted payment saves no line item)
+      foreach (Binding b in BindingContext[_bindHelp].Bindings) b.ReadValue();
     }
     #endregion
   }

@@ -128,6 +128,7 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void FolioTotalsFollowADeletedPayment()
         {
+            MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.PropertySettings, "RequireReferral", false);  // as Lists settings save it (AreaH's test turns it on)
             User guest = User.New(Session.State.Token);
             guest.FirstName = "Iris";
             guest.LastName = "Unpaid" + DateTime.Now.Ticks;
@@ -164,7 +165,7 @@ namespace Norvedex.Pms.Client.Tests
                             edit.DialogResult = DialogResult.OK;
                         }));
                     }
-                    else if (seen.Add(form))
+                    else if (form.GetType() != typeof(Form) && seen.Add(form))    // not another test's owner
                         form.BeginInvoke((Action)(() =>
                         {
                             switch (form.GetType().Name)
@@ -185,12 +186,12 @@ namespace Norvedex.Pms.Client.Tests
                                     ((XCurrencyMaskTextBox)Get(form, "txtAmount")).Amount = payments.Dequeue();
                                     ((Button)Get(form, "btnOk")).PerformClick();
                                     break;
-                                case "MessageBoxForm":      // the delete's confirmation
+                                case "MessageBoxForm" when ((string)Get(form, "msgbox_text")).Contains("delete the selected payment"):
                                     foreach (Control c in form.Controls)
                                         if (c is Button && c.Text.Replace("&", "") == "Yes") ((Button)c).PerformClick();
                                     break;
                                 default:
-                                    others.Add(form.GetType().Name + ": " + form.Text);
+                                    others.Add(form.GetType().Name + ": " + (form.GetType().Name == "MessageBoxForm" ? Get(form, "msgbox_text") : form.Text));
                                     form.Close();
                                     break;
                             }

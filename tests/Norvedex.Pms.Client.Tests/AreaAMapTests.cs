@@ -11,7 +11,7 @@ using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
-    /// <summary>Area A: quick booking, the availability search, date changes and the occupancy map, on two rooms of
+    /// <summary>Area A: quick booking, the availability search, date changes, the occupancy map and a declined check-in, on two rooms of
     /// this class's own (uniquely named, 100.00 a night on the Rack rate); each test books its own nights.</summary>
     [Collection("Client")]
     public class AreaAMapTests
@@ -265,6 +265,62 @@ namespace Norvedex.Pms.Client.Tests
             double id = (double)_client.Sql($"SELECT ID FROM Invoices WHERE PrimaryContactID = {Str(guest.ID)}");
             Assert.Equal(2L, RoomNights(id, _rooms[0]));
             Assert.Equal(day, (DateTime)_client.Sql($"SELECT CheckInDate FROM Invoices WHERE ID = {Str(id)}"));
+        }
+
+        /// <summary>Issue 20: a stay dragged on the map to another room's row on the same nights moves its room nights there.</summary>
+        [Fact]
+        public void DraggingAStayToAnotherRoomsRowMovesItsRoomNights()
+        {
+            DateTime day = DateTime.Today.AddDays(3);
+            Invoice stay = Stored(_rooms[0], day, 2, "Dragged");
+            var messages = new List<string>();
+            using (var desktop = new Desktop())   // not shown: the map registers itself with the Desktop's key handlers
+            using (OccupancyMapView view = Map(out var cell))
+            {
+                view.Size = new System.Drawing.Size(1200, 800);
+                desktop.Controls.Add(view);   // the map's form owns the forms it opens
+                Func<Room, System.Drawing.Point> at = room =>   // the middle of the room's first night, scrolled into view
+                {
+                    view.Grid.ShowCell(cell(room, day));
+                    var rect = (System.Drawing.Rectangle)Call(view.Grid, "DisplayRectangle", cell(room, day).Row, cell(room, day).Column, 1);
+                    return new System.Drawing.Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2);
+                };
+                Action<string, System.Drawing.Point> mouse = (what, p) => Call(view.Grid, what, new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+                // pressed on the stay, dragged to the other room's row on the same night and let go; the move confirmed
+                mouse("OnMouseDown", at(_rooms[0]));
+                System.Drawing.Point target = at(_rooms[1]);
+                mouse("OnMouseMove", target);
+                ClientFixture.Drive(() => mouse("OnMouseUp", target), box =>
+                {
+                    if (box.GetType().Name != "MessageBoxForm") return;
+                    messages.Add((string)Get(box, "msgbox_text"));
+                    Confirm(box);
+                });
+            }
+            Assert.Equal(new[] { "Would you like to move this reservation?" }, messages);
+            Assert.Equal(0L, RoomNights(stay.ID, _rooms[0]));
+            Assert.Equal(2L, RoomNights(stay.ID, _rooms[1]));
+        }
+
+        /// <summary>Issue 20: check-in asks, and a No leaves the stay Confirmed.</summary>
+        [Fact]
+        public void DecliningTheCheckInLeavesTheStayConfirmed()
+        {
+            Invoice stay = Stored(_rooms[0], DateTime.Today, 1, "Declined");
+            stay.ReallySetStatus(Invoice.InvoiceStatus.Confirmed);   // as a paid deposit leaves it
+            stay = stay.Save();
+            bool checkedIn = true;
+            string asked = null;
+            using (var form = new Norvedex.Pms.UI.Win.PmsForm())
+                ClientFixture.Drive(() => checkedIn = ReservationEdit.CheckInInvoice(ref stay, form, false), box =>
+                {
+                    if (!(box is Norvedex.Pms.UI.Win.InfoBoxWithMemory) || asked != null) return;
+                    asked = box.Text;
+                    ((Button)(box.CancelButton ?? box.AcceptButton)).PerformClick();   // No, where the box offers it
+                });
+            Assert.Equal("Confirm Check In", asked);
+            Assert.False(checkedIn);
+            Assert.Equal("Confirmed", _client.Sql($"SELECT Status FROM Invoices WHERE ID = {Str(stay.ID)}"));
         }
 
         [Fact]

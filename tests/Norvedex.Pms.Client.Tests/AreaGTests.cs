@@ -38,10 +38,10 @@ namespace Norvedex.Pms.Client.Tests
         static string _guest, _room;
 
         /// <summary>A two-night stay from tomorrow in a room of its own, booked as quick booking does and saved, then paid in
-        /// full in cash from its folio.</summary>
-        static void BookStay()
+        /// full in cash from its folio; the room's name.</summary>
+        internal static string BookStay()
         {
-            if (_guest != null) return;
+            if (_guest != null) return _room;
             StateToken token = Session.State.Token;
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
             var types = ProductTypeCollection.New();     // only its own (the stored ones are not all valid beside other tests)
@@ -86,7 +86,7 @@ namespace Norvedex.Pms.Client.Tests
             }
             finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
             _guest = guest.LastName;
-            _room = room.Name;
+            return _room = room.Name;
         }
 
         /// <summary>Each report form's Create Report with its shipped template, as the template manager's preview runs it, over

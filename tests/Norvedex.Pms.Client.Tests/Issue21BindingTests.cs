@@ -62,28 +62,7 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void RevenueReportIsBuiltAsTheChosenType()
         {
-            StateToken token = Session.State.Token;
-            string room = "R21" + Guid.NewGuid().ToString("N").Substring(0, 6);     // a room of its own for the report's filter
-            var types = ProductTypeCollection.New();
-            ProductType type = types.AddNew(token);
-            type.Name = "T" + room;
-            type.RevenueAccountID = RevenueAccountCollection.Get(token.PortalAccountId).Cast<RevenueAccount>().First().ID;
-            type = ((ProductTypeCollection)types.Save()).Cast<ProductType>().First(t => t.Name == "T" + room);
-            var rooms = RoomCollection.New();
-            rooms.AddNew(token).Name = room;
-            rooms[0].AssignProductType(type, Session.State.Server.RoomManagementType == ManagementType.ByRoomType, Session.State.Server.RateManagementType == ManagementType.ByRoomType);
-            Room saved = ((RoomCollection)rooms.Save()).Cast<Room>().First(r => r.Name == room);
-            RateType rate = RateTypeCollection.Get(token).Cast<RateType>().First();     // a night booked in it, as quick booking saves it
-            RateMatrix.UpdateRates(new RateMatrix.UpdateCriteria(token, DateTime.Today, DateTime.Today.AddDays(3), new List<double> { saved.ProductTypeID }, rate.ID)
-                { RateChange = RateMatrix.RateChange.Fixed, RateAmount = 100, AvailableChange = RateMatrix.AvailableChange.Fixed, AvailableAmount = 1 });
-            ContainerLite lodging = new LineItemGenerator(new EntityCache()).GenerateLodging(DateTime.Today.AddDays(1), DateTime.Today.AddDays(2), saved.ID, rate, new List<decimal> { 100 }, true);
-            lodging.OldRates = new List<decimal> { 100, 0 };
-            lodging.OverrideRates = new List<decimal>();
-            Invoice stay = InvoiceLite.CreateInvoice(token, new List<ContainerLite> { lodging });
-            stay.PrimaryContact = User.New(token);
-            stay.PrimaryContact.LastName = "Guest " + room;
-            stay.PrimaryContact = stay.PrimaryContact.Save();
-            stay.Save();
+            string room = AreaGTests.BookStay();     // a stay in a room of its own, for the report to show
             for (int i = 0; i < 120 && TemplateCollection.Get(Session.State.Token, TemplateType.Report_Revenue_ByRoom).Count == 0; i++)
                 Thread.Sleep(500);     // the service loads the built-in templates after its start
             string temp = Path.Combine(Path.GetTempPath(), "issue21-" + Guid.NewGuid().ToString("N")), tempWas = Environment.GetEnvironmentVariable("TEMP"),

@@ -116,6 +116,10 @@ namespace Norvedex.Pms.Jobs.Tests
 
         public void Dispose()
         {
+            // as the jobs controller shuts down: the status thread's last report sent now, so that its next one (5 s on)
+            // doesn't come after the service has gone (it would end the process)
+            StatusManager.Instance.ShuttingDown();
+            StatusManager.Instance.PulseAndWait();
             _context.Dispose();
             AppDomain.Unload(_service);
             SqlConnection.ClearAllPools();

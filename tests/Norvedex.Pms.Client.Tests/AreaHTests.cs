@@ -411,6 +411,7 @@ namespace Norvedex.Pms.Client.Tests
             }));
             Assert.Equal(width, Setting(MetaCategory.Other, "AddRoomCellWidth").NumberValueInt);
             Assert.Equal(referral, Setting(MetaCategory.PropertySettings, "RequireReferral").BoolValue);
+            MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.PropertySettings, "RequireReferral", false);   // as it was: reservations saved later ask for no referral
         }
 
         [Theory]

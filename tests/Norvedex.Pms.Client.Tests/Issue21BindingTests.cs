@@ -107,7 +107,6 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void FolioTotalsFollowADeletedPayment()
         {
-            MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.PropertySettings, "RequireReferral", false);  // as Lists settings save it (AreaH's test turns it on)
             User guest = User.New(Session.State.Token);
             guest.FirstName = "Iris";
             guest.LastName = "Unpaid" + DateTime.Now.Ticks;

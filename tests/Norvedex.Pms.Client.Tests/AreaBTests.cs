@@ -30,7 +30,7 @@ namespace Norvedex.Pms.Client.Tests
         public void Dispose() { Thread.CurrentThread.CurrentCulture = _culture; }
 
         /// <summary>A reservation for tonight with a guest, saved as ReservationEdit saves a new one.</summary>
-        static Invoice NewReservation()
+        internal static Invoice NewReservation()
         {
             User guest = User.New(Session.State.Token);
             guest.FirstName = "Ann";
@@ -70,10 +70,10 @@ namespace Norvedex.Pms.Client.Tests
         /// <summary>Hands each form once to the action named for its type; closes any other form (and notes it).</summary>
         static Action<Form> Once(System.Collections.Generic.List<string> others, params (string type, Action<Form> act)[] acts)
         {
-            var seen = new System.Collections.Generic.HashSet<Form>();
+            var seen = new System.Collections.Generic.HashSet<Form>(Application.OpenForms.Cast<Form>());   // any form open before is not this test's
             return form =>
             {
-                if (!seen.Add(form)) return;
+                if (form.GetType().Name == "WaitWindow" || !seen.Add(form)) return;   // the wait window shows while a list loads
                 var a = acts.FirstOrDefault(x => x.type == form.GetType().Name);
                 if (a.act != null) form.BeginInvoke(a.act, form);
                 else { others.Add(form.GetType().Name + ": " + (form.GetType().Name == "MessageBoxForm" ? Get(form, "msgbox_text") : form.Text)); form.Close(); }
@@ -189,23 +189,37 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void AManualDiscountIsApplied()
         {
-            Invoice invoice = NewReservation();
             var others = new System.Collections.Generic.List<string>();
-            DialogResult result = OpenFolio(invoice, edit =>
+            decimal total = FolioWithDiscount(false, f =>
             {
-                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddExtraClick", null, EventArgs.Empty);
-                Call(Get(edit, "_lineItems"), "toolbarLineItems_AddDiscountClick", null, EventArgs.Empty);
-            }, Once(others,
-                ("AddExtra", f => AddGeneralExtra(f, 1, "100")),
-                ("ApplyDiscount", f =>
-                {
-                    ((RadioButton)Get(f, "rbManualFixed")).Checked = true;
-                    ((TextBox)Get(f, "txtManualFixed")).Text = "10";
-                    Click(f, "btnOk");
-                })));
+                ((RadioButton)Get(f, "rbManualFixed")).Checked = true;
+                ((TextBox)Get(f, "txtManualFixed")).Text = "10";
+                Click(f, "btnOk");
+            }, others);
             Assert.Empty(others);
+            Assert.Equal(90m, total);
+        }
+
+        /// <summary>A new reservation's folio: an extra of 100, then a discount added from the folio's toolbar and, when edit,
+        /// the discount's row edited; apply acts in each ApplyDiscount form, any other form is closed and noted in others.
+        /// Returns the reservation's total of active line items once saved with OK.</summary>
+        decimal FolioWithDiscount(bool edit, Action<Form> apply, System.Collections.Generic.List<string> others)
+        {
+            Invoice invoice = NewReservation();
+            DialogResult result = OpenFolio(invoice, form =>
+            {
+                object lines = Get(form, "_lineItems");
+                Call(lines, "toolbarLineItems_AddExtraClick", null, EventArgs.Empty);
+                Call(lines, "toolbarLineItems_AddDiscountClick", null, EventArgs.Empty);
+                if (edit)
+                {
+                    foreach (DataGridViewRow r in ((DataGridView)Get(lines, "gridLineItems")).Rows)
+                        r.Selected = ((Norvedex.Pms.UI.Win.LineItemDisplay)r.DataBoundItem).Type == Norvedex.Pms.UI.Win.LineItemDisplay.LineItemType.Discount;
+                    Call(lines, "toolbarLineItems_EditClick", null, EventArgs.Empty);
+                }
+            }, Once(others, ("AddExtra", f => AddGeneralExtra(f, 1, "100")), ("ApplyDiscount", apply)));
             Assert.Equal(DialogResult.OK, result);
-            Assert.Equal(90m, Scalar("select sum(amount) from lineitems where invoiceid = @ID and status = 'Active'", invoice));
+            return Scalar("select sum(amount) from lineitems where invoiceid = @ID and status = 'Active'", invoice);
         }
 
         // B10: a cash payment edited from the payments list to another amount
@@ -524,6 +538,49 @@ namespace Norvedex.Pms.Client.Tests
             Invoice stay = Invoice.Get(group.SubInvoicesInfo.Single().ID);
             Assert.Equal(15m, Scalar("select sum(amount) from transactions where referenceid = @ID and event = 'Commit'", stay));
             Assert.Equal(25m, GroupInvoice.Get(group.ID).GroupAccount.Balance);
+        }
+
+        // Issue 20: a manual 10% discount on the extra of 100, then the discount's row edited from the folio to 20%
+        [Fact]
+        public void AnAppliedManualPercentDiscountIsEditedToAnotherValue()
+        {
+            var seen = new System.Collections.Generic.List<string>();
+            decimal total = FolioWithDiscount(true, f =>
+            {
+                if (f.Text == "Edit discount")
+                    seen.Add(((RadioButton)Get(f, "rbManualPercent")).Checked + " " + ((Control)Get(f, "grpBxDiscounts")).Enabled + " " + ((TextBox)Get(f, "txtManualPercent")).Text);
+                ((RadioButton)Get(f, "rbManualPercent")).Checked = true;
+                ((TextBox)Get(f, "txtManualPercent")).Text = f.Text == "Edit discount" ? "20" : "10";
+                Click(f, "btnOk");
+            }, seen);
+            Assert.Equal(new[] { "True True 10" }, seen);
+            Assert.Equal(80m, total);
+        }
+
+        // Issue 20: the dialog's list holds the discounts the PMS may apply: a coupon of 15 off, for every channel as the discount
+        // form stores it, applied to the extra of 100 by its code
+        [Fact]
+        public void ACouponForEveryChannelIsAppliedByItsCode()
+        {
+            Discount coupon = Discount.New(Session.State.Token);
+            coupon.Name = "Issue 20 coupon";
+            coupon.Code = "I20" + DateTime.Now.Ticks;
+            coupon.Status = Status.Active;
+            coupon.Amount.DiscountType = DiscountAmount.DiscountsType.Fixed;
+            coupon.Amount.Value = 15;
+            coupon.SalesTarget = SalesRestrictions.All;
+            coupon.RevenueAccountID = RevenueAccountCollection.Get(Session.State.Token.PortalAccountId).Cast<RevenueAccount>().First().ID;
+            coupon.Save();
+            var others = new System.Collections.Generic.List<string>();
+            decimal total = FolioWithDiscount(false, f =>
+            {
+                ((RadioButton)Get(f, "rbCouponDiscount")).Checked = true;
+                ((TextBox)Get(f, "txtCouponCode")).Text = coupon.Code;
+                Click(f, "btnOk");
+                if (f.DialogResult != DialogResult.OK) Click(f, "btnCancel");
+            }, others);
+            Assert.Empty(others);
+            Assert.Equal(85m, total);
         }
     }
 }

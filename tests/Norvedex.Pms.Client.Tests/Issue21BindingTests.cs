@@ -107,16 +107,7 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void FolioTotalsFollowADeletedPayment()
         {
-            User guest = User.New(Session.State.Token);
-            guest.FirstName = "Iris";
-            guest.LastName = "Unpaid" + DateTime.Now.Ticks;
-            guest = guest.Save();
-            Invoice invoice = Invoice.New(Session.State.Token);
-            invoice.PrimaryContact = guest;
-            invoice.CheckInDate = DateTime.Today.AddDays(40);
-            invoice.CheckOutDate = DateTime.Today.AddDays(41);
-            invoice = invoice.Save();
-
+            Invoice invoice = AreaBTests.NewReservation();
             string[] totalPrice = new string[2], shown = null, meant = null;
             var payments = new Queue<string>(new[] { "30", "10" });
             var others = new List<string>();

@@ -106,10 +106,10 @@ namespace Norvedex.Pms.Client
             this.tableName.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
             this.tableName.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.tableName.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
-            this.tableName.Controls.Add(this.txtFirstName, 0, 0);
+            this.tableName.Controls.Add(this.txtFirstName, 1, 0);
             this.tableName.Controls.Add(this.xLabel1, 0, 0);
             this.tableName.Controls.Add(this.txtLastName, 3, 0);
-            this.tableName.Controls.Add(this.xLabel2, 1, 0);
+            this.tableName.Controls.Add(this.xLabel2, 2, 0);
             this.tableName.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableName.Location = new System.Drawing.Point(0, 0);
             this.tableName.Name = "tableName";

@@ -766,6 +766,9 @@ namespace Norvedex.Pms.Client
             gridCorrespondence.ContextMenuStrip =
                 toolbarCorrespondence.DerivedContextMenuStrip;
 
+            // The menu items take the form's context, so the form's re-reads of the helper's bindings cover them
+            foreach (var item in new[] { btnCheckIn, btnCheckOut, btnChangeDates, btnCancelRes, btnDeleteRes, btnWaitlistRes })
+                item.BindingContext = BindingContext;
             btnCheckIn.DataBindings.Add("Enabled",
                 _bindHelp, "CanCheckIn");
             btnCheckOut.DataBindings.Add("Enabled",

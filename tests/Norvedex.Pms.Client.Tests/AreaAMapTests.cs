@@ -323,6 +323,27 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal("Confirmed", _client.Sql($"SELECT Status FROM Invoices WHERE ID = {Str(stay.ID)}"));
         }
 
+        /// <summary>Issue 25: after Actions > Check In > Yes the open form's Actions menu offers Check Out, no longer Check In.</summary>
+        [Fact]
+        public void CheckingInOnTheFormSwitchesItsActionsMenuToCheckOut()
+        {
+            Invoice stay = Stored(_rooms[0], DateTime.Today, 1, "Arriving");   // beside the declined stay: rooms[1] stays free tonight for the quick booking
+            stay.ReallySetStatus(Invoice.InvoiceStatus.Confirmed);   // as a paid deposit leaves it
+            stay = stay.Save();
+            bool[] enabled = null;
+            ShowAndSave(stay, false, edit =>
+            {
+                Call(edit, "BtnCheckInClick", edit, EventArgs.Empty);
+                enabled = new[] { "btnCheckIn", "btnCheckOut" }.Select(b => ((ToolStripItem)Get(edit, b)).Enabled).ToArray();
+            }, box =>
+            {
+                if (box is Norvedex.Pms.UI.Win.InfoBoxWithMemory) ((Button)box.AcceptButton).PerformClick();   // Yes
+                else if (box.GetType().Name == "MessageBoxForm") box.Close();
+            });
+            Assert.Equal("CheckedIn", _client.Sql($"SELECT Status FROM Invoices WHERE ID = {Str(stay.ID)}"));
+            Assert.Equal(new[] { false, true }, enabled);
+        }
+
         [Fact]
         public void PrintWritesTheMapWithTheRooms()
         {

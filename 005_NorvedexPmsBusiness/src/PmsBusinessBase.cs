@@ -489,9 +489,7 @@ namespace Norvedex.Pms.Business {
 				} else if (typeof(K) == typeof(double) || typeof(K) == typeof(double?)) {
 					returnValue = (double?)mc[ordinal].NumberValue;
 				} else if (typeof(K) == typeof(decimal) || typeof(K) == typeof(decimal?)) {
-					// This reads .Value, so a decimal attribute with no number throws instead of
-					// returning null.
-					returnValue = (decimal?)mc[ordinal].NumberValue.Value;
+					returnValue = (decimal?)mc[ordinal].NumberValue;
 				} else if (typeof(K) == typeof(byte[])) {
 					returnValue = mc[ordinal].BlobValue;
 				} else if (typeof(K) == typeof(DateTime) || typeof(K) == typeof(DateTime?)) {

@@ -562,15 +562,7 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void ACouponForEveryChannelIsAppliedByItsCode()
         {
-            Discount coupon = Discount.New(Session.State.Token);
-            coupon.Name = "Issue 20 coupon";
-            coupon.Code = "I20" + DateTime.Now.Ticks;
-            coupon.Status = Status.Active;
-            coupon.Amount.DiscountType = DiscountAmount.DiscountsType.Fixed;
-            coupon.Amount.Value = 15;
-            coupon.SalesTarget = SalesRestrictions.All;
-            coupon.RevenueAccountID = RevenueAccountCollection.Get(Session.State.Token.PortalAccountId).Cast<RevenueAccount>().First().ID;
-            coupon.Save();
+            Discount coupon = StoredCoupon();
             var others = new System.Collections.Generic.List<string>();
             decimal total = FolioWithDiscount(false, f =>
             {
@@ -581,6 +573,46 @@ namespace Norvedex.Pms.Client.Tests
             }, others);
             Assert.Empty(others);
             Assert.Equal(85m, total);
+        }
+
+        // Issue 25: a manual 20% discount on the extra of 100, then the discount's row edited from the folio to the coupon of 15
+        // off by its code
+        [Fact]
+        public void AnAppliedManualDiscountIsSwitchedToACoupon()
+        {
+            Discount coupon = StoredCoupon();
+            var others = new System.Collections.Generic.List<string>();
+            decimal total = FolioWithDiscount(true, f =>
+            {
+                if (f.Text == "Edit discount")
+                {
+                    ((RadioButton)Get(f, "rbCouponDiscount")).Checked = true;
+                    ((TextBox)Get(f, "txtCouponCode")).Text = coupon.Code;
+                }
+                else
+                {
+                    ((RadioButton)Get(f, "rbManualPercent")).Checked = true;
+                    ((TextBox)Get(f, "txtManualPercent")).Text = "20";
+                }
+                Click(f, "btnOk");
+            }, others);
+            Assert.Empty(others);
+            Assert.Equal(85m, total);
+        }
+
+        // a coupon of 15 off, for every channel as the discount form stores it
+        static Discount StoredCoupon()
+        {
+            Discount coupon = Discount.New(Session.State.Token);
+            coupon.Name = "Coupon";
+            coupon.Code = "C" + DateTime.Now.Ticks;
+            coupon.Status = Status.Active;
+            coupon.Amount.DiscountType = DiscountAmount.DiscountsType.Fixed;
+            coupon.Amount.Value = 15;
+            coupon.SalesTarget = SalesRestrictions.All;
+            coupon.RevenueAccountID = RevenueAccountCollection.Get(Session.State.Token.PortalAccountId).Cast<RevenueAccount>().First().ID;
+            coupon.Save();
+            return coupon;
         }
     }
 }

@@ -1621,7 +1621,9 @@ namespace Norvedex.Pms.Client
             }
             base.ForcePositionSettingToSave();
             FormUtils.PushFormSettingsToDatabase();
-            Application.Exit();
+            // Mono's Application.Exit closes this window again (with ApplicationExitCall), which would start it over
+            if (e.CloseReason != CloseReason.ApplicationExitCall)
+                Application.Exit();
         }
 
         /// <summary>

@@ -31,6 +31,17 @@ namespace Norvedex.Pms.Client.Tests
             return result;
         }
 
+        /// <summary>File, Exit on the Desktop as the client controller shows it: the window closes and the client's loop ends.</summary>
+        [Fact]
+        public void FileExitClosesTheDesktop()
+        {
+            using (var desktop = new Desktop())
+            {
+                ClientFixture.Drive(desktop.ShowFromClientController, f => { if (f == desktop) ClientFixture.Call(desktop, "menuExit_Click", null, System.EventArgs.Empty); });
+                Assert.False(desktop.Visible);
+            }
+        }
+
         [Fact]
         public void AdministratorLogsInAndAWrongPasswordIsRefused()
         {

@@ -87,6 +87,7 @@ namespace Norvedex.Pms.Client
                 if (_products != value)
                 {
                     _products = value;
+                    gridRates.AutoGenerateColumns = false; // the designer's columns only
                     gridRates.DataSource = _products;
                 }
             }

@@ -568,6 +568,7 @@ namespace Norvedex.Pms.Client
     private void AddBindings()
     {
       // _collectionRO is still null here; the real data is bound by RefreshList.
+      this.gridDiscounts.AutoGenerateColumns = false; // the designer's columns only
       this.gridDiscounts.DataSource = this._collectionRO;
       toolbarAddEdDel.DataBindings.Add("EditEnabled", this,
           "CanBeDeleted");

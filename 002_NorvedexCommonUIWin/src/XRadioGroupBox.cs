@@ -17,6 +17,7 @@ namespace Norvedex.Common.UI.Win
         private int _columns = 1;
 
         public event System.EventHandler SelectedIndexChanged;
+        public event System.EventHandler SelectedValueChanged;
 
         public int SelectedIndex
         {
@@ -171,6 +172,11 @@ namespace Norvedex.Common.UI.Win
             if (this.SelectedIndexChanged != null)
             {
                 this.SelectedIndexChanged(this, System.EventArgs.Empty);
+            }
+            // a binding of SelectedValue writes its source on this change event
+            if (this.SelectedValueChanged != null)
+            {
+                this.SelectedValueChanged(this, System.EventArgs.Empty);
             }
         }
 

@@ -109,6 +109,7 @@ namespace Norvedex.Pms.Client
 		/// </summary>
 		private void AddDataBindings()
 		{
+			gridSelection.AutoGenerateColumns = false; // the designer's columns only
 			gridSelection.DataSource = _selections;
 			bool anyNetRate = false;
 			foreach (RateMatrixSelection selection in _selections)

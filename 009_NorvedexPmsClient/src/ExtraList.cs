@@ -158,6 +158,7 @@ namespace Norvedex.Pms.Client
         /// </summary>
         private void AddBindings()
         {
+            gridExtras.AutoGenerateColumns = false; // the designer's columns only
             gridExtras.DataSource = _extras;
             toolbarAddEdDel.DataBindings.Add("EditEnabled", gridExtras, "HasSingleSelectedRow");
             toolbarAddEdDel.DataBindings.Add("DeleteEnabled", this, "IsDeletable");

@@ -676,6 +676,7 @@ namespace Norvedex.Pms.Client
             // designer defaults.
             if (_extras != null && _link != null)
             {
+                gridExtras.AutoGenerateColumns = false; // the designer's columns only
                 gridExtras.DataSource = _extras;
                 switch (_link.AdjustmentType)
                 {

@@ -283,6 +283,7 @@ namespace Norvedex.Pms.Client
         private void AddBindings()
         {
             // This is called each time a different collection is assigned through Packages.
+            gridPackages.AutoGenerateColumns = false; // the designer's columns only
             gridPackages.DataSource = _packages;
 
             // Edit and Copy need exactly one selected row, because they read SelectedRows[0].

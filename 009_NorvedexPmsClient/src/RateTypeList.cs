@@ -300,6 +300,7 @@ namespace Norvedex.Pms.Client
         #region Methods
         private void AddBindings()
         {
+            gridRateTypes.AutoGenerateColumns = false; // the designer's columns only
             gridRateTypes.DataSource = _rateTypes;
             
             // Copy and Edit read SelectedRows[0], so they are enabled only while exactly one row

@@ -59,6 +59,7 @@ namespace Norvedex.Pms.Client
 
 		private void AddBindings()
 		{
+            gridTaxes.AutoGenerateColumns = gridTaxPlans.AutoGenerateColumns = false; // the designer's columns only
             gridTaxes.DataSource = _taxes;
             toolbarTaxes.DataBindings.Add("EditEnabled", gridTaxes, "HasSingleSelectedRow");
             toolbarTaxes.DataBindings.Add("DeleteEnabled", gridTaxes, "HasSelectedRows");

@@ -480,11 +480,12 @@ namespace Norvedex.Pms.Client.Tests
                 {
                     ((TextBox)Get(f, "txtName")).Text = "Corporate";
                     ((ComboBox)Get(f, "ddlTaxPlan")).SelectedIndex = 0;
+                    ((RadioButton)Get(f, "rbArrival")).PerformClick();
                     Ui.Click(f, "BtnOkClick");
                 }),
                 Ui.On("RateTypeList", f => Ui.Click(f, "btnClose_Click")));
             Assert.Equal(new string[0], messages);
-            Assert.Equal(1L, Count("RateTypes WHERE Name = 'Corporate'"));
+            Assert.Equal(1L, Count("RateTypes WHERE Name = 'Corporate' AND MinimumStay = 'Arrival'"));
         }
 
         [Fact]

@@ -261,6 +261,10 @@ namespace Norvedex.Pms.Business
             }
 
             group[Field.NumNightsAverageTotal] = availableRooms;
+            // as each detail's OccPercentSubTotal, over the group's rooms sold and available room nights
+            group[Field.OccPercentTotal] = (Single) (availableRooms == 0
+                ? 0
+                : (Int32) group[Field.NumberOfRoomsTotal]*100.00/availableRooms);
         }
 
         public override void BeginReport(Dictionary<ReportFieldDescriptor, Object> report)

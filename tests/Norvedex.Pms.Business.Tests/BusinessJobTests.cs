@@ -242,7 +242,7 @@ namespace Norvedex.Pms.Business.Tests
         [InlineData(TemplateType.Report_Occupancy_Occupancy, "Occupancy report", "Revenue Sub Total: {300} ", "Num Nights Booked Total: 3 ")]
         [InlineData(TemplateType.Report_AccReceivable_AR, "Accounts Receivable", "Primary Guest Name: Lee, Ann ", "Acct Rec Total: {326} ", "Total Tax Collected: {26} ")]
         [InlineData(TemplateType.Report_Rez_ByArrivalStatus, "Reservation By Arrival Status", "Rooms Assigned: Blue Room ", "Rooms Description: Blue Room: Blue ", "Total Costs: {326} ", "Amount Paid: {100} ", "Balance Due Total: {678} ")]
-        [InlineData(TemplateType.Report_Rez_Forecast, "Guest Forecast", "Number Of Arrivals Total: 1 ", "Number Of Stay Overs Total: 2 ", "Revenue Total: {300} ", "Total Cost: {326} ")]
+        [InlineData(TemplateType.Report_Rez_Forecast, "Guest Forecast", "Number Of Arrivals Total: 1 ", "Number Of Stay Overs Total: 2 ", "Revenue Total: {300} ", "Total Cost: {326} ", "Occ Percent Total: 100.00 ")]
         [InlineData(TemplateType.Report_Payments_Summary, "Payments Summary", "Cash Payment Detail: {100} ", "Cash Total: {100} ", "Payment Total: {100} ")]
         [InlineData(TemplateType.Report_Deposits_Deposits, "Advance Deposits", "Guest Name: Ann Lee ", "Deposit Used Total: {100} ")]
         [InlineData(TemplateType.Report_Taxes_Tax, "Tax Report", "Tax Collected Sub Total: {10} ", "Taxable Sales Total: {300} ", "Total Tax Collected: {26} ")]

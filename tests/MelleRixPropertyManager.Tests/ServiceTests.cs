@@ -30,6 +30,9 @@ namespace MelleRixPropertyManager.Tests
 
         public void Stop() { _service.DoStopService(); }
 
+        /// <summary>The client tests' fixture holds the host for its whole run, longer than a lease's default five minutes.</summary>
+        public override object InitializeLifetimeService() { return null; }
+
         public int SessionStateId() { return RuntimeHelpers.GetHashCode(Session.State); }
 
         /// <summary>Whether the job manager runs a job controller, made in an app domain of its own.</summary>

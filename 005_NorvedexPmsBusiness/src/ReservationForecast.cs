@@ -219,10 +219,7 @@ namespace Norvedex.Pms.Business
                 ? this._numberOfRooms
                 : this._numberOfRooms - (Int32) detail[Field.RoomNightsOutofService];
 
-            // When no room is available, occupancy is reported as 0 rather than dividing by zero.
-            detail[Field.OccPercentSubTotal] = (Single) (availableRooms == 0
-                ? 0
-                : (Int32) detail[Field.NumberOfRoomsSubTotal]*100.00/availableRooms);
+            detail[Field.OccPercentSubTotal] = OccPercent((Int32) detail[Field.NumberOfRoomsSubTotal], availableRooms);
 
             //Show the number of available rooms
             detail[Field.NumNightsAverageSubTotal] = availableRooms;
@@ -261,10 +258,16 @@ namespace Norvedex.Pms.Business
             }
 
             group[Field.NumNightsAverageTotal] = availableRooms;
-            // as each detail's OccPercentSubTotal, over the group's rooms sold and available room nights
-            group[Field.OccPercentTotal] = (Single) (availableRooms == 0
-                ? 0
-                : (Int32) group[Field.NumberOfRoomsTotal]*100.00/availableRooms);
+            group[Field.OccPercentTotal] = OccPercent((Int32) group[Field.NumberOfRoomsTotal], availableRooms);
+        }
+
+        /// <summary>
+        /// The rooms sold as a percentage of the rooms available. When no room is available,
+        /// occupancy is reported as 0 rather than dividing by zero.
+        /// </summary>
+        private static Single OccPercent(int roomsSold, int availableRooms)
+        {
+            return (Single) (availableRooms == 0 ? 0 : roomsSold*100.00/availableRooms);
         }
 
         public override void BeginReport(Dictionary<ReportFieldDescriptor, Object> report)

@@ -301,7 +301,7 @@ namespace Norvedex.Pms.Client {
             } else if (rb == rbInquiries) {
                 filterName = "inquires";
                 filter = new FilterCriteria(typeof(UserCollectionRO), FilterCriteria.CombinationType.And,
-                                                                                new Filter(new NumericFilterTemplate<int>("InvoiceCount"), Conditional.IsZero));
+                                                                                new Filter(new NumericFilterTemplate<int>("InvoiceCount"), Conditional.IsNull));
             } else if (rb == rbDuplicates) {
                 filterName = "duplicate";
                 filter = new FilterCriteria(typeof(UserCollectionRO), FilterCriteria.CombinationType.And,

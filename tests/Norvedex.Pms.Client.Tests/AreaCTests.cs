@@ -110,6 +110,18 @@ namespace Norvedex.Pms.Client.Tests
             }
         }
 
+        /// <summary>Issue 28, item 3: Inquiries lists a customer with no sales, as Guest Type = Inquiry does.</summary>
+        [Fact]
+        public void InquiriesListsACustomerWithNoSales()
+        {
+            User inquiry = NewCustomer("Asked", "Only");
+            using (Control list = NewCustomerList())
+            {
+                ((RadioButton)Get(list, "rbInquiries")).Checked = true;
+                Assert.Contains(inquiry.ID, ListedIds(list));
+            }
+        }
+
         [Fact]
         public void CustomerAddedThroughCustomerEditIsSavedWithItsWholeRecord()
         {

@@ -192,8 +192,8 @@ namespace Norvedex.Pms.Client
             // strangely the cancel button sometimes closes the form.
             if (this.DialogResult == DialogResult.Cancel)
             {
-                // Closing with a Cancel result, whether from the button or the window, reverts the
-                // recognition setting.
+                // Closing with a Cancel result, whether from the button or the window, leaves the
+                // recognition setting unsaved.
                 Cancel(_recRevSetting);
             }
             else
@@ -260,10 +260,9 @@ namespace Norvedex.Pms.Client
                 form._recRevSetting = recRevSetting;
 
 				form.AddBindings();
-				form.ShowDialog(owner);
-
-				// Save attributes.
-				settings.Save();
+				// Save attributes on OK only: Cancel or the window's close leaves them as stored.
+				if (form.ShowDialog(owner) == DialogResult.OK)
+					settings.Save();
 			}
 
 			// The wait cursor is set before the settings are loaded and reset only after the

@@ -389,6 +389,29 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Null(Sql("SELECT Number FROM RevenueAccounts WHERE Name = 'Spa {0}'", _tag));
         }
 
+        /// <summary>F8: the list's Cancel leaves the stored revenue recognition as it was; its OK stores the choice.</summary>
+        [Fact]
+        public void RevenueRecognitionIsStoredByOkOnly()
+        {
+            var radio = new Dictionary<string, string> { { "EachNight", "rbEachNight" }, { "DepartureDate", "rbDeparture" }, { "FinalPayment", "rbFinalPayment" } };
+            Func<string, string, string> choose = (option, button) =>
+            {
+                using (var owner = new Form())
+                    ClientFixture.Drive(() => RevenueAccountList.ShowRevenueAccountsList(RevenueAccountCollection.Get(Session.State.Token.PortalAccountId), owner), form =>
+                    {
+                        if (!(form is RevenueAccountList) || form.Tag != null) return;
+                        form.Tag = "chosen";
+                        form.BeginInvoke((Action)(() => { ((RadioButton)Get(form, radio[option])).PerformClick(); ((Button)Get(form, button)).PerformClick(); }));
+                    });
+                return Setting(MetaCategory.AccountingSettings, "RevenueRecognized").StringValue;
+            };
+            string stored = Setting(MetaCategory.AccountingSettings, "RevenueRecognized").StringValue;
+            string other = stored == "FinalPayment" ? "DepartureDate" : "FinalPayment";
+            Assert.Equal(stored, choose(other, "btnCancel"));
+            Assert.Equal(other, choose(other, "btnOk"));
+            choose(stored, "btnOk");    // put back
+        }
+
         /// <summary>
         /// F8: two accounts of its own are merged in the list into a new account (the merge form names it); the product type,
         /// the extra and the built-in discounts that used them now use the new account, and the merged ones are deleted.

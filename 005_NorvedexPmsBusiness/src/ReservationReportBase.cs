@@ -597,7 +597,7 @@ namespace Norvedex.Pms.Business
 		public virtual void CollapseGroups(DataTable data)
 		{
 		    Log.Debug("CollapseGroups called with " + data.Rows.Count + " records.");
-			if (data.Rows.Count <= 1)
+			if (data.Rows.Count == 0)
 				return;
 
 			// The columns from the query are read-only and length-limited, so concatenated room

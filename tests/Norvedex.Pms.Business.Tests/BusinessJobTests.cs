@@ -259,6 +259,20 @@ namespace Norvedex.Pms.Business.Tests
                 Assert.Contains(Regex.Replace(total, @"\{(\d+)\}", m => decimal.Parse(m.Groups[1].Value).ToString("C2")), text);
         }
 
+        /// <summary>The arrival-status report over the stay's first night alone (one row) gives the row the stay's rate type and
+        /// revenue (rooms 300.00), as a report with a row a night does.</summary>
+        [Fact]
+        public void ReservationReport_GivesALoneRowItsRevenueAndRateType()
+        {
+            _db.BookStay();
+            DatePair[] dates = { new DatePair { StartDate = Mar4, EndDate = Mar4 } };
+            string text = Fill(ShippedTemplate(TemplateType.Report_Rez_ByArrivalStatus), new ReservationByStatus(_db.State, dates, ReservationReportBase.SortBy.Guest,
+                Enum.GetValues(typeof(ReservationByStatus.Status)).Cast<ReservationByStatus.Status>().ToList()), _db.State).text;
+
+            Assert.Contains("Rate Type: Rack ", text);
+            Assert.Contains("Revenue: " + 300m.ToString("C2") + " ", text);
+        }
+
         /// <summary>The comparison by room, range 2 holding two room nights on 1 June 2022 (rooms Lake at 80.00 and Rose at 100.00):
         /// the range's average rate sub total is its revenue over its nights booked, 90.00.</summary>
         [Fact]

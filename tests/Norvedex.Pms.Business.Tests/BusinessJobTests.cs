@@ -296,6 +296,28 @@ namespace Norvedex.Pms.Business.Tests
             }
         }
 
+        /// <summary>The housekeeping report over 4–5 March by day, sorted by status, the stay over in Blue Room and a second room
+        /// empty: each day's group once, in date order (the status alone puts both stay-overs before both empty rows).</summary>
+        [Fact]
+        public void HousekeepingReport_PutsItsDaysInDateOrder()
+        {
+            _db.BookStay();
+            Db.Run("INSERT INTO Products (ID, Status, Type, Name, ExtendedProductID, ExtendedRateID, PAID) VALUES (905.12, 'Active', 'Room', 'Green Room', 905.12, 5.12, 12)");
+            try
+            {
+                var report = new HousekeepingReport(_db.State, new[] { new DatePair { StartDate = Mar4, EndDate = Mar4.AddDays(1) } },
+                    HousekeepingReport.FilterBy.StayOvers | HousekeepingReport.FilterBy.EmptyRooms, GroupBy.Day, SortBy.Status);
+                string text = Fill(ShippedTemplate(TemplateType.Report_Housekeeping_HK), report, _db.State).text;
+
+                string[] days = { Mar4.ToLongDateString(), Mar4.AddDays(1).ToLongDateString() };
+                Assert.Equal(days, Regex.Matches(text, string.Join("|", days.Select(Regex.Escape))).Cast<Match>().Select(m => m.Value));
+            }
+            finally
+            {
+                Db.Run("DELETE FROM Products WHERE ID = 905.12");
+            }
+        }
+
         /// <summary>A stay's documents, the confirmation printed (Word format) and the scheduled reminder e-mailed (HTML), filled from
         /// their shipped templates as InvoiceReportManager and SendScheduledEmails fill them: the guest and stay, every field resolved.</summary>
         [Theory]

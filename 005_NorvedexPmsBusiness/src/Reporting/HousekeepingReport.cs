@@ -676,6 +676,9 @@ namespace Norvedex.Pms.Business.Reporting {
 		private bool FirstRowGreaterThanSecondRow(DataRow row1, DataRow row2) {
 			DateTime reservationDate1 = ((DateTime) row1[ReservationDateField]);
 			DateTime reservationDate2 = ((DateTime) row2[ReservationDateField]);
+			if (reservationDate1 != reservationDate2) {
+				return reservationDate1 > reservationDate2;
+			}
 			string name1 = (string) row1[Field.Customer.LastName.DbColumn] + " " + (string) row1[Field.Customer.FirstName.DbColumn];
 			string name2 = (string) row2[Field.Customer.LastName.DbColumn] + " " + (string) row2[Field.Customer.FirstName.DbColumn];
 			string status1 = (string) row1[ReservationStatusField];
@@ -711,8 +714,8 @@ namespace Norvedex.Pms.Business.Reporting {
 				gh1 += name1 + " " + roomName1 + " " + status1;
 				gh2 += name2 + " " + roomName2 + " " + status2;
 			} else if (_sortBy == SortBy.Status) {
-				gh1 = status1 + " " + roomName1;
-				gh2 = status2 + " " + roomName2;
+				gh1 += status1 + " " + roomName1;
+				gh2 += status2 + " " + roomName2;
 			} else if (_roomSortBy == RoomSortBy.RoomName) {
 				gh1 += roomName1 + " " + status1;
 				gh2 += roomName2 + " " + status2;

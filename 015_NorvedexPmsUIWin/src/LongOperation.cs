@@ -101,7 +101,8 @@ namespace Norvedex.Pms.UI.Win
                     CancelButton = cancel;
                 }
                 _timer.Interval = 100;
-                _timer.Tick += delegate { if (!_worker.IsAlive) Close(); };
+                // Mono ignores Close() while another modal form (the owner) is the active one
+                _timer.Tick += delegate { if (!_worker.IsAlive) DialogResult = DialogResult.OK; };
                 _timer.Start();
             }
 

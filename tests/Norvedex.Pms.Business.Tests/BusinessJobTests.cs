@@ -318,6 +318,32 @@ namespace Norvedex.Pms.Business.Tests
             }
         }
 
+        /// <summary>Grouped by day and housekeeper with sheets changed every second night, the stay's room on its third night (Change
+        /// Sheets) stands in its housekeeper's group for the day, beside that housekeeper's empty room.</summary>
+        [Fact]
+        public void HousekeepingReport_KeepsAChangeSheetsRowInItsHousekeepersGroup()
+        {
+            _db.BookStay();
+            Db.Run(@"INSERT INTO Products (ID, Status, Type, Name, ExtendedProductID, ExtendedRateID, PAID) VALUES (905.12, 'Active', 'Room', 'Green Room', 905.12, 5.12, 12)
+                INSERT INTO MetaAttributes (ID, Category, Status, Name, Ordinal, PAID, RecordID, StringValue) VALUES (906.12, 'Products', 'Active', 'Housekeeper', 0, 12, 5.12, 'Kim'), (907.12, 'Products', 'Active', 'Housekeeper', 0, 12, 905.12, 'Kim')");
+            _db.State.Server.RepSettingChangeSheets = 2;
+            try
+            {
+                DateTime day = Mar4.AddDays(2);
+                var report = new HousekeepingReport(_db.State, new[] { new DatePair { StartDate = day, EndDate = day } },
+                    HousekeepingReport.FilterBy.StayOvers | HousekeepingReport.FilterBy.EmptyRooms | HousekeepingReport.FilterBy.ChangeSheets, GroupBy.Housekeeper, SortBy.Status);
+                string text = Fill(ShippedTemplate(TemplateType.Report_Housekeeping_HK), report, _db.State).text;
+
+                Assert.Contains("Change Sheets", text);
+                Assert.Single(Regex.Matches(text, Regex.Escape(day.ToLongDateString() + " - Kim")).Cast<Match>());
+            }
+            finally
+            {
+                _db.State.Server.RepSettingChangeSheets = 1;
+                Db.Run("DELETE FROM Products WHERE ID = 905.12 DELETE FROM MetaAttributes WHERE ID IN (906.12, 907.12)");
+            }
+        }
+
         /// <summary>A stay's documents, the confirmation printed (Word format) and the scheduled reminder e-mailed (HTML), filled from
         /// their shipped templates as InvoiceReportManager and SendScheduledEmails fill them: the guest and stay, every field resolved.</summary>
         [Theory]

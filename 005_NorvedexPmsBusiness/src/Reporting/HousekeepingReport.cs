@@ -496,10 +496,10 @@ namespace Norvedex.Pms.Business.Reporting {
 				}
 
 				// Runs after the arrival relabel, so DoChangeTheSheets sees the final status. The
-				// group header suffix is appended again here, after any suffix added earlier in
-				// the loop.
+				// group header starts again from the date, as the arrival relabel's does.
 				if (DoChangeTheSheets(dataTable, row, i, invoiceId, roomName, status)) {
 					row[ReservationStatusField] = ChangeSheetsString;
+					row[HousekeepingReport.GroupHeader] = (((DateTime) row[ReservationDateField]).ToShortDateString());
 					if (_groupBy == GroupBy.Month) {
 						row[HousekeepingReport.GroupHeader] += "-" + row[ReservationStatusField];
 					}

@@ -207,8 +207,6 @@ namespace Norvedex.Pms.Client
 		private void btnClose_Click(object sender, EventArgs e)
 		{
             _CancelClose = false;
-			Save(_accounts);
-		    Save(_recRevSetting);
             double accountID;
             // A null SelectedValue becomes an empty string, so TryParse fails and the close is
             // blocked rather than saving a discount with no account.
@@ -225,6 +223,9 @@ namespace Norvedex.Pms.Client
                 MessageBox.Show("Select a Revenue Account for built-in discounts");
                 _CancelClose = true;
             }
+			// The check comes first: under Mono setting the result raises the closing events at once.
+			Save(_accounts);
+		    Save(_recRevSetting);
 		}
 
 		private void SaveAndUpdateDataSource()

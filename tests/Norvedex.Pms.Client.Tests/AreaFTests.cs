@@ -389,27 +389,44 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Null(Sql("SELECT Number FROM RevenueAccounts WHERE Name = 'Spa {0}'", _tag));
         }
 
-        /// <summary>F8: the list's Cancel leaves the stored revenue recognition as it was; its OK stores the choice.</summary>
+        /// <summary>F8: the list's Cancel leaves the stored revenue recognition as it was, and so does OK with no account for the
+        /// built-in discounts (its message keeps the list open); OK with one stores the choice.</summary>
         [Fact]
         public void RevenueRecognitionIsStoredByOkOnly()
         {
             var radio = new Dictionary<string, string> { { "EachNight", "rbEachNight" }, { "DepartureDate", "rbDeparture" }, { "FinalPayment", "rbFinalPayment" } };
-            Func<string, string, string> choose = (option, button) =>
+            var messages = new List<string>();
+            bool keptOpen = false;
+            Func<string, string, bool, string> choose = (option, button, noDiscountAccount) =>
             {
                 using (var owner = new Form())
                     ClientFixture.Drive(() => RevenueAccountList.ShowRevenueAccountsList(RevenueAccountCollection.Get(Session.State.Token.PortalAccountId), owner), form =>
                     {
+                        if (form.GetType().Name == "MessageBoxForm") { messages.Add(MessageOf(form)); form.Close(); }
                         if (!(form is RevenueAccountList) || form.Tag != null) return;
                         form.Tag = "chosen";
-                        form.BeginInvoke((Action)(() => { ((RadioButton)Get(form, radio[option])).PerformClick(); ((Button)Get(form, button)).PerformClick(); }));
+                        form.BeginInvoke((Action)(() =>
+                        {
+                            ((RadioButton)Get(form, radio[option])).PerformClick();
+                            if (noDiscountAccount)
+                            {
+                                ((ComboBox)Get(form, "cbRevenueAccounts")).SelectedIndex = -1;
+                                ((Button)Get(form, "btnOk")).PerformClick();
+                                keptOpen = form.DialogResult == DialogResult.None;
+                            }
+                            ((Button)Get(form, button)).PerformClick();
+                        }));
                     });
                 return Setting(MetaCategory.AccountingSettings, "RevenueRecognized").StringValue;
             };
             string stored = Setting(MetaCategory.AccountingSettings, "RevenueRecognized").StringValue;
             string other = stored == "FinalPayment" ? "DepartureDate" : "FinalPayment";
-            Assert.Equal(stored, choose(other, "btnCancel"));
-            Assert.Equal(other, choose(other, "btnOk"));
-            choose(stored, "btnOk");    // put back
+            Assert.Equal(stored, choose(other, "btnCancel", false));
+            Assert.Equal(stored, choose(other, "btnCancel", true));
+            Assert.Equal(new[] { "Select a Revenue Account for built-in discounts" }, messages);
+            Assert.True(keptOpen);
+            Assert.Equal(other, choose(other, "btnOk", false));
+            choose(stored, "btnOk", false);    // put back
         }
 
         /// <summary>

@@ -129,11 +129,15 @@ namespace Norvedex.Pms.Client
 		{
 			// BeginEdit and ApplyEdit bracket the dialog so the grid's state is restored whether
 			// or not the add is accepted.
+			// The new row blanks the discounts' box while the dialog is open, so its value is read first.
+			object discountAccount = cbRevenueAccounts.SelectedValue;
 			gridAccounts.BeginEdit();
 			if (RevenueAccountEdit.ShowRevenueAccountAdd(_accounts, this) == DialogResult.OK)
 			{
 				SaveAndUpdateDataSource();
 			}
+			if (discountAccount != null)
+				cbRevenueAccounts.SelectedValue = discountAccount;
 			gridAccounts.ApplyEdit();
 		}
 

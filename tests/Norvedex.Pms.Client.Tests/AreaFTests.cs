@@ -353,11 +353,16 @@ namespace Norvedex.Pms.Client.Tests
 
         /// <summary>
         /// F8: a revenue account is added in the revenue account list, then renamed through its Edit; the list is
-        /// closed with OK.
+        /// closed with OK, and the built-in discounts keep the account they had (not the list's first).
         /// </summary>
         [Fact]
         public void RevenueAccountIsAddedThenRenamed()
         {
+            StateToken token = Session.State.Token;
+            double kept = RevenueAccountCollection.Get(token.PortalAccountId).Cast<RevenueAccount>().Last().ID;
+            Discount discount = Discount.Get((double)SpecialEntities.ManualFixedDiscount.Get(token));
+            discount.RevenueAccountID = kept;
+            discount.Save();
             var names = new Queue<string>(new[] { "Spa " + _tag, "Wellness " + _tag });
             var messages = new List<string>();
             int step = 0;
@@ -387,6 +392,8 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Empty(messages);
             Assert.Equal("4010", Sql("SELECT Number FROM RevenueAccounts WHERE Name = 'Wellness {0}' AND Status = 'Active'", _tag));
             Assert.Null(Sql("SELECT Number FROM RevenueAccounts WHERE Name = 'Spa {0}'", _tag));
+            Assert.Equal(kept, Discount.Get(discount.ID).RevenueAccountID);
+            Assert.Equal(kept, Discount.Get((double)SpecialEntities.ManualPercentDiscount.Get(token)).RevenueAccountID);
         }
 
         /// <summary>F8: the list's Cancel leaves the stored revenue recognition as it was, and so does OK with no account for the

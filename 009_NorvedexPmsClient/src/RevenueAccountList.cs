@@ -136,8 +136,7 @@ namespace Norvedex.Pms.Client
 			{
 				SaveAndUpdateDataSource();
 			}
-			if (discountAccount != null)
-				cbRevenueAccounts.SelectedValue = discountAccount;
+			ShowDiscountAccount(discountAccount);
 			gridAccounts.ApplyEdit();
 		}
 
@@ -180,7 +179,9 @@ namespace Norvedex.Pms.Client
 
 		private void toolbarAddEdDel_DeleteClick(object sender, EventArgs e)
 		{
-			DeleteEntityFromGrid<RevenueAccount>(gridAccounts, colAccountID.Name, _accounts, Messages.RevenueAccount);
+			object discountAccount = cbRevenueAccounts.SelectedValue;
+			if (DeleteEntityFromGrid<RevenueAccount>(gridAccounts, colAccountID.Name, _accounts, Messages.RevenueAccount))
+				ShowDiscountAccount(discountAccount);
 		}
 
 		private void btnCancel_Click(object sender, EventArgs e)
@@ -239,9 +240,17 @@ namespace Norvedex.Pms.Client
 		    object discountAccount = cbRevenueAccounts.SelectedValue;
 		    _accounts = (RevenueAccountCollection) _accounts.Save();
 			gridAccounts.DataSource = _accounts;
+			ShowDiscountAccount(discountAccount);
+		}
+
+		/// <summary>Binds the discounts' box to the saved list with the account it showed before, or blank as it was.</summary>
+		private void ShowDiscountAccount(object discountAccount)
+		{
 			cbRevenueAccounts.DataSource = _accounts;
 			if (discountAccount != null)
 				cbRevenueAccounts.SelectedValue = discountAccount;
+			else
+				cbRevenueAccounts.SelectedIndex = -1;
 		}
 
 		protected override void SetCollection(BusinessCollectionBase collection)

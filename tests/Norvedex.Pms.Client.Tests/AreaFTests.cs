@@ -352,8 +352,8 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         /// <summary>
-        /// F8: a revenue account is added in the revenue account list, then renamed through its Edit; the list is
-        /// closed with OK, and the built-in discounts keep the account they had (not the list's first).
+        /// F8: a revenue account is added in the revenue account list and deleted, another is added, then renamed through
+        /// its Edit; the list is closed with OK, and the built-in discounts keep the account they had (not the list's first).
         /// </summary>
         [Fact]
         public void RevenueAccountIsAddedThenRenamed()
@@ -363,13 +363,14 @@ namespace Norvedex.Pms.Client.Tests
             Discount discount = Discount.Get((double)SpecialEntities.ManualFixedDiscount.Get(token));
             discount.RevenueAccountID = kept;
             discount.Save();
-            var names = new Queue<string>(new[] { "Spa " + _tag, "Wellness " + _tag });
+            var names = new Queue<string>(new[] { "Cafe " + _tag, "Spa " + _tag, "Wellness " + _tag });
             var messages = new List<string>();
             int step = 0;
             using (var owner = new Form())
                 ClientFixture.Drive(() => RevenueAccountList.ShowRevenueAccountsList(RevenueAccountCollection.Get(Session.State.Token.PortalAccountId), owner), form =>
                 {
-                    if (form.GetType().Name == "MessageBoxForm") { messages.Add(MessageOf(form)); form.Close(); }
+                    if (form.GetType().Name == "MessageBoxForm" && MessageOf(form).StartsWith("Are you sure")) Answer(form, "Yes");
+                    else if (form.GetType().Name == "MessageBoxForm") { messages.Add(MessageOf(form)); form.Close(); }
                     else if (form is RevenueAccountEdit && form.Tag == null)
                     {
                         form.Tag = "filled";
@@ -383,6 +384,9 @@ namespace Norvedex.Pms.Client.Tests
                         form.BeginInvoke((Action)(() =>
                         {
                             Call(form, "toolbarAddEdDel_AddClick", null, EventArgs.Empty);
+                            Select((DataGridView)Get(form, "gridAccounts"), "colAccountName", "Cafe " + _tag);
+                            Call(form, "toolbarAddEdDel_DeleteClick", null, EventArgs.Empty);
+                            Call(form, "toolbarAddEdDel_AddClick", null, EventArgs.Empty);
                             Select((DataGridView)Get(form, "gridAccounts"), "colAccountName", "Spa " + _tag);
                             Call(form, "toolbarAddEdDel_EditClick", null, EventArgs.Empty);
                             Call(form, "btnClose_Click", null, EventArgs.Empty); // OK's handler
@@ -392,12 +396,13 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Empty(messages);
             Assert.Equal("4010", Sql("SELECT Number FROM RevenueAccounts WHERE Name = 'Wellness {0}' AND Status = 'Active'", _tag));
             Assert.Null(Sql("SELECT Number FROM RevenueAccounts WHERE Name = 'Spa {0}'", _tag));
+            Assert.Null(Sql("SELECT Number FROM RevenueAccounts WHERE Name = 'Cafe {0}' AND Status = 'Active'", _tag));
             Assert.Equal(kept, Discount.Get(discount.ID).RevenueAccountID);
             Assert.Equal(kept, Discount.Get((double)SpecialEntities.ManualPercentDiscount.Get(token)).RevenueAccountID);
         }
 
         /// <summary>F8: the list's Cancel leaves the stored revenue recognition as it was, and so does OK with no account for the
-        /// built-in discounts (its message keeps the list open); OK with one stores the choice.</summary>
+        /// built-in discounts, even after an Edit (its message keeps the list open); OK with one stores the choice.</summary>
         [Fact]
         public void RevenueRecognitionIsStoredByOkOnly()
         {
@@ -410,6 +415,7 @@ namespace Norvedex.Pms.Client.Tests
                     ClientFixture.Drive(() => RevenueAccountList.ShowRevenueAccountsList(RevenueAccountCollection.Get(Session.State.Token.PortalAccountId), owner), form =>
                     {
                         if (form.GetType().Name == "MessageBoxForm") { messages.Add(MessageOf(form)); form.Close(); }
+                        if (form is RevenueAccountEdit) PressOk(form);
                         if (!(form is RevenueAccountList) || form.Tag != null) return;
                         form.Tag = "chosen";
                         form.BeginInvoke((Action)(() =>
@@ -418,6 +424,8 @@ namespace Norvedex.Pms.Client.Tests
                             if (noDiscountAccount)
                             {
                                 ((ComboBox)Get(form, "cbRevenueAccounts")).SelectedIndex = -1;
+                                ((DataGridView)Get(form, "gridAccounts")).Rows[0].Selected = true;
+                                Call(form, "toolbarAddEdDel_EditClick", null, EventArgs.Empty); // a blank box stays blank
                                 ((Button)Get(form, "btnOk")).PerformClick();
                                 keptOpen = form.DialogResult == DialogResult.None;
                             }

@@ -13,6 +13,7 @@ using System.Reflection;
 using System.Text;
 using Microsoft.Win32;
 using System.Diagnostics;
+using System.Globalization;
 
 namespace Norvedex.Common.Reporting.EmbeddedOO
 {
@@ -251,9 +252,8 @@ namespace Norvedex.Common.Reporting.EmbeddedOO
 
             //disposing the printed document
             bool bDispose = true;
-            // Repeats until one close or dispose call returns without throwing; every exception is
-            // swallowed and the attempt made again at once, so the method returns only after that
-            // succeeds.
+            // Makes one close or dispose attempt; close passes ownership to a vetoing listener, which
+            // closes the document when it is done, and any exception is swallowed and ends the loop.
             while (bDispose)
             {
                 try
@@ -262,7 +262,7 @@ namespace Norvedex.Common.Reporting.EmbeddedOO
                     if (closer != null)
                     {
                         // preferred way of closing the document.
-                        closer.close(false);
+                        closer.close(true);
                     }
                     else
                     {
@@ -274,7 +274,7 @@ namespace Norvedex.Common.Reporting.EmbeddedOO
                 }
                 catch (System.Exception)
                 {
-                    bDispose = true;
+                    bDispose = false;
                 }
             }
         }
@@ -452,6 +452,7 @@ namespace Norvedex.Common.Reporting.EmbeddedOO
             RegistryKey keyapp = Registry.LocalMachine.OpenSubKey("SOFTWARE\\OpenOffice.org\\OpenOffice.org\\");
 
             double version = 0;
+            string versionKey = null;
             //checking for if the OpenOffice installation is not present in the computer
             if (keyapp == null)
             {
@@ -462,16 +463,18 @@ namespace Norvedex.Common.Reporting.EmbeddedOO
             //checking if more that one version is installed is the computer
             foreach (string value in keyapp.GetSubKeyNames())
             {
-                // Subkey names are parsed as numbers with the current culture; a name that does
+                // Subkey names are parsed as numbers with the invariant culture; a name that does
                 // not parse counts as 0, and the largest value wins. Example: subkeys 2.4 and 3
                 // select 3.
                 double profundidad = -1;
-                double.TryParse(value, out profundidad);
+                double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out profundidad);
+                if (profundidad > version)
+                    versionKey = value;
                 version = profundidad > version ? profundidad : version;
             }
 
             //opening the key with the highest version number
-            RegistryKey subkeyapp = keyapp.OpenSubKey(version.ToString());
+            RegistryKey subkeyapp = keyapp.OpenSubKey(versionKey ?? version.ToString());
             // The subkey is opened before the parent key is closed.
             keyapp.Close();
 

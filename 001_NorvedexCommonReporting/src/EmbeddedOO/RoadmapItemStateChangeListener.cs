@@ -30,7 +30,7 @@ namespace Norvedex.Common.Reporting.EmbeddedOO
                 //create a property set for the current dialog model
                 XPropertySet xPSet = (XPropertySet)this.m_xMSFDialogModel;
                 //retrieving the actual Property Step
-                int iId = int.Parse(xPSet.getPropertyValue("Step").ToString());
+                int iId = Convert.ToInt32(xPSet.getPropertyValue("Step").Value);
                 //setting the new value to the actual step
                 if (iNewId != iId)
                 {

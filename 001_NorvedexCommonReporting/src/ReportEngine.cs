@@ -342,8 +342,8 @@ namespace Norvedex.Common.Reporting
 		}
 
 		/// <summary>
-		/// Both rows must hold every database group field, or a missing column throws
-		/// KeyNotFoundException here; a null value also throws.
+		/// A database group field missing from both rows is skipped, and one missing from only one
+		/// row counts as a difference; a null value throws.
 		/// </summary>
 		private bool AreGroupRowSelectedFieldsIdentical(Dictionary<ReportFieldDescriptor, object> a, Dictionary<ReportFieldDescriptor, object> b)
 		{
@@ -351,7 +351,13 @@ namespace Norvedex.Common.Reporting
 			{
 				if (_fieldInfo.PopulationTypes[field] == PopulationType.Selected)
 				{
-					if (!a[field].Equals(b[field]))
+					object aValue;
+					object bValue;
+					bool inA = a.TryGetValue(field, out aValue);
+					bool inB = b.TryGetValue(field, out bValue);
+					if (inA != inB)
+						return false;
+					if (inA && !aValue.Equals(bValue))
 						return false;
 				}
 			}

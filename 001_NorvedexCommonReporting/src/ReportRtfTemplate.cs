@@ -17,6 +17,10 @@ namespace Norvedex.Common.Reporting
 		public void SetDocument(string rtfDoc)
 		{
             _rtf = rtfDoc;
+            _tokens.Clear();
+            _rows.Clear();
+            _rowStarts.Clear();
+            _rowEnds.Clear();
             Parse();
             _rowTexts = CompileRows();
 		}

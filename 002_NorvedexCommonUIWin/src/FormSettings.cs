@@ -30,9 +30,11 @@ namespace Norvedex.Common.UI.Win
     {
         public FormWindowState WindowState
         {
-            // Before ReadSettings runs, the getters report the live form values. After that they
-            // report cached values, which the setters update only in the allowed window states.
-            get { if (!_initialized) return ((Form)_control).WindowState; return _state; }
+            // Before ReadSettings runs, the getters report the live form values, except that a
+            // minimized form reports Normal with its restore location and the constructor size.
+            // After that they report cached values, which the setters update only in the allowed
+            // window states.
+            get { if (!_initialized) return ((Form)_control).WindowState == FormWindowState.Minimized ? FormWindowState.Normal : ((Form)_control).WindowState; return _state; }
             set
             {
                 if (((Form)_control).WindowState != FormWindowState.Minimized)
@@ -46,7 +48,7 @@ namespace Norvedex.Common.UI.Win
 
         public Size ClientSize
         {
-            get { if (!_initialized) return ((Form)_control).ClientSize; return _size; }
+            get { if (!_initialized && ((Form)_control).WindowState != FormWindowState.Minimized) return ((Form)_control).ClientSize; return _size; }
             set
             {
                 // Size and location are kept only in the Normal state, so maximized bounds never
@@ -61,7 +63,7 @@ namespace Norvedex.Common.UI.Win
 
         public Point Location
         {
-            get { if (!_initialized) return ((Form)_control).Location; return _location; }
+            get { if (!_initialized) return ((Form)_control).WindowState == FormWindowState.Minimized ? ((Form)_control).RestoreBounds.Location : ((Form)_control).Location; return _location; }
             set
             {
                 if (((Form)_control).WindowState == FormWindowState.Normal)

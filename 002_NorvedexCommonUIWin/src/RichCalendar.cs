@@ -219,7 +219,10 @@ namespace Norvedex.Common.UI.Win
 			// The resource name must match the embedded file's namespace and path exactly, or the
 			// stream is not found.
 			Stream pic_stream = this.GetType().Assembly.GetManifestResourceStream("Norvedex.Common.UI.Win.RichCalendar.resources.cross.gif");
-			crossImage = new Bitmap(pic_stream);
+			using (Bitmap loaded = new Bitmap(pic_stream))
+			{
+				crossImage = new Bitmap(loaded);
+			}
 			pic_stream.Close();
 		}
 		
@@ -564,19 +567,19 @@ namespace Norvedex.Common.UI.Win
 
 		private void month_Click(object sender, EventArgs e)
 		{
-			months.Location = new Point(year.Left - 65, year.Top - 2);
-			months.Show();
 			// Only one popup, the month list or the year box, is open at a time. Opening one hides
 			// the other.
 			if (activeControl != null) HideActiveControl();
+			months.Location = new Point(year.Left - 65, year.Top - 2);
+			months.Show();
 			activeControl = months;
 		}
 
 		private void year_Click(object sender, EventArgs e)
 		{
+			if (activeControl != null) HideActiveControl();
 			years.Location = new Point(year.Left, year.Top - 3);
 			years.Show();
-			if (activeControl != null) HideActiveControl();
 			activeControl = years;
 		}
 		private void years_ValueChanged(object sender, EventArgs e)

@@ -21,6 +21,7 @@ namespace Norvedex.Common.UI.Win
         private DateTime value = DateTime.Now.Date;
         private DateTimePickerFormat format = DateTimePickerFormat.Short;
         private string customFormat;
+        private string shownText;
         private CalendarForm _popup;
         #endregion
 
@@ -337,6 +338,11 @@ namespace Norvedex.Common.UI.Win
             {
                 if (_style == DatePickerStyle.ExpirationMonth)
                 {
+                    // Text that is still the formatted Value is not month/year, so it is left as is.
+                    if (date == shownText)
+                    {
+                        return;
+                    }
                     string[] dts = date.Split(new char[] { '/' });
                     int year = int.Parse(dts[1]);
                     if (year < 1000)
@@ -392,6 +398,8 @@ namespace Norvedex.Common.UI.Win
             {
                 Text = "Unsupported format";
             }
+
+            shownText = Text;
 
             // Listeners see a TextChanged on every reformat, even when assigning Text raised none.
             OnTextChanged(EventArgs.Empty); //forec the event raised

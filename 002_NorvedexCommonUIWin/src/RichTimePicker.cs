@@ -159,7 +159,7 @@ namespace Norvedex.Common.UI.Win
         #region class RichTimePicker: Event handlers
         private void timerPicker_ValueChanged(object sender, EventArgs e)
         {
-    		SetTextValue();
+    		SetTextValue(timerPicker.Value.TimeOfDay);
 			timerPicker.Visible = false;
 
         }
@@ -234,6 +234,7 @@ namespace Norvedex.Common.UI.Win
             }
             this._value = value;
             SetTextValue();
+            OnValueChanged(EventArgs.Empty);
         }
 
         private void SetTextValue()
@@ -325,7 +326,7 @@ namespace Norvedex.Common.UI.Win
             this.comboField.Name = "comboField";
             this.comboField.Size = new System.Drawing.Size(197, 27);
             this.comboField.TabIndex = 1;
-            this.comboField.ValueMemberChanged += new System.EventHandler(this.comboField_ValueMemberChanged);
+            this.comboField.Leave += new System.EventHandler(this.comboField_ValueMemberChanged);
             this.comboField.KeyDown += new System.Windows.Forms.KeyEventHandler(this.comboField_KeyDown);
             this.comboField.DropDown += new System.EventHandler(this.comboField_DropDown);
             this.comboField.Click += new System.EventHandler(this.comboField_Click);

@@ -34,7 +34,7 @@ namespace Norvedex.Common.UI.Win
                     Geopoli.State.SetCustomName(stateName);
                     dictionary.Add(stateName, Geopoli.State.Custom);
                 }
-                this.DataSource = dictionary.Values;
+                this.DataSource = new List<Geopoli.State>(dictionary.Values);
                 this.DisplayMember = "Name";
                 // Setting ValueMember to Name makes SelectedValue, and so the bound member, the
                 // state's name string.
@@ -69,7 +69,7 @@ namespace Norvedex.Common.UI.Win
                     Geopoli.State.SetCustomName("");
                     dictionary.Add("", Geopoli.State.Custom);
                 }
-                this.DataSource = dictionary.Values;
+                this.DataSource = new List<Geopoli.State>(dictionary.Values);
                 this.DisplayMember = "Name";
                 this.ValueMember = "Name";
                 base.DataBindings.Clear();

@@ -105,7 +105,12 @@ namespace Norvedex.Common.UI.Win
                     this.SetSlaveRange();
                     if (this.autoSlave != -1)
                     {
-                        this.SlaveValue = this.MasterValue.Add(new TimeSpan(0, 0, this.autoSlave));
+                        TimeSpan slaveValue = this.MasterValue.Add(new TimeSpan(0, 0, this.autoSlave));
+                        if (slaveValue.CompareTo(this.SlaveMaxTime) > 0)
+                        {
+                            slaveValue = this.SlaveMaxTime;
+                        }
+                        this.SlaveValue = slaveValue;
                     }
                 }
                 else
@@ -126,7 +131,12 @@ namespace Norvedex.Common.UI.Win
                 this.SetSlaveRange();
                 if (this.autoSlave != -1)
                 {
-                    this.SlaveValue = this.MasterValue.Add(new TimeSpan(0, 0, this.autoSlave));
+                    TimeSpan slaveValue = this.MasterValue.Add(new TimeSpan(0, 0, this.autoSlave));
+                    if (slaveValue.CompareTo(this.SlaveMaxTime) > 0)
+                    {
+                        slaveValue = this.SlaveMaxTime;
+                    }
+                    this.SlaveValue = slaveValue;
                 }
                 else if (this.SlaveValue.CompareTo(this.MasterValue) < 0)
                 {

@@ -212,7 +212,7 @@ namespace Norvedex.Common.UI.Win
 				Application.DoEvents();
 				Thread.Sleep(1);
 			}
-			while (!control.Visible);
+			while (!control.Visible && (control.Parent == null || control.Parent.Visible));
 		}
 
 		/// <summary>

@@ -137,6 +137,7 @@ namespace Norvedex.Common.UI.Win
         protected override void OnResize(System.EventArgs e)
         {
             RepositionRadioButtons();
+            base.OnResize(e);
         }
 
         private void RepositionRadioButtons()

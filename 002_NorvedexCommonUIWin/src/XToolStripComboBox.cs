@@ -43,8 +43,10 @@ namespace Norvedex.Common.UI.Win
                 if (cb.SelectedIndex != -1)
                 {
                     // Reads the property named by ValueMember through reflection on the selected
-                    // item. ValueMember must name a public property of that item's type.
-                    return cb.Items[SelectedIndex].GetType().GetProperty(cb.ValueMember).GetValue(cb.Items[SelectedIndex], null);
+                    // item. When ValueMember names no public property of that item's type, the item itself is returned.
+                    object item = cb.Items[SelectedIndex];
+                    System.Reflection.PropertyInfo prop = item.GetType().GetProperty(cb.ValueMember);
+                    return prop != null ? prop.GetValue(item, null) : item;
                 }
                 else
                 {

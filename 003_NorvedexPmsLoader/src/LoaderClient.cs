@@ -80,12 +80,12 @@ namespace Norvedex.Pms.Loader
                                 // Delete the file if it exists ((will not exist if there is no hash))
                                 if (!string.IsNullOrEmpty(localFile.Hash))
                                 {
-                                    File.Delete(localFile.FileName);
+                                    File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, localFile.FileName));
                                 }
 
                                 var data = loaderService.GetFile(remoteFile, out errorMessage);
 
-                                var fs = new FileStream(remoteFile.FileName,
+                                var fs = new FileStream(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, remoteFile.FileName),
                                                      FileMode.Create,
                                                      FileAccess.Write,
                                                      FileShare.None,

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Security.AccessControl;
+using System.Security.Principal;
 using System.IO;
 using Norvedex.Common;
 using Norvedex.Pms.Business;
@@ -104,8 +105,8 @@ namespace Norvedex.Pms.Jobs
 			jobfileZipPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, jobfileZipPath);
 
             // Some magic to make sure the working dir is writeable
-            DirectorySecurity directorySecurity = new DirectorySecurity();
-            FileSystemAccessRule fileSystemAccessRule = new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, AccessControlType.Allow);
+            DirectorySecurity directorySecurity = Directory.GetAccessControl(AppDomain.CurrentDomain.BaseDirectory);
+            FileSystemAccessRule fileSystemAccessRule = new FileSystemAccessRule(WindowsIdentity.GetCurrent().User, FileSystemRights.Modify, AccessControlType.Allow);
 
             directorySecurity.AddAccessRule(fileSystemAccessRule);
             Directory.SetAccessControl(AppDomain.CurrentDomain.BaseDirectory, directorySecurity);

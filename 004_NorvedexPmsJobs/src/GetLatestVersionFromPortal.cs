@@ -134,9 +134,9 @@ namespace Norvedex.Pms.Jobs
 						Lib.WriteBinaryFile(updateFileName,ab);
 						Log.InfoFormat("Update file Downloaded to {0}.",updateFileName);
 
-						//Set the file so as to allow Everyone FullControl
+						//Set the file so as to allow Everyone ReadAndExecute
 						FileSecurity fSecurity = new FileSecurity(); 
-						FileSystemAccessRule accessRule = new FileSystemAccessRule("Everyone",FileSystemRights.FullControl,AccessControlType.Allow); 
+						FileSystemAccessRule accessRule = new FileSystemAccessRule("Everyone",FileSystemRights.ReadAndExecute,AccessControlType.Allow); 
 						fSecurity.AddAccessRule(accessRule);
 						File.SetAccessControl(updateFileName,fSecurity);
 					}

@@ -41,6 +41,7 @@ namespace Norvedex.Pms.Jobs {
 					break;
 			}
 	
+			IDbTransaction trx = null;
 			try {
 
 				// call mrc method that will change static variable on client 
@@ -51,7 +52,7 @@ namespace Norvedex.Pms.Jobs {
  
 				Log.Info("Started rebuilding indexes at  " + DateTime.Now.ToString());
 
-				IDbTransaction trx = Db.BeginTransaction();
+				trx = Db.BeginTransaction();
 				// A stored number of 30 or less counts as unset and the procedure runs with the
 				// default timeout. After one SQL failure the value becomes 1800 and is then used.
 				if (rebuildIndexesMAt.NumberValue != null && rebuildIndexesMAt.NumberValueInt > 30) {
@@ -60,6 +61,7 @@ namespace Norvedex.Pms.Jobs {
 					Db.ExecuteStoredProcedure(trx, "RebuildIndexes");
 				}
 				Db.CommitTransaction(trx);
+				trx = null;
 
 				Log.Info("Ended rebuilding indexes at  " + DateTime.Now.ToString());
 
@@ -72,6 +74,7 @@ namespace Norvedex.Pms.Jobs {
 				return Job.JobExecutionResult.Success;
 
 			} catch(SqlException ex) {
+				RollbackAndRelease(trx);
 				ServerDataPortal.PortalIsBusy = false;
 				ClientDataPortal.SetPortalBusyStatus(false);
 				// A SQL failure, such as a timeout, is retried after two minutes with 1800 more
@@ -88,6 +91,7 @@ namespace Norvedex.Pms.Jobs {
 				return Job.JobExecutionResult.Failure;
 
 			} catch(Exception ex) {
+				RollbackAndRelease(trx);
 				ServerDataPortal.PortalIsBusy = false;
 				ClientDataPortal.SetPortalBusyStatus(false);
 				// Any other failure waits two days and leaves the timeout as it is.
@@ -132,6 +136,13 @@ namespace Norvedex.Pms.Jobs {
 		internal static void ReScheduleAt( Job job, DateTime time) {
 			job.ChangeStatusAndReschedule(Job.JobStatus.Completed, time, Session.State.Token);
 			Log.Info("Next Indexes Rebuilt is scheduled to " + time );				
+		}
+		private static void RollbackAndRelease(IDbTransaction trx) {
+			if (trx == null) return;
+			IDbConnection conn = trx.Connection;
+			try { trx.Rollback(); } catch { }
+			trx.Dispose();
+			if (conn != null) conn.Close();
 		}
 		internal static void ReSchedule( Job job ) {
 			// The normal cycle is 30 days after the current run ends.

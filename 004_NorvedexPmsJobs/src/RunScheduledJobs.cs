@@ -68,7 +68,15 @@ namespace Norvedex.Pms.Jobs
 							if (_stop) break;
 
 							// execute job
-							HandleCommonJobExecutionResult(ExecuteJob(job));
+							try
+							{
+								HandleCommonJobExecutionResult(ExecuteJob(job));
+							}
+							catch (Exception ex)
+							{
+								// The job is left as it is (still due), so the jobs after it still run.
+								Log.Error("Exception: {0}", ex);
+							}
 
 							// start again with 1 minute waiting
 							nextTime = DateTime.Now;

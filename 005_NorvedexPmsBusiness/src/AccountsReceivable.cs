@@ -94,8 +94,8 @@ namespace Norvedex.Pms.Business {
             Parameters["Recognize"] = _recognize.ToString();
         }
         public override DataTable[] GetData(object parameter) { 
-            // Status grouping and any unlisted grouping fall back to this column or alias, which
-            // is also the ORDER BY key.
+            // Status grouping and any unlisted grouping fall back to this column or alias; the
+            // ORDER BY key is chosen after the switch.
             var groupByProperty = Field.Sales.CheckInDate.DbColumn;   
             switch (_grouping) {
                 case AccountsReceivableGrouping.Day:
@@ -104,8 +104,8 @@ namespace Norvedex.Pms.Business {
                     groupByProperty = string.Format("DATENAME(MM, {0}) + RIGHT(CONVERT(VARCHAR(12), {0}, 107), 9)", Field.Sales.CheckInDate.DbColumn);
                     break;
                 case AccountsReceivableGrouping.Month:
-                    // Gives "March 2014"; these labels sort as text, so months come out
-                    // alphabetically rather than in calendar order.
+                    // Gives "March 2014"; rows are ordered by the check-in date, so months come
+                    // out in calendar order.
                     groupByProperty = string.Format("DATENAME(MM, {0}) + ' ' + CAST(YEAR({0}) AS VARCHAR(4))", 
                         Field.Sales.CheckInDate.DbColumn);
                     break;
@@ -116,6 +116,9 @@ namespace Norvedex.Pms.Business {
                     groupByProperty = "Status";
                     break;
             }
+            // Date groupings are ordered by the check-in date itself so groups come out in
+            // calendar order; status grouping orders by its label.
+            var orderByProperty = _grouping == AccountsReceivableGrouping.Status ? groupByProperty : Field.Sales.CheckInDate.DbColumn;
 
             // With thisDateOnly the receivable column is revenue minus payments inside the date
             // range, whichever direction was asked for; otherwise it is the running balance up to
@@ -278,7 +281,7 @@ SELECT
           Payment.ReferenceID = Revenue.ID 
     ) X
     WHERE {18}
-    ORDER BY {1}
+    ORDER BY {19}
 ", 
                 groupByProperty,
                 Field.GroupHeaderTitle.DbColumn,
@@ -298,7 +301,8 @@ SELECT
                 sqlDateOperator,
                 direction,
                 revenueDateColumn,
-                whereSql);
+                whereSql,
+                orderByProperty);
 
             var parameters = new DbParamCollection();
             // Only @PAID, @FromDate and @ToDate appear in the query text; the other parameters are

@@ -180,6 +180,16 @@ namespace Norvedex.Pms.Business
 
             Model.ActivityLogDataTable dd = new Model.ActivityLogDataTable();
             Db.Select(dd, "SELECT ID, Status, Event, EventDate, UserID, ReferenceID, ReferenceType, Name, Notes FROM ActivityLog WHERE " + eventFilter + Params.Filters, Params.DbParams);
+			if (criteria is CriteriaMostRecentRecord)
+			{
+				// Callers take the last element as the most recent record, and the QuickBooks
+				// reset removes every one returned, so all matches are kept, oldest first.
+				foreach (Model.ActivityLogRow row in dd.Select("", "EventDate ASC, ID ASC"))
+				{
+					List.Add(Activity.Get(row));
+				}
+				return;
+			}
 			foreach (Model.ActivityLogRow row in dd)
 			{
 				List.Add(Activity.Get(row));

@@ -791,9 +791,9 @@ namespace Norvedex.Pms.Business
                     }
                 }
 
-                // Rates counts every date, including any outside the stay window, while stayDays
-                // counts only dates inside it.
-                if (room.Rates.Count < stayDays) return true;
+                // stayDays counts only dates inside the stay window, so fewer than the number of
+                // nights means at least one night has no rate.
+                if (stayDays < (parameters.CheckOutDate.Date - parameters.CheckInDate.Date).Days) return true;
             }
 
             // If we don't allow for partial availability, and one of the days is not available, then the room is not available
@@ -918,9 +918,9 @@ namespace Norvedex.Pms.Business
                     foreach (EffectiveRateSubsetInfo ri in rateMatrix)
                     {
                         if (ri.Date != stay[0].Date) continue;
-                        // This compares against the line item's room ID, while the floating branch
-                        // uses the extended-rate ID from roomToExtendedRateMap.
-                        if (ri.ProductId != stay[0].ProductID) continue;
+                        // This compares against the extended-rate ID from roomToExtendedRateMap, as
+                        // the floating branch does.
+                        if (ri.ProductId != roomToExtendedRateMap[(double)stay[0].ProductID]) continue;
                         // Arrival: the nights in a run are checked against the minimum stay of its
                         // first night. For example, 2 nights from an arrival with minimum 3 fails.
                         if (stay.Count < ri.MinimumStay)

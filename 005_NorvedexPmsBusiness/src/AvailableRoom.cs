@@ -389,7 +389,7 @@ namespace Norvedex.Pms.Business
         {
             get
             {
-                return AverageRateWithMarkup + AverageTax;
+                return AverageRateWithMarkup + CalculateAverageTax(true);
             }
         }
         /// <summary>

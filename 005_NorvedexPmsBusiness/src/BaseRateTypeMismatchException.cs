@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace Norvedex.Pms.Business
 {
@@ -14,6 +15,10 @@ namespace Norvedex.Pms.Business
 		}
 		public BaseRateTypeMismatchException(string message, params object[] messageArgs)
 			: base(message, messageArgs)
+		{
+		}
+		protected BaseRateTypeMismatchException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 	}

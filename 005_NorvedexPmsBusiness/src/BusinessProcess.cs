@@ -87,7 +87,11 @@ namespace Norvedex.Pms.Business
 
             // Save the name of the update folder as we will need to use this path later to load particular
             // updated files
-            string updateFullPathToUpdateImages = _lastUpdateFolderName = Path.Combine( rezopath, updateFolderName );
+            string updateFullPathToUpdateImages = Path.GetFullPath( Path.Combine( rezopath, updateFolderName ) );
+            string basePath = Path.GetFullPath( rezopath ).TrimEnd( Path.DirectorySeparatorChar ) + Path.DirectorySeparatorChar;
+            if( !( updateFullPathToUpdateImages.TrimEnd( Path.DirectorySeparatorChar ) + Path.DirectorySeparatorChar ).StartsWith( basePath, StringComparison.OrdinalIgnoreCase ) )
+                return "The update folder must be contained within the service folder.";
+            _lastUpdateFolderName = updateFullPathToUpdateImages;
 
             //
             // Get the most recent update file and unpack it...
@@ -400,7 +404,7 @@ namespace Norvedex.Pms.Business
         public void ConsumeCertificateNumber( StateToken token, int number ) {
             using ( Lock<double> l = Lock<double>.GetLock( Db.Instance, token.PortalAccountId, "GCSequence" ) ) {
                 MetaAttribute attr = MetaAttribute.Ensure( token, MetaCategory.ServerEntities, "GCSequence", 100m );
-                attr.NumberValueInt = number + 1;
+                attr.NumberValueInt = Math.Max( attr.NumberValueInt, number + 1 );
                 attr.Save();
             }
         }

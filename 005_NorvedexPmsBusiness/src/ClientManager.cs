@@ -171,9 +171,12 @@ namespace Norvedex.Pms.Business
         /// <param name="message">The message to send.</param>
         public void SendMessageToAllClients(IClientMessage message)
         {
-            foreach(var descriptor in _activeUsers)
+            lock(_lock)
             {
-                SendMessage(descriptor.UserId, message);
+                foreach(var descriptor in _activeUsers)
+                {
+                    SendMessage(descriptor.UserId, message);
+                }
             }
         }
 
@@ -252,7 +255,7 @@ namespace Norvedex.Pms.Business
             IClientMessage message = TranslateJobMessage(jobMessage);
             if(message != null)
             {
-                SendMessageToAllClients(jobMessage);
+                SendMessageToAllClients(message);
             }
         }
 

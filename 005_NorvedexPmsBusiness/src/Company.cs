@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Collections.Generic;
 using System.Text;
 using System.Security.Cryptography;
 using Norvedex.Pms.Business.Resources;
@@ -670,10 +671,14 @@ namespace Norvedex.Pms.Business
 				String oldKey = this.CreditCardEncryptionKey;
 				// The card key is stored encrypted with the activation-derived EncryptionKey, so
 				// it is only readable while the activation key is unchanged.
+				String oldStoredKey = this.GetMetaProperty<String>("ccEncryptionKey");
 				this.SetMetaProperty<String>("ccEncryptionKey", Lib.Encrypt(value, this.EncryptionKey));
 				PaymentAccountCollection.Criteria criteria = new PaymentAccountCollection.Criteria(PaymentAccountBase.PaymentAccountType.CreditCard);
 				criteria.OnlyActive = false;
 				PaymentAccountCollection accounts = PaymentAccountCollection.Get(criteria);
+				List<CreditCardAccount> savedAccounts = new List<CreditCardAccount>();
+				try
+				{
 				// Every credit-card account, active or not, is re-encrypted under the new key;
 				// accounts flagged IsHapi are left untouched.
 				foreach(PaymentAccountBase account in accounts)
@@ -701,10 +706,11 @@ namespace Norvedex.Pms.Business
 						cca.AccountNumber = number;
 						if(wipe) cca.Wipe();
 						// Each account is saved on its own rather than as a child of a collection,
-						// so a failure part way leaves earlier accounts already on the new key
-						// while the company still stores the old one.
+						// so on a failure part way the accounts already saved are put back on the
+						// old key.
 						cca.SuppressMarkAsChild();
 						cca.Save();
+						if(!wipe) savedAccounts.Add(cca);
 					}
 				}
 				CreditCardEncryptionKeyLastChanged = DateTime.Now;
@@ -712,6 +718,21 @@ namespace Norvedex.Pms.Business
 				// The company is saved last, after all accounts, so the stored key and the
 				// timestamp change only when every account save has returned.
 				this.Save();
+				}
+				catch
+				{
+					// Accounts already saved under the new key are put back on the old key and the
+					// company's in-memory key is restored, so stored keys stay matched.
+					foreach(CreditCardAccount saved in savedAccounts)
+					{
+						String restored = saved.AccountNumber;
+						saved.EncryptionKey = oldKey;
+						saved.AccountNumber = restored;
+						saved.Save();
+					}
+					this.SetMetaProperty<String>("ccEncryptionKey", oldStoredKey);
+					throw;
+				}
 			}
 		}
 

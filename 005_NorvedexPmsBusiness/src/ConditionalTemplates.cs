@@ -63,10 +63,10 @@ namespace Norvedex.Pms.Business
             }
             else if (arguments.Conditional == Conditional.IsAfterDay)
             {
-                // Compares the full value, so a value later on the operand day itself also counts
-                // as after it if the operand is midnight.
+                // Compares with the next midnight, so a value later on the operand day itself does
+                // not count as after it.
                 DbParam param = dbparams.CreateParameter((DateTime)arguments.OperandValues[0]);
-                return String.Format("{0} > {1}", FieldName, param.Name);
+                return String.Format("{0} >= dateadd(day,1,{1})", FieldName, param.Name);
             }
             else if (arguments.Conditional == Conditional.IsBeforeDay)
             {
@@ -76,7 +76,7 @@ namespace Norvedex.Pms.Business
             else if (arguments.Conditional == Conditional.IsOnOrBeforeDay)
             {
                 DbParam param = dbparams.CreateParameter((DateTime)arguments.OperandValues[0]);
-                return String.Format("{0} <= {1}", FieldName, param.Name);
+                return String.Format("{0} < dateadd(day,1,{1})", FieldName, param.Name);
             }
             else if (arguments.Conditional == Conditional.IsOnOrAfterDay)
             {

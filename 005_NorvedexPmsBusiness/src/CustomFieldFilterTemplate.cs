@@ -142,9 +142,9 @@ namespace Norvedex.Pms.Business
             return null;
           begdate = dbparams.CreateParameter ( (System.DateTime)arguments.OperandValues [ 0 ] );
           if ( isRecurring )
-            result.AppendFormat ( "DATEADD(YEAR,-DATEDIFF(YEAR,0,{0}),{0}) > DATEADD(YEAR,-DATEDIFF(YEAR,0,{1}),{1})", FieldName, begdate.Name );
+            result.AppendFormat ( "DATEADD(YEAR,-DATEDIFF(YEAR,0,{0}),{0}) >= DATEADD(DAY,1,DATEADD(YEAR,-DATEDIFF(YEAR,0,{1}),{1}))", FieldName, begdate.Name );
           else
-            result.AppendFormat ( "{0} > {1}", FieldName, begdate.Name );
+            result.AppendFormat ( "{0} >= DATEADD(DAY,1,{1})", FieldName, begdate.Name );
           break;
 
         case Conditional.IsBeforeDay:

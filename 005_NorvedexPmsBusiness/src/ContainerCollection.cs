@@ -120,10 +120,12 @@ namespace Norvedex.Pms.Business
                 catch (InvalidSelectionCriteriaException e)
                 {
                     Norvedex.Common.Log.Error("InvalidSelectionCriteriaException fetching ContainerCollection", e);
+                    throw;
                 }
                 catch (Exception e)
                 {
                     Norvedex.Common.Log.Error("Exception fetching ContainerCollection", e);
+                    throw;
                 }
             }
         }

@@ -223,9 +223,12 @@ namespace Norvedex.Pms.Business
             c.AdultCount = GuestInfo.AdultCount;
             c.ChildCount = GuestInfo.ChildCount;
             c.PackageID = PackageId;
-            c.AdultIds.Clear();
-            if (GuestInfo.Adults != null && GuestInfo.Adults.Count > 0)
-                c.AdultIds.AddRange(GuestInfo.Adults);
+            if (!object.ReferenceEquals(c.AdultIds, GuestInfo.Adults))
+            {
+                c.AdultIds.Clear();
+                if (GuestInfo.Adults != null && GuestInfo.Adults.Count > 0)
+                    c.AdultIds.AddRange(GuestInfo.Adults);
+            }
             c.RateAdjustment = RateAdjustment;
             c.RateAdjustmentValue = RateAdjustmentValue ?? 0;
             c.OldRates = OldRates;

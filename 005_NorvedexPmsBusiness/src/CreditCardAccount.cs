@@ -154,7 +154,7 @@ namespace Norvedex.Pms.Business
 
 		/// <summary>
 		/// Tokenised and empty values are stored as they are and returned without decryption. If
-		/// decryption throws, the stored value is cleared and an empty string is returned, so
+		/// decryption throws, the stored value is kept and an empty string is returned, so
 		/// callers see "" rather than an exception.
 		/// </summary>
 		public string GetDecryptedAccountNumber(string encryptionKey)
@@ -172,7 +172,7 @@ namespace Norvedex.Pms.Business
 			}
 			catch (Exception)
 			{
-				_accountNum = "";
+				decryptedAccountNumber = "";
 			}
 
 			return decryptedAccountNumber;

@@ -70,7 +70,8 @@ namespace Norvedex.Pms.Business
                 MetaCategory.JobSettings, MetaCategory.ClientSettings,
                 MetaCategory.CommerceSettings, MetaCategory.AccountingSettings,
                 MetaCategory.Enumerators, MetaCategory.ReportSettings, MetaCategory.PropertySettings,
-                MetaCategory.DistributionSettings, MetaCategory.GiftCertificateSettings, MetaCategory.AutoEmailSettings));
+                MetaCategory.DistributionSettings, MetaCategory.GiftCertificateSettings, MetaCategory.AutoEmailSettings,
+                MetaCategory.CommonSettings));
 
             // Set is idempotent for a given name, so repeating a name later only writes the same
             // value again.
@@ -147,8 +148,8 @@ namespace Norvedex.Pms.Business
             Set(update, state, records, MetaCategory.Enumerators, "ReasonType", "Business");
             Set(update, state, records, MetaCategory.Enumerators, "SourceType", "Newspaper");
 
-            // CommonSettings is not in the category list loaded above. With update false, these
-            // rows are therefore added again on each run rather than found.
+            // CommonSettings is in the category list loaded above, so with update false existing
+            // rows are found rather than added again.
             Set(update, state, records, MetaCategory.CommonSettings, MetaNames.CommonSettings_RedirectAllEmailTo, "");
             // CommonSettings stores this flag as "Y"/"N", while DbSettings stores the same default
             // as a bool.
@@ -327,7 +328,8 @@ namespace Norvedex.Pms.Business
                 new MetaAttributeCollection.Criteria(state,
                 MetaCategory.JobSettings, MetaCategory.ReportSettings, MetaCategory.ServerSettings, MetaCategory.DbSettings,
                 MetaCategory.BookingEngineSettings, MetaCategory.DistributionSettings,
-                MetaCategory.CommerceSettings, MetaCategory.JobSettings, MetaCategory.PortalTemplateBlob));
+                MetaCategory.CommerceSettings, MetaCategory.JobSettings, MetaCategory.PortalTemplateBlob,
+                MetaCategory.CommonSettings));
 
             // GetSetting adds a row when missing, so every line here either updates or creates.
             GetSetting(state, records, MetaCategory.JobSettings, MetaNames.JobSettings_JobsEnabled).BoolValue = true;
@@ -536,8 +538,12 @@ namespace Norvedex.Pms.Business
         public static string GetConnectionStringForMaster()
         {
             int startIndex = Db.DatabaseConnectionString.ToUpper().IndexOf("ATTACHDB");
-            int nextSemicolon = Db.DatabaseConnectionString.IndexOf(";", startIndex);
-            string outstring = Db.DatabaseConnectionString.Remove(startIndex, nextSemicolon - startIndex + 1);
+            string outstring = Db.DatabaseConnectionString;
+            if (startIndex != -1)
+            {
+                int nextSemicolon = Db.DatabaseConnectionString.IndexOf(";", startIndex);
+                outstring = Db.DatabaseConnectionString.Remove(startIndex, nextSemicolon - startIndex + 1);
+            }
 
             // Appended without a leading separator, so the remaining string is expected to end in
             // ";".
@@ -800,11 +806,13 @@ namespace Norvedex.Pms.Business
 
             int timeout = Db.Instance.CommandTimeout;
             Db.Instance.CommandTimeout = 0;
+            bool settingsSuspended = false;
             try
             {
                 // Blocks settings writes while the database is missing. Every exit path after this
-                // needs ResumeUpdatingMetaSettings; only the success path calls it.
+                // needs ResumeUpdatingMetaSettings; finally calls it if it is still pending.
                 MetaProvider.SuspendUpdatingMetaSettings();
+                settingsSuspended = true;
 
                 // Leftover files would make RESTORE fail when it tries to create them at the same
                 // paths.
@@ -842,6 +850,7 @@ namespace Norvedex.Pms.Business
 
                 token = new StateToken(PAID, true);
                 MetaProvider.ResumeUpdatingMetaSettings();
+                settingsSuspended = false;
    
                 // Called before each settings refresh because the first queries after a restore
                 // can fail.
@@ -878,6 +887,11 @@ namespace Norvedex.Pms.Business
             }
             finally
             {
+                if (settingsSuspended)
+                {
+                    MetaProvider.ResumeUpdatingMetaSettings();
+                }
+
                 // Runs after the catch, so the timeout is reset on both success and failure.
                 Db.Instance.CommandTimeout = timeout;
 
@@ -1901,7 +1915,7 @@ namespace Norvedex.Pms.Business
         {
             User systemUser = User.New(token);
             FieldInfo id = systemUser.GetType().GetField("_id", BindingFlags.NonPublic | BindingFlags.Instance);
-            id.SetValue(systemUser, double.Parse(string.Format("1.{0}", token.PortalAccountId)));
+            id.SetValue(systemUser, double.Parse(string.Format("1.{0}", token.PortalAccountId), System.Globalization.CultureInfo.InvariantCulture));
 
             systemUser.LastName = "System";
             systemUser.Type = UserType.System;
@@ -2155,8 +2169,8 @@ namespace Norvedex.Pms.Business
 
                     stepCount++;
                     Log.DebugFormat("RebuildTableUsingFileSystem({0}, {1}). Step 2. Deleting table records. ", pTableName, pIdColumnName);
-                    // Deletes the whole table, not just the rows for pPaid.
-                    Db.Run(null, string.Format("delete from {0}", pTableName));
+                    // Deletes only the rows for pPaid.
+                    Db.Run(null, string.Format("delete from {0} where paid={1}", pTableName, pPaid));
                     
                     stepCount++;
                     Log.DebugFormat("RebuildTableUsingFileSystem({0}, {1}). Step 3. Import serialized records from disk.", pTableName, pIdColumnName);
@@ -2232,6 +2246,7 @@ namespace Norvedex.Pms.Business
                         dt.Rows.Clear();
                         dt.ReadXml(filePath);
                         bulkCopy.WriteToServer(dt);
+                        File.Delete(filePath);
                         Log.InfoFormat("File contents from {0} saved.", filePath);
                     }
                     else
@@ -2391,11 +2406,12 @@ namespace Norvedex.Pms.Business
 
                     foreach (DataRow r in dt.Rows)
                     {
-                        string sql = string.Format("insert into EntityHistory (id, paid, tablename, recordid, batchid, localtime, portaltime, entityblob) values ({0}, {1}, @TableName, {2}, {3}, '{4}', '{5}', @EntityBlob)",
+                        string sql = string.Format(System.Globalization.CultureInfo.InvariantCulture, "insert into EntityHistory (id, paid, tablename, recordid, batchid, localtime, portaltime, entityblob) values ({0}, {1}, @TableName, {2}, {3}, '{4:yyyy-MM-ddTHH:mm:ss.fff}', '{5:yyyy-MM-ddTHH:mm:ss.fff}', @EntityBlob)",
                             r["ID"], r["PAID"], r["RecordID"], r["BatchID"], r["LocalTime"], r["PortalTime"]);
                         Db.Run(sql, DbParam.StringIn("@TableName", r["TableName"].ToString()), DbParam.BlobIn("@EntityBlob", (byte[])r["EntityBlob"]));
                     }
 
+                    File.Delete(filePath);
                     Log.InfoFormat("File contents from {0} saved.", filePath);
                 }
                 else

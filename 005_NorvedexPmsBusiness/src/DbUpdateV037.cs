@@ -36,13 +36,13 @@ namespace Norvedex.Pms.Business
             {
                 cn.Open();
 
-                // Dropping and re-adding the column discards any existing CreditCardTransactionId
+                // Altering the column in place keeps any existing CreditCardTransactionId
                 // values.
-                String sqlTxt = @"alter table transactions drop column CreditCardTransactionId";
+                String sqlTxt = @"alter table transactions alter column CreditCardTransactionId varchar(50) null";
                 SqlCommand cmd = new SqlCommand(sqlTxt, cn);
                 cmd.ExecuteNonQuery();
 
-                sqlTxt = @"alter table transactions add CreditCardTransactionId varchar(50) null";
+                sqlTxt = @"alter table transactions alter column CreditCardTransactionId varchar(50) null";
                 cmd = new SqlCommand(sqlTxt, cn);
                 cmd.ExecuteNonQuery();
 

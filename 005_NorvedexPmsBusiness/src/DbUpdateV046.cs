@@ -222,8 +222,7 @@ namespace Norvedex.Pms.Business
                 FROM #Temp1
 
                 SET NOCOUNT OFF
-                RETURN
-                GO";
+                RETURN";
 
 				Db.Run(trans, sql);
 

@@ -79,13 +79,22 @@ namespace Norvedex.Pms.Business
                 // row.
                 while (true)
                 {
-                    // The reader is never closed, and a new one is opened on each pass.
+                    // A new reader is opened on each pass and closed before the delete runs.
                     IDataReader dr = Db.ExecuteReader(
                         "SELECT top 30 ID FROM EntityHistory "
                         + "WHERE TableName = 'MetaAttributes' "
                         + "AND PAID = 0"
                         );
-                    if (!dr.Read())
+                    bool found;
+                    try
+                    {
+                        found = dr.Read();
+                    }
+                    finally
+                    {
+                        dr.Close();
+                    }
+                    if (!found)
                         break;
 
                     Db.Run(

@@ -264,6 +264,7 @@ namespace Norvedex.Pms.Business
 					this.Amount.DiscountType = originalAmt.DiscountType;
 					this.Amount.TypeOfPercent = originalAmt.TypeOfPercent;
                     this.Amount.Value = originalAmt.Value;
+                    _hasAmountChanged = false;
 				}
 			}
 		}
@@ -1023,7 +1024,7 @@ namespace Norvedex.Pms.Business
                 {
                     if(container.GetFirstLodgingDate < firstday)
                        firstday = container.GetFirstLodgingDate;
-                    if (container.GetLastLodgingDate > lastday)
+                    if (container.GetLastLodgingDate.AddDays(1) > lastday)
                         lastday = container.GetLastLodgingDate.AddDays(1);
                 }
             }

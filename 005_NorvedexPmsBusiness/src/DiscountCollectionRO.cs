@@ -378,6 +378,7 @@ namespace Norvedex.Pms.Business
             /// </summary>
             public bool PassesRestrictions(IList<Container> containerLites, DateTime bookedDate, int? usage, double? UserID)
             {
+                Deserialize();
                 bool passes = true;
                 // The break only leaves the inner loop, but passes stays true once it is set, so
                 // the result is still correct.
@@ -402,6 +403,7 @@ namespace Norvedex.Pms.Business
 
             public bool PassesRestrictions(IList<ContainerLite> containerLites, DateTime bookedDate, int? usage, double? UserID)
             {
+                Deserialize();
                 bool passes = true;
                 if (_amount.DiscountType == DiscountAmount.DiscountsType.Percent && _amount.TypeOfPercent == DiscountAmount.PercentOf.Extras)
                 {
@@ -425,6 +427,7 @@ namespace Norvedex.Pms.Business
 
             public bool PassesRestrictions(Invoice inv, DateTime bookedDate, int? usage)
             {
+                Deserialize();
                 bool passes = true;
                 if (_amount.DiscountType == DiscountAmount.DiscountsType.Percent && _amount.TypeOfPercent == DiscountAmount.PercentOf.Extras)
                 {

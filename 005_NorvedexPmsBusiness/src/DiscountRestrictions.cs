@@ -275,10 +275,10 @@ namespace Norvedex.Pms.Business
             get { return _maxNights; }
             set
             {
-                // A max at or below the current min is stored as value + 1. Min 3 with max 3
+                // A max at or below the current min is stored as min + 1. Min 3 with max 3
                 // requested stores 4, so min and max can never be equal.
                 if (MinNights != null && MinNights >= value)
-                    _maxNights = value + 1;
+                    _maxNights = MinNights + 1;
                 else
                     _maxNights = value;
                 RaisePropertyChanged("MaxNights");

@@ -167,7 +167,7 @@ FROM(
 	    ITEMS.AMT as Revenue,   
 		ITEMS.TAX as TaxDetail,
 		ITEMS.AMT + ITEMS.TAX as TotalRevenue,
-        CAST(ISNULL(MA.NumberValue,0) as INT) as DiscountUses
+        1 as DiscountUses
  
  from Invoices I
   

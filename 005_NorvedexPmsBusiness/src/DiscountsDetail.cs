@@ -153,7 +153,7 @@ FROM(
                 Field.DiscountCodes.DiscountCode.DbColumn, Field.DiscountCodes.DiscountType.DbColumn, Field.NumNightsBooked.DbColumn,
                 Field.DiscountCodes.DiscountAmtDtl.DbColumn, Field.RevenueDetail.DbColumn, Field.SourceName.DbColumn,
                 Field.TakenBy.DbColumn, Field.TaxCollectedDetail.DbColumn, Field.CostDetail.DbColumn, Field.Sales.CheckInDate.DbColumn,
-                Field.Sales.CheckOutDate.DbColumn, Field.DiscountCodes.DiscountValue);
+                Field.Sales.CheckOutDate.DbColumn, Field.DiscountCodes.DiscountValue.DbColumn);
             // Parameter names must match the @ names in the SQL; @FromDate and @ToDate bound the
             // check-in date.
             DbParamCollection dbparams = new DbParamCollection();

@@ -110,9 +110,12 @@ namespace Norvedex.Pms.Business
                     DbParam dbparam = dbparams.CreateStringParameter( option.ToString() );
                     sb.AppendFormat( "{0},", dbparam.Name );
                 }
-                // Replaces the trailing comma. With no operands it overwrites the "(" and gives
-                // invalid SQL such as "Type IN )".
-                sb[ sb.Length - 1 ] = ')';
+                // Replaces the trailing comma. With no operands the list is closed as "(NULL)",
+                // which matches no rows.
+                if ( sb[ sb.Length - 1 ] == '(' )
+                    sb.Append( "NULL)" );
+                else
+                    sb[ sb.Length - 1 ] = ')';
                 return sb.ToString();
             }
             else

@@ -417,6 +417,15 @@ namespace Norvedex.Pms.Business
                     }
                 }
 
+                // Accounts without a recorded high water mark start from the beginning
+                foreach (int requestedPAID in priority.PAIDs)
+                {
+                    if (!paidsAndHighWaterMarks.ContainsKey(requestedPAID))
+                    {
+                        paidsAndHighWaterMarks.Add(requestedPAID, 0);
+                    }
+                }
+
 
                 Log.Info("2. Lets try one big UNION ALL query to pull all the entity history records pertaining to specified PAIDs that need to be replicated");
 
@@ -536,7 +545,7 @@ namespace Norvedex.Pms.Business
                         // sitting in the middle of other entities that must be returned
                         // along with this one? Hopefully not, but it may be, just keep
                         // adding stuff until the batch is complete.
-                        DataRow[] rowsSharingGroup = batchIndex.Select("StartIndex < " + loopCounter + " AND EndIndex > " + loopCounter);
+                        DataRow[] rowsSharingGroup = batchIndex.Select("StartIndex <= " + loopCounter + " AND EndIndex > " + loopCounter);
                         if (rowsSharingGroup == null || rowsSharingGroup.Length == 0)
                         {
                             break;

@@ -111,10 +111,10 @@ namespace Norvedex.Pms.Business
             // CreateField's isNullable argument is what GenerateSelect reads to wrap the column in
             // ISNULL, so this plain field is emitted bare and NULLs pass through.
             var fieldEx = CreateField(fieldName, null, false);
-            _displayFields.Add(this.FullName(fieldEx), fieldEx);
+            _displayFields.Add(fieldEx.InnerField.FullColumnName, fieldEx);
             // Every display field is also registered as a filter field so it can be used in
             // wheres, joins and computations.
-            _filterFields.Add(this.FullName(fieldEx), fieldEx);
+            _filterFields.Add(fieldEx.InnerField.FullColumnName, fieldEx);
             return fieldEx.InnerField;
         }
         public Field AddNonNullDisplayField(string fieldName, Type fieldType)
@@ -122,14 +122,14 @@ namespace Norvedex.Pms.Business
             // Passing true makes the inner SELECT wrap this column in ISNULL with a default for
             // fieldType; fieldType must be one GetNullDefault supports or generation throws.
             var fieldEx = CreateField(fieldName, fieldType, true);
-            _displayFields.Add(this.FullName(fieldEx), fieldEx);
-            _filterFields.Add(this.FullName(fieldEx), fieldEx);
+            _displayFields.Add(fieldEx.InnerField.FullColumnName, fieldEx);
+            _filterFields.Add(fieldEx.InnerField.FullColumnName, fieldEx);
             return fieldEx.InnerField;
         }
         public Field AddFilterOnlyField(string fieldName)
         {
             var fieldEx = CreateField(fieldName, null, false);
-            _filterFields.Add(this.FullName(fieldEx), fieldEx);
+            _filterFields.Add(fieldEx.InnerField.FullColumnName, fieldEx);
             return fieldEx.InnerField;
         }
         public Field AddJoinedFilterOnlyField(string table, string joinedField)
@@ -138,7 +138,7 @@ namespace Norvedex.Pms.Business
             // The field was created on the base table and is moved to the joined table before it
             // is keyed, so the key uses the new table name.
             fieldEx.Table = table;
-            _filterFields.Add(this.FullName(fieldEx), fieldEx);
+            _filterFields.Add(fieldEx.InnerField.FullColumnName, fieldEx);
             return fieldEx.InnerField;
         }
 
@@ -232,7 +232,7 @@ namespace Norvedex.Pms.Business
                     {
                         var field = CreateField(colName, null, false);
                         field.Table = baseTable;
-                        _filterFields.Add(this.FullName(field), field);
+                        _filterFields.Add(field.InnerField.FullColumnName, field);
                         fields.Add(field.InnerField);
                     }
                 }
@@ -369,16 +369,16 @@ namespace Norvedex.Pms.Business
         {
             var fieldEx = this.CreateField(joinedField, null, false);
             fieldEx.Table = table;
-            _displayFields.Add(this.FullName(fieldEx), fieldEx);
-            _filterFields.Add(this.FullName(fieldEx), fieldEx);
+            _displayFields.Add(fieldEx.InnerField.FullColumnName, fieldEx);
+            _filterFields.Add(fieldEx.InnerField.FullColumnName, fieldEx);
             return fieldEx.InnerField;
         }
         public Field AddNonNullJoinedDisplayField(string table, string joinedField, Type joinedFieldType)
         {
             var fieldEx = this.CreateField(joinedField, joinedFieldType, true);
             fieldEx.Table = table;
-            _displayFields.Add(this.FullName(fieldEx), fieldEx);
-            _filterFields.Add(this.FullName(fieldEx), fieldEx);
+            _displayFields.Add(fieldEx.InnerField.FullColumnName, fieldEx);
+            _filterFields.Add(fieldEx.InnerField.FullColumnName, fieldEx);
             return fieldEx.InnerField;
         }
         public void AddWhere(Field filterField, Operator op, string dbParamName)

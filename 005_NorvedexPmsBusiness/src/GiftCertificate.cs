@@ -125,8 +125,11 @@ namespace Norvedex.Pms.Business
             this.SuppressMarkAsChild();
             this.Save();
 
-            pc.Status = AccountStatus.Deleted;
-            pc.Save();
+            if ( pc != null )
+            {
+                pc.Status = AccountStatus.Deleted;
+                pc.Save();
+            }
         }
 
         public DateTime? GetLastUsed()

@@ -315,13 +315,13 @@ namespace Norvedex.Pms.Business
                 var committransaction = base.CreateCommitTransaction(beginTransaction, out errorMessage);
                 try {
                     //Apply to GC
-                    if (GiftCertificateType == GcType.House) {
+                    if (string.IsNullOrEmpty(errorMessage) && GiftCertificateType == GcType.House) {
                         // Only house certificates carry a local balance; the commit is saved at
                         // once, and a save failure marks the commit as failed.
                         Balance -= committransaction.Amount;
                         Save();
                     }
-                    committransaction.Status = Transaction.TransactionStatus.Success;
+                    committransaction.Status = string.IsNullOrEmpty(errorMessage) ? Transaction.TransactionStatus.Success : Transaction.TransactionStatus.Failure;
                 } catch (Exception e) {
                     Log.Error(string.Format("{0} while executing {1}.{2}", e.GetType().Name, LogContext, MethodInfo.GetCurrentMethod().Name), e);
                     errorMessage = "CreateCommitTransaction failed. Exception was: " + e;

@@ -145,6 +145,9 @@ namespace Norvedex.Pms.Business
                 if (this.groupAccountProduct == null && this._productId.HasValue)
                 {
                     this.groupAccountProduct = Norvedex.Pms.Business.GroupAccountProduct.Get(this._productId.Value);
+                }
+                if (this.groupAccountProduct != null)
+                {
                     this.groupAccountProduct.Status = Norvedex.Pms.Business.Status.Deleted;
                 }
             }

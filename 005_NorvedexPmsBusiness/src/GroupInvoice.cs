@@ -52,9 +52,11 @@ namespace Norvedex.Pms.Business
             base.DataPortal_Fetch(criteria);
 
             //get the account Product for this Group
-            IDataReader dr2 = Db.ExecuteReader("Select ProductID from LineItems where Type=@TYPE and InvoiceID=@ID", DbParam.DoubleIn("@ID", ID), DbParam.StringIn("@TYPE", LineItem.LineItemType.GroupAccount));
-            if (dr2.Read())
-                _accountProductID = dr2.GetDouble(0);
+            using (IDataReader dr2 = Db.ExecuteReader("Select ProductID from LineItems where Type=@TYPE and InvoiceID=@ID", DbParam.DoubleIn("@ID", ID), DbParam.StringIn("@TYPE", LineItem.LineItemType.GroupAccount)))
+            {
+                if (dr2.Read())
+                    _accountProductID = dr2.GetDouble(0);
+            }
 
             RefreshGroupData();
             // Recorded after the fetch so that Save can detect a rename and push the new name to
@@ -357,6 +359,7 @@ namespace Norvedex.Pms.Business
                 IDataReader reader = d as IDataReader;
                 List<InvoicesInfo> list = new List<InvoicesInfo>();
                 if (reader != null)
+                using (reader)
                 {
                     while (reader.Read())
                     {
@@ -388,15 +391,17 @@ namespace Norvedex.Pms.Business
             private List<DateTime> GetRoomDates(double id)
             {
                 List<DateTime> roomDatesList = new List<DateTime>();
-                IDataReader reader = Db.ExecuteReader("SELECT DISTINCT Date FROM LineItems WHERE Status = @ACTIVE and Type = @ROOM and InvoiceId = @ID", DbParam.StringIn("@ACTIVE", Norvedex.Pms.Business.Status.Active), DbParam.StringIn("@ROOM", LineItem.LineItemType.Room), DbParam.DoubleIn("@ID", id));
-                while (reader.Read())
+                using (IDataReader reader = Db.ExecuteReader("SELECT DISTINCT Date FROM LineItems WHERE Status = @ACTIVE and Type = @ROOM and InvoiceId = @ID", DbParam.StringIn("@ACTIVE", Norvedex.Pms.Business.Status.Active), DbParam.StringIn("@ROOM", LineItem.LineItemType.Room), DbParam.DoubleIn("@ID", id)))
                 {
-                    DateTime day = reader.GetDateTime(0);
-                    // The SQL already uses DISTINCT. This check only guards against the same
-                    // instant coming back twice.
-                    if (!roomDatesList.Contains(day))
+                    while (reader.Read())
                     {
-                        roomDatesList.Add(day);
+                        DateTime day = reader.GetDateTime(0);
+                        // The SQL already uses DISTINCT. This check only guards against the same
+                        // instant coming back twice.
+                        if (!roomDatesList.Contains(day))
+                        {
+                            roomDatesList.Add(day);
+                        }
                     }
                 }
                 return roomDatesList;
@@ -650,12 +655,13 @@ namespace Norvedex.Pms.Business
             if (GroupName != FormerGroupName)
             {
                 //update group account
-                if(GroupAccount != null)
+                GroupAccount account = GroupAccount;
+                if(account != null)
                 {
-                    // GroupAccount loads a fresh object on each access, so the Save call here
-                    // saves a different instance than the one whose Name was just set.
-                    GroupAccount.Name = "Group Account: " + GroupName;
-                    GroupAccount.Save();
+                    // GroupAccount loads a fresh object on each access, so it is read once and
+                    // that same instance is renamed and saved.
+                    account.Name = "Group Account: " + GroupName;
+                    account.Save();
                 }
                 
                 foreach (InvoicesInfo info in SubInvoicesInfo)

@@ -32,9 +32,11 @@ namespace Norvedex.Pms.Business {
             // AddExtraGuestChargesToRoomRates reads NumberOfExtraGuests. The result of
             // AccomodateExtraGuests is ignored here, so an over-capacity selection is still
             // returned.
-            AccomodateExtraGuests(selection, totalAdults);
+            // Empty slots are skipped when placing guests; the rooms are the same instances as in selection.
+            List<AvailableRoomType> filledRooms = selection.FindAll(rt => rt != null);
+            AccomodateExtraGuests(filledRooms, totalAdults);
             Log.Debug("Status before calling AddExtraGuestChargesToRoomRates: Available rooms:" + System.Environment.NewLine + AvailableRoomType.AvailableRoomTypeListToString(availableRooms) + "Selected rooms:" + System.Environment.NewLine + AvailableRoomType.AvailableRoomTypeListToString(selection));
-            AddExtraGuestChargesToRoomRates(selection);
+            AddExtraGuestChargesToRoomRates(filledRooms);
             Log.Debug("Status after calling AddExtraGuestChargesToRoomRates: Available rooms:" + System.Environment.NewLine + AvailableRoomType.AvailableRoomTypeListToString(availableRooms) + "Selected rooms:" + System.Environment.NewLine + AvailableRoomType.AvailableRoomTypeListToString(selection));
             return selection;
         }

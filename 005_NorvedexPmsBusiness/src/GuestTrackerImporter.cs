@@ -268,8 +268,10 @@ namespace Norvedex.Pms.Business
             // The last component absorbs what is left of the full package rate, so for a weekly
             // plan it receives the remaining six days' worth plus any rounding from the ratio
             // split.
-            if (i == componentsForPackage.Count - 1) // Last charge item gets the rounding error.
+            if (i == componentsForPackage.Count - 1) { // Last charge item gets the rounding error.
               rateToTakeFromPackage += totalRateBeingAccountedFor;
+              totalRateBeingAccountedFor = 0m;
+            }
 
             int acctId = (int)row["AccountID"];
 
@@ -871,15 +873,17 @@ namespace Norvedex.Pms.Business
           else {
             Info("Invoice with arrival date {0} is earlier than the acceptable minimum.  " +
               "Arrival date will be adjusted to match departure date.", invoice.CheckInDate.Value, minDate);
-            // Departure must be set here, since this path reads its value without a null check.
-            invoice.CheckInDate = CollectionHelper.Max(minDate, invoice.CheckOutDate.Value.AddDays(-1));
+            // Without a departure, arrival is set to the minimum.
+            invoice.CheckInDate = invoice.CheckOutDate.HasValue
+              ? CollectionHelper.Max(minDate, invoice.CheckOutDate.Value.AddDays(-1)) : minDate;
           }
         }
         else if (invoice.CheckOutDate != null && invoice.CheckOutDate > maxDate) {
           Info("Invoice with departure date {0} is later than the acceptable maximum.  " +
             "Reservation length will be set to 1 day.", invoice.CheckOutDate.Value, maxDate);
-          // Arrival must be set here, since this path reads its value without a null check.
-          invoice.CheckOutDate = CollectionHelper.Min(maxDate, invoice.CheckInDate.Value.AddDays(1));
+          // Without an arrival, departure is set to the maximum.
+          invoice.CheckOutDate = invoice.CheckInDate.HasValue
+            ? CollectionHelper.Min(maxDate, invoice.CheckInDate.Value.AddDays(1)) : maxDate;
         }
 
         if (!dateMade.HasValue)

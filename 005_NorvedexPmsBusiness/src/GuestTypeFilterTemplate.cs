@@ -62,7 +62,7 @@ namespace Norvedex.Pms.Business
 					if ( arguments.Conditional == Conditional.IsEnumEqual )
 						return string.Format( "{0} > 1", FieldName );
 					else if ( arguments.Conditional == Conditional.IsEnumNotEqual )
-						return string.Format( "{0} = 1 OR {0} IS NULL", FieldName );
+						return string.Format( "{0} <= 1 OR {0} IS NULL", FieldName );
 					else
 						throw new UnexpectedConditionalException( arguments.Conditional );
 				}

@@ -185,19 +185,34 @@ namespace Norvedex.Pms.Business
                 Result = result;
                 return false;
             }
-            transaction.ReconBatchId = hapiResponse.GatewayResponse.ReconBatchId;
-            transaction.TxnAuthorizationStamp = hapiResponse.GatewayResponse.TxnAuthorizationStamp;
+            var hasGatewayResponse = hapiResponse.GatewayResponse != null;
+            if (hasGatewayResponse)
+            {
+                transaction.ReconBatchId = hapiResponse.GatewayResponse.ReconBatchId;
+                transaction.TxnAuthorizationStamp = hapiResponse.GatewayResponse.TxnAuthorizationStamp;
+            }
             transaction.CreditCardTransactionId = hapiResponse.TransactionId;
             transaction.ClientTransId = hapiResponse.TransactionId;
-            transaction.IntuitBatchId = hapiResponse.GatewayResponse.IntuitBatchId;
-            transaction.ResultCode = Convert.ToInt32(hapiResponse.GatewayResponse.ResponseCode.Substring(2));
+            if (hasGatewayResponse)
+            {
+                transaction.IntuitBatchId = hapiResponse.GatewayResponse.IntuitBatchId;
+                var responseCode = hapiResponse.GatewayResponse.ResponseCode;
+                if (responseCode != null && responseCode.Length > 2 &&
+                    int.TryParse(responseCode.Substring(2), out int code))
+                {
+                    transaction.ResultCode = code;
+                }
+            }
             transaction.ResultMessage = hapiResponse.HapiErrors;
 
-            SetSessionTicket(transaction, hapiResponse.GatewayResponse.RequestId);
-            if (!String.IsNullOrEmpty(hapiResponse.GatewayResponse.MerchantAccountNumber))
+            if (hasGatewayResponse)
             {
-                MetaAttribute.Set(transaction.StateToken, MetaCategory.AccountingSettings,
-                                  "QbmsMerchantAccountNumber", hapiResponse.GatewayResponse.MerchantAccountNumber);
+                SetSessionTicket(transaction, hapiResponse.GatewayResponse.RequestId);
+                if (!String.IsNullOrEmpty(hapiResponse.GatewayResponse.MerchantAccountNumber))
+                {
+                    MetaAttribute.Set(transaction.StateToken, MetaCategory.AccountingSettings,
+                                      "QbmsMerchantAccountNumber", hapiResponse.GatewayResponse.MerchantAccountNumber);
+                }
             }
 
             if (!hapiResponse.Success)

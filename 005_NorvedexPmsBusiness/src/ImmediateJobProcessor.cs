@@ -104,7 +104,7 @@ namespace Norvedex.Pms.Business
             int paid = state.Token.PortalAccountId;
             int gatewayCount;
 
-            StartCall(state, "HapiCreatePaymentGateWay", "paid = " + paid + " ticket = " + intuitTicket + " count = " + state.Accounting.HapiGatewayCount);
+            StartCall(state, "HapiCreatePaymentGateWay", "paid = " + paid + " ticket = " + MaskNumber(intuitTicket) + " count = " + state.Accounting.HapiGatewayCount);
 
             // gatewayCount is read after ProcessResult whatever the outcome, so a failed call that
             // still reports a nonzero count refreshes settings too.

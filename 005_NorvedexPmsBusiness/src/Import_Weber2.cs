@@ -632,9 +632,9 @@ namespace Norvedex.Pms.Business
                     Plan.Description = reader.GetString(2);
                     bool bAvailableOnline = (reader.GetString(3).ToLower() == "y");
                     Plan.Restrictions.MinNights = reader.GetInt32(4);
-                    // The query maps a null code to a single space, so IsNullOrEmpty below is true
-                    // only when the service stores an empty string.
-                    Plan.Code = reader.GetString(5);
+                    // The query maps a null code to a single space, which is trimmed so that
+                    // IsNullOrEmpty below is true for a missing code.
+                    Plan.Code = reader.GetString(5).Trim();
                     int ExtLen = reader.GetInt32(6);
                     if (ExtLen > 0)
                     {
@@ -1169,11 +1169,12 @@ namespace Norvedex.Pms.Business
             _progressReport.Tick();
             var read = stream.Read(buffer, 0, sBytes);
             _progressReport.AddRecord("Decoding Reservations( this might take a few minutes)", 1);
+            // One decoder keeps a multi-byte UTF-8 character that is split across two chunks whole.
+            var decoder = e.GetDecoder();
+            var chars = new char[e.GetMaxCharCount(sBytes)];
             while (read > 0)
             {
-                // Each chunk is decoded on its own. A multi-byte UTF-8 character split across two
-                // chunks is therefore decoded incorrectly.
-                streamRead.Append(e.GetString(buffer, 0, read));
+                streamRead.Append(chars, 0, decoder.GetChars(buffer, 0, read, chars, 0));
                 read = stream.Read(buffer, 0, sBytes);
             }
             var doc = CleanAndLoadXml(streamRead.ToString());
@@ -1364,9 +1365,8 @@ namespace Norvedex.Pms.Business
                     {
                         if (_taxTypeAssignments.ContainsKey(key))
                         {
-                            // The TaxSummary key is the service's own tax ID, not the ID of the
-                            // Tax saved in ImportTaxes.
-                            var taxSummary = new TaxSummary(key, tax.Amount, AmountType.FixedAdjust, TaxCalculation.Override);
+                            // The TaxSummary key is the ID of the Tax saved in ImportTaxes.
+                            var taxSummary = new TaxSummary(_taxTypeAssignments[key].ID, tax.Amount, AmountType.FixedAdjust, TaxCalculation.Override);
                             taxSummary.AmountCharged = tax.Amount;
                             list.Add(taxSummary);
                         }
@@ -1699,7 +1699,7 @@ namespace Norvedex.Pms.Business
 
         /// <summary>
         /// Keys each tax plan by the date of its last tax node. A plan with no dated tax is
-        /// dropped. A second plan on the same date throws, which skips the reservation.
+        /// dropped. A second plan on the same date is ignored, and the first one is kept.
         /// </summary>
         private static Dictionary<DateTime, TaxPlanInfo> ImportTaxData(XmlNode res)
         {
@@ -1726,7 +1726,7 @@ namespace Norvedex.Pms.Business
                             planInfo.Taxes.Add(taxinfo);
                         }
                     }
-                    if (!string.IsNullOrEmpty(planInfo.PlanID) && tempTime != DateTime.MinValue)
+                    if (!string.IsNullOrEmpty(planInfo.PlanID) && tempTime != DateTime.MinValue && !taxplans.ContainsKey(tempTime))
                     {
                         taxplans.Add(tempTime, planInfo);
                     }
@@ -1894,7 +1894,7 @@ namespace Norvedex.Pms.Business
             //Now For the semicolon($) That separates the Date from the Price
             int semCol = pRateString.IndexOf('$', yearSep);
             //Find the space, could have a comment
-            int space = pRateString.IndexOf(' ', yearSep);
+            int space = pRateString.IndexOf(' ', Math.Max(semCol, yearSep));
 
 
             string day, year, price;
@@ -1920,7 +1920,7 @@ namespace Norvedex.Pms.Business
             // This is the part that GetRateDateComboValues later reads as the day.
             year = pRateString.Substring(dateend + 1, yearSep - dateend - 1);
 
-            // A space after the '-' marks extra text, such as "for 2". The price is cut at that
+            // A space after the price start marks extra text, such as "for 2". The price is cut at that
             // space, and the note flag records that the remainder was discarded.
             if (space > 0)
             {

@@ -66,7 +66,7 @@ namespace Norvedex.Pms.Business
 		public List<TaxPlan> TaxPlans = new List<TaxPlan>();
 		public List<Tax> Taxes = new List<Tax>();
 		public UserCollection Users = UserCollection.New();
-		protected MetaAttributeCollection Holidays = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null, MetaCategory.Enumerators.ToString(), EnumeratorType.SourceType.ToString()));
+		protected MetaAttributeCollection Holidays = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null, MetaCategory.Enumerators.ToString(), EnumeratorType.HolidayType.ToString()));
 		protected MetaAttributeCollection Sources = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null, MetaCategory.Enumerators.ToString(), EnumeratorType.SourceType.ToString()));
 		protected MetaAttributeCollection Interests = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null, MetaCategory.Enumerators.ToString(), EnumeratorType.InterestType.ToString()));
 		protected MetaAttributeCollection Reasons = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(null, MetaCategory.Enumerators.ToString(), EnumeratorType.ReasonType.ToString()));

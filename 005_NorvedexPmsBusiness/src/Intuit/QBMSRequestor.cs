@@ -679,7 +679,7 @@ namespace Norvedex.Pms.Business.Intuit
             // Append the RequestMsgsRQ to the QBMSXML node
             doc.DocumentElement.AppendChild(qbmsRq);
 
-            XmlElement request = doc.CreateElement("CustomerCreditCardAuthRq");
+            XmlElement request = doc.CreateElement("CustomerCreditCardVoiceAuthRq");
             qbmsRq.AppendChild(request);
             request.AppendChild(MakeSimpleElem(doc, "TransRequestID", TransRequestID));
             request.AppendChild(MakeSimpleElem(doc, "CreditCardNumber", CCNum));
@@ -723,7 +723,7 @@ namespace Norvedex.Pms.Business.Intuit
             // Append the RequestMsgsRQ to the QBMSXML node
             doc.DocumentElement.AppendChild(qbmsRq);
 
-            XmlElement request = doc.CreateElement("CustomerCreditCardAuthRq");
+            XmlElement request = doc.CreateElement("CustomerCreditCardVoiceAuthRq");
             qbmsRq.AppendChild(request);
             request.AppendChild(MakeSimpleElem(doc, "TransRequestID", TransRequestID));
             request.AppendChild(MakeSimpleElem(doc, "Track2Data", Track2Data));

@@ -245,11 +245,17 @@ namespace Norvedex.Pms.Business
                     double thisHour = now.Hour - serverTimezone + timezoneVal + (((double)now.Minute) / 60.0);
 
                     int dayOffset = 0;
-                    // Only a value of 24 or more is wrapped here, and it counts as the next day.
+                    // A value of 24 or more counts as the next day, and a negative value as the
+                    // previous day.
                     if (thisHour >= 24)
                     {
                         dayOffset = dayOffset + 1;
                         thisHour -= 24;
+                    }
+                    else if (thisHour < 0)
+                    {
+                        dayOffset = dayOffset - 1;
+                        thisHour += 24;
                     }
                     // A time past the batch hour belongs to the next day's batch. With 19.5 > 19
                     // on a Tuesday (2), the result is 3, "REZ3".
@@ -262,6 +268,10 @@ namespace Norvedex.Pms.Business
                     if (weekday >= 7)
                     {
                         weekday -= 7;
+                    }
+                    if (weekday < 0)
+                    {
+                        weekday += 7;
                     }
 
                     //3. Set "intuitBatchId".
@@ -285,7 +295,7 @@ namespace Norvedex.Pms.Business
 			if (!ret.IsValid)
 			{
 				info.IsValid = false;
-				info.Message = ret.Message;
+				info.Message = CleanMessage(ret.Message, _connectionTicket, _connInfo);
 				return info;
 			}
 			info.IsValid = true;
@@ -356,7 +366,7 @@ namespace Norvedex.Pms.Business
                         return false;
                     }
                     
-                    oErrorMessage = ret.Message;
+                    oErrorMessage = CleanMessage(ret.Message, _connectionTicket, _connInfo);
 					return false;
                 }
 
@@ -381,7 +391,7 @@ namespace Norvedex.Pms.Business
 				// treated as referenceable.
 				if (_transaction.ResultCode != 0)
 				{
-					oErrorMessage = ret.StatusMessage;
+					oErrorMessage = CleanMessage(ret.StatusMessage, _connectionTicket, _connInfo);
 					_transaction.CreditCardTransactionId = String.Empty;
 					return false;
 				}

@@ -647,6 +647,12 @@ namespace Norvedex.Pms.Business
                 AddFilterSubQueries(groupqueryBuilder, filterCriteriaWithGroups.Filters, dbparams);
                 groupqueryBuilder.AddFilterCriteriaWheres(filterCriteriaWithGroups, dbparams);
                 var query1 = groupqueryBuilder.GenerateSelect();
+                if (restrictedStatus != null)
+                {
+                    query = AddStatusRestriction(query, restrictedStatus);
+                    query1 = AddStatusRestriction(query1, restrictedStatus);
+                    restrictedStatus = null;
+                }
                 query = filterCriteriaWithGroups.OnlyGroups ? query1 : UnionQueries(query, query1);
             }
 
@@ -812,11 +818,14 @@ namespace Norvedex.Pms.Business
                 // containers linked to users.
                 if (filter.Template.FieldNames.Contains("InvoiceCount"))
                 {
-                    queryBuilder.AddSubQueryJoin(@"select userid, count(*) as InvoiceCount from
+                    // The count is keyed by the invoice's primary contact, and the join stays on the
+                    // invoice ID, because a subquery join needs a display field on the main side.
+                    queryBuilder.AddSubQueryJoin(@"select CI.ID as InvoiceID, ZC.InvoiceCount from Invoices CI inner join
+						(select userid, count(*) as InvoiceCount from
 						(select containers.invoiceid, userlinks.userid from containers 
 						inner join userlinks on containers.id = userlinks.referenceid
 						where containers.status = 'Active' and userlinks.status = 'Active' 
-						group by containers.invoiceid, userlinks.userid) Z group by userid", FilteredQueryBuilder.JoinType.Left, "InvCount", invoiceIdField, "UserID");
+						group by containers.invoiceid, userlinks.userid) Z group by userid) ZC on ZC.userid = CI.PrimaryContactID", FilteredQueryBuilder.JoinType.Left, "InvCount", invoiceIdField, "InvoiceID");
 
                     queryBuilder.AddJoinedDisplayField("InvCount", "InvoiceCount");
                 }

@@ -179,6 +179,11 @@ namespace Norvedex.Pms.Business
 			InvoiceLite retVal = new InvoiceLite(this);
 			foreach (ContainerLite c in retVal.Containers)
 			{
+				// Only lodging containers are cut to the check-in night.
+				if (c.Type != Container.ContainerType.Lodging && !c.IsLodgingPackage)
+				{
+					continue;
+				}
 				for (int i = c.LineItems.Count - 1; i >= 0; i--)
 				{
 					if (c.LineItems[i].Date != CheckInDate.Value.Date)
@@ -262,7 +267,8 @@ namespace Norvedex.Pms.Business
 												// on the whole invoice.
 												if (handledPerNight.ContainsKey(li.Date) && handledPerNight[li.Date].ContainsKey(ts.TaxID))
 													break;
-												ts.AmountCharged = ts.Amount;
+												if (includePerNight)
+													ts.AmountCharged = ts.Amount;
 												handledPerNight[li.Date][ts.TaxID] = true;
 												break;
 											case TaxCalculation.Override:

@@ -251,6 +251,7 @@ namespace Norvedex.Pms.Business
                         succeeded = false;
                         Norvedex.Common.Log.Error("Exception thrown while trying to reschedule job! (try #" + attemptNumber + ")", exc);
                         Db.RollbackTransaction(trans);
+                        MarkDirty();
                         System.Threading.Thread.Sleep(5000);
                     }
                 }

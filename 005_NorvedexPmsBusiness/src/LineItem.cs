@@ -358,9 +358,9 @@ namespace Norvedex.Pms.Business
 
             foreach (TaxSummary summary in TaxBreakdown.Taxes)
             {
-                // The charge is cleared before the switch. Because of that, the Once,
-                // OncePerLodgingContainer and PerNight branches always see zero here and leave the
-                // charge at 0.
+                // The charge is cleared before the switch. The Once, OncePerLodgingContainer and
+                // PerNight branches check the charge as it was before clearing.
+                decimal previousCharge = summary.AmountCharged;
                 summary.AmountCharged = 0;
 
                 switch (summary.AmountType)
@@ -375,12 +375,12 @@ namespace Norvedex.Pms.Business
                         switch (summary.TaxCalculation)
                         {
                             case TaxCalculation.Once:
-                                if (summary.AmountCharged != 0) 
+                                if (previousCharge != 0) 
                                     summary.AmountCharged = summary.Amount;
                                 break;
 
                             case TaxCalculation.OncePerLodgingContainer:
-                                if (summary.AmountCharged != 0) 
+                                if (previousCharge != 0) 
                                     summary.AmountCharged = summary.Amount;
                                 break;
 
@@ -389,7 +389,7 @@ namespace Norvedex.Pms.Business
                                 break;
 
                             case TaxCalculation.PerNight:
-                                if (summary.AmountCharged != 0) 
+                                if (previousCharge != 0) 
                                     summary.AmountCharged = summary.Amount;
                                 break;
 

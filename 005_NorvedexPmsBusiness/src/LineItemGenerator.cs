@@ -149,8 +149,8 @@ namespace Norvedex.Pms.Business
 			for (int index = 0; index <= numDates; index++)
 			{
 				DateTime day = index != numDates ? dates[index] : dates[index - 1].AddDays(1);
-				// Example with numDates = 3: index 0 is ArrivalDate; index 1 is FirstFullDay and
-				// LastFullDay; index 2 is LastFullDay; index 3 is DepartureDate. EveryDayInBetween
+				// Example with numDates = 3: index 0 is ArrivalDate; index 1 is FirstFullDay;
+				// index 2 is LastFullDay; index 3 is DepartureDate. EveryDayInBetween
 				// is only set when there are more than three dates.
 				WhenToCharge dateType = WhenToCharge.Unspecified;
 				if (index == 0)
@@ -160,7 +160,7 @@ namespace Norvedex.Pms.Business
 					dateType |= WhenToCharge.LastFullDay;
 				if (index == 1 &&
 				    numDates > 1)
-					dateType |= WhenToCharge.FirstFullDay | WhenToCharge.LastFullDay;
+					dateType |= WhenToCharge.FirstFullDay;
 				if (index > 0 &&
 				    index < numDates &&
 				    numDates > 3)
@@ -217,25 +217,28 @@ namespace Norvedex.Pms.Business
 							{
 								if (guestInfo.Adults != null)
 								{
-									// There is one line per listed guest, each carrying the whole
-									// group count as its quantity. Empty guest lists fall through
+									// There is one line per listed guest, each with a quantity
+									// of one. Empty guest lists fall through
 									// to a single unassigned line.
 									if (pel.ChargedTo == GuestsToCharge.AdultsOnly)
 									{
 										count += guestInfo.AdultCount;
 										foreach (double adult in guestInfo.Adults)
 										{
-											lineItems.Add(GenerateLodgingPackageExtra(day, extra, pel, count, adult, roomRateType.ID));
+											lineItems.Add(GenerateLodgingPackageExtra(day, extra, pel, 1, adult, roomRateType.ID));
 											hadSpecificGuests = true;
 										}
 									}
 									if (pel.ChargedTo == GuestsToCharge.ChildrenOnly)
 									{
 										count += guestInfo.ChildCount;
-										foreach (double child in guestInfo.Children)
+										if (guestInfo.Children != null)
 										{
-											lineItems.Add(GenerateLodgingPackageExtra(day, extra, pel, count, child, roomRateType.ID));
-											hadSpecificGuests = true;
+											foreach (double child in guestInfo.Children)
+											{
+												lineItems.Add(GenerateLodgingPackageExtra(day, extra, pel, 1, child, roomRateType.ID));
+												hadSpecificGuests = true;
+											}
 										}
 									}
 									if (pel.ChargedTo == GuestsToCharge.Everyone)
@@ -245,9 +248,13 @@ namespace Norvedex.Pms.Business
 								}
 								else
 								{
-									// Without a guest list, only the adult count is used, whatever
-									// ChargedTo says.
-									count = (guestInfo.AdultCount);
+									// Without a guest list, the counts matching ChargedTo are used.
+									if (pel.ChargedTo == GuestsToCharge.ChildrenOnly)
+										count = guestInfo.ChildCount;
+									else if (pel.ChargedTo == GuestsToCharge.Everyone)
+										count = guestInfo.ChildCount + guestInfo.AdultCount;
+									else
+										count = (guestInfo.AdultCount);
 								}
 							}
 							else

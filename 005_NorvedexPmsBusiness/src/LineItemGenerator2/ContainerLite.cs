@@ -89,8 +89,8 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
 		public void ApplyToContainer(EntityCache ec, Container c)
 		{
 			c.Type = this.Type;
-			// Throws when no rate type was set; only containers made by CreateLodging have one.
-			c.RateTypeID = this._rateTypeId.Value;
+			// Set only when a rate type was given; only containers made by CreateLodging have one.
+			if (this._rateTypeId.HasValue) c.RateTypeID = this._rateTypeId.Value;
 			c.GuestAssignment = this._guestAssignment;
 			c.AdultCount = this.GuestInfo.AdultCount;
 			c.ChildCount = this.GuestInfo.ChildCount;
@@ -143,14 +143,21 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
 		}
 
 		/// <summary>
-		/// The copy leaves out rate type, tax plan, rate adjustment and old rates, so
-		/// ApplyToContainer throws on a copy.
+		/// The copy carries rate type, tax plan, rate adjustment and old rates along with the
+		/// line items.
 		/// </summary>
 		public ContainerLite(ContainerLite cl)
 		{
 
 			this._isWrapper = cl._isWrapper;
 			this.Type = cl.Type;
+
+			this._rateTypeId = cl._rateTypeId;
+			this._taxPlanId = cl._taxPlanId;
+			this._rateAdjustment = cl._rateAdjustment;
+			this._rateAdjustmentValue = cl._rateAdjustmentValue;
+			this.oldRatesDictionary = new SortedList<DateTime, decimal>(cl.oldRatesDictionary);
+			this.oldRates.AddRange(this.oldRatesDictionary.Values);
 
 			GuestAssignment = cl.GuestAssignment;
 			GuestInfo = cl.GuestInfo.Clone();

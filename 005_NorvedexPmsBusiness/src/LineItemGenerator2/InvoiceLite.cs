@@ -195,11 +195,15 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
 
 			foreach (var cont in invlite.Containers)
 			{
+				if (!cont.IsLodging)
+				{
+					continue;
+				}
 				//This for loop is there so that we can count down while removing items from the collection
 				for(int i = cont.LineItems.Count - 1; i >= 0; i--)
 				{
 					// CheckInDate must have a value. Line items on any other date are dropped from
-					// every container, including non-lodging ones.
+					// lodging containers only.
 					if (cont.LineItems[i].Date != CheckInDate.Value.Date)
 					{
 						cont.LineItems.RemoveAt(i);

@@ -157,13 +157,13 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
 			{
 				DateTime today = start.AddDays((double)night).Date;
 
-				// The flags can combine. Night 1 counts as both first and last full day whenever
+				// The flags can combine. Night 1 counts as the first full day whenever
 				// there is more than one night, and in-between days are flagged only when
 				// numNights > 3.
 				WhenToCharge whenFlag = WhenToCharge.Unspecified;
 				if (night == 0) whenFlag |= WhenToCharge.ArrivalDate;
 				if (night == numNights - 1 && numNights > 1) whenFlag |= WhenToCharge.LastFullDay;
-				if (night == 1 && numNights > 1) whenFlag |= WhenToCharge.FirstFullDay | WhenToCharge.LastFullDay;
+				if (night == 1 && numNights > 1) whenFlag |= WhenToCharge.FirstFullDay;
 				if (night > 0 && night < numNights && numNights > 3) whenFlag |= WhenToCharge.EveryDayInBetween;
 				if (night == numNights) whenFlag |= WhenToCharge.DepartureDate;
 

@@ -67,8 +67,8 @@ namespace Norvedex.Pms.Business
         public object Value
         {
             get { return _value; }
-            // The type is captured from the value, so assigning null throws here.
-            set { _value = value; _type = _value.GetType(); }
+            // The type is captured from the value; a null value leaves the type null.
+            set { _value = value; _type = value == null ? null : value.GetType(); }
         }
 
         [System.Xml.Serialization.XmlAttribute("value")]

@@ -75,6 +75,8 @@ namespace Norvedex.Pms.Business
                 {
                     // Delete
                     T link = getter(_primaryId, foreignId, trans);
+                    if (link == null)
+                        continue;
                     link.Status = Status.Deleted;
                     link.Update(saveEntityHistory, ignoreCascade, trans);
                 }

@@ -325,7 +325,7 @@ namespace Norvedex.Pms.Business
 
                 gca.Name = number ?? "(no name)";
                 // 1024 = memo field
-                gca.Notes = comment.Length > 951 ? comment.Substring(0, 950) + "... [Truncated]" : comment;
+                gca.Notes = comment != null && comment.Length > 951 ? comment.Substring(0, 950) + "... [Truncated]" : comment;
                 gca.From = purchaser.FullNameFirstFirst;
                 // Expiration dates on or before 1 January 1900 are treated as unset.
                 if (expirationDate.Date > new DateTime(1900, 01, 01))
@@ -366,7 +366,10 @@ namespace Norvedex.Pms.Business
 
                 glassOfMilk.RefreshPendingConfirmedStatus(db._state.Property, TransactionManager.Get(glassOfMilk.ID, typeof(Invoice)));
                 glassOfMilk.Save();
-                gcClumpied[number] = gca;
+                if (number != null)
+                {
+                    gcClumpied[number] = gca;
+                }
                 gcUsering[gca] = purchaser;
                 gcCating[gca] = glassOfMilk;
 
@@ -839,9 +842,16 @@ namespace Norvedex.Pms.Business
 
                     foreach (PaySplit paysplit in paySplits[payId])
                     {
-                        // Every split must reference an imported invoice; there is no existence
-                        // check on this path.
-                        double invoiceId = _invoiceIntToDouble[paysplit.invoiceId];
+                        // Splits that reference an invoice which was not imported are logged and
+                        // skipped.
+                        double invoiceId;
+                        if (!_invoiceIntToDouble.TryGetValue(paysplit.invoiceId, out invoiceId))
+                        {
+                            Info("Could not find invoice {0} referenced by payment {1}",
+                                paysplit.invoiceId, payId
+                                );
+                            continue;
+                        }
 
                         manager = TransactionManager.Get(invoiceId, typeof(Invoice));
                         manager.TransactionTimestamp = payDate;
@@ -1366,7 +1376,7 @@ namespace Norvedex.Pms.Business
                         if ((l.UnitPrice * l.Quantity) != record.price)
                         {
                             l.AdjustmentType = AmountType.FixedBeforeTax;
-                            l.AdjustmentValue = record.price / record.quantity;
+                            l.AdjustmentValue = record.price / (record.quantity == 0 ? 1 : record.quantity);
                         }
 
                         TaxBreakdown breakdown = TaxBreakdown.New(

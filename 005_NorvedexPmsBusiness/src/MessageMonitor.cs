@@ -100,8 +100,19 @@ namespace Norvedex.Pms.Business
                         {
                             Norvedex.Common.Log.Warn("Connection to server timed out. Attempting to reconnect.");
 
-                            string reason;
-                            ClientManager.Current.RegisterUser(_state.Token, _state.Company, _user, Environment.MachineName, out reason);
+                            string reason = null;
+                            try
+                            {
+                                ClientManager.Current.RegisterUser(_state.Token, _state.Company, _user, Environment.MachineName, out reason);
+                            }
+                            catch (Exception registerException)
+                            {
+                                // A failed attempt is logged and retried on the next ping.
+                                reason = null;
+                                Norvedex.Common.Log.Error("Attempt to reconnect to the server threw an exception", registerException);
+                            }
+                            // A refused registration (no free seat, or the user is logged in
+                            // elsewhere) still ends the monitor as before.
                             if (!String.IsNullOrEmpty(reason))
                             {
                                 throw new RegisterUserFailedException("An error occurred connecting to the ClientManager. " + '{' + "0" + '}' + "", exception, reason);

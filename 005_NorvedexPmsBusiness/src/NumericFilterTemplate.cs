@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using Norvedex.Common;
 using Norvedex.Common.Data;
@@ -118,7 +119,7 @@ namespace Norvedex.Pms.Business
 
                 // The value is written into the SQL text itself; the parameter created above only
                 // serves as a typed conversion.
-                conditions.AppendFormat("{0} {1} {2}", fieldName, _operators[arguments.Conditional], value);
+                conditions.AppendFormat(CultureInfo.InvariantCulture, "{0} {1} {2}", fieldName, _operators[arguments.Conditional], value);
                 // Multiple fields are joined with OR inside one pair of parentheses, e.g. "(A > 5
                 // or B > 5)".
                 if (i != _fieldNames.Length - 1)

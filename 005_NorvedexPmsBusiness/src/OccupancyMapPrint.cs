@@ -85,14 +85,13 @@ namespace Norvedex.Pms.Business
 						// range ends.
 						if (curMonth != months[i] || i == dayCount - 1)
 						{
-							// On the first day there is no previous month to close unless that day
-							// is also the last one. A one-day range still gets its header here.
-							if (curMonth != DateTime.MinValue || i == dayCount - 1)
+							// On the first day there is no previous month to close.
+							if (curMonth != DateTime.MinValue)
 							{
 								// When the last day belongs to the month already open, it is
 								// counted before that header is written. When the last day starts
 								// a new month, the header written here covers the previous month,
-								// and that single last day gets no header of its own.
+								// and that single last day gets its own header below.
 								if (i == dayCount - 1 && months[i] == curMonth)
 								{
 									curMonthSpan++;
@@ -102,8 +101,15 @@ namespace Norvedex.Pms.Business
 								curMonthHeader.AddText("&nbsp;").NoEscaping = true;
 								curMonthHeader.AddText(string.Format("{0} {1}", Lib.GetMonthName(curMonth.Month), curMonth.Year));
 							}
+							bool lastDayOpensMonth = i == dayCount - 1 && curMonth != months[i];
 							curMonth = months[i];
 							curMonthSpan = 1;
+							if (lastDayOpensMonth)
+							{
+								curMonthHeader = r1.AddElement("td", null, "colspan", curMonthSpan.ToString());
+								curMonthHeader.AddText("&nbsp;").NoEscaping = true;
+								curMonthHeader.AddText(string.Format("{0} {1}", Lib.GetMonthName(curMonth.Month), curMonth.Year));
+							}
 						}
 						else
 						{

@@ -45,6 +45,7 @@ namespace Norvedex.Pms.Business
             set
             {
                 SetProperty("AccountNumber", ref _accountNum, Common.Lib.Encrypt(value));
+                _accountNumHasChanged = true;
             }
             #endregion
         }

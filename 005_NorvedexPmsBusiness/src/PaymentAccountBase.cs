@@ -25,6 +25,7 @@ namespace Norvedex.Pms.Business
 		protected double? _referenceId;
 		protected AccountReferenceTable _referenceTable;
 		private bool _nameHasChanged = false;
+		protected bool _accountNumHasChanged = false;
 		protected string _name = "";
 		protected string _nameOnAcct;
 		protected string _accountNum="";
@@ -101,6 +102,7 @@ namespace Norvedex.Pms.Business
 			set 
 			{ 
 				this.SetProperty("AccountNumber", ref this._accountNum, value);
+				this._accountNumHasChanged = true;
 				// Setting the account number also overwrites the display number. A subclass that
 				// masks the display value must set it after this.
 				DisplayAccountNumber = value;
@@ -610,9 +612,9 @@ namespace Norvedex.Pms.Business
 				// If the primary key has changed, we need to override the original key with a new one.
 				// This will result in a retention of the original information in the database for past 
 				// transactions and a new set of payment account and charges information.
-				if(this._nameHasChanged) 
+				if(this._nameHasChanged || this._accountNumHasChanged) 
 				{
-					// This is reached only when the Name setter ran since the last save.
+					// This is reached only when the Name or AccountNumber setter ran since the last save.
 					// AccountNumber reaches Name only through DisplayAccountNumber, and only while
 					// Name is empty.
 					ConsiderRecreatingEntityForChangedAccountNumber(trans);
@@ -620,6 +622,7 @@ namespace Norvedex.Pms.Business
 					// passed-in set would carry the old key.
 					parameters = this.CreateParameters();
 					this._nameHasChanged = false;
+					this._accountNumHasChanged = false;
 				}
 			}
 			// Parameters are built from the current fields only when the caller supplied none and

@@ -44,10 +44,9 @@ namespace Norvedex.Pms.Business
 				// getter runs on; reading through another copy decodes the bytes again.
 				if (_blobImage == null)
 				{
-					using (MemoryStream ms = new MemoryStream(_blobValue))
-					{
-						_blobImage = Image.FromStream(ms);
-					}
+					// The stream is left open for the image's lifetime, as Image.FromStream requires.
+					MemoryStream ms = new MemoryStream(_blobValue);
+					_blobImage = Image.FromStream(ms);
 				}
 
 				return _blobImage;

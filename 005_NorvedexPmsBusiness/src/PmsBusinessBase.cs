@@ -818,7 +818,7 @@ namespace Norvedex.Pms.Business {
                 foreach (DbParam param in parameters) {                
                     // The parameter named ID gets the same account check, so history cannot write
                     // a record into another account.
-                    if(param.Name.ToUpper() == "ID") {
+                    if(param.Name.Replace("@", "").Replace(":", "").ToUpper() == "ID") {
                         if (PmsIDGenerator.GetClientID((double) param.Value) != PAID) {
                             throw new PortalAccountIDMismatchException(PAID, entityHistory.EntityTableName, (double) param.Value);
                         }
@@ -971,9 +971,9 @@ namespace Norvedex.Pms.Business {
 			if(value!=null)
 			{
 				SetProperty(shortPropertyName, ref currentShortValue, value);
-				// The short column keeps limit-1 characters. With a limit of 4000, a
-				// 4000-character note stores 3999 characters. This keeps a value of exactly the
-				// limit length free to act as the truncation marker read by GetNotes.
+				// The short column keeps the first limit characters of a note at or over the
+				// limit. Shorter notes are stored whole, so a stored value of exactly the limit
+				// length acts as the truncation marker read by GetNotes.
 				if (value.Length >= limit)
 				{
 					string notifyMeString = " You have exceeded the " + limit + " character limited.  Any text over this limit will be automatically truncated";
@@ -984,7 +984,7 @@ namespace Norvedex.Pms.Business {
 					}
 
 					SetMetaPropertyLongString(longMetaPropertyName, value);
-					SetProperty(shortPropertyName, ref currentShortValue, Str.Left(value, limit-1));
+					SetProperty(shortPropertyName, ref currentShortValue, Str.Left(value, limit));
 				}
 				else
 				{

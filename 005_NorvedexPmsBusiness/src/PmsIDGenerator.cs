@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 
 using Norvedex.Common;
 
@@ -193,12 +194,11 @@ namespace Norvedex.Pms.Business
 
         /// <summary>
         /// Builds the double from text. The client ID becomes the fractional digits, so client 10
-        /// and client 1 both give x.1, and a culture with a comma decimal separator would fail to
-        /// parse.
+        /// and client 1 both give x.1. The text is parsed with the invariant culture.
         /// </summary>
         double Combine(int decPart)
         {
-            double val = double.Parse(decPart + "." + _clientID);
+            double val = double.Parse(decPart + "." + _clientID, CultureInfo.InvariantCulture);
 
             if (!_positive)
             {
@@ -212,7 +212,7 @@ namespace Norvedex.Pms.Business
 
         public static double Combine(int portalAccountId, int entityId)
         {
-            return double.Parse(entityId + "." + portalAccountId);
+            return double.Parse(entityId + "." + portalAccountId, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace Norvedex.Pms.Business
         /// </summary>
         public static int GetClientID(double id)
         {
-            string s = id.ToString();
+            string s = id.ToString(CultureInfo.InvariantCulture);
 
             int dotIndex = s.IndexOf(".");
 
@@ -240,7 +240,7 @@ namespace Norvedex.Pms.Business
         /// </summary>
         public static int GetEntityID(double id)
         {
-            string s = id.ToString();
+            string s = id.ToString(CultureInfo.InvariantCulture);
 
             int dotIndex = s.IndexOf(".");
 

@@ -80,6 +80,9 @@ namespace Norvedex.Pms.Business
     {
       XmlDocument xd = null;
 
+      if (_xmlCache == null)
+        _xmlCache = new Dictionary<double, XmlDocument>();
+
       // The xml is parsed only on the first call for an id; later calls with the same id reuse it
       // and ignore the xml argument.
       if (!_xmlCache.TryGetValue(id, out xd))

@@ -461,29 +461,30 @@ namespace Norvedex.Pms.Business
 
     public CreditCardData[] GetCreditCards(Invoice invoice)
     {
-      // Keyed by the negated amount so the list runs from the largest payment to the smallest; a
-      // second payment with the same amount is skipped, not added.
-      SortedList<decimal, CreditCardData> dataChronological = new SortedList<decimal, CreditCardData>();
+      // Sorted by amount so the list runs from the largest payment to the smallest; payments with
+      // the same amount are all kept.
+      List<CreditCardData> dataChronological = new List<CreditCardData>();
       foreach (Transaction trans in TransactionCollection.Get(invoice.ID, "Invoices"))
       {
         // Only committed transactions with an Okay status count as payments.
         if (trans.Status == Transaction.TransactionStatus.Success && trans.Event == Transaction.TransactionEvent.Commit)
         {
           CreditCardAccount creditCard = trans.PaymentAccount as CreditCardAccount;
-          if (creditCard != null && !dataChronological.ContainsKey(-trans.Amount))
+          if (creditCard != null)
           {
             CreditCardData data;
             data.Type = creditCard.TypeFullName;
             data.Number = creditCard.DisplayAccountNumber;
             data.Expiration = creditCard.ExpirationDate;
             data.Amount = trans.Amount;
-            dataChronological.Add(-trans.Amount, data);
+            dataChronological.Add(data);
           }
         }
       }
 
+      dataChronological.Sort(delegate(CreditCardData a, CreditCardData b) { return b.Amount.CompareTo(a.Amount); });
       List<CreditCardData> dataList = new List<CreditCardData>();
-      dataList.AddRange(dataChronological.Values);
+      dataList.AddRange(dataChronological);
       return dataList.ToArray();      
     }
 

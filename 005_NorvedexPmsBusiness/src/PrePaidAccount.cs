@@ -223,11 +223,12 @@ namespace Norvedex.Pms.Business
             using (Log.PushContext(MethodInfo.GetCurrentMethod().DeclaringType.Name, MethodInfo.GetCurrentMethod().Name))
             {
                 Transaction transaction = base.CreateCommitTransaction(beginTransaction, out errorMessage);
+                decimal previousBalance = Balance;
                 try
                 {
                     // The balance is only reduced at commit, and the account is saved here; a
-                    // failed save marks the transaction failed, but the lowered balance stays on
-                    // the object.
+                    // failed save marks the transaction failed and puts the previous balance back
+                    // on the object.
                     Balance -= transaction.Amount;
                     Save();
                     transaction.Status = Transaction.TransactionStatus.Success;
@@ -235,6 +236,7 @@ namespace Norvedex.Pms.Business
                 catch (Exception ex)
                 {
                     Log.Error(string.Format("{0} while executing {1}.{2}", ex.GetType().Name, LogContext, MethodInfo.GetCurrentMethod().Name), ex);
+                    Balance = previousBalance;
                     errorMessage = "CreateCommitTransaction failed. Exception was: " + ex;
                     transaction.Notes = errorMessage;
                     transaction.AutoCorrectRulesForProperty("Notes");

@@ -115,10 +115,13 @@ namespace Norvedex.Pms.Business
 			this.Save();
 
 			// Update the accounts still attached to this product...
-			account.Status = AccountStatus.Deleted;
-			// GetByProductID can return null (GetLastTimeUsed checks for it), in which case this
-			// line throws after the product is already saved as deleted.
-			account.Save();
+			// GetByProductID can return null (GetLastTimeUsed checks for it), in which case there
+			// is no account to update.
+			if (account != null)
+			{
+				account.Status = AccountStatus.Deleted;
+				account.Save();
+			}
 		}
 
 		/// <summary>

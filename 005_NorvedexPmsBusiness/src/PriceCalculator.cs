@@ -142,7 +142,7 @@ namespace Norvedex.Pms.Business
           decimal afterTaxPrice =
               CalculateAdjustedPrice(link, extra.Price, discount, discountType, TaxBreakdown.New(extra.TaxPlan, effectiveDate, false));
           decimal beforeTaxPrice =
-              CalculateAdjustedPrice(link, extra.Price, discount, discountType, null);
+              ApplyAdjustment(ApplyAdjustment(extra.Price, link.Adjustment, link.AdjustmentType, TaxBreakdown.New(extra.TaxPlan, effectiveDate, false)), discount, discountType, TaxBreakdown.New(extra.TaxPlan, effectiveDate, false));
 
           afterTaxPrice = Lib.Round(afterTaxPrice);
           beforeTaxPrice = Lib.Round(beforeTaxPrice);

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
+using System.Globalization;
 using Norvedex.Pms.Business.Resources;
 using Norvedex.Common;
 using Norvedex.Common.Data;
@@ -161,7 +162,8 @@ namespace Norvedex.Pms.Business
                             query = @"select coalesce((select ID from LineItems where ProductID=@ProductId and Date=@RoomDate and Status not in ('Deleted', 'Cancelled')), 0) as ID";
 
                             double roomLineItemId = Db.SelectDouble(query, parms);
-                            if (roomLineItemId == 0)
+                            if (roomLineItemId == 0 && Db.SelectInteger("select count(ID) from Products where ID=@ProductId and ExtendedRateID=@RoomTypeId",
+                                DbParam.DoubleIn("@ProductId", double.Parse(prevRoomId)), DbParam.DoubleIn("@RoomTypeId", id)) > 0)
                             {
                                 if (usedRoomList.ContainsKey(thisDate))
                                 {
@@ -181,7 +183,7 @@ namespace Norvedex.Pms.Business
             }
 
             //Search in the same room type
-            string idStr = id.ToString();
+            string idStr = id.ToString(CultureInfo.InvariantCulture);
             // The part of the id after the dot is read as the PAID value that filters every query
             // below. For example, 123.7 gives PAID 7. An id with no dot gives IndexOf -1, so the
             // whole string is parsed. An id whose fractional part is not a whole number makes

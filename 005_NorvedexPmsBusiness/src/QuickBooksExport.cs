@@ -25,10 +25,11 @@ namespace Norvedex.Pms.Business
         static readonly string LogContext = MethodBase.GetCurrentMethod().DeclaringType.Name;
 
         /// <summary>
-        /// These statics are shared by every call and replaced on each export, so concurrent
-        /// exports for different tokens would overwrite each other's settings, taxes and revenue
-        /// accounts.
+        /// These statics are shared by every call and replaced on each export, so calls that use
+        /// them are serialised by _exportLock.
         /// </summary>
+        private static readonly object _exportLock = new object();
+        private static object _settingsPortalAccountId;
         private static RevenueAccountCollection _revenueAccounts;
         private static Accounting _settings;
         private static TaxCollection _taxes;
@@ -44,12 +45,15 @@ namespace Norvedex.Pms.Business
         {
             Log.Info("GetQuickBooksData invoked with date range " + from.ToShortDateString() + " - " + to.ToShortDateString());
 
-            // Setup services
-            if (_settings == null)
+            lock (_exportLock)
             {
-                // The Accounting instance is created with the first token seen and kept; later
-                // calls only refresh it.
+            // Setup services
+            if (_settings == null || !Equals(_settingsPortalAccountId, token.PortalAccountId))
+            {
+                // The Accounting instance is created for the token's portal account and kept
+                // while that account is used; later calls only refresh it.
                 _settings = new Accounting(token);
+                _settingsPortalAccountId = token.PortalAccountId;
             }
             // Refresh runs on every call so changed mappings are picked up before validation.
             _settings.Refresh();
@@ -88,6 +92,7 @@ namespace Norvedex.Pms.Business
 
             // Output order is account table, then transaction header, then transaction records.
             return headers + body1 + body;
+            }
         }
 
         /// <summary>
@@ -100,10 +105,13 @@ namespace Norvedex.Pms.Business
             // message because it is assigned last.
             error = null;
 
+            lock (_exportLock)
+            {
             // Setup services
-            if (_settings == null)
+            if (_settings == null || !Equals(_settingsPortalAccountId, token.PortalAccountId))
             {
                 _settings = new Accounting(token);
+                _settingsPortalAccountId = token.PortalAccountId;
             }
             _settings.Refresh();
 
@@ -115,6 +123,7 @@ namespace Norvedex.Pms.Business
 
             // Returns true only when neither mapping check set an error.
             return String.IsNullOrEmpty(error);
+            }
         }
 
         #endregion

@@ -68,6 +68,7 @@ namespace Norvedex.Pms.Business
             }
          }
 
+         bool cancellationInWindow = _cancellationLineItem != null && exportStartDate <= _cancellationLineItem.Date && _cancellationLineItem.Date <= exportEndDate;
          foreach (LineItem item in liCollection)
          {
             // Sales of certificates and prepaid or group accounts are collected before the
@@ -90,7 +91,7 @@ namespace Norvedex.Pms.Business
                   // A cancellation fee dated inside the export window pulls every line item in,
                   // whatever their own dates. && binds tighter than ||, which gives the two
                   // alternative conditions.
-                  if (_cancellationLineItem != null && exportStartDate <= _cancellationLineItem.Date && _cancellationLineItem.Date <= exportEndDate
+                  if (cancellationInWindow
                      || exportStartDate <= departureDate && departureDate <= exportEndDate)
                   {
                      item.Date = departureDate;
@@ -135,8 +136,8 @@ namespace Norvedex.Pms.Business
             {
                 // Transactions inside the window are exported. Successful non-hold transactions
                 // from before the window that predate check-in are only added to the deposit
-                // balance, so later revenue can be covered by them. CheckInDate must have a value
-                // for that branch.
+                // balance, so later revenue can be covered by them. Without a CheckInDate nothing
+                // is added to that balance.
                 if (exportStartDate <= transaction.InsertDate && transaction.InsertDate <= exportEndDate && transaction.IsSuccessfulCommit && transaction.Type != Transaction.TransactionType.Hold)
                 {
                     Transactions.Add(transaction);
@@ -144,7 +145,7 @@ namespace Norvedex.Pms.Business
                 else if (exportStartDate >= transaction.InsertDate)
                 {
                     // currently paid but not exported => plus deposits
-                    if (transaction.InsertDate < _invoice.CheckInDate.Value 
+                    if (_invoice.CheckInDate.HasValue && transaction.InsertDate < _invoice.CheckInDate.Value 
                         && transaction.IsSuccessfulCommit 
                         && transaction.Type != Transaction.TransactionType.Hold)
                     {
@@ -586,11 +587,12 @@ namespace Norvedex.Pms.Business
 
               // meaning Account receivable
               var isGCLineItem = transaction.PaymentAccount as GiftCertificateAccount;
-              if (transaction.PaymentAccount.ReferenceID == null)
+              if (transaction.PaymentAccount.ReferenceID == null
+                  && isGCLineItem == null && !(transaction.PaymentAccount is PrePaidAccount) && !(transaction.PaymentAccount is GroupAccount))
               {
                   throw new Exception(string.Format("Payment account '{0}' has no referenceid", transaction.PaymentAccount));
               }
-              var cashier = User.Get(transaction.PaymentAccount.ReferenceID.Value);
+              var cashier = transaction.PaymentAccount.ReferenceID == null ? null : User.Get(transaction.PaymentAccount.ReferenceID.Value);
               string cashierName = cashier != null ? cashier.FullName : string.Empty;
               if (isGCLineItem != null || transaction.PaymentAccount is PrePaidAccount || transaction.PaymentAccount is GroupAccount)
               {
@@ -678,11 +680,12 @@ namespace Norvedex.Pms.Business
           {
               throw new Exception(string.Format("Payment account '{0}' has no referenceid", transaction.PaymentAccount));
           }
-          var csvLine = (transaction.PaymentAccount is GiftCertificateAccount ||
+          var refundUser = (transaction.PaymentAccount is GiftCertificateAccount ||
                          transaction.PaymentAccount is PrePaidAccount ||
                          transaction.PaymentAccount is GroupAccount)
-                            ? ""
-                            : User.Get(transaction.PaymentAccount.ReferenceID.Value).FullName;
+                            ? null
+                            : User.Get(transaction.PaymentAccount.ReferenceID.Value);
+          var csvLine = refundUser != null ? refundUser.FullName : "";
 
           // DR account2beDetermined
           sb.Append(PrintLine("TRNS", transaction.InsertDate, transaction.PaymentAccount.GetQuickBooksMapping(this._settings), csvLine, -amount, this._invoice.ConfirmationNumber, null));
@@ -695,7 +698,7 @@ namespace Norvedex.Pms.Business
               depositAmount = this._balanceAdvDeposits;
               decimal paymentAmount = amount - depositAmount;
               sb.Append(PrintLine("SPL", transaction.InsertDate, this._settings.QuickBooksAccount4AccountsReceivable, CustomerName, paymentAmount, this._invoice.ConfirmationNumber, null));
-              this._balanceAR -= paymentAmount;
+              this._balanceAR += paymentAmount;
           }
 
           // depositAmount can be negative when _balanceAdvDeposits is negative. In that case no

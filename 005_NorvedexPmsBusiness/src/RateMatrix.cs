@@ -549,7 +549,8 @@ namespace Norvedex.Pms.Business
 					DbParam.StringIn("@Deleted", RateStatus.Deleted),
 					DbParam.StringIn("@Active", Status.Active),
 					DbParam.StringIn("@ProductType", ProductBaseType.ProductType),
-					DbParam.IntegerIn("@paid", paid)
+					DbParam.IntegerIn("@paid", paid),
+					DbParam.StringIn("@Room", ProductBaseType.Room)
 				};
             GetRates(sql, trans, parms);
         }
@@ -623,11 +624,26 @@ namespace Norvedex.Pms.Business
 				}
 				else
 				{
-					int idx = _dates.IndexOf(day.Date);
-					if (NeedsUpdate((EffectiveRateSubsetInfo)List[idx], criteria))
-						existingIndexes.Add(idx);
+					for (int idx = _dates.IndexOf(day.Date); idx >= 0; idx = _dates.IndexOf(day.Date, idx + 1))
+						if (NeedsUpdate((EffectiveRateSubsetInfo)List[idx], criteria))
+							existingIndexes.Add(idx);
+					if (criteria.ProductIds != null)
+						foreach (double productId in criteria.ProductIds)
+							if (!HasRate(day.Date, productId))
+							{
+								missing.Add(day.Date);
+								break;
+							}
 				}
 			}
+		}
+
+		private bool HasRate(DateTime day, double productId)
+		{
+			for (int i = 0; i < _dates.Count; i++)
+				if (_dates[i] == day.Date && ((EffectiveRateSubsetInfo)List[i]).ProductId == productId)
+					return true;
+			return false;
 		}
 
 		private void DetermineRevertDayRanges(RevertCriteria revert, DaysInWeek weekendDays, out List<int> weekendIndexes, out List<int> weekdayIndexes)
@@ -688,6 +704,8 @@ namespace Norvedex.Pms.Business
 				DateTime day = days[i];
 				foreach (double productId in criteria.ProductIds)
 				{
+					if (!criteria.IsLoadedRateReallyBase() && HasRate(day, productId))
+						continue;
 					// A batch is flushed once it holds UnionsPerQuery rows. Each flush adds two
 					// queries, the RateMatrix insert and its matching EntityHistory insert, so the
 					// two lists always stay paired.
@@ -698,6 +716,13 @@ namespace Norvedex.Pms.Business
 						Log.Debug("GenerateInsertQueries - Creating new insert batch");
 						SetupInsertQueryBatch(out sb, out ehSb, criteria, out entityParams, out dateParams);
 						queryIndex = 0;
+					}
+					// Every row after the first in a batch is preceded by UNION ALL, so no batch
+					// ends with one.
+					if (queryIndex > 0)
+					{
+						sb.Append(" UNION ALL ");
+						ehSb.Append(" UNION ALL ");
 					}
 
 					int available = criteria.AvailableAmount;
@@ -730,19 +755,10 @@ namespace Norvedex.Pms.Business
 					ehSb.Append(", ").Append(p.Name).Append(", ");
 					ehSb.Append("@PortalTime, ");
 					ehSb.Append("NULL");
-					// A row is followed by UNION ALL unless it is the last row overall (last day
-					// and last product) or the last row of a batch. With 50 rows per batch, row 50
-					// ends the batch without one, and the next batch starts fresh.
-					if((day != days[days.Count - 1] || productId != criteria.ProductIds[criteria.ProductIds.Count - 1])
-						&& queryIndex != UnionsPerQuery - 1)
-					{
-						sb.Append(" UNION ALL ");
-						ehSb.Append(" UNION ALL ");
-					}
 					++queryIndex;
 				}
 			}
-			if(sb.Length > 0)
+			if(queryIndex > 0)
 			{
 				queries.Add(new MatrixQuery(sb.ToString(), dateParams.ToArray()));
 				queries.Add(new MatrixQuery(ehSb.ToString(), entityParams.ToArray()));
@@ -1086,10 +1102,10 @@ namespace Norvedex.Pms.Business
 		/// <returns></returns>
 		private static bool NeedsUpdate(EffectiveRateSubsetInfo rate, UpdateCriteria criteria)
 		{
-			// && binds tighter than ||, so this reads as four alternatives. An availability change
-			// counts only when the amount differs from the stored value. MaxAvailable and any rate
+			// && binds tighter than ||, so this reads as four alternatives. A fixed availability change
+			// counts only when the amount differs from the stored value; an adjustment always counts. MaxAvailable and any rate
 			// change always count, and a status change counts only when the status differs.
-			return criteria.AvailableChange != AvailableChange.None && criteria.AvailableAmount != rate.Available
+			return criteria.AvailableChange != AvailableChange.None && (criteria.AvailableChange == AvailableChange.AdjustFixed || criteria.AvailableAmount != rate.Available)
 				|| criteria.AvailableChange == AvailableChange.MaxAvailable
 				|| (rate.MinimumStay != criteria.MinimumStayAmount && criteria.MinimumStayChange != MinimumStayChange.None)
 				|| criteria.RateChange != RateChange.None

@@ -166,9 +166,10 @@ namespace Norvedex.Pms.Business {
                 ins.Append("@param" + i + ", ");
                 i++;
             }
-            // This drops the trailing ", ". With an empty room list the SQL becomes "IN ()" and is
-            // invalid.
+            // This drops the trailing ", ". An empty room list matches no matrix rows, so no query
+            // is run for it.
             if( ins.Length>1 ) ins.Remove(ins.Length-2,2);
+            if (rooms.Count == 0) return new List<double>();
             string query = string.Format("SELECT DISTINCT ProductID,RateTypeID FROM RateMatrix WHERE ProductID IN ({0}) and Date >= @StartDate and Date<@EndDate order by ProductID",ins);
             var collection = new Dictionary<double, List<double>>();
             var uniqueTypes = new List<double>();

@@ -99,14 +99,19 @@ namespace Norvedex.Pms.Business.Reporting
                         continue;
 
                     AddLodgingContainerToDataTable(dt, container);
+                    var hitAdult = false;
                     foreach (LineItem li in container.LineItems)
                     {
-                        if (!_rooms.Contains(li.Name))
+                        if (li.Type == LineItem.LineItemType.Room && !_rooms.Contains(li.Name))
                         {
                             _rooms.Add(li.Name);
-                            // Occupants count once per new room name, so a container with two
-                            // unseen rooms adds its adults and children twice.
-                            _guests += container.AdultCount + container.ChildCount;
+                            // Occupants count once per container, when it first adds an unseen
+                            // room name.
+                            if (!hitAdult)
+                            {
+                                _guests += container.AdultCount + container.ChildCount;
+                                hitAdult = true;
+                            }
                         }
                     }
                 }
@@ -135,6 +140,7 @@ namespace Norvedex.Pms.Business.Reporting
                             // The package row is written once, on the first line item assigned to
                             // the customer, while every matching room is still recorded.
                             var add = false;
+                            var hitAdult = false;
                             foreach (LineItem li in container.LineItems)
                             {
                                 if (li.AssignedToUserID == _customerId)
@@ -148,7 +154,13 @@ namespace Norvedex.Pms.Business.Reporting
                                     if (li.Type == LineItem.LineItemType.Room && !_rooms.Contains(li.Name))
                                     {
                                         _rooms.Add(li.Name);
-                                        _guests += container.AdultCount + container.ChildCount;
+                                        // Occupants count once per container, when it first adds
+                                        // an unseen room name.
+                                        if (!hitAdult)
+                                        {
+                                            _guests += container.AdultCount + container.ChildCount;
+                                            hitAdult = true;
+                                        }
                                     }
                                 }
                             }
@@ -156,12 +168,12 @@ namespace Norvedex.Pms.Business.Reporting
                     }
                 }
 
-                // Re-sorting by the first line item's date orders the add-on pass; LineItems[0]
-                // throws on a package with no line items.
+                // Re-sorting by the first line item's date orders the add-on pass; a package with
+                // no line items sorts first.
                 packages.Sort(delegate(Container one, Container two)
                 {
-                    var one2 = one.LineItems[0] == null ? DateTime.MinValue : one.LineItems[0].Date;
-                    var two2 = two.LineItems[0] == null ? DateTime.MinValue : two.LineItems[0].Date;
+                    var one2 = one.LineItems.Count == 0 || one.LineItems[0] == null ? DateTime.MinValue : one.LineItems[0].Date;
+                    var two2 = two.LineItems.Count == 0 || two.LineItems[0] == null ? DateTime.MinValue : two.LineItems[0].Date;
                     return Comparer<DateTime>.Default.Compare(one2, two2);
                 });
 
@@ -385,7 +397,7 @@ namespace Norvedex.Pms.Business.Reporting
             }
 
             var dr = dt.NewRow();
-            dr[Field.Sales.LineItemDate.ToString()] = c.LineItems[0] == null
+            dr[Field.Sales.LineItemDate.ToString()] = c.LineItems.Count == 0 || c.LineItems[0] == null
                 ? ""
                 : c.LineItems[0].Date.ToShortDateString();
             dr[Field.Sales.LineItemDescription.ToString()] = c.Name;

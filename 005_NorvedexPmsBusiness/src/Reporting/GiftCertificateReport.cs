@@ -18,14 +18,14 @@ namespace Norvedex.Pms.Business.Reporting
 
 
         /// <summary>
-        /// Read by DefineFields in the constructor, so it is always true at that point; the
-        /// template chosen there is the gift certificate one.
+        /// Read by DefineFields in the constructor to choose the report template.
         /// </summary>
         public bool IsGiftCertificateReport = true;
 
         #region Implementation
         public GCHouse()
         {
+            IsGiftCertificateReport = !(this is PrePaid);
             DefineFields();
         }
 
@@ -134,7 +134,7 @@ namespace Norvedex.Pms.Business.Reporting
             FROM PaymentAccounts PA 
             LEFT JOIN Users U ON U.ID = PA.ReferenceID
             JOIN LineItems LI ON LI.ProductID = PA.ProductID AND LI.Date < @ToDate AND LI.Status = 'Active'
-            LEFT JOIN Invoices I on LI.InvoiceID = I.ID AND I.Status <> 'Deleted'
+            JOIN Invoices I on LI.InvoiceID = I.ID AND I.Status <> 'Deleted'
             LEFT OUTER JOIN MetaAttributes MT ON MT.Category = 'PaymentAccounts' AND MT.Status = 'Active' AND MT.RecordID = PA.ID AND MT.Name = 'To' 
             LEFT OUTER JOIN MetaAttributes MF ON MF.Category = 'PaymentAccounts' AND MF.Status = 'Active' AND MF.RecordID = PA.ID AND MF.Name = 'FaceValue' 
             LEFT OUTER JOIN MetaAttributes MV ON MV.Category = 'PaymentAccounts' AND MV.Status = 'Active' AND MV.RecordID = PA.ID AND MV.Name = 'ValueMessage' 

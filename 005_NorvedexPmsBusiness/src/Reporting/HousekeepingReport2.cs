@@ -417,6 +417,7 @@ namespace Norvedex.Pms.Business.Reporting
 				if (DoChangeTheSheets(dataTable, thisRow, i, invoiceID, roomName, status))
 				{
 					thisRow[ReservationStatusField] = ChangeSheetsString;
+					thisRow[GroupHeader] = ((DateTime)thisRow[ReservationDateField]).ToShortDateString();
 					if ( _groupBy == GroupBy.Month )
 						thisRow[GroupHeader] = thisRow[GroupHeader] + "-" + thisRow[ReservationStatusField];
 					if ( _groupBy == GroupBy.Year )
@@ -881,7 +882,7 @@ namespace Norvedex.Pms.Business.Reporting
 			{
 				string	query;
 
-				query = "Select StringValue from Metaattribute where RecordID = " + id + " and Category = '" + objectType + "' and Name = 'Custom" + type + "'"
+				query = "Select StringValue from MetaAttributes where RecordID = " + id + " and Category = '" + objectType + "' and Name = 'Custom" + type + "'"
 						+ " and numbervalue = " + number;
 				object  result = ClientBusinessProcess.FreeScalarQuery(query);
 				if (type == "Boolean")

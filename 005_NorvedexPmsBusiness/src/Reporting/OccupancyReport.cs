@@ -248,8 +248,8 @@ SELECT
 				foreach( DataRow row in group )
 				{
 					// Every row in a group takes the period start derived from the first row's
-					// earliest date, so rows sort and group together.
-					DateTime dateTime = ( DateTime ) ( ( DataRow ) group[ 0 ] )[ "MainSort" ];
+					// period key, so rows sort and group together.
+					DateTime dateTime = Str.ParseDateTimeInvariant( ( ( DataRow ) group[ 0 ] )[ Field.GroupHeaderTitle.DbColumn ].ToString() );
 					row[ "MainSort" ] = _groupBy == GroupBy.Month
 					                    	? Lib.GetThisMonthStart( dateTime )
 					                    	: Lib.GetThisYearStart( dateTime );

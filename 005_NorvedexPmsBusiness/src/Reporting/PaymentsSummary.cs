@@ -208,8 +208,8 @@ SELECT {19} AS {20},
 	SUM(CASE WHEN T.Amount > 0 AND A.Type='GiftCertificate' AND A.SubType = 'ThirdParty' THEN COALESCE(T.Amount, 0) ELSE 0 END) AS {14},
 	SUM(CASE WHEN T.Amount < 0 AND A.Type='GiftCertificate' AND A.SubType = 'ThirdParty' THEN COALESCE(T.Amount, 0) ELSE 0 END) AS {15},
     SUM(CASE WHEN T.Amount > 0 AND A.Type='DirectDeposit' THEN COALESCE(T.Amount, 0) ELSE 0 END) AS {16},
-	SUM(CASE WHEN T.Amount > 0 AND (A.Type IN ('Other', 'PrePaid') OR (A.Type = 'CreditCard' and A.SubType='Other')) THEN COALESCE(T.Amount, 0) ELSE 0 END) AS {17},
-	SUM(CASE WHEN T.Amount < 0 AND (A.Type IN ('Other', 'PrePaid') OR (A.Type = 'CreditCard' and A.SubType='Other')) THEN COALESCE(T.Amount, 0) ELSE 0 END) AS {18}
+	SUM(CASE WHEN T.Amount > 0 AND (A.Type IN ('Other', 'PrePaid') OR (A.Type = 'CreditCard' AND T.Type<>'Authorization' and A.SubType='Other')) THEN COALESCE(T.Amount, 0) ELSE 0 END) AS {17},
+	SUM(CASE WHEN T.Amount < 0 AND (A.Type IN ('Other', 'PrePaid') OR (A.Type = 'CreditCard' AND T.Type<>'Authorization' and A.SubType='Other')) THEN COALESCE(T.Amount, 0) ELSE 0 END) AS {18}
   FROM Transactions T 
 	JOIN Invoices I 
 	  ON T.PAID=@PAID 

@@ -143,9 +143,9 @@ SELECT
 					temp = string.Format("CONVERT(CHAR(8), {0}, 112)",DateColumn);
 					break;
 				case GroupBy.Week:
-					// This steps back by the weekday number, so every date in a week maps to the
-					// same start date; the exact start depends on the server's DATEFIRST setting.
-					temp = string.Format("DATEADD(DAY, -1 * DATEPART(dw, {0}), {0})",DateColumn);
+					// This steps back by the weekday number less one, so every date in a week maps
+					// to the week's first day; that day depends on the server's DATEFIRST setting.
+					temp = string.Format("DATEADD(DAY, 1 - DATEPART(dw, {0}), {0})",DateColumn);
 					break;
 				case GroupBy.Month:
 					// This builds a text date for the 1st of the month; EndGroup later parses it

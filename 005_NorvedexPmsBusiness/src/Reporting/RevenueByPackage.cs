@@ -158,9 +158,9 @@ SELECT
 					grouping = string.Format("CONVERT(CHAR(8), {0}, 112)", DateColumn);
 					break;
 				case GroupBy.Week:
-					// Subtracts the weekday number from the date, so every date in a week maps to
-					// the same day.
-					grouping = string.Format("DATEADD(DAY, -1 * DATEPART(dw, {0}), {0})", DateColumn);
+					// Subtracts the weekday number less one from the date, so every date in a week
+					// maps to the week's first day.
+					grouping = string.Format("DATEADD(DAY, 1 - DATEPART(dw, {0}), {0})", DateColumn);
 					break;
 				case GroupBy.Month:
 					grouping = string.Format("CAST(MONTH({0}) AS VARCHAR) + '/1/' + CAST(YEAR({0}) AS VARCHAR)", DateColumn);

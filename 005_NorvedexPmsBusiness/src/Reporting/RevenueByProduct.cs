@@ -107,9 +107,9 @@ SELECT
 				break;
 			// for grouping, we set the date to the start of the week
 			case GroupBy.Week:
-				// Subtracts the weekday number, so the date it lands on depends on the server's
+				// Subtracts the weekday number less one, so the date it lands on depends on the server's
 				// DATEFIRST setting.
-				groupHeader = string.Format("DATEADD(DAY, -1 * DATEPART(dw, {0}), {0})", DateColumn);
+				groupHeader = string.Format("DATEADD(DAY, 1 - DATEPART(dw, {0}), {0})", DateColumn);
 				break;
 			// now set groupHeader for month/year using string concatenation
 			case GroupBy.Month:

@@ -176,8 +176,8 @@ FROM (
                           GROUP BY LJ.Table1ID
                  ) SubInvoiceLodgingContainers
                    ON SubInvoiceLodgingContainers.InvoiceID = Invoices.ID
-            Left JOIN (select I.ID as invid, MA.StringValue as TakenBy from Invoices I 
-				            join MetaAttributes MA on I.PAID=@PAID AND MA.PAID=@PAID AND I.ID = MA.RecordID and MA.Category=@INVOICES and MA.Name in ('TakenBy','BookedOn')) Taken ON Invoices.ID = Taken.invid  
+            Left JOIN (select I.ID as invid, COALESCE(MAX(CASE WHEN MA.Name = 'TakenBy' THEN MA.StringValue END), MAX(MA.StringValue)) as TakenBy from Invoices I 
+				            join MetaAttributes MA on I.PAID=@PAID AND MA.PAID=@PAID AND I.ID = MA.RecordID and MA.Category=@INVOICES and MA.Name in ('TakenBy','BookedOn') GROUP BY I.ID) Taken ON Invoices.ID = Taken.invid  
 
         WHERE Invoices.Status <> @Deleted AND Invoices.Type = @Group and Invoices.CheckInDate BETWEEN @FromDate AND @ToDate ) INNERQUERY  ORDER BY  {0};"
 			, groupBy
@@ -239,8 +239,8 @@ FROM (
 			sqlParameters.CreateIntegerParameter("@PAID", Property.PortalAccountID);
 
 			// The query inner-joins EntityHistory, so a group invoice with no history rows for the
-			// invoice table is left out of the report. The left join to MetaAttributes can match
-			// both TakenBy and BookedOn, which would return the same booking on two rows.
+			// invoice table is left out of the report. The left join to MetaAttributes yields one
+			// row per invoice, preferring TakenBy over BookedOn when both exist.
 			DataTable table = ClientBusinessProcess.FreeQuery(query, Timeout, sqlParameters.ToArray());
 
 			// This must run after the query and before the table is returned, because the group

@@ -124,7 +124,7 @@ namespace Norvedex.Pms.Business
                         Field.SubTotalCost.DbColumn,
                         Field.TaxCollectedSubTotal.DbColumn,
                         Field.GroupHeaderTitle.DbColumn,
-                        Field.DaysInMonth,
+                        Field.DaysInMonth.DbColumn,
                         Field.RoomNightsOutofService.DbColumn);
                     // GetEndOfDay makes the BETWEEN include the whole last day of the range.
                     DataTable rs = ClientBusinessProcess.FreeQuery(

@@ -126,8 +126,8 @@ namespace Norvedex.Pms.Business
 
     /// <summary>
     /// The CASE here must produce the same labels as the one in GenerateSql and GetFilterValues, or
-    /// filter values will not match any group. It has no 'BedandBreakfast' branch, so that raw
-    /// value is compared as is.
+    /// filter values will not match any group. It maps 'BedandBreakfast' to the same label that
+    /// GenerateSql shows.
     /// </summary>
     private string GetWhereForFilter ( List<DbParam> dbParams )
     {
@@ -144,6 +144,7 @@ namespace Norvedex.Pms.Business
                         WHEN 'EvdaRiaNetRate' THEN 'Bed&Breakfast.com'
                         WHEN 'BookingEngine' THEN 'Booking Engine'
                         WHEN 'AvailabilityOnline' THEN 'Availability Online'
+                        WHEN 'BedandBreakfast' THEN 'Bed&Breakfast.com'
                         ELSE ISNULL(MAB.StringValue, '') END)
                       ELSE ISNULL(MAT.StringValue, '') END) IN (" );
 
@@ -166,9 +167,8 @@ namespace Norvedex.Pms.Business
 
 
     /// <summary>
-    /// Lists every distinct agent or channel label in the data, for choosing filter values. It has
-    /// no 'BedandBreakfast' mapping, so that raw value can be listed separately from
-    /// 'Bed&amp;Breakfast.com'.
+    /// Lists every distinct agent or channel label in the data, for choosing filter values. It maps
+    /// 'BedandBreakfast' to 'Bed&amp;Breakfast.com' as GenerateSql and GetWhereForFilter do.
     /// </summary>
     public static List<string> GetFilterValues ()
     {
@@ -180,6 +180,7 @@ namespace Norvedex.Pms.Business
                     WHEN 'EvdaRiaNetRate' THEN 'Bed&Breakfast.com'
                     WHEN 'BookingEngine' THEN 'Booking Engine'
                     WHEN 'AvailabilityOnline' THEN 'Availability Online'
+                    WHEN 'BedandBreakfast' THEN 'Bed&Breakfast.com'
                     ELSE ISNULL(MAB.StringValue, '') END)
                   ELSE ISNULL(MAT.StringValue, '') END) as TakenBy
                 FROM ((Invoices as I LEFT JOIN MetaAttributes as MAT ON I.ID = MAT.RecordID AND MAT.Category = 'Invoices' AND MAT.Name = 'TakenBy')

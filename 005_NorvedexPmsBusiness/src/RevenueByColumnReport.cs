@@ -92,7 +92,7 @@ namespace Norvedex.Pms.Business
 			this.ReportIntAggregate(fields.NumberOfSalesTotal, fields.NumberOfSales);
 			this.ReportIntAggregate(Field.NumNightsBookedTotal, Field.NumNightsBooked);
 			this.ReportDecimalAggregate(fields.PercentSalesTotal, fields.PercentSales);
-			this.ReportDecimalAggregate(Field.RevenueSubTotal, Field.RevenueDetail);
+			this.ReportDecimalAggregate(Field.RevenueTotal, Field.RevenueDetail);
 		}
 
 		public override void SetReportLoggingInformation()

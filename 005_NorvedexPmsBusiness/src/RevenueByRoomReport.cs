@@ -38,8 +38,8 @@ namespace Norvedex.Pms.Business
       _filteredOn = filter;
 
       // Occupancy divides by this count, so it must match the rooms the query is limited to: every
-      // room when no filter is given, else one per filter entry.
-      _roomCount = _filteredOn == null ? _rooms.Count : _filteredOn.Count;
+      // room when the filter is null or empty, else one per filter entry.
+      _roomCount = (_filteredOn == null || _filteredOn.Count == 0) ? _rooms.Count : _filteredOn.Count;
 
       DefineFields();
     }
@@ -115,6 +115,10 @@ namespace Norvedex.Pms.Business
       // Day grouping yields a yyyymmdd string and month or year grouping a first-of-period date,
       // so S2 rows can join S1 rows on the same period.
       groupByOptions.Add(OccupancyGroupBy());
+      // Entries 16 and 17 limit the nights booked count to the period of each S1 row; the subquery
+      // reads the row's date through MIN, as it may use only the outer query's grouped values.
+      groupByOptions.Add(OccupancyGroupBy().Replace("LI.Date", "LI2.Date"));
+      groupByOptions.Add(OccupancyGroupBy().Replace("LI.Date", "MIN(LI.Date)"));
 
       // The full outer join keeps periods that have bookings but no out-of-service nights and the
       // reverse; ISNULL takes the date and name from whichever side exists and turns missing
@@ -146,6 +150,8 @@ SELECT
               LI2.Type IN ( @Room )
             AND
               LI2.Date BETWEEN @FromDate AND @ToDate
+            AND
+              {17} = {16}
         ) AS {3},
         CAST ( {0} AS DATETIME ) AS {1},
         P.Name AS {2},
@@ -186,7 +192,7 @@ SELECT
             ON P.ID = LI.ProductID
               AND P.Type = @Room
               AND P.Status =  @Active
-      WHERE LI.PAID=@PAID AND LI.Date BETWEEN @FromDate AND @ToDate AND LI.Status = @Active and LI.Type = 'OutOfService'
+      WHERE LI.PAID=@PAID AND LI.Date BETWEEN @FromDate AND @ToDate AND LI.Status = @Active and LI.Type = 'OutOfService' {10}
       GROUP BY
         P.Name, P.ID, {15}
     ) S2

@@ -248,7 +248,7 @@ namespace Norvedex.Pms.Business.Tests
         [InlineData(TemplateType.Report_Taxes_Tax, "Tax Report", "Tax Collected Sub Total: {10} ", "Taxable Sales Total: {300} ", "Total Tax Collected: {26} ")]
         [InlineData(TemplateType.Report_Comparison_ByUnit, "Unit Revenue", "Blue Room 3 {300} {26} {326} ", "Blue Room 0 {0} {0} {0} ")]
         [InlineData(TemplateType.Report_Housekeeping_HK, "Housekeeping report", "Reservation Status: Stay Over | Name: Blue Room ", "Num Nights Booked Total: 3 ")]
-        [InlineData(TemplateType.Report_Revenue_ByRoom, "Revenue by Room", "Blue Room 3 {100} {10} {110} 0 ", "Revenue Total: {300} ")]
+        [InlineData(TemplateType.Report_Revenue_ByRoom, "Revenue by Room", "Blue Room 1 {100} {10} {110} 0 ", "Revenue Total: {300} ")]
         public void ReportForm_FillsItsShippedTemplateWithTheStay(TemplateType type, string heading, params string[] totals)
         {
             _db.BookStay();

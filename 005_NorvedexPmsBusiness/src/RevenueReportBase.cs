@@ -102,18 +102,17 @@ namespace Norvedex.Pms.Business
 					var account = accounts.GetByID(id) as RevenueAccount;
 					if (account != null)
 					{
+						if (result.Length > 0)
+							result += ", ";
 						result += account.Name;
 					}
 					var room = accounts.GetByID(id) as Room;
 					if(room != null)
 					{
+						if (result.Length > 0)
+							result += ", ";
 						result += room.Name;
 					}
-
-					// A separator is skipped by comparing values, so an id equal to the last one,
-					// including a duplicate, also gets no comma after it.
-					if (id != filteredOn[filteredOn.Count - 1])
-                    		result += ", ";
 				}
 			}
 			return string.IsNullOrEmpty(result) ? allLabel : result;
@@ -243,9 +242,9 @@ namespace Norvedex.Pms.Business
                     result = string.Format("CONVERT(CHAR(8), {0}, 112)", DateColumn);
 					break;
 				case Business.GroupBy.Week:
-					// Steps back DATEPART(dw) days, so the result depends on the server's
+					// Steps back DATEPART(dw) - 1 days, so the result depends on the server's
 					// DATEFIRST setting.
-					result = string.Format("DATEADD(DAY, -1 * DATEPART(dw, {0}), {0})", DateColumn);
+					result = string.Format("DATEADD(DAY, -1 * (DATEPART(dw, {0}) - 1), {0})", DateColumn);
 					break;
 				case Business.GroupBy.Month:
 					result = string.Format("CAST(MONTH({0}) AS VARCHAR) + '/1/' + CAST(YEAR({0}) AS VARCHAR)", DateColumn);

@@ -104,8 +104,8 @@ namespace Norvedex.Pms.Business
                 );
 
             RoomCollection ret = new RoomCollection();
-            // A room is added once for each of its rates that is available on the net rate, so a
-            // room with two such rates appears twice. It also costs one RateType lookup per rate.
+            // A room is added once when any of its rates is available on the net rate.
+            // It also costs up to one RateType lookup per rate.
             foreach (Room r in rc)
             {
                 foreach (BaseRate br in r.Rates)
@@ -113,6 +113,7 @@ namespace Norvedex.Pms.Business
                     if (RateType.Get(br.RateTypeID).IsAvailableOnNetRate)
                     {
                         ret.Add(r);
+                        break;
                     }
                 }
             }

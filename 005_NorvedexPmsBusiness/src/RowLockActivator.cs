@@ -48,12 +48,12 @@ namespace Norvedex.Pms.Business
 
 								if (index != -1)
 								{
-									tempStr = tempStr.Substring(index);
-									tempStr = tempStr.Replace("into", "").Trim();
-									int index2 = tempStr.IndexOf(' ');
-									// IndexOf returns -1 when no space follows the name, and
-									// Substring then throws.
-									tableName = tempStr.Substring(0,index2); 
+									tempStr = query.Substring(index + "into".Length);
+									tempStr = tempStr.Trim();
+									int index2 = tempStr.IndexOfAny(new char[] { ' ', '\t', '\r', '\n' });
+									// The name ends at the first whitespace, or at the end of
+									// the query.
+									tableName = index2 == -1 ? tempStr : tempStr.Substring(0,index2); 
 								}
 							}
 							break;
@@ -65,9 +65,9 @@ namespace Norvedex.Pms.Business
 
 								if (index != -1)
 								{
-									tempStr = tempStr.Substring(0,index);
-									tempStr = tempStr.Replace("update", "").Trim();
-									int index2 = tempStr.IndexOf(' ');
+									tempStr = query.Substring("update".Length);
+									tempStr = tempStr.Trim();
+									int index2 = tempStr.IndexOfAny(new char[] { ' ', '\t', '\r', '\n' });
 									tableName = index2 == -1 ? tempStr : tempStr.Substring(0,index2);
 								}
 							}

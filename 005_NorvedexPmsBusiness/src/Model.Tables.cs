@@ -976,7 +976,7 @@ namespace Norvedex.Pms.Business
         public partial class SeasonsDataTable : TypedTableBase<SeasonsRow>
         {
             private DataColumn columnID, columnStatus, columnName, columnFromDay, columnFromMonth, columnToDay,
-                columnToMonth, columnAdjustment, columnAdjustmentType, columnMetaXml;
+                columnToMonth, columnAdjustment, columnAdjustmentType, columnMinimumStay, columnMetaXml;
 
             public SeasonsDataTable()
             {
@@ -995,6 +995,7 @@ namespace Norvedex.Pms.Business
             public DataColumn ToMonthColumn { get { return columnToMonth; } }
             public DataColumn AdjustmentColumn { get { return columnAdjustment; } }
             public DataColumn AdjustmentTypeColumn { get { return columnAdjustmentType; } }
+            public DataColumn MinimumStayColumn { get { return columnMinimumStay; } }
             public DataColumn MetaXmlColumn { get { return columnMetaXml; } }
 
             public SeasonsRow this[int index] { get { return (SeasonsRow)Rows[index]; } }
@@ -1010,6 +1011,7 @@ namespace Norvedex.Pms.Business
                 columnToMonth = Columns.Add("ToMonth", typeof(int));
                 columnAdjustment = Columns.Add("Adjustment", typeof(decimal));
                 columnAdjustmentType = Columns.Add("AdjustmentType", typeof(string));
+                columnMinimumStay = Columns.Add("MinimumStay", typeof(int));
                 columnMetaXml = Columns.Add("MetaXml", typeof(string));
                 Constraints.Add(new UniqueConstraint("SeasonsKey1", new DataColumn[] { columnID }, false));
                 columnID.AllowDBNull = false;
@@ -1907,6 +1909,7 @@ namespace Norvedex.Pms.Business
             public int ToMonth { get { return ColumnValue<int>(this, tableSeasons.ToMonthColumn); } }
             public decimal Adjustment { get { return ColumnValue<decimal>(this, tableSeasons.AdjustmentColumn); } }
             public string AdjustmentType { get { return ColumnValue<string>(this, tableSeasons.AdjustmentTypeColumn); } }
+            public int MinimumStay { get { return ColumnValue<int>(this, tableSeasons.MinimumStayColumn); } }
             public string MetaXml { get { return ColumnValue<string>(this, tableSeasons.MetaXmlColumn); } }
             public bool IsMetaXmlNull() { return IsNull(tableSeasons.MetaXmlColumn); }
         }

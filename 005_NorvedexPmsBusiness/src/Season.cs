@@ -252,7 +252,7 @@ namespace Norvedex.Pms.Business
             season.FromMonth = row.FromMonth;
             season.ToDay = row.ToDay;
             season.ToMonth = row.ToMonth;
-            // MinimumStay is never read back here, so loaded seasons keep the default of 0.
+            season.MinimumStay = row.MinimumStay;
             season.Adjustment = row.Adjustment;
             season.AdjustmentType = (AmountType)Enum.Parse(typeof(AmountType), row.AdjustmentType);
 

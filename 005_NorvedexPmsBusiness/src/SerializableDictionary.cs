@@ -224,18 +224,18 @@ namespace Norvedex.Pms.Business {
 			get { return _value; }
 			set {
 				_value = value;
-				// A null value throws here, so null entries cannot be serialized.
-				_type = _value.GetType();
+				// A null value has no type; its value and type attributes are left out.
+				_type = _value == null ? null : _value.GetType();
 			}
 		}
 		[XmlAttribute("value")]
 		public string ValueString {
 			// Stored as ToString text; reading it back depends on how the type converts that text.
-			get { return _value.ToString(); }
+			get { return _value == null ? null : _value.ToString(); }
 		}
 		[XmlAttribute("type")]
 		public string TypeString {
-			get { return _type.ToString(); }
+			get { return _type == null ? null : _type.ToString(); }
 		}
 	}
 	#endregion

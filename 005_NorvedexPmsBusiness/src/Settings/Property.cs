@@ -47,8 +47,8 @@ namespace Norvedex.Pms.Business.Settings
 
     public Boolean UseDst
     {
-      // Reads the same "TimeZone" key as TimeZone, here as a Boolean, with true as the default.
-      get { return _provider.TryLoad("TimeZone", true); }
+      // Reads the "UseDst" key as a Boolean, with true as the default.
+      get { return _provider.TryLoad("UseDst", true); }
     }
 
     public String Description

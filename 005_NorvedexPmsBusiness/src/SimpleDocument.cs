@@ -103,9 +103,8 @@ namespace Norvedex.Pms.Business
 		{
 			ReportTemplate reportTemplate = GetReportTemplate( TemplateFormat.Html );
 			var htmlDoc = (HtmlDocument)ReportEngine.Generate( reportTemplate, _params._params );
-			// Only replyTo is passed through. Both cc and bcc are sent as null, so those values
-			// are dropped.
-			Norvedex.Common.Email.Email.SendHtml( this.DeliveryInfo, htmlDoc, to, from, subject, null, null, replyTo );
+			// The cc, bcc and replyTo values are passed through.
+			Norvedex.Common.Email.Email.SendHtml( this.DeliveryInfo, htmlDoc, to, from, subject, cc, bcc, replyTo );
 		}
 
 		public override string ToString()

@@ -37,9 +37,10 @@ namespace Norvedex.Pms.Business
 
         /// <summary>
         /// Keyed by portal account, then by entity name. Nulls are never cached, so missing entries
-        /// are read again on every call. Access to this dictionary is not locked.
+        /// are read again on every call. Access to this dictionary is guarded by _cacheLock.
         /// </summary>
         static Dictionary<int, Dictionary<string, double>> _cache = new Dictionary<int, Dictionary<string, double>>();
+        static readonly object _cacheLock = new object();
 
         /// <summary>
         /// Primarily exists to abstract Get/Set functionality into a client-friendly set of methods.
@@ -133,16 +134,19 @@ namespace Norvedex.Pms.Business
             Dictionary<string, double> dict;
             double input;
 
-            if (_cache.TryGetValue(token.PortalAccountId, out dict))
+            lock (_cacheLock)
             {
-                if (dict.TryGetValue(which, out input))
+                if (_cache.TryGetValue(token.PortalAccountId, out dict))
                 {
-                    return input;
+                    if (dict.TryGetValue(which, out input))
+                    {
+                        return input;
+                    }
                 }
-            }
-            else
-            {
-                _cache[token.PortalAccountId] = dict = new Dictionary<string, double>();
+                else
+                {
+                    _cache[token.PortalAccountId] = dict = new Dictionary<string, double>();
+                }
             }
 
             double? value = getDelegate();
@@ -155,7 +159,11 @@ namespace Norvedex.Pms.Business
 
             Log.DebugFormat("SpecialEntities - Returning {0} for {1}.", value.ToString(), which);
 
-            return dict[which] = value.Value;
+            lock (_cacheLock)
+            {
+                dict[which] = value.Value;
+            }
+            return value.Value;
         }
 
         /// <summary>
@@ -188,8 +196,16 @@ namespace Norvedex.Pms.Business
 
             attr.Save();
 
-            // Cache check after save. An entry already cached is not replaced, so a changed value
-            // only appears after RefreshCache.
+            // Cache check after save. Any entry already cached is dropped first, so the saved value
+            // is read again.
+            lock (_cacheLock)
+            {
+                Dictionary<string, double> dict;
+                if (_cache.TryGetValue(token.PortalAccountId, out dict))
+                {
+                    dict.Remove(which);
+                }
+            }
             Get(which, token);
         }
 

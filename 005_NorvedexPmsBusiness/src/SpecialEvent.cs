@@ -169,8 +169,8 @@ namespace Norvedex.Pms.Business
         }
 
         // Time of day is dropped so the comparison is by whole dates.
-        DateTime start = new DateTime(pair.Value.Recurring ? pair.Value.StartDate.AddYears(increaseYear).Year : pair.Value.StartDate.Year, pair.Value.StartDate.Month, pair.Value.StartDate.Day);
-        DateTime end = new DateTime(pair.Value.Recurring ? pair.Value.EndDate.AddYears(increaseYear).Year : pair.Value.EndDate.Year, pair.Value.EndDate.Month, pair.Value.EndDate.Day);
+        DateTime start = pair.Value.Recurring ? pair.Value.StartDate.AddYears(increaseYear).Date : pair.Value.StartDate.Date;
+        DateTime end = pair.Value.Recurring ? pair.Value.EndDate.AddYears(increaseYear).Date : pair.Value.EndDate.Date;
         if (day.Year >= start.Year && day.Year <= end.Year)
         {
           if (day >= start)

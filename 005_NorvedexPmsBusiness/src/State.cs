@@ -76,20 +76,26 @@ namespace Norvedex.Pms.Business
 
 		public static State PortalCacheGetValue(int id)
 		{
-			// Reads without the lock and throws KeyNotFoundException when the id is absent, so
+			// Throws KeyNotFoundException when the id is absent, so
 			// callers test PortalCacheContainsKey first.
-			State state = _portalCache[id];
-			return state;
+			lock (_portalCache)
+			{
+				State state = _portalCache[id];
+				return state;
+			}
 		}
 
 		public static int PortalCacheCount
 		{
-			get { return _portalCache.Count; }
+			get { lock (_portalCache) { return _portalCache.Count; } }
 		}
 
 		public static bool PortalCacheContainsKey(int id)
 		{
-			return _portalCache.ContainsKey(id);
+			lock (_portalCache)
+			{
+				return _portalCache.ContainsKey(id);
+			}
 		}
 
 		public bool BeUseDeposit
@@ -226,7 +232,7 @@ namespace Norvedex.Pms.Business
 			if (token.PortalAccountId == 0)
 				return -1;
 			else
-				return Double.Parse("1." + token.PortalAccountId);
+				return Double.Parse("1." + token.PortalAccountId, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
@@ -330,13 +336,17 @@ namespace Norvedex.Pms.Business
 					 clientID, PortalCacheCount));
 
 			// Remove the object from the cache if it's out-of-date
-			if (PortalCacheContainsKey(clientID) &&
-				PortalCacheGetValue(clientID)._cacheLoadTime.Add(_cacheExpirationForPortal) < DateTime.Now)
+			lock (_portalCache)
 			{
-				Log.DebugFormat("State for PAID={0} found in the portal cache but it is outdated (loaded at {1}), so we'll refresh.",
-						 clientID, PortalCacheGetValue(clientID)._cacheLoadTime.ToLongTimeString());
-				PortalCacheRemove(clientID);
-				//We'll fall to the next if and add a new cargo to ensure the cache is kept up to date
+				State cached;
+				if (_portalCache.TryGetValue(clientID, out cached) &&
+					cached._cacheLoadTime.Add(_cacheExpirationForPortal) < DateTime.Now)
+				{
+					Log.DebugFormat("State for PAID={0} found in the portal cache but it is outdated (loaded at {1}), so we'll refresh.",
+							 clientID, cached._cacheLoadTime.ToLongTimeString());
+					_portalCache.Remove(clientID);
+					//We'll fall to the next if and add a new cargo to ensure the cache is kept up to date
+				}
 			}
 
 			if (!PortalCacheContainsKey(clientID))
@@ -373,9 +383,14 @@ namespace Norvedex.Pms.Business
 					}
 				}
 			}
-			// Can throw if another caller removed the entry between the checks above and this
-			// read.
-			return PortalCacheGetValue(clientID);
+			// Another caller may have removed the entry since the checks above; load it again then.
+			lock (_portalCache)
+			{
+				State cached;
+				if (_portalCache.TryGetValue(clientID, out cached))
+					return cached;
+			}
+			return GetFromPortalCache(clientID);
 		}
 
 		/// <summary>
@@ -516,9 +531,9 @@ namespace Norvedex.Pms.Business
 			{
 				// IsDaylightSavingTime is judged by the machine's local time zone rules, not the
 				// property's.
-				if (localTime.IsDaylightSavingTime())
+				if (DateTime.SpecifyKind(localTime, DateTimeKind.Local).IsDaylightSavingTime())
 				{
-					localTime = localTime.AddHours(-1);
+					localTime = localTime.AddHours(1);
 				}
 			}
 

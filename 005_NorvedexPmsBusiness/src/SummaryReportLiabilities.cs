@@ -125,7 +125,7 @@ namespace Norvedex.Pms.Business
 	        // every advance deposit total is zero.
 	        if (Recognize.Equals(RevenueRecognizeOption.FinalPayment))
 	            return 0;
-	        var advance = new AdvanceDepositDetail(State, Dates, AdvanceDepositDetail.GroupBy.Transaction, false);
+	        var advance = new AdvanceDepositDetail(State, new DatePair[] { Dates[CurrentDataSet] }, AdvanceDepositDetail.GroupBy.Transaction, false);
 	        var retval = advance.GetData(Recognize, status, true);
             var liabiliy = (decimal)0;
                 foreach (DataRow row in retval[0].Rows)

@@ -184,7 +184,7 @@ namespace Norvedex.Pms.Business
 				// Looks inside each line item's TaxBreakdown XML for a tb/ts element whose id
 				// equals this tax; a non-empty result counts the line item as a use.
 				int lineItemCount = Norvedex.Common.Data.Db.SelectInteger(
-					"select COUNT(*) from lineitems where TaxBreakdown is not null and cast(CAST(TaxBreakdown as xml).query('data(tb/ts[id = @ID])') as varchar(2000)) != '' and Status != @Deleted",
+					"select COUNT(*) from lineitems where TaxBreakdown is not null and cast(CAST(TaxBreakdown as xml).query('data(tb/ts[id = sql:variable(\"@ID\")])') as varchar(2000)) != '' and Status != @Deleted",
 					Norvedex.Common.Data.DbParam.StringIn( "@Deleted", Norvedex.Pms.Business.Status.Deleted.ToString() ),
 					Norvedex.Common.Data.DbParam.DoubleIn( "@ID", id )
 				);

@@ -3,6 +3,7 @@ namespace Norvedex.Pms.Business
     using System;
     using System.Collections.Generic;
     using System.Data;
+    using System.Globalization;
     using System.Resources;
     using System.Text;
 
@@ -231,7 +232,7 @@ namespace Norvedex.Pms.Business
 
                 double id = idGen.GetNextID();
                 sb.Append("SELECT ").Append(id).Append(", ").Append(criteria.StateToken.PortalAccountId).Append(", '").Append(Status.Active.ToString()).Append("', ");
-                sb.Append(criteria.TaxId).Append(", ").Append(dateParam).Append(", ").Append(criteria.Amount).Append(", '").Append(criteria.AmountType.ToString()).Append("', '");
+                sb.Append(criteria.TaxId).Append(", ").Append(dateParam).Append(", ").Append(criteria.Amount.ToString(CultureInfo.InvariantCulture)).Append(", '").Append(criteria.AmountType.ToString()).Append("', '");
                 sb.Append(criteria.Calculation.ToString()).Append("'");
 
                 double entityHistoryID = PmsIDGenerator.Get(Sequence.EntityHistory.ToString(), PmsIDGenerator.GetClientID(id), 100, 100).GetNextID();
@@ -292,7 +293,7 @@ namespace Norvedex.Pms.Business
             StringBuilder updateSb = new StringBuilder();
             // One UPDATE covers every selected ID; only the history inserts are split into
             // batches.
-            updateSb.Append("UPDATE TaxMatrix SET Amount = ").Append(criteria.Amount).Append(", ");
+            updateSb.Append("UPDATE TaxMatrix SET Amount = ").Append(criteria.Amount.ToString(CultureInfo.InvariantCulture)).Append(", ");
             string status = "";
             switch (criteria.StatusChange)
             {
@@ -334,10 +335,9 @@ namespace Norvedex.Pms.Business
                 Status finalStatus = criteria.StatusChange == StatusChange.Delete ? Status.Deleted : info.Status;
                 DbParam[] blobParams = EffectiveTax.CreateParameters(info.ID, finalStatus, criteria.TaxId, info.Date, criteria.Amount, criteria.AmountType, criteria.Calculation);
                 DbParam codeParam = CreateEntityBlobParam(entityBlobs, entityHistoryID, blobParams, false);
-                insertSb.Append(codeParam.Name).Append(", '");
-                // Unlike the insert path, portal time here is written as a quoted literal, not the
-                // @PortalTime parameter.
-                insertSb.Append(State.GetPortalTime(criteria.StateToken)).Append("', ").Append("NULL");
+                insertSb.Append(codeParam.Name).Append(", ");
+                // As in the insert path, portal time here is passed as the @PortalTime parameter.
+                insertSb.Append("@PortalTime, ").Append("NULL");
 
                 // The end-of-list test compares index values, so it relies on the same index never
                 // appearing twice in indexes.

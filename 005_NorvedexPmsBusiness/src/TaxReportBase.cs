@@ -209,8 +209,11 @@ namespace Norvedex.Pms.Business
         private Dictionary<DateTime, WorkingDictionary<double, AmountType, TaxLine>> BreakDbTableIntoGroups(DataTable fromDb)
         {
             Dictionary<DateTime, WorkingDictionary<double, AmountType, TaxLine>> result = new Dictionary<DateTime, WorkingDictionary<double, AmountType, TaxLine>>();
-            TaxExemptSalesGroup = new Dictionary<DateTime, decimal>();
-            TaxableSalesGroup = new Dictionary<DateTime, decimal>();
+            if (CurrentDataSet <= 0 || TaxExemptSalesGroup == null || TaxableSalesGroup == null)
+            {
+                TaxExemptSalesGroup = new Dictionary<DateTime, decimal>();
+                TaxableSalesGroup = new Dictionary<DateTime, decimal>();
+            }
 
 			foreach (DataRow dbRow in fromDb.Rows)
 			{

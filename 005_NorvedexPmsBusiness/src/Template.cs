@@ -89,13 +89,16 @@ namespace Norvedex.Pms.Business
         {
             EnsureBlobMeta(format);
             _blobs[format].BlobValue = data;
-            _hash = Str.BytesToHexString(
-                Lib.Xor(
-                    sha1.ComputeHash(GetFormatData(TemplateFormat.Doc) ?? new byte[20]),
-                    sha1.ComputeHash(GetFormatData(TemplateFormat.Html) ?? new byte[20]),
-                    sha1.ComputeHash(GetFormatData(TemplateFormat.Rtf) ?? new byte[20])
-                )
-            );
+            lock (sha1)
+            {
+                _hash = Str.BytesToHexString(
+                    Lib.Xor(
+                        sha1.ComputeHash(GetFormatData(TemplateFormat.Doc) ?? new byte[20]),
+                        sha1.ComputeHash(GetFormatData(TemplateFormat.Html) ?? new byte[20]),
+                        sha1.ComputeHash(GetFormatData(TemplateFormat.Rtf) ?? new byte[20])
+                    )
+                );
+            }
             MarkDirty();
         }
 
@@ -220,7 +223,13 @@ namespace Norvedex.Pms.Business
 
                 DeflateStream inflate = new DeflateStream(input, CompressionMode.Decompress);
                 byte[] result = new byte[length];
-                inflate.Read(result, 0, length);
+                int read = 0;
+                while (read < length)
+                {
+                    int n = inflate.Read(result, read, length - read);
+                    if (n == 0) break;
+                    read += n;
+                }
                 return result;
             }
 
@@ -245,7 +254,13 @@ namespace Norvedex.Pms.Business
 
                 DeflateStream inflate = new DeflateStream(instream, CompressionMode.Decompress);
                 byte[] data = new byte[length];
-                inflate.Read(data, 0, length);
+                int read = 0;
+                while (read < length)
+                {
+                    int n = inflate.Read(data, read, length - read);
+                    if (n == 0) break;
+                    read += n;
+                }
                 instream.Position = dataStart + compressedLength;
 
                 BinaryFormatter formatter = new BinaryFormatter();

@@ -426,7 +426,7 @@ namespace Norvedex.Pms.Business
 			foreach (Transaction child in transactions)
 			{
 				Log.Debug("DeleteTransaction(): removing a related transaction");
-				this.Transactions.Remove( transaction );
+				this.Transactions.Remove( child );
 
 				// Records are marked Deleted and not removed, and RedeemUsedAmounts runs on each
 				// one.

@@ -86,6 +86,8 @@ namespace Norvedex.Pms.Business
         private static readonly string LogContext = MethodBase.GetCurrentMethod().DeclaringType.Name;
 
         Int32 mode = 0;
+
+        IDbTransaction _trans;
         
         // change from Report_Reservation to Report_Rez in templatehistory
         List<Update> updates = new List<Update>();
@@ -109,6 +111,7 @@ namespace Norvedex.Pms.Business
 
         public override void ApplyUpdate(StateToken stateToken, IDbTransaction trans)
         {
+            _trans = trans;
             // Fetch all history records of the templates
             mode = 0;
             // Each pass restarts from a null cursor because ProcessRows starts its own cursor at
@@ -137,7 +140,7 @@ namespace Norvedex.Pms.Business
             // The first batch has no cursor, so the ID filter is left out.
             if (cursor == null)
             {
-                return Db.ExecuteReader(@"SELECT TOP " + amount.ToString() + 
+                return Db.ExecuteReader(_trans, @"SELECT TOP " + amount.ToString() + 
                     @" ID, EntityBlob from EntityHistory where recordID in (" + query + " ) order by ID");
             }
 
@@ -145,7 +148,7 @@ namespace Norvedex.Pms.Business
             // after IDs 1 to 100 the next batch starts at 101 or above.
             string sql = @"SELECT TOP " + amount.ToString() + @" ID, EntityBlob from EntityHistory where recordID in ( " + query + 
                                ") and ID > @cursor ORDER BY ID";
-            return Db.ExecuteReader(sql, 
+            return Db.ExecuteReader(_trans, sql, 
                 DbParam.DoubleIn("@cursor", (double?) cursor));
         }
 
@@ -153,7 +156,7 @@ namespace Norvedex.Pms.Business
         {
             foreach (Update u in updates)
             {
-                Db.Run("update entityhistory set EntityBlob = @EntityBlob where id = @id",
+                Db.Run(_trans, "update entityhistory set EntityBlob = @EntityBlob where id = @id",
                        DbParam.BlobIn("@EntityBlob", u.NewBlob),
                        DbParam.DoubleIn("@ID", u.ID));
             }

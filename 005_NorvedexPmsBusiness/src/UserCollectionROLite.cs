@@ -161,10 +161,11 @@ namespace Norvedex.Pms.Business
                 if (lc.Ids != null)
                 {
                     // An empty id list would render as "id in ()", which is invalid SQL; adding 0
-                    // keeps the query valid and, assuming no user has ID 0, returns no rows. This
-                    // mutates the caller's list.
-                    if (lc.Ids.Count <= 0) { lc.Ids.Add(0); }
-                    sql = String.Format("{0} and id in ({1})", sql, Str.CommaSeparatedList(lc.Ids));
+                    // keeps the query valid and, assuming no user has ID 0, returns no rows. The
+                    // 0 goes into a local list, not the caller's.
+                    IList<double> ids = lc.Ids;
+                    if (ids.Count <= 0) { ids = new List<double>(); ids.Add(0); }
+                    sql = String.Format("{0} and id in ({1})", sql, Str.CommaSeparatedList(ids));
                 }
                 else if (lc.FieldToStartWith != null)
                 {

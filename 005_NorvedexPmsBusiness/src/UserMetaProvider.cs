@@ -121,13 +121,13 @@ namespace Norvedex.Pms.Business
             
             Norvedex.Common.Log.Debug("Loaded setting: " + keyName + " = '" + keyValue + "' for user " + _userID.ToString());
 
-            // An existing cached value is only overwritten by a non-empty one, so a null or empty
-            // value never clears a key already cached.
+            // An existing cached value is always overwritten, so a null or empty value clears a
+            // key already cached.
             if (!_cache.ContainsKey(keyName))
             {
                 _cache.Add(keyName, keyValue);
             }
-            else if (!String.IsNullOrEmpty(keyValue))
+            else
             {
                 _cache[keyName] = keyValue;
             }

@@ -326,9 +326,10 @@ namespace Norvedex.Pms.Business
                                 {
                                     if (oos[r].ContainsKey(d))
                                     {
-                                        // Reactivating an existing item only sets its status; this
-                                        // path does not call Save.
+                                        // Reactivating an existing item sets its status and saves it.
                                         oos[r][d].Status = LineItem.LineItemStatus.Active;
+                                        oos[r][d].SuppressMarkAsChild();
+                                        oos[r][d].Save();
                                         continue;
                                     }
                                     else

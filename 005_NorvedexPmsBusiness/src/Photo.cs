@@ -166,9 +166,7 @@ namespace Norvedex.Pms.Business
 			{
 				image.Save( mem, ImageFormat.Jpeg );
 
-				// GetBuffer returns the whole internal buffer, which can be longer than the data
-				// written. The stored blob may therefore end with extra zero bytes.
-				byte[] buffer = mem.GetBuffer();
+				byte[] buffer = mem.ToArray();
 				this._record.BlobValue = buffer;
 			}
 

@@ -528,7 +528,7 @@ namespace Norvedex.Pms.Business
       if (string.IsNullOrEmpty(token))
         throw new ArgumentNullException("token");
 
-      return Regex.Split(html, token);
+      return Regex.Split(html, Regex.Escape(token));
     }
     public static Uri ParseUri(string uriString)
     {
@@ -582,7 +582,7 @@ namespace Norvedex.Pms.Business
         using (MemoryStream ms = new MemoryStream())
         {
           bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-          byte[] bytes = ms.GetBuffer();
+          byte[] bytes = ms.ToArray();
           retVal = new KeyValuePair<string, byte[]>(PreviewImageName, bytes);
         }
       }

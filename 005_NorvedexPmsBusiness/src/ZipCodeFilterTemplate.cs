@@ -47,7 +47,10 @@ namespace Norvedex.Pms.Business
 
       // Only the first operand is read. The comparison is on strings, not numbers, despite the
       // Integer conditional names.
-      var zip = dbparams.CreateParameter ( (string)arguments.OperandValues [ 0 ] );
+      // The operand is cut at its first '-' in the same way as the columns below.
+      var operand = (string)arguments.OperandValues [ 0 ];
+      int dash = operand == null ? -1 : operand.IndexOf ( '-' );
+      var zip = dbparams.CreateParameter ( dash >= 0 ? operand.Substring ( 0, dash ) : operand );
 
       for ( int i = 0; i < _fieldNames.Length; ++i )
       {

@@ -107,9 +107,9 @@ class main
             destDir.Attributes = FileAttributes.Normal;
         }
 
-        // The output is truncated on open, before any template is processed, so a failed run
-        // leaves an empty archive in place of the previous one.
-        using (FileStream fs = new FileStream(dest, FileMode.Create, FileAccess.Write, FileShare.Read))
+        // The output is opened without truncation and only cleared just before the archive is
+        // written, so a failed run leaves the previous archive in place.
+        using (FileStream fs = new FileStream(dest, FileMode.OpenOrCreate, FileAccess.Write, FileShare.Read))
         {
             SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
 
@@ -277,6 +277,7 @@ class main
 
                     byte[] directoryBytes = Norvedex.Pms.Business.Template.ZipArchive.ZipSerialize(directory);
 
+                    fs.SetLength(0);
                     fs.Write(directoryBytes, 0, directoryBytes.Length);
 
                     // Blobs must be written in the same template order and doc, html, rtf sequence

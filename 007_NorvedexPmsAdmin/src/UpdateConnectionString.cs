@@ -55,11 +55,12 @@ namespace Norvedex.Pms.Admin
 
         private void xButton1_Click(object sender, System.EventArgs e)
         {
-            // Replaces the shared Db.Instance before the query runs, so the tested string stays in
-            // effect after this dialog closes, whether the test passes or fails.
-            Db.Instance = DbInstance.FromConnectionString(ConnStringTextBox.Text, false);
+            // Points the shared Db.Instance at the tested string only while the query runs, then
+            // restores the previous instance, whether the test passes or fails.
+            var previousInstance = Db.Instance;
             try
             {
+                Db.Instance = DbInstance.FromConnectionString(ConnStringTextBox.Text, false);
                 DataTable tblDbInstances = new DataTable();
                 // Any exception from the query, including a malformed string or a missing
                 // Companies table, is reported as the same "Connection Failed".
@@ -69,6 +70,10 @@ namespace Norvedex.Pms.Admin
             catch (System.Exception)
             {
                 MessageBox.Show("Connection Failed");
+            }
+            finally
+            {
+                Db.Instance = previousInstance;
             }
         }
         private void btnCancel_Click(object sender, System.EventArgs e)

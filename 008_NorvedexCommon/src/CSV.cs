@@ -12,10 +12,10 @@ namespace Norvedex.Common
         /// </summary>
         static char[] _csvEscapeTokens = new char[] { ',', '"', '\r', '\n' };
         /// <summary>
-        /// A row must end with CRLF to be matched, so a final row with no trailing CRLF is dropped,
-        /// and a CRLF inside a quoted field still splits the row.
+        /// A row ends with CRLF or at the end of the text, so a final row with no trailing CRLF is
+        /// kept, and a CRLF inside a quoted field still splits the row.
         /// </summary>
-        static Regex _csvRegexSplitter = new Regex(@"(.*?)\r\n", RegexOptions.Compiled | RegexOptions.Singleline);
+        static Regex _csvRegexSplitter = new Regex(@"(?!\z)(.*?)(?:\r\n|\z)", RegexOptions.Compiled | RegexOptions.Singleline);
 
         public static string Encode(IList<IList<string>> data)
         {
@@ -170,10 +170,9 @@ namespace Norvedex.Common
                         {
                             if (c == '\"')
                             {
-                                // A closing quote that is the next-to-last character of the buffer
-                                // skips the lookahead and ends the field here; the last character
-                                // is then read as the start of a new field.
-                                if (current != (length - 1))
+                                // A closing quote is always followed by the lookahead below, which
+                                // also handles a quote at the end of the buffer.
+                                if (current <= length)
                                 {
                                     if (current == length)
                                     {

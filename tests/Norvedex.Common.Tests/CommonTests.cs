@@ -86,9 +86,9 @@ namespace Norvedex.Common.Tests
         }
 
         [Fact]
-        public void ARowWithoutLineEndIsDropped()
+        public void ARowWithoutLineEndIsKept()
         {
-            Assert.Single(CSV.Decode("a,b\r\nc,d"));
+            Assert.Equal(2, CSV.Decode("a,b\r\nc,d").Count);
         }
 
         [Fact]

@@ -263,8 +263,8 @@ namespace Norvedex.Common
         }
 
         /// <summary>
-        /// The sliding window is not passed to memcached, so there the entry is stored without that
-        /// expiration; only the web-cache path honours it.
+        /// The sliding window is passed to memcached as an expiry from the last write; only the
+        /// web-cache path honours it as sliding.
         /// </summary>
         public static void Set(string pCacheKey, object pObject, TimeSpan pSlidingExpiration)
         {
@@ -275,11 +275,11 @@ namespace Norvedex.Common
                 timer.Start();
                 if (Exists(pCacheKey))
                 {
-                    set = memCacheClient.Replace(pCacheKey, pObject);
+                    set = memCacheClient.Replace(pCacheKey, pObject, pSlidingExpiration);
                 }
                 else
                 {
-                    set = memCacheClient.Set(pCacheKey, pObject);
+                    set = memCacheClient.Set(pCacheKey, pObject, pSlidingExpiration);
                 }
                 timer.Stop();
                 Log.Debug(string.Format("memcached set {0} in {1} set worked:{2} ", pCacheKey, timer.ElapsedMilliseconds, set));
@@ -381,14 +381,15 @@ namespace Norvedex.Common
         #region Remove Cache
 
         /// <summary>
-        /// Deletes only from the active backend; a copy left in the web cache during fallback
-        /// survives and Get can still return it.
+        /// While memcached is on, deletes from both memcached and the web cache, so a copy left
+        /// during fallback does not survive.
         /// </summary>
         public static void Remove(string pCacheKey)
         {
             if (_useMemCache)
             {
                 memCacheClient.Delete(pCacheKey);
+                HttpRuntime.Cache.Remove(pCacheKey);
             }
             else
             {

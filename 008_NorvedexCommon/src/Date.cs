@@ -348,7 +348,7 @@ namespace Norvedex.Common
 						case 3:
 							// EXAMPLE: 330=Mar 2030
 							int iJ83 = Convert.ToInt32("20" + pDateString.Substring(1, 2));
-							int iJ329 = Convert.ToInt32("20" + Str.ZeroPad(pDateString.Substring(2, 1), 2));
+							int iJ329 = Convert.ToInt32("20" + DateTime.Today.Year.ToString().Substring(2, 1) + pDateString.Substring(2, 1));
 							int iJ3 = Convert.ToInt32(pDateString.Substring(0, 1));
 							int iJ32 = Convert.ToInt32(pDateString.Substring(0, 2));
 							if (iJ3 > 0)

@@ -518,7 +518,11 @@ namespace Norvedex.Common.Email
 				throw new ArgumentException("Parameter subject with email's subject line must not be empty.");
 
 			if (!Str.IsEmpty(CommonSettings.RedirectAllEmailTo))
+			{
 				to = CommonSettings.RedirectAllEmailTo; // Redirect all email to a specific email account
+				cc = null;
+				bcc = null;
+			}
 
 			NorvedexMailMessage message = new NorvedexMailMessage();
             message.Subject = subject;

@@ -81,20 +81,23 @@ namespace Norvedex.Common
 
         public static Dictionary<Enum, T> GetValues(Type attributeType, Type enumType)
         {
-            Dictionary<Type, Dictionary<Enum, T>> dict;
-            if (!_cache.TryGetValue(attributeType, out dict))
+            lock (_lock)
             {
-                _cache[attributeType] = dict = new Dictionary<Type, Dictionary<Enum, T>>();
+                Dictionary<Type, Dictionary<Enum, T>> dict;
+                if (!_cache.TryGetValue(attributeType, out dict))
+                {
+                    _cache[attributeType] = dict = new Dictionary<Type, Dictionary<Enum, T>>();
+                }
+
+                Dictionary<Enum, T> result;
+
+                if (!dict.TryGetValue(enumType, out result))
+                {
+                    dict[enumType] = result = Populate(attributeType, enumType);
+                }
+
+                return result;
             }
-
-            Dictionary<Enum, T> result;
-
-            if (!dict.TryGetValue(enumType, out result))
-            {
-                dict[enumType] = result = Populate(attributeType, enumType);
-            }
-
-            return result;
         }
 
         private static Dictionary<Enum, T> Populate(Type attributeType, Type enumType)

@@ -83,10 +83,10 @@ namespace Norvedex.Common {
                                 }
                             }
                             // Matches by substring on each full type name in the inner-exception
-                            // chain. The third string has a colon and message text, which a type
-                            // name cannot hold.
+                            // chain. The third check also needs the message text in the exception
+                            // report.
                             if (FindExceptionInStack(ex, "System.IO.FileNotFoundException") || FindExceptionInStack(ex, "InvalidUrlFormatException") ||
-                                FindExceptionInStack(ex, "System.Web.HttpException: File does not exist.")) {
+                                (FindExceptionInStack(ex, "System.Web.HttpException") && ex.ToString().Contains("File does not exist."))) {
                                 Log.Debug("ExceptionHandler: File not found");
                                 // Some agents add %20 to URL when extracting the link
                                 if (HttpContext.Current.Request.Url.AbsoluteUri.IndexOf("%20") > 0) {

@@ -132,7 +132,7 @@ namespace Norvedex.Common
 				if (Str.IsEmpty(Name) && Str.IsEmpty(fileDesc.Name))
 					return true;  // The case "null == obj".  We let object compare it with "== null" case.
 				if (Hash == null && fileDesc.Hash == null)
-					return true;  // The case "null == obj".  We let object compare it with "== null" case.
+					return String.Equals(Name, fileDesc.Name, StringComparison.OrdinalIgnoreCase);  // Without hashes, compare by name only.
 
 				if (Str.IsEmpty(Name))
 					return false;

@@ -87,7 +87,8 @@ namespace Norvedex.Common.Geocoding {
         /// </summary>
         private GeoAddress GetCsvResult(string address) {
             // The CSV reply is read as status, accuracy, latitude, longitude, e.g.
-            // "200,8,40.7,-74.0". The numbers are parsed with the current thread culture.
+            // "200,8,40.7,-74.0". The numbers use dot decimals, so they are parsed with the
+            // invariant culture.
             var client = new System.Net.WebClient();
             System.Uri uri = GetGeocodeUri(address);
             string csv = client.DownloadString(uri);
@@ -101,8 +102,8 @@ namespace Norvedex.Common.Geocoding {
             string strPrecision = string.Empty;
             strPrecision = accuracy[accuracyLevel];
 
-            double latitude = Convert.ToDouble(geocodeInfo[2]);
-            double longitude = Convert.ToDouble(geocodeInfo[3]);
+            double latitude = Convert.ToDouble(geocodeInfo[2], System.Globalization.CultureInfo.InvariantCulture);
+            double longitude = Convert.ToDouble(geocodeInfo[3], System.Globalization.CultureInfo.InvariantCulture);
             var result = new GeoAddress(latitude, longitude) {
                 Precision = strPrecision,
                 Source = "Google Maps"
@@ -191,8 +192,8 @@ namespace Norvedex.Common.Geocoding {
             // KML lists coordinates as longitude,latitude[,altitude], so index 0 is longitude and
             // index 1 is latitude.
             string[] coordinates = val.Split(',');
-            point.Longitude = Convert.ToDouble(coordinates[0]);
-            point.Latitude = Convert.ToDouble(coordinates[1]);
+            point.Longitude = Convert.ToDouble(coordinates[0], System.Globalization.CultureInfo.InvariantCulture);
+            point.Latitude = Convert.ToDouble(coordinates[1], System.Globalization.CultureInfo.InvariantCulture);
 
             val = string.Empty;
             // A missing area or locality leaves StateCode and City as "", not null. CheckList

@@ -4,6 +4,7 @@ namespace Norvedex.Common.Geocoding {
     using System.Text;
     using System.Text.RegularExpressions;
     using System.IO;
+    using System.Globalization;
 
     /// <summary>
     /// Use MS Virtual Earth service to get geocodes.
@@ -65,7 +66,7 @@ namespace Norvedex.Common.Geocoding {
 
             //build a simple web request and make it
             string query =
-                "a=&b=" + Address + "&c=0.0&d=0.0&e=0.0&f=0.0&g=&i=&r=0";
+                "a=&b=" + Uri.EscapeDataString(Address ?? string.Empty) + "&c=0.0&d=0.0&e=0.0&f=0.0&g=&i=&r=0";
 
             string strResults = DoSearchRequest(query);
             if (strResults == null || strResults == string.Empty)
@@ -92,15 +93,16 @@ namespace Norvedex.Common.Geocoding {
                 throw new ApplicationException("UNKNOWN ADDRESS:Viewport not found.No suggestions can be made for the specified address.");
             }
             // The groups are read as two corners: (lat1, long1) and (lat2, long2).
-            Lat1 = Double.Parse(match.Groups["lat1"].Value);
-            Lon = Double.Parse(match.Groups["long1"].Value);
-            Lat = Double.Parse(match.Groups["lat2"].Value);
+            Lat1 = Double.Parse(match.Groups["lat1"].Value, CultureInfo.InvariantCulture);
+            Lon = Double.Parse(match.Groups["long1"].Value, CultureInfo.InvariantCulture);
+            Lat = Double.Parse(match.Groups["lat2"].Value, CultureInfo.InvariantCulture);
             string tmp = match.Groups["long2"].Value;
             // Cuts at the first ';' and also drops the character before it, which turns "4);f(x"
-            // into "4". If long2 contains no ';', IndexOf returns -1 and Substring throws
-            // ArgumentOutOfRangeException.
-            tmp = tmp.Substring(0, tmp.IndexOf(";") - 1);
-            Lon1 = Double.Parse(tmp);
+            // into "4". If long2 contains no ';', it already holds the number and is used as is.
+            int semi = tmp.IndexOf(";");
+            if (semi >= 0)
+                tmp = tmp.Substring(0, semi - 1);
+            Lon1 = Double.Parse(tmp, CultureInfo.InvariantCulture);
 
             //return the center point of the geocoded region
             Latitude = (Lat1 + Lat) / 2;

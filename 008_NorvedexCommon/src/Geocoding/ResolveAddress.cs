@@ -257,9 +257,9 @@ namespace Norvedex.Common.Geocoding {
                 stateCountry = string.Format("{0}, {1}", state, country);
             }
 
-            // These lambdas capture the variable stateCountry, not its current value, and they run
-            // only in the loop below. When state is non-empty, every try therefore sees "state,
-            // country", including the two added before the reassignment.
+            // These lambdas capture variables, not their current values, and they run only in the
+            // loop below. stateCountry is not reassigned after this point; the state tries use
+            // their own variable.
             tries.Add(() => {
                 logBuilder.AppendFormat("{0}{0}Check format 'Street, City, Country'", System.Environment.NewLine);
                 return GetCoordinates(original, street, city, null, stateCountry);
@@ -270,14 +270,14 @@ namespace Norvedex.Common.Geocoding {
             });    // street, city, zip, country
             if (! string.IsNullOrEmpty(state))   
             {   
-                stateCountry = string.Format("{0}, {1}", state, country);
+                string fullStateCountry = string.Format("{0}, {1}", state, country);
                 tries.Add(() => {
                     logBuilder.AppendFormat("{0}{0}Check format 'Street, City, ZipCode, stateCountry'", System.Environment.NewLine);
-                    return GetCoordinates(original, street, city, zipCode, stateCountry);
+                    return GetCoordinates(original, street, city, zipCode, fullStateCountry);
                 }); // street, city, zip, state, coutry
                 tries.Add(() => {
                     logBuilder.AppendFormat("{0}{0}Check format 'Street, City, stateCountry'", System.Environment.NewLine);
-                    return GetCoordinates(original, street, city, null, stateCountry);
+                    return GetCoordinates(original, street, city, null, fullStateCountry);
                 });  // street, city, state, country
             }
             logBuilder.AppendFormat("{0}{0}Check format 'Street, City, Country' was {1} resolved. {2}; SELECTED {3}",

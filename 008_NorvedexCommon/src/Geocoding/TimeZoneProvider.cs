@@ -1,4 +1,5 @@
 namespace Norvedex.Common.Geocoding {
+    using System.Globalization;
     using System.Xml;
 
     /// <summary>
@@ -13,11 +14,12 @@ namespace Norvedex.Common.Geocoding {
         /// </summary>
         public static int GetTimeZone(double Latitude, double Longitude) {
             int offset = 0;
-            string sUrl = string.Format(URL, Latitude, Longitude);
-            XmlReader result = new XmlTextReader(sUrl) { DtdProcessing = DtdProcessing.Prohibit };
+            string sUrl = string.Format(CultureInfo.InvariantCulture, URL, Latitude, Longitude);
             var xDoc = new XmlDocument();
-            // Load the xml result into the document
-            xDoc.Load(result);
+            using (XmlReader result = new XmlTextReader(sUrl) { DtdProcessing = DtdProcessing.Prohibit }) {
+                // Load the xml result into the document
+                xDoc.Load(result);
+            }
             // The path is relative to the document, so the root element must be timezone.
             XmlNode resultOffset = xDoc.SelectSingleNode("timezone/offset");
             offset = int.Parse(resultOffset.InnerText);

@@ -197,7 +197,7 @@ namespace Norvedex.Common
                 this._id = id;
                 this._name = name;
                 this.States = new SortedDictionary<string, State>();
-                this.StatesByAbbreviation = new Dictionary<string, State>();
+                this.StatesByAbbreviation = new Dictionary<string, State>(StringComparer.OrdinalIgnoreCase);
             }
 
             /// <summary>

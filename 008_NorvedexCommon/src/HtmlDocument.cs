@@ -51,7 +51,7 @@ namespace Norvedex.Common
 
         public HtmlDocument(System.Text.Encoding textEncoding, String path)
         {
-            System.Text.Encoding encoding = System.Text.Encoding.GetEncoding("Windows-1252");
+            System.Text.Encoding encoding = textEncoding ?? System.Text.Encoding.GetEncoding("Windows-1252");
             this.html = encoding.GetString(Lib.ReadBinaryFile(path));
             this.Init(path);
         }
@@ -472,7 +472,7 @@ namespace Norvedex.Common
                 // Matches ="key" or ='key' and always writes double quotes. For example, key
                 // "a.png", value "p_files/a.png" and base "/x" turn src='a.png' into
                 // src="/x/p_files/a.png".
-                result = Regex.Replace(result, "\\=['\"]{1,1}" + link.Key + "['\"]{1,1}", string.Format("\"{0}\"", HtmlDocument.MakeLinkPath(baseOrigin, link.Value)));
+                result = Regex.Replace(result, "\\=['\"]{1,1}" + link.Key + "['\"]{1,1}", string.Format("=\"{0}\"", HtmlDocument.MakeLinkPath(baseOrigin, link.Value)));
             }
 
             return result;
@@ -535,9 +535,9 @@ namespace Norvedex.Common
 
         private string RebaseCssImageLink(string text, string originalLink, string newLink)
         {
-            // Backslashes are doubled so that Windows-style keys match as literal text in the
-            // pattern.
-            originalLink = originalLink.Replace("\\", "\\\\");
+            // Regex metacharacters, backslashes included, are escaped so that keys match as
+            // literal text in the pattern.
+            originalLink = Regex.Escape(originalLink);
             // Accepts an optional quote and one optional space before the link and after it. For
             // example, url('img/a.png') and url(" img/a.png") match, but url( "img/a.png") does
             // not. The output is always unquoted.

@@ -108,11 +108,10 @@ namespace Norvedex.Common
         /// <param name="pExpiration">Absolute date where this cache will expire by. Therefore, if expiration is set to NOV 30 and we insert SEP 1, it will expire in 3 months from now.</param>
         public static void Set(String pCacheKey, Object pObject, DateTime pExpiration)
         {
-            // An existing key is overwritten through the two-argument Set, so pExpiration is not
-            // applied and the new item has no expiration.
+            // An existing key is overwritten with the same absolute expiration as a new item.
             if (Exists(pCacheKey))
             {
-                Set(pCacheKey, pObject);
+                HttpRuntime.Cache.Insert(pCacheKey, pObject, null, pExpiration, System.Web.Caching.Cache.NoSlidingExpiration, System.Web.Caching.CacheItemPriority.NotRemovable, RemovedCallback);
             }
             else
             {
@@ -128,11 +127,11 @@ namespace Norvedex.Common
         /// <param name="pSlidingExpiration">Expiration will occur if object is untouched in the cache after span passes.</param>              
         public static void Set(String pCacheKey, Object pObject, TimeSpan pSlidingExpiration)
         {
-            // As with the absolute overload, an existing key loses its sliding expiration here
-            // because the two-argument Set is used.
+            // As with the absolute overload, an existing key is overwritten with the same sliding
+            // expiration as a new item.
             if (Exists(pCacheKey))
             {
-                Set(pCacheKey, pObject);
+                HttpRuntime.Cache.Insert(pCacheKey, pObject, null, System.Web.Caching.Cache.NoAbsoluteExpiration, pSlidingExpiration, System.Web.Caching.CacheItemPriority.NotRemovable, RemovedCallback);
             }
             else
             {
@@ -150,7 +149,8 @@ namespace Norvedex.Common
         {
             if (Exists(pCacheKey))
             {
-                Set(pCacheKey, pObject);
+                if (pSlidingExpirationWindowInMinutes < 0) pSlidingExpirationWindowInMinutes = 1;
+                HttpRuntime.Cache.Insert(pCacheKey, pObject, null, System.Web.Caching.Cache.NoAbsoluteExpiration, TimeSpan.FromMinutes(pSlidingExpirationWindowInMinutes), System.Web.Caching.CacheItemPriority.NotRemovable, RemovedCallback);
             }
             else
             {
@@ -183,8 +183,8 @@ namespace Norvedex.Common
                 Log.Debug("CacheHelper.AddNoExpire is called but the key '" + pCacheKey + "' already exists, so we have to remove it and recreate this cache item!");
             }
 
-            // We use 999 days to represent a no absolute expiration. The reason why we don't just use DateTime.MaxValue is because of some strange exception messages I was getting when doing so.
-            HttpRuntime.Cache.Insert(pCacheKey, pObject, null, System.Web.Caching.Cache.NoAbsoluteExpiration, TimeSpan.FromDays(999), System.Web.Caching.CacheItemPriority.NotRemovable, RemovedCallback);
+            // Neither an absolute nor a sliding expiration is set, so the item does not expire.
+            HttpRuntime.Cache.Insert(pCacheKey, pObject, null, System.Web.Caching.Cache.NoAbsoluteExpiration, System.Web.Caching.Cache.NoSlidingExpiration, System.Web.Caching.CacheItemPriority.NotRemovable, RemovedCallback);
         }
 
         /// <summary>
@@ -200,8 +200,8 @@ namespace Norvedex.Common
                 Log.Debug("CacheHelper.AddNoExpire with CacheDependency is called but the key '" + pCacheKey + "' already exists, so we have to remove it and recreate this cache item!");
             }
 
-            // We use 999 days to represent a no absolute expiration. The reason why we don't just use DateTime.MaxValue is because of some strange exception messages I was getting when doing so.
-            HttpRuntime.Cache.Insert(pCacheKey, pObject, pCacheDependency, System.Web.Caching.Cache.NoAbsoluteExpiration, TimeSpan.FromDays(999), System.Web.Caching.CacheItemPriority.NotRemovable, RemovedCallback);
+            // Neither an absolute nor a sliding expiration is set, so only the dependency removes the item.
+            HttpRuntime.Cache.Insert(pCacheKey, pObject, pCacheDependency, System.Web.Caching.Cache.NoAbsoluteExpiration, System.Web.Caching.Cache.NoSlidingExpiration, System.Web.Caching.CacheItemPriority.NotRemovable, RemovedCallback);
         }
 
         /// <summary>
@@ -252,11 +252,12 @@ namespace Norvedex.Common
         /// <param name="pCallback">Called when the item is removed from the cache.</param>
         public static void Set(String pCacheKey, Object pObject, System.Web.Caching.CacheDependency pCacheDependency, double pSlidingExpirationWindowInMinutes, System.Web.Caching.CacheItemRemovedCallback pCallback)
         {
-            // For an existing key, the dependency, window and pCallback are all ignored and the
-            // value is stored without them.
+            // For an existing key, the value is stored again with the dependency, window and
+            // pCallback.
             if (Exists(pCacheKey))
             {
-                Set(pCacheKey, pObject);
+                if (pSlidingExpirationWindowInMinutes < 0) pSlidingExpirationWindowInMinutes = 1;
+                HttpRuntime.Cache.Insert(pCacheKey, pObject, pCacheDependency, System.Web.Caching.Cache.NoAbsoluteExpiration, TimeSpan.FromMinutes(pSlidingExpirationWindowInMinutes), System.Web.Caching.CacheItemPriority.NotRemovable, pCallback);
             }
             else
             {

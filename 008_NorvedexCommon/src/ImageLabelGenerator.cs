@@ -70,10 +70,10 @@ namespace Norvedex.Common
 			// The file is read back even when it was just written, so that width and height always
 			// match what is on disk. It is disposed straight away so the file is not left locked.
 			System.Drawing.Image image = System.Drawing.Image.FromFile(fullFileName);
-			// seoText goes into the alt attribute as given, with no escaping, and the src path is
+			// seoText goes into the alt attribute with markup characters escaped, and the src path is
 			// fixed to /img/bandb, separate from CacheFolder.
 			string resultSnippet = String.Format(" src=\"/img/bandb/{0}\" width=\"{1}\" height=\"{2}\" alt=\"{3}\" ",
-				fileName, image.Width, image.Height, seoText);
+				fileName, image.Width, image.Height, System.Security.SecurityElement.Escape(seoText));
 			image.Dispose();
 
 			return resultSnippet;

@@ -110,20 +110,22 @@ namespace Norvedex.Common {
         /// </summary>
         public static ResourceManager GetResourceManager(string baseName) {
             baseName = MakeResourceFileBaseName(baseName);
-            // Check-then-add on a shared static Hashtable with no lock; two requests racing on a
-            // new name can both reach Add, and the second Add throws.
-            if (!_resourceManagers.Contains(baseName)) {
-                _resourceManagers.Add(
-                    baseName,
-                    new ResourceManager(
+            // Check-then-add on a shared static Hashtable, done under a lock so two requests
+            // racing on a new name cannot both reach Add.
+            lock (_resourceManagers) {
+                if (!_resourceManagers.Contains(baseName)) {
+                    _resourceManagers.Add(
                         baseName,
-                        _resourceAssembly
-                    )
-                );
-                Log.DebugFormat("Creating resource manager {0}", baseName);
-            }
+                        new ResourceManager(
+                            baseName,
+                            _resourceAssembly
+                        )
+                    );
+                    Log.DebugFormat("Creating resource manager {0}", baseName);
+                }
 
-            return (ResourceManager)_resourceManagers[baseName];
+                return (ResourceManager)_resourceManagers[baseName];
+            }
         }
 
         public static void LocalizeControls(params WebControl[] controls) {

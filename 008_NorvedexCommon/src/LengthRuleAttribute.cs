@@ -119,10 +119,9 @@ namespace Norvedex.Common
 			if (value.Length <= _maxLength) return null;
 
 
-			// The result has _maxLength - 1 characters, one less than the limit. For example, a
-			// maximum of 10 gives 9 characters. Nothing happens for a maximum of 0, because the
-			// method returns earlier unless the value is longer than the maximum.
-			string newValue = value.Substring(0, _maxLength-1);
+			// The result has _maxLength characters, exactly the limit. For example, a
+			// maximum of 10 gives 10 characters. A maximum of 0 gives an empty string.
+			string newValue = value.Substring(0, _maxLength);
 			SetObjectValue(sender, e.PropertyName, newValue);
 			return new AutoCorrectResults(value, newValue);
 		}

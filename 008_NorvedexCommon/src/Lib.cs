@@ -339,6 +339,9 @@ namespace Norvedex.Common
         {
             T result;
 
+            if (value == null)
+                return defaultValue;
+
             if (typeof(T) == typeof(Guid) && value.GetType() == typeof(string))
                 try
                 {
@@ -482,22 +485,25 @@ namespace Norvedex.Common
             if (requestTimeoutSeconds > 0)
                 request.Timeout = requestTimeoutSeconds * 1000;
 
-            WebResponse response = request.GetResponse();
-            Stream stream = response.GetResponseStream();
-
-            StringBuilder bb = new StringBuilder();
-
-            int BufferSize = 20000;
-            byte[] buffer = new byte[BufferSize];
-            Encoding enc = System.Text.Encoding.GetEncoding("utf-8");
-            int read = stream.Read(buffer, 0, BufferSize);
-            while (read > 0)
+            using (WebResponse response = request.GetResponse())
+            using (Stream stream = response.GetResponseStream())
             {
-                bb.Append(enc.GetString(buffer, 0, read));
-                read = stream.Read(buffer, 0, BufferSize);
-            }
+                StringBuilder bb = new StringBuilder();
 
-            return bb.ToString();
+                int BufferSize = 20000;
+                byte[] buffer = new byte[BufferSize];
+                Encoding enc = System.Text.Encoding.GetEncoding("utf-8");
+                Decoder decoder = enc.GetDecoder();
+                char[] chars = new char[enc.GetMaxCharCount(BufferSize)];
+                int read = stream.Read(buffer, 0, BufferSize);
+                while (read > 0)
+                {
+                    bb.Append(chars, 0, decoder.GetChars(buffer, 0, read, chars, 0));
+                    read = stream.Read(buffer, 0, BufferSize);
+                }
+
+                return bb.ToString();
+            }
         } //GetHttpResponse
 
         /// <summary>
@@ -1127,7 +1133,7 @@ namespace Norvedex.Common
 
         public static bool RandomBool( )
         {
-            if (RandomNumber(0, 2) != 0)
+            if (RandomNumber(0, 1) != 0)
                 return true;
             else
                 return false;
@@ -1462,6 +1468,8 @@ namespace Norvedex.Common
                     FileInfo[] destFiles = dest.GetFiles();
 
                     FileInfoComparer fileComparer = new FileInfoComparer(FileInfoCompareByOptions.FileName);
+                    Array.Sort(destFiles, fileComparer);
+                    Array.Sort(sourceFiles, fileComparer);
                     int fileFoundIndex;
                     FileInfoComparer nameComparer;
                     string destFilePath;
@@ -1505,6 +1513,7 @@ namespace Norvedex.Common
                     DirectoryInfo[] destDirs = dest.GetDirectories();
 
                     DirectoryInfoComparer dirComparer = new DirectoryInfoComparer(DirectoryInfoCompareByOptions.DirectoryName);
+                    Array.Sort(sourceDirs, dirComparer);
                     foreach (DirectoryInfo dir in destDirs)
                     {
                         if (Array.BinarySearch(sourceDirs, dir, dirComparer) < 0)
@@ -1821,7 +1830,7 @@ namespace Norvedex.Common
             if (compressedResults == null)
                 throw new ApplicationException("Lib.Zip expects a non-empty results stream");
 
-            DeflateStream zipStream = new DeflateStream(compressedResults, CompressionMode.Compress);
+            DeflateStream zipStream = new DeflateStream(compressedResults, CompressionMode.Compress, true);
             try
             {
                 byte[] buffer = new byte[32500];
@@ -2114,7 +2123,7 @@ namespace Norvedex.Common
                 strm.Write(file, 0, file.Length);
             }
 
-            request.GetResponse();
+            request.GetResponse().Close();
         }
 
         public static string FtpDownloadTextFile(string host, int port, string path, string userName, string password, string fileName)
@@ -2189,9 +2198,11 @@ namespace Norvedex.Common
             if (requestTimeoutSeconds > 0)
                 request.Timeout = requestTimeoutSeconds * 1000;
 
-            WebResponse response = request.GetResponse();
-            Stream stream = response.GetResponseStream();
-            return ReadFullStream(stream);
+            using (WebResponse response = request.GetResponse())
+            {
+                Stream stream = response.GetResponseStream();
+                return ReadFullStream(stream);
+            }
         }
 
         public static byte[] ReadFullStream(Stream stream)
@@ -2687,7 +2698,7 @@ namespace Norvedex.Common
                     Boolean first = false;
                     foreach (PropertyInfo p in obj.GetType().GetProperties())
                     {
-                        swOut.Write(string.Format("{0}{1}", first ? "," : "", p.GetValue(obj, null).ToString()));
+                        swOut.Write(string.Format("{0}{1}", first ? "," : "", Convert.ToString(p.GetValue(obj, null))));
                         first = true;
                     }
                     swOut.Write("\n");

@@ -285,11 +285,11 @@ namespace Norvedex.Common
                         // Only a log4net hierarchy Logger can take an appender. For any other
                         // implementation the flag stays set but no queue is attached here.
                         var logger = _log.Logger as Logger;
-                        if (logger != null)
+                        if (logger != null && logger.GetAppender(RecentMessagesAppenderName) == null)
                         {
                             var recentMessagesAppender = new RecentMessageAppender(RecentMessagesAppenderName);
-                            // Each call adds a new appender instance. Nothing here removes one
-                            // added by an earlier call, and GetRecentMessageAppender reads
+                            // An appender is added only when this logger does not already hold
+                            // one by that name, and GetRecentMessageAppender reads
                             // whichever one the repository lists first.
                             logger.AddAppender(recentMessagesAppender);
                         }
@@ -495,11 +495,11 @@ namespace Norvedex.Common
                     // after Configure for the recent message queue to exist.
                     ResetConfiguration();
                     EnsureConfigFile(configPath, defaultConfig, forceNewConfig);
+                    if (string.IsNullOrEmpty(configPath)) { configPath = _configFilePath; }
 
-                    // File.Exists checks the configPath argument, not the path EnsureConfigFile
-                    // may have chosen. When the caller passes null, a default file can be written
-                    // next to the application's configuration file, yet this run still configures
-                    // from the in-memory XML and sets no file watch.
+                    // When the caller passes no path, the path EnsureConfigFile chose is checked,
+                    // so a default file written next to the application's configuration file is
+                    // loaded and watched.
                     if (File.Exists(configPath ?? "")) 
                     {
                         // configure from config file

@@ -30,7 +30,7 @@ namespace Norvedex.Common.Members
 			nameA = nameA == null ? null : nameA.ToLower().Trim().Replace(" ", "").Replace("bed&breakfast", "bedandbreakfast");
 			nameB = nameB == null ? null : nameB.ToLower().Trim().Replace(" ", "").Replace("bed&breakfast", "bedandbreakfast");
 			
-			if (nameA != null && nameA.Equals(nameB))
+			if (!Str.IsEmpty(nameA) && !Str.IsEmpty(nameB) && nameA.Equals(nameB))
 				return true; 
 			
 			return false;

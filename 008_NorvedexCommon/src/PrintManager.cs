@@ -271,7 +271,7 @@ namespace Norvedex.Common
 
                 // The last ReadLine returned a line only when the page filled before the reader
                 // ran out.
-                if (textLine != null)
+                if (textLine != null || _overflowText != null)
                 {
                     e.HasMorePages = true;
                 }
@@ -299,7 +299,7 @@ namespace Norvedex.Common
                     margins.Left, 
                     yStartPos, 
                     e.MarginBounds.Width,
-                    e.MarginBounds.Height);
+                    e.MarginBounds.Bottom - yStartPos);
 
                 // MeasureString reports how many characters and lines of the text fit in the
                 // layout box.

@@ -116,6 +116,118 @@ namespace Norvedex.Pms.Business.Tests
             Assert.Equal(taxes, Join(lodging.LineItems.Select(li => li.Tax), "0.00"));
         }
 
+        /// <summary>A night of the booked stay repriced on the folio (LineItem.UnitPrice): its 8% follows the new price and its
+        /// fixed 2.00 once per lodging container stays charged.</summary>
+        [Fact]
+        public void LineItem_KeepsItsFixedTaxWhenRepriced()
+        {
+            Invoice stay = Invoice.Get(_db.BookStay().ID);
+            LineItem first = stay.Containers.Cast<Container>().SelectMany(c => c.LineItems.Cast<LineItem>()).Single(li => li.Date == Mar4);
+            first.UnitPrice = 150;
+
+            Assert.Equal(14.00m, first.Tax);
+        }
+
+        /// <summary>An add-on package's extra (taxed 8% + 2.00) at a fixed 110.00 after tax, priced as AddExtra prices it
+        /// (PriceCalculator.CalculatePackageItemPrices): 100.00 before tax.</summary>
+        [Fact]
+        public void PriceCalculator_TakesTheTaxOutOfAFixedAfterTaxPackagePrice()
+        {
+            ExtraCollection extras = ExtraCollection.New();
+            Extra extra = extras.AddNew(PropertyDatabase.Token);
+            extra.Price = 50;
+            extra.TaxPlanID = 7.12;
+            Package package = Package.New(PropertyDatabase.Token);
+            PackageExtraLink link = package.LinkedExtras.AddNew(PropertyDatabase.Token, package.ID);
+            link.ProductId = extra.ID;
+            link.AdjustmentType = AmountType.FixedAfterTax;
+            link.Adjustment = 110;
+
+            PriceCalculator.CalculatePackageItemPrices(package, extras, Mar4, out Dictionary<double, decimal> beforeTax, out _);
+            Assert.Equal(100m, beforeTax[link.ID]);
+        }
+
+        /// <summary>A one-night lodging package for two listed adults with a 10.00 extra charged to adults on arrival, as the
+        /// booking grid asks LineItemGenerator for it: one extra line per adult, each of quantity 1 (20.00 in all).</summary>
+        [Fact]
+        public void LineItemGenerator_ChargesAPackageExtraOncePerAdult()
+        {
+            ExtraCollection extras = ExtraCollection.New();
+            Extra extra = extras.AddNew(PropertyDatabase.Token);
+            extra.Name = "Breakfast";
+            extra.Price = 10;
+            extra.TaxPlanID = 7.12;
+            Package package = Package.New(PropertyDatabase.Token);
+            package.LinkedRooms.AddNew(PropertyDatabase.Token, package.ID).ProductId = 5.12;
+            PackageExtraLink link = package.LinkedExtras.AddNew(PropertyDatabase.Token, package.ID);
+            link.ProductId = extra.ID;
+            link.ChargedTo = GuestsToCharge.AdultsOnly;
+            link.ChargeForDates = WhenToCharge.ArrivalDate;
+            var cache = new EntityCache();
+            cache.FeedExtras(extras);
+            var guests = new LineItemGenerator.GuestInfo { AdultCount = 2, Adults = new List<double> { 1, 2 } };
+
+            ContainerLite stay = new LineItemGenerator(cache).GenerateLodgingPackage(guests, package, Mar4, Mar4, 5.12, RateType.Get(6.12), new List<decimal> { 100 }, true);
+            LineItemLite[] breakfasts = stay.LineItems.Where(li => li.Type == LineItem.LineItemType.Extra).ToArray();
+            Assert.Equal("1,1", Join(breakfasts.Select(li => li.Quantity), "0.##"));
+            Assert.Equal(20m, breakfasts.Sum(li => li.Amount));
+        }
+
+        /// <summary>A season saved with a minimum stay of 3 nights reads back with it (Season.Get, as Package's copy reads it).</summary>
+        [Fact]
+        public void Season_ReadsBackItsMinimumStay()
+        {
+            _db.BookStay();
+            Season season = Season.New(PropertyDatabase.Token);
+            season.Name = "High"; season.FromMonth = 6; season.ToMonth = 8; season.ToDay = 31; season.MinimumStay = 3;
+            season.Save();
+
+            Assert.Equal(3, Season.Get(season.ID).MinimumStay);
+        }
+
+        /// <summary>A group renamed and saved renames its group account too.</summary>
+        [Fact]
+        public void GroupInvoice_RenamesItsAccountWithTheGroup()
+        {
+            Invoice stay = _db.BookStay();
+            GroupInvoice group = GroupInvoice.NewGroup(PropertyDatabase.Token, "Lee Party", stay.PrimaryContactID.Value);
+            group.GroupName = "Lee Wedding";
+            group.Save();
+
+            Assert.Equal("Group Account: Lee Wedding", GroupInvoice.Get(group.ID).GroupAccount.Name);
+        }
+
+        /// <summary>Room 5.12 marked out of service on 10 March, freed, and marked again in one save (work queued with Mark,
+        /// as the occupancy map passes its list): it is out of service in the database.</summary>
+        [Fact]
+        public void OutOfServiceManager_MarksAFreedRoomAgain()
+        {
+            _db.BookStay();
+            // the starter records first-time setup writes, among them the invoice that holds out-of-service lines
+            DbHelper.CreateInitialEntities(PropertyDatabase.Token, Company.Get(PropertyDatabase.Token).ID);
+            DateTime day = new DateTime(2024, 3, 10);
+            OutOfServiceManager manager = ClientBusinessProcess.CreateOutOfServiceManager(PropertyDatabase.Token, day, day);
+            foreach (OutOfServiceStatus status in new[] { OutOfServiceStatus.OutOfService, OutOfServiceStatus.Open, OutOfServiceStatus.OutOfService })
+                manager.Mark(5.12, day, day, status, "Paint");
+            manager.Save();
+
+            Assert.Single(LineItemCollection.GetOutOfService(PropertyDatabase.Token, 5.12).Cast<LineItem>(), li => li.Date == day);
+        }
+
+        /// <summary>A yearly event on 29 February 2024 falls on 28 February in 2025 (SpecialEventAnalizer.EventOnDay).</summary>
+        [Fact]
+        public void SpecialEvent_RecursFromLeapDayInOtherYears()
+        {
+            _db.BookStay();
+            SpecialEvent leap = SpecialEvent.New(PropertyDatabase.Token);
+            leap.EventName = "Leap Ball";
+            leap.StartDate = leap.EndDate = new DateTime(2024, 2, 29);
+            leap.Recurring = true;
+            leap.Save();
+
+            Assert.Equal("Leap Ball", new SpecialEventAnalizer(PropertyDatabase.Token).EventOnDay(new DateTime(2025, 2, 28))?.EventName);
+        }
+
         static readonly Dictionary<string, Action<Discount>> Rules = new Dictionary<string, Action<Discount>>
         {
             ["none"] = d => { },

@@ -210,6 +210,18 @@ namespace MelleRixPropertyManager.Tests
             }
         }
 
+        /// <summary>On a ready database, the jobs' settings step (DbHelper.CreateOrUpdatePmsSettings without update, as the job
+        /// controller runs it at each start) finds the common settings that setup created rather than adding them again.</summary>
+        [Fact]
+        public void SettingsStepKeepsOneRowPerCommonSetting()
+        {
+            using (var service = new StartedService(true, ready: true))
+            {
+                DbHelper.CreateOrUpdatePmsSettings(new StateToken(4242, true), false);
+                Assert.Equal(1, Convert.ToInt32(service.Sql("SELECT COUNT(*) FROM MetaAttributes WHERE PAID = 4242 AND Category = 'CommonSettings' AND Name = 'TraceLevel'")));
+            }
+        }
+
         /// <summary>The business layer's ResetServerSession reaches the service, which initializes its session again.</summary>
         [Fact]
         public void ResetServerSessionReinitializesTheSession()

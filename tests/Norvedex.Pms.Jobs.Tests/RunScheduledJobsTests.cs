@@ -153,7 +153,8 @@ namespace Norvedex.Pms.Jobs.Tests
         }
 
         /// <summary>With a schema too old to reach the portal (as Controller finds it), RunScheduledJobs refuses to run
-        /// RestoreDatabaseFromPortal: it throws before the job starts, and the job stays scheduled.</summary>
+        /// RestoreDatabaseFromPortal: it throws before the job starts, and the job stays scheduled. The loop, so started,
+        /// still runs the due job after it (GetLastUpdateId, after the minute's wait the loop gives it).</summary>
         [Fact]
         public void RestoreFromPortal_IsRefused_WhenTheSchemaIsTooOld()
         {
@@ -161,6 +162,17 @@ namespace Norvedex.Pms.Jobs.Tests
 
             Assert.Contains("too old", Assert.Throws<ApplicationException>(() => JobsDomain.Run(job, true)).Message);
             Assert.Equal(Job.JobStatus.Scheduled, Job.Get(job.ID).Status);
+
+            Job next = JobsDomain.Schedule(Job.PmsJobs.GetLastUpdateId, DateTime.Now);
+            var loop = (JobThread)Activator.CreateInstance(typeof(Controller).Assembly.GetType("Norvedex.Pms.Jobs.RunScheduledJobs", true), new object[] { true });
+            loop.Start();
+            for (var watch = System.Diagnostics.Stopwatch.StartNew(); Job.Get(next.ID).Status == Job.JobStatus.Scheduled && watch.Elapsed.TotalSeconds < 120;)
+                System.Threading.Thread.Sleep(500);
+            loop.Stop();
+            loop.Join(10000);
+
+            Assert.Equal(Job.JobStatus.Scheduled, Job.Get(job.ID).Status);
+            Assert.Equal(Job.JobStatus.Completed, Job.Get(next.ID).Status);
         }
 
         /// <summary>RunScheduledJobs' loop, started as the controller starts it, picks up a due job of the property's account

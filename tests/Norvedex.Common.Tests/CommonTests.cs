@@ -120,6 +120,31 @@ namespace Norvedex.Common.Tests
         }
     }
 
+    public class GeopoliTests
+    {
+        /// <summary>A state given by its abbreviation, as the importers and a guest's address read it, is found whatever its case.</summary>
+        [Fact]
+        public void StatesAreFoundByAbbreviationInAnyCase()
+        {
+            Assert.Equal("Tasmania", Geopoli.FindStateName("Australia", "Tas"));
+            Assert.Equal("Tasmania", Geopoli.FindStateName("Australia", "TAS"));
+        }
+    }
+
+    public class LengthRuleTests
+    {
+        /// <summary>Auto-correct, as the importers run it on a business object, cuts a too long value to the maximum length.</summary>
+        [Fact]
+        public void AutoCorrectCutsATooLongValueToTheMaximumLength()
+        {
+            PortalItem item = PortalItem.New();
+            item.Name = "Far too long a name";
+            item.AutoCorrectRules();
+            Assert.Equal("Far too lo", item.Name);
+            Assert.True(item.IsValid);
+        }
+    }
+
     public class HtmlDocumentTests
     {
         [Fact]

@@ -105,12 +105,7 @@ namespace Norvedex.Common.UI.Win
                     this.SetSlaveRange();
                     if (this.autoSlave != -1)
                     {
-                        TimeSpan slaveValue = this.MasterValue.Add(new TimeSpan(0, 0, this.autoSlave));
-                        if (slaveValue.CompareTo(this.SlaveMaxTime) > 0)
-                        {
-                            slaveValue = this.SlaveMaxTime;
-                        }
-                        this.SlaveValue = slaveValue;
+                        this.ApplyAutoSlave();
                     }
                 }
                 else
@@ -131,18 +126,26 @@ namespace Norvedex.Common.UI.Win
                 this.SetSlaveRange();
                 if (this.autoSlave != -1)
                 {
-                    TimeSpan slaveValue = this.MasterValue.Add(new TimeSpan(0, 0, this.autoSlave));
-                    if (slaveValue.CompareTo(this.SlaveMaxTime) > 0)
-                    {
-                        slaveValue = this.SlaveMaxTime;
-                    }
-                    this.SlaveValue = slaveValue;
+                    this.ApplyAutoSlave();
                 }
                 else if (this.SlaveValue.CompareTo(this.MasterValue) < 0)
                 {
                     this.SlaveValue = this.MasterValue;
                 }
             }
+        }
+
+        /// <summary>
+        /// Moves the slave to master + AutoSlave, but no later than the slave's maximum.
+        /// </summary>
+        private void ApplyAutoSlave()
+        {
+            TimeSpan slaveValue = this.MasterValue.Add(new TimeSpan(0, 0, this.autoSlave));
+            if (slaveValue.CompareTo(this.SlaveMaxTime) > 0)
+            {
+                slaveValue = this.SlaveMaxTime;
+            }
+            this.SlaveValue = slaveValue;
         }
 
         private void SetMasterRange()

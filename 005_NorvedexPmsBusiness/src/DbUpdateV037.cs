@@ -42,10 +42,6 @@ namespace Norvedex.Pms.Business
                 SqlCommand cmd = new SqlCommand(sqlTxt, cn);
                 cmd.ExecuteNonQuery();
 
-                sqlTxt = @"alter table transactions alter column CreditCardTransactionId varchar(50) null";
-                cmd = new SqlCommand(sqlTxt, cn);
-                cmd.ExecuteNonQuery();
-
             }
             catch (Exception ex)
             {

@@ -1162,22 +1162,10 @@ namespace Norvedex.Pms.Business
             var response = webRequest.GetResponse();
             stream = response.GetResponseStream();
 
-            var streamRead = new StringBuilder();
-            int sBytes = 20000;
-            var buffer = new byte[sBytes];
-            var e = Encoding.GetEncoding("utf-8");
             _progressReport.Tick();
-            var read = stream.Read(buffer, 0, sBytes);
             _progressReport.AddRecord("Decoding Reservations( this might take a few minutes)", 1);
-            // One decoder keeps a multi-byte UTF-8 character that is split across two chunks whole.
-            var decoder = e.GetDecoder();
-            var chars = new char[e.GetMaxCharCount(sBytes)];
-            while (read > 0)
-            {
-                streamRead.Append(chars, 0, decoder.GetChars(buffer, 0, read, chars, 0));
-                read = stream.Read(buffer, 0, sBytes);
-            }
-            var doc = CleanAndLoadXml(streamRead.ToString());
+            // The whole reply is decoded at once, so a character split across reads stays whole.
+            var doc = CleanAndLoadXml(Encoding.GetEncoding("utf-8").GetString(Lib.ReadFullStream(stream)));
             _progressReport.Tick();
             return doc;
         }

@@ -67,7 +67,6 @@ namespace Norvedex.Pms.Business
 					HtmlElement r2 = table.AddElement("tr", null, "align", "center");
 
 					DateTime curMonth = DateTime.MinValue;
-					HtmlElement curMonthHeader = null;
 					int curMonthSpan = 0;
 
 					for (int i = 0; i < dayCount; i++)
@@ -97,18 +96,14 @@ namespace Norvedex.Pms.Business
 									curMonthSpan++;
 								}
 
-								curMonthHeader = r1.AddElement("td", null, "colspan", curMonthSpan.ToString());
-								curMonthHeader.AddText("&nbsp;").NoEscaping = true;
-								curMonthHeader.AddText(string.Format("{0} {1}", Lib.GetMonthName(curMonth.Month), curMonth.Year));
+								AddMonthHeader(r1, curMonth, curMonthSpan);
 							}
 							bool lastDayOpensMonth = i == dayCount - 1 && curMonth != months[i];
 							curMonth = months[i];
 							curMonthSpan = 1;
 							if (lastDayOpensMonth)
 							{
-								curMonthHeader = r1.AddElement("td", null, "colspan", curMonthSpan.ToString());
-								curMonthHeader.AddText("&nbsp;").NoEscaping = true;
-								curMonthHeader.AddText(string.Format("{0} {1}", Lib.GetMonthName(curMonth.Month), curMonth.Year));
+								AddMonthHeader(r1, curMonth, curMonthSpan);
 							}
 						}
 						else
@@ -247,6 +242,14 @@ namespace Norvedex.Pms.Business
 					throw;
 				}
 			}
+		}
+
+		/// <summary>Writes a month's header cell, spanning its days, to the header row.</summary>
+		private static void AddMonthHeader(HtmlElement row, DateTime month, int span)
+		{
+			HtmlElement header = row.AddElement("td", null, "colspan", span.ToString());
+			header.AddText("&nbsp;").NoEscaping = true;
+			header.AddText(string.Format("{0} {1}", Lib.GetMonthName(month.Month), month.Year));
 		}
 
 		/// <summary>

@@ -139,10 +139,11 @@ namespace Norvedex.Pms.Business
         {
           Extra extra = extras.GetByID(link.ProductId);
 
-          decimal afterTaxPrice =
-              CalculateAdjustedPrice(link, extra.Price, discount, discountType, TaxBreakdown.New(extra.TaxPlan, effectiveDate, false));
-          decimal beforeTaxPrice =
-              ApplyAdjustment(ApplyAdjustment(extra.Price, link.Adjustment, link.AdjustmentType, TaxBreakdown.New(extra.TaxPlan, effectiveDate, false)), discount, discountType, TaxBreakdown.New(extra.TaxPlan, effectiveDate, false));
+          // The extra's taxes also take a fixed after-tax adjustment back to its before-tax price.
+          TaxBreakdown taxes = TaxBreakdown.New(extra.TaxPlan, effectiveDate, false);
+          decimal beforeTaxPrice = ApplyAdjustment(extra.Price, link.Adjustment, link.AdjustmentType, taxes);
+          beforeTaxPrice = ApplyAdjustment(beforeTaxPrice, discount, discountType, taxes);
+          decimal afterTaxPrice = beforeTaxPrice + CalculateTotalTax(taxes, beforeTaxPrice);
 
           afterTaxPrice = Lib.Round(afterTaxPrice);
           beforeTaxPrice = Lib.Round(beforeTaxPrice);
@@ -151,22 +152,6 @@ namespace Norvedex.Pms.Business
           beforeTaxPrices.Add(link.ID, beforeTaxPrice);
         }
       }
-    }
-
-    private static decimal CalculateAdjustedPrice(
-      PackageExtraLink link,
-      decimal appliedToPrice,
-      decimal addDiscount,
-      AmountType addDiscountType,
-      TaxBreakdown taxes
-    )
-    {
-      decimal newPrice = ApplyAdjustment(appliedToPrice, link.Adjustment, link.AdjustmentType, taxes);
-      newPrice = ApplyAdjustment(newPrice, addDiscount, addDiscountType, taxes);
-      if (taxes != null)
-        newPrice += CalculateTotalTax(taxes, newPrice);
-
-      return newPrice;
     }
 
     public static decimal ApplyAdjustment(

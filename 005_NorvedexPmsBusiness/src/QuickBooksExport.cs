@@ -48,15 +48,7 @@ namespace Norvedex.Pms.Business
             lock (_exportLock)
             {
             // Setup services
-            if (_settings == null || !Equals(_settingsPortalAccountId, token.PortalAccountId))
-            {
-                // The Accounting instance is created for the token's portal account and kept
-                // while that account is used; later calls only refresh it.
-                _settings = new Accounting(token);
-                _settingsPortalAccountId = token.PortalAccountId;
-            }
-            // Refresh runs on every call so changed mappings are picked up before validation.
-            _settings.Refresh();
+            RefreshSettings(token);
 
             // Assert that the QuickBooks configuration is properly set up
             if (Str.IsEmpty(_settings.QuickBooksAccount4AccountsReceivable))
@@ -108,12 +100,7 @@ namespace Norvedex.Pms.Business
             lock (_exportLock)
             {
             // Setup services
-            if (_settings == null || !Equals(_settingsPortalAccountId, token.PortalAccountId))
-            {
-                _settings = new Accounting(token);
-                _settingsPortalAccountId = token.PortalAccountId;
-            }
-            _settings.Refresh();
+            RefreshSettings(token);
 
             // Assert that the QuickBooks configuration is properly set up
             if (Str.IsEmpty(_settings.QuickBooksAccount4AccountsReceivable))
@@ -124,6 +111,21 @@ namespace Norvedex.Pms.Business
             // Returns true only when neither mapping check set an error.
             return String.IsNullOrEmpty(error);
             }
+        }
+
+        /// <summary>
+        /// The Accounting instance is created for the token's portal account and kept while that
+        /// account is used. Refresh runs on every call so changed mappings are picked up before
+        /// validation. Callers hold _exportLock.
+        /// </summary>
+        private static void RefreshSettings(StateToken token)
+        {
+            if (_settings == null || !Equals(_settingsPortalAccountId, token.PortalAccountId))
+            {
+                _settings = new Accounting(token);
+                _settingsPortalAccountId = token.PortalAccountId;
+            }
+            _settings.Refresh();
         }
 
         #endregion

@@ -221,6 +221,15 @@ namespace Norvedex.Pms.Business
                 int length = header.ReadInt32();
                 header.ReadInt32();
 
+                return Inflate(input, length);
+            }
+
+            /// <summary>
+            /// Inflates length bytes from the stream, reading until they are all there or the
+            /// stream ends.
+            /// </summary>
+            private static byte[] Inflate(Stream input, int length)
+            {
                 DeflateStream inflate = new DeflateStream(input, CompressionMode.Decompress);
                 byte[] result = new byte[length];
                 int read = 0;
@@ -252,15 +261,7 @@ namespace Norvedex.Pms.Business
                 int compressedLength = header.ReadInt32();
                 long dataStart = instream.Position;
 
-                DeflateStream inflate = new DeflateStream(instream, CompressionMode.Decompress);
-                byte[] data = new byte[length];
-                int read = 0;
-                while (read < length)
-                {
-                    int n = inflate.Read(data, read, length - read);
-                    if (n == 0) break;
-                    read += n;
-                }
+                byte[] data = Inflate(instream, length);
                 instream.Position = dataStart + compressedLength;
 
                 BinaryFormatter formatter = new BinaryFormatter();

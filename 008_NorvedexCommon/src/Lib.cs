@@ -488,21 +488,8 @@ namespace Norvedex.Common
             using (WebResponse response = request.GetResponse())
             using (Stream stream = response.GetResponseStream())
             {
-                StringBuilder bb = new StringBuilder();
-
-                int BufferSize = 20000;
-                byte[] buffer = new byte[BufferSize];
-                Encoding enc = System.Text.Encoding.GetEncoding("utf-8");
-                Decoder decoder = enc.GetDecoder();
-                char[] chars = new char[enc.GetMaxCharCount(BufferSize)];
-                int read = stream.Read(buffer, 0, BufferSize);
-                while (read > 0)
-                {
-                    bb.Append(chars, 0, decoder.GetChars(buffer, 0, read, chars, 0));
-                    read = stream.Read(buffer, 0, BufferSize);
-                }
-
-                return bb.ToString();
+                // The whole body is decoded at once, so a character split across reads stays whole.
+                return System.Text.Encoding.GetEncoding("utf-8").GetString(ReadFullStream(stream));
             }
         } //GetHttpResponse
 

@@ -356,11 +356,7 @@ namespace Norvedex.Pms.Business.Reporting
 				string status = (string)thisRow[ReservationStatusField];
 				double invoiceID = (double)thisRow[InvoiceIdString];
 				string roomName = (string)thisRow[RoomNameField];
-				thisRow[GroupHeader] = ((DateTime)thisRow[ReservationDateField]).ToShortDateString();
-				if ( _groupBy == GroupBy.Month )
-					thisRow[GroupHeader] = thisRow[GroupHeader] + "-" + thisRow[ReservationStatusField];
-				if ( _groupBy == GroupBy.Year )
-					thisRow[GroupHeader] = thisRow[GroupHeader] + "-" + thisRow[HousekeeperField];
+				SetGroupHeader(thisRow);
 
 				// Only stay-over rows keep their stay dates and times. Empty and out-of-service
 				// rows are cleared here, and arrival rows become stay-overs later.
@@ -390,11 +386,7 @@ namespace Norvedex.Pms.Business.Reporting
 
 						newRow[ReservationStatusField] = BackInServiceString;
 						newRow[ReservationDateField] = ((DateTime)newRow[ReservationDateField]).AddDays(1);
-						newRow[GroupHeader] = ((DateTime)newRow[ReservationDateField]).ToShortDateString();
-						if ( _groupBy == GroupBy.Month )
-							newRow[GroupHeader] = newRow[GroupHeader] + "-" + newRow[ReservationStatusField];
-						if ( _groupBy == GroupBy.Year )
-							newRow[GroupHeader] = newRow[GroupHeader] + "-" + newRow[HousekeeperField];
+						SetGroupHeader(newRow);
 					}
 
 					// A stay-over row whose invoice differs from yesterday's row for the same room
@@ -404,11 +396,7 @@ namespace Norvedex.Pms.Business.Reporting
 					if (status == StayOverString && previousInvoiceID != invoiceID && previousRoomName == roomName)
 					{
 						thisRow[ReservationStatusField] = ArrivalString;
-						thisRow[GroupHeader] = ((DateTime)thisRow[ReservationDateField]).ToShortDateString();
-						if ( _groupBy == GroupBy.Month )
-							thisRow[GroupHeader] = thisRow[GroupHeader] + "-" + thisRow[ReservationStatusField];
-						if ( _groupBy == GroupBy.Year )
-							thisRow[GroupHeader] = thisRow[GroupHeader] + "-" + thisRow[HousekeeperField];
+						SetGroupHeader(thisRow);
 					}
 				}
 				// This runs after the arrival relabel, so it sees the updated status and a first
@@ -417,11 +405,7 @@ namespace Norvedex.Pms.Business.Reporting
 				if (DoChangeTheSheets(dataTable, thisRow, i, invoiceID, roomName, status))
 				{
 					thisRow[ReservationStatusField] = ChangeSheetsString;
-					thisRow[GroupHeader] = ((DateTime)thisRow[ReservationDateField]).ToShortDateString();
-					if ( _groupBy == GroupBy.Month )
-						thisRow[GroupHeader] = thisRow[GroupHeader] + "-" + thisRow[ReservationStatusField];
-					if ( _groupBy == GroupBy.Year )
-						thisRow[GroupHeader] = thisRow[GroupHeader] + "-" + thisRow[HousekeeperField];
+					SetGroupHeader(thisRow);
 				}
 				// The last night of a stay, followed by a different invoice in the same room, adds
 				// a departure row dated the next morning. The last row in the table is never
@@ -438,11 +422,7 @@ namespace Norvedex.Pms.Business.Reporting
 
 						newRow[ReservationStatusField] = DepartureString;
 						newRow[ReservationDateField] = ((DateTime)newRow[ReservationDateField]).AddDays(1);
-						newRow[GroupHeader] = ((DateTime)newRow[ReservationDateField]).ToShortDateString();
-						if ( _groupBy == GroupBy.Month )
-							newRow[GroupHeader] = newRow[GroupHeader] + "-" + newRow[ReservationStatusField];
-						if ( _groupBy == GroupBy.Year )
-							newRow[GroupHeader] = newRow[GroupHeader] + "-" + newRow[HousekeeperField];
+						SetGroupHeader(newRow);
 					}
 				}
 			}
@@ -486,6 +466,19 @@ namespace Norvedex.Pms.Business.Reporting
 			_numberofRoom = 0;
 			_numberofRoomNights = 0;
 			_numberofNightsInRoom = 0;
+		}
+
+		/// <summary>
+		/// The row's group key: its date, followed by its status when grouped by month or by its
+		/// housekeeper when grouped by year.
+		/// </summary>
+		private void SetGroupHeader(DataRow row)
+		{
+			row[GroupHeader] = ((DateTime)row[ReservationDateField]).ToShortDateString();
+			if ( _groupBy == GroupBy.Month )
+				row[GroupHeader] = row[GroupHeader] + "-" + row[ReservationStatusField];
+			if ( _groupBy == GroupBy.Year )
+				row[GroupHeader] = row[GroupHeader] + "-" + row[HousekeeperField];
 		}
 
 		/// <summary>

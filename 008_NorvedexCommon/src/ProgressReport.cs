@@ -73,6 +73,7 @@ namespace Norvedex.Common
             // [-1/-1].
             _max = -1;
             _progress = -1;
+            message = str;
         }
 
         public void SetStatus(Status status)

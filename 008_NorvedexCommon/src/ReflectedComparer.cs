@@ -27,15 +27,15 @@ namespace Norvedex.Common {
             FieldInfo fieldInfo = objType.GetField(propertyOrFieldName,
                                   BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
             if (fieldInfo != null) {
-                // A null member value throws NullReferenceException on ToString.
-                return fieldInfo.GetValue(x).ToString();
+                // A null member value is returned as an empty string, so it sorts first.
+                return Convert.ToString(fieldInfo.GetValue(x));
             } else {
                 PropertyInfo propInfo = objType.GetProperty(propertyOrFieldName,
                                    BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
                 if (propInfo == null) {
                     throw new ArgumentException("Property '" + propertyOrFieldName + "' not found in class " + x.ToString());
                 }
-                return propInfo.GetValue(x, null).ToString();
+                return Convert.ToString(propInfo.GetValue(x, null));
             }
         }
 

@@ -95,10 +95,9 @@ namespace Norvedex.Common
       {
         // Any exception from matching, including one caused by an invalid pattern, makes the value
         // count as valid.
-        Match matcher = Regex.Match(value, _expression);
-        // The first match must cover the whole value. For example, \d+ against "12a" matches "12",
-        // length 2 against 3, so it fails. "a|ab" against "ab" also fails, because the first match
-        // is "a".
+        Match matcher = Regex.Match(value, @"\A(?:" + _expression + @")\z");
+        // The match must cover the whole value. For example, \d+ against "12a" cannot match the
+        // whole of "12a", so it fails. "a|ab" against "ab" passes, because the "ab" branch covers it.
         bool isValid = matcher.Success && matcher.Index == 0 && matcher.Length == value.Length;
         if (isValid)
         {

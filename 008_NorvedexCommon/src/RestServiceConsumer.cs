@@ -57,7 +57,7 @@ namespace Norvedex.Common
             try
             {
                 HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(url);
-                req.Method = method.ToString();
+                req.Method = method.ToString().ToUpperInvariant();
                 req.ContentType = NameAttribute.GetValue(ContentType);
                 req.Accept = NameAttribute.GetValue(Accept);
 
@@ -83,9 +83,11 @@ namespace Norvedex.Common
                     dataStream.Flush();
                 }
 
-                HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
-                StreamReader rdr = new StreamReader(resp.GetResponseStream(), System.Text.Encoding.UTF8);
-                result = rdr.ReadToEnd();
+                using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
+                using (StreamReader rdr = new StreamReader(resp.GetResponseStream(), System.Text.Encoding.UTF8))
+                {
+                    result = rdr.ReadToEnd();
+                }
                 return true;
             }
             catch (Exception e)
@@ -93,6 +95,7 @@ namespace Norvedex.Common
                 // GetResponse also throws for 4xx and 5xx status codes, so any non-success ends
                 // here, with result holding the exception text.
                 Log.Error(e.StackTrace);
+                if (e is WebException && ((WebException)e).Response != null) ((WebException)e).Response.Close();
                 result = e.ToString();
                 return false;
             }

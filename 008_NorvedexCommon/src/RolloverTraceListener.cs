@@ -143,7 +143,7 @@ namespace Norvedex.Common
                 // Rolling over first makes the first message of a new day land in the new file
                 // rather than in the archive.
                 CheckRollover();
-                Writer.Write( message );
+                lock ( _lock ) { Writer.Write( message ); }
 
                 // A message is queued only after the write returned. One whose write threw is
                 // absent from GetLogStack.
@@ -172,7 +172,7 @@ namespace Norvedex.Common
             try
             {
                 CheckRollover();
-                Writer.WriteLine( message );
+                lock ( _lock ) { Writer.WriteLine( message ); }
 
                 AddMessageToStack( message );
             }

@@ -61,6 +61,7 @@ namespace Norvedex.Common
 		/// </summary>
 		public object Request (MessageType messageType, params object[] args)
 		{
+			_currentException = null;
 			_queuedMessage = new Message ();
 			_queuedMessage.Type = messageType;
 			_queuedMessage.Args = args;

@@ -29,7 +29,7 @@ namespace Norvedex.Common
 		public void Dispose ()
 		{
 			// There is nothing to stop if the thread has already ended after a Disconnect, a
-			// failed Connect or a stream exception.
+			// failed Connect or a failed GetRequest.
 			if (!_thread.IsAlive) return;
 			_conn.Disconnect();
 			// Waits up to 10 seconds (1000 * 10 ms) for the thread to handle Disconnect before
@@ -77,6 +77,7 @@ namespace Norvedex.Common
 							object[] args = msg.Args;
 							// Every case must call Respond, or the caller blocked in Request never
 							// wakes.
+							try {
 							switch (msg.Type) {
 							case ServerStreamConnection.MessageType.Read:
 								int count = (int)args [0];
@@ -133,6 +134,12 @@ namespace Norvedex.Common
 								conn.Respond (null);
 								// Ends the thread, which lets Dispose join it.
 								return;
+							}
+							}
+							catch (System.Exception ex)
+							{
+								// Reports the stream failure to the waiting caller and keeps serving.
+								conn.ReceiveException (ex);
 							}
 						}
 					}

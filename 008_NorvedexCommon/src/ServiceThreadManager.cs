@@ -95,6 +95,8 @@ namespace Norvedex.Common
                     }
                 }
 
+                _waitEvent.Set();
+
                 foreach (ServiceThread th in _allThreads)
                 {
                     if (th.CurrentThread != null)

@@ -11,7 +11,7 @@ namespace Norvedex.Common.Web
 
         public static IHttpContext Current
         {
-            get { return _current; }
+            get { return System.Web.HttpContext.Current != null ? new DefaultHttpContext() : null; }
         }
 
         public DefaultHttpContext(HttpContext httpContext)

@@ -207,12 +207,12 @@ namespace Norvedex.Common.Xml
                 item = string.Empty;
             }
             string value = item;
-            // "&amp;" is replaced first, so each entity is turned back in a single fixed order.
-            value = value.Replace("&amp;", "&");
+            // "&amp;" is replaced last, so each entity is turned back only once.
             value = value.Replace("&gt;", ">");
             value = value.Replace("&lt;", "<");
             value = value.Replace("&quot;", "\"");
             value = value.Replace("&apos;", "'");
+            value = value.Replace("&amp;", "&");
             return value;
         }
 
@@ -286,6 +286,10 @@ namespace Norvedex.Common.Xml
                             returnValue.Append("<![CDATA[");
                             returnValue.Append(nexttext);
                             returnValue.Append("]]>");
+                        }
+                        else
+                        {
+                            returnValue.Append(nexttext);
                         }
                     }
                     // Copying resumes at the closing tag itself, so the next substring or the
@@ -537,7 +541,7 @@ namespace Norvedex.Common.Xml
         /// <returns></returns>
         public static object GetValue(XPathDocument document, string pathExpression)
         {
-            return GetValue(document, pathExpression, typeof(string)).ToString();
+            return GetValue(document, pathExpression, typeof(string)) as string;
         }
 
         /// <summary>
@@ -1044,7 +1048,7 @@ namespace Norvedex.Common.Xml
                 XmlNode foundNode = CreateNode(document, pathExpression, hints);
                 // The node at the path is created if missing. Its parent is what gets replaced, so
                 // that parent must be a direct child of the document.
-                result = document.ReplaceChild(newNode, foundNode.ParentNode);
+                result = document.ReplaceChild(newNode.OwnerDocument == document ? newNode : document.ImportNode(newNode, true), foundNode.ParentNode);
             }
             catch (XmlHelperException)
             {

@@ -9,9 +9,10 @@ namespace Norvedex.Common.img
 	{
 		public static Image AddWatermark(Image src, string imagePath, double percentWidth)
 		{
-			// The watermark image loaded from the file is never disposed, so the file stays
-			// locked.
-			return AddWatermark(src, Image.FromFile(imagePath), percentWidth);
+			// The watermark image loaded from the file is disposed once it has been drawn,
+			// which releases the file.
+			using (Image watermark = Image.FromFile(imagePath))
+				return AddWatermark(src, watermark, percentWidth);
 		}
 		public static Image AddWatermark(Image src, Image watermark, double percentWidth)
 		{

@@ -22,7 +22,7 @@ namespace Norvedex.Pms.Client
             {
                 // When the reservation option is chosen, the package list is never read, so a null
                 // selection there does no harm.
-                return this.rbReservation.Checked ?
+                return this.rbReservation.Checked || this.listPackages.SelectedValue == null ?
                     this._invoice.ExtrasContainer
                     : this._invoice.Containers.GetByID((double)this.listPackages.SelectedValue);
             }

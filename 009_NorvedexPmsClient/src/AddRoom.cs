@@ -69,6 +69,7 @@ namespace Norvedex.Pms.Client
         SortMode _sortMode;
         GuestAssignmentMode _assignmentMode = GuestAssignmentMode.ByNumber;
         List<LineItemGenerator2.ContainerLite> _multibookContainerLites;
+        Dictionary<LineItemGenerator2.ContainerLite, List<LineItemGenerator2.LineItemLite>> _multibookSetAsideLines = new Dictionary<LineItemGenerator2.ContainerLite, List<LineItemGenerator2.LineItemLite>>();
         Invoice _multibookReturnInvoice;
 
         private WorkingDictionary<double, WorkingDictionary<double, WorkingDictionary<DateTime, RoomNightInfo>>> _availability;
@@ -1396,6 +1397,20 @@ namespace Norvedex.Pms.Client
 
         ValidationStatus ValidateSelection()
         {
+            IList<XCalendarView.SelectionRowRange> ranges = addRoomGrid1.GetSelectionRowRanges();
+            if (_mode != Mode.Multibook && (ranges == null || ranges.Count == 0)) return ValidationStatus.AllNightsNotAccountedFor;
+            if (_mode != Mode.Multibook && !(ranges.Count == 1 && _roomsOrPackages[ranges[0].Row].IsPackage))
+            {
+                List<int> nights = new List<int>();
+                foreach (XCalendarView.SelectionRowRange range in ranges)
+                {
+                    for (int j = range.Col0; j <= range.Col1; j++)
+                    {
+                        if (!nights.Contains(j)) nights.Add(j);
+                    }
+                }
+                if (nights.Count != _days) return ValidationStatus.AllNightsNotAccountedFor;
+            }
             ContainerLite selectedContainer = GenerateUserSelection();
             InvoiceLite selectedLineItems = new InvoiceLite(selectedContainer);
             selectedLineItems.CheckInDate = _startDate;
@@ -2722,6 +2737,15 @@ namespace Norvedex.Pms.Client
             LineItemGenerator2.InvoiceLite invoice = new LineItemGenerator2.InvoiceLite();
             for( int containerIndex = 0; containerIndex < _multibookContainerLites.Count; containerIndex++ ) {
                 LineItemGenerator2.ContainerLite cl = _multibookContainerLites[ containerIndex ];
+                List<LineItemGenerator2.LineItemLite> setAside;
+                if( !_multibookSetAsideLines.TryGetValue( cl, out setAside ) ) {
+                    setAside = new List<LineItemGenerator2.LineItemLite>();
+                    _multibookSetAsideLines[ cl ] = setAside;
+                }
+                foreach( LineItemGenerator2.LineItemLite li in setAside ) {
+                    cl.LineItems.Add( li );
+                }
+                setAside.Clear();
                 // Every container is switched to the selected rate type and its tax plan before
                 // its lines are priced.
                 cl.SetLodgingInfo( _selectedRate.ID, _selectedRate.TaxPlanId );
@@ -2734,9 +2758,9 @@ namespace Norvedex.Pms.Client
                         // the stay are never priced.
                         if( li.Date != date ) continue;
                         int row = GetRowForProductId( li.ProductID.Value );
-                        // A line whose room has no row under the current rate is dropped from the
-                        // container. The containers in _multibookContainerLites are changed
-                        // directly.
+                        // A line whose room has no row under the current rate is taken out of the
+                        // container and kept aside, and is put back on the next pass so a later
+                        // rate can price it.
                         if( row == -1 ) {
                             toRemove.Add( li );
                         }
@@ -2754,6 +2778,7 @@ namespace Norvedex.Pms.Client
                     // enumerating it with foreach throws.
                     foreach( LineItemGenerator2.LineItemLite li in toRemove ) {
                         cl.LineItems.Remove( li );
+                        setAside.Add( li );
                     }
                 }
             }

@@ -119,6 +119,7 @@ namespace Norvedex.Pms.Client
 
 			Controls.Add(_table);
 			Controls.Add(_buttonPanel);
+			Controls.Add(_radioButtonOrLabel);
 
 			_listView = new ListViewEx(this);
 			_listView.Visible = true;
@@ -683,8 +684,8 @@ namespace Norvedex.Pms.Client
 			// The text is set under isForcingText, so filling in the picked person does not search
 			// again and reopen the list that Dismiss is about to close.
 			isForcingText = true;
-			_textboxFirst.Text = _search.GetText(index, 0);
-			_textboxLast.Text = _search.GetText(index, 1);
+			_textboxFirst.Text = _search.GetText(index, 1);
+			_textboxLast.Text = _search.GetText(index, 0);
 			_textboxFirst.SelectionStart = _textboxFirst.Text.Length;
 			_textboxLast.SelectionStart = _textboxLast.Text.Length;
 			isForcingText = false;

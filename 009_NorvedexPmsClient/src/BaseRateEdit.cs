@@ -236,9 +236,9 @@ namespace Norvedex.Pms.Client
 
         result = form.ShowDialog(owner);
 
-        if (result == DialogResult.OK)
+        if (result == DialogResult.OK && baseRate.Parent != null)
 					baseRate.Parent.ApplyEdit();
-				else
+				else if (result != DialogResult.OK && baseRate.Parent != null)
 					baseRate.Parent.CancelEdit();
 			}
 			owner.Cursor = Cursors.Default;

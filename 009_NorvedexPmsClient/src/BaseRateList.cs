@@ -250,9 +250,9 @@ namespace Norvedex.Pms.Client
             if (br == null)     // Add BaseRate mode
             {
                 res = BaseRateEdit.ShowBaseRateAdd(_baseRates, _rateTypes.GetByID(rtId), _products.GetByID(pdId), this, out br);
-                // The new rate is added to the tab's list whatever the dialog returns, so a
-                // cancelled add also leaves br in that list.
-                _sepBaseRates[rtId].Add(br);
+                // The new rate is added to the tab's list only when the dialog is accepted.
+                if (res == DialogResult.OK)
+                    _sepBaseRates[rtId].Add(br);
             }
             else        // BaseRate Edit mode
             {

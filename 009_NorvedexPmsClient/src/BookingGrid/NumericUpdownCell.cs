@@ -33,6 +33,7 @@ namespace Norvedex.Pms.Client.BookingGrid
                 if (value && _innerControl != null && !binded)
                 {
                     (_innerControl as NumericUpDown).Minimum = (_info as NumericRangeCellInfo).Minimum;
+                    (_innerControl as NumericUpDown).Maximum = System.Math.Max((_info as NumericRangeCellInfo).Maximum, (_info as NumericRangeCellInfo).Number);
                     (_innerControl as NumericUpDown).DataBindings.Add("Value", _info, "Number", false, DataSourceUpdateMode.OnPropertyChanged);
                     binded = true;
                 }

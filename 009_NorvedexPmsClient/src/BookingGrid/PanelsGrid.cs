@@ -294,13 +294,13 @@ namespace Norvedex.Pms.Client.BookingGrid
 
                 row.RowSelectionChanged += new PanelRow.RowSelection(showPanel1_RowSelectionChanged);
                 row.CellEdited += new EditCell.EditCellCommand(showPanel1_CellEdited);
-                // Hidden rooms are not added to panels, yet their height is still added to
-                // _panelHeight below, so the scroll extent counts them.
+                // Hidden rooms are not added to panels, and their height is not added to
+                // _panelHeight, so the scroll extent leaves them out.
                 if (rooms[index].Visible)
                 {
                     panels.Add(row);
+                    _panelHeight += row.Height;
                 }
-                _panelHeight += row.Height;
             }
             this.SetupScrolls();
             panelCreated = true;
@@ -393,6 +393,7 @@ namespace Norvedex.Pms.Client.BookingGrid
                     {
                         _editedcell.Editing = false;
                         _editedcell = null;
+                        this.Editing = false;
                     }
                     _editTextBox.Visible = false;
                     break;
@@ -430,8 +431,8 @@ namespace Norvedex.Pms.Client.BookingGrid
         }
 
         /// <summary>
-        /// The bar is recreated each time, and its old Value/LargeChange ratio, capped at 1,
-        /// carries the position over to the new bar.
+        /// The bar is recreated each time, and the stored scroll offset carries the position
+        /// over to the new bar.
         /// </summary>
         private void SetupHScroll()
         {
@@ -441,6 +442,7 @@ namespace Norvedex.Pms.Client.BookingGrid
             {
                 ratio = Math.Min((double)_HScroll.Value / (double)_HScroll.LargeChange, 1);
                 this.Controls.Remove(_HScroll);  
+                _HScroll.Dispose();
             }
 
             _HScroll = new HScrollBar();
@@ -466,7 +468,7 @@ namespace Norvedex.Pms.Client.BookingGrid
             
             if (ratio.HasValue)
             {
-                _HScroll.Value = (int)(ratio.Value * (double)(_HScroll.LargeChange));
+                _HScroll.Value = _HScrollValue;
             }
             // Value is clamped to Maximum minus LargeChange, the highest value the user can reach
             // by scrolling.
@@ -489,6 +491,7 @@ namespace Norvedex.Pms.Client.BookingGrid
             {
                 ratio = Math.Min((double)_VScroll.Value / (double)_VScroll.LargeChange, 1);
                 this.Controls.Remove(_VScroll);
+                _VScroll.Dispose();
             }
 
             _VScroll = new VScrollBar();
@@ -512,7 +515,7 @@ namespace Norvedex.Pms.Client.BookingGrid
             
             if (ratio.HasValue)
             {
-                _VScroll.Value = (int)(ratio.Value * (double)(_VScroll.LargeChange));
+                _VScroll.Value = Math.Min(_VScrollValue, _VScroll.Maximum);
             }
             if (_VScroll.Value > (_VScroll.Maximum - _VScroll.LargeChange))
             {
@@ -709,7 +712,7 @@ namespace Norvedex.Pms.Client.BookingGrid
         {
             base.OnMouseMove(e);
             // Over the header, or right of the content, no row control is hosted.
-            if (e.Y < columnRow.Height || e.X > columnRow.RowWidth)
+            if (columnRow == null || e.Y < columnRow.Height || e.X > columnRow.RowWidth)
             {
                 CleanUpFormer();
                 return;

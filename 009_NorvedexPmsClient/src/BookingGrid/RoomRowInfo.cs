@@ -123,7 +123,7 @@ namespace Norvedex.Pms.Client.BookingGrid
                 // A selected package whose container was cleared no longer fits the booked nights,
                 // so the selection falls back to the entry keyed 0 and the base container is used
                 // instead.
-                if (bc == null && Packages.SelectedItem != null && Packages.SelectedItem.Container == null)
+                if (bc == null && Packages.SelectedItem != null && Packages.SelectedItem.Package != null && Packages.SelectedItem.Container == null)
                 {
                     System.Windows.Forms.MessageBox.Show(" The Lodging Package: " + Packages.SelectedItem.Package.Name +
                                                          " is not valid anymore on Room: " + RoomName +
@@ -133,7 +133,8 @@ namespace Norvedex.Pms.Client.BookingGrid
                 }
                 // The container is refreshed on every read, so the current adjustment, guest
                 // counts and per-night rates are copied in each time.
-                UpdateContainerInfo(bc);
+                if (bc != null)
+                    UpdateContainerInfo(bc);
                 return bc;
             }
         }

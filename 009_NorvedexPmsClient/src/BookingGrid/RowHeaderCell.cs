@@ -40,7 +40,8 @@ namespace Norvedex.Pms.Client.BookingGrid
         void RowHeaderCell_Click(object sender, System.EventArgs e)
         {
             // Raises HeaderClicked with this cell as the argument.
-            headerClicked(this);
+            if (headerClicked != null)
+                headerClicked(this);
         }
     }
 }

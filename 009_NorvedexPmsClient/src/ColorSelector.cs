@@ -88,8 +88,8 @@ namespace Norvedex.Pms.Client
             this.panNormalColor.BackColor = this.Colors.NormalColor;
             this.panFocusColor.BackColor = this.Colors.FocusColor;
             // The slider starts at the normal colour's alpha. Its range is 20 to 255, so an alpha
-            // below 20 makes this assignment throw.
-            this.trackBar1.Value = (int) this.panNormalColor.BackColor.A;
+            // below 20 starts the slider at its minimum.
+            this.trackBar1.Value = Math.Min(this.trackBar1.Maximum, Math.Max(this.trackBar1.Minimum, (int) this.panNormalColor.BackColor.A));
             this.panColorDefaultNormal.BackColor = Norvedex.Pms.Business.Settings.Server.Colors.ReservationDefaultBackground;
             this.panColorDefaultFocus.BackColor = Norvedex.Pms.Business.Settings.Server.Colors.ReservationDefaultFocusBackground;
 

@@ -2811,7 +2811,7 @@ namespace Norvedex.Pms.Client
             // set internal state to what we settled on
             if (newStatusClass != JobStatusClass.Working)
             {
-                lastStatus = newStatusClass;
+                lastStatus = displayedStatus;
             }
 
             // these all work off display
@@ -3089,16 +3089,19 @@ namespace Norvedex.Pms.Client
 
                 MetaAttributeCollection.Criteria crit = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.CustomUserFieldType);
                 MetaAttributeCollection mc = MetaAttributeCollection.Get(crit);
+                int activeCustomCount = 0;
                 foreach (MetaAttribute ma in mc)
                 {
                     if (ma.Status == Status.Active)
                     {
+                        activeCustomCount++;
                         headerDefinitions.Add(new List<string>() { ma.StringValue, "Custom" + ma.NumberValueInt });
                     }
                 }
 
                 crit = new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.CustomUserBooleanType);
                 MetaAttributeCollection booleanCollection = MetaAttributeCollection.Get(crit);
+                int activeBooleanCount = 0;
                 foreach (MetaAttribute ma in booleanCollection)
                 {
                     // Only active custom fields and active custom checkboxes get a header
@@ -3106,6 +3109,7 @@ namespace Norvedex.Pms.Client
                     // order the server returns them.
                     if (ma.Status == Status.Active)
                     {
+                        activeBooleanCount++;
                         headerDefinitions.Add(new List<string>() { ma.StringValue, "Check" + ma.NumberValueInt });
                     }
                 }
@@ -3194,17 +3198,16 @@ namespace Norvedex.Pms.Client
                                 u.Interests = integList;
                             }
                         }
-                        // Notes is assigned here and replaces any country/state note written
-                        // above. That note survives only when there is no Notes column and the CSV
-                        // gives no value for it either.
-                        u.Notes = positions[21] == -1 ? "" : vals[positions[21]];
+                        // The Notes column value is appended after any country/state note
+                        // written above.
+                        u.Notes = (u.Notes ?? "") + (positions[21] == -1 ? "" : vals[positions[21]]);
                         u.Prefix = positions[22] == -1 ? "" : vals[positions[22]];
                         u.Source = positions[23] == -1 ? "" : vals[positions[23]];
                         List<string> customFieldList = new List<string>();
                         // Custom field columns follow the 24 fixed ones. For example, with 3
                         // custom fields they use positions 24 to 26, and the checkboxes start at
                         // 27.
-                        for (int j = 24; j < mc.Count + 24; j++)
+                        for (int j = 24; j < activeCustomCount + 24; j++)
                         {
                             if (positions[j] != -1)
                             {
@@ -3216,7 +3219,7 @@ namespace Norvedex.Pms.Client
                             u.CustomFields = customFieldList;
                         }
                         List<bool> customBooleanList = new List<bool>();
-                        for (int j = mc.Count + 24; j < mc.Count + 24 + booleanCollection.Count; j++)
+                        for (int j = activeCustomCount + 24; j < activeCustomCount + 24 + activeBooleanCount; j++)
                         {
                             if (positions[j] != -1)
                             {

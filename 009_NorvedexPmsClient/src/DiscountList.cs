@@ -834,14 +834,14 @@ namespace Norvedex.Pms.Client
       DateTime? start = null;
       if (DateTime.TryParse(this.dtCreationDate.Text, out createdate))
       {
-        // Moves the parsed date to the last second of that day, e.g. 1/1 becomes 1/1 23:59:59. An
+        // Uses the start of the parsed day, e.g. 1/1 becomes 1/1 00:00:00. An
         // unparsable picker text leaves the bound null.
-        start = createdate.AddDays(1).AddSeconds(-1);
+        start = createdate;
       }
       DateTime? end = null;
       if (DateTime.TryParse(this.dtThroughDate.Text, out createdate))
       {
-        // Same end-of-day shift for the upper bound, so discounts created any time on the through
+        // The upper bound moves to the last second of the day, so discounts created any time on the through
         // date still fall inside the range.
         end = createdate.AddDays(1).AddSeconds(-1);
       }

@@ -331,11 +331,11 @@ namespace Norvedex.Pms.Client
 					testValue = decimal.Parse(txtRateAdjustPerc.Text) / 100 * -1;
 					foreach (decimal adjustedValue in _selectedAdjustedValues)
 					{
-						if ((adjustedValue - testValue) < minRate)
+						if ((adjustedValue + adjustedValue * testValue) < minRate)
 						{
 							testFailure = true;
+							break;
 						}
-						break;
 					}
 				}
 			}
@@ -349,8 +349,8 @@ namespace Norvedex.Pms.Client
 						if ((adjustedValue - testValue) < minRate)
 						{
 							testFailure = true;
+							break;
 						}
-						break;
 					}
 				}
 			}

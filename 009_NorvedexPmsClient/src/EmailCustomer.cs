@@ -172,6 +172,7 @@ namespace Norvedex.Pms.Client
                 // is not validated.
                 frm.Multi = multi;
                 frm.panelRecipient.Prepare(multi, emailDetails);
+                frm.txtBody.Text = emailDetails.Body;
 
                 retval = frm.ShowDialog(owner);
 

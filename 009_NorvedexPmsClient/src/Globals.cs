@@ -149,7 +149,7 @@ public static bool InstallDsoFramer()
 
     try
     {
-        // Writing into the system directory needs write rights there; without them OpenWrite
+        // Writing into the system directory needs write rights there; without them File.Create
         // throws and the catch reports failure.
         string dsoframerFileName = Path.Combine(Environment.SystemDirectory, "dsoframer.ocx");       
         Log.Debug("InstallDsoFramer is creating a Zip input stream Norvedex.Pms.Client.Resources.dsoframer.ocx.bz2 from the asembly resource.");
@@ -158,9 +158,8 @@ public static bool InstallDsoFramer()
         Log.Debug("InstallDsoFramer is opening for write the target file: " + dsoframerFileName);
         int totalBytes = 0;
 
-        // OpenWrite does not truncate, so a larger existing file keeps its trailing bytes beyond
-        // what is written here.
-        using (FileStream fileStream = File.OpenWrite(dsoframerFileName))
+        // File.Create truncates any existing file, so no trailing bytes from an older copy remain.
+        using (FileStream fileStream = File.Create(dsoframerFileName))
         {
             while (true)
             {

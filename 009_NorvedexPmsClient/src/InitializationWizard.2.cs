@@ -404,8 +404,10 @@ namespace Norvedex.Pms.Client {
                 var result                                    = ImmediateJobProcessor.AcceptMovementTicket(Session.State, _ticket.Ticket);
 
                 // If the ticket is not accepted, the handler returns without starting a restore or
-                // a timer, and closing stays blocked.
+                // a timer, allows closing again and moves to the key error page.
                 if (result.Result != ImmediateJobExecutionResult.ExecutionResult.Success) {
+                    _prohibitFormClosing                      = false;
+                    initWizard.SelectedPage                   = pageRestoreFromPortalMovementKeyError;
                     return;
                 }
             }

@@ -473,6 +473,7 @@ namespace Norvedex.Pms.Client
 						Thread.Sleep(TimeSpan.FromMinutes(1));
 					}
 				});
+			_pinger.Start();
 		}
 
 		/// <summary>

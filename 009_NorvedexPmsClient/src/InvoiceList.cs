@@ -1553,8 +1553,8 @@ namespace Norvedex.Pms.Client
 			PrepEmail(btnMenuEmail.DropDownItems);
 			PrepPrint(btnMenuPrint.DropDownItems);
 
-			// Opening the menu re-enables every payment and refund item from permission alone.
-			// This replaces the payment-option limits applied in Connect.
+			// Opening the menu sets every payment and refund item from permission and from the
+			// payment kinds the property accepts, matching the limits applied in Connect.
 			bool havePermission = Session.ActiveUser.CanUpdatePmsData;
 
 			Invoice inv = GetSelectedInvoice();
@@ -1580,27 +1580,26 @@ namespace Norvedex.Pms.Client
 					btnconvertToGroup.Enabled = true;
 			}
 
-			// Payments and refunds cannot be added if you do not have permission to edit payments and refunds.
-			btnCreditCardPayment.Enabled = havePermission;
-			btnCreditCardRefund.Enabled = havePermission;
+			// Payments and refunds cannot be added if you do not have permission to edit payments and refunds,
+			// or if the property does not accept that payment kind.
+			MetaAttributeCollection settings = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, new[] { MetaCategory.PropertySettings }));
+			var paymentOptions = settings.ByCategoryByName[MetaCategory.PropertySettings];
 
-			btnCashPayment.Enabled = havePermission;
-			btnCashRefund.Enabled = havePermission;
+			btnCreditCardRefund.Enabled = btnCreditCardPayment.Enabled = havePermission &&
+				(paymentOptions["AcceptVisa"].BoolValue || paymentOptions["AcceptMasterCard"].BoolValue ||
+				 paymentOptions["AcceptAmEx"].BoolValue || paymentOptions["AcceptDiscover"].BoolValue);
 
-			btnCheckPayment.Enabled = havePermission;
-			btnCheckRefund.Enabled = havePermission;
+			btnCashRefund.Enabled = btnCashPayment.Enabled = havePermission && paymentOptions["AcceptCash"].BoolValue;
 
-			btnHouseGiftPayment.Enabled = havePermission;
-			btnHouseGiftRefund.Enabled = havePermission;
+			btnCheckRefund.Enabled = btnCheckPayment.Enabled = havePermission && paymentOptions["AcceptChecks"].BoolValue;
 
-			btnThirdPartyGiftPayment.Enabled = havePermission;
-			btnThirdPartyGiftRefund.Enabled = havePermission;
+			btnHouseGiftRefund.Enabled = btnHouseGiftPayment.Enabled = havePermission && paymentOptions["AcceptGiftCertificates"].BoolValue;
 
-			btnPrePaidPayment.Enabled = havePermission;
-			btnPrePaidRefund.Enabled = havePermission;
+			btnThirdPartyGiftRefund.Enabled = btnThirdPartyGiftPayment.Enabled = havePermission && paymentOptions["AcceptThirdPartyGCs"].BoolValue;
 
-			btnOtherPayment.Enabled = havePermission;
-			btnOtherRefund.Enabled = havePermission;
+			btnPrePaidRefund.Enabled = btnPrePaidPayment.Enabled = havePermission && paymentOptions["AcceptPrepaidAccounts"].BoolValue;
+
+			btnOtherRefund.Enabled = btnOtherPayment.Enabled = havePermission && paymentOptions["AcceptOtherPayments"].BoolValue;
 		}
 
 		private void BtnPaymentRefundClick(object sender, EventArgs e)

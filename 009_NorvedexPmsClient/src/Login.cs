@@ -131,6 +131,7 @@ namespace Norvedex.Pms.Client
 						SetLastLoginName( selectedUser );
 
 						_result = true;
+						this.DialogResult = DialogResult.OK;
 
 						this.Close( );
 					}

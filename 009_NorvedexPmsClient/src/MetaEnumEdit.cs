@@ -167,6 +167,7 @@ namespace Norvedex.Pms.Client
 
 			if (_enumType == EnumeratorType.OccasionType)
 			{
+				_maValues.BeginEdit();
 				if (OccasionTypeEdit.ShowEdit(_maValues, processedMetaAttribute, this) == DialogResult.OK)
 				{
 					_maValues.ApplyEdit();
@@ -196,6 +197,7 @@ namespace Norvedex.Pms.Client
 				if (ShowDefaultDeleteConfirmation(NameAttribute.GetValue(_enumType)) == DialogResult.Yes)
 				{
 					listEnums.BeginEdit();
+					_maValues.BeginEdit();
 					_maValues.Remove((MetaAttribute)listEnums.SelectedItem);
 					_maValues.ApplyEdit();
 					listEnums.ApplyEdit();

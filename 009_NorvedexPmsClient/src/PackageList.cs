@@ -271,7 +271,11 @@ namespace Norvedex.Pms.Client
                 // active set. A package with no extras leaves the cell blank rather than showing
                 // "Any".
                 foreach(PackageExtraLink extraLink in package.LinkedExtras)                
-                    e.Value += _extras.GetByID(extraLink.ProductId).Name + (extraLink.ID != package.LinkedExtras[package.LinkedExtras.Count-1].ID ? ", " : "");
+                {
+                    var extra = _extras.GetByID(extraLink.ProductId);
+                    if (extra != null)
+                        e.Value = (string.IsNullOrEmpty(e.Value as string) ? "" : e.Value + ", ") + extra.Name;
+                }
             }
 
             

@@ -97,9 +97,9 @@ namespace Norvedex.Pms.Client.PaymentControls
             {
               unrefundedAmt += transT.Amount;
             }
-            else if (transT.Type == Transaction.TransactionType.Void)
+            else if (transT.Type == Transaction.TransactionType.Void && transT.ReferencingTransactionID == trans.ID.ToString())
             {
-              unrefundedAmt = trans.Amount;
+              unrefundedAmt = -trans.Amount;
               break;
             }
           }

@@ -95,7 +95,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             }
 
             decimal amount;
-            if(!Decimal.TryParse(txtAmount.Amount, out amount))
+            if(!Decimal.TryParse(txtAmount.Amount, out amount) || amount <= 0)
             {
                ShowFormValidationError(Messages.NumericAndPositiveMessage);
                Cursor.Current = Cursors.Default;

@@ -70,7 +70,7 @@ namespace Norvedex.Pms.Client.PaymentControls {
             decimal _amount;
             // An amount that does not parse as a decimal stops the save before the account is
             // checked.
-            if (!decimal.TryParse(txtAmount.Amount, out _amount)) {
+            if (!decimal.TryParse(txtAmount.Amount, out _amount) || _amount <= 0) {
                 ShowFormValidationError(Messages.NumericAndPositiveMessage);
                 Cursor.Current = Cursors.Default;
                 return;

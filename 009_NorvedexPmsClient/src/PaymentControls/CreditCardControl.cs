@@ -286,12 +286,17 @@ namespace Norvedex.Pms.Client.PaymentControls
 
         /// <summary>
         /// Resets everything tied to a specific card: the selected account, swipe data, number and
-        /// code. It also re-enables the name field that a swipe locks.
+        /// code. It also re-enables the fields that a swipe locks.
         /// </summary>
         private void ClearCreaditCardInformation()
         {
             txtNameOnCard.Text = "";
             txtNameOnCard.Enabled = true;
+            txtCardNumber.Enabled = _isEnabled;
+            ddlCardType.Enabled = _isEnabled;
+            dateExpiration.Enabled = _isEnabled;
+            txtSecurityCode.Enabled = _isEnabled;
+            chkCardPresent.Enabled = _isEnabled;
             _accountUsed = null;
             _cardInfo = null;
             _isSwiped = false;
@@ -640,7 +645,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                         cardSwipe.Close();
 
                         _cardInfo = cardSwipe.SwipedCreditCard;
-                        _isSwiped = false;
+                        _isSwiped = true;
                         // The fields are filled from the timer tick rather than inline, after a
                         // one-second interval (swipeHandler.Interval is 1000 ms).
                         swipeHandler.Enabled = true;

@@ -139,14 +139,15 @@ namespace Norvedex.Pms.Client.PaymentControls
 
         private void autoComplete_CreateClicked(object sender, EventArgs e)
         {
-            // The new customer is prefilled with the names typed into the search panel. It is kept
-            // only as _otherGuest, and the dialog may replace it through the ref parameter. If the
-            // dialog is cancelled, the unsaved new user still stays as _otherGuest.
-            _otherGuest = User.New(Session.State.Token);
-            _otherGuest.LastName = autoComplete.LastName;
-            _otherGuest.FirstName = autoComplete.FirstName;
-            if (CustomerEdit.ShowCustomerEdit(ref _otherGuest, true, this) == System.Windows.Forms.DialogResult.OK)
+            // The new customer is prefilled with the names typed into the search panel. It becomes
+            // _otherGuest only on OK, and the dialog may replace it through the ref parameter. If the
+            // dialog is cancelled, the previous other guest is kept.
+            User newGuest = User.New(Session.State.Token);
+            newGuest.LastName = autoComplete.LastName;
+            newGuest.FirstName = autoComplete.FirstName;
+            if (CustomerEdit.ShowCustomerEdit(ref newGuest, true, this) == System.Windows.Forms.DialogResult.OK)
             {
+                _otherGuest = newGuest;
                 // SetOtherGuest already raises GuestSelected, so listeners are notified twice
                 // after a successful create. The same happens after edit and item activation.
                 SetOtherGuest();

@@ -81,8 +81,8 @@ namespace Norvedex.Pms.Client.PaymentControls
 
             decimal amount = 0;
 
-            // Unparseable input leaves the dialog open with a validation message.
-            if(!decimal.TryParse(txtCaptureAmount.Amount, out amount))
+            // Unparseable or non-positive input leaves the dialog open with a validation message.
+            if(!decimal.TryParse(txtCaptureAmount.Amount, out amount) || amount <= 0)
             {
                 base.ShowFormValidationError(Messages.NumericAndPositiveMessage);
                 Cursor.Current = Cursors.Default;

@@ -93,6 +93,7 @@ namespace Norvedex.Pms.Client
                     // InitPaintArea must run before InitSelector, because the selector is sized
                     // and centred from paintArea.
                     if (_photo != null) { InitPaintArea(); InitSelector(); }
+                    else _photoTemp = null;
 
                     this.Refresh();
                 }
@@ -351,6 +352,7 @@ namespace Norvedex.Pms.Client
             center.X = this.Width / 2;
             center.Y = this.Height / 2;
             paintArea = new Rectangle(_cornerBoxSize, _cornerBoxSize, this.Width - _cornerBoxSize * 2, this.Height - _cornerBoxSize * 2);
+            if (_photo != null) InitPaintArea();
             InitSelector();
         }
 
@@ -616,7 +618,7 @@ namespace Norvedex.Pms.Client
 
             mousePos.X = e.X;
             mousePos.Y = e.Y;
-            _rectCenter = new Point((_rect.Left + _rect.Right) / 2, (_rect.Top + _rect.Bottom) / 2);
+            _rectCenter = new Point((_rect.Left + _rect.Right) / 2 + paintArea.X, (_rect.Top + _rect.Bottom) / 2 + paintArea.Y);
             mouseDistance = Math.Sqrt(Math.Pow(_rectCenter.X - e.X, 2) + Math.Pow(_rectCenter.Y - e.Y, 2));
         }
 

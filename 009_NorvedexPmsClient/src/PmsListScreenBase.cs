@@ -25,6 +25,16 @@ namespace Norvedex.Pms.Client
         /// </summary>
         private static readonly Timer RefreshTimer = new Timer();
 
+        /// <summary>
+        /// Number of screens whose handler is attached to the shared timer.
+        /// </summary>
+        private static int _refreshingCount;
+
+        /// <summary>
+        /// True while this screen's handler is attached to the shared timer.
+        /// </summary>
+        private bool _refreshing;
+
         #endregion
 
 
@@ -371,8 +381,13 @@ namespace Norvedex.Pms.Client
             if (Session.State.Server.ListRefreshRate > 0)
             {
                 RefreshTimer.Interval = Session.State.Server.ListRefreshRate;
-                // Each call adds this screen's handler to the shared timer.
-                RefreshTimer.Tick += RefreshTimer_Tick;
+                // This screen's handler is added to the shared timer once.
+                if (!_refreshing)
+                {
+                    RefreshTimer.Tick += RefreshTimer_Tick;
+                    _refreshing = true;
+                    _refreshingCount++;
+                }
                 RefreshTimer.Enabled = true;
             }
         }
@@ -391,11 +406,17 @@ namespace Norvedex.Pms.Client
         /// </summary>
         public virtual void StopRefreshing()
         {
-            // The handler is detached only while the timer runs, so a second stop does nothing.
-            if (RefreshTimer.Enabled)
+            // The handler is detached only while attached, so a second stop does nothing. The
+            // shared timer stops when no screen still refreshes.
+            if (_refreshing)
             {
                 RefreshTimer.Tick -= RefreshTimer_Tick;
-                RefreshTimer.Enabled = false;
+                _refreshing = false;
+                if (--_refreshingCount <= 0)
+                {
+                    _refreshingCount = 0;
+                    RefreshTimer.Enabled = false;
+                }
             }
         }
 

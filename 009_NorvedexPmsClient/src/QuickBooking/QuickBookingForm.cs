@@ -1110,21 +1110,29 @@ namespace Norvedex.Pms.Client.QuickBooking
                     {
                         if (dr1["FromDay"] != DBNull.Value && dr1["ToDay"] != DBNull.Value)
                         {
-                            // Season bounds are stored as month and day only. They are parsed
-                            // against the fixed year 2000 and then shifted to the arrival year, so
-                            // a 29 February bound still parses.
-                            DateTime fromDate = DateTime.Parse(dr1["FromMonth"] + "/" + dr1["FromDay"] + "/" + 2000);
-                            DateTime toDate = DateTime.Parse(dr1["ToMonth"] + "/" + dr1["ToDay"] + "/" + 2000);
+                            // Season bounds are stored as month and day only. They are built in
+                            // the leap year 2000 and then shifted to the arrival year, so a
+                            // 29 February bound is still valid.
+                            DateTime fromDate = new DateTime(2000, Convert.ToInt32(dr1["FromMonth"]), Convert.ToInt32(dr1["FromDay"]));
+                            DateTime toDate = new DateTime(2000, Convert.ToInt32(dr1["ToMonth"]), Convert.ToInt32(dr1["ToDay"]));
                             DateTime checkInDate = this.FirstDay;
                             int yearOffset = checkInDate.Year - 2000;
                             fromDate = fromDate.AddYears(yearOffset);
                             toDate = toDate.AddYears(yearOffset);
                             // A season whose start is later in the year than its end wraps over
                             // the new year. For example, 1 Nov to 31 Mar becomes Nov of the
-                            // arrival year to Mar of the next.
+                            // arrival year to Mar of the next, or Nov of the previous year to Mar
+                            // of the arrival year when arrival is before the season start.
                             if (fromDate > toDate)
                             {
-                                toDate = toDate.AddYears(1);
+                                if (checkInDate < fromDate)
+                                {
+                                    fromDate = fromDate.AddYears(-1);
+                                }
+                                else
+                                {
+                                    toDate = toDate.AddYears(1);
+                                }
                             }
 
                             // A package with a season is kept only when both arrival and departure

@@ -39,6 +39,7 @@ namespace Norvedex.Pms.Client.QuickBooking
                 // depth, reaches the same selection and popup handlers.
                 this.HandleMouseClicks(subControl);
             }
+            control.MouseClick -= new MouseEventHandler(pnlMain_MouseClick);
             control.MouseClick += new MouseEventHandler(pnlMain_MouseClick);
             control.MouseDoubleClick += new MouseEventHandler(pnlMain_MouseDoubleClick);
         }

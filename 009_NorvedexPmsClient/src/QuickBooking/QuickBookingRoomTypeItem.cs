@@ -249,7 +249,9 @@ namespace Norvedex.Pms.Client.QuickBooking
 			{
 				HandleMouseClicks(c);
 			}
+			control.MouseClick -= new MouseEventHandler(pnlMain_MouseClick);
 			control.MouseClick += new MouseEventHandler(pnlMain_MouseClick);
+			control.MouseDoubleClick -= new MouseEventHandler(pnlMain_MouseDoubleClick);
 			control.MouseDoubleClick += new MouseEventHandler(pnlMain_MouseDoubleClick);
 		}
 		#endregion

@@ -250,6 +250,9 @@ namespace Norvedex.Pms.Client
             this.btnClear.Name = "btnClear";
             this.btnClear.Size = new System.Drawing.Size(36, 22);
             this.btnClear.Text = "Clear";
+            this.ResumeLayout(false);
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
     }
 }

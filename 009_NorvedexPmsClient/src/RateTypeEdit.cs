@@ -170,7 +170,7 @@ namespace Norvedex.Pms.Client
                     // The download URL format takes the user name as {0}, the password as {1} and
                     // the action as {2}. The logged copy masks the password.
                     string url = String.Format(Session.State.Distribution.WebervationsDownloadUrl,
-                                               txtWebUserName.Text, txtWebPassword.Text, "mark");
+                                               Uri.EscapeDataString(txtWebUserName.Text), Uri.EscapeDataString(txtWebPassword.Text), "mark");
                     Log.InfoFormat("Calling Webervations mark method via {0}",
                                    String.Format(Session.State.Distribution.WebervationsDownloadUrl, txtWebUserName.Text, "********", "mark"));
                     var response = Lib.GetHttpResponse(url);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using Norvedex.Common;
 using Norvedex.Pms.Business;
@@ -91,7 +92,7 @@ namespace Norvedex.Pms.Client
 
 			sd["AccountReceivable"] = rbAccountReceivable.Checked;
 			sd["ThisDayOnly"] = cbThisDayOnly.Checked;
-			// Stored as a UTC string; on restore it is parsed back as local text, and unparsable
+			// Stored as a UTC string; on restore it is parsed back as UTC and converted to local time, and unparsable
 			// text falls back to today.
 			sd["toDate"] = dateTo.Value.ToUniversalTime ().ToString ();
 			// Saved by index, so reordering the grouping buttons changes what a saved value
@@ -129,7 +130,7 @@ namespace Norvedex.Pms.Client
 					case "toDate":
 						try
 						{
-							dateTo.Value = DateTime.Parse ((string)val);
+							dateTo.Value = DateTime.Parse ((string)val, null, DateTimeStyles.AssumeUniversal);
 						}
 						catch
 						{

@@ -351,6 +351,9 @@ namespace Norvedex.Pms.Client
             try
             {
                 string[] dates = dateTimes.Split('-');
+                // Both halves share one format, so the range separator is the middle hyphen.
+                int half = dates.Length / 2;
+                dates = new[] { string.Join("-", dates, 0, half), string.Join("-", dates, half, dates.Length - half) };
                 // Parsing uses the current culture, matching the ToShortDateString and
                 // ToShortTimeString output of GetFormDefaults. Any failure falls back to one month
                 // ago through today.
@@ -518,8 +521,11 @@ namespace Norvedex.Pms.Client
             {
                 timeRangeController.SlaveEnabled = false;
                 timeRangeController.MasterEnabled = false;
-                _savedTimeTo = timeRangeController.SlaveValue;
-                _savedTimeFrom = timeRangeController.MasterValue;
+                if (timeRangeController.MasterValue != new TimeSpan(0, 0, 0) || timeRangeController.SlaveValue != new TimeSpan(23, 59, 59))
+                {
+                    _savedTimeTo = timeRangeController.SlaveValue;
+                    _savedTimeFrom = timeRangeController.MasterValue;
+                }
                 timeRangeController.MasterValue = new TimeSpan(0, 0, 0);
                 timeRangeController.SlaveValue = new TimeSpan(23, 59, 59);
             }

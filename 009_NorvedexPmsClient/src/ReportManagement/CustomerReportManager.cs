@@ -68,9 +68,9 @@ namespace Norvedex.Pms.Client.ReportManagement
 					string item = InternalPrint(tag, user);
 					list.Add(item);
 				}
-				// BatchPrint returns an error count, so this comparison is true only when every
-				// document failed, and an empty user list also gives true.
-				return BatchPrint(list) == list.Count;
+				// BatchPrint returns an error count, so this comparison is true only when no
+				// document failed.
+				return BatchPrint(list) == 0;
 			}
 			catch
 			{

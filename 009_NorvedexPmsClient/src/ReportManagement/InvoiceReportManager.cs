@@ -498,10 +498,9 @@ namespace Norvedex.Pms.Client.ReportManagement
 					htmlDataList.Add(formattedData);
 				}
 
-				// Succeeds only if BatchPrint reports that it handled exactly as many documents as
-				// were generated.
+				// BatchPrint returns an error count, so this succeeds only when no document failed.
 				int result = BatchPrint(htmlDataList);
-				if (result == htmlDataList.Count)
+				if (result == 0)
 				{
 					return true;
 				}

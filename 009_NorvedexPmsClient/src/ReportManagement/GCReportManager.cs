@@ -39,12 +39,12 @@ namespace Norvedex.Pms.Client.ReportManagement
 
       ReportTemplate prev = template[TemplateFormat.Html];
 
-      string body = (string)ReportEngine.Generate(prev, prev.Analyze(gcdoc.FieldInfo), null, gcdoc);
+      string body = ((HtmlDocument)ReportEngine.Generate(prev, prev.Analyze(gcdoc.FieldInfo), null, gcdoc)).html;
 
       if (body != null)
       {
-        // ASCII encoding turns any non-ASCII character in the generated body into '?'.
-        ed.Content = Encoding.ASCII.GetBytes(body);
+        // Windows-1252 matches the page's declared charset and the encoding EmailContent reads it back with.
+        ed.Content = Encoding.GetEncoding("Windows-1252").GetBytes(body);
       }
 
       // Returning here when the details dialog is declined means nothing is sent or logged.

@@ -315,12 +315,13 @@ namespace Norvedex.Pms.Client.ReportManagement
 				                  		
 				                  		// Each successful send is logged on its own, so a later
 				                  		// failure does not undo earlier log entries.
-				                  		if (SendEmail(tag, invoice, invoice.TransactionManager, details))
+				                  		if (SendEmail(tag, invoice, transManager, details))
 				                  		{
 				                  			register(invoice, ActivityEvent.Email, details.Subject);
 				                  		}
 				                  	}
 				                  }, true);
+				return true;
 			}
 			catch (MalformedHtmlTableException)
 			{

@@ -57,6 +57,8 @@ namespace Norvedex.Pms.Client {
         try {
           System.IO.File.Delete( email._temp );
           System.IO.File.Delete( email._tempout );
+          System.IO.File.Delete( System.IO.Path.ChangeExtension( email._temp, null ) );
+          System.IO.File.Delete( System.IO.Path.ChangeExtension( email._tempout, null ) );
         } catch {
         }
         return returnValue;

@@ -180,6 +180,8 @@ namespace Norvedex.Common.Reporting.EmbeddedOO
                 {
 
                     File.Delete(emailDialog.tempfile);
+                    File.Delete(Path.ChangeExtension(emailDialog.tempfile, null));
+                    File.Delete(Path.ChangeExtension(emailDialog.tempoutputfile, null));
                     Log.Info("OPEN OFFICE EMAILPREVIEW - Deleted " + emailDialog.tempfile + "Need to delete the output file:" + emailDialog._result);
                 }
 

@@ -34,11 +34,13 @@ namespace Norvedex.Pms.Client.ReportManagement
 				bool enableOpenOffice = Session.State.Server.EnableOpenOffice;
 				Log.Info("EmailContent is preparing the temp file for editing in embedded " + (enableOpenOffice ? "OpenOffice" : "Word"));
 				// GetTempFileName creates an empty file and the extension is appended to that
-				// name, so each call leaves that empty file behind under its bare name.
-				string docPath = Path.GetTempFileName() + (enableOpenOffice ? ".rtf" : ".doc");
+				// name, so that empty file is kept under its bare name and removed with the others.
+				string docTempPath = Path.GetTempFileName();
+				string docPath = docTempPath + (enableOpenOffice ? ".rtf" : ".doc");
 				File.WriteAllBytes(docPath, details.Content);
 				Log.Info("Created temporary document file: " + docPath);
-				string htmlPath = Path.GetTempFileName() + ".html";
+				string htmlTempPath = Path.GetTempFileName();
+				string htmlPath = htmlTempPath + ".html";
 				try
 				{
 					if (enableOpenOffice)
@@ -76,6 +78,8 @@ namespace Norvedex.Pms.Client.ReportManagement
 					{
 						File.Delete(docPath);
 						HtmlDocument.Delete(htmlPath);
+						File.Delete(docTempPath);
+						File.Delete(htmlTempPath);
 					}
 					catch (Exception ex)
 					{

@@ -426,6 +426,9 @@ namespace Norvedex.Pms.Client
 					case "standard":
 						this.rbStandard.Checked = (bool)value;
 						break;
+					case "comparison":
+						this.rbComparison.Checked = (bool)value;
+						break;
 					case "noBalanceDue":
 						this.rbNoBalanceDue.Checked = (bool)value;
 						break;

@@ -452,9 +452,10 @@ namespace Norvedex.Pms.Client
                         rbComparison.Checked = (bool)value;
                         break;
                     case "reportType":
-                        // Only the field is restored here. The filter list is refilled the next
-                        // time SetReportType runs for a different template.
-                        _currentTemplate=(TemplateType)Enum.Parse(typeof(TemplateType), (string)value);
+                        // The saved template is selected in the list, and the filter list is
+                        // rebuilt for it.
+                        reportTypes.SelectedTemplate=(TemplateType)Enum.Parse(typeof(TemplateType), (string)value);
+                        SetReportType(false);
                         break;                       
                     case "date":
                         dateFilter.SetFormDefaults((string)value);

@@ -262,6 +262,7 @@ namespace Norvedex.Pms.Client
                 if (!this._names.Contains(housekeeper))
                 {
                     this._names.Add(housekeeper);
+                    this.ddlHousekeeper.DataSource = null;
                     this.ddlHousekeeper.DataSource = _names;
                     this.ddlHousekeeper.Refresh();
                 }

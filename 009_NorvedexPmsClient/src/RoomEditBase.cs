@@ -329,10 +329,12 @@ namespace Norvedex.Pms.Client
                     // both lists holding the same order with ordinal equal to index.
                     MetaAttribute ma = _fullPhotos[index];
                     ma.Ordinal--;
-                    // Large thumbnails are matched by ordinal, not index, since one may be missing
-                    // for a given photo; a missing one is skipped.
-                    MetaAttribute lma = FindLargeThumbnailPhoto(index, ma, false);
-                    if (lma != null)
+                }
+                // Large thumbnails are matched by ordinal, not index, since one may be missing
+                // for a given photo; each one past the deleted ordinal is shifted once.
+                foreach (MetaAttribute lma in _largeThumbPhotos)
+                {
+                    if (lma.Ordinal > thumbRecord.Ordinal)
                     {
                         lma.Ordinal--;
                     }

@@ -44,9 +44,9 @@ namespace Norvedex.Pms.Client
 
         protected object GenerateThumbnail(double productId)
         {
-            // _thumbs is filled only by RefreshCaches with a non-empty list, so calling this
-            // before that throws on a null dictionary.
-            if (_thumbs.ContainsKey(productId))
+            // _thumbs is filled only by RefreshCaches with a non-empty list, so it may still
+            // be null here.
+            if (_thumbs != null && _thumbs.ContainsKey(productId))
                 return Lib.ConvertToImage(_thumbs[productId].BlobValue);
 
             // A record with no cached thumbnail gets a blank room image instead of an empty cell.

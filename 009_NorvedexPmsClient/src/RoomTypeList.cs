@@ -244,8 +244,8 @@ namespace Norvedex.Pms.Client
 
         void gridRoomTypes_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            // A null value is left to the column's NullValue style.
-            if (e.Value == null)
+            // A null value outside the photo column is left to the column's NullValue style.
+            if (e.Value == null && e.ColumnIndex != colPhoto.Index)
                 return;
 
             if (e.ColumnIndex == colAmenities.Index)

@@ -78,10 +78,12 @@ namespace Norvedex.Pms.Client
 				errors.Add("Unable to successfully validate your template.");
 			}
 
-			// Assigning Lines fires txtValidationResults_TextChanged, which reads IsValidated.
+			// Assigning Lines fires txtValidationResults_TextChanged only when the text changes, so
+			// the handler is also called directly; it reads IsValidated.
 			// Both branches above must set the flag before this line, or step 4 shows a stale
 			// state.
 			txtValidationResults.Lines = errors.ToArray();
+			txtValidationResults_TextChanged(txtValidationResults, EventArgs.Empty);
 		}
 
 		private void btnClose_Click( object sender, EventArgs e )
@@ -112,13 +114,20 @@ namespace Norvedex.Pms.Client
 			
 			if (_pagePackage != null)
 			{
-				var cbt = CustomBeTemplate.New(Session.State.Token);
-				if (cbt != null)
+				try
 				{
-					cbt.Package = _pagePackage;
-					cbt.Save();
+					var cbt = CustomBeTemplate.New(Session.State.Token);
+					if (cbt != null)
+					{
+						cbt.Package = _pagePackage;
+						cbt.Save();
 
-					lblUploadStatus.Text = "Custom HTML template stored.  It will be available for use shortly.";
+						lblUploadStatus.Text = "Custom HTML template stored.  It will be available for use shortly.";
+					}
+				}
+				catch (Exception exc)
+				{
+					Log.Error("Unable to store custom booking engine template.", exc);
 				}
 			}
 			lblUploadStatus.Visible = true;
@@ -194,9 +203,8 @@ namespace Norvedex.Pms.Client
 
 		private void txtValidationResults_TextChanged(object sender, EventArgs e)
 		{
-			// Step 4 is unlocked only here, so it tracks the latest validation result. Setting
-			// Lines in the check handler raises this event, which is why IsValidated must be set
-			// before the results are written.
+			// Step 4 is unlocked only here, so it tracks the latest validation result. The check
+			// handler calls this after writing the results, so IsValidated must be set first.
 			grpStep4.Enabled = _pagePackage != null && _pagePackage.IsValidated;
 		}
 

@@ -61,10 +61,10 @@ namespace Norvedex.Pms.Client
                 this.chkShowRates.Checked = true;
                 this.colorPickerComboBox1.SelectedColor = Session.State.Server.OccMapShowRatesColor;
             }
-            // Only code or name is restored here, so a saved "both" choice reopens as name unless
-            // rbShowBoth is set elsewhere.
-            this.rbShowCode.Checked = Session.State.Server.OccMapShowRoomsByCode;
-            this.rbShowName.Checked = !this.rbShowCode.Checked;   
+            // A saved "both" choice takes precedence over code or name.
+            this.rbShowCode.Checked = Session.State.Server.OccMapShowRoomsByCode && !Session.State.Server.ShowRoomsCodeAndName;
+            this.rbShowName.Checked = !Session.State.Server.OccMapShowRoomsByCode && !Session.State.Server.ShowRoomsCodeAndName;
+            this.rbShowBoth.Checked = Session.State.Server.ShowRoomsCodeAndName;
 
             this.cbOtherName.Checked = Session.State.Server.OccMapShowOtherName;
             this.cbCompanyName.Checked = Session.State.Server.OccMapShowCompany;

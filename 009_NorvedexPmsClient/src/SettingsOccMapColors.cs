@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 
@@ -313,10 +314,9 @@ namespace Norvedex.Pms.Client
 		{
 			flags = SaveFlags();
 			Dictionary<string, Business.OccMapFlagInfo> f = Session.State.Server.OccMapFlags;
-			// Removal is detected only by a smaller count. All three keys are fixed, so a cleared
-			// flag always lowers the count. For example, 3 stored and 2 kept lists the one missing
-			// key.
-			if (flags.Count < f.Count)
+			// Removal is detected by any stored key that is missing from the new set. For
+			// example, 3 stored and 2 kept lists the one missing key.
+			if (f.Keys.Except(flags.Keys).Any())
 			{
 				string removedFlagsString = null;
 				List<string> removedFlags = new List<string>();

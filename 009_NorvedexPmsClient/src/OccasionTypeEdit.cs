@@ -318,6 +318,8 @@ namespace Norvedex.Pms.Client
 				if (result == DialogResult.OK && !occasion.IsValid)
 				{
 					ShowMessage(owner, "Can't save this occasion because some data is invalid.");
+					dialog.txtOccasionName.DataBindings.Clear();
+					dialog.cbSendAutoEmail.DataBindings.Clear();
 					dialog.AddBindings();
 					dialog.ShowDialog(owner);
 					result = DialogResult.Cancel;

@@ -834,8 +834,20 @@ namespace Norvedex.Pms.Client
 					{
 						ShowMessage(owner, "Can't save user; data is invalid.");
 						f._user = u;
+						f.txtLoginName.DataBindings.Clear();
+						f.txtFirstName.DataBindings.Clear();
+						f.txtLastName.DataBindings.Clear();
 						f.AddBindings();
-						f.ShowDialog(owner);
+						ret = f.ShowDialog(owner);
+						if ( ret == DialogResult.OK && u.IsValid )
+						{
+							u.Parent.ApplyEdit();
+						}
+						else
+						{
+							u.Parent.CancelEdit();
+							ret = DialogResult.Cancel;
+						}
 					}
 				}
 				else if ( parentExists )

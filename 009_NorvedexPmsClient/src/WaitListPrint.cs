@@ -632,7 +632,9 @@ namespace Norvedex.Pms.Client
       {
         sHeader += " through " + _stopDate.ToShortDateString();
       }
-      HtmlElement header = new HtmlElement("h1", sHeader);
+      HtmlElement header = new HtmlElement("h1", null);
+      header.AddText(sHeader);
+      doc.Nodes.Add(header);
       
       HtmlElement table = new HtmlElement("table", null);
       table.Attributes.Add(new HtmlAttribute("border", "1"));

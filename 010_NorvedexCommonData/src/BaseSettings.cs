@@ -225,11 +225,12 @@ namespace Norvedex.Common.Data
             }
             catch (System.Exception) { }
 
-            // With logOnDefaultValue false, an empty value is not replaced by the default and
-            // falls through to be returned as empty or null.
-            if (logOnDefaultValue && Str.IsEmpty(val))
+            // An empty value is replaced by the default; logOnDefaultValue only controls whether
+            // that is logged.
+            if (Str.IsEmpty(val))
             {
                 // ok, we couldn't load it, so log a message saying so
+                if (logOnDefaultValue)
                 Log.InfoFormat("Unable to load configured value for setting '{0}'.  Defaulting to '{1}' instead.",
                     parameterName, defaultValue);
 

@@ -113,7 +113,7 @@ namespace Norvedex.Common.Data
         /// </summary>
         private static BlockedIP LoadOne(string sql, params DbParam[] parameters)
         {
-            BlockedIP[] blockedIPs = LoadFromReader(Db.ExecuteReader(sql, parameters));
+            BlockedIP[] blockedIPs = Load(sql, parameters);
             if (blockedIPs != null && blockedIPs.Length > 0)
                 return blockedIPs[0];
 
@@ -122,7 +122,10 @@ namespace Norvedex.Common.Data
 
         private static BlockedIP[] Load(string sql, params DbParam[] parameters)
         {
-            return LoadFromReader(Db.ExecuteReader(sql, parameters));
+            using (IDataReader reader = Db.ExecuteReader(sql, parameters))
+            {
+                return LoadFromReader(reader);
+            }
         }
 
         /// <summary>

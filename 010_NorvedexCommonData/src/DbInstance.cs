@@ -8,6 +8,7 @@ using System.Configuration;
 using System.Collections;
 using System.Text.RegularExpressions;
 using System.Text;
+using System.Globalization;
 using Norvedex.Common;
 using Norvedex.Common.Logging;
 using System.IO;
@@ -46,11 +47,11 @@ namespace Norvedex.Common.Data
         /// </summary>
         private const string DefaultConnectionStringName = "DATABASECONNECTIONSTRING";
         /// <summary>
-        /// Captures the text between "Data Source=" and the next semicolon. A Data Source with no
-        /// trailing semicolon does not match.
+        /// Captures the text between "Data Source=" and the next semicolon, or the end of the
+        /// string.
         /// </summary>
         private static readonly Regex DataSourceRegex = new Regex(
-        string.Format(@"^.*(Data\ Source[ \t]*=[ \t]*(?<{0}>.*?);).*", DataSourceGroupName),
+        string.Format(@"^.*(Data\ Source[ \t]*=[ \t]*(?<{0}>.*?)(;|$)).*", DataSourceGroupName),
         RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace
         );
         /// <summary>
@@ -59,10 +60,11 @@ namespace Norvedex.Common.Data
         /// </summary>
         private const string DataSourceGroupName = "DataSource";
         /// <summary>
-        /// Matches either Initial Catalog or AttachDBFileName, again up to a required semicolon.
+        /// Matches either Initial Catalog or AttachDBFileName, again up to the next semicolon or the
+        /// end of the string.
         /// </summary>
         private static readonly Regex InitialCatalogRegex = new Regex(
-        string.Format(@"^.*(((Initial\ Catalog[ \t]*=[ \t]*)|(AttachDBFileName[ \t]*=[ \t]*))(?<{0}>.*?);)", CatalogGroupName),
+        string.Format(@"^.*(((Initial\ Catalog[ \t]*=[ \t]*)|(AttachDBFileName[ \t]*=[ \t]*))(?<{0}>.*?)(;|$))", CatalogGroupName),
         RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace
         );
         /// <summary>
@@ -489,7 +491,7 @@ namespace Norvedex.Common.Data
                 return string.Format(" to_date( '{0}/{1}/{2}', 'mm/dd/yyyy' ) ", date.Month, date.Day, date.Year);
             }
             else
-                return string.Format("'{0}'", date.ToString("MM/dd/yyyy"));
+                return string.Format("'{0}'", date.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -510,7 +512,7 @@ namespace Norvedex.Common.Data
                 return string.Format(" to_date( '{0}/{1}/{2} {3}:{4}:{5}', 'mm/dd/yyyy HH24:MI:SS' ) ", dateTime.Month, dateTime.Day, dateTime.Year, dateTime.Hour, dateTime.Minute, dateTime.Second);
             }
             else
-                return string.Format("'{0}'", dateTime.ToString("G"));
+                return string.Format("'{0}'", dateTime.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -970,10 +972,12 @@ namespace Norvedex.Common.Data
                 return;
             }
             Log.Debug("Creating cache for key  " + cacheKey);
-            Select(results, SQL, parameters);
-            // The results object itself is cached. Changing it after this call changes what later
-            // callers receive.
-            CacheHelper.Set(cacheKey, results, System.DateTime.Now.Add(cacheLength));
+            DataTable fetched = results.Clone();
+            Select(fetched, SQL, parameters);
+            // A separate table is cached and merged into results, so later edits to results do
+            // not change what later callers receive.
+            CacheHelper.Set(cacheKey, fetched, System.DateTime.Now.Add(cacheLength));
+            results.Merge(fetched);
         }
 
         private string BuildCacheKey(string Sql, DbParam[] parameters)
@@ -1494,9 +1498,8 @@ namespace Norvedex.Common.Data
                     {
                         //Something caled "IntDebttype" can be reached throug @intdebttype in sql server
                         string shortParam = param.Name.Replace("@", ":");
-                        // This returns inside the loop, so on SQL Server only the first
-                        // parameter's ":name" form is rewritten.
-                        return sql.Replace(shortParam, param.Name);
+                        // Each parameter's ":name" form is rewritten on SQL Server.
+                        sql = sql.Replace(shortParam, param.Name);
                     }
                 }
             }
@@ -1921,13 +1924,12 @@ namespace Norvedex.Common.Data
             m = DataSourceRegex.Match(connectionString);
 
 
-            // A missing Data Source throws, including when it is the last key with no trailing
-            // semicolon.
+            // A missing Data Source throws.
             if (!m.Success || !m.Groups[DataSourceGroupName].Success)
             {
-                // The unmasked connection string, password included, goes into the exception
-                // message.
-                throw new ArgumentException(string.Format("The connection string specified {0} does not have a data source.", connectionString));
+                // The connection string goes into the exception message with the password
+                // masked.
+                throw new ArgumentException(string.Format("The connection string specified {0} does not have a data source.", HidePassword(connectionString)));
             }
             return m.Groups[DataSourceGroupName].Value.Trim();
         }
@@ -1949,8 +1951,7 @@ namespace Norvedex.Common.Data
             Match m = InitialCatalogRegex.Match(connectionString);
             if (!m.Success || !m.Groups[CatalogGroupName].Success)
             {
-                // This message also includes the full connection string.
-                throw new ArgumentException(string.Format("The connection string specified {0} does not have an initial catalog.", connectionString));
+                throw new ArgumentException(string.Format("The connection string specified {0} does not have an initial catalog.", HidePassword(connectionString)));
             }
             return m.Groups[CatalogGroupName].Value.Trim();
         }

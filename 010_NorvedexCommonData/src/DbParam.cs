@@ -43,7 +43,7 @@ namespace Norvedex.Common.Data
 				name, 
 				type, 
 				(direction == ParameterDirection.Output || direction == ParameterDirection.InputOutput 
-				? ParameterDirection.Output : ParameterDirection.InputOutput), 
+				? direction : ParameterDirection.InputOutput), 
 				value);
 		}
 
@@ -72,7 +72,7 @@ namespace Norvedex.Common.Data
 		{
 			get
 			{
-				return _input.Direction;
+				return _output.Direction == ParameterDirection.Output ? ParameterDirection.Output : _input.Direction;
 			}
 		}
 
@@ -156,7 +156,7 @@ namespace Norvedex.Common.Data
 		private static DbParam In( string name, DbType type, object value )
 		{
 			// Builds an input parameter.
-			return new DbParam( name, type, ParameterDirection.Input, value );
+			return new DbParam( name, type, ParameterDirection.Input, value ?? DBNull.Value );
 		}
 
 		/// <summary>

@@ -14,10 +14,6 @@ namespace Norvedex.Common.Data
     public class DbSchema
     {
         public class TableE { public string T { get; set; } }
-        /// <summary>
-        /// SelectList&lt;T&gt; only reads the first column and unboxes it to T. A mapped type like
-        /// this does not match that.
-        /// </summary>
         public class Table { public string T { get; set; } public string A { get; set; } public DbInstance Instance; public Table(string name) { this.T = name; } public override string ToString() { return this.T; } }
         public class PrimaryKey { public Table T { get; set; } public string C { get; set; } public PrimaryKey(Table T, string c) { this.T = T; this.C = c; } }
         public class ForeignKey { public Table ST { get; set; } public string SC { get; set; } public Table TT { get; set; } public string TC { get; set; } public ForeignKey(Table ST, String SC, Table TT, string TC) { this.ST = ST; this.SC = SC; this.TT = TT; this.TC = TC; } public ForeignKey(String ST, String SC, String TT, string TC) : this(new Table(ST), SC, new Table(TT), TC) { } }
@@ -42,7 +38,7 @@ namespace Norvedex.Common.Data
         {
             string SQLAllTables = "select name as T from sys.tables where type='U'";
             // Composite keys produce one row per column.
-            string SQLPrimaryKeys = "select OBJECT_NAME(parent_object_id) T, COL_NAME(parent_object_id,parent_column_id) C from sys.key_constraints where type = 'PK'";
+            string SQLPrimaryKeys = "select OBJECT_NAME(kc.parent_object_id) T, COL_NAME(ic.object_id,ic.column_id) C from sys.key_constraints kc join sys.index_columns ic on ic.object_id = kc.parent_object_id and ic.index_id = kc.unique_index_id where kc.type = 'PK'";
             string SQLForeignKeys="select ";
             SQLForeignKeys += "OBJECT_NAME(constraint_object_id) Name,";
             SQLForeignKeys += "OBJECT_NAME(parent_object_id) TT,"; //SchemaTable,
@@ -56,11 +52,13 @@ namespace Norvedex.Common.Data
             // Locking on this means other code that locks the same DbSchema also waits for Query.
             lock (this)
             {
-                tables = this.Instance.SelectList<Table>(SQLAllTables);
+                tables = this.Instance.SelectList<string>(SQLAllTables).Select(n => new Table(n)).ToList();
                 foreach (Table table in tables)
                     table.Instance = Instance;
 
-                PrimaryKeys = this.Instance.SelectList<PrimaryKey>(SQLPrimaryKeys);
+                DataTable pk = new DataTable();
+                this.Instance.Select(pk, SQLPrimaryKeys);
+                PrimaryKeys = pk.Rows.Cast<DataRow>().Select(r => new PrimaryKey(new Table((string)r["T"]), (string)r["C"])).ToList();
                 foreach (PrimaryKey PK in PrimaryKeys)
                 {
                     // Each key's placeholder Table is replaced with the shared instance, so later
@@ -68,7 +66,9 @@ namespace Norvedex.Common.Data
                     PK.T = this[PK.T.T];
                 }
 
-                ForeignKeys = this.Instance.SelectList<ForeignKey>(SQLForeignKeys);
+                DataTable fk = new DataTable();
+                this.Instance.Select(fk, SQLForeignKeys);
+                ForeignKeys = fk.Rows.Cast<DataRow>().Select(r => new ForeignKey((string)r["ST"], (string)r["SC"], (string)r["TT"], (string)r["TC"])).ToList();
                 foreach (ForeignKey FK in ForeignKeys)
                 {
                     // Both ends are switched to the shared Table instances.

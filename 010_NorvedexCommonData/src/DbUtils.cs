@@ -44,11 +44,8 @@ namespace Norvedex.Common.Data
 
        public static void Trace( string FormatString, params object[] args )
        {
-           // Braces are swapped for placeholder characters before formatting and restored after.
-           // Any brace in the format string, including a placeholder like "{0}", is therefore
-           // never seen by string.Format, so the args are not substituted and the text comes out
-           // unchanged.
-           _Trace( string.Format( FormatString.Replace( "{", "ÿ" ).Replace( "}", "þ" ), args ).Replace( "ÿ", "{" ).Replace( "þ", "}" ) );
+           // The format string is expanded with the args before it reaches the logger.
+           _Trace( string.Format( FormatString, args ) );
        }
 
        public static void WriteLogFile(string LogLine)
@@ -272,9 +269,16 @@ namespace Norvedex.Common.Data
        /// </exception>
        public static void ReadUInt8s(Stream stream, byte[] target)
        {
-           // Stream.Read may return fewer bytes than requested, and the count is not checked, so
-           // the tail of target may stay unfilled.
-           stream.Read(target, 0, target.Length);
+           // Stream.Read may return fewer bytes than requested, so reading repeats until target is
+           // full; a stream that ends first throws.
+           int offset = 0;
+           while (offset < target.Length)
+           {
+               int count = stream.Read(target, offset, target.Length - offset);
+               if (count <= 0)
+                   throw new EndOfStreamException();
+               offset += count;
+           }
        }
 
        /// <summary>
@@ -462,16 +466,16 @@ namespace Norvedex.Common.Data
        public static void WriteString(Stream stream, string target)
        {
            // Write the header...
-           stream.WriteByte((byte)target.Length);
+           int length = Math.Min(target.Length, 255);
+           stream.WriteByte((byte)length);
 
            // Write the characters...
-           for (int i = 0; i < target.Length; i++)
+           for (int i = 0; i < length; i++)
            {
                // Low byte first, matching ReadString.
                stream.WriteByte((byte)(target[i] & 0xFF));
-               // The header above casts Length to byte, so a string longer than 255 characters
-               // gets a truncated header (300 becomes 44) while every character is still written.
-               // The reader then gets out of step.
+               // The one-byte header limits the count to 255, and only that many characters are
+               // written, so the reader stays in step.
                stream.WriteByte((byte)(target[i] >> 8));
            }
        }

@@ -191,7 +191,7 @@ namespace Norvedex.Common.Data
 				isLatest = false;
 
 				// Rows come with IS_LATEST 'Y' first. Every row is cached, and the map and
-				// isLatest returned are those of the last row. When an alias exists only in older
+				// isLatest returned are those of the first row. When an alias exists only in older
 				// rows, this gives isLatest = false.
 				foreach( DataRow mapping in resultSet.Rows )
 				{
@@ -208,6 +208,9 @@ namespace Norvedex.Common.Data
 						LoadAliasIntoLegacyCache( map, true );
 					}
 				}
+
+				map = CreateAliasMap( resultSet.Rows[ 0 ] );
+				isLatest = resultSet.Rows[ 0 ][ "IS_LATEST" ].ToString().Equals( "Y" );
 
 				Lib.Trace( "TryLazyLoadAliasMapByAlias: leaving the synchronized block." );
 
@@ -692,7 +695,7 @@ namespace Norvedex.Common.Data
 				// first, then the new one is read back from the table.
 				if(
 					( entityType.In( EntityType.Property, EntityType.Region ) && _pageCacheLoaded ) ||
-					( entityType.In( EntityType.Property, EntityType.Region ) && _imageCacheLoaded )
+					( entityType.In( EntityType.Map, EntityType.Photo, EntityType.Image ) && _imageCacheLoaded )
 				)
 				{
 					// Move the existing cached latest alias to the legacy cache:
@@ -856,10 +859,10 @@ namespace Norvedex.Common.Data
 					" + cases.ToString() + @"
 					) O
 					left outer join ENTITY_ALIAS_MAP M
-					on M.ENTITY_TYPE = 'Property' " + where + @" and M.IS_LATEST = 'Y' and M.Alias = O.Alias
+					on M.ENTITY_TYPE in( 'Property', 'Region', 'IFSListing' ) and ( M.ENTITY_TYPE <> :ENTITY_TYPE or ( 1 = 1 " + where + @" ) ) and M.IS_LATEST = 'Y' and M.Alias = O.Alias
 					where M.ID is null
 					order by 2",
-				param );
+				param, DbParam.StringIn( ":ENTITY_TYPE", entityType.ToString() ) );
 
 			// Every candidate, including both random ones, is already the latest alias of another
 			// row.

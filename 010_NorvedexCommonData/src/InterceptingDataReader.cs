@@ -220,11 +220,6 @@ namespace Norvedex.Common.Data
 		/// <returns></returns>
 		public Type GetFieldType(int i)
 		{
-			object o = _innerReader.GetValue( i );
-			if ( o is byte[] )
-				_colBytesRead += ((byte[]) o).Length;
-			else
-				_colBytesRead += o.ToString().Length;
 			return _innerReader.GetFieldType( i );
 		}
 
@@ -281,8 +276,8 @@ namespace Norvedex.Common.Data
 		/// <remarks />
 		public int GetOrdinal(string name)
 		{
-			// Always gives ordinal 0.
-			return 0;
+			// Gives the wrapped reader's ordinal.
+			return _innerReader.GetOrdinal( name );
 		}
 
 		/// <remarks />

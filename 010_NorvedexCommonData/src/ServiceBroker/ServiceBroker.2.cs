@@ -130,7 +130,7 @@ namespace Norvedex.Common.Data.ServiceBroker
                 }
                 // The comma is left out only for the entry that is the last array element. With
                 // messages A then B, the text reads "[A] SENT BY s1,[B] SENT BY s2".
-                builder.AppendFormat("[{0}] SENT BY {1}{2}{3}", new object[] { message.MessageTypeName, message.Source, (message == messagesInContract[messagesInContract.Length - 1]) ? "" : ",", message.SupportsDefault ? " DEFAULT" : "" });
+                builder.AppendFormat("[{0}] SENT BY {1}{3}{2}", new object[] { message.MessageTypeName, message.Source, (message == messagesInContract[messagesInContract.Length - 1]) ? "" : ",", message.SupportsDefault ? ", [DEFAULT] SENT BY " + message.Source : "" });
             }
             builder.Append(")");
             inDb.Run(builder.ToString());

@@ -157,10 +157,9 @@ namespace Norvedex.Common.Data
                     case "System.Int64":
                     case "System.Nullable`1[System.Int64]":
 
-                        // All integer widths go through an int? cast of the boxed value; the unbox
-                        // cast only succeeds when the value's type is exactly int, and a null
-                        // value becomes a null parameter.
-                        parameters.Add(DB.Param.IntegerIn(man.DbColumn, (int?)man.GetValue(obj)));
+                        // All integer widths are converted to int?, and a null value becomes a
+                        // null parameter.
+                        parameters.Add(DB.Param.IntegerIn(man.DbColumn, man.GetValue(obj) == null ? (int?)null : Convert.ToInt32(man.GetValue(obj))));
                         break;
 
                     case "System.Single":
@@ -169,7 +168,7 @@ namespace Norvedex.Common.Data
                     case "System.Double":
                     case "System.Nullable`1[System.Double]":
 
-                        parameters.Add(DB.Param.DoubleIn(man.DbColumn, (double?)man.GetValue(obj)));
+                        parameters.Add(DB.Param.DoubleIn(man.DbColumn, man.GetValue(obj) == null ? (double?)null : Convert.ToDouble(man.GetValue(obj))));
                         break;
 
                     case "System.Decimal":
@@ -327,10 +326,10 @@ namespace Norvedex.Common.Data
             string str = sql.Replace('@', ':');
 
             // Going through the Parameters property builds the list if it is not built yet. A null
-            // entry from the default branch of LoadParameters would throw here.
+            // entry from the default branch of LoadParameters is skipped.
             foreach (DbParam p in this.Parameters)
             {
-                if (str.IndexOf(p.Name) > -1)
+                if (p != null && str.IndexOf(p.Name) > -1)
                 {
                     list.Add(p);
                 }

@@ -70,8 +70,8 @@ namespace Norvedex.Common.HAPI
             if (!TestName("Css name", name)) return null;
 
             HapiConsumer consumer = new HapiConsumer(Url, Account, null, Password, null);
-            // Unlike Save and Delete, no ".css" is appended to the name here.
-            var response = consumer.DoGet(null, "resources/css", name, "Get CSS");
+            // As with Save and Delete, ".css" is appended to the name here.
+            var response = consumer.DoGet(null, "resources/css", name + ".css", "Get CSS");
             if (!SetResponseAndError(consumer, "Css", name, response == null)) return null;
 
             return response;

@@ -11,8 +11,8 @@ namespace Norvedex.Common.HAPI
     public abstract partial class HapiBaseObject<T> where T : class
     {
         /// <summary>
-        /// Serializes this instance as T to an XML string. The stream bytes are decoded as ASCII,
-        /// so any non-ASCII character in the output is not kept.
+        /// Serializes this instance as T to an XML string. The stream bytes are decoded as UTF-8,
+        /// so non-ASCII characters in the output are kept.
         /// </summary>
         public string XmlSerializeObject()
         {
@@ -26,7 +26,7 @@ namespace Norvedex.Common.HAPI
                     {
                         var _this = this as T;
                         xmlSerializer.Serialize(xmlWriter, _this);
-                        var enc = new ASCIIEncoding();
+                        var enc = new UTF8Encoding();
                         serializedObject = enc.GetString(ms.ToArray());
                     }
                 }

@@ -73,7 +73,7 @@ namespace Norvedex.Common.HAPI {
                 // Each setter recomputes the other representation, so whichever is set last wins
                 // and both always describe the same bytes.
                 var encoding = new System.Text.UTF8Encoding();
-                var bytes = encoding.GetBytes( _form );
+                var bytes = encoding.GetBytes( _form ?? string.Empty );
                 _base64 = Convert.ToBase64String( bytes );
             }
         }

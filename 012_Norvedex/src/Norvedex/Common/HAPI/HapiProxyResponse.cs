@@ -19,8 +19,7 @@ namespace Norvedex.Common.HAPI
         public string Status { get; set; }
 
         /// <summary>
-        /// Setting Form also recomputes Base64 from its UTF-8 bytes, which keeps the two in step. A
-        /// null value throws.
+        /// Setting Form also recomputes Base64 from its UTF-8 bytes, which keeps the two in step.
         /// </summary>
         public string Form
         {
@@ -29,7 +28,7 @@ namespace Norvedex.Common.HAPI
             {
                 _form = value;
                 UTF8Encoding encoding = new System.Text.UTF8Encoding();
-                var bytes = encoding.GetBytes(_form);
+                var bytes = encoding.GetBytes(_form ?? string.Empty);
                 _base64 = Convert.ToBase64String(bytes);
             }
         }

@@ -45,7 +45,13 @@ namespace Norvedex.Common.HAPI
 
         public HapiResponse.CreditCardType CreditCardType
         {
-            get { return CardType != null ? (HapiResponse.CreditCardType)Enum.Parse(typeof(HapiResponse.CreditCardType), CardType, true) : HapiResponse.CreditCardType.Unknown; }
+            get
+            {
+                if (string.IsNullOrEmpty(CardType)) return HapiResponse.CreditCardType.Unknown;
+                try { return (HapiResponse.CreditCardType)Enum.Parse(typeof(HapiResponse.CreditCardType), CardType, true); }
+                catch (ArgumentException) { return HapiResponse.CreditCardType.Unknown; }
+                catch (OverflowException) { return HapiResponse.CreditCardType.Unknown; }
+            }
             set { CardType = value.ToString(); }
         }
 

@@ -40,12 +40,12 @@ namespace Norvedex.Pms.Business.Intuit
                 if (httpResponse.StatusCode == HttpStatusCode.OK || httpResponse.StatusCode == HttpStatusCode.Accepted)
                 {
                     // Get Response Data
-                    StreamReader sr = new StreamReader(httpResponse.GetResponseStream());
-                    String responseString = sr.ReadToEnd();
-                    return responseString;
+                    using (StreamReader sr = new StreamReader(httpResponse.GetResponseStream()))
+                        return sr.ReadToEnd();
                 }
                 else
                 {
+                    httpResponse.Close();
                     throw new Exception("Request failed: " + httpResponse.StatusDescription);
                 }
             }

@@ -81,7 +81,7 @@ namespace Norvedex.Common.HAPI
 			try
 			{
 				HttpWebRequest webrequest = (HttpWebRequest) WebRequest.Create(url);
-				webrequest.Method = method.ToString();
+				webrequest.Method = method.ToString().ToUpperInvariant();
 
 				// Both header values come from the HapiName attribute on the chosen enum member.
 				webrequest.ContentType = HapiNameAttribute.GetValue(ContentType);
@@ -122,10 +122,12 @@ namespace Norvedex.Common.HAPI
 					request.Flush();
 				}
 
-				HttpWebResponse response = (HttpWebResponse) webrequest.GetResponse();
-				StreamReader sr = new StreamReader(response.GetResponseStream(), Encoding.UTF8);
-				result = sr.ReadToEnd();
-				return true;
+				using (HttpWebResponse response = (HttpWebResponse) webrequest.GetResponse())
+				using (StreamReader sr = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+				{
+					result = sr.ReadToEnd();
+					return true;
+				}
 			}
 			catch (Exception ex)
 			{
@@ -143,8 +145,12 @@ namespace Norvedex.Common.HAPI
 						WebResponse errResp = webEx.Response;
 						if (errResp != null)
 						{
-							StreamReader errorReader = new StreamReader(errResp.GetResponseStream(), Encoding.UTF8);
-							string respString = errorReader.ReadToEnd();
+							string respString;
+							using (errResp)
+							using (StreamReader errorReader = new StreamReader(errResp.GetResponseStream(), Encoding.UTF8))
+							{
+								respString = errorReader.ReadToEnd();
+							}
 
 							// parse the atom error
 							XmlDocument respDoc = new XmlDocument();

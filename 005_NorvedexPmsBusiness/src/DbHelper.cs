@@ -778,9 +778,8 @@ namespace Norvedex.Pms.Business
 
             string oldConnStr = Db.DatabaseConnectionString;
             // Hides every value in the string for logging. Example: "Data Source=x;Password=y;"
-            // becomes "Data Source=MASKED;Password=MASKED;". A final entry without a trailing
-            // semicolon is left unmasked.
-            string newConnStr = Regex.Replace(oldConnStr, "=[^;]*;", "=MASKED;");
+            // becomes "Data Source=MASKED;Password=MASKED;".
+            string newConnStr = Regex.Replace(oldConnStr, "=[^;]*", "=MASKED");
             Log.Debug("RestoreDatabase has saved the old connection string: " + newConnStr);
 
 

@@ -530,7 +530,7 @@ namespace Norvedex.Pms.Admin
 
         // Each "=value;" pair is masked before logging, so "Data Source=x;Integrated
         // Security=true;" is logged as "Data Source=MASKED;Integrated Security=MASKED;".
-        String maskedConnString = TT.RegularExpressions.Regex.Replace(connString, "=[^;]*;", "=MASKED;");
+        String maskedConnString = TT.RegularExpressions.Regex.Replace(connString, "=[^;]*", "=MASKED");
         Log.Info("Found connection string: " + maskedConnString);
 
 

@@ -81,13 +81,13 @@ namespace Norvedex.Pms.Server
                             serverConnectionString = serverConnectionString.Replace("|DataDirectory|\\", System.AppDomain.CurrentDomain.BaseDirectory);
                             String serverConnStr = Regex.Replace(
                                         Db.DatabaseConnectionString,
-                                        "=[^;]*;",
-                                        "=MASKED;");
+                                        "=[^;]*",
+                                        "=MASKED");
 
                             String resolvedConnStr = Regex.Replace(
                                         serverConnectionString,
-                                        "=[^;]*;",
-                                        "=MASKED;");
+                                        "=[^;]*",
+                                        "=MASKED");
                             Log.Info("Replaced connection string from '" + serverConnStr + "' to '" + resolvedConnStr + "'.");
                         }
 
@@ -288,9 +288,6 @@ namespace Norvedex.Pms.Server
 				// Legacy mode.
 				Log.Info( "Attempting to update the job files the old way..." );
 				{
-					Log.Info( "Setting NewJobDownload MA to let everyone know we support the new method..." );
-					marker = MetaAttribute.Ensure( Session.State.Token, MetaCategory.JobSettings, "NewJobDownload", true );
-
 					// get all the job files.
 					MetaAttributeCollection files = MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( null, MetaCategory.JobFiles.ToString(), null ) );
 					foreach( MetaAttribute file in files )
@@ -309,6 +306,9 @@ namespace Norvedex.Pms.Server
 					}
 
 					Log.Info( "Successfully updated " + files.Count + " job files." );
+
+					Log.Info( "Setting NewJobDownload MA to let everyone know we support the new method..." );
+					marker = MetaAttribute.Ensure( Session.State.Token, MetaCategory.JobSettings, "NewJobDownload", true );
 
 					// whack the old files out of our database
 					Log.Info("Deleting the job files from the db - shouldn't need them again...");

@@ -181,8 +181,8 @@ namespace Norvedex.Pms.Server
                     Db.Instance = DbInstance.FromConnectionString(connectionString, false);
                     String maskedConnString = Regex.Replace(
                                 connectionString,
-                                "=[^;]*;",
-                                "=MASKED;");
+                                "=[^;]*",
+                                "=MASKED");
                     Log.Info("Using Alririx Connection String:  " + maskedConnString);
                     
 

@@ -336,7 +336,7 @@ namespace Norvedex.Pms.Server
                     {
                         LogoffClients();
                     }
-                    catch (Exceptions) { /* remember it is no big deal if the logoff fails. Just shut down. */ }
+                    catch (Exception) { /* remember it is no big deal if the logoff fails. Just shut down. */ }
 
                     // shut down Remote access
                     foreach (IChannel chan in ChannelServices.RegisteredChannels)

@@ -46,10 +46,9 @@ namespace Norvedex.Pms.Client
             {
                 Guid guid = new Guid("{00460182-9e5e-11d5-b7c8-b8269041dd57}");
                 Log.Debug("Constructing Type from CLSID " + guid.ToString());
-                // Passing false makes an unregistered CLSID come back as null rather than throw;
-                // CreateInstance then throws on null, so an unregistered control still ends in the
-                // catch and a false result.
-                Type tFramerControl = Type.GetTypeFromCLSID(guid, false);
+                // An unregistered CLSID comes back as null; CreateInstance then throws on null, so an
+                // unregistered control still ends in the catch and a false result.
+                Type tFramerControl = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("CLSID\\" + guid.ToString("B")) == null ? null : Type.GetTypeFromCLSID(guid, false);
                 Log.Debug("Calling Activator.CreateInstance");
                 // Only creating an instance proves the control is registered and loadable; the
                 // object is released straight away because nothing else uses it.

@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
+using System.Threading.Tasks;
+using System.Xml;
+using System.Xml.XPath;
 using Norvedex.Common;
+using Norvedex.Common.Xml;
 using Xunit;
 
 namespace Norvedex.Common.Tests
@@ -145,6 +149,32 @@ namespace Norvedex.Common.Tests
         }
     }
 
+    public class CodedItem : BusinessBase
+    {
+        private string _code;
+
+        [RegularExpressionRule("Code is invalid", "a|ab")]
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty("Code", ref _code, value); }
+        }
+    }
+
+    public class RegularExpressionRuleTests
+    {
+        /// <summary>The whole value must match the pattern, by any of its alternatives.</summary>
+        [Fact]
+        public void AValueMatchedWhollyByALaterAlternativeIsValid()
+        {
+            CodedItem item = new CodedItem();
+            item.Code = "ab";
+            Assert.True(item.IsValid);
+            item.Code = "abc";
+            Assert.False(item.IsValid);
+        }
+    }
+
     public class HtmlDocumentTests
     {
         [Fact]
@@ -162,6 +192,56 @@ namespace Norvedex.Common.Tests
                 File.ReadAllText(Path.Combine(dir, "out.html")));
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(dir, "out_files", "logo.png")));
             Directory.Delete(dir, true);
+        }
+    }
+
+    public class CollectionHelperTests
+    {
+        [Fact]
+        public void SortingByAPropertyPutsANullValueFirst()
+        {
+            PortalItem named = PortalItem.Get("b");
+            PortalItem unnamed = PortalItem.Get(null);
+            var sorted = CollectionHelper.SortByPublicProperty(new[] { named, unnamed }, "Name");
+            Assert.Same(unnamed, sorted[0]);
+            Assert.Same(named, sorted[1]);
+        }
+    }
+
+    public class XmlHelperTests
+    {
+        [Fact]
+        public void EntitiesMissingNodesAndForeignNodesAreHandled()
+        {
+            Assert.Equal("&lt;", XmlHelper.UnescapeEntities("&amp;lt;"));
+
+            XPathDocument xpath = new XPathDocument(new StringReader("<root><a>1</a></root>"));
+            Assert.Null(XmlHelper.GetValue(xpath, "/root/b"));
+
+            XmlDocument document = new XmlDocument();
+            document.LoadXml("<root><a>1</a></root>");
+            XmlDocument other = new XmlDocument();
+            other.LoadXml("<root><b>2</b></root>");
+            XmlHelper.SetNode(document, other.DocumentElement, "/root/a");
+            Assert.Equal("<root><b>2</b></root>", document.OuterXml);
+        }
+    }
+
+    public class ServerStreamLinkTests
+    {
+        /// <summary>As the restore wizard streams a backup file: a failed request does not stop the link.</summary>
+        [Fact]
+        public void TheLinkKeepsServingAfterTheStreamThrows()
+        {
+            Task run = Task.Run(() =>
+            {
+                var link = new ServerStreamLink(new MemoryStream(new byte[] { 7 }, false), new ServerStreamConnection());
+                var stream = new ServerStream(link.ServerStreamConnection);
+                Assert.Throws<ServerStreamConnectionException>(() => stream.WriteByte(1));
+                Assert.Equal(7, stream.ReadByte());
+                link.Dispose();
+            });
+            Assert.True(run.Wait(5000), "the link hung");
         }
     }
 }

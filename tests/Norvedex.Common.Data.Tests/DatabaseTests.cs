@@ -105,6 +105,31 @@ namespace Norvedex.Common.Data.Tests
         }
 
         [Fact]
+        public void ColonParameters_AreEachRewrittenForSqlServer()
+        {
+            Assert.Equal(1, Db.SelectInteger("SELECT count(*) FROM Users WHERE FirstName = :F AND LastName = :L",
+                DbParam.StringIn(":F", "Ann"), DbParam.StringIn(":L", "Lee")));
+        }
+
+        [Fact]
+        public void CachedSelect_RowsTheCallerAddsAreNotInTheNextCachedResult()
+        {
+            string sql = "SELECT LastName FROM Users WHERE FirstName = @F";
+            DataTable first = new DataTable(), second = new DataTable();
+            Db.Select(first, TimeSpan.FromMinutes(5), sql, DbParam.StringIn("@F", "Ann"));
+            first.Rows.Add("Added");
+            Db.Select(second, TimeSpan.FromMinutes(5), sql, DbParam.StringIn("@F", "Ann"));
+            Assert.Equal(new[] { "Lee" }, second.Rows.Cast<DataRow>().Select(r => (string)r[0]));
+        }
+
+        [Fact]
+        public void TryLoad_MissingSettingWithoutLogging_GivesTheDefault()
+        {
+            // neither the config file nor the database (which has no Settings table) has it
+            Assert.Equal("30", BaseSettings.TryLoad("NO_SUCH_SETTING", "30", false));
+        }
+
+        [Fact]
         public void Lock_IsExclusiveUntilDisposed_AndALockOfACrashedServerExpires()
         {
             Db.Run("INSERT INTO Locks (ReferenceID, Action, CreationDate) VALUES (20.12, 'JobExecute', DATEADD(mi, -20, getdate()))");

@@ -69,6 +69,15 @@ namespace Norvedex.Common.Data.Tests
         }
 
         [Fact]
+        public void GetDataSourceAndInitialCatalog_ReadTheLastKeyWithoutSemicolon_AndErrorsHideThePassword()
+        {
+            Assert.Equal("db1", DbInstance.GetDataSource("Initial Catalog=Sales;Data Source=db1", false));
+            Assert.Equal("Sales", DbInstance.GetInitialCatalog("Data Source=db1;Initial Catalog=Sales", false));
+            Assert.DoesNotContain("s3cret", Assert.Throws<ArgumentException>(() => DbInstance.GetDataSource("Initial Catalog=Sales;Password=s3cret;", false)).Message);
+            Assert.DoesNotContain("s3cret", Assert.Throws<ArgumentException>(() => DbInstance.GetInitialCatalog("Data Source=db1;Password=s3cret;", false)).Message);
+        }
+
+        [Fact]
         public void EmbedParametersIntoSQL_ReplacesLongerNamesFirstAndQuotesText()
         {
             ArrayList parameters = new ArrayList

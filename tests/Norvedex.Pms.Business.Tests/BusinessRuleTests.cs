@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Norvedex.Common.HAPI;
 using Xunit;
 
 namespace Norvedex.Pms.Business.Tests
@@ -83,6 +84,25 @@ namespace Norvedex.Pms.Business.Tests
             line.AdjustmentType = type;
             line.AdjustmentValue = (decimal)adjustment;
             Assert.Equal(amount, line.Amount);
+        }
+
+        /// <summary>A HAPI card gateway object written to XML and read back keeps a non-ASCII name.</summary>
+        [Fact]
+        public void HapiBaseObject_XmlRoundTripKeepsNonAsciiText()
+        {
+            string xml = new HapiBillToAddress { LastName = "M\u00fcller" }.XmlSerializeObject();
+            Assert.Contains("<lastName>M\u00fcller</lastName>", xml);
+            Assert.Equal("M\u00fcller", ((HapiBillToAddress)HapiBillToAddress.XmlDeserializeObject(xml)).LastName);
+        }
+
+        /// <summary>The card type in a gateway reply names a known card whatever its case; a card it does not know is Unknown.</summary>
+        [Fact]
+        public void HapiResponseGatewayResponse_ReadsTheCardType()
+        {
+            Func<string, HapiResponse.CreditCardType> card = type => ((HapiResponse)HapiResponse.XmlDeserializeObject(
+                "<hapiResponse><gatewayResponse><cardType>" + type + "</cardType></gatewayResponse></hapiResponse>")).GatewayResponse.CreditCardType;
+            Assert.Equal(HapiResponse.CreditCardType.Visa, card("visa"));
+            Assert.Equal(HapiResponse.CreditCardType.Unknown, card("Maestro"));
         }
     }
 }

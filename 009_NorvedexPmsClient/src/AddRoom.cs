@@ -1397,19 +1397,20 @@ namespace Norvedex.Pms.Client
 
         ValidationStatus ValidateSelection()
         {
-            IList<XCalendarView.SelectionRowRange> ranges = addRoomGrid1.GetSelectionRowRanges();
-            if (_mode != Mode.Multibook && (ranges == null || ranges.Count == 0)) return ValidationStatus.AllNightsNotAccountedFor;
-            if (_mode != Mode.Multibook && !(ranges.Count == 1 && _roomsOrPackages[ranges[0].Row].IsPackage))
+            // Every night must be selected, in one package row or in rooms; Multibook's read-only
+            // grid keeps no selection to check.
+            if (_mode != Mode.Multibook)
             {
-                List<int> nights = new List<int>();
-                foreach (XCalendarView.SelectionRowRange range in ranges)
+                IList<XCalendarView.SelectionRowRange> ranges = addRoomGrid1.GetSelectionRowRanges();
+                if (ranges == null || ranges.Count == 0) return ValidationStatus.AllNightsNotAccountedFor;
+                if (!(ranges.Count == 1 && _roomsOrPackages[ranges[0].Row].IsPackage))
                 {
-                    for (int j = range.Col0; j <= range.Col1; j++)
-                    {
-                        if (!nights.Contains(j)) nights.Add(j);
-                    }
+                    HashSet<int> nights = new HashSet<int>();
+                    foreach (XCalendarView.SelectionRowRange range in ranges)
+                        for (int j = range.Col0; j <= range.Col1; j++)
+                            nights.Add(j);
+                    if (nights.Count != _days) return ValidationStatus.AllNightsNotAccountedFor;
                 }
-                if (nights.Count != _days) return ValidationStatus.AllNightsNotAccountedFor;
             }
             ContainerLite selectedContainer = GenerateUserSelection();
             InvoiceLite selectedLineItems = new InvoiceLite(selectedContainer);

@@ -133,6 +133,13 @@ namespace Norvedex.Pms.Client
 			_desktop.SetMainScreenToolbarItems(_toolbarItems);
 			quickSearch.Reset();
 
+			LimitPaymentItems();
+
+			base.Connect(thisDesktop);
+		}
+
+		private void LimitPaymentItems()
+		{
 			MetaAttributeCollection settings = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, new[] { MetaCategory.PropertySettings }));
 			var paymentOptions = settings.ByCategoryByName[MetaCategory.PropertySettings];
 
@@ -148,8 +155,6 @@ namespace Norvedex.Pms.Client
 			btnThirdPartyGiftPayment.Enabled = btnThirdPartyGiftRefund.Enabled = btnThirdPartyGiftPayment.Enabled && paymentOptions["AcceptThirdPartyGCs"].BoolValue;
 			btnPrePaidPayment.Enabled = btnPrePaidRefund.Enabled = btnPrePaidPayment.Enabled && paymentOptions["AcceptPrepaidAccounts"].BoolValue;
 			btnOtherPayment.Enabled = btnOtherRefund.Enabled = btnOtherPayment.Enabled && paymentOptions["AcceptOtherPayments"].BoolValue;
-
-			base.Connect(thisDesktop);
 		}
 
 		public override SerializableDictionary GetFormDefaults()
@@ -1553,8 +1558,8 @@ namespace Norvedex.Pms.Client
 			PrepEmail(btnMenuEmail.DropDownItems);
 			PrepPrint(btnMenuPrint.DropDownItems);
 
-			// Opening the menu sets every payment and refund item from permission and from the
-			// payment kinds the property accepts, matching the limits applied in Connect.
+			// Opening the menu sets every payment and refund item from permission, then applies the
+			// payment-option limits of Connect again.
 			bool havePermission = Session.ActiveUser.CanUpdatePmsData;
 
 			Invoice inv = GetSelectedInvoice();
@@ -1580,26 +1585,30 @@ namespace Norvedex.Pms.Client
 					btnconvertToGroup.Enabled = true;
 			}
 
-			// Payments and refunds cannot be added if you do not have permission to edit payments and refunds,
-			// or if the property does not accept that payment kind.
-			MetaAttributeCollection settings = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, new[] { MetaCategory.PropertySettings }));
-			var paymentOptions = settings.ByCategoryByName[MetaCategory.PropertySettings];
+			// Payments and refunds cannot be added if you do not have permission to edit payments and refunds.
+			btnCreditCardPayment.Enabled = havePermission;
+			btnCreditCardRefund.Enabled = havePermission;
 
-			btnCreditCardRefund.Enabled = btnCreditCardPayment.Enabled = havePermission &&
-				(paymentOptions["AcceptVisa"].BoolValue || paymentOptions["AcceptMasterCard"].BoolValue ||
-				 paymentOptions["AcceptAmEx"].BoolValue || paymentOptions["AcceptDiscover"].BoolValue);
+			btnCashPayment.Enabled = havePermission;
+			btnCashRefund.Enabled = havePermission;
 
-			btnCashRefund.Enabled = btnCashPayment.Enabled = havePermission && paymentOptions["AcceptCash"].BoolValue;
+			btnCheckPayment.Enabled = havePermission;
+			btnCheckRefund.Enabled = havePermission;
 
-			btnCheckRefund.Enabled = btnCheckPayment.Enabled = havePermission && paymentOptions["AcceptChecks"].BoolValue;
+			btnHouseGiftPayment.Enabled = havePermission;
+			btnHouseGiftRefund.Enabled = havePermission;
 
-			btnHouseGiftRefund.Enabled = btnHouseGiftPayment.Enabled = havePermission && paymentOptions["AcceptGiftCertificates"].BoolValue;
+			btnThirdPartyGiftPayment.Enabled = havePermission;
+			btnThirdPartyGiftRefund.Enabled = havePermission;
 
-			btnThirdPartyGiftRefund.Enabled = btnThirdPartyGiftPayment.Enabled = havePermission && paymentOptions["AcceptThirdPartyGCs"].BoolValue;
+			btnPrePaidPayment.Enabled = havePermission;
+			btnPrePaidRefund.Enabled = havePermission;
 
-			btnPrePaidRefund.Enabled = btnPrePaidPayment.Enabled = havePermission && paymentOptions["AcceptPrepaidAccounts"].BoolValue;
+			btnOtherPayment.Enabled = havePermission;
+			btnOtherRefund.Enabled = havePermission;
 
-			btnOtherRefund.Enabled = btnOtherPayment.Enabled = havePermission && paymentOptions["AcceptOtherPayments"].BoolValue;
+			// The payment kinds the property does not accept are then turned off, as in Connect.
+			LimitPaymentItems();
 		}
 
 		private void BtnPaymentRefundClick(object sender, EventArgs e)

@@ -412,11 +412,8 @@ namespace Norvedex.Pms.Client
             {
                 RefreshTimer.Tick -= RefreshTimer_Tick;
                 _refreshing = false;
-                if (--_refreshingCount <= 0)
-                {
-                    _refreshingCount = 0;
+                if (--_refreshingCount == 0)
                     RefreshTimer.Enabled = false;
-                }
             }
         }
 

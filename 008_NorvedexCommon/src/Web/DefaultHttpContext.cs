@@ -7,7 +7,6 @@ namespace Norvedex.Common.Web
         private readonly HttpContext _httpContext;
         private IHttpRequest _httpRequest;
         private IHttpResponse _httpResponse;
-        private static readonly IHttpContext _current = System.Web.HttpContext.Current != null ? new DefaultHttpContext() : null;
 
         public static IHttpContext Current
         {

@@ -22,7 +22,7 @@ fi
 DLL="$HERE/bin/SqlServerStub.dll"
 dotnet build "$HERE/SqlServerStub.csproj" -nologo -v q >"$DIR/build.log" || { cat "$DIR/build.log" >&2; exit 1; }
 if [ -f "$DIR/stub.pid" ] && kill -0 "$(cat "$DIR/stub.pid")" 2>/dev/null; then kill "$(cat "$DIR/stub.pid")"; sleep 1; fi
-SCHEMA=${SQLSTUB_SCHEMA:-$HERE/../../010_NorvedexCommonData/src/Schema}
+SCHEMA=${SQLSTUB_SCHEMA:-$HERE/../../Norvedex.Common.Data/src/Schema}
 nohup dotnet "$DLL" --port "$PORT" --pg "Host=127.0.0.1;Port=$PGPORT;Username=postgres" --pgbin "$PGBIN" \
   --schema "$SCHEMA" >"$DIR/stub.log" 2>&1 &
 echo $! >"$DIR/stub.pid"

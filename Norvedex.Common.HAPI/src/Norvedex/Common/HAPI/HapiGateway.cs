@@ -1,41 +1,38 @@
 using System;
+using System.Collections.Generic;
 using System.Xml.Serialization;
 
 namespace Norvedex.Common.HAPI
 {
     [Serializable]
-    public class HapiGateway
+    [XmlRoot("principal")]
+    public class HapiGateway : HapiBaseObject<HapiGateway>
     {
-        public String name;
-        public String propertyName;
-        public String type;
+        [XmlElement("name")]
+        public string Name { get; set; }
+        [XmlElement("gatewaySelectorCode")]
+        public string GatewaySelectorCode { get; set; }
+        [XmlElement("enabledFlag")]
+        public bool EnabledFlag { get; set; }
+        [XmlElement("createDate")]
+        public DateTime CreateDate { get; set; }
+        [XmlElement("updateDate")]
+        public DateTime UpdateDate { get; set; }
+        [XmlArray("gatewayParameters"), XmlArrayItem("entry")]
+        public List<HapiEntry> GatewayParameters { get; set; }
 
-        // ReSharper disable InconsistentNaming
-        public Entry[] gatewayTypeSpecificData = new Entry[0];
-        // ReSharper restore InconsistentNaming
-
-        public HapiGateway(string giInitName, params Entry[] entries)
-        {
-            name = giInitName;
-            // A params call with no arguments gives an empty array, but passing null explicitly
-            // replaces the default array with null.
-            gatewayTypeSpecificData = entries;
-        }
-    }
-
-    [Serializable]
-    public class Entry
-    {
         /// <summary>
-        /// Public fields, so they are serialized directly by name.
+        /// Returns the first match or null. A reply that had no gatewayParameters element leaves
+        /// the list null, and this then throws.
         /// </summary>
-        public String key;
-        public String value;
-
-        public Entry( string entryKey, string entryValue )
+        public string GatewayParameter(string key)
         {
-            key = entryKey;
-            value = entryValue;
+            foreach (var pair in GatewayParameters)
+            {
+                if (pair.Key == key)
+                    return pair.Value;
+            }
+            return null;
         }
     }
 }

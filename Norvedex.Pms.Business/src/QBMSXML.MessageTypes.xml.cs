@@ -1,5 +1,5 @@
 //------------------------------------------------------------------------------
-// The qbmsxml schema classes that QBMSXML.xml.cs and QBMSXML.QBMSXMLMsgsRq.xml.cs name and no file held, in the same
+// The qbmsxml schema classes that QBMSXML.xml.cs and QBMSXML.QBMSXMLMsgsRq.xml.cs name, in the same
 // xsd.exe form (global namespace, anonymous types). Nothing reads their members, so they carry none: the requests are
 // built as XML by QBMSRequestor and Norvedex.Common.PaymentGateway.IntuitQbms.
 //------------------------------------------------------------------------------

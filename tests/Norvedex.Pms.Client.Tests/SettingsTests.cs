@@ -10,13 +10,13 @@ using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
-    /// <summary>Area H: settings, users, QuickBooks, backup and the system jobs, opened as the Desktop and the settings index open them.</summary>
+    /// <summary>Settings, users, QuickBooks, backup and the system jobs, opened as the Desktop and the settings index open them.</summary>
     [Collection("Client")]
-    public class AreaHTests
+    public class SettingsTests
     {
         readonly ClientFixture _client;
 
-        public AreaHTests(ClientFixture client) { _client = client; }
+        public SettingsTests(ClientFixture client) { _client = client; }
 
         /// <summary>Presses a button the way a click does, once the form's message loop runs it (it may open a dialog of its own).</summary>
         static void Press(Form form, Button button) { form.BeginInvoke((Action)button.PerformClick); }
@@ -160,7 +160,7 @@ namespace Norvedex.Pms.Client.Tests
                 if (list != null && step == 0)
                 {
                     step = 1;
-                    // the list's Edit on its last slot (area C's tests use the first)
+                    // the list's Edit on its last slot (CustomerTests use the first)
                     ListBox fields = (ListBox)Get(list, "listFields");
                     fields.SelectedIndex = fields.Items.Count - 1;
                     field = (MetaAttribute)fields.SelectedItem;

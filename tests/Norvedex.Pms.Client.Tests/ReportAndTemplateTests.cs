@@ -11,10 +11,10 @@ using static Norvedex.Pms.Client.Tests.ClientFixture;
 namespace Norvedex.Pms.Client.Tests
 {
     [Collection("Client")]
-    public class AreaGTests
+    public class ReportAndTemplateTests
     {
         readonly ClientFixture _client;
-        public AreaGTests(ClientFixture client)
+        public ReportAndTemplateTests(ClientFixture client)
         {
             _client = client;
             Norvedex.Common.UI.Win.XForm.IsReallyDesignMode = false;    // as ClientController's start sets it
@@ -108,7 +108,7 @@ namespace Norvedex.Pms.Client.Tests
         {
             BookStay();
             if (shows == "certificate")
-                using (var sale = new AreaFTests(_client)) shows = sale.SoldCertificate();
+                using (var sale = new GiftCertificateAndAccountTests(_client)) shows = sale.SoldCertificate();
             string temp = Path.Combine(Path.GetTempPath(), "areag-" + Guid.NewGuid().ToString("N")), display = Environment.GetEnvironmentVariable("DISPLAY");
             Directory.CreateDirectory(temp);
             string tempWas = Environment.GetEnvironmentVariable("TEMP");

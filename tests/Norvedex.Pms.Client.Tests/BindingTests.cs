@@ -15,13 +15,13 @@ using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
-    /// <summary>Bound buttons and totals that follow what the user does after the binding was made (issue 21, items 1-3).</summary>
+    /// <summary>Bound buttons and totals that follow what the user does after the binding was made.</summary>
     [Collection("Client")]
-    public class Issue21BindingTests : IDisposable
+    public class BindingTests : IDisposable
     {
         readonly CultureInfo _culture = Thread.CurrentThread.CurrentCulture;
 
-        public Issue21BindingTests(ClientFixture client)
+        public BindingTests(ClientFixture client)
         {
             XForm.IsReallyDesignMode = false;    // as ClientController's start sets it
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US"); // the amount boxes read and write dollars
@@ -62,10 +62,10 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void RevenueReportIsBuiltAsTheChosenType()
         {
-            string room = AreaGTests.BookStay();     // a stay in a room of its own, for the report to show
+            string room = ReportAndTemplateTests.BookStay();     // a stay in a room of its own, for the report to show
             for (int i = 0; i < 120 && TemplateCollection.Get(Session.State.Token, TemplateType.Report_Revenue_ByRoom).Count == 0; i++)
                 Thread.Sleep(500);     // the service loads the built-in templates after its start
-            string temp = Path.Combine(Path.GetTempPath(), "issue21-" + Guid.NewGuid().ToString("N")), tempWas = Environment.GetEnvironmentVariable("TEMP"),
+            string temp = Path.Combine(Path.GetTempPath(), "binding-" + Guid.NewGuid().ToString("N")), tempWas = Environment.GetEnvironmentVariable("TEMP"),
                 display = Environment.GetEnvironmentVariable("DISPLAY");
             Directory.CreateDirectory(temp);
             var form = new ReportRevenue();
@@ -107,7 +107,7 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void FolioTotalsFollowADeletedPayment()
         {
-            Invoice invoice = AreaBTests.NewReservation();
+            Invoice invoice = FolioTests.NewReservation();
             string[] totalPrice = new string[2], shown = null, meant = null;
             var payments = new Queue<string>(new[] { "30", "10" });
             var others = new List<string>();

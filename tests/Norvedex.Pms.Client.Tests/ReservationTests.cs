@@ -8,16 +8,16 @@ using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
-    /// <summary>Area A: reservations, groups, availability and the occupancy map, on a property with one room type
+    /// <summary>Reservations, groups, availability and the occupancy map, on a property with one room type
     /// (Queen: rooms 101–103 at 100.00 a night on the Rack rate) made as the room-type and room lists save them.</summary>
     [Collection("Client")]
-    public class AreaATests
+    public class ReservationTests
     {
         readonly ClientFixture _client;
         static ProductType _queen;
         static Room[] _rooms;
 
-        public AreaATests(ClientFixture client)
+        public ReservationTests(ClientFixture client)
         {
             _client = client;
             if (_rooms != null) return;

@@ -11,15 +11,15 @@ using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
-    /// <summary>Area A: quick booking, the availability search, date changes, the occupancy map and a declined check-in, on two rooms of
+    /// <summary>Quick booking, the availability search, date changes, the occupancy map and a declined check-in, on two rooms of
     /// this class's own (uniquely named, 100.00 a night on the Rack rate); each test books its own nights.</summary>
     [Collection("Client")]
-    public class AreaAMapTests
+    public class BookingAndMapTests
     {
         readonly ClientFixture _client;
         static Room[] _rooms;
 
-        public AreaAMapTests(ClientFixture client)
+        public BookingAndMapTests(ClientFixture client)
         {
             _client = client;
             if (_rooms != null) return;
@@ -267,7 +267,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(day, (DateTime)_client.Sql($"SELECT CheckInDate FROM Invoices WHERE ID = {Str(id)}"));
         }
 
-        /// <summary>Issue 20: a stay dragged on the map to another room's row on the same nights moves its room nights there.</summary>
+        /// <summary>A stay dragged on the map to another room's row on the same nights moves its room nights there.</summary>
         [Fact]
         public void DraggingAStayToAnotherRoomsRowMovesItsRoomNights()
         {
@@ -302,7 +302,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(2L, RoomNights(stay.ID, _rooms[1]));
         }
 
-        /// <summary>Issue 20: check-in asks, and a No leaves the stay Confirmed.</summary>
+        /// <summary>Check-in asks, and a No leaves the stay Confirmed.</summary>
         [Fact]
         public void DecliningTheCheckInLeavesTheStayConfirmed()
         {
@@ -323,7 +323,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal("Confirmed", _client.Sql($"SELECT Status FROM Invoices WHERE ID = {Str(stay.ID)}"));
         }
 
-        /// <summary>Issue 25: after Actions > Check In > Yes the open form's Actions menu offers Check Out, no longer Check In.</summary>
+        /// <summary>After Actions > Check In > Yes the open form's Actions menu offers Check Out, no longer Check In.</summary>
         [Fact]
         public void CheckingInOnTheFormSwitchesItsActionsMenuToCheckOut()
         {

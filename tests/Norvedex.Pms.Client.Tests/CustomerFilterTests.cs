@@ -7,11 +7,11 @@ using Xunit;
 
 namespace Norvedex.Pms.Client.Tests
 {
-    /// <summary>Issue 21, item 4: the customer list's custom filter, as the Desktop shows it.</summary>
+    /// <summary>The customer list's custom filter, as the Desktop shows it.</summary>
     [Collection("Client")]
-    public class Issue21FilterTests
+    public class CustomerFilterTests
     {
-        public Issue21FilterTests(ClientFixture client) { }
+        public CustomerFilterTests(ClientFixture client) { }
 
         /// <summary>Custom Filter checked on the customer list: the filter row's field list shows each field's own text,
         /// whatever its template's class (Zip's template is not the string fields' class).</summary>

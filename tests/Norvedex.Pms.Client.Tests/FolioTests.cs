@@ -14,14 +14,14 @@ using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
-    /// <summary>The folio's jobs (area B), on a reservation opened as the invoice list opens it.</summary>
+    /// <summary>The folio's jobs, on a reservation opened as the invoice list opens it.</summary>
     [Collection("Client")]
-    public class AreaBTests : IDisposable
+    public class FolioTests : IDisposable
     {
         readonly ClientFixture _client;
         readonly CultureInfo _culture = Thread.CurrentThread.CurrentCulture;
 
-        public AreaBTests(ClientFixture client)
+        public FolioTests(ClientFixture client)
         {
             _client = client;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US"); // the amount boxes read and write dollars
@@ -105,7 +105,7 @@ namespace Norvedex.Pms.Client.Tests
             Click(f, "btnSave");
         }
 
-        // B1 and B6: an extra added from the folio's toolbar at a fixed price, then a cash payment of what is due; saved with OK
+        // An extra added from the folio's toolbar at a fixed price, then a cash payment of what is due; saved with OK
         [Fact]
         public void AnExtraAndACashPaymentAreAddedAndSaved()
         {
@@ -128,7 +128,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(50m, Scalar("select sum(amount) from transactions where referenceid = @ID and type = 'Payment' and event = 'Commit'", invoice));
         }
 
-        // B3 and B6: a gratuity typed on the folio (the form written for the build), then an "other" refund, paid back by voucher
+        // A gratuity typed on the folio (the form written for the build), then an "other" refund, paid back by voucher
         [Fact]
         public void AGratuityAndAnOtherRefundAreAddedAndSaved()
         {
@@ -156,7 +156,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(-5m, Scalar("select sum(t.amount) from transactions t join paymentaccounts a on a.id = t.paymentaccountid where t.referenceid = @ID and t.type = 'Refund' and t.event = 'Commit' and a.name = 'Voucher'", invoice));
         }
 
-        // B4, B5 and B10: the stay made tax exempt, an extra deleted from the line items and a payment deleted, each confirmed
+        // The stay made tax exempt, an extra deleted from the line items and a payment deleted, each confirmed
         [Fact]
         public void ALineItemAndAPaymentAreDeletedAndTheStayMadeTaxExempt()
         {
@@ -185,7 +185,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(0m, Scalar("select count(*) from transactions where referenceid = @ID and event = 'Commit' and status <> 'Deleted'", invoice));
         }
 
-        // B2: a manual fixed discount applied to the stay's charges
+        // A manual fixed discount applied to the stay's charges
         [Fact]
         public void AManualDiscountIsApplied()
         {
@@ -222,7 +222,7 @@ namespace Norvedex.Pms.Client.Tests
             return Scalar("select sum(amount) from lineitems where invoiceid = @ID and status = 'Active'", invoice);
         }
 
-        // B10: a cash payment edited from the payments list to another amount
+        // A cash payment edited from the payments list to another amount
         [Fact]
         public void APaymentIsEdited()
         {
@@ -243,7 +243,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(30m, Scalar("select sum(amount) from transactions where referenceid = @ID and event = 'Commit' and status <> 'Deleted'", invoice));
         }
 
-        // B7 and B8 up to the card key: a card typed in the card payment and in the card hold form, each pressed OK; the
+        // Up to the card key: a card typed in the card payment and in the card hold form, each pressed OK; the
         // card is looked up with the key derived from the activation key (HapiSecureForm.GetCurrentAccount): both stop there
         [Fact]
         public void TheCardPaymentAndHoldStopAtTheCardKey()
@@ -274,7 +274,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Null(Invoice.Get(invoice.ID).CardOnHold);
         }
 
-        // B1: an add-on package (its extra at a fixed price) added from the folio's toolbar, then an extra put into that package
+        // An add-on package (its extra at a fixed price) added from the folio's toolbar, then an extra put into that package
         [Fact]
         public void AnAddOnPackageIsAddedAndAnExtraPutIntoIt()
         {
@@ -321,7 +321,7 @@ namespace Norvedex.Pms.Client.Tests
             return templates.LatestActiveRevisions.Values.Single(t => t.Code == templates.DefaultCode);
         }
 
-        // B12: each document of the folio's Print menu (confirmation, folio, detailed folio, registration card, miscellaneous)
+        // Each document of the folio's Print menu (confirmation, folio, detailed folio, registration card, miscellaneous)
         // filled from its shipped template and handed to the viewer (written to TEMP as Word's stand-in gets it, no display)
         [Fact]
         public void TheStayDocumentsArePrinted()
@@ -357,7 +357,7 @@ namespace Norvedex.Pms.Client.Tests
             }
         }
 
-        // B12 e-mail up to the key: with an outgoing mail server and its password stored, e-mailing the confirmation reads the
+        // E-mail up to the key: with an outgoing mail server and its password stored, e-mailing the confirmation reads the
         // password with the key derived from the activation key (Settings.Server.SmtpPassword) and stops there, as not configured
         [Fact]
         public void EmailingAConfirmationStopsAtTheMailPasswordKey()
@@ -394,7 +394,7 @@ namespace Norvedex.Pms.Client.Tests
             }
         }
 
-        // B6: on a member stay of a group, a house gift certificate and a prepaid account sold, then paid from: each of the
+        // On a member stay of a group, a house gift certificate and a prepaid account sold, then paid from: each of the
         // house certificate, the prepaid account, a check, a third-party certificate and the group's funds
         [Fact]
         public void TheOtherPaymentFormsAreStored()
@@ -466,7 +466,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(190m, Scalar("select balance from paymentaccounts where name = 'PP-" + tag + "'", stay));
         }
 
-        // B9 and B13 up to the key: capturing an authorized card payment reads the card key derived from the activation key
+        // Up to the key: capturing an authorized card payment reads the card key derived from the activation key
         // (TransactionCaptureDialog on OK), revealing a stored card sends the portal parameters built from it
         // (ImmediateJobProcessor.HapiCreatePanReveal): each stops there, with the reveal set up to go by e-mail
         [Fact]
@@ -512,7 +512,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(0m, Scalar("select count(*) from transactions where referenceid = @ID", invoice));
         }
 
-        // B11: a cash payment into the group's funds on the group folio, then part of it applied to the member stay
+        // A cash payment into the group's funds on the group folio, then part of it applied to the member stay
         [Fact]
         public void GroupFundsAreAppliedToAMemberStay()
         {
@@ -540,7 +540,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(25m, GroupInvoice.Get(group.ID).GroupAccount.Balance);
         }
 
-        // Issue 20: a manual 10% discount on the extra of 100, then the discount's row edited from the folio to 20%
+        // A manual 10% discount on the extra of 100, then the discount's row edited from the folio to 20%
         [Fact]
         public void AnAppliedManualPercentDiscountIsEditedToAnotherValue()
         {
@@ -557,7 +557,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(80m, total);
         }
 
-        // Issue 20: the dialog's list holds the discounts the PMS may apply: a coupon of 15 off, for every channel as the discount
+        // The dialog's list holds the discounts the PMS may apply: a coupon of 15 off, for every channel as the discount
         // form stores it, applied to the extra of 100 by its code
         [Fact]
         public void ACouponForEveryChannelIsAppliedByItsCode()
@@ -575,7 +575,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(85m, total);
         }
 
-        // Issue 25: a manual 20% discount on the extra of 100, then the discount's row edited from the folio to the coupon of 15
+        // A manual 20% discount on the extra of 100, then the discount's row edited from the folio to the coupon of 15
         // off by its code
         [Fact]
         public void AnAppliedManualDiscountIsSwitchedToACoupon()

@@ -109,10 +109,10 @@ namespace Norvedex.Pms.Client.Tests
     }
 
     [Collection("Client")]
-    public class AreaDTests
+    public class PropertyTests
     {
         readonly ClientFixture _client;
-        public AreaDTests(ClientFixture client) { _client = client; }
+        public PropertyTests(ClientFixture client) { _client = client; }
 
         [Fact]
         public void PropertyInformationSavesTheAddressAndRefusesABadEmail()
@@ -342,10 +342,10 @@ namespace Norvedex.Pms.Client.Tests
     }
 
     [Collection("Client")]
-    public class AreaETests
+    public class RateTests
     {
         readonly ClientFixture _client;
-        public AreaETests(ClientFixture client) { _client = client; }
+        public RateTests(ClientFixture client) { _client = client; }
 
         long Count(string where) { return Convert.ToInt64(_client.Sql("SELECT COUNT(*) FROM " + where)); }
 
@@ -450,7 +450,7 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void BaseRatesSetTheRoomsRackRate()
         {
-            Room room = AreaDTests.ARoom();
+            Room room = PropertyTests.ARoom();
             var messages = Ui.Steps(() => BaseRateList.ShowBaseRatesEdit(BaseRateCollection.Get(Session.State.Token), RoomCollection.Get(Session.State.Token), Ui.Owner),
                 Ui.On("BaseRateList", f =>
                 {
@@ -491,7 +491,7 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void RateMatrixSetsTheSelectedRates()
         {
-            AreaDTests.ARoom();
+            PropertyTests.ARoom();
             var messages = Ui.Steps(() => EditRates.ShowEditRates(Ui.Owner),
                 Ui.On("EditRates", f =>
                 {

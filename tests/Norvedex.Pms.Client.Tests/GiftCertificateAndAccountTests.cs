@@ -14,17 +14,17 @@ using static Norvedex.Pms.Client.Tests.ClientFixture;
 namespace Norvedex.Pms.Client.Tests
 {
     /// <summary>
-    /// Area F: gift certificates, prepaid accounts, revenue accounts and the payment settings. Each test makes its
+    /// Gift certificates, prepaid accounts, revenue accounts and the payment settings. Each test makes its
     /// own uniquely named data and looks only at it.
     /// </summary>
     [Collection("Client")]
-    public class AreaFTests : IDisposable
+    public class GiftCertificateAndAccountTests : IDisposable
     {
         readonly ClientFixture _client;
         readonly CultureInfo _culture = Thread.CurrentThread.CurrentCulture;
         readonly string _tag = Guid.NewGuid().ToString("N").Substring(0, 8);
 
-        public AreaFTests(ClientFixture client)
+        public GiftCertificateAndAccountTests(ClientFixture client)
         {
             _client = client;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US"); // the amount boxes read dollars
@@ -110,10 +110,10 @@ namespace Norvedex.Pms.Client.Tests
             return number;
         }
 
-        /// <summary>A house certificate sold as F2 sells it, for the gift certificates report (AreaGTests).</summary>
+        /// <summary>A house certificate sold as the list sells it, for the gift certificates report (ReportAndTemplateTests).</summary>
         internal string SoldCertificate() { using (var host = new Form()) return SellGiftCertificate(GiftCertificateList(host)); }
 
-        /// <summary>F2: a house gift certificate sold from the list on a retail sale is stored with its value.</summary>
+        /// <summary>A house gift certificate sold from the list on a retail sale is stored with its value.</summary>
         [Fact]
         public void HouseGiftCertificateIsSoldOnARetailSale()
         {
@@ -125,7 +125,7 @@ namespace Norvedex.Pms.Client.Tests
             }
         }
 
-        /// <summary>F3: a prepaid account sold from the list's Add alternate is stored under its owner.</summary>
+        /// <summary>A prepaid account sold from the list's Add alternate is stored under its owner.</summary>
         [Fact]
         public void PrepaidAccountIsSoldOnARetailSale()
         {
@@ -142,7 +142,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(1L, Convert.ToInt64(Sql("SELECT COUNT(*) FROM PaymentAccounts WHERE Name = 'Prepaid {0}'", _tag)));
         }
 
-        /// <summary>F1: the list shows the sold certificate, and quick search narrows the list to it.</summary>
+        /// <summary>The list shows the sold certificate, and quick search narrows the list to it.</summary>
         [Fact]
         public void ListShowsASoldCertificateAndQuickSearchFindsIt()
         {
@@ -184,7 +184,7 @@ namespace Norvedex.Pms.Client.Tests
         MetaAttribute Setting(MetaCategory category, string name) { return MetaAttribute.Get(Session.State.Token, category, name); }
 
         /// <summary>
-        /// F4: a certificate is edited through its sale (the list's Edit opens the sale, the line's edit the
+        /// A certificate is edited through its sale (the list's Edit opens the sale, the line's edit the
         /// certificate), then deleted from the list after the confirmation.
         /// </summary>
         [Fact]
@@ -230,7 +230,7 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         /// <summary>
-        /// F5: printing a sold certificate from the list fills the shipped gift certificate template (handed to the
+        /// Printing a sold certificate from the list fills the shipped gift certificate template (handed to the
         /// viewer, written to TEMP as Word's stand-in gets it). E-mailing it, once an SMTP server and password are
         /// stored, stops where the password is read with the key derived from the activation key (Server.cs:193).
         /// </summary>
@@ -297,7 +297,7 @@ namespace Norvedex.Pms.Client.Tests
             }
         }
 
-        /// <summary>F6: the house gift certificate settings keep the default values and the expiration typed.</summary>
+        /// <summary>The house gift certificate settings keep the default values and the expiration typed.</summary>
         [Fact]
         public void HouseGiftCertificateSettingsAreSaved()
         {
@@ -314,7 +314,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(70m, Setting(MetaCategory.GiftCertificateSettings, "DefaultSalePrice").NumberValue);
         }
 
-        /// <summary>F7: a third-party issuer is added in the issuers list (a nameless one is refused first) and saved on OK.</summary>
+        /// <summary>A third-party issuer is added in the issuers list (a nameless one is refused first) and saved on OK.</summary>
         [Fact]
         public void ThirdPartyIssuerIsAddedAndANamelessOneRefused()
         {
@@ -352,7 +352,7 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         /// <summary>
-        /// F8: a revenue account is added in the revenue account list and deleted, another is added, then renamed through
+        /// A revenue account is added in the revenue account list and deleted, another is added, then renamed through
         /// its Edit; the list is closed with OK, and the built-in discounts keep the account they had (not the list's first).
         /// </summary>
         [Fact]
@@ -401,7 +401,7 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(kept, Discount.Get((double)SpecialEntities.ManualPercentDiscount.Get(token)).RevenueAccountID);
         }
 
-        /// <summary>F8: the list's Cancel leaves the stored revenue recognition as it was, and so does OK with no account for the
+        /// <summary>The list's Cancel leaves the stored revenue recognition as it was, and so does OK with no account for the
         /// built-in discounts, even after an Edit (its message keeps the list open); OK with one stores the choice.</summary>
         [Fact]
         public void RevenueRecognitionIsStoredByOkOnly()
@@ -445,7 +445,7 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         /// <summary>
-        /// F8: two accounts of its own are merged in the list into a new account (the merge form names it); the product type,
+        /// Two accounts of its own are merged in the list into a new account (the merge form names it); the product type,
         /// the extra and the built-in discounts that used them now use the new account, and the merged ones are deleted.
         /// </summary>
         [Fact]
@@ -509,7 +509,7 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         /// <summary>
-        /// F9: the payment settings keep a fixed cancellation fee, and the cancellation fee extra is edited from its
+        /// The payment settings keep a fixed cancellation fee, and the cancellation fee extra is edited from its
         /// link (ExtraEdit); changing the card encryption key asks first and, answered Cancel, stops before the key is
         /// read (SettingsPayment.cs:408). The fee settings are put back afterwards.
         /// </summary>
@@ -556,7 +556,7 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         /// <summary>
-        /// F10: card processing settings refuse processing without a connection ticket; saved without processing,
+        /// Card processing settings refuse processing without a connection ticket; saved without processing,
         /// the booking engine's cards go to the HAPI gateway and processing counts as configured. (A ticket would be
         /// checked with Intuit and, with HAPI, carry the key-derived ApiParameterString: not tried.)
         /// </summary>

@@ -13,15 +13,15 @@ using static Norvedex.Pms.Client.Tests.ClientFixture;
 
 namespace Norvedex.Pms.Client.Tests
 {
-    /// <summary>Area C: customers and marketing, started as the Desktop's handlers start them.</summary>
+    /// <summary>Customers and marketing, started as the Desktop's handlers start them.</summary>
     [Collection("Client")]
-    public class AreaCTests
+    public class CustomerTests
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         readonly ClientFixture _client;
         static Func<string, object> _clientSql;
 
-        public AreaCTests(ClientFixture client)
+        public CustomerTests(ClientFixture client)
         {
             _client = client;
             _clientSql = client.Sql;
@@ -110,7 +110,7 @@ namespace Norvedex.Pms.Client.Tests
             }
         }
 
-        /// <summary>Issue 28, item 3: Inquiries lists a customer with no sales, as Guest Type = Inquiry does.</summary>
+        /// <summary>Inquiries lists a customer with no sales, as Guest Type = Inquiry does.</summary>
         [Fact]
         public void InquiriesListsACustomerWithNoSales()
         {

@@ -52,7 +52,7 @@ namespace Norvedex.Common
     public override bool Validate(object sender, BrokenRules.RuleArgs e)
     {
       object value = GetObjectValue(sender, e.PropertyName);
-      bool isBroken;
+      bool isValid;
 
       if (value is int ||
           value is Nullable<int> ||
@@ -64,13 +64,13 @@ namespace Norvedex.Common
         // A boxed nullable arrives as its underlying type. A double beyond decimal's range (about
         // 7.9e28), such as 1e30, makes Convert.ToDecimal throw OverflowException.
         Nullable<decimal> numericValue = Convert.ToDecimal(value);
-        isBroken = (numericValue >= _minValue) && (numericValue <= _maxValue);
+        isValid = (numericValue >= _minValue) && (numericValue <= _maxValue);
       }
       else
       {
-        isBroken = true;	// only validate numeric values
+        isValid = true;	// only validate numeric values
       }
-      return isBroken;
+      return isValid;
     }
 
     public override string ErrorMessage

@@ -136,7 +136,7 @@ namespace Norvedex.Common {
             ResourceManager resourceManager = GetResourceManager(resourceFileName);
 
             foreach (WebControl control in controls) {
-                string resourceName = null;
+                string localizedText = null;
                 bool parsed = false;
                 // User-control resource files start with "UC_". The client ID has its first
                 // "_"-separated prefix removed, so "uc1_Title" looks up "Title".
@@ -147,16 +147,16 @@ namespace Norvedex.Common {
                     // Strips only when the underscore is neither the first nor the last character,
                     // so the remaining key is never empty.
                     if (firstUnderscorePosition > 0 && firstUnderscorePosition < control.ClientID.Length - 1) {
-                        resourceName = resourceManager.GetString(control.ClientID.Substring(control.ClientID.IndexOf('_') + 1));
+                        localizedText = resourceManager.GetString(control.ClientID.Substring(control.ClientID.IndexOf('_') + 1));
                         parsed = true;
                     }
                 }
                 if (!parsed)
-                    resourceName = resourceManager.GetString(control.ClientID);
-                if (!String.IsNullOrEmpty(resourceName)) {
+                    localizedText = resourceManager.GetString(control.ClientID);
+                if (!String.IsNullOrEmpty(localizedText)) {
                     // Sets ErrorMessage on validators and Text on all other controls by
                     // reflection. Controls without a resource string keep their markup text.
-                    control.GetType().InvokeMember(GetDefaultPropertyName(control), BindingFlags.SetProperty, null, control, new object[] { resourceName });
+                    control.GetType().InvokeMember(GetDefaultPropertyName(control), BindingFlags.SetProperty, null, control, new object[] { localizedText });
                 }
             }
         }
@@ -189,9 +189,9 @@ namespace Norvedex.Common {
         public static void LocalizeString(string resourceName, string key, ref string stringToLocalize) {
             // Do not attempt to localize on US English ( retain the original langauge)
             if (!Thread.CurrentThread.CurrentCulture.Name.Equals("en-US")) {
-                string localizedKey = GetString(resourceName, key);
-                if (!String.IsNullOrEmpty(localizedKey))
-                    stringToLocalize = localizedKey;
+                string localizedText = GetString(resourceName, key);
+                if (!String.IsNullOrEmpty(localizedText))
+                    stringToLocalize = localizedText;
             }
         }
 

@@ -97,7 +97,7 @@ namespace Norvedex.Common
 								conn.Respond (null);
 								break;
 							case ServerStreamConnection.MessageType.Seek:
-								conn.Respond ((long)_stream.Seek ((long)args [0], (SeekOrigin)args [1]));
+								conn.Respond (_stream.Seek ((long)args [0], (SeekOrigin)args [1]));
 								break;
 							case ServerStreamConnection.MessageType.SetLength:
 								_stream.SetLength ((long)args [0]);

@@ -68,7 +68,7 @@ namespace Norvedex.Common
                         return (T)Convert.ChangeType(Str.ParseDateTimeInvariant(value), typeof(T));
                     }
                     catch(Exception){
-                        return (T)defaultValue;
+                        return defaultValue;
                     }
                 }
             }

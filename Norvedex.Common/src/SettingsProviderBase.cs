@@ -298,7 +298,7 @@ namespace Norvedex.Common
             
             try
             {
-                return (DateTime)Convert.ChangeType(Str.ParseDateTimeInvariant(value), typeof(DateTime));
+                return Str.ParseDateTimeInvariant(value);
             }
             catch (Exception){
                 return defaultValue;

@@ -56,8 +56,7 @@ namespace Norvedex.Common
 
             public static string GetDeviceId()
             {
-                string DevId = "";
-                return DevId;
+                return "";
             }
 
             public static string EnDecrypt(string pString)

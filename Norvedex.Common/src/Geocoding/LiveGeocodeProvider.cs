@@ -35,11 +35,10 @@ namespace Norvedex.Common.Geocoding {
             {
                 throw new ApplicationException("UNKNOWN ADDRESS:No corresponding geographic location could be found for the specified address.");
             }
-            var result = new GeoAddress(LatitudeD, LongitudeD) {
+            return new GeoAddress(LatitudeD, LongitudeD) {
                 Source = "MS Virtual Earth",
                 Warning = warningMessage 
             };
-            return result;
         }
 
         /// <summary>
@@ -172,8 +171,7 @@ namespace Norvedex.Common.Geocoding {
             while (count > 0)
             {
                 // Append the characters read to the result.
-                var str = new String(read, 0, count);
-                sbText.Append(str);
+                sbText.Append(new String(read, 0, count));
                 count = readStream.Read(read, 0, 256);
             }
             response.Close();

@@ -104,11 +104,10 @@ namespace Norvedex.Common.Geocoding {
 
             double latitude = Convert.ToDouble(geocodeInfo[2], System.Globalization.CultureInfo.InvariantCulture);
             double longitude = Convert.ToDouble(geocodeInfo[3], System.Globalization.CultureInfo.InvariantCulture);
-            var result = new GeoAddress(latitude, longitude) {
+            return new GeoAddress(latitude, longitude) {
                 Precision = strPrecision,
                 Source = "Google Maps"
             };
-            return result;
         }
 
         /// <summary>

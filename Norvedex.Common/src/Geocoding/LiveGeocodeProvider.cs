@@ -56,10 +56,10 @@ namespace Norvedex.Common.Geocoding {
 
             bool success = true;		//indicates the success of geocode operation
 
-            double Lat, Lon;		//endpoints of geocoded region found as result of web request
-            double Lat1, Lon1;		//endpoints of geocoded region found as result of web request
-            Lat = Lon = 0.0;
-            Lat1 = Lon1 = 0.0;
+            double lat2, long1;		//endpoints of geocoded region found as result of web request
+            double lat1, long2;		//endpoints of geocoded region found as result of web request
+            lat2 = long1 = 0.0;
+            lat1 = long2 = 0.0;
             Latitude = 0.0;
             Longitude = 0.0;
 
@@ -92,21 +92,21 @@ namespace Norvedex.Common.Geocoding {
                 throw new ApplicationException("UNKNOWN ADDRESS:Viewport not found.No suggestions can be made for the specified address.");
             }
             // The groups are read as two corners: (lat1, long1) and (lat2, long2).
-            Lat1 = Double.Parse(match.Groups["lat1"].Value, CultureInfo.InvariantCulture);
-            Lon = Double.Parse(match.Groups["long1"].Value, CultureInfo.InvariantCulture);
-            Lat = Double.Parse(match.Groups["lat2"].Value, CultureInfo.InvariantCulture);
+            lat1 = Double.Parse(match.Groups["lat1"].Value, CultureInfo.InvariantCulture);
+            long1 = Double.Parse(match.Groups["long1"].Value, CultureInfo.InvariantCulture);
+            lat2 = Double.Parse(match.Groups["lat2"].Value, CultureInfo.InvariantCulture);
             string tmp = match.Groups["long2"].Value;
             // Cuts at the first ';' and also drops the character before it, which turns "4);f(x"
             // into "4". If long2 contains no ';', it already holds the number and is used as is.
             int semi = tmp.IndexOf(";");
             if (semi >= 0)
                 tmp = tmp.Substring(0, semi - 1);
-            Lon1 = Double.Parse(tmp, CultureInfo.InvariantCulture);
+            long2 = Double.Parse(tmp, CultureInfo.InvariantCulture);
 
             //return the center point of the geocoded region
-            Latitude = (Lat1 + Lat) / 2;
+            Latitude = (lat1 + lat2) / 2;
             // Centre of the viewport. Latitudes 40 and 42 give 41.
-            Longitude = (Lon + Lon1) / 2;
+            Longitude = (long1 + long2) / 2;
 
             return success;
         }

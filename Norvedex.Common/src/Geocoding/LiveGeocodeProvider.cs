@@ -95,13 +95,13 @@ namespace Norvedex.Common.Geocoding {
             lat1 = Double.Parse(match.Groups["lat1"].Value, CultureInfo.InvariantCulture);
             long1 = Double.Parse(match.Groups["long1"].Value, CultureInfo.InvariantCulture);
             lat2 = Double.Parse(match.Groups["lat2"].Value, CultureInfo.InvariantCulture);
-            string tmp = match.Groups["long2"].Value;
+            string long2Text = match.Groups["long2"].Value;
             // Cuts at the first ';' and also drops the character before it, which turns "4);f(x"
             // into "4". If long2 contains no ';', it already holds the number and is used as is.
-            int semi = tmp.IndexOf(";");
+            int semi = long2Text.IndexOf(";");
             if (semi >= 0)
-                tmp = tmp.Substring(0, semi - 1);
-            long2 = Double.Parse(tmp, CultureInfo.InvariantCulture);
+                long2Text = long2Text.Substring(0, semi - 1);
+            long2 = Double.Parse(long2Text, CultureInfo.InvariantCulture);
 
             //return the center point of the geocoded region
             Latitude = (lat1 + lat2) / 2;
@@ -161,18 +161,18 @@ namespace Norvedex.Common.Geocoding {
             var responseStream = response.GetResponseStream();
             var enc = Encoding.GetEncoding("utf-8");
             var readStream = new StreamReader(responseStream, enc);
-            var read = new char[256];
+            var buffer = new char[256];
 
             // Read 256 charcters at a time.    
-            int count = readStream.Read(read, 0, 256);
+            int count = readStream.Read(buffer, 0, 256);
 
             // Read returns 0 only at end of stream. Until then each block of up to 256 chars is
             // appended.
             while (count > 0)
             {
                 // Append the characters read to the result.
-                sbText.Append(new String(read, 0, count));
-                count = readStream.Read(read, 0, 256);
+                sbText.Append(new String(buffer, 0, count));
+                count = readStream.Read(buffer, 0, 256);
             }
             response.Close();
 

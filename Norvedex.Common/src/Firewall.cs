@@ -17,8 +17,7 @@ namespace Norvedex.Common
 		{
 			try
 			{
-				Type type2 = typeof(NetFwOpenPort);
-				INetFwOpenPort port2 = (INetFwOpenPort)Activator.CreateInstance(type2);
+				INetFwOpenPort port2 = (INetFwOpenPort)Activator.CreateInstance(typeof(NetFwOpenPort));
             
 				port2.Name = name;
 				port2.Protocol = NET_FW_IP_PROTOCOL_.NET_FW_IP_PROTOCOL_TCP;			
@@ -26,8 +25,7 @@ namespace Norvedex.Common
 				// The port is opened only to the local subnet, not to every address.
 				port2.Scope = NET_FW_SCOPE_.NET_FW_SCOPE_LOCAL_SUBNET;
 				port2.Enabled = true;
-				Type type1 = typeof(NetFwMgr);
-				INetFwMgr mgr = (INetFwMgr)Activator.CreateInstance(type1);
+				INetFwMgr mgr = (INetFwMgr)Activator.CreateInstance(typeof(NetFwMgr));
 				mgr.LocalPolicy.CurrentProfile.GloballyOpenPorts.Add(port2);
 				return null;
 			}
@@ -41,8 +39,7 @@ namespace Norvedex.Common
 		{
 			try
 			{
-				Type type1 = typeof(NetFwMgr);
-				INetFwMgr mgr = (INetFwMgr)Activator.CreateInstance(type1);
+				INetFwMgr mgr = (INetFwMgr)Activator.CreateInstance(typeof(NetFwMgr));
 				// Only the TCP opening on the port is removed, which matches the protocol used
 				// when adding it.
 				mgr.LocalPolicy.CurrentProfile.GloballyOpenPorts.Remove(port,NET_FW_IP_PROTOCOL_.NET_FW_IP_PROTOCOL_TCP);

@@ -17,16 +17,16 @@ namespace Norvedex.Common
 		{
 			try
 			{
-				INetFwOpenPort port2 = (INetFwOpenPort)Activator.CreateInstance(typeof(NetFwOpenPort));
+				INetFwOpenPort openPort = (INetFwOpenPort)Activator.CreateInstance(typeof(NetFwOpenPort));
             
-				port2.Name = name;
-				port2.Protocol = NET_FW_IP_PROTOCOL_.NET_FW_IP_PROTOCOL_TCP;			
-				port2.Port = port;
+				openPort.Name = name;
+				openPort.Protocol = NET_FW_IP_PROTOCOL_.NET_FW_IP_PROTOCOL_TCP;			
+				openPort.Port = port;
 				// The port is opened only to the local subnet, not to every address.
-				port2.Scope = NET_FW_SCOPE_.NET_FW_SCOPE_LOCAL_SUBNET;
-				port2.Enabled = true;
+				openPort.Scope = NET_FW_SCOPE_.NET_FW_SCOPE_LOCAL_SUBNET;
+				openPort.Enabled = true;
 				INetFwMgr mgr = (INetFwMgr)Activator.CreateInstance(typeof(NetFwMgr));
-				mgr.LocalPolicy.CurrentProfile.GloballyOpenPorts.Add(port2);
+				mgr.LocalPolicy.CurrentProfile.GloballyOpenPorts.Add(openPort);
 				return null;
 			}
 			catch (Exception e)

@@ -93,35 +93,35 @@ namespace Norvedex.Common
 			Color transparentColor = Color.Transparent;
 
 			// retrieve rectangles required by measuring
-			Bitmap image1 = new Bitmap(1, 1);
-			Graphics graph1 = Graphics.FromImage(image1);
+			Bitmap measureBitmap = new Bitmap(1, 1);
+			Graphics measureGraphics = Graphics.FromImage(measureBitmap);
 	
 			// use StrFormat so we can have areas by character
-			StringFormat format1 = new StringFormat();
+			StringFormat format = new StringFormat();
 			// NoWrap and NoClip keep the whole string on one measured line inside the 1000x1000
 			// layout box.
-			format1.FormatFlags = StringFormatFlags.FitBlackBox | StringFormatFlags.NoWrap | StringFormatFlags.NoClip;
-			format1.SetMeasurableCharacterRanges(new CharacterRange[] {new CharacterRange(0, visibleText.Length)});
-			Region[] regions1 = graph1.MeasureCharacterRanges(visibleText, font, new Rectangle(0, 0, 1000, 1000), format1);
-			RectangleF rect1 = regions1[0].GetBounds(graph1);
-			graph1.Dispose();
-			image1.Dispose();
+			format.FormatFlags = StringFormatFlags.FitBlackBox | StringFormatFlags.NoWrap | StringFormatFlags.NoClip;
+			format.SetMeasurableCharacterRanges(new CharacterRange[] {new CharacterRange(0, visibleText.Length)});
+			Region[] regions = measureGraphics.MeasureCharacterRanges(visibleText, font, new Rectangle(0, 0, 1000, 1000), format);
+			RectangleF textBounds = regions[0].GetBounds(measureGraphics);
+			measureGraphics.Dispose();
+			measureBitmap.Dispose();
 
 			// create image the right size and colored background
-			Size result = new Size(((int) (rect1.X + rect1.Width))+1,((int) (rect1.Y + rect1.Height)));
-			Bitmap image = new Bitmap(result.Width, result.Height);
+			Size imageSize = new Size(((int) (textBounds.X + textBounds.Width))+1,((int) (textBounds.Y + textBounds.Height)));
+			Bitmap image = new Bitmap(imageSize.Width, imageSize.Height);
 	
 			Graphics graph = Graphics.FromImage(image);
 
 			if (background != Color.Transparent) {
-				graph.FillRectangle(new SolidBrush(background), 0, 0, result.Width, result.Height);
+				graph.FillRectangle(new SolidBrush(background), 0, 0, imageSize.Width, imageSize.Height);
 			} else {
 				// use foreground buffer to create transparent image
 				transparentColor = Color.Black.Equals(foreground)?Color.White:Color.Black;
-				graph.FillRectangle(new SolidBrush(transparentColor), 0, 0, result.Width, result.Height);
+				graph.FillRectangle(new SolidBrush(transparentColor), 0, 0, imageSize.Width, imageSize.Height);
 			}
 			// draw text using prepared string format
-			graph.DrawString(visibleText, font, new SolidBrush(foreground), 0, 0, format1);
+			graph.DrawString(visibleText, font, new SolidBrush(foreground), 0, 0, format);
 
 			graph.Dispose();
 

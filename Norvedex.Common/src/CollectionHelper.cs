@@ -180,15 +180,15 @@ namespace Norvedex.Common
             if (args.Length == 0)
                 throw new ArgumentException("args must not be empty", "args");
 
-            Int32 dtx = 0;
+            Int32 minIndex = 0;
 
             for (Int32 x = 0; x < args.Length; x++)
             {
-                if (args[x] < args[dtx])
-                    dtx = x;
+                if (args[x] < args[minIndex])
+                    minIndex = x;
             }
 
-            return args[dtx];
+            return args[minIndex];
         }
         /// <summary>
         /// Returns the specified DateTime value in a variable number of 
@@ -202,15 +202,15 @@ namespace Norvedex.Common
             if (args.Length == 0)
                 throw new ArgumentException("args must not be empty", "args");
 
-            Int32 dtx = 0;
+            Int32 maxIndex = 0;
 
             for (Int32 x = 0; x < args.Length; x++)
             {
-                if (args[x] > args[dtx])
-                    dtx = x;
+                if (args[x] > args[maxIndex])
+                    maxIndex = x;
             }
 
-            return args[dtx];
+            return args[maxIndex];
         }
 
         /// <summary>

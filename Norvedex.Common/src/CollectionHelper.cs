@@ -323,12 +323,12 @@ namespace Norvedex.Common
             if (count < 2)
                 return;
 
-            ArrayList temp = new ArrayList(count);
+            ArrayList rangeItems = new ArrayList(count);
 
             //keep track of the original order of the range elements
             int i;
             for (i = 0; i < count; i++)
-                temp.Add(source[i + beginIndex]);
+                rangeItems.Add(source[i + beginIndex]);
 
             Random rnd = new Random((int)DateTime.Now.Ticks);
 
@@ -336,8 +336,8 @@ namespace Norvedex.Common
             {
                 int j = count - i;
                 int k = rnd.Next(j);
-                source[beginIndex + i] = temp[k];
-                temp.RemoveAt(k);
+                source[beginIndex + i] = rangeItems[k];
+                rangeItems.RemoveAt(k);
             }
         }
         ///<summary>

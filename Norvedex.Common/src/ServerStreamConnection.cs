@@ -44,9 +44,9 @@ namespace Norvedex.Common
 			_responseReceived.Set();
 		}
 		
-		public void ReceiveException (Exception ohno)
+		public void ReceiveException (Exception exception)
 		{
-			_currentException = ohno;
+			_currentException = exception;
 			_responseReceived.Set();
 		}
 		

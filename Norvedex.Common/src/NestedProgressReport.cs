@@ -75,9 +75,9 @@ namespace Norvedex.Common
         }
         public void BeginSection(float portion, string description)
         {
-            SectionInfo newsi = new SectionInfo(description, portion, Interop.Win32.QueryPerformanceCounter());
-            _sectionInfoStack.Peek().Children.Add(newsi);
-            _sectionInfoStack.Push(newsi);
+            SectionInfo newSection = new SectionInfo(description, portion, Interop.Win32.QueryPerformanceCounter());
+            _sectionInfoStack.Peek().Children.Add(newSection);
+            _sectionInfoStack.Push(newSection);
 
             _currentPortions.Push(_currentPortion);
             _currentProgresses.Push(_currentProgress);

@@ -17,13 +17,13 @@ namespace Norvedex.Common
             {
                 _items.Enqueue(ev);
             }
-            Shake();
+            ReleaseWaiters();
             ev.WaitOne();
             ev.Close();
             return new ThreadQueueLock(this);
         }
 
-        private void Shake()
+        private void ReleaseWaiters()
         {
             int limit;
             EventWaitHandle ev;
@@ -47,7 +47,7 @@ namespace Norvedex.Common
             {
                 _active--;
             }
-            Shake();
+            ReleaseWaiters();
         }
 
         private Queue<EventWaitHandle> _items = new Queue<EventWaitHandle>();

@@ -2527,8 +2527,7 @@ namespace Norvedex.Common
         public static int ConvertIPToInteger(string ipAddress)
         {
             string[] tokens = ipAddress.Split('.');
-            uint result = (uint)(Str.ToInt(tokens[0]) + (Str.ToInt(tokens[1]) * 256) + (Str.ToInt(tokens[2]) * 256 * 256) + (Str.ToInt(tokens[3]) * 256 * 256 * 256));
-            return (int)result;
+            return Str.ToInt(tokens[0]) + (Str.ToInt(tokens[1]) * 256) + (Str.ToInt(tokens[2]) * 256 * 256) + (Str.ToInt(tokens[3]) * 256 * 256 * 256);
         }
 
         /// <summary>

@@ -2575,10 +2575,9 @@ namespace Norvedex.Common
             string path = "";
             string uniqueName;
 
-            string temp1 = fileName;
             StringBuilder temp2 = new StringBuilder();
 
-            foreach (char c in temp1)
+            foreach (char c in fileName)
             {
                 bool isInvalidChar = false;
                 foreach (char invalidChar in Path.GetInvalidFileNameChars())

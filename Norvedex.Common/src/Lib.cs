@@ -2575,7 +2575,7 @@ namespace Norvedex.Common
             string path = "";
             string uniqueName;
 
-            StringBuilder temp2 = new StringBuilder();
+            StringBuilder validChars = new StringBuilder();
 
             foreach (char c in fileName)
             {
@@ -2586,10 +2586,10 @@ namespace Norvedex.Common
                         isInvalidChar = true;
                 }
                 if (!isInvalidChar)
-                    temp2.Append(c);
+                    validChars.Append(c);
             }
 
-            fileName = temp2.ToString();
+            fileName = validChars.ToString();
             if (fileName.Length == 0)
                 fileName = Path.GetRandomFileName();
 

@@ -1323,35 +1323,35 @@ namespace Norvedex.Common
             if (String.IsNullOrEmpty(phonenumber))
                 return phonenumber;
 
-            string p = phonenumber;
+            string stripped = phonenumber;
 
-            p = p.Contains("-") ? p.Replace("-", "") : p;
-            p = p.Contains(".") ? p.Replace(".", "") : p;
-            p = p.Contains(",") ? p.Replace(",", "") : p;
-            p = p.Contains(")") ? p.Replace(")", "") : p;
-            p = p.Contains("(") ? p.Replace("(", "") : p;
-            p = p.Contains(" ") ? p.Replace(" ", "") : p;
+            stripped = stripped.Contains("-") ? stripped.Replace("-", "") : stripped;
+            stripped = stripped.Contains(".") ? stripped.Replace(".", "") : stripped;
+            stripped = stripped.Contains(",") ? stripped.Replace(",", "") : stripped;
+            stripped = stripped.Contains(")") ? stripped.Replace(")", "") : stripped;
+            stripped = stripped.Contains("(") ? stripped.Replace("(", "") : stripped;
+            stripped = stripped.Contains(" ") ? stripped.Replace(" ", "") : stripped;
 
 
 
-            StringBuilder temp = new StringBuilder();
-            for (int i = p.Length - 1; i >= 0; i--)
+            StringBuilder masked = new StringBuilder();
+            for (int i = stripped.Length - 1; i >= 0; i--)
             {
-                if (i == p.Length - 5)
-                    temp.Insert(0, '-');
-                if (i == p.Length - 8)
+                if (i == stripped.Length - 5)
+                    masked.Insert(0, '-');
+                if (i == stripped.Length - 8)
                 {
-                    if (p.Length == 10)
-                        temp.Insert(0, ") ");
+                    if (stripped.Length == 10)
+                        masked.Insert(0, ") ");
                     else
-                        temp.Insert(0, '-');
+                        masked.Insert(0, '-');
                 }
-                temp.Insert(0, p[i]);
-                if (i == 0 && p.Length == 10)
-                    temp.Insert(0, '(');
+                masked.Insert(0, stripped[i]);
+                if (i == 0 && stripped.Length == 10)
+                    masked.Insert(0, '(');
             }
 
-            return temp.ToString( );
+            return masked.ToString( );
         }
 
         /// <summary>

@@ -117,26 +117,26 @@ namespace Norvedex.Common.Xml
             }
 
             string xmlresult;
-            MemoryStream m = new MemoryStream();
-            XmlTextWriter w = new XmlTextWriter(m, System.Text.Encoding.UTF8);
+            MemoryStream stream = new MemoryStream();
+            XmlTextWriter writer = new XmlTextWriter(stream, System.Text.Encoding.UTF8);
 
             try
             {
-                w.Formatting = Formatting.Indented;
+                writer.Formatting = Formatting.Indented;
                 // WriteContentTo writes the node's children, not the node itself. For a document
                 // that is the whole content; for an element its start and end tags are left out.
-                source.WriteContentTo(w);
+                source.WriteContentTo(writer);
                 
-                w.Flush();
-                m.Flush();
+                writer.Flush();
+                stream.Flush();
                 // The stream must be flushed and rewound before it is read back as text.
-                m.Position = 0;
-                xmlresult = new StreamReader(m).ReadToEnd();
+                stream.Position = 0;
+                xmlresult = new StreamReader(stream).ReadToEnd();
             }
             finally
             {
-                m.Close();
-                w.Close();
+                stream.Close();
+                writer.Close();
             }
 
             return xmlresult ?? string.Empty;

@@ -261,26 +261,26 @@ namespace Norvedex.Common.Xml
             var returnValue = new System.Text.StringBuilder();
             string tag = "<" + pTagName + ">";
             string etag = "</" + pTagName + ">";
-            int lastindex = pXmlToParse.IndexOf(tag, 0);
-            int internclose = lastindex >= 0 ? pXmlToParse.IndexOf(etag, lastindex) : -1;
+            int openTagIndex = pXmlToParse.IndexOf(tag, 0);
+            int closeTagIndex = openTagIndex >= 0 ? pXmlToParse.IndexOf(etag, openTagIndex) : -1;
 
             int nextstartindex = 0;
-            if (lastindex > 0)
+            if (openTagIndex > 0)
             {
                 string nexttext = "";
                 // Each pass copies the text up to the next opening tag, then the tag, then its
                 // content wrapped in CDATA. Example: tag "b" turns "<a><b>x</b></a>" into
                 // "<a><b><![CDATA[x]]></b></a>".
-                while ((lastindex > 0) && (internclose > 0) && ((internclose - lastindex) > 0))
+                while ((openTagIndex > 0) && (closeTagIndex > 0) && ((closeTagIndex - openTagIndex) > 0))
                 {
                     // append text from last nextstartindex
-                    returnValue.Append(pXmlToParse.Substring(nextstartindex, lastindex - nextstartindex));
+                    returnValue.Append(pXmlToParse.Substring(nextstartindex, openTagIndex - nextstartindex));
                     // append the tag
                     returnValue.Append(tag);
                     // is there anything between tags
-                    if ((internclose - lastindex) > tag.Length)
+                    if ((closeTagIndex - openTagIndex) > tag.Length)
                     {
-                        nexttext = pXmlToParse.Substring(lastindex + tag.Length, internclose - lastindex - tag.Length);
+                        nexttext = pXmlToParse.Substring(openTagIndex + tag.Length, closeTagIndex - openTagIndex - tag.Length);
                         if (!nexttext.Contains("<![CDATA["))
                         {
                             returnValue.Append("<![CDATA[");
@@ -294,13 +294,13 @@ namespace Norvedex.Common.Xml
                     }
                     // Copying resumes at the closing tag itself, so the next substring or the
                     // final append writes "</b>" out.
-                    nextstartindex = internclose;
+                    nextstartindex = closeTagIndex;
                     // find the next opening tag
-                    lastindex = pXmlToParse.IndexOf(tag, lastindex + 1);
+                    openTagIndex = pXmlToParse.IndexOf(tag, openTagIndex + 1);
                     // if found find the last index
-                    if (lastindex > 0)
+                    if (openTagIndex > 0)
                     {
-                        internclose = pXmlToParse.IndexOf(etag, lastindex);
+                        closeTagIndex = pXmlToParse.IndexOf(etag, openTagIndex);
                     }
                 }
             }

@@ -45,8 +45,8 @@ namespace Norvedex.Common.HAPI
         {
             if (string.IsNullOrEmpty(serializedObject)) return null;
             var xmlSerializer = new XmlSerializer(typeof (T));
-            var memoryStream = new StringReader(serializedObject);
-            var hapiObject = (HapiBaseObject<T>) xmlSerializer.Deserialize(memoryStream);
+            var reader = new StringReader(serializedObject);
+            var hapiObject = (HapiBaseObject<T>) xmlSerializer.Deserialize(reader);
             hapiObject.DeserializeFinish();
             return hapiObject;
         }

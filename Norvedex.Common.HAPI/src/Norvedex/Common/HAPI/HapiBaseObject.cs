@@ -24,8 +24,7 @@ namespace Norvedex.Common.HAPI
                 {
                     if (xmlWriter != null)
                     {
-                        var _this = this as T;
-                        xmlSerializer.Serialize(xmlWriter, _this);
+                        xmlSerializer.Serialize(xmlWriter, this as T);
                         var enc = new UTF8Encoding();
                         serializedObject = enc.GetString(ms.ToArray());
                     }
@@ -57,8 +56,7 @@ namespace Norvedex.Common.HAPI
         /// </summary>
         public static string EmptySerialization()
         {
-            var newTOfT = Activator.CreateInstance<T>();
-            return ((HapiBaseObject<T>)(object)newTOfT).XmlSerializeObject();
+            return ((HapiBaseObject<T>)(object)Activator.CreateInstance<T>()).XmlSerializeObject();
         }
 
         /// <summary>

@@ -298,9 +298,9 @@ namespace Norvedex.Common.HAPI
         /// </summary>
         private string DoCall(string user, string command, string extra, string serializeInput, RestServiceConsumer.EmWebMethod restType, string logString)
         {
-            var s = DoBoolCall(user, command, extra, serializeInput, restType, logString);
+            var passed = DoBoolCall(user, command, extra, serializeInput, restType, logString);
 
-            return !s
+            return !passed
                        ? null
                        : Response;
         }
@@ -312,9 +312,9 @@ namespace Norvedex.Common.HAPI
         private T DoCall<T>(string user, string command, string extra, string serializedInput, RestServiceConsumer.EmWebMethod restType, string logString)
             where T : HapiBaseObject<T>
         {
-            var s = DoBoolCall(user, command, extra, serializedInput, restType, logString);
+            var passed = DoBoolCall(user, command, extra, serializedInput, restType, logString);
 
-            return !s
+            return !passed
                        ? null
                        : (T)HapiBaseObject<T>.XmlDeserializeObject(Response);
         }
@@ -342,9 +342,9 @@ namespace Norvedex.Common.HAPI
             if (!string.IsNullOrEmpty(serializeInput))
                 HapiLog.DebugFormat("    Request = {0}", serializeInput);
             // The login sent is _login, which is null while NoLogin is set.
-            var s = restSvc.SendRequest(url, serializeInput, _login, _password, restType, out _response);
-            HapiLog.DebugFormat("    Call {0}\n    Response = {1}", s ? "Passed" : "Failed", Response);
-            return s;
+            var passed = restSvc.SendRequest(url, serializeInput, _login, _password, restType, out _response);
+            HapiLog.DebugFormat("    Call {0}\n    Response = {1}", passed ? "Passed" : "Failed", Response);
+            return passed;
         }
 
         #region Session

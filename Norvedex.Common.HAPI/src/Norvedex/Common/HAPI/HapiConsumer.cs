@@ -189,7 +189,7 @@ namespace Norvedex.Common.HAPI
 
         /// <summary>
         /// Builds base + optional "api/private/v1" + "accounts/{Account}" + "users/{user}" +
-        /// command + extra, putting one slash between segments. noSlash is true only while the
+        /// command + extra, putting one slash between segments. endsWithSlash is true only while the
         /// builder still ends in a slash.
         /// </summary>
         private string BuildURL(string user, string command, string extraCommand)
@@ -197,44 +197,44 @@ namespace Norvedex.Common.HAPI
             var url = new StringBuilder(_baseURL);
             var l = _baseURL.Length;
             var lastChar = _baseURL.Substring(l - 1);
-            var noSlash = lastChar == "/";
+            var endsWithSlash = lastChar == "/";
 
             // The private API prefix is skipped when the base already contains it, so a base URL
             // that includes it is not doubled.
             if(UseApiPrivate && ! _baseURL.Contains("/api/private/v1"))
             {
-                if (!noSlash)
+                if (!endsWithSlash)
                     url.Append("/");
                 url.Append("api/private/v1");
-                noSlash = false;
+                endsWithSlash = false;
             }
 
             // NoLoginOnUrl drops both the account and the user segments from the path; the command
             // and extra parts are still added.
             if (!_noLoginOnUrl && !string.IsNullOrEmpty(Account))
             {
-                if (!noSlash)
+                if (!endsWithSlash)
                     url.Append("/");
                 url.Append("accounts/");
                 url.Append(Account);
-                noSlash = false;
+                endsWithSlash = false;
             }
 
             if(!_noLoginOnUrl && !string.IsNullOrEmpty(user))
             {
-                if(!noSlash)
+                if(!endsWithSlash)
                     url.Append("/");
                 url.Append("users/");
                 url.Append(user);
-                noSlash = false;
+                endsWithSlash = false;
             }
 
             if(!string.IsNullOrEmpty(command))
             {
-                if(!noSlash)
+                if(!endsWithSlash)
                     url.Append("/");
                 url.Append(command);
-                noSlash = false;
+                endsWithSlash = false;
             }
 
             if (!string.IsNullOrEmpty(extraCommand))
@@ -242,7 +242,7 @@ namespace Norvedex.Common.HAPI
                 // Query strings ("?...") and segments that already start with "/" are appended as
                 // they are. For example command "tokens" with extra "?sessionUuid=X" gives
                 // ".../tokens?sessionUuid=X".
-                if (!extraCommand.StartsWith("?") && !extraCommand.StartsWith("/") && !noSlash)
+                if (!extraCommand.StartsWith("?") && !extraCommand.StartsWith("/") && !endsWithSlash)
                     url.Append("/");
                 url.Append(extraCommand);
             }

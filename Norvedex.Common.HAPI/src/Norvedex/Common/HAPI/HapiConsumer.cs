@@ -195,8 +195,7 @@ namespace Norvedex.Common.HAPI
         private string BuildURL(string user, string command, string extraCommand)
         {
             var url = new StringBuilder(_baseURL);
-            var l = _baseURL.Length;
-            var lastChar = _baseURL.Substring(l - 1);
+            var lastChar = _baseURL.Substring(_baseURL.Length - 1);
             var endsWithSlash = lastChar == "/";
 
             // The private API prefix is skipped when the base already contains it, so a base URL

@@ -46,11 +46,11 @@ namespace Norvedex.Common.HAPI
                 UseApiPrivate = false
             };
             var serialized = request.XmlSerializeObject();
-            var nominal = consumer.DoPost<HapiProxyResponse>("", "proxy", "", serialized, "Proxy call");
+            var response = consumer.DoPost<HapiProxyResponse>("", "proxy", "", serialized, "Proxy call");
             // The return value is ignored here. Callers read Error and Response when the result is
             // null.
-            SetResponseAndError(consumer, "Form", "", nominal == null);
-            return nominal;
+            SetResponseAndError(consumer, "Form", "", response == null);
+            return response;
         }
 
         public void AddHeader(string key, string value)

@@ -160,18 +160,18 @@ namespace Norvedex.Common.HAPI
 							// <error code="412">
 							//   <token>31910</token>
 							// </error>
-							XmlNodeList tmpList = respDoc.SelectNodes("/error");
+							XmlNodeList errorNodes = respDoc.SelectNodes("/error");
 							// Only a single root <error> element is handled; any other body keeps
 							// the exception text.
-							if (tmpList != null && tmpList.Count == 1)
+							if (errorNodes != null && errorNodes.Count == 1)
 							{
-								XmlNode errNode = tmpList[0];
+								XmlNode errNode = errorNodes[0];
 								code = errNode.Attributes["code"].InnerText;
-								int tmp;
+								int numericCode;
 								// A numeric code with no children keeps the exception text.
 								// Otherwise the code and each child's text are joined, so the
 								// sample above gives "System.Net.WebException:412, 31910".
-								if (!int.TryParse(code, out tmp) || errNode.HasChildNodes)
+								if (!int.TryParse(code, out numericCode) || errNode.HasChildNodes)
 								{
 									// likely an error code was received not only an error numeric code, we want to do some additional processing for this error
 									result = "System.Net.WebException:" + code;

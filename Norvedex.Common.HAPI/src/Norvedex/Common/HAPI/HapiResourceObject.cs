@@ -317,10 +317,10 @@ namespace Norvedex.Common.HAPI
             }
             try
             {
-                using (var eventLog1 = new EventLog(logName))
+                using (var eventLog = new EventLog(logName))
                 {
-                    eventLog1.Source = source;
-                    eventLog1.WriteEntry(message, EventLogEntryType.Error);
+                    eventLog.Source = source;
+                    eventLog.WriteEntry(message, EventLogEntryType.Error);
                 }
             }
             catch (System.Exception)

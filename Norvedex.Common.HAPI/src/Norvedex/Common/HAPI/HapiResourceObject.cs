@@ -281,9 +281,9 @@ namespace Norvedex.Common.HAPI
                     // For any other status, the text after the prefix up to the first carriage
                     // return is kept. With no carriage return, everything after the prefix is
                     // kept.
-                    var tag = "System.Net.WebException:".Length;
-                    var crlf = Response.IndexOf('\r')-tag;
-                    Error = crlf > 0 ?Response.Substring(tag, crlf) : Response.Substring(tag);
+                    var prefixLength = "System.Net.WebException:".Length;
+                    var messageLength = Response.IndexOf('\r')-prefixLength;
+                    Error = messageLength > 0 ?Response.Substring(prefixLength, messageLength) : Response.Substring(prefixLength);
                 }
                 EventLogWriteError(Error);
                 return false;

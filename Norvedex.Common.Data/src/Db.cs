@@ -29,20 +29,17 @@ namespace Norvedex.Common.Data
 		/// </summary>
 		public static DbContext PushContext(DbInstance db)
 		{
-			DbContext result = new DbContext(db);
-			return result;
+			return new DbContext(db);
 		}
 
 		public static DbContext PushContext(string appName)
 		{
-			DbContext result = new DbContext(new DbInstance(appName));
-			return result;
+			return new DbContext(new DbInstance(appName));
 		}
 
 		public static DbContext PushContext(string connectionString, Boolean isOracle)
 		{
-			DbContext result = new DbContext(DbInstance.FromConnectionString(connectionString, isOracle));
-			return result;
+			return new DbContext(DbInstance.FromConnectionString(connectionString, isOracle));
 		}
 
 		public static DbInstance Instance

@@ -892,7 +892,7 @@ namespace Norvedex.Common.Data
                     // Trailing spaces are removed, for example from CHAR padding. A DBNull in the
                     // column throws here.
                     if (resultType == typeof(string))
-                        o = ((string)reader.GetString(0)).TrimEnd();
+                        o = reader.GetString(0).TrimEnd();
                     if (resultType == typeof(double))
                         o = reader.GetDouble(0);
                     if (resultType == typeof(decimal))

@@ -1720,9 +1720,8 @@ namespace Norvedex.Common.Data
             }
             else
             {
-                int count = 0;
                 // On SQL Server the check uses the catalog, filtered to user tables (type 'U').
-                exists = (count < SelectInteger("SELECT count(*) FROM sysobjects WHERE name = @TableName AND type = 'U'", DbParam.StringIn("@TableName", tableName)));
+                exists = (0 < SelectInteger("SELECT count(*) FROM sysobjects WHERE name = @TableName AND type = 'U'", DbParam.StringIn("@TableName", tableName)));
             }
 
             return exists;
@@ -1739,10 +1738,9 @@ namespace Norvedex.Common.Data
             if (IsOracle)
                 throw new NotImplementedException("Oracle is not supported");
 
-            int count = 0;
             // Looks in the catalog for stored procedures (type 'P').
             return (
-                count < SelectInteger(
+                0 < SelectInteger(
                     "SELECT count(*) FROM sysobjects WHERE name = @SprocName " +
                     "AND type = 'P'", // Sproc (rev4.0+)
                     DbParam.StringIn("@SprocName", storedProcedureName))
@@ -2612,10 +2610,9 @@ namespace Norvedex.Common.Data
                 throw new NotImplementedException("Not implemented for Oracle yet");
             }
 
-            int count = 0;
             // Counts matching columns on user tables only.
             return (
-                count < SelectInteger(
+                0 < SelectInteger(
                     "SELECT COUNT(*) FROM SysObjects O INNER JOIN SysColumns C ON O.ID = C.ID \r\n\t\t\t\t\tWHERE ObjectProperty(O.ID,'IsUserTable') = 1 AND O.Name = @TableName AND C.Name = @ColName",
                     DbParam.StringIn("@TableName", tableName),
                     DbParam.StringIn("@ColName", columnName

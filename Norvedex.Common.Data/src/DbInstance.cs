@@ -2724,11 +2724,11 @@ private static object GetNullValue(Type objType)
     // The null value for an enum is its lowest defined value.
     if (objType.BaseType.Equals(typeof(Enum)))
     {
-        Array aOrginal = Enum.GetValues(objType);
+        Array enumValues = Enum.GetValues(objType);
         // Sorting by the underlying value makes the choice not depend on declaration order.
-        Array.Sort(aOrginal);
+        Array.Sort(enumValues);
         // An enum with no values throws here.
-        return Enum.ToObject(objType, aOrginal.GetValue(0));
+        return Enum.ToObject(objType, enumValues.GetValue(0));
     }
 
     // Other types, including Nullable<T>, get null.

@@ -963,12 +963,12 @@ namespace Norvedex.Common.Data
         {
             // On a cache hit the cached table is merged into results, so rows already in results
             // are kept.
-            object ds = CacheHelper.Get(cacheKey);
+            object cached = CacheHelper.Get(cacheKey);
 
-            if (ds != null)
+            if (cached != null)
             {
                 // Merge copies rows, so later edits to results do not touch the cached table.
-                results.Merge((DataTable)ds);
+                results.Merge((DataTable)cached);
                 return;
             }
             Log.Debug("Creating cache for key  " + cacheKey);

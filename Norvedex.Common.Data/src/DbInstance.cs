@@ -2948,8 +2948,7 @@ private T SelectValue<T>(IDataRecord reader)
 
     // Only Nullable<T> counts here. Reference types such as string take the other branch and throw
     // on DBNull.
-    bool isNullable = IsNullableType(typeof(T));
-    if (isNullable)
+    if (IsNullableType(typeof(T)))
     {
         T result = default(T);
 

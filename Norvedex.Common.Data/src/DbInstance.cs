@@ -2297,11 +2297,11 @@ namespace Norvedex.Common.Data
             if (string.IsNullOrEmpty(connString))
             {
                 //Traverse thru the app's configuration file
-                Configuration appAConfig = ConfigurationManager.OpenExeConfiguration(exeFilePath);
+                Configuration appConfig = ConfigurationManager.OpenExeConfiguration(exeFilePath);
 
 
                 // Only the first matching entry is used.
-                foreach (ConnectionStringSettings cs in appAConfig.ConnectionStrings.ConnectionStrings)
+                foreach (ConnectionStringSettings cs in appConfig.ConnectionStrings.ConnectionStrings)
                 {
                     // case insensitive name matching.
                     string csn = cs.Name.ToUpper();
@@ -2324,7 +2324,7 @@ namespace Norvedex.Common.Data
 
                             //Save this Config File
                             //Save using the minimal option to do not override anything
-                            appAConfig.Save(ConfigurationSaveMode.Minimal);
+                            appConfig.Save(ConfigurationSaveMode.Minimal);
 
                             Log.Info(" The connection string for " + appName + " was found in the app.config file and is been encrypted now");
                         }
@@ -2374,11 +2374,11 @@ namespace Norvedex.Common.Data
 
 
             //Traverse thru the app's configuration file
-            Configuration appAConfig = ConfigurationManager.OpenExeConfiguration(exeFilePath);
+            Configuration appConfig = ConfigurationManager.OpenExeConfiguration(exeFilePath);
 
 
             // Only the first matching entry in the app config is replaced.
-            foreach (ConnectionStringSettings cs in appAConfig.ConnectionStrings.ConnectionStrings)
+            foreach (ConnectionStringSettings cs in appConfig.ConnectionStrings.ConnectionStrings)
             {
                 // case insensitive name matching.
                 string csn = cs.Name.ToUpper();
@@ -2394,7 +2394,7 @@ namespace Norvedex.Common.Data
 
                     //Save this Config File
                     //Save using the minimal option to do not override anything
-                    appAConfig.Save(ConfigurationSaveMode.Minimal);
+                    appConfig.Save(ConfigurationSaveMode.Minimal);
 
 
                     return true;
@@ -2432,10 +2432,10 @@ namespace Norvedex.Common.Data
 
 
             //Traverse thru the app's configuration file
-            Configuration appAConfig = ConfigurationManager.OpenExeConfiguration(exeFilePath);
+            Configuration appConfig = ConfigurationManager.OpenExeConfiguration(exeFilePath);
 
 
-            foreach (ConnectionStringSettings cs in appAConfig.ConnectionStrings.ConnectionStrings)
+            foreach (ConnectionStringSettings cs in appConfig.ConnectionStrings.ConnectionStrings)
             {
                 // case insensitive name matching.
                 string csn = cs.Name.ToUpper();
@@ -2453,7 +2453,7 @@ namespace Norvedex.Common.Data
 
                         //Save this Config File
                         //Save using the minimal option to do not override anything
-                        appAConfig.Save(ConfigurationSaveMode.Minimal);
+                        appConfig.Save(ConfigurationSaveMode.Minimal);
 
                         // An entry that is already encrypted returns false.
                         return true;

@@ -24,8 +24,7 @@ namespace Norvedex.Common.Data
 		{
 			// The original exception is kept as the inner exception so callers can still inspect
 			// the provider error.
-			DataException d = new DataException( message, x );
-			return d;
+			return new DataException( message, x );
 		}
 
 

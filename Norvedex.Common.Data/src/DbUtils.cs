@@ -118,7 +118,7 @@ namespace Norvedex.Common.Data
                    UInt32 data = (UInt32)stream.ReadByte();
                    // The byte is ORed into the existing element, so the target array must start
                    // zeroed for the result to equal the bytes read.
-                   target[i] = (UInt32)(target[i]|(data << (j * 8)));
+                   target[i] = target[i]|(data << (j * 8));
                }
            }
 
@@ -166,7 +166,7 @@ namespace Norvedex.Common.Data
                    // At end of stream -1 becomes 0xFFFFFFFFFFFFFFFF and sets every bit of the
                    // element.
                    UInt64 data = (UInt64)stream.ReadByte();
-                   target[i] = (UInt64)(target[i]|(data << (j * 8)));
+                   target[i] = target[i]|(data << (j * 8));
                }
            }
        }
@@ -297,7 +297,7 @@ namespace Norvedex.Common.Data
        public static void ReadString(Stream stream, out string name)
        {
            // Get the header...
-           int length = (int)stream.ReadByte();;
+           int length = stream.ReadByte();;
 
            // Construct the string...
            char[] value = new char[length];

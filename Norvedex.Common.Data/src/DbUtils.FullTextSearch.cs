@@ -65,18 +65,18 @@ namespace Norvedex.Common.Data
 				// behind.
 				returnString = returnString.Replace(" rt ", " route ").Replace(" pt ", " point ").Replace("  ", " ").Replace("  ", " ").Trim();
 				
-				string s = "";
-				foreach (string s1 in returnString.Split(' ')) 
+				string longWords = "";
+				foreach (string word in returnString.Split(' ')) 
 				{
 					// Words of 3 characters or fewer are dropped. For example, "main st bridge"
 					// gives "main NEAR bridge". If no word is long enough, the result is an empty
 					// string.
-					if (s1.Length > 3) 
+					if (word.Length > 3) 
 					{
-						s = s + " " + s1;
+						longWords = longWords + " " + word;
 					}
 				}
-				return s.Trim().Replace(" ", " NEAR ");
+				return longWords.Trim().Replace(" ", " NEAR ");
 			}
 			// Always throws on Oracle.
 			throw new DataException("Oracle not supported yet.");

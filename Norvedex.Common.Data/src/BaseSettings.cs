@@ -33,7 +33,7 @@ namespace Norvedex.Common.Data
 		/// </summary>
 		private const int REFRESH_INTERVAL = 1000 * 60 * 5; // 5 minutes
 		private static bool _traceDisabled = false;
-		private static ChangedSettingsHandler g;
+		private static ChangedSettingsHandler _dbCacheChanged;
 
 		protected BaseSettings()
 		{
@@ -50,12 +50,12 @@ namespace Norvedex.Common.Data
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                g += value;
+                _dbCacheChanged += value;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                g -= value;
+                _dbCacheChanged -= value;
             }
         }
 
@@ -336,9 +336,9 @@ namespace Norvedex.Common.Data
                     Lib.Trace(ToString());
 
                     //update any loaded singletons
-                    if (g != null)
+                    if (_dbCacheChanged != null)
                     {
-                        g();
+                        _dbCacheChanged();
                     }
 
                 }

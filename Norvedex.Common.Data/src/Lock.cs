@@ -125,7 +125,7 @@ namespace Norvedex.Common.Data
             Lock<T> l = new Lock<T>(dbForLock, referenceId, action);
             success = false;
             // Start time of the wait. The deadline is this time plus timeout.
-            DateTime endTime = DateTime.Now;
+            DateTime startTime = DateTime.Now;
             int sleepTime = 1;
             bool triedOnce = false;
             while (!success)
@@ -139,7 +139,7 @@ namespace Norvedex.Common.Data
                     }
                     break;
                 }
-                else if (DateTime.Now >= endTime.AddMilliseconds(timeout))
+                else if (DateTime.Now >= startTime.AddMilliseconds(timeout))
                 {
                     break;
                 }

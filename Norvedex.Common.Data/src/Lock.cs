@@ -122,7 +122,7 @@ namespace Norvedex.Common.Data
 
         private static Lock<T> TryGetLock(DbInstance dbForLock, T referenceId, string action, bool silent, int timeout, out bool success)
         {
-            Lock<T> l = new Lock<T>(dbForLock, referenceId, action);
+            Lock<T> newLock = new Lock<T>(dbForLock, referenceId, action);
             success = false;
             // Start time of the wait. The deadline is this time plus timeout.
             DateTime startTime = DateTime.Now;
@@ -130,12 +130,12 @@ namespace Norvedex.Common.Data
             bool triedOnce = false;
             while (!success)
             {
-                success = l.ObtainLock();
+                success = newLock.ObtainLock();
                 if (success)
                 {
                     if (triedOnce)
                     {
-                        Log.DebugFormat("'obtained {0}' lock for '{1}' on retry!", l._action, l._key);
+                        Log.DebugFormat("'obtained {0}' lock for '{1}' on retry!", newLock._action, newLock._key);
                     }
                     break;
                 }
@@ -144,7 +144,7 @@ namespace Norvedex.Common.Data
                     break;
                 }
                 triedOnce = true;
-                Log.DebugFormat("'{0}' lock for '{1}' already exists - retrying", l._action, l._key);
+                Log.DebugFormat("'{0}' lock for '{1}' already exists - retrying", newLock._action, newLock._key);
 
                 //incrementally back off the retry time to maybe someday catch
                 //the locks, but increasing the chances they'll come free in that period
@@ -156,11 +156,11 @@ namespace Norvedex.Common.Data
         
             if (!success)
             {
-                l=null;
+                newLock=null;
                 if (!silent)
                     throw new DeadLockException();
             }
-            return l;
+            return newLock;
         }
 
 

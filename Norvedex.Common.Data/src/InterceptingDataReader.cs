@@ -77,8 +77,8 @@ namespace Norvedex.Common.Data
 			// size.
 			if ( _hasRow )
 			{
-				int before = _innerReader.FieldCount;
-				for ( int i = 0; i < before; ++i )
+				int fieldCount = _innerReader.FieldCount;
+				for ( int i = 0; i < fieldCount; ++i )
 				{
 					// A DBNull counts as 0; a null value would throw.
 					object o = _innerReader.GetValue( i );
@@ -89,14 +89,14 @@ namespace Norvedex.Common.Data
 				}
 			}
 			
-			bool here = _innerReader.Read();
+			bool hasRow = _innerReader.Read();
 			// Incremented on every call, including the last one that finds no row.
 			++_modTotalRecords;
-			if ( here )
+			if ( hasRow )
 				++_modOpenRecords;			
 
-			_hasRow = here;
-			return here;
+			_hasRow = hasRow;
+			return hasRow;
 		}
 
 		/// <remarks />

@@ -166,7 +166,7 @@ namespace Norvedex.Common.Data
 		{
 			object o = _innerReader.GetValue( i );
 			if ( o is byte[] )
-				_colBytesRead += (int)((byte[]) o).Length;
+				_colBytesRead += ((byte[]) o).Length;
 			else
 				_colBytesRead += o.ToString().Length;
 			return _innerReader.GetChar( i );

@@ -245,20 +245,20 @@ namespace Norvedex.Common.Data
             StringBuilder columns = new StringBuilder();
             StringBuilder values = new StringBuilder();
 
-            bool hasstring;
+            bool isSkipped;
             foreach (DbColumnManager man in columnManagers)
             {
-                hasstring = false;
+                isSkipped = false;
                 foreach (string str in skipFields)
                 {
                     if (man.DbColumn == str)
                     {
-                        hasstring = true;
+                        isSkipped = true;
                         break;
                     }
                 }
 
-                if (!hasstring)
+                if (!isSkipped)
                 {
                     if (columns.Length > 0)
                     {
@@ -282,20 +282,20 @@ namespace Norvedex.Common.Data
         public string GetSetStatement(params string[] skipFields)
         {
             StringBuilder sets = new StringBuilder();
-            bool hasstring;
+            bool isSkipped;
             foreach (DbColumnManager man in columnManagers)
             {
-                hasstring = false;
+                isSkipped = false;
                 foreach (string str in skipFields)
                 {
                     if (man.DbColumn == str)
                     {
-                        hasstring = true;
+                        isSkipped = true;
                         break;
                     }
                 }
 
-                if (!hasstring)
+                if (!isSkipped)
                 {
                     if (sets.Length == 0)
                     {

@@ -247,8 +247,7 @@ namespace Norvedex.Common.Data.ServiceBroker
                         {
                             while (reader.Read())
                             {
-                                QueueStatus status = new QueueStatus(reader.GetString(0), reader.GetInt64(1));
-                                statusItems.Add(status);
+                                statusItems.Add(new QueueStatus(reader.GetString(0), reader.GetInt64(1)));
                             }
                         }
                     }

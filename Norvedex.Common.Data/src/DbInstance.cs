@@ -2652,8 +2652,7 @@ private static object CreateObject(Type objType)
         if (info.ContainsGenericParameters)
             continue;
 
-        ParameterInfo[] @params = info.GetParameters();
-        if (@params.Length == 0)
+        if (info.GetParameters().Length == 0)
             return info.Invoke(new object[0]);
     }
 

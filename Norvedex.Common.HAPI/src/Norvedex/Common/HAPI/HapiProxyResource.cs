@@ -45,8 +45,7 @@ namespace Norvedex.Common.HAPI
                 NoLoginOnUrl = true,
                 UseApiPrivate = false
             };
-            var serialized = request.XmlSerializeObject();
-            var response = consumer.DoPost<HapiProxyResponse>("", "proxy", "", serialized, "Proxy call");
+            var response = consumer.DoPost<HapiProxyResponse>("", "proxy", "", request.XmlSerializeObject(), "Proxy call");
             // The return value is ignored here. Callers read Error and Response when the result is
             // null.
             SetResponseAndError(consumer, "Form", "", response == null);

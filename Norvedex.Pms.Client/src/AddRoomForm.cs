@@ -770,7 +770,7 @@ namespace Norvedex.Pms.Client
 				panelsGrid1.ShowPackages = true;
 			}
 
-			panelsGrid1.ScrollRoToom(firstCheckedRoomNight);
+			panelsGrid1.ScrollToRoom(firstCheckedRoomNight);
 
 			if (_rateAdjustment == RateAdjustmentType.Override)
 			{
@@ -979,7 +979,7 @@ namespace Norvedex.Pms.Client
 
 			panelsGrid1.CreatePanel(_columnsHeader, _visibleRoomNights);
 			panelsGrid1.ShowGrid();
-			panelsGrid1.ScrollRoToom(firstCheckedRoomNight);
+			panelsGrid1.ScrollToRoom(firstCheckedRoomNight);
 		}
 
 		private void AddControlHandlers()

@@ -553,7 +553,7 @@ namespace Norvedex.Pms.Client.BookingGrid
         /// Scrolls so the room's preceding row is at the top; the index is at least 1, so the
         /// header is never the target.
         /// </summary>
-        public void ScrollRoToom(RoomRowInfo info)
+        public void ScrollToRoom(RoomRowInfo info)
         {
             if (info != null && _VScroll != null)
             {

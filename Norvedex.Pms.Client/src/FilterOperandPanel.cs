@@ -342,7 +342,7 @@ namespace Norvedex.Pms.Client
             object[] values = OperandValues;
             int count = (values == null) ? 0 : values.Length;
             // The short type name is the only link back to the operand kind. It must match a case
-            // in iFilterOperandInfo, or the restore yields null.
+            // in CreateOperandInfo, or the restore yields null.
             sd["OperandInfo"] = OperandInfo.GetType().Name;
             sd["NumberOfOperands"] = count;
             if (OperandInfo is PickListOperandInfo)
@@ -385,7 +385,7 @@ namespace Norvedex.Pms.Client
                 switch (item.Key)
                 {
                     case "OperandInfo":
-                        _operandInfo = iFilterOperandInfo((string)item.Value);
+                        _operandInfo = CreateOperandInfo((string)item.Value);
                         break;
                     case "NumberOfOperands":
                         // The array is sized from the stored count. Pick list and drop-down
@@ -406,7 +406,7 @@ namespace Norvedex.Pms.Client
             OperandValues = values;
         }
 
-        private IFilterOperandInfo iFilterOperandInfo(string type)
+        private IFilterOperandInfo CreateOperandInfo(string type)
         {
             switch (type)
             {

@@ -201,8 +201,7 @@ namespace Norvedex.Pms.Client
         {
             // Restrictions are evaluated against the invoice's creation date, not the current
             // date.
-            var sel = Collection.FilterByRestrictions(_invoice, _invoice.GetCreationDate(), false);
-            return sel;
+            return Collection.FilterByRestrictions(_invoice, _invoice.GetCreationDate(), false);
         }
 
         private void txtCouponCode_TextChanged(object sender, EventArgs e)

@@ -170,20 +170,17 @@ namespace Norvedex.Pms.Client
         {
             // Control names are numbered from 1, so index 0 finds "lbl1"; a missing name yields
             // null.
-            Label label = _txtTable.Controls[Lbl + (i + 1)] as Label;
-            return label;
+            return _txtTable.Controls[Lbl + (i + 1)] as Label;
         }
 
         protected CheckBox GetCheckBox(int i)
         {
-            CheckBox checkbox = _chkTable.Controls[Cb + (i + 1)] as CheckBox;
-            return checkbox;
+            return _chkTable.Controls[Cb + (i + 1)] as CheckBox;
         }
 
         protected TextBox GetTextBox(int i)
         {
-            TextBox textbox = _txtTable.Controls[Txt + (i + 1)] as TextBox;
-            return textbox;
+            return _txtTable.Controls[Txt + (i + 1)] as TextBox;
         }
     }
 }

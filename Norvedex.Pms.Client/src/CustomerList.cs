@@ -224,12 +224,10 @@ namespace Norvedex.Pms.Client {
             IFilterTemplate filterPhones = new StringFilterTemplate("Phone", "Phone1", "Phone2", "Phone3");
             IFilterTemplate filterEmails = new StringFilterTemplate("Email", "Email1", "Email2");
             IFilterTemplate filterSource = new PickListFilterTemplate("Source", "Source", () => {
-                MetaAttributeCollection mac = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.SourceType));
-                return mac;
+                return MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.SourceType));
             });
             IFilterTemplate filterInterests = new PickListMultiFilterTemplate("Interests", "select id from metaattributes where name = 'Interests' and recordid = users.id and Status = 'Active' and stringvalue in {0} ", () => {
-                MetaAttributeCollection mac = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.InterestType));
-                return mac;
+                return MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.InterestType));
             });
             IFilterTemplate filterGuestType = new GuestTypeFilterTemplate("Guest Type");
             IFilterTemplate filterMarketingPermission = new BoolFilterTemplate("Marketing OK", "MarketingPermission");

@@ -300,9 +300,7 @@ namespace Norvedex.Pms.Client
         return null;
       }
 
-      GroupInvoice.InvoicesInfo subInvoiceInfo =
-        this.gridInvoices.SelectedRows[0].DataBoundItem as GroupInvoice.InvoicesInfo;
-      return subInvoiceInfo;
+      return this.gridInvoices.SelectedRows[0].DataBoundItem as GroupInvoice.InvoicesInfo;
     }
 
     /// <summary>

@@ -2021,8 +2021,7 @@ namespace Norvedex.Pms.Client {
       // ReSharper disable UnusedParameter.Local
 		private int GetStartColumnForBlob(OccupancyMapInfo.Blob blob) {
 			// Returns a logical column, which is days since StartDate with no header offset.
-			int result = (int)Lib.DateDiff(Lib.DateInterval.Day, StartDate, blob.Start);
-			return result;
+			return (int)Lib.DateDiff(Lib.DateInterval.Day, StartDate, blob.Start);
 		}
 		// ReSharper restore UnusedParameter.Local
 		#endregion

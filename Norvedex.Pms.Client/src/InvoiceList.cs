@@ -726,8 +726,7 @@ namespace Norvedex.Pms.Client
 
 			foreach (double id in gridInvoices.GetSelectedIds<double>())
 			{
-				double invoiceId = id;
-				invoices.Add(Invoice.Get(invoiceId));
+				invoices.Add(Invoice.Get(id));
 			}
 
 			return invoices;
@@ -1526,8 +1525,7 @@ namespace Norvedex.Pms.Client
 			List<Invoice> invoices = GetSelectedInvoices();
 			if (invoices.Count == 1)
 			{
-				TransactionManager _balanceManager = invoices[0].TransactionManager;
-				irm.Print(tag, invoices[0], _balanceManager);
+				irm.Print(tag, invoices[0], invoices[0].TransactionManager);
 			}
 			else if (invoices.Count > 1)
 			{

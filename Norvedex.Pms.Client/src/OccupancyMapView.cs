@@ -1222,8 +1222,7 @@ namespace Norvedex.Pms.Client {
 		protected void PrintReport(object sender, EventArgs e) {
 			ReportTemplateTag tag = (ReportTemplateTag)((MenuItem)sender).Tag;
 			InvoiceReportManager m = new InvoiceReportManager(tag.Manager);
-			TransactionManager man = _reportsMenuInvoice.TransactionManager;
-			m.Print(tag, _reportsMenuInvoice, man);
+			m.Print(tag, _reportsMenuInvoice, _reportsMenuInvoice.TransactionManager);
 		}
 
 		protected void EmailReport(object sender, EventArgs e) {
@@ -1848,8 +1847,7 @@ namespace Norvedex.Pms.Client {
 				RateMatrix rateMatrix = RateMatrix.Get(targetDate, targetDate.AddDays(1), new List<double> { room.ExtendedRateID }, container.RateTypeID);
 				decimal rate = 0;
 				if (rateMatrix.Count != 0) {
-					EffectiveRateSubsetInfo rateMatrix0 = rateMatrix[0];
-					rate = rateMatrix0.Rate;
+					rate = rateMatrix[0].Rate;
 				}
 				decimal adjustedRate = BookingHelper.AdjustRateForExtraPeople(
 					rate
@@ -2720,8 +2718,7 @@ namespace Norvedex.Pms.Client {
 			// This is the number of text lines that fit, leaving 10 pixels. With fewer than one,
 			// names and payments go on a single line.
 			int max = (textRect.Height - 10) / FontHeight;
-			Font tmpFont = Font;
-			SizeF sizeWCH = e.Graphics.MeasureString("n", tmpFont, tmpRect.Size, _sfOneLineWithElipses);
+			SizeF sizeWCH = e.Graphics.MeasureString("n", Font, tmpRect.Size, _sfOneLineWithElipses);
 			string[] invoiceTextContent = GetInvoiceTextContent(bd.Blob, bd.Blob.RoomID);
 			IList<string> items = SplitString(invoiceTextContent[0]);
 			int i = 0;

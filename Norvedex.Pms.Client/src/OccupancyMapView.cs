@@ -1682,14 +1682,14 @@ namespace Norvedex.Pms.Client {
 				Position nw = e.Grid.PositionAtPoint(e.MouseEventArgs.Location);
 				// A drop is accepted only if the whole target span is free. CheckSpan takes grid
 				// columns, so the header offset is added back.
-				bool flag1 = CheckSpan(nw.Row, _dragBlobSilhouette.X + HeaderColumns, _dragBlobSilhouette.X + HeaderColumns + _dragBlob.Length - 1);
+				bool spanIsFree = CheckSpan(nw.Row, _dragBlobSilhouette.X + HeaderColumns, _dragBlobSilhouette.X + HeaderColumns + _dragBlob.Length - 1);
 				_isDragging = false;
-				if (flag1) {
+				if (spanIsFree) {
 					Position ad = new Position(_dragBlobSilhouette.Y + HeaderRows, _dragBlobSilhouette.X + HeaderColumns);
 					DataForCell dc = GetDataForCell(ad);
-					bool flag2 = dc.Date != _dragBlob.Start;
+					bool datesChanged = dc.Date != _dragBlob.Start;
 
-					if (flag2) {
+					if (datesChanged) {
 						if (_occupancyMapInfo.ContainerBlobs[_dragBlob.ContainerID].Count > 1) {
 							ShowCancelRoomMove("Dragging a split room is not supported.");
 							Refresh();
@@ -1704,20 +1704,20 @@ namespace Norvedex.Pms.Client {
 						}
 					}
 
-					// flag3 means the room changed and flag2 means the dates changed. A drop that
-					// changes neither asks no question and saves nothing.
-					bool flag3 = !(PositionCellToLogical(nw).Row == _dragRow);
-					bool flag4 = flag3 ? true : flag2;
+					// A drop that changes neither the room nor the dates asks no question and saves
+					// nothing.
+					bool roomChanged = !(PositionCellToLogical(nw).Row == _dragRow);
+					bool doMove = roomChanged ? true : datesChanged;
 
 					Invoice inv = Invoice.Get(_dragBlob.InvoiceID);
 					if (inv.CantBeMoved) {
 						MessageBox.Show(Messages.DoNotMoveReservation);
-						flag4 = false;
+						doMove = false;
 					}
 
-					if (flag4) flag4 = MessageBox.Show(this, "Would you like to move this reservation?", "Confirm Drag", MessageBoxButtons.OKCancel) == DialogResult.OK;
+					if (doMove) doMove = MessageBox.Show(this, "Would you like to move this reservation?", "Confirm Drag", MessageBoxButtons.OKCancel) == DialogResult.OK;
 
-					if (flag4) {
+					if (doMove) {
 						if (LockablePmsForm.AssertUpdatePmsDataPermission(ParentForm, Session.ActiveUser)) {
 							if (!LockablePmsForm.AssertNotLocked(this, Session.ActiveUser, inv)) {
 								return;
@@ -1728,7 +1728,7 @@ namespace Norvedex.Pms.Client {
 								Container cont = inv.Containers.GetByID(_dragBlob.ContainerID);
 								if (cont != null) {
 
-									if (flag3) {
+									if (roomChanged) {
 
                               // A room move warns before exceeding the new room's capacity, and a
                               // declined warning aborts the move. A package must list the new
@@ -1787,7 +1787,7 @@ namespace Norvedex.Pms.Client {
 									// Otherwise the user decides whether rates may update.
 									// Declining still saves the line item room change, without the
 									// date call.
-									if (flag3 && !flag2) {
+									if (roomChanged && !datesChanged) {
 										 bool fgoodrate = cont.RateAdjustment == RateAdjustmentType.None;
 										 if (!fgoodrate) {
 											 try {
@@ -2121,8 +2121,8 @@ namespace Norvedex.Pms.Client {
 				_dragBlobSilhouette.IsActive = true;
 				_dragBlobSilhouette.X = newCol;
 				_dragBlobSilhouette.Y = row;
-				bool flag1 = CheckSpan(row + HeaderRows, _dragBlobSilhouette.X + HeaderColumns, _dragBlobSilhouette.X + HeaderColumns + _dragBlob.Length - 1);
-				Grid.GridCursor = flag1 ? Cursors.SizeAll : Cursors.No;
+				bool spanIsFree = CheckSpan(row + HeaderRows, _dragBlobSilhouette.X + HeaderColumns, _dragBlobSilhouette.X + HeaderColumns + _dragBlob.Length - 1);
+				Grid.GridCursor = spanIsFree ? Cursors.SizeAll : Cursors.No;
 				if (np2 != _dragLastPos) Refresh();
 				_dragLastPos = newLog;
 				return;

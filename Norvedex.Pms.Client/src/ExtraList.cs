@@ -76,14 +76,14 @@ namespace Norvedex.Pms.Client
                 }
                 // Any lookup or cast failure is caught below and shown in a message box. Because
                 // this handler runs on every repaint, one bad row can raise repeated dialogs.
-                Norvedex.Pms.Business.Extra e1 = _extras.GetByID((double)gridExtras.Rows[e.RowIndex].Cells[this.colExtraID.Name].Value);
+                Norvedex.Pms.Business.Extra extra = _extras.GetByID((double)gridExtras.Rows[e.RowIndex].Cells[this.colExtraID.Name].Value);
                 if (e.ColumnIndex == this.colExtraAvail.Index)
                 {
-                    if (e1.Status == Status.Active)
+                    if (extra.Status == Status.Active)
                         e.Value = "Available";
-                    else if (e1.Status == Status.Inactive && e1.ProductTypeID == _GratuityExtra)
+                    else if (extra.Status == Status.Inactive && extra.ProductTypeID == _GratuityExtra)
                         e.Value = "-";
-                    else if (e1.Status == Status.Inactive)
+                    else if (extra.Status == Status.Inactive)
                         e.Value = "Out of Stock";
                 }
                 else
@@ -92,12 +92,12 @@ namespace Norvedex.Pms.Client
                     TaxPlan taxPlan;
                     if (e.ColumnIndex == this.colRevenueAccount.Index)
                     {
-                        account = _accounts.GetByID((double)e1.RevenueAccountID);
+                        account = _accounts.GetByID((double)extra.RevenueAccountID);
                         e.Value = (account == null) ? "" : account.Name;
                     }
                     else if (e.ColumnIndex == this.colTaxPlan.Index)
                     {
-                        taxPlan = _taxPlans.GetByID(e1.TaxPlanID);
+                        taxPlan = _taxPlans.GetByID(extra.TaxPlanID);
                         e.Value = (taxPlan == null) ? "" : taxPlan.Name;
                     }
                 }

@@ -2378,7 +2378,7 @@ namespace Norvedex.Pms.Client
                         // those rates. An empty restriction list allows every rate type.
                         if (_selectedRate == null || p.RestrictToRateTypeIds.Count == 0 || p.RestrictToRateTypeIds.Contains(_selectedRate.ID))
                         {
-                            RoomOrPackageRecord r2 = new RoomOrPackageRecord(
+                            RoomOrPackageRecord packageRecord = new RoomOrPackageRecord(
                                 p.ID,
                                 p.Name,
                                 99999999999999999M,
@@ -2386,7 +2386,7 @@ namespace Norvedex.Pms.Client
                                 true) {
                                     PackageRoomOffset = rowOffset
                                 };
-                            _roomsOrPackages.Add(r2);
+                            _roomsOrPackages.Add(packageRecord);
                         }
                     }
                 }

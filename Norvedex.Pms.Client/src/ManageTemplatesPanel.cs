@@ -582,19 +582,19 @@ namespace Norvedex.Pms.Client
             FormParent.BeginLongGuiOperation(
                 delegate
                 {
-                    string temp = Path.GetTempFileName();
-                    string temp2 = Path.GetTempFileName();
-                    string temp3 = Path.GetTempFileName();
+                    string rtfFile = Path.GetTempFileName();
+                    string docFile = Path.GetTempFileName();
+                    string htmlFile = Path.GetTempFileName();
 
                     try
                     {
                         if (Session.State.Server.EnableOpenOffice)
                         {
-                            StoreOpenOfficeTemplates(fname, template, temp, temp2, temp3);
+                            StoreOpenOfficeTemplates(fname, template, rtfFile, docFile, htmlFile);
                         }
                         else
                         {
-                            StoreWordTemplates(fname, template, temp2, temp, temp3);
+                            StoreWordTemplates(fname, template, docFile, rtfFile, htmlFile);
                         }
                     }
                     catch (OutOfMemoryException oome)
@@ -612,9 +612,9 @@ namespace Norvedex.Pms.Client
                     }
                     finally
                     {
-                        HtmlDocument.Delete(temp);
-                        HtmlDocument.Delete(temp2);
-                        HtmlDocument.Delete(temp3);
+                        HtmlDocument.Delete(rtfFile);
+                        HtmlDocument.Delete(docFile);
+                        HtmlDocument.Delete(htmlFile);
                         GC.Collect();
                     }
                 }
@@ -625,7 +625,7 @@ namespace Norvedex.Pms.Client
         /// check, then upload. The hash is taken over the zipped original bytes, so identical
         /// content is never uploaded again.
         /// </summary>
-        private void StoreWordTemplates(string fname, Template template, string temp2, string temp, string temp3)
+        private void StoreWordTemplates(string fname, Template template, string docFile, string rtfFile, string htmlFile)
         {
             byte[] strbin = Lib.ReadBinaryFile(fname);
             Log.Debug("Submitted template '" + fname + "', file size: " + strbin.Length);
@@ -640,13 +640,13 @@ namespace Norvedex.Pms.Client
                 return;
             }
 
-            Lib.WriteBinaryFile(temp2, strbin);
+            Lib.WriteBinaryFile(docFile, strbin);
 
             // Prevent aliasing problems in 2005 code:
             GC.Collect();
 
             // Cleaning works on the temp copy, so the user's selected file is never modified.
-            ReportCleaner.Clean(temp2);
+            ReportCleaner.Clean(docFile);
 
             // Prevent aliasing problems in 2005 code:
             GC.Collect();
@@ -656,15 +656,15 @@ namespace Norvedex.Pms.Client
             {
                 // Word writes both output formats from one open document. The temp paths come from
                 // TryCheckinTemplate, which deletes them afterwards.
-                wordApp.Open(temp2, true, true);
-                wordApp.SaveAsRtf(temp);
-                wordApp.SaveAsHtml(temp3);
+                wordApp.Open(docFile, true, true);
+                wordApp.SaveAsRtf(rtfFile);
+                wordApp.SaveAsHtml(htmlFile);
                 wordApp.Close();
             
                 // Prevent ObjectHdl Aliasing Problems
                 GC.Collect();
 
-                byte[] rtfdoc = Lib.ReadBinaryFile(temp);
+                byte[] rtfdoc = Lib.ReadBinaryFile(rtfFile);
                 Log.Debug("Raw RTF size: " + rtfdoc.Length);
                 byte[] zippedRtfdoc = Template.ZipArchive.ZipSerialize(rtfdoc);
 
@@ -686,7 +686,7 @@ namespace Norvedex.Pms.Client
 
                 // The HTML export is read as Windows-1252 before zipping. Both check-in paths use
                 // this encoding.
-                HtmlDocument htmldoc = new HtmlDocument(Encoding.GetEncoding("Windows-1252"),temp3);
+                HtmlDocument htmldoc = new HtmlDocument(Encoding.GetEncoding("Windows-1252"),htmlFile);
                 byte[] zippedHtmldoc = Template.ZipArchive.ZipSerialize(htmldoc);
 
                 // Prevent ObjectHdl Aliasing Problems
@@ -724,7 +724,7 @@ namespace Norvedex.Pms.Client
         /// before any export. OpenOffice must be installed, or this throws and the caller shows its
         /// generic read-failure message.
         /// </summary>
-        private void StoreOpenOfficeTemplates(string fname, Template template, string temp, string temp2, string temp3)
+        private void StoreOpenOfficeTemplates(string fname, Template template, string rtfFile, string docFile, string htmlFile)
         {
             if (!ReportUtils.OpenOfficeDetection.DetectedInstallation())
             {
@@ -750,19 +750,19 @@ namespace Norvedex.Pms.Client
                 return;
             }
 
-            Lib.WriteBinaryFile(temp, strbin);
+            Lib.WriteBinaryFile(rtfFile, strbin);
 
             GC.Collect();
 
             // Both exports read the same temp copy: one to a Word document, one to a web page for
             // the HTML form.
-            EmbeddedOO.Helpers.Exporter(temp, temp2, EmbeddedOO.Helpers.ExportFormat.Doc);
-            EmbeddedOO.Helpers.Exporter(temp, temp3, EmbeddedOO.Helpers.ExportFormat.Html);
+            EmbeddedOO.Helpers.Exporter(rtfFile, docFile, EmbeddedOO.Helpers.ExportFormat.Doc);
+            EmbeddedOO.Helpers.Exporter(rtfFile, htmlFile, EmbeddedOO.Helpers.ExportFormat.Html);
 
-            byte[] rtfdoc = Lib.ReadBinaryFile(temp2);
-            Log.Debug("Submitted template '" + temp2 + "', file size: " + rtfdoc.Length);
+            byte[] rtfdoc = Lib.ReadBinaryFile(docFile);
+            Log.Debug("Submitted template '" + docFile + "', file size: " + rtfdoc.Length);
             byte[] zippedRtfdoc = Template.ZipArchive.ZipSerialize(rtfdoc);
-            HtmlDocument htmldoc = new HtmlDocument(Encoding.GetEncoding("Windows-1252"), temp3);
+            HtmlDocument htmldoc = new HtmlDocument(Encoding.GetEncoding("Windows-1252"), htmlFile);
             byte[] zippedHtmldoc = Template.ZipArchive.ZipSerialize(htmldoc);
 
             GC.Collect();

@@ -759,9 +759,9 @@ namespace Norvedex.Pms.Client
             EmbeddedOO.Helpers.Exporter(rtfFile, docFile, EmbeddedOO.Helpers.ExportFormat.Doc);
             EmbeddedOO.Helpers.Exporter(rtfFile, htmlFile, EmbeddedOO.Helpers.ExportFormat.Html);
 
-            byte[] rtfdoc = Lib.ReadBinaryFile(docFile);
-            Log.Debug("Submitted template '" + docFile + "', file size: " + rtfdoc.Length);
-            byte[] zippedRtfdoc = Template.ZipArchive.ZipSerialize(rtfdoc);
+            byte[] worddoc = Lib.ReadBinaryFile(docFile);
+            Log.Debug("Submitted template '" + docFile + "', file size: " + worddoc.Length);
+            byte[] zippedWorddoc = Template.ZipArchive.ZipSerialize(worddoc);
             HtmlDocument htmldoc = new HtmlDocument(Encoding.GetEncoding("Windows-1252"), htmlFile);
             byte[] zippedHtmldoc = Template.ZipArchive.ZipSerialize(htmldoc);
 
@@ -769,7 +769,7 @@ namespace Norvedex.Pms.Client
 
             try
             {
-                _templateCollection.UpgradeTemplate(template, zippedRtfdoc, data, zippedHtmldoc);
+                _templateCollection.UpgradeTemplate(template, zippedWorddoc, data, zippedHtmldoc);
 
                 // Save template collection to server.
                 _templateCollection.Save();

@@ -356,11 +356,11 @@ namespace Norvedex.Pms.Client.PaymentControls
         /// </summary>
         private Boolean ValidateCardString()
         {
-            var tcc = txtBox.Text;
+            var swipeText = txtBox.Text;
             switch (_verifyState)
             {
                 case CardVerificationState.PercentB:
-                    var idx = tcc.IndexOf("%B");
+                    var idx = swipeText.IndexOf("%B");
                     if (idx == 0)
                     {
                         _cardInfo = new CreditCardInfo();
@@ -370,25 +370,25 @@ namespace Norvedex.Pms.Client.PaymentControls
                     break;
 
                 case CardVerificationState.CaretOne:
-                    var lastIdx = tcc.LastIndexOf('^');
+                    var lastIdx = swipeText.LastIndexOf('^');
                     if (lastIdx > 0)
                     {
                         // This runs on the keystroke that adds the first '^', so the number is
                         // everything between "%B" and that final character. For example,
                         // "%B4111111111111111^" gives "4111111111111111".
-                        _cardInfo.CardNumber = tcc.Substring(2, tcc.Length - 3);
+                        _cardInfo.CardNumber = swipeText.Substring(2, swipeText.Length - 3);
                         _verifyIdx = lastIdx;
                         _verifyState = CardVerificationState.CaretTwo;
                     }
                     break;
 
                 case CardVerificationState.CaretTwo:
-                    var updatelast = tcc.LastIndexOf('^');
+                    var secondCaretIdx = swipeText.LastIndexOf('^');
                     // The second '^' must come after the first one; the text between them is
                     // "LAST/FIRST", and it is rejoined with spaces as "LAST FIRST".
-                    if (updatelast > _verifyIdx)
+                    if (secondCaretIdx > _verifyIdx)
                     {
-                        var fullName = tcc.Substring(_verifyIdx + 1, updatelast - _verifyIdx - 1).Trim();
+                        var fullName = swipeText.Substring(_verifyIdx + 1, secondCaretIdx - _verifyIdx - 1).Trim();
                         var parts = fullName.Split('/');
                         _cardInfo.NameOnCard = "";
                         foreach (var part in parts)
@@ -396,7 +396,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                             _cardInfo.NameOnCard += " "+ part ;
                         }
                         _cardInfo.NameOnCard = _cardInfo.NameOnCard.Trim(); 
-                        _verifyIdx = updatelast;
+                        _verifyIdx = secondCaretIdx;
                         _verifyState = CardVerificationState.Date;
                     }
                     break;
@@ -404,11 +404,11 @@ namespace Norvedex.Pms.Client.PaymentControls
                 case CardVerificationState.Date:
                     // This waits until exactly four characters (YYMM) follow the second '^'. For
                     // example, "2512" gives an Expiration of "12/1/25".
-                    if (_verifyIdx + 5 == tcc.Length)
+                    if (_verifyIdx + 5 == swipeText.Length)
                     {
-                        var year = tcc.Substring(_verifyIdx + 1, 2);
+                        var year = swipeText.Substring(_verifyIdx + 1, 2);
                         _verifyIdx += 2;
-                        var month = tcc.Substring(_verifyIdx + 1, 2);
+                        var month = swipeText.Substring(_verifyIdx + 1, 2);
                         _verifyIdx += 2;
                         _cardInfo.Expiration = month + "/1/" + year;
                         _verifyState = CardVerificationState.QuestionSemi;
@@ -416,7 +416,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                     break;
 
                 case CardVerificationState.QuestionSemi:
-                    var ques = tcc.IndexOf("?;", _verifyIdx);
+                    var ques = swipeText.IndexOf("?;", _verifyIdx);
                     if (ques > 0)
                     {
                         // Track 2 starts at the ';' that follows the "?" which ends track 1.
@@ -427,7 +427,7 @@ namespace Norvedex.Pms.Client.PaymentControls
                     break;
 
                 case CardVerificationState.Equals:
-                    var eq = tcc.IndexOf("=", _verifyIdx);
+                    var eq = swipeText.IndexOf("=", _verifyIdx);
                     if (eq > 0)
                     {
                         _verifyIdx = eq;
@@ -436,11 +436,11 @@ namespace Norvedex.Pms.Client.PaymentControls
                     break;
 
                 case CardVerificationState.LastQuestion:
-                    var ques2 = tcc.IndexOf("?", _verifyIdx);
+                    var ques2 = swipeText.IndexOf("?", _verifyIdx);
                     if (ques2 > 0)
                     {
                         // SwipeString receives track 2 from ';' through the end of the text.
-                        _track2Data = tcc.Substring(_idxOfTrack2, tcc.Length - _idxOfTrack2);
+                        _track2Data = swipeText.Substring(_idxOfTrack2, swipeText.Length - _idxOfTrack2);
                         return true;
                     }
                     break;

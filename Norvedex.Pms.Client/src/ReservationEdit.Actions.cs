@@ -28,19 +28,19 @@ namespace Norvedex.Pms.Client
             // under it. Searches depth-first and returns true once the node has been placed, or
             // false if nothing in the collection or its descendants is related, in which case the
             // caller must add the node itself.
-            Transaction temp = node.Tag as Transaction;
+            Transaction nodeTrans = node.Tag as Transaction;
 
             for (int i = 0; i < collection.Count; i++)
             {
                 if (collection[i] != null)
                 {
-                    Transaction temp1 = collection[i].Tag as Transaction;
-                    if (temp1 != null && temp != null)
+                    Transaction existingTrans = collection[i].Tag as Transaction;
+                    if (existingTrans != null && nodeTrans != null)
                     {
                         // The new node refers to an existing node: it takes that node's position
                         // at the same index, and the existing node becomes its child. Sibling
                         // order is kept because the insert reuses index i.
-                        if (temp.ReferencingTransactionID == temp1.ID.ToString())
+                        if (nodeTrans.ReferencingTransactionID == existingTrans.ID.ToString())
                         {
                             TreeNode parentNode = collection[i];
                             collection.Remove(parentNode);
@@ -49,8 +49,8 @@ namespace Norvedex.Pms.Client
                             // An authorization that refers to a capture is shown with "Payment
                             // Capture" in place of the word Authorization, so the top node reads
                             // as a capture.
-                            if (temp.Type == Transaction.TransactionType.Authorization
-                                && temp1.Type == Transaction.TransactionType.Payment)
+                            if (nodeTrans.Type == Transaction.TransactionType.Authorization
+                                && existingTrans.Type == Transaction.TransactionType.Payment)
                             {
                                 node.Text = node.Text.Replace(Transaction.TransactionType.Authorization.ToString(), "Payment Capture");
                             }
@@ -76,8 +76,8 @@ namespace Norvedex.Pms.Client
                     // The new node and an existing node both refer to the same transaction, so the
                     // new node takes over the position. The old node becomes its first child, and
                     // the old node's own children are moved up beside it.
-                    if (temp != null && temp1 != null && temp.ReferencingTransactionID != null &&
-                        temp.ReferencingTransactionID == temp1.ReferencingTransactionID)
+                    if (nodeTrans != null && existingTrans != null && nodeTrans.ReferencingTransactionID != null &&
+                        nodeTrans.ReferencingTransactionID == existingTrans.ReferencingTransactionID)
                     {
                         TreeNode parentNode = collection[i];
                         collection.Remove(parentNode);

@@ -210,7 +210,7 @@ namespace Norvedex.Pms.Client
                 RateTypeCollection rateTypes = RateTypeCollection.Get( Session.State.Token );
 
                 string ratetype = null;
-                string typecheck = null;
+                string sharedChannel = null;
 
                 // The loop stops at the first other rate type that shares a channel with this one.
                 // At that point ratetype holds that rate type's name for the error message.
@@ -221,30 +221,30 @@ namespace Norvedex.Pms.Client
                         ratetype = rateType.Name;
 
                         if( rateType.IsAvailableOnAvailabilityOnline && _selRateType.IsAvailableOnAvailabilityOnline )
-                                typecheck = Messages.AvailabilityOnline;
+                                sharedChannel = Messages.AvailabilityOnline;
                         
                         if( rateType.IsAvailableOnBookingEngine && _selRateType.IsAvailableOnBookingEngine )
-                                typecheck = Messages.BookingEngine;
+                                sharedChannel = Messages.BookingEngine;
                         
                         if( rateType.IsAvailableOnNetRate && _selRateType.IsAvailableOnNetRate )
-                                typecheck = Messages.NetRate;
+                                sharedChannel = Messages.NetRate;
 
                         if (rateType.IsAvailableOnWebervations && _selRateType.IsAvailableOnWebervations)
-                                typecheck = Messages.Webervations;
+                                sharedChannel = Messages.Webervations;
 
                         if (rateType.IsAvailableOnGDS && _selRateType.IsAvailableOnGDS)
-                            typecheck = Messages.GDS;
+                            sharedChannel = Messages.GDS;
 
-                        // If several channels clash with the same rate type, typecheck keeps the
+                        // If several channels clash with the same rate type, sharedChannel keeps the
                         // last one tested (GDS over Webervations, and so on).
-                        if (!String.IsNullOrEmpty(typecheck))
+                        if (!String.IsNullOrEmpty(sharedChannel))
                                 break;
                     }
                 }
 
-                if (!String.IsNullOrEmpty(typecheck))
+                if (!String.IsNullOrEmpty(sharedChannel))
                 {
-                    ShowFormValidationError(String.Format(Messages.OnlineRateAlreadyApplied, typecheck, ratetype));
+                    ShowFormValidationError(String.Format(Messages.OnlineRateAlreadyApplied, sharedChannel, ratetype));
                     return;
                 }
             }
@@ -290,17 +290,17 @@ namespace Norvedex.Pms.Client
                 // check to see if this rate type has base rates or adjusted rates
                 // below the minimum room rate
 
-                string bm = ValidBaseRates();
+                string rateError = ValidBaseRates();
 
                 // Adjusted rates are checked only when base rates pass, so only one message is
                 // shown.
-                if (String.IsNullOrEmpty(bm))
-                    bm = ValidAdjustedRecords();
+                if (String.IsNullOrEmpty(rateError))
+                    rateError = ValidAdjustedRecords();
                 
 
-                if (!String.IsNullOrEmpty(bm))
+                if (!String.IsNullOrEmpty(rateError))
                 {
-                    ShowFormValidationError(bm);
+                    ShowFormValidationError(rateError);
                     cbNetRate.Checked = false;
                     return;
                 }

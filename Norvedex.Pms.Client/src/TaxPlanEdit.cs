@@ -92,11 +92,11 @@ namespace Norvedex.Pms.Client
                     taxCheck.Text = tax.Name;
                     taxCheck.Tag = tax.ID;
                     taxCheck.AutoSize = true;
-                    bool bit = _taxPlan.TaxIds.Contains(tax.ID);
-                    taxCheck.Checked = bit;
+                    bool inPlan = _taxPlan.TaxIds.Contains(tax.ID);
+                    taxCheck.Checked = inPlan;
                     // Checked is set before the handler is attached below, so this initial state
                     // does not write back into TaxIds.
-                    originalTaxes[tax.ID] = bit;
+                    originalTaxes[tax.ID] = inPlan;
                     taxCheckBoxes[tax.ID] = taxCheck;
 
                     taxCheck.CheckedChanged += new EventHandler(TaxCheck_CheckedChanged);

@@ -95,14 +95,14 @@ namespace Norvedex.Pms.Client.PaymentControls
 
             string error;
 
-            var amtcheck = _transaction.Amount.ToString("C2");
+            var authorizedAmount = _transaction.Amount.ToString("C2");
 
             // Capturing more than was authorized needs explicit confirmation. On Yes, the stored
             // transaction's amount is raised to the entered amount. On No, the dialog stays open
             // with nothing sent.
             if (amount > _transaction.Amount)
             {
-                if (DialogResult.Yes == base.ShowDefaultYesNoWarning("Warning: Authorization Amount Exceeded", "You only authorized " + amtcheck + ". Do you want to  Capture " + amount.ToString("C2") + " instead?"))
+                if (DialogResult.Yes == base.ShowDefaultYesNoWarning("Warning: Authorization Amount Exceeded", "You only authorized " + authorizedAmount + ". Do you want to  Capture " + amount.ToString("C2") + " instead?"))
                 {
                     _transaction.Amount = amount;
                 }

@@ -2070,12 +2070,12 @@ namespace Norvedex.Pms.Client
         public static void ShowPopup(Control owner)
         {
             owner.Cursor = Cursors.WaitCursor;
-            using (SettingsDistributionBE orc = new SettingsDistributionBE())
+            using (SettingsDistributionBE form = new SettingsDistributionBE())
             {
                 // Both the Distribution and Commissions categories are loaded into one collection.
                 // AddBindings must run before ShowDialog so the controls are filled.
-                orc.AddBindings(MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.DistributionSettings, MetaCategory.DistributionSettings)));
-                orc.ShowDialog(owner);
+                form.AddBindings(MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.DistributionSettings, MetaCategory.DistributionSettings)));
+                form.ShowDialog(owner);
             }
             owner.Cursor = Cursors.Default;
         }

@@ -806,10 +806,10 @@ namespace Norvedex.Pms.Client
 		public static DialogResult ShowAdd(UserCollection users, Control owner)
 		{
 			users.BeginEdit();
-			User ee = users.AddNew(Session.State.Token);
-			ee.CompanyID = Session.State.Company.ID;
-			ee.Type = UserType.Innkeeper;
-			return(ShowEditForm(ee, true, owner));
+			User user = users.AddNew(Session.State.Token);
+			user.CompanyID = Session.State.Company.ID;
+			user.Type = UserType.Innkeeper;
+			return(ShowEditForm(user, true, owner));
 		}
 
 		private static DialogResult ShowEditForm(User u, bool isAdd, Control owner)

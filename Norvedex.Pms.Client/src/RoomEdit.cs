@@ -16,7 +16,7 @@ namespace Norvedex.Pms.Client
         private ProductTypeCollection _roomTypes;
         private bool _originallyDisabled;
         private readonly List<string> _names;
-        private readonly bool _rmo1;
+        private readonly bool _ratesByRoom;
 
         #endregion
 
@@ -177,7 +177,7 @@ namespace Norvedex.Pms.Client
             else
             {
                 // The room type controls are removed from the form entirely in this mode.
-                _rmo1 = true;
+                _ratesByRoom = true;
                 Controls.Remove(lblRoomType);
                 Controls.Remove(ddlRoomType);
             }
@@ -393,7 +393,7 @@ namespace Norvedex.Pms.Client
                 LineItemCollection.RemoveOutOfServiceForRoom(Session.State.Token, this._selRoom.ID);
             }
 
-            if (_rmo1)
+            if (_ratesByRoom)
             {
                 // When the room has a product type, the revenue account is written to that type;
                 // otherwise it goes on the room itself.

@@ -109,7 +109,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 		{
 			CustomerReportBase customerReportBase = new CustomerReportBase(Session.State, user);
 			ReportTemplate reportTemplate = tag.Template[TemplateFormat.Rtf];
-			return (string)(object)ReportEngine.Generate(reportTemplate, reportTemplate.Analyze(customerReportBase.FieldInfo), null, customerReportBase);
+			return (string)ReportEngine.Generate(reportTemplate, reportTemplate.Analyze(customerReportBase.FieldInfo), null, customerReportBase);
 		}
 
 		public bool SendEmail(Norvedex.Common.Func<User, User, ActivityEvent, string> register, PmsForm owner, ReportTemplateTag tag, User user)
@@ -134,7 +134,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 			string rtfContent = null;
 			if (!HandleEmailWrapper(owner, delegate
 			{
-				rtfContent = (string)(object)ReportEngine.Generate(template, template.Analyze(impl.FieldInfo), null, impl);
+				rtfContent = (string)ReportEngine.Generate(template, template.Analyze(impl.FieldInfo), null, impl);
 			}))
 			{
 				return false;
@@ -234,7 +234,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 			ReportTemplate template = tag.Template[TemplateFormat.Html];
 			return HandleEmailWrapper(owner, delegate
 			{
-				HtmlDocument htmldoc = (HtmlDocument)(object)ReportEngine.Generate(template, template.Analyze(impl.FieldInfo), null, impl);
+				HtmlDocument htmldoc = (HtmlDocument)ReportEngine.Generate(template, template.Analyze(impl.FieldInfo), null, impl);
 				Norvedex.Common.Email.Email.SendHtml(Session.State.Server.EmailDeliveryInfo, htmldoc, details.To, Session.State.Company.Email, Session.State.Server.EmailFromName, details.Subject, "", Session.State.Server.EmailBcc, Session.State.Server.EmailReplyTo);
 			});
 		}

@@ -186,7 +186,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 			                        	switch (tag.Template.Type)
 			                        	{
 			                        		case TemplateType.Document_Folio:
-			                        			result = (string) (object) Folio.Generate(template,
+			                        			result = (string) Folio.Generate(template,
 			                        			                                          isDetailedFolio,
 			                        			                                          Session.State,
 			                        			                                          invoice,
@@ -197,7 +197,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 			                        			break;
 			                        		case TemplateType.Document_GroupFolio:
 			                        			result =
-			                        				(string) (object) GroupFolio.Generate(template,
+			                        				(string) GroupFolio.Generate(template,
 			                        				                                      isDetailedFolio,
 			                        				                                      Session.State,
 			                        				                                      invoice,
@@ -207,7 +207,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 			                        				                                     );
 			                        			break;
 			                        		default:
-			                        			result = (string) (object) ReportEngine.Generate(template,
+			                        			result = (string) ReportEngine.Generate(template,
 			                        			                                                 template.Analyze(
 			                        			                                                 	report.FieldInfo),
 			                        			                                                 (DataTable) null,
@@ -377,7 +377,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 						try
 						{
 							document =
-							(HtmlDocument) (object)
+							(HtmlDocument)
 							Folio.Generate(rt, isDetailedFolio, Session.State, invoice, transManager, tag.SubValueId,
 							               tag.SubValueString);
 					}
@@ -395,7 +395,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 						try
 						{
 							document =
-							(HtmlDocument) (object)
+							(HtmlDocument)
 							GroupFolio.Generate(rt, isDetailedFolio, Session.State, invoice, transManager, tag.SubValueId,
 							                    tag.SubValueString);
 					}
@@ -410,7 +410,7 @@ namespace Norvedex.Pms.Client.ReportManagement
 					break;
 					default:
 						document =
-						(HtmlDocument) (object) ReportEngine.Generate(rt, rt.Analyze(irb.FieldInfo), (DataTable) null, irb);
+						(HtmlDocument) ReportEngine.Generate(rt, rt.Analyze(irb.FieldInfo), (DataTable) null, irb);
 						break;
 				}
 				Email.SendHtml(Session.State.Server.EmailDeliveryInfo, document, emailDetails.To,
@@ -531,16 +531,16 @@ namespace Norvedex.Pms.Client.ReportManagement
 			switch (template.Type)
 			{
 				case TemplateType.Document_Folio:
-					formattedData = (string) (object) Folio.Generate(rt, isDetailedFolio, Session.State, invoice, transactionManager, tag.SubValueId, tag.SubValueString);
+					formattedData = (string) Folio.Generate(rt, isDetailedFolio, Session.State, invoice, transactionManager, tag.SubValueId, tag.SubValueString);
 					break;
 				case TemplateType.Document_GroupFolio:
-					formattedData = (string) (object) GroupFolio.Generate(rt, isDetailedFolio, Session.State, invoice, transactionManager, tag.SubValueId, tag.SubValueString);
+					formattedData = (string) GroupFolio.Generate(rt, isDetailedFolio, Session.State, invoice, transactionManager, tag.SubValueId, tag.SubValueString);
 					break;
 				case TemplateType.Document_Confirmation:
 				case TemplateType.Document_ReservMiscellaneous:
 				case TemplateType.Document_RegistrationCard:
 					InvoiceReportBase irb = new InvoiceReportBase(Session.State, invoice, transactionManager);
-					formattedData = (string) (object) ReportEngine.Generate(rt, rt.Analyze(irb.FieldInfo), null, irb);
+					formattedData = (string) ReportEngine.Generate(rt, rt.Analyze(irb.FieldInfo), null, irb);
 					break;
 			}
 			

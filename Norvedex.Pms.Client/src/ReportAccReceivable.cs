@@ -48,7 +48,7 @@ namespace Norvedex.Pms.Client
 
 			// Status grouping with no status ticked in the filter produces nothing, so the report
 			// is skipped.
-			if ((AccountsReceivableGrouping) (object) grpGroupBy.SelectedValue == AccountsReceivableGrouping.Status && !thereAreSelectedKeys)
+			if ((AccountsReceivableGrouping) grpGroupBy.SelectedValue == AccountsReceivableGrouping.Status && !thereAreSelectedKeys)
 				return;
 
 			var datepairs = new DatePair[]
@@ -56,7 +56,7 @@ namespace Norvedex.Pms.Client
 				new DatePair {EndDate = dateTo.Value.Date.AddDays (1).AddMinutes (-1), StartDate = cbThisDayOnly.Checked ? dateTo.Value.Date : new DateTime(1990,1,1)}
 
 			};
-			PmsReportBase rep = new AccountsReceivable (Session.State, datepairs, (AccountsReceivableGrouping) (object) grpGroupBy.SelectedValue, selectedStatuses,rbAccountReceivable.Checked,cbThisDayOnly.Checked);
+			PmsReportBase rep = new AccountsReceivable (Session.State, datepairs, (AccountsReceivableGrouping) grpGroupBy.SelectedValue, selectedStatuses,rbAccountReceivable.Checked,cbThisDayOnly.Checked);
 
 			//Verifico se é account Receivable | Account Payable , e faço a chamada passando a flag. 
 			var template = e.Args.Template[default (TemplateFormat)];

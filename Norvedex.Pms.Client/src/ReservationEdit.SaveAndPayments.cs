@@ -612,7 +612,7 @@ namespace Norvedex.Pms.Client
         {
             foreach (double userid in cont.AdultIds)
             {
-                double uid = (double)userid;
+                double uid = userid;
                 if (!processedUserIds.Contains(uid))
                 {
                     User u = User.Get(uid);

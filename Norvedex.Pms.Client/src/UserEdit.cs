@@ -999,8 +999,7 @@ namespace Norvedex.Pms.Client
         
 		private bool CheckPasswordMatch()
 		{
-			bool ret = txtPassword.Text == txtConfirmPassword.Text;
-			return ret;
+			return txtPassword.Text == txtConfirmPassword.Text;
 		}
 
 		private void txtLastName_Leave(object sender, EventArgs e)

@@ -22,8 +22,7 @@ namespace Norvedex.Pms.Client
 		/// </summary>
 		protected WizardDialog GetWizard()
 		{
-			WizardDialog wiz = (WizardDialog)this.ParentForm;
-			return wiz;
+			return (WizardDialog)this.ParentForm;
 		}
 
 		protected void SetWizardButtons(WizardButtons buttons)

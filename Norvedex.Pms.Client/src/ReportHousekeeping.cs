@@ -74,7 +74,7 @@ namespace Norvedex.Pms.Client {
 
         // Starts with no flags set. Each selected filter ORs in its bit, so picking Arrivals and
         // Departures yields both flags combined.
-        var filterBy = ((FilterBy)0);
+        var filterBy = FilterBy.None;
         foreach (FilterBy filter in filterList) {
           filterBy |= filter;
         }

@@ -64,7 +64,7 @@ namespace Norvedex.Pms.Client
 		private DaysInWeek GetSelectedDays()
 		{
 			// Starts with no flags set, so an all-unchecked form yields the zero value.
-			DaysInWeek selectedDays = (DaysInWeek)0;
+			DaysInWeek selectedDays = DaysInWeek.None;
 			if (cbMonday.Checked)
 			{ selectedDays |= DaysInWeek.Monday; }
 			if (cbTuesday.Checked)

@@ -247,9 +247,9 @@ namespace Norvedex.Pms.Client.QuickBooking
             lblAvgRate.Text = (totalRate / (decimal)_bookingForm.NumberOfNights).ToString("c");
             // The pre-tax amount is derived as total minus tax rather than summed separately, so
             // the three amounts always agree.
-            lblBeforeTax.Text = ((decimal)invoice.Total - (decimal)invoice.Tax).ToString("c");
-            lblTotal.Text = ((decimal)invoice.Total).ToString("c");
-            lblTax.Text = ((decimal)invoice.Tax).ToString("c");
+            lblBeforeTax.Text = (invoice.Total - invoice.Tax).ToString("c");
+            lblTotal.Text = invoice.Total.ToString("c");
+            lblTax.Text = invoice.Tax.ToString("c");
         }
 
         private void CalculatePackageTaxAndTotal()

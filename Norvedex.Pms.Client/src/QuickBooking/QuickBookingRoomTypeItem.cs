@@ -402,7 +402,7 @@ namespace Norvedex.Pms.Client.QuickBooking
 				if (_bookingForm.GuestCount > -1 && _bookingForm.GuestCount > numStandardAdults && (decimal)extraAdultCharge > 0)
 				{
 					Int32 extraGuestCount = _bookingForm.GuestCount - numStandardAdults;
-					actualRate += (decimal)extraAdultCharge * (decimal)extraGuestCount;
+					actualRate += (decimal)extraAdultCharge * extraGuestCount;
 				}
 				//end YIELD PARAMATIZATION
 
@@ -480,7 +480,7 @@ namespace Norvedex.Pms.Client.QuickBooking
 				if (_bookingForm.GuestCount > -1 && _bookingForm.GuestCount > (int)_drData["StandardAdults"] && (decimal)_drData["ExtraAdult"] > 0)
 				{
 					Int32 extraGuestCount = _bookingForm.GuestCount - (int)_drData["StandardAdults"];
-					actualRate += (decimal)_drData["ExtraAdult"] * (decimal)extraGuestCount;
+					actualRate += (decimal)_drData["ExtraAdult"] * extraGuestCount;
 				}
 				//end YIELD PARAMATIZATION
 

@@ -252,14 +252,14 @@ namespace Norvedex.Pms.Business
         public void ImportCertificates(MellerixDatabase db)
         {
             // Special NonChargingGateway for all gift-certificate usage
-            NonChargingCardGateway chargingCardGateway = new NonChargingCardGateway();
+            NonChargingCardGateway nonChargingGateway = new NonChargingCardGateway();
 
             // Lookup - in case we find them in CCDecode
-            Dictionary<string, GiftCertificateAccount> gcClumpied
+            Dictionary<string, GiftCertificateAccount> certificatesByNumber
                 = new Dictionary<string, GiftCertificateAccount>();
-            Dictionary<GiftCertificateAccount, Invoice> gcCating
+            Dictionary<GiftCertificateAccount, Invoice> saleInvoicesByCertificate
                 = new Dictionary<GiftCertificateAccount, Invoice>();
-            Dictionary<GiftCertificateAccount, User> gcUsering
+            Dictionary<GiftCertificateAccount, User> purchasersByCertificate
                 = new Dictionary<GiftCertificateAccount, User>();
             Bag<DateTime, CertificateAndSalePrice> cBags
                 = new Bag<DateTime, CertificateAndSalePrice>();
@@ -289,7 +289,7 @@ namespace Norvedex.Pms.Business
                 int buyer = (int)outerReader["Purchaser"];
                 int redeemer = (int)outerReader["Redeemer"];
                 int card = (int)outerReader["Type"];
-                decimal balance = (decimal)((double)outerReader["AmountRedeemed"]);
+                decimal amountRedeemed = (decimal)((double)outerReader["AmountRedeemed"]);
 
                 // Process
                 double purchaserID;
@@ -307,11 +307,11 @@ namespace Norvedex.Pms.Business
                 }
 
                 double redeemerID = 0;
-                User iRedeemed = null;
+                User redeemingUser = null;
                 if (redeemer != 0 && _userIntToDouble.ContainsKey(redeemer))
                 {
                     redeemerID = _userIntToDouble[redeemer];
-                    iRedeemed = entities.GetUser(redeemerID);
+                    redeemingUser = entities.GetUser(redeemerID);
                 }
 
                 GiftCertificateAccount gca;
@@ -320,7 +320,7 @@ namespace Norvedex.Pms.Business
 
                 // The remaining balance is the face value minus the amount already redeemed. For
                 // example, a face value of 100 with 40 redeemed leaves 60.
-                gca.OverrideBalance(faceValue - balance);
+                gca.OverrideBalance(faceValue - amountRedeemed);
                 gca.AccountNumber = number;
 
                 gca.Name = number ?? "(no name)";
@@ -336,42 +336,42 @@ namespace Norvedex.Pms.Business
                 {
                     gca.ReferenceID = purchaser.ID;
                 }
-                if (iRedeemed != null)
+                if (redeemingUser != null)
                 {
-                    gca.To = iRedeemed.FullNameFirstFirst;
+                    gca.To = redeemingUser.FullNameFirstFirst;
                 }
 
                 gca.Save();
 
                 // Each certificate sale is recorded as a tax-free retail invoice, dated on the
                 // sale date, with the certificate as its single line.
-                Invoice glassOfMilk = Invoice.New(_token);
-                glassOfMilk.Type = Invoice.InvoiceType.RetailSale;
-                glassOfMilk.CheckInDate = saleDate;
+                Invoice saleInvoice = Invoice.New(_token);
+                saleInvoice.Type = Invoice.InvoiceType.RetailSale;
+                saleInvoice.CheckInDate = saleDate;
 
-                glassOfMilk.PrimaryContactID = gca.ReferenceID;
-                LineItem luckyExtra = glassOfMilk.AddNewExtra();
-                luckyExtra.Type = LineItem.LineItemType.GiftCertificate;
-                luckyExtra.Date = saleDate;
-                luckyExtra.Name = gca.Name;
-                luckyExtra.ProductID = gca.GiftCertificateID;
-                luckyExtra.TaxBreakdown = TaxBreakdown.New(
+                saleInvoice.PrimaryContactID = gca.ReferenceID;
+                LineItem certificateLine = saleInvoice.AddNewExtra();
+                certificateLine.Type = LineItem.LineItemType.GiftCertificate;
+                certificateLine.Date = saleDate;
+                certificateLine.Name = gca.Name;
+                certificateLine.ProductID = gca.GiftCertificateID;
+                certificateLine.TaxBreakdown = TaxBreakdown.New(
                     db._defaults.TaxFreePlan,
                     saleDate,
                     false);
-                luckyExtra.Quantity = 1;
-                luckyExtra.UnitPrice = salePrice;
+                certificateLine.Quantity = 1;
+                certificateLine.UnitPrice = salePrice;
 
-                glassOfMilk = (Invoice)glassOfMilk.Save(saleDate);
+                saleInvoice = (Invoice)saleInvoice.Save(saleDate);
 
-                glassOfMilk.RefreshPendingConfirmedStatus(db._state.Property, TransactionManager.Get(glassOfMilk.ID, typeof(Invoice)));
-                glassOfMilk.Save();
+                saleInvoice.RefreshPendingConfirmedStatus(db._state.Property, TransactionManager.Get(saleInvoice.ID, typeof(Invoice)));
+                saleInvoice.Save();
                 if (number != null)
                 {
-                    gcClumpied[number] = gca;
+                    certificatesByNumber[number] = gca;
                 }
-                gcUsering[gca] = purchaser;
-                gcCating[gca] = glassOfMilk;
+                purchasersByCertificate[gca] = purchaser;
+                saleInvoicesByCertificate[gca] = saleInvoice;
 
                 // Certificates are indexed by sale date and price. This lets payments without a
                 // "GC #" note still be matched.
@@ -416,18 +416,18 @@ namespace Norvedex.Pms.Business
 
                     // The importing
                     string dNote = notes ?? "";
-                    GiftCertificateAccount iHaveCard = null;
-                    foreach (string key in gcClumpied.Keys)
+                    GiftCertificateAccount matchedCertificate = null;
+                    foreach (string key in certificatesByNumber.Keys)
                     {
                         // A payment is matched first by a "GC #number" text in its notes. The
                         // first certificate number found wins.
                         if (dNote.IndexOf("GC #" + key) != -1)
                         {
-                            iHaveCard = gcClumpied[key];
+                            matchedCertificate = certificatesByNumber[key];
                             break;
                         }
                     }
-                    if (iHaveCard == null)
+                    if (matchedCertificate == null)
                     {
                         // Otherwise, it is matched to a certificate sold on the payment's date for
                         // exactly the same amount. The matched entry is removed, so two identical
@@ -438,20 +438,20 @@ namespace Norvedex.Pms.Business
                         {
                             if (_cap.salePrice == value)
                             {
-                                iHaveCard = _cap.gca;
+                                matchedCertificate = _cap.gca;
                                 locatedPrice[saleDate].Remove(_cap);
                                 break;
                             }
                         }
                     }
 
-                    if (iHaveCard != null)
+                    if (matchedCertificate != null)
                     {
-                        User iPaid = gcUsering[iHaveCard];
-                        PaymentAccountBase billToAccount = GetOrCreateUserAccount(iPaid, type, number, null, month, year, number, null, billedTo);
+                        User certificatePurchaser = purchasersByCertificate[matchedCertificate];
+                        PaymentAccountBase billToAccount = GetOrCreateUserAccount(certificatePurchaser, type, number, null, month, year, number, null, billedTo);
 
-                        Invoice iClicked = gcCating[iHaveCard];
-                        TransactionManager transactionManager = TransactionManager.Get(iClicked.ID, typeof(Invoice));
+                        Invoice certificateSaleInvoice = saleInvoicesByCertificate[matchedCertificate];
+                        TransactionManager transactionManager = TransactionManager.Get(certificateSaleInvoice.ID, typeof(Invoice));
                         transactionManager.TransactionTimestamp = payDate;
                         // Payments go through the non-charging gateway, so no card is charged
                         // during import. They are timestamped with the original pay date.
@@ -459,7 +459,7 @@ namespace Norvedex.Pms.Business
                             billToAccount,
                             Transaction.TransactionType.Payment,
                             value,
-                            chargingCardGateway, out _);
+                            nonChargingGateway, out _);
                         transactionManager.CommitTransactions(out _);
                     }
                     else

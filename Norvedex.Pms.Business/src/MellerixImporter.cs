@@ -755,7 +755,7 @@ namespace Norvedex.Pms.Business
             // every account lookup in this method.
             GiftCertificateAccount account = GiftCertificateAccount.New(_token, sysUser, 0.00m);
 
-            NonChargingCardGateway id = new NonChargingCardGateway();
+            NonChargingCardGateway nonChargingGateway = new NonChargingCardGateway();
 
             _progressReport.AddRecord("Importing Payment information", db.Payments.RowCount);
             reader = db.Payments.Reader;
@@ -770,17 +770,17 @@ namespace Norvedex.Pms.Business
 
                 int payId = ((int)reader["PayID"]);
                 string nameFromPayment = reader["Payee"] as string;
-                object Hexhex;
+                object cardHex;
                 if (rezstreamFormat)
                 {
-                    Hexhex = reader["CCEncrypt"] as string;
+                    cardHex = reader["CCEncrypt"] as string;
                 }
                 else
                 {
-                    Hexhex = reader["CCNumEncrypt"] as string;
+                    cardHex = reader["CCNumEncrypt"] as string;
                 }
 
-                string payNumber = DecodeCCN(Hexhex as string, db.DatabaseFileName);
+                string payNumber = DecodeCCN(cardHex as string, db.DatabaseFileName);
                 try
                 {
                     // If the pay date cannot be read, the previous row's date is reused. The very
@@ -810,12 +810,12 @@ namespace Norvedex.Pms.Business
                     PrePaidAccount pa = (PrePaidAccount)PrePaidAccount.New(_token, splitUser, value).Save();
 
                     pa.Save();
-                    Invoice milk = Invoice.New(_token);
-                    milk.Type = Invoice.InvoiceType.RetailSale;
-                    milk.CheckInDate = payDate;
+                    Invoice splitInvoice = Invoice.New(_token);
+                    splitInvoice.Type = Invoice.InvoiceType.RetailSale;
+                    splitInvoice.CheckInDate = payDate;
 
-                    milk.PrimaryContact = splitUser;
-                    LineItem extra = milk.AddNewExtra();
+                    splitInvoice.PrimaryContact = splitUser;
+                    LineItem extra = splitInvoice.AddNewExtra();
                     extra.Type = LineItem.LineItemType.PrePaidAccount;
                     extra.Date = payDate;
                     extra.Name = "Split Payment";
@@ -827,17 +827,17 @@ namespace Norvedex.Pms.Business
                     extra.Quantity = 1;
                     extra.UnitPrice = value;
 
-                    milk.Save(payDate);
+                    splitInvoice.Save(payDate);
 
-                    // Book the payment to the milk
-                    TransactionManager manager = TransactionManager.Get(milk.ID, typeof(Invoice));
+                    // Book the payment to the split invoice
+                    TransactionManager manager = TransactionManager.Get(splitInvoice.ID, typeof(Invoice));
                     manager.TransactionTimestamp = payDate;
                     Info("Starting transaction. Pay for the charge account. ");
                     manager.CreateTransaction(
                         paymentAccount,
                         Transaction.TransactionType.Payment,
                         value,
-                        id, out outMessage);
+                        nonChargingGateway, out outMessage);
                     manager.CommitTransactions(out outMessage);
 
                     foreach (PaySplit paysplit in paySplits[payId])
@@ -860,7 +860,7 @@ namespace Norvedex.Pms.Business
                             pa,
                             Transaction.TransactionType.Payment,
                             paysplit.value,
-                            id, out outMessage);
+                            nonChargingGateway, out outMessage);
                         manager.CommitTransactions(out outMessage);
                     }
                     #endregion Pre-PayCharge
@@ -883,18 +883,18 @@ namespace Norvedex.Pms.Business
                         // Invoices without an imported contact are paid by the system user.
                         double invoicePrimaryContactId = _invoiceIntToPrimaryContactDouble.TryGetValue(intInvoiceId, out invoicePrimaryContactId) ? invoicePrimaryContactId : sysUser.ID;
 
-                        User iPaidPrimaryContact;
+                        User primaryContact;
                         if (invoicePrimaryContactId == _systemUser.ID)
                         {
-                            iPaidPrimaryContact = _systemUser;
+                            primaryContact = _systemUser;
                         }
                         else
                         {
-                            iPaidPrimaryContact = _userLookup[invoicePrimaryContactId];
+                            primaryContact = _userLookup[invoicePrimaryContactId];
                         }
 
                         PaymentAccountBase paymentAccount = GetOrCreateUserAccount(
-                            iPaidPrimaryContact, reader["CCType"] as string, payNumber,
+                            primaryContact, reader["CCType"] as string, payNumber,
                             null, reader["CCMonth"] as string, reader["CCYear"] as string, reader["CheckNumber"] as string,
                             account, nameFromPayment);
 
@@ -907,7 +907,7 @@ namespace Norvedex.Pms.Business
                                 paymentAccount,
                                 Transaction.TransactionType.Payment,
                                 (decimal)reader["Value"],
-                                id, out _);
+                                nonChargingGateway, out _);
                             manager.CommitTransactions(out _);
                         }
                         else

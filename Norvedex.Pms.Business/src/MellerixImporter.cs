@@ -680,7 +680,7 @@ namespace Norvedex.Pms.Business
                 a.Number = ("#" + ((int)reader["POSCId"]).ToString());
                 // Process and Save
                 a.Save();
-                lookup[((int)reader["POSCId"])] = (double)a.ID;
+                lookup[((int)reader["POSCId"])] = a.ID;
 
                 // LOOP
                 _progressReport.Tick();
@@ -956,7 +956,7 @@ namespace Norvedex.Pms.Business
                     }
                     // The legacy rate is a float. It is converted to decimal and stored by date,
                     // and a later row for the same tax and date replaces an earlier one.
-                    dictionary[taxID][n.Value.Date] = (decimal)(float)((float)row["Value"]);
+                    dictionary[taxID][n.Value.Date] = (decimal)(float)row["Value"];
                 }
                 _progressReport.Tick();
             }
@@ -964,7 +964,7 @@ namespace Norvedex.Pms.Business
             // now that we have dates, set each tax up
             foreach (KeyValuePair<int, SortedList<DateTime, decimal>> item in dictionary)
             {
-                int taxID = ((int)item.Key);
+                int taxID = item.Key;
                 Tax tax = _taxTypeAssignments[taxID];
                 for (int index = 0; index < item.Value.Count; ++index)
                 {

@@ -969,10 +969,10 @@ namespace Norvedex.Pms.Business
                 for (int index = 0; index < item.Value.Count; ++index)
                 {
                     DateTime date = item.Value.Keys[index];
-                    decimal period = item.Value.Values[index];
+                    decimal rate = item.Value.Values[index];
                     // Each season start date opens a new tax period. Rates are stored as
                     // fractions, so 7.5 becomes 0.075.
-                    tax.AddTaxPeriod(date, null, (period / 100m), AmountType.PercentageAdjust, TaxCalculation.Once);
+                    tax.AddTaxPeriod(date, null, (rate / 100m), AmountType.PercentageAdjust, TaxCalculation.Once);
                 }
             }
 

@@ -1056,7 +1056,7 @@ namespace Norvedex.Pms.Business
         /// </summary>
         public void ImportInvoices(MellerixDatabase db)
         {
-            User hasEntry = State.GetSystemUser(_token);
+            User sysUser = State.GetSystemUser(_token);
 
             // With sever DB, the CreditCards, Extras, Payments, Refunds, and Splits are basically not used.  Partially, they
             // are used to provide invoice information like credit card used.
@@ -1237,24 +1237,24 @@ namespace Norvedex.Pms.Business
                 {
                     if (_userLookup.ContainsKey(o.PrimaryContactID.Value))
                     {
-                        User iPayTaxes = _userLookup[o.PrimaryContactID.Value];
-                        string hexAlririxId = cardHex as string;
-                        if (hexAlririxId != null)
+                        User primaryContact = _userLookup[o.PrimaryContactID.Value];
+                        string ccn = cardHex as string;
+                        if (ccn != null)
                         {
-                            hexAlririxId = DecodeCCN(hexAlririxId, db.DatabaseFileName);
+                            ccn = DecodeCCN(ccn, db.DatabaseFileName);
                         }
-                        if (!string.IsNullOrEmpty(hexAlririxId))
+                        if (!string.IsNullOrEmpty(ccn))
                         {
                             // Saves the decoded card on the contact as a payment account. Nothing
                             // is stored when decoding gives null or an empty string.
-                            GetOrCreateUserAccount(iPayTaxes, reader["PayType"] as string, hexAlririxId, null, reader["CCMonth"] as string, reader["CCYear"] as string
+                            GetOrCreateUserAccount(primaryContact, reader["PayType"] as string, ccn, null, reader["CCMonth"] as string, reader["CCYear"] as string
                                 , null, null, "");
                         }
                     }
                 }
 
                 // We need to import a line item or two to get a valid invoice
-                bool allowInvoice = true;
+                bool isFirstLodgingContainer = true;
                 bool isAssociatedWithLineItems = false;
                 DateTime invoiceCheckInSearch = DateTime.MaxValue;
                 DateTime invoiceCheckOutSearch = DateTime.MinValue;
@@ -1343,7 +1343,7 @@ namespace Norvedex.Pms.Business
                                     container = o.AddNewLodging();
                                     container.RateTypeID = rackRateRateType;
                                     container.SetLodgingDefaults(length);
-                                    if (allowInvoice)
+                                    if (isFirstLodgingContainer)
                                     {
                                         container.AdultCount = persons;
                                         container.ChildCount = children;
@@ -1351,7 +1351,7 @@ namespace Norvedex.Pms.Business
                                     // Only the first lodging container created for the invoice
                                     // gets the adult and child counts. Later containers keep the
                                     // defaults from SetLodgingDefaults.
-                                    allowInvoice = false;
+                                    isFirstLodgingContainer = false;
                                 }
                   
                                 l = container.LineItems.AddNew(_token);

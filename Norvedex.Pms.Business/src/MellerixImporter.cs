@@ -1894,19 +1894,19 @@ namespace Norvedex.Pms.Business
         {
             // Both decoders are tried. The first whose leading digits are numeric and longer than
             // 10 wins; otherwise the result is an empty string.
-            String preHex = GetAllLeadingNumbers(DecodeCCNPre2006(pHex));
-            String post2006Hex = GetAllLeadingNumbers(DecodeCCN2006(pHex));
+            String pre2006Digits = GetAllLeadingNumbers(DecodeCCNPre2006(pHex));
+            String post2006Digits = GetAllLeadingNumbers(DecodeCCN2006(pHex));
 
-            if (Str.IsInt(preHex) && preHex.Length > 10)
+            if (Str.IsInt(pre2006Digits) && pre2006Digits.Length > 10)
             {
                 Log.DebugFormat("CC2004");
-                return preHex;
+                return pre2006Digits;
             }
 
-            if (Str.IsInt(post2006Hex) && post2006Hex.Length > 10)
+            if (Str.IsInt(post2006Digits) && post2006Digits.Length > 10)
             {
                 Log.DebugFormat("CC2006");
-                return post2006Hex;
+                return post2006Digits;
             }
 
             Log.DebugFormat("CCNOMATCH");

@@ -164,18 +164,18 @@ namespace Norvedex.Pms.Business
             for (int i = 0; i < data.Rows.Count; i++)
             {
                 DataRow row = data.Rows[i];
-                DateTime showerDate = (DateTime)row[Field.GroupHeaderTitle.DbColumn];
+                DateTime groupDate = (DateTime)row[Field.GroupHeaderTitle.DbColumn];
                 string groupTitle = row[Field.GroupHeaderTitle.DbColumn].ToString();
 
                 switch (GroupBy)
                 {
                     case Business.GroupBy.Month:
-                        groupTitle = showerDate.ToString("MMMM yyyy");
+                        groupTitle = groupDate.ToString("MMMM yyyy");
                         break;
                     case Business.GroupBy.Year:
                         // Year grouping uses January of that year, so every date in 2023 is titled
                         // "January 2023".
-                        groupTitle = new DateTime(showerDate.Year, 1, 1).ToString("MMMM yyyy");
+                        groupTitle = new DateTime(groupDate.Year, 1, 1).ToString("MMMM yyyy");
                         break;
                 }
                 row[Field.GroupHeaderTitle.DbColumn] = groupTitle;

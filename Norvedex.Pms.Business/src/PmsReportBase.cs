@@ -531,12 +531,12 @@ namespace Norvedex.Pms.Business
 			}
 
 			StringBuilder roomDescriptionBuffer = new StringBuilder();
-			foreach (KeyValuePair<string, string> rool in roomDescriptions)
+			foreach (KeyValuePair<string, string> roomDescription in roomDescriptions)
 			{
 				if (roomDescriptionBuffer.Length > 0)
 					roomDescriptionBuffer.Append("; ");
 
-				roomDescriptionBuffer.AppendFormat("{0}: {1}", rool.Key, rool.Value);
+				roomDescriptionBuffer.AppendFormat("{0}: {1}", roomDescription.Key, roomDescription.Value);
 			}
 			data.Add(RoomReportData.Description, roomDescriptionBuffer.ToString());
 
@@ -560,12 +560,12 @@ namespace Norvedex.Pms.Business
 			data.Add(RoomReportData.FullName, roomCodeNameBuffer.ToString());
 
 			StringBuilder roomCodeNameTypeBuffer = new StringBuilder();
-			foreach (KeyValuePair<string, int> rool in roomTypes)
+			foreach (KeyValuePair<string, int> roomTypeCount in roomTypes)
 			{
-				if (rool.Value > 1)
-					roomCodeNameTypeBuffer.AppendFormat("{0} x {1}, ", rool.Key, rool.Value);
+				if (roomTypeCount.Value > 1)
+					roomCodeNameTypeBuffer.AppendFormat("{0} x {1}, ", roomTypeCount.Key, roomTypeCount.Value);
 				else
-					roomCodeNameTypeBuffer.AppendFormat("{0}, ", rool.Key);
+					roomCodeNameTypeBuffer.AppendFormat("{0}, ", roomTypeCount.Key);
 			}
 			// RoomType is always present in the result, empty when no typed rooms were found, so
 			// callers can index it without checking.

@@ -384,9 +384,9 @@ namespace Norvedex.Pms.Business
         private static void SetFields(ref EffectiveTaxSubsetInfo info, IDataReader reader)
         {
             NullableDataReader ndr = new NullableDataReader(reader);
-            info.ID = (double)ndr.GetDouble().Value;
+            info.ID = ndr.GetDouble().Value;
             info.Status = (Status)Enum.Parse(typeof(Status), ndr.GetString());
-            info.TaxId = (double)ndr.GetDouble().Value;
+            info.TaxId = ndr.GetDouble().Value;
             info.Date = ndr.GetDateTime().Value;
             info.Amount = ndr.GetDecimal().Value;
             info.AmountType = (AmountType)Enum.Parse(typeof(AmountType), ndr.GetString());

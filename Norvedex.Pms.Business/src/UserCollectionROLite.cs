@@ -199,7 +199,7 @@ namespace Norvedex.Pms.Business
             NullableDataReader r = new NullableDataReader(reader);
 
             // ID is read with .Value, so a null ID in the row throws here.
-            user.ID = (double)r.GetDouble().Value;
+            user.ID = r.GetDouble().Value;
             user.FirstName = r.GetString();
             user.LastName = r.GetString();
             user.City = r.GetString();

@@ -199,8 +199,7 @@ namespace Norvedex.Pms.Business
 
 		/// <summary />
 		public static TransactionManager Get(double referenceId, Type referenceType) {
-			TransactionManager tm = new TransactionManager(referenceId, EntityTypeMap.GetTableNameByEntityType(referenceType));
-			return tm;
+			return new TransactionManager(referenceId, EntityTypeMap.GetTableNameByEntityType(referenceType));
 		}
 
 		/// <summary />

@@ -255,9 +255,8 @@ namespace Norvedex.Pms.Business
         /// </summary>
         public static Package New(StateToken state)
         {
-            Package Package = (Package)ClientDataPortal.Create(
+            return (Package)ClientDataPortal.Create(
                 new CreateCriteria(state, typeof (Package), ProductBaseType.Package));
-            return Package;
         }
 
         /// <summary>

@@ -107,8 +107,7 @@ namespace Norvedex.Pms.Business
         [NotNull]
 		public static PackageCollection Get( StateToken state )
 		{
-			PackageCollection pc = (PackageCollection) ClientDataPortal.Fetch( new PackageCriteria( state ) );
-			return pc;
+			return (PackageCollection) ClientDataPortal.Fetch( new PackageCriteria( state ) );
 		}
 
         /// <summary>
@@ -120,8 +119,7 @@ namespace Norvedex.Pms.Business
         [NotNull]
         public static PackageCollection Get(StateToken state, Package.PackageTypes packageType)
         {
-            PackageCollection pc = (PackageCollection)ClientDataPortal.Fetch(new PackageCriteria(state) { PackageType = packageType });
-            return pc;
+            return (PackageCollection)ClientDataPortal.Fetch(new PackageCriteria(state) { PackageType = packageType });
         }
 
 		/// <summary>

@@ -31,11 +31,10 @@ namespace Norvedex.Pms.Business
 
 		public static PrePaidAccountProduct New(StateToken state)
 		{
-			PrePaidAccountProduct prepaid = (PrePaidAccountProduct)
+			return (PrePaidAccountProduct)
 				ClientDataPortal.Create(new CreateCriteria(state,
 														 typeof(PrePaidAccountProduct),
 														ProductBaseType.PrePaidAccount));
-			return prepaid;
 		}
 
 		public static PrePaidAccountProduct Get(double productId)

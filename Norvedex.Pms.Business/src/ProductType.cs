@@ -53,9 +53,8 @@ namespace Norvedex.Pms.Business
         /// </summary>
         public static ProductType New(StateToken state)
         {
-            ProductType product = (ProductType)ClientDataPortal.Create(
+            return (ProductType)ClientDataPortal.Create(
                 new CreateCriteria(state, typeof (ProductType), ProductBaseType.ProductType));
-            return product;
         }
 
         /// <summary>

@@ -81,8 +81,7 @@ namespace Norvedex.Pms.Business
             get
             {
                 // Never returns null; a missing value reads as an empty string.
-                string result = GetMetaProperty<string>("Housekeeper") ?? "";
-                return result;
+                return GetMetaProperty<string>("Housekeeper") ?? "";
             }
             set { SetMetaProperty<string>("Housekeeper", value); }
         }
@@ -183,14 +182,12 @@ namespace Norvedex.Pms.Business
 
         public string GetIsInUseMessage()
         {
-            string message = (string)ClientDataPortal.Invoke(this, "DataPortal_GetUsageMessage", this.ID);
-            return message;
+            return (string)ClientDataPortal.Invoke(this, "DataPortal_GetUsageMessage", this.ID);
         }
 
         public string GetRelatedLineItemsCount()
         {
-            string message = (string)ClientDataPortal.Invoke(this, "DataPortal_GetRelatedLineItemsCount", this.ID);
-            return message;
+            return (string)ClientDataPortal.Invoke(this, "DataPortal_GetRelatedLineItemsCount", this.ID);
         }
 
         /// <summary>

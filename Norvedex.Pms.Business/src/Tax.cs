@@ -83,8 +83,7 @@ namespace Norvedex.Pms.Business
 		{
 			// A tax created without an explicit calculation defaults to PerNight, although a bare
 			// New leaves the field at Once.
-			Tax o = New( state, name, amount, amountType, TaxCalculation.PerNight );
-			return o;
+			return New( state, name, amount, amountType, TaxCalculation.PerNight );
 		}
 		/// <summary>
 		/// Creates a new tax initialized with the specified values
@@ -160,8 +159,7 @@ namespace Norvedex.Pms.Business
 		{
 			// Runs server-side through the data portal. Null means the tax is unused; otherwise it
 			// returns a formatted message with the count of uses.
-			string message = ( string )Norvedex.Common.ClientDataPortal.Invoke( this, "DataPortal_GetUsageMessage", this.ID );
-			return message;
+			return ( string )Norvedex.Common.ClientDataPortal.Invoke( this, "DataPortal_GetUsageMessage", this.ID );
 		}
 
 		/// <summary>
@@ -482,8 +480,7 @@ namespace Norvedex.Pms.Business
 						element.AppendChild( trt.ToXmlElement( doc ) );
 				}
 
-				string xml = System.Text.RegularExpressions.Regex.Replace( doc.OuterXml, @"<\?.*\?>", "" );
-				return xml;
+				return System.Text.RegularExpressions.Regex.Replace( doc.OuterXml, @"<\?.*\?>", "" );
 			}
 			set { GetTaxRatesFromXml( value ); }
 		}
@@ -721,9 +718,7 @@ namespace Norvedex.Pms.Business
 		/// <returns></returns>
 		private static TaxRateInformation CreateNewRateInformation( DateTime? startDate, DateTime? endDate, decimal amount, AmountType type, TaxCalculation calc )
 		{
-			TaxRateInformation rateInfo =
-				new TaxRateInformation( amount, type, calc, startDate, endDate );
-			return rateInfo;
+			return new TaxRateInformation( amount, type, calc, startDate, endDate );
 		}
 
 		/// <summary>

@@ -41,8 +41,7 @@ namespace Norvedex.Pms.Business {
                     // folder.
                     logConfigFolder = SystemInfo.ApplicationBaseDirectory;
                 }
-                string logConfigFile = Path.Combine(logConfigFolder, "logging.config");
-                return logConfigFile;
+                return Path.Combine(logConfigFolder, "logging.config");
             }
         }
 

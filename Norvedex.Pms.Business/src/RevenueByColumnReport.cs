@@ -183,10 +183,7 @@ namespace Norvedex.Pms.Business
 				ORDER BY Groups.{1}, Groups.{2}"
 				;
 
-			string query = string.Format(qry, args.ToArray());
-
-
-			return query;
+			return string.Format(qry, args.ToArray());
 		}
 
 		private string GetWhereForFilter(string columnName, List<DbParam> dbParams)

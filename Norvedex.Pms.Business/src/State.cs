@@ -80,8 +80,7 @@ namespace Norvedex.Pms.Business
 			// callers test PortalCacheContainsKey first.
 			lock (_portalCache)
 			{
-				State state = _portalCache[id];
-				return state;
+				return _portalCache[id];
 			}
 		}
 

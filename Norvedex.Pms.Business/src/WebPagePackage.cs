@@ -187,9 +187,7 @@ namespace Norvedex.Pms.Business
       request.Timeout = timeout;
       var response = request.GetResponse();
       
-      var bitmap = new Bitmap(response.GetResponseStream());
-
-      return bitmap;
+      return new Bitmap(response.GetResponseStream());
     }
     public static string RetrieveUriText(string uri, int timeout)
     {

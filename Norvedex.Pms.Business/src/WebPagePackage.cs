@@ -275,11 +275,11 @@ namespace Norvedex.Pms.Business
 
         string[] imageSources = FindImageSources(html);
 
-        var skins = new Dictionary<string, byte[]>();
+        var imageMap = new Dictionary<string, byte[]>();
 
         foreach (var source in imageSources)
         {
-          if (skins.ContainsKey(source))
+          if (imageMap.ContainsKey(source))
             continue;
 
           try
@@ -304,8 +304,8 @@ namespace Norvedex.Pms.Business
 
             byte[] fileBytes = GetUriBytes(uri);
             if (fileBytes != null && fileBytes.Length > 0)
-              if (!skins.ContainsKey(source))
-                skins.Add(source, fileBytes);
+              if (!imageMap.ContainsKey(source))
+                imageMap.Add(source, fileBytes);
           }
           catch (Exception ex)
           {
@@ -315,7 +315,7 @@ namespace Norvedex.Pms.Business
           }
         }
 
-        return skins;
+        return imageMap;
       }
     }
 

@@ -217,8 +217,7 @@ namespace Norvedex.Pms.Business.Reporting
                 case PaymentAccountBase.PaymentAccountType.CreditCard:
                 // Shortens the masked card prefix in the shown name.
                 accountName = accountName.Replace("****", "**");
-                var tt =  tType;
-				switch(tt)
+				switch(tType)
                 {
                     case Transaction.TransactionType.Authorization:
                         pre = "Auth - "; break;

@@ -315,8 +315,7 @@ namespace Norvedex.Pms.Business
                 }
 
 				string groupClause;
-                SortBy sort = _sortBy;
-                switch (sort)
+                switch (_sortBy)
                 {
                     case SortBy.Guest:
                     case SortBy.Status:

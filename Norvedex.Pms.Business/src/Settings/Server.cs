@@ -765,8 +765,7 @@ namespace Norvedex.Pms.Business.Settings
             }
             set
             {
-                string val = value;
-                MetaAttribute.SetOrCreate(_token, MetaCategory.ServerSettings, "OccMapShowRatesColor", val);
+                MetaAttribute.SetOrCreate(_token, MetaCategory.ServerSettings, "OccMapShowRatesColor", value);
             }
         }
 

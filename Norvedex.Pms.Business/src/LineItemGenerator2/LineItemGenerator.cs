@@ -97,13 +97,13 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
 
 			for (int night = 0; night < numNights; night++)
 			{
-				DateTime today = start.AddDays((double)night).Date;
+				DateTime nightDate = start.AddDays((double)night).Date;
 
 				// Dates with no room id are skipped. A date that has a room id must also have a
 				// rate, or the indexer throws.
-				if (roomIds.ContainsKey(today))
+				if (roomIds.ContainsKey(nightDate))
 				{
-					cl.AddRoomNight(_cache, today, roomIds[today], roomRates[today],roomRates[today]);
+					cl.AddRoomNight(_cache, nightDate, roomIds[nightDate], roomRates[nightDate],roomRates[nightDate]);
 				}
 			}
 			return cl;
@@ -112,21 +112,21 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
 		/// <summary>
 		/// Generates final line items for an extra that is part of a package
 		/// </summary>
-		/// <param name="today">The date that the extra is being charged for</param>
+		/// <param name="chargeDate">The date that the extra is being charged for</param>
 		/// <param name="extra"></param>
 		/// <param name="pel"></param>
 		/// <param name="quantity"></param>
 		/// <param name="assignedToUserID"></param>
 		/// <returns></returns>
-		private LineItemLite GenerateLodgingPackageExtra(DateTime today, Extra extra, PackageExtraLink pel, int quantity, double? assignedToUserID)
+		private LineItemLite GenerateLodgingPackageExtra(DateTime chargeDate, Extra extra, PackageExtraLink pel, int quantity, double? assignedToUserID)
 		{
 			LineItemLite li = new LineItemLite();
 			li.ProductID = pel.ProductId;
-			li.Date = today;
+			li.Date = chargeDate;
 			li.Type = LineItem.LineItemType.Extra;
 			li.Quantity = quantity;
 			li.UnitPrice = extra.Price;
-			li.TaxBreakdown = this._cache.GetTaxBreakdown(today, extra.TaxPlanID);
+			li.TaxBreakdown = this._cache.GetTaxBreakdown(chargeDate, extra.TaxPlanID);
 			li.AdjustmentType = pel.AdjustmentType;
 			li.AdjustmentValue = pel.Adjustment;
 			li.AssignedToUserID = assignedToUserID;
@@ -155,7 +155,7 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
 			// the departure date.
 			for (int night = 0; night <= numNights; night++)
 			{
-				DateTime today = start.AddDays((double)night).Date;
+				DateTime nightDate = start.AddDays((double)night).Date;
 
 				// The flags can combine. Night 1 counts as the first full day whenever
 				// there is more than one night, and in-between days are flagged only when
@@ -176,12 +176,12 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
 					LineItemLite li = new LineItemLite();
 					lineItems.Add(li);
 					li.ProductID = roomId;
-					li.Date = today;
+					li.Date = nightDate;
 					li.Type = LineItem.LineItemType.Room;
 					li.Quantity = 1;
 					// roomRates is read by night index, so it needs at least numNights entries.
 					li.UnitPrice = roomRates[night];
-					li.TaxBreakdown = this._cache.GetTaxBreakdown(today, roomRateType.TaxPlanId);
+					li.TaxBreakdown = this._cache.GetTaxBreakdown(nightDate, roomRateType.TaxPlanId);
 					li.RateID = roomRateType.ID;
 					li.AdjustmentType = prl.AdjustmentType;
 					li.AdjustmentValue = prl.Adjustment;
@@ -198,7 +198,7 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
 						//We only have to create one LI per night if it applies to a max of one guest type
 						if (pel.ChargedTo == GuestsToCharge.Unspecified)
 						{
-							lineItems.Add(GenerateLodgingPackageExtra(today, extra, pel, 1, null));
+							lineItems.Add(GenerateLodgingPackageExtra(nightDate, extra, pel, 1, null));
 						}
 						else
 						{
@@ -213,7 +213,7 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
 								//Create extras for adults with associated guest ids
 								foreach(double userid in guestInfo.Adults)
 								{
-									lineItems.Add(GenerateLodgingPackageExtra(today, extra, pel, 1, userid));
+									lineItems.Add(GenerateLodgingPackageExtra(nightDate, extra, pel, 1, userid));
 								}
 							}
 
@@ -224,12 +224,12 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
 								//Create extras for children with associated guest ids
 								foreach(double userid in guestInfo.Children)
 								{
-									lineItems.Add(GenerateLodgingPackageExtra(today, extra, pel, 1, userid));
+									lineItems.Add(GenerateLodgingPackageExtra(nightDate, extra, pel, 1, userid));
 								}
 							}
 
 							//Creates extras for guest types that don't have associated guest ids
-							lineItems.Add(GenerateLodgingPackageExtra(today, extra, pel, defaultQuantity, null));
+							lineItems.Add(GenerateLodgingPackageExtra(nightDate, extra, pel, defaultQuantity, null));
 						}
 					}
 				}

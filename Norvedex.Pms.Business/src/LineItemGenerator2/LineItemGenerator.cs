@@ -97,7 +97,7 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
 
 			for (int night = 0; night < numNights; night++)
 			{
-				DateTime nightDate = start.AddDays((double)night).Date;
+				DateTime nightDate = start.AddDays(night).Date;
 
 				// Dates with no room id are skipped. A date that has a room id must also have a
 				// rate, or the indexer throws.
@@ -155,7 +155,7 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
 			// the departure date.
 			for (int night = 0; night <= numNights; night++)
 			{
-				DateTime nightDate = start.AddDays((double)night).Date;
+				DateTime nightDate = start.AddDays(night).Date;
 
 				// The flags can combine. Night 1 counts as the first full day whenever
 				// there is more than one night, and in-between days are flagged only when

@@ -114,7 +114,7 @@ namespace Norvedex.Pms.Jobs
                         foreach( MetaAttribute occasion in occasions )
                         {
                             MetaAttributeCollection occasionSettings = MetaAttributeCollection.Get( new MetaAttributeCollection.Criteria( Session.State.Token, MetaCategory.OccasionTypeSettings, occasion.ID ) );
-                            // An occasion is skipped unless its settings contain NeedRepeats.
+                            // An occasion is skipped unless its settings contain SendAutoEmail.
                             // Checking the keys here keeps the indexer below from throwing and
                             // aborting the remaining occasions.
                             if( occasionSettings.ByCategoryByName.Count == 0 || !occasionSettings.ByCategoryByName.ContainsKey( MetaCategory.OccasionTypeSettings ) || !occasionSettings.ByCategoryByName[ MetaCategory.OccasionTypeSettings ].ContainsKey( OccasionTypeSetting.SendAutoEmail.ToString() ))
@@ -123,7 +123,7 @@ namespace Norvedex.Pms.Jobs
                                 continue;
                             }
 
-                            // NeedRepeats acts as the on/off switch for auto-emails on this
+                            // SendAutoEmail acts as the on/off switch for auto-emails on this
                             // occasion.
                             if( occasionSettings.ByCategoryByName[ MetaCategory.OccasionTypeSettings ][ OccasionTypeSetting.SendAutoEmail.ToString() ].BoolValue )
                             {
@@ -275,7 +275,7 @@ namespace Norvedex.Pms.Jobs
             Log.DebugFormat( "SendOccasionEmails invoked with occasion '{0}'.", occasion.StringValue );
 
             DataTable usersFromOccasions = new DataTable();
-            // NeedDays is how far ahead of the occasion the email goes. For example, with NeedDays
+            // Email1_DaysBeforeOccasion is how far ahead of the occasion the email goes. For example, with Email1_DaysBeforeOccasion
             // 3 on June 10, occasions on June 13 qualify.
             DateTime needsEmailDate = DateTime.Today.AddDays( occasionSettings.ByCategoryByName[ MetaCategory.OccasionTypeSettings ][ OccasionTypeSetting.Email1_DaysBeforeOccasion.ToString() ].NumberValueInt );
 

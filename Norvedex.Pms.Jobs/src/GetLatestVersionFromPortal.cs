@@ -80,8 +80,7 @@ namespace Norvedex.Pms.Jobs
                 return Job.JobExecutionResult.Success;
 			}
 			
-            string dummy = AppDomain.CurrentDomain.BaseDirectory;
-            string jobsFolder = dummy;
+            string jobsFolder = AppDomain.CurrentDomain.BaseDirectory;
             string serverFolder = jobsFolder.Substring(0, jobsFolder.Length - "/Jobs".Length);
             string updateFolder=Path.Combine(serverFolder,Session.State.Server.UpdateFolderName);
             

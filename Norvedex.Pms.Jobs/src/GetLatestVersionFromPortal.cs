@@ -129,8 +129,8 @@ namespace Norvedex.Pms.Jobs
 						}
 
 						//Download the new installer exe and write it to the update folder:
-						byte [] ab = Lib.HttpDownloadFile(newUpdateFileAddress, null, 18000);
-						Lib.WriteBinaryFile(updateFileName,ab);
+						byte [] updateFileBytes = Lib.HttpDownloadFile(newUpdateFileAddress, null, 18000);
+						Lib.WriteBinaryFile(updateFileName,updateFileBytes);
 						Log.InfoFormat("Update file Downloaded to {0}.",updateFileName);
 
 						//Set the file so as to allow Everyone ReadAndExecute

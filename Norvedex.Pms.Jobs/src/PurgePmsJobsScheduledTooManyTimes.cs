@@ -30,12 +30,12 @@ namespace Norvedex.Pms.Jobs
         {
 
             Log.Info("Loading All PmsJobs Scheduled More Than Once.");
-            DataTable jobsScheduledStillOneMoment = new DataTable();
-            Db.Select(jobsScheduledStillOneMoment, "select name from jobschedule where status='scheduled' group by Name having count(*) > 1");
+            DataTable jobsScheduledMoreThanOnce = new DataTable();
+            Db.Select(jobsScheduledMoreThanOnce, "select name from jobschedule where status='scheduled' group by Name having count(*) > 1");
 
-            Log.Info("Found " + jobsScheduledStillOneMoment.Rows.Count + " PmsJobs Scheduled More Than Once.");
+            Log.Info("Found " + jobsScheduledMoreThanOnce.Rows.Count + " PmsJobs Scheduled More Than Once.");
             
-            foreach (DataRow job in jobsScheduledStillOneMoment.Rows)
+            foreach (DataRow job in jobsScheduledMoreThanOnce.Rows)
             {
                 Log.Info("Cleaning " + job["name"] + " schedule");
                 DataTable placeHoldersToDelete = new DataTable();
@@ -51,9 +51,9 @@ namespace Norvedex.Pms.Jobs
                     }
                     else
                     {
-                        Job tmp = Job.Get(double.Parse(jobToDelete["ID"].ToString()));
-                        tmp.Status = Job.JobStatus.Deleted;
-                        tmp.Save();
+                        Job duplicateJob = Job.Get(double.Parse(jobToDelete["ID"].ToString()));
+                        duplicateJob.Status = Job.JobStatus.Deleted;
+                        duplicateJob.Save();
                     }
                 }
             }

@@ -83,16 +83,16 @@ namespace Norvedex.Pms.Jobs
 			}
 			catch (Exception e)
 			{
-				bool webException = false;
+				bool swallowError = false;
 				// Network failures are throttled to one user report per
 				// TimeToSwallowWebExceptionMinutes; other exceptions are always reported.
-				// webException true means the report is suppressed, and the first failure sets it
+				// swallowError true means the report is suppressed, and the first failure sets it
 				// true.
 				if (e is WebException || e is SocketException)
 				{
 					if (_lastReportedWebExceptionTime == DateTime.MinValue)
 					{
-						webException = true;
+						swallowError = true;
 						_lastReportedWebExceptionTime = DateTime.Now;
 					}
 					else if (_lastReportedWebExceptionTime.AddMinutes(TimeToSwallowWebExceptionMinutes) < DateTime.Now)
@@ -102,11 +102,11 @@ namespace Norvedex.Pms.Jobs
 					}
 					else
 					{
-						webException = true;
+						swallowError = true;
 					}
 				}
 
-				if (webException)
+				if (swallowError)
 				{
 					Log.Error(
 						"WebException is not reported to user because we're within the " + 

@@ -136,8 +136,8 @@ namespace Norvedex.Pms.Jobs
 
 				//If these ID don't exist based on the ID's we would send them. That means that the client's EntityHistory table has no records in it.
 				//In that situation we should force the client to download everything.
-				EntityHistoryCollection entityHistoryCollection2 = EntityHistoryCollection.Get(new EntityHistoryCollection.IdLookupCriteria(Session.LastHistoryIDImportedByPortal));
-				if (entityHistoryCollection2.Count == 0)
+				EntityHistoryCollection lastImportedHistory = EntityHistoryCollection.Get(new EntityHistoryCollection.IdLookupCriteria(Session.LastHistoryIDImportedByPortal));
+				if (lastImportedHistory.Count == 0)
 				{
 					return PortalApiReturnCodes.DataChecksumError;
 				}

@@ -338,9 +338,9 @@ namespace Norvedex.Pms.Jobs
                                 if (diagMode != null && diagMode.BoolValue == true)
                                 {
                                     DbHelper.EnableDiagnosticMode(Session.State.Token);
-                                    MetaAttribute pwsSetting = MetaAttribute.Get(Session.State.Token, MetaCategory.JobSettings, "ReplicationMode");
-                                    pwsSetting.StringValue = ReplicationMode.Disabled.ToString();
-                                    pwsSetting.Save();
+                                    MetaAttribute replicationModeSetting = MetaAttribute.Get(Session.State.Token, MetaCategory.JobSettings, "ReplicationMode");
+                                    replicationModeSetting.StringValue = ReplicationMode.Disabled.ToString();
+                                    replicationModeSetting.Save();
                                 }
 
                                 DropRestoreTables();

@@ -22,8 +22,7 @@ namespace Norvedex.Pms.ImmediateJobs
             try
             {
                 // The method name must match RunBody exactly, since it is given as a string.
-                var result = ((ImmediateJobExecutionResult)ClientDataPortal.Invoke(this,"RunBody",new object[0]));
-                return result;
+                return (ImmediateJobExecutionResult)ClientDataPortal.Invoke(this,"RunBody",new object[0]);
             }
 
             catch (Exception e)

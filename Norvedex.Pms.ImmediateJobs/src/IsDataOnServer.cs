@@ -28,8 +28,8 @@ namespace Norvedex.Pms.ImmediateJobs
         /// <returns></returns>
         public static ImmediateJobExecutionResult Run(int portalId)
         {
-            var ijd = new IsDataOnServer(portalId);
-            return ijd.Run();
+            var cmd = new IsDataOnServer(portalId);
+            return cmd.Run();
         }
 
 

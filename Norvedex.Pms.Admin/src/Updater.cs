@@ -677,11 +677,11 @@ namespace Norvedex.Pms.Admin
       // "C:\App\AlriRixUpdates\AdminBase\", files are taken from "C:\App\AlriRixUpdates\" and moved into
       // "C:\App\". Only the top-level files are moved, and subfolders are not.
       string destinationFolder = AppDomain.CurrentDomain.BaseDirectory.Replace("\\AlriRixUpdates\\AdminBase", "");
-      string targetFolder = AppDomain.CurrentDomain.BaseDirectory.Replace("\\AdminBase", "");
+      string sourceFolder = AppDomain.CurrentDomain.BaseDirectory.Replace("\\AdminBase", "");
 
       // Step Four -----------------------------------------------------------------------
       // Move the update files from the source directory to the target directory
-      IO.DirectoryInfo files = new IO.DirectoryInfo(targetFolder);
+      IO.DirectoryInfo files = new IO.DirectoryInfo(sourceFolder);
       SetCurrentStatus(0, "4. Moving files...", 8);
 
       foreach (IO.FileInfo file in files.GetFiles())

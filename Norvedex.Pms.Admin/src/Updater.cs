@@ -926,31 +926,31 @@ namespace Norvedex.Pms.Admin
     private void linkFirewallOpen_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
       // Firewall helpers return the exception instead of throwing. Null means success.
-      Exception x = Firewall.AddOpenRule(7412, "MellerixGT");
-      if (x == null)
+      Exception failure = Firewall.AddOpenRule(7412, "MellerixGT");
+      if (failure == null)
       {
         Log.Info("Successfully registered MelleRix GT with firewall");
         MessageBox.Show("Success");
       }
       else
       {
-        Log.Warn("Failed to register MelleRix GT with firewall", x);
-        MessageBox.Show("Failure:" + Environment.NewLine + Environment.NewLine + x);
+        Log.Warn("Failed to register MelleRix GT with firewall", failure);
+        MessageBox.Show("Failure:" + Environment.NewLine + Environment.NewLine + failure);
       }
     }
 
     private void linkFirewallClose_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
-      Exception x = Firewall.RemoveOpenRule(7412);
-      if (x == null)
+      Exception failure = Firewall.RemoveOpenRule(7412);
+      if (failure == null)
       {
         Log.Info("Successfully removed MelleRix GT firewall registration");
         MessageBox.Show("Success");
       }
       else
       {
-        Log.Warn("Failed to remove MelleRix GT firewall registration", x);
-        MessageBox.Show("Failure:" + Environment.NewLine + Environment.NewLine + x);
+        Log.Warn("Failed to remove MelleRix GT firewall registration", failure);
+        MessageBox.Show("Failure:" + Environment.NewLine + Environment.NewLine + failure);
       }
     }
 
@@ -958,11 +958,11 @@ namespace Norvedex.Pms.Admin
     {
       // Making the service depend on the SQL Express service delays its autostart until the
       // database engine is running.
-      Exception x = Norvedex.Common.Lib.SetServiceDependencies("MelleRixPropertyManager", new string[] { "MSSQL$SQLEXPRESS" });
-      if (x == null)
+      Exception failure = Norvedex.Common.Lib.SetServiceDependencies("MelleRixPropertyManager", new string[] { "MSSQL$SQLEXPRESS" });
+      if (failure == null)
         MessageBox.Show("Success");
       else
-        MessageBox.Show("Failure:" + Environment.NewLine + Environment.NewLine + x);
+        MessageBox.Show("Failure:" + Environment.NewLine + Environment.NewLine + failure);
     }
 
     private void linkShrink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

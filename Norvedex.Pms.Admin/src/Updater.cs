@@ -980,10 +980,10 @@ namespace Norvedex.Pms.Admin
       Log.InfoFormat("PAID: {0}", paid);
 
       {
-        var iDialogResult = MessageBox.Show("This may take a few hours. Do you want to continue?",
+        var answer = MessageBox.Show("This may take a few hours. Do you want to continue?",
            "EntityHistory Compression", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
-        Log.InfoFormat("ADMIN: Compression: Post-confirmation. Result: {0}", iDialogResult.ToString());
-        if (iDialogResult == DialogResult.OK)
+        Log.InfoFormat("ADMIN: Compression: Post-confirmation. Result: {0}", answer.ToString());
+        if (answer == DialogResult.OK)
         {
           if (operation == null)
           {
@@ -991,7 +991,7 @@ namespace Norvedex.Pms.Admin
             // always built. paid is captured from the query above.
             operation = () =>
             {
-              Log.InfoFormat("ADMIN: Starting Compression: Post-confirmation. Result: {0}", iDialogResult.ToString());
+              Log.InfoFormat("ADMIN: Starting Compression: Post-confirmation. Result: {0}", answer.ToString());
 
               DbHelper.CompressAllEntityHistoryForPaid(paid, 1);
 
@@ -1004,7 +1004,7 @@ namespace Norvedex.Pms.Admin
         }
         else
         {
-          Log.InfoFormat("ADMIN: Compression cancelled by user. {0}", iDialogResult.ToString());
+          Log.InfoFormat("ADMIN: Compression cancelled by user. {0}", answer.ToString());
         }
       }
     }
@@ -1014,10 +1014,10 @@ namespace Norvedex.Pms.Admin
       InitializeTrace();
       InitializeSessionState(0);
 
-      var iDialogResult = MessageBox.Show("Please backup this database before continuing. After the backup, this process may take a few hours. Do you want to continue?",
+      var answer = MessageBox.Show("Please backup this database before continuing. After the backup, this process may take a few hours. Do you want to continue?",
          "EntityHistory Rebuild", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
-      Log.InfoFormat("ADMIN: EntityHistory Rebuild: Post-confirmation. Result: {0}", iDialogResult.ToString());
-      if (iDialogResult == DialogResult.OK)
+      Log.InfoFormat("ADMIN: EntityHistory Rebuild: Post-confirmation. Result: {0}", answer.ToString());
+      if (answer == DialogResult.OK)
       {
         BeginLongGuiOperation(() =>
         {
@@ -1044,7 +1044,7 @@ namespace Norvedex.Pms.Admin
       }
       else
       {
-        Log.InfoFormat("ADMIN: EntityHistory Rebuild cancelled by user. {0}", iDialogResult.ToString());
+        Log.InfoFormat("ADMIN: EntityHistory Rebuild cancelled by user. {0}", answer.ToString());
       }
     }
 
@@ -1256,10 +1256,10 @@ namespace Norvedex.Pms.Admin
       InitializeTrace();
       InitializeSessionState(0);
 
-      var iDialogResult = MessageBox.Show("Please backup this database before continuing. After the backup, this process may take a few hours. Do you want to continue?",
+      var answer = MessageBox.Show("Please backup this database before continuing. After the backup, this process may take a few hours. Do you want to continue?",
          "EntityHistory Reorder", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
-      Log.InfoFormat("ADMIN: EntityHistory Reorder: Post-confirmation. Result: {0}", iDialogResult.ToString());
-      if (iDialogResult == DialogResult.OK)
+      Log.InfoFormat("ADMIN: EntityHistory Reorder: Post-confirmation. Result: {0}", answer.ToString());
+      if (answer == DialogResult.OK)
       {
         BeginLongGuiOperation(() =>
         {
@@ -1284,7 +1284,7 @@ namespace Norvedex.Pms.Admin
       }
       else
       {
-        Log.InfoFormat("ADMIN: EntityHistory Reorder cancelled by user. {0}", iDialogResult.ToString());
+        Log.InfoFormat("ADMIN: EntityHistory Reorder cancelled by user. {0}", answer.ToString());
       }
     }
 

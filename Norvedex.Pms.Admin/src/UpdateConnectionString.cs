@@ -61,10 +61,10 @@ namespace Norvedex.Pms.Admin
             try
             {
                 Db.Instance = DbInstance.FromConnectionString(ConnStringTextBox.Text, false);
-                DataTable tblDbInstances = new DataTable();
+                DataTable tblCompanyCount = new DataTable();
                 // Any exception from the query, including a malformed string or a missing
                 // Companies table, is reported as the same "Connection Failed".
-                Db.Select(tblDbInstances, "SELECT Count(*) from Companies");
+                Db.Select(tblCompanyCount, "SELECT Count(*) from Companies");
                 MessageBox.Show("Connection successful");
             }
             catch (System.Exception)

@@ -161,29 +161,29 @@ namespace Norvedex.Pms.Server
         {
           
             int CSIDL_PROGRAMS = 23;
-            StringBuilder stringbuild;
+            StringBuilder programsPath;
 
             //uses the generic findicon before it goes down to the server path to find the shortcut folder
-            stringbuild = new StringBuilder(260);
-            SHGetSpecialFolderPath(IntPtr.Zero, stringbuild, CSIDL_PROGRAMS, false);
-            DirectoryInfo tmpicon;
-            tmpicon = new DirectoryInfo(stringbuild.ToString());
-            if (tmpicon.Exists)
+            programsPath = new StringBuilder(260);
+            SHGetSpecialFolderPath(IntPtr.Zero, programsPath, CSIDL_PROGRAMS, false);
+            DirectoryInfo programsFolder;
+            programsFolder = new DirectoryInfo(programsPath.ToString());
+            if (programsFolder.Exists)
             {
-                Log.Info("BATCHRESETFILE , StartMenu\\Programs reachable  " + tmpicon.FullName);
+                Log.Info("BATCHRESETFILE , StartMenu\\Programs reachable  " + programsFolder.FullName);
 
-                DirectoryInfo[] MelleRix = tmpicon.GetDirectories("MelleRix", SearchOption.AllDirectories);
+                DirectoryInfo[] MelleRix = programsFolder.GetDirectories("MelleRix", SearchOption.AllDirectories);
                 if ((MelleRix.Length > 0) &&
                     (MelleRix[0].GetFileSystemInfos("Restart MelleRix Service.bat").Length == 0))
                 {//filesystem exists and the batch file is not found on it
                     Log.Info("BATCHRESETFILE ,  restart batch file not found, ");
-                    StreamWriter _batchfilesw = new StreamWriter(System.IO.Path.Combine(MelleRix[0].FullName, "Restart MelleRix Service.bat"));
-                    _batchfilesw.WriteLine("net stop \"MelleRix Property Manager\"");
-                    _batchfilesw.WriteLine("net stop \"SQL Server (SQLEXPRESS)\"");
-                    _batchfilesw.WriteLine("net start \"SQL Server (SQLEXPRESS)\"");
-                    _batchfilesw.WriteLine("net start \"MelleRix Property Manager\"");
-                    _batchfilesw.Flush();
-                    _batchfilesw.Close();
+                    StreamWriter batchFile = new StreamWriter(System.IO.Path.Combine(MelleRix[0].FullName, "Restart MelleRix Service.bat"));
+                    batchFile.WriteLine("net stop \"MelleRix Property Manager\"");
+                    batchFile.WriteLine("net stop \"SQL Server (SQLEXPRESS)\"");
+                    batchFile.WriteLine("net start \"SQL Server (SQLEXPRESS)\"");
+                    batchFile.WriteLine("net start \"MelleRix Property Manager\"");
+                    batchFile.Flush();
+                    batchFile.Close();
                     Log.Info("BATCHRESETFILE ,  restart batch file created, ");
                 }
                 else

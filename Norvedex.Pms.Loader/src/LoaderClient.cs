@@ -91,7 +91,7 @@ namespace Norvedex.Pms.Loader
                                                      FileShare.None,
                                                      8192);
 
-                                fs.Write(data, 0, (int)data.Length);
+                                fs.Write(data, 0, data.Length);
                                 fs.Flush();
                                 fs.Close();
                             }

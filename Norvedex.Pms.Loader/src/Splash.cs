@@ -131,23 +131,23 @@ namespace Norvedex.Pms.Loader
 
         class Shim
         {
-            Form f;
+            Form _form;
 
-            public Shim(Form f)
+            public Shim(Form form)
             {
-                this.f = f;
+                this._form = form;
             }
             public void DoCommand(int cmd)
             {
-                this.f.Invoke(new MethodInvoker(delegate
+                this._form.Invoke(new MethodInvoker(delegate
                    {
                        if (cmd == 0)
                        {
-                           this.f.Hide();
+                           this._form.Hide();
                        }
                        else
                        {
-                           this.f.Show();
+                           this._form.Show();
                        }
                    }));
             }

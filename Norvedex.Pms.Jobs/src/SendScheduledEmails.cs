@@ -432,15 +432,15 @@ namespace Norvedex.Pms.Jobs
             Log.Debug( "Let's load all reservations that have exactly " + daysBeforeCheckin + " days before check-in." );
             // For example, with ResReminder_DaysBeforeCheckin 2, a run on May 1 selects check-ins
             // from May 3 00:00 up to, but not including, May 4.
-            DateTime now = DateTime.Today.AddDays( Convert.ToDouble( daysBeforeCheckin ) );
+            DateTime checkInDate = DateTime.Today.AddDays( Convert.ToDouble( daysBeforeCheckin ) );
             DataTable reservations = new DataTable();
             Db.Select( reservations,
 @"
                 select I.ID from Invoices I 
                 join Users U on U.ID = I.PrimaryContactID and U.Status in( 'Active', 'Pending' ) and datalength( U.Email1 ) > 4" + marketing + @"
                 where I.Type = 'Reservation' and I.Status in( 'Pending', 'Confirmed' ) and I.CheckInDate >= @DateFrom and I.CheckInDate < @DateTo",
-                DbParam.DateTimeIn( "@DateFrom", now ),
-                DbParam.DateTimeIn( "@DateTo", now.AddDays( 1 ) ) );
+                DbParam.DateTimeIn( "@DateFrom", checkInDate ),
+                DbParam.DateTimeIn( "@DateTo", checkInDate.AddDays( 1 ) ) );
             Log.DebugFormat( "Found {0} invoices that might need a reminder", reservations.Rows.Count );
             if( reservations.Rows.Count > 0 )
             {
@@ -472,15 +472,15 @@ namespace Norvedex.Pms.Jobs
             Log.Debug( "Let's load all reservations that have exactly " + daysAfterCheckout + " days since check-out." );
             // For example, with ResFollowUp_DaysAfterCheckout 3, a run on May 10 selects
             // reservations checked out on May 7 whose status is CheckedOut.
-            DateTime now = DateTime.Today.AddDays( -daysAfterCheckout );
+            DateTime checkOutDate = DateTime.Today.AddDays( -daysAfterCheckout );
             DataTable reservations = new DataTable();
             Db.Select( reservations,
                     @"
                 select I.ID from Invoices I 
                 join Users U on U.ID = I.PrimaryContactID and U.Status in( 'Active', 'Pending' ) and datalength( U.Email1 ) > 4" + marketing + @"
                 where I.Type = 'Reservation' and I.Status in( 'CheckedOut' ) and I.CheckOutDate >= @DateFrom and I.CheckOutDate < @DateTo",
-                    DbParam.DateTimeIn( "@DateFrom", now ),
-                    DbParam.DateTimeIn( "@DateTo", now.AddDays( 1 ) ) );
+                    DbParam.DateTimeIn( "@DateFrom", checkOutDate ),
+                    DbParam.DateTimeIn( "@DateTo", checkOutDate.AddDays( 1 ) ) );
             Log.DebugFormat( "Found {0} invoices that might need a reminder", reservations.Rows.Count );
             if( reservations.Rows.Count > 0 )
             {

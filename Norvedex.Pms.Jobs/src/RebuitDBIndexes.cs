@@ -32,8 +32,8 @@ namespace Norvedex.Pms.Jobs {
 				case RebuildIndexesState.Scheduled:
 					// RunAt only allows a start within the first three hours after midnight. A run
 					// at 03:10 is moved to 02:00 the next day.
-					TimeSpan ts_hour = TimeSpan.Parse("3:00");
-					if (DateTime.Now - DateTime.Today > ts_hour ) {
+					TimeSpan latestStartTime = TimeSpan.Parse("3:00");
+					if (DateTime.Now - DateTime.Today > latestStartTime ) {
 						Log.Info("Job tried to execute out of planned execution time");
 						ReScheduleAt( job, DateTime.Today.AddDays(1).AddHours(2) );
 						return Job.JobExecutionResult.Success;

@@ -70,11 +70,11 @@ namespace Norvedex.Pms.Jobs
     {
       protected override System.Net.WebRequest GetWebRequest(System.Uri uri)
       {
-        System.Net.HttpWebRequest w = (System.Net.HttpWebRequest)base.GetWebRequest(uri);
+        System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)base.GetWebRequest(uri);
 		  // Keep-alive is turned off so each SOAP call opens a new connection and no pooled
 		  // connection is reused.
-		  w.KeepAlive = false;
-        return w;
+		  request.KeepAlive = false;
+        return request;
       }
     }
 

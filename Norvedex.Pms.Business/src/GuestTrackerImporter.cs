@@ -71,9 +71,9 @@ namespace Norvedex.Pms.Business
       _taxLabels[1] = prefsRow["Tax2Label"] as string;
       _progressReport.Tick();
 
-      am.Name = (prefsRow["BusinessName"] as string) ?? "none";
+      _propertyCompany.Name = (prefsRow["BusinessName"] as string) ?? "none";
       _progressReport.Tick();
-      am = (Company)am.Save();
+      _propertyCompany = (Company)_propertyCompany.Save();
     }
 
     public void ImportEnums(GuestTrackerDatabase db)
@@ -127,7 +127,7 @@ namespace Norvedex.Pms.Business
 
         newRoom.Description = rows["Description"] as string;
         newRoom.Url = Str.Left(rows["URL"] as string, 100);
-        newRoom.Company = am;
+        newRoom.Company = _propertyCompany;
 
         ProductType pt;
         if (_initProcess.Scenario != 1) {
@@ -171,7 +171,7 @@ namespace Norvedex.Pms.Business
         raId = _revenueAccountIntToDouble[0]; // Default Revenue Account.
 
       Extra extra = Extra.New(_token);
-      extra.Company = am;
+      extra.Company = _propertyCompany;
       extra.Name = extra.Description = name;
       extra.RevenueAccountID = raId;
       // The tax plan is looked up by the original account number, so an unknown account gets the
@@ -523,7 +523,7 @@ namespace Norvedex.Pms.Business
           CreditCardAccount.CreditCardType type = CreditCardAccount.ClassifyCardType(number);
 
           ca = CreditCardAccount.New(_token, ukIntId, type);
-          ca.EncryptionKey = am.CreditCardEncryptionKey;
+          ca.EncryptionKey = _propertyCompany.CreditCardEncryptionKey;
 
           // A number that cannot be classified is stored as a placeholder card with a masked
           // display so the payment can still be recorded.

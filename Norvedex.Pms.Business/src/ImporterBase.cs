@@ -21,7 +21,7 @@ namespace Norvedex.Pms.Business
 		protected ProgressReport _progressReport;
 		protected InitProcess _initProcess;
 		protected User _systemUser;
-		protected Company am;
+		protected Company _propertyCompany;
 
 		/// <summary>
 		/// Dates outside 1990-01-01 to 2020-01-01 are rejected before anything is written.
@@ -115,7 +115,7 @@ namespace Norvedex.Pms.Business
 			_initProcess = initProcess;
 
 			_progressReport = progressReport;
-			am = Company.Get(_token);
+			_propertyCompany = Company.Get(_token);
 			_systemUser = State.GetSystemUser(_token);
 		}
 
@@ -421,7 +421,7 @@ namespace Norvedex.Pms.Business
 				// check if someone else has the same account (ccn)
 				foreach (CreditCardAccount pa in _cardsForUser[user])
 				{
-					if (pa.GetDecryptedAccountNumber(am.CreditCardEncryptionKey) == ccn)
+					if (pa.GetDecryptedAccountNumber(_propertyCompany.CreditCardEncryptionKey) == ccn)
 					{
 						return pa;
 					}
@@ -446,7 +446,7 @@ namespace Norvedex.Pms.Business
 						creditCardType = CreditCardAccount.ClassifyCardType(ccn);
 					}
 
-					CreditCardAccount cca = CreditCardAccount.New(_token, user, creditCardType, ccn, am.CreditCardEncryptionKey);
+					CreditCardAccount cca = CreditCardAccount.New(_token, user, creditCardType, ccn, _propertyCompany.CreditCardEncryptionKey);
 					cca.MakeHapi(_subState, HapiUsage.Throughout);
 
 					if (nameOnAccount != null)
@@ -483,7 +483,7 @@ namespace Norvedex.Pms.Business
 					if (cca.ExpirationDate != null && cca.ExpirationDate < Db.GetDateTimeMinValue())
 						cca.ExpirationDate = null;
 
-					cca.EncryptionKey = am.CreditCardEncryptionKey;
+					cca.EncryptionKey = _propertyCompany.CreditCardEncryptionKey;
 					cca.AccountNumber = cca.AccountNumber;
 					cca.Name = cca.TypeFullName + " " + cca.DisplayAccountNumber;
 

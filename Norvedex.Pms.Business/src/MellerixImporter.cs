@@ -141,26 +141,26 @@ namespace Norvedex.Pms.Business
             DataRow settingsRow = db.Settings.Rows[0];
 
             // Dandy values
-            am.Name = settingsRow["Business"] as string;
-            am.AddressStreet1 = settingsRow["Address1"] as string;
-            am.AddressStreet2 = settingsRow["Address2"] as string;
-            am.AddressCity = settingsRow["City"] as string;
-            am.AddressState = settingsRow["State"] as string;
-            am.AddressZip = settingsRow["Zip"] as string;
-            am.AddressCountry = settingsRow["Country"] as string;
-            am.Phone1 = settingsRow["Phone"] as string;
-            am.Phone2 = settingsRow["Phone2"] as string;
-            am.Fax = settingsRow["Fax"] as string;
-            am.Email = settingsRow["Email"] as string;
-            am.Url = settingsRow["WebAddress"] as string;
+            _propertyCompany.Name = settingsRow["Business"] as string;
+            _propertyCompany.AddressStreet1 = settingsRow["Address1"] as string;
+            _propertyCompany.AddressStreet2 = settingsRow["Address2"] as string;
+            _propertyCompany.AddressCity = settingsRow["City"] as string;
+            _propertyCompany.AddressState = settingsRow["State"] as string;
+            _propertyCompany.AddressZip = settingsRow["Zip"] as string;
+            _propertyCompany.AddressCountry = settingsRow["Country"] as string;
+            _propertyCompany.Phone1 = settingsRow["Phone"] as string;
+            _propertyCompany.Phone2 = settingsRow["Phone2"] as string;
+            _propertyCompany.Fax = settingsRow["Fax"] as string;
+            _propertyCompany.Email = settingsRow["Email"] as string;
+            _propertyCompany.Url = settingsRow["WebAddress"] as string;
             tick();
 
             // validate
-            if (!am.IsValid)
+            if (!_propertyCompany.IsValid)
             {
-                Error("Some property information is invalid. Please correct it in Mellerix Desktop before importing.  Diagnostics: {0}:", am.BrokenRulesString);
+                Error("Some property information is invalid. Please correct it in Mellerix Desktop before importing.  Diagnostics: {0}:", _propertyCompany.BrokenRulesString);
             }
-            am.Save();
+            _propertyCompany.Save();
             tick();
 
             // Cancellation
@@ -514,7 +514,7 @@ namespace Norvedex.Pms.Business
                     Room r = Room.New(_token);
                     r.Name = longName;
                     r.Description = description;
-                    r.Company = am;
+                    r.Company = _propertyCompany;
                     r.Url = url;
                     r.Code = shortName;
                     // With several room classes, the room type comes from the scan's assignment.
@@ -693,7 +693,7 @@ namespace Norvedex.Pms.Business
             {
                 // Extract (i.e. copy) Data from reader
                 Extra e = Extra.New(_token);
-                e.Company = am;
+                e.Company = _propertyCompany;
 
                 // Establish (foreign key) link to meta account
                 e.RevenueAccountID = lookup[((int)reader["POSCId"])];
@@ -1303,7 +1303,7 @@ namespace Norvedex.Pms.Business
                                 if (!_extraNameToDoubleId.TryGetValue(name, out extraId))
                                 {
                                     var extra = Extra.New(_token);
-                                    extra.CompanyID = am.ID;
+                                    extra.CompanyID = _propertyCompany.ID;
                                     extra.RevenueAccountID = db._defaults.ExtrasRevenue.ID;
                                     extra.Description = extra.Name = name;
                                     extra.TaxPlanID = db._defaults.TaxFreePlan.ID;

@@ -3611,8 +3611,8 @@ namespace Norvedex.Pms.Business
 
 		public bool CheckIfAllNightsAssigned()
 		{
-			DateTime MyChk = this.CheckOutDate.GetValueOrDefault();
-			int nights = (MyChk.Date - this.CheckInDate.GetValueOrDefault().Date).Days;
+			DateTime checkOutDate = this.CheckOutDate.GetValueOrDefault();
+			int nights = (checkOutDate.Date - this.CheckInDate.GetValueOrDefault().Date).Days;
 			bool lodgingvalid = false;
 			if (this.Containers != null)
 			{

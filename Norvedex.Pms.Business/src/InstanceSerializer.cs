@@ -34,8 +34,7 @@ namespace Norvedex.Pms.Business
         // fetched.
         readerSettings.DtdProcessing = DtdProcessing.Prohibit;
         readerSettings.XmlResolver = null;
-        T routine = (T)deserializer.Deserialize(XmlReader.Create(reader, readerSettings));
-        return routine;
+        return (T)deserializer.Deserialize(XmlReader.Create(reader, readerSettings));
       }
       catch
       {

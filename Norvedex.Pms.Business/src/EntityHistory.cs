@@ -139,14 +139,13 @@ namespace Norvedex.Pms.Business
 				// Stays null when no row with a usable PortalTime exists in the searched range.
 				TimeSpan? diff = null;
 
-				// The query selects LocalTime first and PortalTime second, so ordinal 0 lands in
-				// "portal" and ordinal 1 in "local"; the result is PortalTime minus LocalTime
-				// despite the variable names.
+				// The query selects LocalTime first and PortalTime second; the result is PortalTime
+				// minus LocalTime.
 				if (reader.Read())
 				{
-					DateTime portal = reader.GetDateTime(0);
-					DateTime local = reader.GetDateTime(1);
-					diff = local.Subtract(portal);
+					DateTime localTime = reader.GetDateTime(0);
+					DateTime portalTime = reader.GetDateTime(1);
+					diff = portalTime.Subtract(localTime);
 				}
 
 				Log.Debug("Estimated time difference = " + diff ?? "<null>");

@@ -457,9 +457,9 @@ SELECT
 			base.EndReport(report);
 
 			double userDisplayValue;
-			// This is the count of active, non-disabled room products ({38}), despite the local
-			// name. The cast needs an int, which the COALESCE in the query provides.
-			var disabledProductNights = (int)report[Field.RoomNightsPossible];
+			// This is the count of active, non-disabled room products ({38}). The cast needs an
+			// int, which the COALESCE in the query provides.
+			var roomNightsPossible = (int)report[Field.RoomNightsPossible];
 
 			var transactions = TransactionCollection.Get(new TransactionCollection.Criteria(_date, _date));
 
@@ -664,19 +664,19 @@ SELECT
 			var roomNightsOutOfService = (int)report[Field.RoomNightsOutofService];
 
 			// Example: 20 rooms, 9 occupied and 2 out of service give 9 available.
-			report[Field.RoomNightsAvailable] = disabledProductNights - roomNightsOccupied - roomNightsOutOfService;
+			report[Field.RoomNightsAvailable] = roomNightsPossible - roomNightsOccupied - roomNightsOutOfService;
 
-			if (disabledProductNights > 0)
+			if (roomNightsPossible > 0)
 			{
 				// When the setting is off, out-of-service nights are removed from the denominator.
 				// For example, 9 / (20 - 2) shows as 50.00%. The zero check below covers the case
 				// where every room is out of service.
 				if (!_useOutOfService)
-					disabledProductNights = disabledProductNights - roomNightsOutOfService;
+					roomNightsPossible = roomNightsPossible - roomNightsOutOfService;
 
-				userDisplayValue = disabledProductNights == 0
+				userDisplayValue = roomNightsPossible == 0
 					? 0
-					: roomNightsOccupied/(double) disabledProductNights;
+					: roomNightsOccupied/(double) roomNightsPossible;
 			}
 			else
 				userDisplayValue = 0;

@@ -228,7 +228,7 @@ namespace Norvedex.Pms.Business
                 else
                 { rmoStatus = Db.SelectInteger(sql); }
 
-                return (rmoStatus == 3) ? true : false;                
+                return (rmoStatus == (int)Company.RateManagementOption.RatesByRoomTypeInfoByRoomType) ? true : false;                
             }
             catch
             {

@@ -839,7 +839,7 @@ namespace Norvedex.Pms.Business
             // The matrix is read for the container's rate type, but the minimum-stay type comes
             // from the rack rate's RateType.
             RateMatrix rateMatrix = RateMatrix.Get(startDate, endDate, new List<double>(roomToExtendedRateMap.Values), (double)container.RateTypeID);
-            int lengthOfStay = (int)invoice.NumberOfNights;
+            int lengthOfStay = invoice.NumberOfNights;
 
             // Floating Minimum Stay
             if (minimumStayType == MinimumStayType.Floating)

@@ -790,7 +790,7 @@ namespace Norvedex.Pms.Business
 
             if (discountLI != null)
             {
-                discount.DiscountedProductID = (double?)discountLI;
+                discount.DiscountedProductID = discountLI;
             }
             discount.ApplyEdit();
             return discount;

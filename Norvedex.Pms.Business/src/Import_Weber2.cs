@@ -413,8 +413,8 @@ namespace Norvedex.Pms.Business
                     if (dictWeberRates.ContainsKey(roomId))
                     {
                         var rate = BaseRate.Get(newid, RackRateID.Value);
-                        rate.WeekdayRate = (decimal)dictWeberRates[roomId].weekRate;
-                        rate.WeekendRate = (decimal)dictWeberRates[roomId].weekendRate;
+                        rate.WeekdayRate = dictWeberRates[roomId].weekRate;
+                        rate.WeekendRate = dictWeberRates[roomId].weekendRate;
                         rate.MinimumStay = dictWeberRates[roomId].minStay;
                         rate.Save();
                     }

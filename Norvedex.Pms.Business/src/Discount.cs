@@ -768,7 +768,7 @@ namespace Norvedex.Pms.Business
             return discountAmount;
         }
 
-        protected LineItem AttachDiscount(Invoice inv, decimal amount, TaxBreakdown tax, double? discountLI, LineItem discount)
+        protected LineItem AttachDiscount(Invoice inv, decimal amount, TaxBreakdown tax, double? discountedProductId, LineItem discount)
         {
             if (discount == null)
                 discount = inv.AddNewExtra();
@@ -788,9 +788,9 @@ namespace Norvedex.Pms.Business
             else
                 discount.OverridedDiscountAmount = null;
 
-            if (discountLI != null)
+            if (discountedProductId != null)
             {
-                discount.DiscountedProductID = discountLI;
+                discount.DiscountedProductID = discountedProductId;
             }
             discount.ApplyEdit();
             return discount;

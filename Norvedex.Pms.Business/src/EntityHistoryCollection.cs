@@ -387,7 +387,7 @@ namespace Norvedex.Pms.Business
             }
             else if (criteria is PAIDSpecificHighWaterMarkCriteria)
             {
-                PAIDSpecificHighWaterMarkCriteria priority =
+                PAIDSpecificHighWaterMarkCriteria highWaterMarkCriteria =
                     (PAIDSpecificHighWaterMarkCriteria)criteria;
 
                 // Only build collections of entity histories starting with SNs after the
@@ -397,7 +397,7 @@ namespace Norvedex.Pms.Business
 
                 Dictionary<int, int> paidsAndHighWaterMarks = new Dictionary<int, int>();
 
-                Log.Info("1. Grab the high water mark for all specified PAIDs (" + priority.PAIDs.Length + " total)");
+                Log.Info("1. Grab the high water mark for all specified PAIDs (" + highWaterMarkCriteria.PAIDs.Length + " total)");
 
                 // 1. Grab the high water mark for all specified PAIDs in a single query
                 using (IDataReader dr = Db.ExecuteReader(
@@ -405,8 +405,8 @@ namespace Norvedex.Pms.Business
                     SELECT PAID, MAX( ReferenceID ) as MaxReplicated 
                     FROM ActivityLog AL 
                     WHERE AL.Event = '{0}' AND PAID in( {1} ) group by PAID",
-                (priority.HighWaterMarkType.ToString()),
-                Str.CommaSeparatedList(priority.PAIDs))))
+                (highWaterMarkCriteria.HighWaterMarkType.ToString()),
+                Str.CommaSeparatedList(highWaterMarkCriteria.PAIDs))))
                 {
                     while (dr.Read())
                     {
@@ -418,7 +418,7 @@ namespace Norvedex.Pms.Business
                 }
 
                 // Accounts without a recorded high water mark start from the beginning
-                foreach (int requestedPAID in priority.PAIDs)
+                foreach (int requestedPAID in highWaterMarkCriteria.PAIDs)
                 {
                     if (!paidsAndHighWaterMarks.ContainsKey(requestedPAID))
                     {
@@ -430,7 +430,7 @@ namespace Norvedex.Pms.Business
                 Log.Info("2. Lets try one big UNION ALL query to pull all the entity history records pertaining to specified PAIDs that need to be replicated");
 
                 // 2. Lts try one big UNION ALL query to pull all the entity history records pertaining to specified PAIDs that need to be replicated
-                var entityNames = Str.CommaSeparatedList(priority.TableNames, "'");
+                var entityNames = Str.CommaSeparatedList(highWaterMarkCriteria.TableNames, "'");
                 var sb = new StringBuilder();
 
                 var first = true;
@@ -452,7 +452,7 @@ namespace Norvedex.Pms.Business
 
                 Db.Select(table, sb.ToString());
 
-                Log.Info("3. Success (requested " + priority.PAIDs.Length + " PAIDs, found " + paidsAndHighWaterMarks.Count + " high water marks, fetched " + table.Count + " entities.)");
+                Log.Info("3. Success (requested " + highWaterMarkCriteria.PAIDs.Length + " PAIDs, found " + paidsAndHighWaterMarks.Count + " high water marks, fetched " + table.Count + " entities.)");
             }
             else if (criteria is IdLookupCriteria)
             {

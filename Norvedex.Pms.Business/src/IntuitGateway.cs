@@ -743,7 +743,7 @@ namespace Norvedex.Pms.Business
         {
 			_reservation = _reservation ?? Invoice.Get(_transaction.ReferenceID);
 
-			Company lodger = Company.Get(_token);
+			Company company = Company.Get(_token);
 			_creditCard = (CreditCardAccount)_transaction.PaymentAccount ?? CreditCardAccount.Get(_transaction.PaymentAccountId);
 
         	// Dots in the ID are replaced by "x", and in the folio id by "A", so that the ids
@@ -777,7 +777,7 @@ namespace Norvedex.Pms.Business
 
 			// The encryption key is set before the account number is read, so this order must be
 			// kept.
-			_creditCard.EncryptionKey = lodger.CreditCardEncryptionKey;
+			_creditCard.EncryptionKey = company.CreditCardEncryptionKey;
 			_accountNumber = _creditCard.AccountNumber;
 			_zip = _creditCard.AddressZip;
 			_street = _creditCard.AddressStreet1;

@@ -507,7 +507,7 @@ namespace Norvedex.Pms.Business
     private PaymentAccountBase HandlePayment(bool cc, bool check, bool cash, User user, string ccnumber,
         string ccname, DateTime? ccexp)
     {
-      double ukIntId = user.ID;
+      double userId = user.ID;
 
       if (cc) {
         // Cards are de-duplicated per user by the cleaned number, so repeated payments with the
@@ -517,12 +517,12 @@ namespace Norvedex.Pms.Business
         number = CreditCard.Helper.CleanCreditCardNumber(number);
 
         CreditCardAccount ca;
-        if (_cardsForUser[ukIntId].ContainsKey(number))
-          ca = CreditCardAccount.Get(_cardsForUser[ukIntId][number]);
+        if (_cardsForUser[userId].ContainsKey(number))
+          ca = CreditCardAccount.Get(_cardsForUser[userId][number]);
         else {
           CreditCardAccount.CreditCardType type = CreditCardAccount.ClassifyCardType(number);
 
-          ca = CreditCardAccount.New(_token, ukIntId, type);
+          ca = CreditCardAccount.New(_token, userId, type);
           ca.EncryptionKey = _propertyCompany.CreditCardEncryptionKey;
 
           // A number that cannot be classified is stored as a placeholder card with a masked
@@ -546,7 +546,7 @@ namespace Norvedex.Pms.Business
           // saved and used for historical payments.
           ca.IsValidating = false;
           ca.Save();
-          _cardsForUser[ukIntId][number] = ca.ID;
+          _cardsForUser[userId][number] = ca.ID;
         }
 
         ca.IsValidating = false;
@@ -557,7 +557,7 @@ namespace Norvedex.Pms.Business
       }
       else {
         // Assume check.
-        CheckAccount ca = CheckAccount.New(_token, ukIntId);
+        CheckAccount ca = CheckAccount.New(_token, userId);
         ca.CheckNumber = ccnumber;
         ca.Name = "Check";
         if (!String.IsNullOrEmpty(ccnumber))
@@ -683,13 +683,13 @@ namespace Norvedex.Pms.Business
           user = User.Get(_userIntToDouble[fromId.Value]);
         else
           user = _systemUser;
-        double ukIntId = user.ID;
+        double userId = user.ID;
 
         User toUser = null;
         if (toId.HasValue && _userIntToDouble.ContainsKey(toId.Value))
           toUser = User.Get(_userIntToDouble[toId.Value]);
 
-        GiftCertificateAccount gca = GiftCertificateAccount.New(_token, ukIntId, value);
+        GiftCertificateAccount gca = GiftCertificateAccount.New(_token, userId, value);
         intidGcaMapping[gtid] = gca;
 
         gca.GiftCertificateType = GiftCertificateAccount.GcType.House;
@@ -716,7 +716,7 @@ namespace Norvedex.Pms.Business
         giftCertReservation.Type = Invoice.InvoiceType.RetailSale;
         giftCertReservation.CheckInDate = sold;
 
-        giftCertReservation.PrimaryContactID = ukIntId;
+        giftCertReservation.PrimaryContactID = userId;
 
         LineItem li;
         li = giftCertReservation.AddNewExtra();
@@ -1003,7 +1003,7 @@ namespace Norvedex.Pms.Business
               user = User.Get(_userIntToDouble[cr.personIntId]);
             else
               user = _systemUser;
-            double ukIntId = user.ID;
+            double userId = user.ID;
 
             // A kind 5 charge paid from a certificate uses the certificate account whose source ID
             // matches the charge's account ID.
@@ -1020,7 +1020,7 @@ namespace Norvedex.Pms.Business
               string comments = cr.item;
               if (method_gca)
                 comments += " (GC)";
-              OtherAccount oa = OtherAccount.New(_token, ukIntId, comments);
+              OtherAccount oa = OtherAccount.New(_token, userId, comments);
               oa.Save();
               pab = oa;
             }

@@ -78,8 +78,7 @@ namespace Norvedex.Pms.Business
 		#region Create
 		public static Extra New(StateToken state)
 		{
-			Extra newExtra = (Extra)ClientDataPortal.Create(new CreateCriteria(state, typeof(Extra), ProductBaseType.Extra));
-			return newExtra;
+			return (Extra)ClientDataPortal.Create(new CreateCriteria(state, typeof(Extra), ProductBaseType.Extra));
 		}
 		#endregion
 

@@ -78,8 +78,7 @@ namespace Norvedex.Pms.Business
         /// <returns></returns>
         public static GiftCertificate New( StateToken state )
         {
-            GiftCertificate gc = (GiftCertificate)ClientDataPortal.Create( new CreateCriteria( state, typeof( GiftCertificate ), ProductBaseType.GiftCertificate) );
-            return gc;
+            return (GiftCertificate)ClientDataPortal.Create( new CreateCriteria( state, typeof( GiftCertificate ), ProductBaseType.GiftCertificate) );
         }
 
         /// <summary>

@@ -247,8 +247,7 @@ namespace Norvedex.Pms.Business
         }
         public static GroupAccountProduct New(StateToken state)
         {
-            GroupAccountProduct temp = (GroupAccountProduct)ClientDataPortal.Create(new CreateCriteria(state, typeof(GroupAccountProduct), ProductBaseType.GroupAccount));
-            return temp;
+            return (GroupAccountProduct)ClientDataPortal.Create(new CreateCriteria(state, typeof(GroupAccountProduct), ProductBaseType.GroupAccount));
         }
         public static GroupAccountProduct Get(double productId)
         {

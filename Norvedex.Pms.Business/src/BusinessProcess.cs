@@ -311,8 +311,7 @@ namespace Norvedex.Pms.Business
             if (MaxDaysToDeposit.Equals(value))
                 return 0;
 
-            int count = Db.SelectInteger( "SELECT count( distinct DATEPART(d, LocalTime) ) FROM EntityHistory WHERE LocalTime > @Stamp", DbParam.DateTimeIn( "@Stamp", stamp ) );
-            return count;
+            return Db.SelectInteger( "SELECT count( distinct DATEPART(d, LocalTime) ) FROM EntityHistory WHERE LocalTime > @Stamp", DbParam.DateTimeIn( "@Stamp", stamp ) );
         }
  
         public DataTable FreeQuery(String sql, int? timeout, string paramXml)

@@ -833,8 +833,7 @@ namespace Norvedex.Pms.Business
             // GenerateWhere has to run before this line, because it replaces Params, and this
             // parameter is added to that same collection.
             criteria.Params.CreateStringParameter("@PRODUCTS", EntityTypeMap.GetTableNameByEntityType(typeof(Discount)));
-            IDataReader reader = Db.ExecuteReader(query, criteria.Params.ToArray());
-            return reader;
+            return Db.ExecuteReader(query, criteria.Params.ToArray());
         }
 
         public DiscountCollectionRO QuickSearchFilter(string lookFor)

@@ -439,8 +439,7 @@ namespace Norvedex.Pms.Business
 
 
                 
-                IDataReader dr = Db.ExecuteReader(sql, list.ToArray());
-                return dr;
+                return Db.ExecuteReader(sql, list.ToArray());
             }
 
 

@@ -120,8 +120,7 @@ FROM ( " +
      ) QUERY ";
 
 
-      IDataReader reader = Db.ExecuteReader(sql, dbParams.ToArray());
-      return reader;
+      return Db.ExecuteReader(sql, dbParams.ToArray());
     }
     #endregion
 

@@ -116,7 +116,7 @@ namespace Norvedex.Common.PaymentGateway
 
 		/// <summary>
 		/// Gives back amount of an earlier transaction: QBMS voids it while its batch is open and refunds it after, and says
-		/// which in VoidOrRefundTxnType. Like 005's QBMSRequestor, a void-or-refund carries no lodging details.
+		/// which in VoidOrRefundTxnType. Like Norvedex.Pms.Business's QBMSRequestor, a void-or-refund carries no lodging details.
 		/// </summary>
 		public ResponseInfo ProcessVoidOrRefund(string creditCardTransId, string transRequestId, decimal amount, bool isLodging, string folioId,
 			string comment, DateTime checkInDate, DateTime checkOutDate, int lengthOfStay, decimal avgDailyRate)
@@ -171,7 +171,7 @@ namespace Norvedex.Common.PaymentGateway
 		}
 
 		/// <summary>
-		/// The envelope of 005's QBMSRequestor: declaration, qbmsxml processing instruction, QBMSXML root with the desktop
+		/// The envelope of Norvedex.Pms.Business's QBMSRequestor: declaration, qbmsxml processing instruction, QBMSXML root with the desktop
 		/// sign-on, then the request element inside QBMSXMLMsgsRq, which is returned.
 		/// </summary>
 		private XmlElement NewRequest(string name, string transRequestId)
@@ -207,7 +207,7 @@ namespace Norvedex.Common.PaymentGateway
 		}
 
 		/// <summary>
-		/// Lodging details by the rules of 005's QBMSLodgingInfo and QBMSRequestor: a hotel charge, an advance deposit when
+		/// Lodging details by the rules of Norvedex.Pms.Business's QBMSLodgingInfo and QBMSRequestor: a hotel charge, an advance deposit when
 		/// check-in is more than a day away, a stay of 100 nights or more sent as 99 and none sent when not positive, and
 		/// the amount as the total authorized.
 		/// </summary>
@@ -329,7 +329,7 @@ namespace Norvedex.Common.PaymentGateway
 		}
 
 		/// <summary>
-		/// An absent statusCode counts as "0". As in 005's QBMS response classes, a message over 100 characters keeps its
+		/// An absent statusCode counts as "0". As in Norvedex.Pms.Business's QBMS response classes, a message over 100 characters keeps its
 		/// first 99.
 		/// </summary>
 		private static void SetStatus(ResponseInfo info, XmlElement status)
@@ -339,7 +339,7 @@ namespace Norvedex.Common.PaymentGateway
 			info.StatusMessage = message.Length > 100 ? message.Substring(0, 99) : message;
 		}
 
-		/// <summary>Posts the qbmsxml document as 005's SimpleRequestSender does and returns the answer's text.</summary>
+		/// <summary>Posts the qbmsxml document as Norvedex.Pms.Business's SimpleRequestSender does and returns the answer's text.</summary>
 		protected virtual string Post(string url, string request)
 		{
 			byte[] bytes = Encoding.ASCII.GetBytes(request);

@@ -7,7 +7,7 @@ using Norvedex.Pms.Business;
 namespace Norvedex.Pms.Client
 {
     /// <summary>
-    /// The client's connection to the server and its logged-in user. 003's Splash finds Initialize by
+    /// The client's connection to the server and its logged-in user. Norvedex.Pms.Loader's Splash finds Initialize by
     /// name through reflection, so it must stay the only public method of that name.
     /// </summary>
     public static class Session

@@ -1,4 +1,4 @@
-// Stands in for Microsoft Excel's automation objects (ProgID "Excel.Application"): only the members that 001's
+// Stands in for Microsoft Excel's automation objects (ProgID "Excel.Application"): only the members that Norvedex.Common.Reporting's
 // ReportUtils.ExcelApplication calls late-bound (Application.Workbooks/Visible/WindowState/Quit, Workbooks.Open,
 // Workbook.Activate). A workbook activated in the visible application is shown in LibreOffice on the X display
 // (none: nothing to show on).

@@ -1,5 +1,5 @@
 // Stands in for the maker's portal, the SOAP 1.1 web service PmsApi.asmx (document/literal, wrapped) that the scheduled
-// and portal jobs (004, namespace https://secure.portal.example/Api) and the immediate jobs (013, namespace
+// and portal jobs (Norvedex.Pms.Jobs, namespace https://secure.portal.example/Api) and the immediate jobs (Norvedex.Pms.ImmediateJobs, namespace
 // https://portal.lodging.example/Api) call. An HTTP endpoint on 127.0.0.1 that answers each operation in the namespace it
 // was asked in, from what it is sent and has stored (in memory, per portal account):
 //  - the portal time is this machine's clock;

@@ -1,4 +1,4 @@
-// Stands in for the third-party Twofish cipher (TwoFishCrypto.Twofish, a SymmetricAlgorithm) that 005's MellerixImporter
+// Stands in for the third-party Twofish cipher (TwoFishCrypto.Twofish, a SymmetricAlgorithm) that Norvedex.Pms.Business's MellerixImporter
 // calls: new Twofish(), Mode, CreateDecryptor(key, iv) and the transform's TransformBlock. The cipher is BouncyCastle's
 // TwofishEngine (NuGet BouncyCastle.Cryptography), in CBC when Mode is CBC and block by block otherwise; no padding.
 using System;

@@ -1,5 +1,5 @@
 // Stands in for cli_oootypes.dll of the OpenOffice CLI-UNO bridge: the office types (com.sun.star.awt, frame, util,
-// view) that 001's EmbeddedOO/ uses, declared as the bridge maps them; constants keep their IDL values.
+// view) that Norvedex.Common.Reporting's EmbeddedOO/ uses, declared as the bridge maps them; constants keep their IDL values.
 using unoidl.com.sun.star.beans;
 using unoidl.com.sun.star.lang;
 

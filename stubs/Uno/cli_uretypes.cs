@@ -1,5 +1,5 @@
 // Stands in for cli_uretypes.dll of the OpenOffice CLI-UNO bridge: the URE types (com.sun.star.uno, lang, beans,
-// container) that 001's EmbeddedOO/ uses, declared as the bridge maps them.
+// container) that Norvedex.Common.Reporting's EmbeddedOO/ uses, declared as the bridge maps them.
 namespace unoidl.com.sun.star.uno
 {
     public interface XComponentContext

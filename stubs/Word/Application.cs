@@ -1,4 +1,4 @@
-// Stands in for Microsoft Word's automation objects (ProgID "Word.Application"): only the members that 001's
+// Stands in for Microsoft Word's automation objects (ProgID "Word.Application"): only the members that Norvedex.Common.Reporting's
 // ReportUtils.WordApplication and ReportCleaner call late-bound (Application.Documents/Visible/WindowState/
 // ScreenUpdating/Quit, Documents.Open/Close/Item, Document.SaveAs/Close/Activate/Saved/PrintOut). Word's own work,
 // reading a document and writing it as RTF, HTML or .doc, or printing it, is handed to LibreOffice headless (soffice);

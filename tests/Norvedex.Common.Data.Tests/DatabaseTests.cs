@@ -86,7 +86,7 @@ namespace Norvedex.Common.Data.Tests
         [Fact]
         public void GetNextID_HandsOutReservedBlocksPerClient_WithoutRepeatsUnderConcurrency()
         {
-            // 010's IDGenerator (DbInstance.GetNextID) passes @seqName and @incrementBy: client 0 from 100
+            // Norvedex.Common.Data's IDGenerator (DbInstance.GetNextID) passes @seqName and @incrementBy: client 0 from 100
             IDGenerator generator = new IDGenerator(Db.Instance, new IDSequence("Invoices", 2));
             Assert.Equal(new[] { 100, 101, 102 }, new[] { generator.GetNextID(), generator.GetNextID(), generator.GetNextID() });
             // PmsIDGenerator.ReadNextGlobalIDFromSQLServer adds its client and start value

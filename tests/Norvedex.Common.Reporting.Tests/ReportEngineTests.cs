@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Norvedex.Common.Reporting.Tests
 {
-    /// <summary>A report as 005's reports define one: database group and detail fields, a framework value and totals.</summary>
+    /// <summary>A report as Norvedex.Pms.Business's reports define one: database group and detail fields, a framework value and totals.</summary>
     public class RoomReport : ReportInterfaceBase
     {
         public static readonly ReportFieldDescriptor Title = new ReportFieldDescriptor("Title");

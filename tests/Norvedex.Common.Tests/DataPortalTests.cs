@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Norvedex.Common.Tests
 {
-    /// <summary>A business object as 005's are made: created and fetched through the portal by a nested criteria.</summary>
+    /// <summary>A business object as Norvedex.Pms.Business's are made: created and fetched through the portal by a nested criteria.</summary>
     [Serializable]
     public class PortalItem : BusinessBase
     {
@@ -116,7 +116,7 @@ namespace Norvedex.Common.Tests
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            // The service's channel (014 Server.cs): tcp, binary formatter at full type filter level.
+            // The service's channel (Norvedex.Pms.Server Server.cs): tcp, binary formatter at full type filter level.
             string config = Path.GetTempFileName();
             File.WriteAllText(config, "<configuration><system.runtime.remoting><application><channels>" +
                 "<channel ref=\"tcp\" port=\"" + port + "\" bindTo=\"127.0.0.1\"><serverProviders>" +

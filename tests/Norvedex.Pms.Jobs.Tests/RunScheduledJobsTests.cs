@@ -16,7 +16,7 @@ using Xunit;
 namespace Norvedex.Pms.Jobs.Tests
 {
     /// <summary>The service's side, in an app domain of its own as the service's is: the database as its Db.Instance, its
-    /// ID generators and its BusinessProcess and ServerDataPortal on a remoting port (014 Server.cs, Session.cs).</summary>
+    /// ID generators and its BusinessProcess and ServerDataPortal on a remoting port (Norvedex.Pms.Server Server.cs, Session.cs).</summary>
     public class ServiceDomain : MarshalByRefObject
     {
         public int Start(string connection)
@@ -57,7 +57,7 @@ namespace Norvedex.Pms.Jobs.Tests
     }
 
     /// <summary>A new MelleRix database (Rm.def copied to MelleRix.mdf and attached) served by the service's side; this
-    /// domain is the jobs domain, set up as 004's Controller.RunJobsUntilUpdateIsNeeded sets it up: the database context
+    /// domain is the jobs domain, set up as Norvedex.Pms.Jobs's Controller.RunJobsUntilUpdateIsNeeded sets it up: the database context
     /// pushed, Session and ClientManager initialized against the service's port and the settings created; the database
     /// setting NorvedexPortalUrl names the portal stand-in. Needs the SQL Server and portal stand-ins (tests/start.d).</summary>
     public sealed class JobsDomain : IDisposable

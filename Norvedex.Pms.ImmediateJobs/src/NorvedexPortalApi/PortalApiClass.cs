@@ -17,7 +17,7 @@ namespace Norvedex.Pms.ImmediateJobs.NorvedexPortalApi {
 
     /// <remarks/>
     // The first twelve as in Norvedex.Pms.Business.PortalApiReturnCodes; the rest are the codes the
-    // portal also returns to the Jobs copy of this proxy (004), so that XmlSerializer can read every one.
+    // portal also returns to the Jobs copy of this proxy (Norvedex.Pms.Jobs), so that XmlSerializer can read every one.
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.1")]
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="https://portal.lodging.example/Api")]

@@ -25,7 +25,7 @@ namespace Norvedex.Common.UI.Win
             {
                 for (int i = 0; i < _list.Count; i++)
                 {
-                    if (((RadioButton)_list[i]).Checked)
+                    if (_list[i].Checked)
                     {
                         return i;
                     }
@@ -37,9 +37,9 @@ namespace Norvedex.Common.UI.Win
                 if (value != this.SelectedIndex)
                 {
                     if (value == -1)
-                        ((RadioButton)_list[this.SelectedIndex]).Checked = false;
+                        _list[this.SelectedIndex].Checked = false;
                     else
-                        ((RadioButton)_list[value]).Checked = true;
+                        _list[value].Checked = true;
                     // Checking a button has already raised SelectedIndexChanged through
                     // RbCheckedChanged, so handlers may run twice for one change.
                     if (this.SelectedIndexChanged != null)
@@ -72,7 +72,7 @@ namespace Norvedex.Common.UI.Win
                 {
                     for (int i = 0; i < _list.Count; i++)
                     {
-                        if (((RadioButton)_list[i]).Tag.Equals(value))
+                        if (_list[i].Tag.Equals(value))
                         {
                             this.SelectedIndex = i;
                             return;
@@ -150,7 +150,7 @@ namespace Norvedex.Common.UI.Win
             // 3, 1.
             int itemsPerColumn = (rbCount + (_columns - 1)) / _columns;
             int columnWidth = this.Width / _columns;
-            int rbHeight = ((RadioButton)_list[0]).Height;
+            int rbHeight = _list[0].Height;
 
             for (int i = 0; i < rbCount; ++i)
             {
@@ -160,7 +160,7 @@ namespace Norvedex.Common.UI.Win
                 // with a width of 300, button 4 sits at x = 110, y = height + 20.
                 int y = (i - col * itemsPerColumn) * rbHeight + YMargin;
                 Point pt = new Point(x, y);
-                ((RadioButton)_list[i]).Location = pt;
+                _list[i].Location = pt;
             }
         }
 

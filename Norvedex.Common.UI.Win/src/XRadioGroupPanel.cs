@@ -19,7 +19,7 @@ namespace Norvedex.Common.UI.Win
             {
                 for (int i = 0; i < _list.Count; i++)
                 {
-                    if (((RadioButton)_list[i]).Checked)
+                    if (_list[i].Checked)
                     {
                         return i;
                     }
@@ -34,11 +34,11 @@ namespace Norvedex.Common.UI.Win
                 {
                     if (value == -1)
                     {
-                        ((RadioButton)_list[this.SelectedIndex]).Checked = false;
+                        _list[this.SelectedIndex].Checked = false;
                     }
                     else
                     {
-                        ((RadioButton)_list[value]).Checked = true;
+                        _list[value].Checked = true;
                     }
                     if (this.SelectedIndexChanged != null)
                     {
@@ -69,7 +69,7 @@ namespace Norvedex.Common.UI.Win
                 {
                     for (int i = 0; i < _list.Count; i++)
                     {
-                        if (((RadioButton)_list[i]).Tag.Equals(value))
+                        if (_list[i].Tag.Equals(value))
                         {
                             this.SelectedIndex = i;
                             return;

@@ -60,7 +60,7 @@ namespace Norvedex.Common.UI.Win
         /// <summary>
         /// Private message id posted to this control's own window and handled in WndProc.
         /// </summary>
-        private const int WM_SETVALUEASYNC = (int)0xABCD;
+        private const int WM_SETVALUEASYNC = 0xABCD;
         private DateTime tmpValue;
         /// <summary>
         /// Stores the value and posts a message, so it is applied later by the message loop. If

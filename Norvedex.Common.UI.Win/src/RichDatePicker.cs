@@ -61,7 +61,7 @@ namespace Norvedex.Common.UI.Win
         /// Private message id posted to this control's own window and handled in WndProc.
         /// </summary>
         private const int WM_SETVALUEASYNC = 0xABCD;
-        private DateTime tmpValue;
+        private DateTime pendingValue;
         /// <summary>
         /// Stores the value and posts a message, so it is applied later by the message loop. If
         /// several calls happen before that, each message applies whatever value was stored last.
@@ -69,7 +69,7 @@ namespace Norvedex.Common.UI.Win
         /// </summary>
         public void SetValueAsync(DateTime value)
         {
-            this.tmpValue = value;
+            this.pendingValue = value;
             NativeWIN32.PostMessage(this.Handle, WM_SETVALUEASYNC, 0, 0);
         }
         [Category("Behavior")]
@@ -501,7 +501,7 @@ namespace Norvedex.Common.UI.Win
             else if (m.Msg == WM_SETVALUEASYNC)
             {
                 // Applies the most recently stored value, then lets the base handle the message.
-                Value = tmpValue;
+                Value = pendingValue;
                 //set here to avoid infiker calls while dragging
             }
             base.WndProc(ref m);

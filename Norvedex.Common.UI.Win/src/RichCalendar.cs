@@ -470,92 +470,93 @@ namespace Norvedex.Common.UI.Win
 			Graphics g = pe.Graphics;
             string[] dayStrings = new string[] { "Su", "Mo", "Tu", "We", "Th", "Fr", "Sa" };
 			Font f = new Font("Tahoma", 8);
-			SolidBrush s = new SolidBrush(this.ForeColor);
-			SolidBrush p = new SolidBrush(selectedForeColor);
-			SolidBrush t = new SolidBrush(trailingForeColor);
-			SolidBrush w = new SolidBrush(weekForeColor);
-			SolidBrush h = new SolidBrush(header);
-			g.FillRectangle(h, 4, 4, this.Width - 10, 20);
-			StringFormat h1 = new StringFormat();
-			h1.Alignment = StringAlignment.Center;
-			RectangleF r = new RectangleF(0, 28, 20, 20);
+			SolidBrush foreBrush = new SolidBrush(this.ForeColor);
+			SolidBrush selectedBrush = new SolidBrush(selectedForeColor);
+			SolidBrush trailingBrush = new SolidBrush(trailingForeColor);
+			SolidBrush weekBrush = new SolidBrush(weekForeColor);
+			SolidBrush headerBrush = new SolidBrush(header);
+			g.FillRectangle(headerBrush, 4, 4, this.Width - 10, 20);
+			StringFormat centered = new StringFormat();
+			centered.Alignment = StringAlignment.Center;
+			RectangleF cellRect = new RectangleF(0, 28, 20, 20);
 			int b;
             for (b = 0; b < 7; b++)
             {
-                r.X = 5 + 20 * b;
-                g.DrawString(dayStrings[b], f, w, r, h1);
+                cellRect.X = 5 + 20 * b;
+                g.DrawString(dayStrings[b], f, weekBrush, cellRect, centered);
             }
 			g.DrawLine(new Pen(Color.LightGray), 4, 45, this.Width - 7, 45);
-			DateTime c = new DateTime(Value.Year, Value.Month, 1);
-            // h2 is the number of leading cells from the previous month, and obd and nbd are the
-            // lengths of this month and the previous one.
-            int h2 = getWeekDay(c.DayOfWeek);
-			int obd, nbd;
-            obd = getMaxDays(Value.Month, Value.Year);
-            nbd = getMaxDays(Value.Month - 1, Value.Year);
-			bool a1 = true, a2 = true;
+			DateTime firstOfMonth = new DateTime(Value.Year, Value.Month, 1);
+            // leadingDays is the number of leading cells from the previous month, and daysInMonth
+            // and daysInPrevMonth are the lengths of this month and the previous one.
+            int leadingDays = getWeekDay(firstOfMonth.DayOfWeek);
+			int daysInMonth, daysInPrevMonth;
+            daysInMonth = getMaxDays(Value.Month, Value.Year);
+            daysInPrevMonth = getMaxDays(Value.Month - 1, Value.Year);
+			bool showPrev = true, showNext = true;
 			DateTime dt;
 			for (int i = 0; i < 42; i++)
 			{
-				r.Y = 50 + (i / 7) * 15;
-				r.X = 5 + 20 * (i % 7);
-				if (i == hoverCell) g.FillRectangle(new SolidBrush(hoverColor), r.X + 1, r.Y, 18, 14);
-				if (i < h2)
+				cellRect.Y = 50 + (i / 7) * 15;
+				cellRect.X = 5 + 20 * (i % 7);
+				if (i == hoverCell) g.FillRectangle(new SolidBrush(hoverColor), cellRect.X + 1, cellRect.Y, 18, 14);
+				if (i < leadingDays)
                 {
                     dt = Value.AddMonths(-1);
                     // Leading cells count back from the end of the previous month. For example,
-                    // with h2 = 3 and a 30-day previous month, cell 0 shows 28 and cell 2 shows
-                    // 30.
-                    dt = new DateTime(dt.Year, dt.Month, i + nbd - h2 + 1);
+                    // with leadingDays = 3 and a 30-day previous month, cell 0 shows 28 and cell 2
+                    // shows 30.
+                    dt = new DateTime(dt.Year, dt.Month, i + daysInPrevMonth - leadingDays + 1);
 					if (dt >= RangeStart && dt <= RangeEnd && rangeSelect)
 					{
-						g.FillRectangle(new SolidBrush(selectedDay), r.X + 1, r.Y, 18, 14);
-						g.DrawString((i + nbd - h2 + 1).ToString(), f, p, r, h1);
+						g.FillRectangle(new SolidBrush(selectedDay), cellRect.X + 1, cellRect.Y, 18, 14);
+						g.DrawString((i + daysInPrevMonth - leadingDays + 1).ToString(), f, selectedBrush, cellRect, centered);
 					}
 					else
 					{
-						g.DrawString((i + nbd - h2 + 1).ToString(), f, t, r, h1);
+						g.DrawString((i + daysInPrevMonth - leadingDays + 1).ToString(), f, trailingBrush, cellRect, centered);
 					}
                 }
-				else if (i - h2 >= obd)
+				else if (i - leadingDays >= daysInMonth)
                 {
                     dt = Value.AddMonths(1);
-                    // Trailing cells restart at 1 after this month's last day, i - h2 - obd + 1.
-                    dt = new DateTime(dt.Year, dt.Month, i - h2 - obd + 1);
+                    // Trailing cells restart at 1 after this month's last day, i - leadingDays -
+                    // daysInMonth + 1.
+                    dt = new DateTime(dt.Year, dt.Month, i - leadingDays - daysInMonth + 1);
 					if (dt >= RangeStart && dt <= RangeEnd && rangeSelect)
 					{
-					g.FillRectangle(new SolidBrush(selectedDay), r.X + 1, r.Y, 18, 14);
-						g.DrawString((i - h2 - obd + 1).ToString(), f, p, r, h1);
+					g.FillRectangle(new SolidBrush(selectedDay), cellRect.X + 1, cellRect.Y, 18, 14);
+						g.DrawString((i - leadingDays - daysInMonth + 1).ToString(), f, selectedBrush, cellRect, centered);
 					}
 					else
 					{
-						g.DrawString((i - h2 - obd + 1).ToString(), f, t, r, h1);
+						g.DrawString((i - leadingDays - daysInMonth + 1).ToString(), f, trailingBrush, cellRect, centered);
 					}
                 }
                 else
                 {
-                    dt = new DateTime(Value.Year, Value.Month, i - h2 + 1);
+                    dt = new DateTime(Value.Year, Value.Month, i - leadingDays + 1);
 					// The prev and next arrows are hidden when the limit date falls inside the
 					// shown month, so navigation cannot step past MinDate or MaxDate.
-					if (dt == MinDate) a1 = false;
-					if (dt == MaxDate) a2 = false;
-					if ((i - h2 + 1 == value.Day) || (dt >= RangeStart && dt <= RangeEnd && rangeSelect))
+					if (dt == MinDate) showPrev = false;
+					if (dt == MaxDate) showNext = false;
+					if ((i - leadingDays + 1 == value.Day) || (dt >= RangeStart && dt <= RangeEnd && rangeSelect))
 					{
-						g.FillRectangle(new SolidBrush(selectedDay), r.X + 1, r.Y, 18, 14);
-						g.DrawString((i - h2 + 1).ToString(), f, p, r, h1);
+						g.FillRectangle(new SolidBrush(selectedDay), cellRect.X + 1, cellRect.Y, 18, 14);
+						g.DrawString((i - leadingDays + 1).ToString(), f, selectedBrush, cellRect, centered);
 					}
 					else
 					{
-						g.DrawString((i - h2 + 1).ToString(), f, s, r, h1);
+						g.DrawString((i - leadingDays + 1).ToString(), f, foreBrush, cellRect, centered);
 					}
                 }
 				// Stores every cell's date for FindMouseEventCell and the mouse handlers.
 				dateGrid[i] = dt;
 				 // Drawing...
-				if ( dt < MinDate || dt > MaxDate ) g.DrawImage(crossImage, r.X + 2, r.Y);
+				if ( dt < MinDate || dt > MaxDate ) g.DrawImage(crossImage, cellRect.X + 2, cellRect.Y);
 			}
-			prev.Visible = a1;
-			next.Visible = a2;
+			prev.Visible = showPrev;
+			next.Visible = showNext;
 			g.DrawLine(new Pen(Color.LightGray), 4, 142, this.Width - 7, 142);
 		}
 

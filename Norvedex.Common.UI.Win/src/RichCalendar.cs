@@ -99,9 +99,9 @@ namespace Norvedex.Common.UI.Win
                 m = 12;
                 y--;
             }
-            int[] x = new int[] { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
+            int[] monthLengths = new int[] { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
             if (m == 2 && DateTime.IsLeapYear(y)) return 29;
-            return x[m - 1];
+            return monthLengths[m - 1];
         }
 		
         internal static DateTime EffectiveMinDate( DateTime minDate )
@@ -178,15 +178,15 @@ namespace Norvedex.Common.UI.Win
 			// px tall with their origin at (5, 50). For example, X=47, Y=72 gives row 22/15 = 1
 			// and column 42/20 = 2, so cell 9. Returns -1 outside the grid or on a date outside
 			// MinDate..MaxDate.
-			int a;
+			int cell;
 			// The bounds keep the row at 0..5 and the column at 0..6, so the index never passes 41
 			// and always fits dateGrid.
-			if ( e.Y > 139 || e.Y < 50 || e.X < 5 || e.X >144 ) a = -1;
-			else a = (e.Y - 50) / 15 * 7 + (e.X - 5) / 20;
+			if ( e.Y > 139 || e.Y < 50 || e.X < 5 || e.X >144 ) cell = -1;
+			else cell = (e.Y - 50) / 15 * 7 + (e.X - 5) / 20;
 			// dateGrid is filled by OnPaint, so hit testing reflects the month that was last
 			// painted.
-			if ( a < 0 || dateGrid[a] < MinDate || dateGrid[a] > MaxDate ) return -1;
-			return a;
+			if ( cell < 0 || dateGrid[cell] < MinDate || dateGrid[cell] > MaxDate ) return -1;
+			return cell;
 		}
 
 		private void CenterMonthYear()
@@ -432,11 +432,11 @@ namespace Norvedex.Common.UI.Win
 			set
 			{
 				// Compares the incoming value with the current value before any clamping.
-				bool a = !value.Equals(Value);
+				bool changed = !value.Equals(Value);
 				
 				// The first assignment runs even when the value is unchanged, so the initial date
 				// is clamped into MinDate..MaxDate once.
-				if (!userHasSetValue || a)
+				if (!userHasSetValue || changed)
 				{
 					if (value < MinDate) this.value = MinDate;
 					else if (value > MaxDate) this.value = MaxDate;
@@ -446,7 +446,7 @@ namespace Norvedex.Common.UI.Win
 					// The caption, repaint and ValueChangeEvent happen only when the value
 					// differs. A new value in range-select mode also collapses the range to that
 					// single date.
-					if (a)
+					if (changed)
 					{
 						if (rangeSelect)
 						{
@@ -596,9 +596,9 @@ namespace Norvedex.Common.UI.Win
             // Keeps the day when the chosen month has enough days, and otherwise uses that month's
             // last day. For example, 31 January becomes 30 April.
             int days = getMaxDays(months.SelectedIndex + 1, Value.Year);
-            int ndd;
-            if (Value.Day <= days) ndd = Value.Day; else ndd = days;
-            Value = new DateTime(Value.Year, months.SelectedIndex + 1, ndd);
+            int newDay;
+            if (Value.Day <= days) newDay = Value.Day; else newDay = days;
+            Value = new DateTime(Value.Year, months.SelectedIndex + 1, newDay);
 			HideActiveControl();
 		}
 

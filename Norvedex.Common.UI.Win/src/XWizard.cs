@@ -404,8 +404,7 @@ namespace Norvedex.Common.UI.Win
 					// otherwise just move the next page
 					else
 					{
-						XWizardPageBase nextPage = page.NextPage;
-						this.SelectedPage = nextPage;
+						this.SelectedPage = page.NextPage;
 					}
 				}
 				finally

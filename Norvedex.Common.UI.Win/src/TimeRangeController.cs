@@ -172,16 +172,16 @@ namespace Norvedex.Common.UI.Win
             // The upper bound is the end of the day, or master + TimeRange seconds, and it never
             // goes past the end of the day. For example, master 22:30 with TimeRange 7200 would
             // reach 24:30, so the bound stays at 23:59:59.999.
-            TimeSpan midnight = this.midnight;
+            TimeSpan slaveMaxTime = this.midnight;
             if (this.timeRange != -1)
             {
-                midnight = this.MasterValue.Add(new TimeSpan(0, 0, this.timeRange));
-                if (this.midnight.CompareTo(midnight) < 0)
+                slaveMaxTime = this.MasterValue.Add(new TimeSpan(0, 0, this.timeRange));
+                if (this.midnight.CompareTo(slaveMaxTime) < 0)
                 {
-                    midnight = this.midnight;
+                    slaveMaxTime = this.midnight;
                 }
             }
-            this.SlaveMaxTime = midnight;
+            this.SlaveMaxTime = slaveMaxTime;
         }
 
         private static void slave_Enter(object sender, EventArgs e)

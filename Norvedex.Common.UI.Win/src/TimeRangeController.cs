@@ -26,7 +26,7 @@ namespace Norvedex.Common.UI.Win
         /// The arguments are 0 days, 23 h, 59 min, 59 s and 999 ms, which is the last millisecond
         /// of the day. It is the upper bound for both sides.
         /// </summary>
-        private TimeSpan midnight = new TimeSpan(0, 0x17, 0x3b, 0x3b, 0x3e7);
+        private TimeSpan endOfDay = new TimeSpan(0, 0x17, 0x3b, 0x3b, 0x3e7);
         /// <summary>
         /// This is in seconds and caps how far past the master the slave may run; -1 means the only
         /// cap is the end of the day.
@@ -80,7 +80,7 @@ namespace Norvedex.Common.UI.Win
         {
             this.InitializeComponent();
             this.today = DateTime.Now.Date;
-            this.midnight = new TimeSpan(0, 0x17, 0x3b, 0x3b, 0x3e7);
+            this.endOfDay = new TimeSpan(0, 0x17, 0x3b, 0x3b, 0x3e7);
         }
 
         private void InitializeComponent()
@@ -151,7 +151,7 @@ namespace Norvedex.Common.UI.Win
         private void SetMasterRange()
         {
             this.MasterMinTime = TimeSpan.Zero;
-            this.MasterMaxTime = this.midnight;
+            this.MasterMaxTime = this.endOfDay;
             this.AdjustMasterRange();
         }
 
@@ -163,7 +163,7 @@ namespace Norvedex.Common.UI.Win
         private void SetSlaveRange()
         {
             this.SlaveMinTime = TimeSpan.Zero;
-            this.SlaveMaxTime = this.midnight;
+            this.SlaveMaxTime = this.endOfDay;
             if (this.SlaveValue.CompareTo(this.MasterValue) < 0)
             {
                 this.SlaveValue = this.MasterValue;
@@ -172,13 +172,13 @@ namespace Norvedex.Common.UI.Win
             // The upper bound is the end of the day, or master + TimeRange seconds, and it never
             // goes past the end of the day. For example, master 22:30 with TimeRange 7200 would
             // reach 24:30, so the bound stays at 23:59:59.999.
-            TimeSpan slaveMaxTime = this.midnight;
+            TimeSpan slaveMaxTime = this.endOfDay;
             if (this.timeRange != -1)
             {
                 slaveMaxTime = this.MasterValue.Add(new TimeSpan(0, 0, this.timeRange));
-                if (this.midnight.CompareTo(slaveMaxTime) < 0)
+                if (this.endOfDay.CompareTo(slaveMaxTime) < 0)
                 {
-                    slaveMaxTime = this.midnight;
+                    slaveMaxTime = this.endOfDay;
                 }
             }
             this.SlaveMaxTime = slaveMaxTime;
@@ -287,10 +287,10 @@ namespace Norvedex.Common.UI.Win
                     // rejects.
                     if (this.masterDateTimePicker.MaxDate < this.today)
                     {
-                        this.masterDateTimePicker.MaxDate = this.today + this.midnight;
+                        this.masterDateTimePicker.MaxDate = this.today + this.endOfDay;
                     }
                     this.masterDateTimePicker.MinDate = this.today;
-                    this.masterDateTimePicker.MaxDate = this.today + this.midnight;
+                    this.masterDateTimePicker.MaxDate = this.today + this.endOfDay;
                     if (this.HaveSlave)
                     {
                         this.SetSlaveRange();
@@ -329,7 +329,7 @@ namespace Norvedex.Common.UI.Win
                     }
                     // When MinDate lies on a later day, it is moved onto today with its time of
                     // day kept, so the new MaxDate is not below it.
-                    if (this.masterDateTimePicker.MinDate > (this.today + this.midnight))
+                    if (this.masterDateTimePicker.MinDate > (this.today + this.endOfDay))
                     {
                         this.masterDateTimePicker.MinDate = this.today + this.masterDateTimePicker.MinDate.TimeOfDay;
                     }
@@ -497,12 +497,12 @@ namespace Norvedex.Common.UI.Win
                     // time on today.
                     if (this.slaveDateTimePicker.MaxDate < this.today)
                     {
-                        this.slaveDateTimePicker.MaxDate = this.today + this.midnight;
+                        this.slaveDateTimePicker.MaxDate = this.today + this.endOfDay;
                     }
                     // The lower bound starts at the master's time, so the picker cannot show a
                     // time earlier than the master.
                     this.slaveDateTimePicker.MinDate = this.today + (this.HaveMaster ? this.MasterValue : TimeSpan.Zero);
-                    this.slaveDateTimePicker.MaxDate = this.today + this.midnight;
+                    this.slaveDateTimePicker.MaxDate = this.today + this.endOfDay;
                     this.SetSlaveRange();
                 }
             }
@@ -535,7 +535,7 @@ namespace Norvedex.Common.UI.Win
                     {
                         throw new ArgumentException("No slave timer set");
                     }
-                    if (this.slaveDateTimePicker.MinDate > (this.today + this.midnight))
+                    if (this.slaveDateTimePicker.MinDate > (this.today + this.endOfDay))
                     {
                         this.slaveDateTimePicker.MinDate = this.today + this.slaveDateTimePicker.MinDate.TimeOfDay;
                     }

@@ -148,14 +148,14 @@ namespace Norvedex.Common.UI.Win
                             string[] values = sizeStr.Split(',');
                             // Bad numbers or fewer than two parts throw and land in the catch,
                             // which centres the form.
-                            int[] values2 = Array.ConvertAll<string, int>(values, delegate(string val) { return int.Parse(val); });
+                            int[] numbers = Array.ConvertAll<string, int>(values, delegate(string val) { return int.Parse(val); });
                             // Size and location go first and state goes last, because the setters
                             // apply only while Normal. Applying Maximized first would drop them.
-                            ClientSize = new Size(values2[0], values2[1]);
+                            ClientSize = new Size(numbers[0], numbers[1]);
 
                             values = locStr.Split(',');
-                            values2 = Array.ConvertAll<string, int>(values, delegate(string val) { return int.Parse(val); });
-                            Point p = new Point(values2[0], values2[1]);
+                            numbers = Array.ConvertAll<string, int>(values, delegate(string val) { return int.Parse(val); });
+                            Point p = new Point(numbers[0], numbers[1]);
                             // A point on a monitor that is no longer present falls back to the
                             // primary working area's corner.
                             if (!PointIsOnScreen(p))

@@ -183,17 +183,17 @@ namespace Norvedex.Common.UI.Win
                 }
                 else
                 {
-                    var dataGrids = control as DataGridView;
+                    var dataGridView = control as DataGridView;
 
-                    if (dataGrids != null)
+                    if (dataGridView != null)
                     {
-                        _settings = new DataGridViewSettings(dataGrids);
+                        _settings = new DataGridViewSettings(dataGridView);
 
-                        dataGrids.ColumnNameChanged += ColumnNameChanged;
-                        dataGrids.ColumnAdded += ColumnAdded;
-                        dataGrids.ColumnRemoved += ColumnRemoved;
-                        dataGrids.ColumnWidthChanged += ColumnWidthChanged;
-                        dataGrids.ColumnDisplayIndexChanged += ColumnDisplayIndexChanged;
+                        dataGridView.ColumnNameChanged += ColumnNameChanged;
+                        dataGridView.ColumnAdded += ColumnAdded;
+                        dataGridView.ColumnRemoved += ColumnRemoved;
+                        dataGridView.ColumnWidthChanged += ColumnWidthChanged;
+                        dataGridView.ColumnDisplayIndexChanged += ColumnDisplayIndexChanged;
 
                     }
                 }

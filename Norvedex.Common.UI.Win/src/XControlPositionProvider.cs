@@ -76,8 +76,7 @@ namespace Norvedex.Common.UI.Win
 
             if (item == null)
             {
-                var itemIdCounter = ++_itemIdCounter;
-                item = new ControlItem(this, control, new IntPtr(itemIdCounter));
+                item = new ControlItem(this, control, new IntPtr(++_itemIdCounter));
                 // Registering subscribes to the control's events, so the item stays alive as long
                 // as the control does.
                 _items[control] = item;

@@ -15,8 +15,7 @@ namespace Norvedex.Common.UI.Win.Design
             get
             {
                 // Kept as an override so the rules can be narrowed here without changing callers.
-                SelectionRules selectionRules = base.SelectionRules;
-                return selectionRules;
+                return base.SelectionRules;
             }
         }
     }

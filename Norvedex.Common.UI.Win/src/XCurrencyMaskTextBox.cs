@@ -63,10 +63,8 @@ namespace Norvedex.Common.UI.Win
 
             try
             {
-                var decimalvalue = decimal.Parse(value);
-
                 // Currency
-                return decimalvalue.ToString("C2");
+                return decimal.Parse(value).ToString("C2");
             }
             catch (Exception)
             {

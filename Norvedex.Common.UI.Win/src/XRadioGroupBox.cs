@@ -159,8 +159,7 @@ namespace Norvedex.Common.UI.Win
                 // Rows use the first button's height and start 20 pixels down. In that example,
                 // with a width of 300, button 4 sits at x = 110, y = height + 20.
                 int y = (i - col * itemsPerColumn) * rbHeight + YMargin;
-                Point pt = new Point(x, y);
-                _list[i].Location = pt;
+                _list[i].Location = new Point(x, y);
             }
         }
 

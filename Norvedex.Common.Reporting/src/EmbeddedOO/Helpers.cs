@@ -466,11 +466,11 @@ namespace Norvedex.Common.Reporting.EmbeddedOO
                 // Subkey names are parsed as numbers with the invariant culture; a name that does
                 // not parse counts as 0, and the largest value wins. Example: subkeys 2.4 and 3
                 // select 3.
-                double profundidad = -1;
-                double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out profundidad);
-                if (profundidad > version)
+                double parsedVersion = -1;
+                double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedVersion);
+                if (parsedVersion > version)
                     versionKey = value;
-                version = profundidad > version ? profundidad : version;
+                version = parsedVersion > version ? parsedVersion : version;
             }
 
             //opening the key with the highest version number

@@ -59,8 +59,7 @@ namespace Norvedex.Common.Reporting.EmbeddedOO
         /// </summary>
         internal static PropertyValue MakePropertyValue(string cName, object uValue)
         {
-            PropertyValue propertyValue = new PropertyValue { Name = cName, Value = new Any(uValue.GetType(), uValue) };
-            return propertyValue;
+            return new PropertyValue { Name = cName, Value = new Any(uValue.GetType(), uValue) };
         }
 
         #endregion

@@ -72,8 +72,7 @@ namespace Norvedex.Common.Reporting.EmbeddedOO
                     unoidl.com.sun.star.awt.XWindow xWindow = xFrame.getContainerWindow();
                     if (xWindow != null)
                     {
-                        unoidl.com.sun.star.awt.XWindowPeer xWindowPeer = (unoidl.com.sun.star.awt.XWindowPeer)xWindow;
-                        return xWindowPeer;
+                        return (unoidl.com.sun.star.awt.XWindowPeer)xWindow;
                     }
                 }
             }

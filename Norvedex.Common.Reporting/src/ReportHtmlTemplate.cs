@@ -121,33 +121,33 @@ namespace Norvedex.Common.Reporting
             // with no markers.
             if (info.DetailsCounts == null || info.DetailsCounts.Count == 0 || (info.DetailsCounts.Count == 1 && info.DetailsCounts[0].Count == 0)) return html;
 
-            StringBuilder secondHTML = new StringBuilder();
+            StringBuilder expandedHtml = new StringBuilder();
             for (int irow = 0; irow < rows.Length; irow++)
             {
                 if (irow == info.Structure.ReportMin)
                 {
                     for (int i = 0; i < info.DetailsCounts.Count; i++)
                     {
-                        secondHTML.Append("[$$startreport$$]");
+                        expandedHtml.Append("[$$startreport$$]");
                         for (int rrow = info.Structure.ReportMin; rrow <= info.Structure.ReportMax; rrow++)
                         {
                             if (rrow == info.Structure.GroupMin)
                             {
                                 for (int j = 0; j < info.DetailsCounts[i].Count; j++)
                                 {
-                                    secondHTML.Append("[$$startgroup$$]");
+                                    expandedHtml.Append("[$$startgroup$$]");
                                     for (int row = info.Structure.GroupMin; row <= info.Structure.GroupMax; row++)
                                     {
                                         if (row == info.Structure.DetailsMin)
                                         {
                                             for (int k = 0; k < info.DetailsCounts[i][j]; k++)
                                             {
-                                                secondHTML.Append("[$$startdetail$$]");
+                                                expandedHtml.Append("[$$startdetail$$]");
                                                 for (int detailsrow = info.Structure.DetailsMin; detailsrow <= info.Structure.DetailsMax; detailsrow++)
                                                 {
-                                                    secondHTML.Append(rows[detailsrow]);
+                                                    expandedHtml.Append(rows[detailsrow]);
                                                 }
-                                                secondHTML.Append("[$$nextdetail$$]");
+                                                expandedHtml.Append("[$$nextdetail$$]");
                                             }
                                             // Skip to the end of the details range because that
                                             // range was already emitted above; the loop's ++
@@ -156,29 +156,29 @@ namespace Norvedex.Common.Reporting
                                         }
                                         else
                                         {
-                                            secondHTML.Append(rows[row]);
+                                            expandedHtml.Append(rows[row]);
                                         }
                                     }
-                                    secondHTML.Append("[$$nextgroup$$]");
+                                    expandedHtml.Append("[$$nextgroup$$]");
                                 }
                                 // The same skip for the group range inside the report loop.
                                 rrow = info.Structure.GroupMax;
                             }
                             else
                             {
-                                secondHTML.Append(rows[rrow]);
+                                expandedHtml.Append(rows[rrow]);
                             }
                         }
-                        secondHTML.Append("[$$nextreport$$]");
+                        expandedHtml.Append("[$$nextreport$$]");
                     }
                     irow = info.Structure.ReportMax;
                 }
                 else
                 {
-                    secondHTML.Append(rows[irow]);
+                    expandedHtml.Append(rows[irow]);
                 }
             }
-            return secondHTML.ToString();
+            return expandedHtml.ToString();
         }
 	}
 }

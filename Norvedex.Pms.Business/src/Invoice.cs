@@ -2710,11 +2710,11 @@ namespace Norvedex.Pms.Business
 		public decimal PaymentsMadeByDate(DateTime? fromDate, DateTime toDate)
 		{
 			decimal payments = 0;
-            DateTime toDatePlusOne = Norvedex.Common.Lib.GetEndOfDay(toDate);
+            DateTime toDateEndOfDay = Norvedex.Common.Lib.GetEndOfDay(toDate);
             
             foreach (Transaction trans in this.TransactionManager.Transactions)
             {
-                if (trans.Event == Transaction.TransactionEvent.Commit && trans.Status == Transaction.TransactionStatus.Success && trans.InsertDate <= toDatePlusOne)
+                if (trans.Event == Transaction.TransactionEvent.Commit && trans.Status == Transaction.TransactionStatus.Success && trans.InsertDate <= toDateEndOfDay)
                 { 
                     if (fromDate != null && trans.InsertDate < fromDate.Value.Date) 
                         continue;

@@ -305,12 +305,12 @@ namespace Norvedex.Pms.Business
 			{
 				int numAdults = 0;
 
-				foreach (Container lodgingPackage in Containers)
+				foreach (Container container in Containers)
 				{
 					// Only lodging containers and lodging packages add guests. Non-lodging
 					// packages would double count them.
-					if (lodgingPackage.Type!=Container.ContainerType.Package || lodgingPackage.IsLodgingPackage)
-						numAdults += lodgingPackage.AdultCount;
+					if (container.Type!=Container.ContainerType.Package || container.IsLodgingPackage)
+						numAdults += container.AdultCount;
 				}
 	
 				return numAdults;
@@ -323,10 +323,10 @@ namespace Norvedex.Pms.Business
 			{
 				int numKids = 0;
 
-				foreach (Container lodgingPackage in Containers)
+				foreach (Container container in Containers)
 				{
-					if (lodgingPackage.Type!=Container.ContainerType.Package || lodgingPackage.IsLodgingPackage)
-						numKids += lodgingPackage.ChildCount;
+					if (container.Type!=Container.ContainerType.Package || container.IsLodgingPackage)
+						numKids += container.ChildCount;
 				}
 				return numKids;
 			}

@@ -2474,7 +2474,7 @@ namespace Norvedex.Pms.Business
             return this.ID;
         }
 
-		private static void ImportExtrasToGroup(Invoice subinvoice, Container ExtrasContainer, double user)
+		private static void ImportExtrasToGroup(Invoice subinvoice, Container ExtrasContainer, double userId)
 		{
 			foreach (LineItem lineItem in ExtrasContainer.LineItems)
 			{
@@ -2482,7 +2482,7 @@ namespace Norvedex.Pms.Business
 				{
 					// Only extras assigned to this guest are copied. Unassigned extras stay with
 					// the parent.
-					if (lineItem.AssignedToUserID.Value == user)
+					if (lineItem.AssignedToUserID.Value == userId)
 					{
 						LineItem extras = LineItem.New(subinvoice.StateToken);
 						extras.InvoiceID = subinvoice.ID;

@@ -286,8 +286,8 @@ namespace Norvedex.Pms.Business
 
             _progressReport.AddRecord("Importing Units", scanInfo.Rooms.Count);
 
-            int styletype;
-            var dictTempMetaStyles = new Dictionary<int, int>();
+            int taxIdCount;
+            var taxIdCounts = new Dictionary<int, int>();
             var dictWeberRates = new Dictionary<int, RateInfo>();
             double? RackRateID = SpecialEntities.RackRate.Get(_token);
 
@@ -307,11 +307,11 @@ namespace Norvedex.Pms.Business
                     while (rateRead.Read())
                     {
                         //the room ID
-                        var rootRYO = new RateInfo();
-                        rootRYO.id = rateRead.GetInt32(0);
-                        rootRYO.weekRate = rateRead.GetDecimal(1);
-                        rootRYO.weekendRate = rateRead.GetDecimal(2);
-                        rootRYO.minStay = rateRead.GetInt32(3);
+                        var rateInfo = new RateInfo();
+                        rateInfo.id = rateRead.GetInt32(0);
+                        rateInfo.weekRate = rateRead.GetDecimal(1);
+                        rateInfo.weekendRate = rateRead.GetDecimal(2);
+                        rateInfo.minStay = rateRead.GetInt32(3);
 
                         // A tax ID of 0 means no tax, as set by the nvl in the query. The other
                         // IDs are counted per room to find the most common one.
@@ -319,17 +319,17 @@ namespace Norvedex.Pms.Business
                         if (taxID != 0)
                         {
                             //this Room has Taxes configured
-                            if (dictTempMetaStyles.ContainsKey(taxID.Value))
+                            if (taxIdCounts.ContainsKey(taxID.Value))
                             {
-                                styletype = dictTempMetaStyles[taxID.Value];
-                                dictTempMetaStyles[taxID.Value] = ++styletype; //increment one more the counter. if there is already
+                                taxIdCount = taxIdCounts[taxID.Value];
+                                taxIdCounts[taxID.Value] = ++taxIdCount; //increment one more the counter. if there is already
                             }
                             else
                             {
-                                dictTempMetaStyles[taxID.Value] = 1;
+                                taxIdCounts[taxID.Value] = 1;
                             }
                         }
-                        dictWeberRates.Add(rootRYO.id, rootRYO);
+                        dictWeberRates.Add(rateInfo.id, rateInfo);
                     }
 
                 }
@@ -423,20 +423,20 @@ namespace Norvedex.Pms.Business
                 //Find the number of times each support class occurs
                 // The biggest support class is the default for this rate type
                 int count = -1;
-                int? StyleID = null;
-                foreach (int key in dictTempMetaStyles.Keys)
+                int? mostCommonTaxID = null;
+                foreach (int key in taxIdCounts.Keys)
                 {
-                    if (dictTempMetaStyles[key] > count)
+                    if (taxIdCounts[key] > count)
                     {
-                        StyleID = key;
-                        count = dictTempMetaStyles[key]; ;
+                        mostCommonTaxID = key;
+                        count = taxIdCounts[key]; ;
                     }
                 }
 
-                if (StyleID.HasValue && _taxPlanAssignments.ContainsKey(StyleID.Value))
+                if (mostCommonTaxID.HasValue && _taxPlanAssignments.ContainsKey(mostCommonTaxID.Value))
                 {
                     var RackRate = RateType.Get(RackRateID.Value);
-                    RackRate.TaxPlan = _taxPlanAssignments[StyleID.Value];
+                    RackRate.TaxPlan = _taxPlanAssignments[mostCommonTaxID.Value];
                     RackRate.Save();
                 }
                 //update the progress bar

@@ -804,13 +804,13 @@ namespace Norvedex.Pms.Business
                 if (_amenities == null)
                 {
                     _amenities = new Dictionary<int, string>();
-                    string Amenities = string.Format("select ID,Amenity from Webervations.AmenitiesCats");
-                    using (IDataReader rateRead = WeberInstance.ExecuteReader(Amenities))
+                    string selectString = string.Format("select ID,Amenity from Webervations.AmenitiesCats");
+                    using (IDataReader reader = WeberInstance.ExecuteReader(selectString))
                     {
-                        while (rateRead.Read())
+                        while (reader.Read())
                         {
-                            int ID = rateRead.GetInt32(0);
-                            string AmenityName = rateRead.GetString(1);
+                            int ID = reader.GetInt32(0);
+                            string AmenityName = reader.GetString(1);
                             _amenities.Add(ID, AmenityName);
                         }
                     }

@@ -1699,12 +1699,12 @@ namespace Norvedex.Pms.Business
                 {
                     var planInfo = new TaxPlanInfo();
                     planInfo.PlanID = plan.Attributes["id"].InnerText; ;
-                    DateTime tempTime = DateTime.MinValue;
+                    DateTime planDate = DateTime.MinValue;
                     foreach (XmlNode tax in plan.SelectNodes("./tax"))//could be 1 or more taxes
                     {
                         var taxinfo = new TaxInfo();
                         taxinfo.TaxID = (tax.Attributes["id"].InnerText); //list of taxIDs
-                        taxinfo.TaxDate = tempTime = XmlHelper.GetValue<DateTime>(tax, "./date");
+                        taxinfo.TaxDate = planDate = XmlHelper.GetValue<DateTime>(tax, "./date");
                         taxinfo.Name = XmlHelper.GetValue<string>(tax, "./taxtype");
                         taxinfo.TaxedAmount = XmlHelper.GetValue<decimal>(tax, "./taxable");
                         taxinfo.Rate = XmlHelper.GetValue<decimal>(tax, "./taxrate");
@@ -1714,9 +1714,9 @@ namespace Norvedex.Pms.Business
                             planInfo.Taxes.Add(taxinfo);
                         }
                     }
-                    if (!string.IsNullOrEmpty(planInfo.PlanID) && tempTime != DateTime.MinValue && !taxplans.ContainsKey(tempTime))
+                    if (!string.IsNullOrEmpty(planInfo.PlanID) && planDate != DateTime.MinValue && !taxplans.ContainsKey(planDate))
                     {
-                        taxplans.Add(tempTime, planInfo);
+                        taxplans.Add(planDate, planInfo);
                     }
                 }
             }

@@ -528,10 +528,10 @@ namespace Norvedex.Pms.Business
                     string TaxsIds = reader.GetString(2);
                     if (TaxsIds != null)
                     {
-                        string[] taxqList = TaxsIds.Split(',');
+                        string[] taxIdList = TaxsIds.Split(',');
                         TaxPlan rootPlan = TaxPlan.New(_token);
                         rootPlan.Name = TaxplanName;
-                        foreach (var taxID in taxqList)
+                        foreach (var taxID in taxIdList)
                         {
                             int key = 0;
                             if (int.TryParse(taxID, out key))
@@ -1879,10 +1879,10 @@ namespace Norvedex.Pms.Business
             }
             //Second Scan to the year Separator
             int yearSep = pRateString.IndexOf('-', dateend);
-            //Now For the semicolon($) That separates the Date from the Price
-            int semCol = pRateString.IndexOf('$', yearSep);
+            //Now For the dollar sign($) That separates the Date from the Price
+            int dollarPos = pRateString.IndexOf('$', yearSep);
             //Find the space, could have a comment
-            int space = pRateString.IndexOf(' ', Math.Max(semCol, yearSep));
+            int space = pRateString.IndexOf(' ', Math.Max(dollarPos, yearSep));
 
 
             string day, year, price;
@@ -1913,12 +1913,12 @@ namespace Norvedex.Pms.Business
             if (space > 0)
             {
                 oAddToNotes = true;//this means we dropped information
-                price = pRateString.Substring(semCol + 1, space - semCol - 1);
+                price = pRateString.Substring(dollarPos + 1, space - dollarPos - 1);
 
             }
             else
             {
-                price = pRateString.Substring(semCol + 1);
+                price = pRateString.Substring(dollarPos + 1);
             }
 
             return string.Format("{0}/{1}-${2}", day, year, price);

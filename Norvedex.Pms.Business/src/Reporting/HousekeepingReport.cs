@@ -965,8 +965,7 @@ namespace Norvedex.Pms.Business.Reporting {
 		private static string GetAllNamesForContainer(Container container) {
 			var names = new List<string>();
 			foreach (double guestID in container.GetAllAssignedGuestIds()) {
-				var guestId = (double) guestID;
-				var user = User.Get(guestId);
+				var user = User.Get(guestID);
 				if (user != null && !names.Contains(user.FullName)) {
 					names.Add(user.FullName);
 				}

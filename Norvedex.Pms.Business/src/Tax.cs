@@ -516,8 +516,8 @@ namespace Norvedex.Pms.Business
 		/// Adds a tax rate info, ensuring no periods overlap
 		/// A null start or end date will set the base rate of the tax
 		/// </summary>
-		/// <param name="start">The start date for this tax period</param>
-		/// <param name="end">The end date for this tax period</param>
+		/// <param name="startDate">The start date for this tax period</param>
+		/// <param name="endDate">The end date for this tax period</param>
 		/// <param name="amount">The calculation amount for tax rate collection</param>
 		/// <param name="type">The amount type for tax rate collection</param>
 		/// <returns>The <see cref="TaxRateInformation"/> associated with this tax period</returns>
@@ -724,7 +724,7 @@ namespace Norvedex.Pms.Business
 		/// <summary>
 		/// Deletes a tax rate
 		/// </summary>
-		/// <param name="TaxRateInformation">TaxRateInformation to delete.</param>
+		/// <param name="rate">TaxRateInformation to delete.</param>
 		public void DeleteTaxRate( TaxRateInformation rate )
 		{
 			bool bFound = false;

@@ -436,11 +436,11 @@ namespace Norvedex.Pms.Client
         /// </summary>
         private bool creditCardCheckedChanged()
         {
-            MetaAttribute status = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "BeStatus");
-            BookingEngineStatus status2 = Str.ToEnum<BookingEngineStatus>(status.StringValue);
+            MetaAttribute statusSetting = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "BeStatus");
+            BookingEngineStatus status = Str.ToEnum<BookingEngineStatus>(statusSetting.StringValue);
             // The non-short-circuit | is equivalent here, since all operands are plain bool reads.
-            bool atLeastOneOther = cbDiscover.Checked | cbAmEx.Checked | cbVisa.Checked | cbMasterCard.Checked;
-            if (!atLeastOneOther && status2 == BookingEngineStatus.Enabled)
+            bool atLeastOneCard = cbDiscover.Checked | cbAmEx.Checked | cbVisa.Checked | cbMasterCard.Checked;
+            if (!atLeastOneCard && status == BookingEngineStatus.Enabled)
             {
                 PmsForm.ShowError(this, "Cannot Unselect CreditCard", "While Booking Engine is enabled at least one credit card must be actively accepted.");
                 return false;

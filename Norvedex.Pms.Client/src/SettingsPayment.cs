@@ -415,26 +415,26 @@ namespace Norvedex.Pms.Client
             // Unchecking the last card while the engine is active checks the box again. That
             // raises CheckedChanged a second time, and then the check passes because a card is
             // checked.
-            if (!creditCardCheckedChanged()) cbDiscover.Checked = true;
+            if (!creditCardSelectionAllowed()) cbDiscover.Checked = true;
         }
         private void cbAmEx_CheckedChanged(object sender, EventArgs e)
         {
-            if (!creditCardCheckedChanged()) cbAmEx.Checked = true;
+            if (!creditCardSelectionAllowed()) cbAmEx.Checked = true;
         }
         private void cbMasterCard_CheckedChanged(object sender, EventArgs e)
         {
-            if (!creditCardCheckedChanged()) cbMasterCard.Checked = true;
+            if (!creditCardSelectionAllowed()) cbMasterCard.Checked = true;
         }
         private void cbVisa_CheckedChanged(object sender, EventArgs e)  
         {
-            if (!creditCardCheckedChanged()) cbVisa.Checked = true;
+            if (!creditCardSelectionAllowed()) cbVisa.Checked = true;
         }
 
         /// <summary>
         /// Returns false when no card type is checked while the booking engine status is Active.
         /// The status is read on every call, including when AddBindings sets the checkboxes.
         /// </summary>
-        private bool creditCardCheckedChanged()
+        private bool creditCardSelectionAllowed()
         {
             MetaAttribute statusSetting = MetaAttribute.Get(Session.State.Token, MetaCategory.DistributionSettings, "BeStatus");
             BookingEngineStatus status = Str.ToEnum<BookingEngineStatus>(statusSetting.StringValue);

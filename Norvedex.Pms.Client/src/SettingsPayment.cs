@@ -456,11 +456,11 @@ namespace Norvedex.Pms.Client
         /// </summary>
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            RevenueAccountCollection r = RevenueAccountCollection.Get(Session.State.Token.PortalAccountId);
-            TaxPlanCollection t = TaxPlanCollection.Get(Session.State.Token);
-            double? ce = SpecialEntities.CancellationFeeExtra.Get(Session.State.Token);
-            Extra canFee = Extra.Get(ce.Value);
-            if (ExtraEdit.ShowExtraEdit(canFee, t, r, this) == DialogResult.OK)
+            RevenueAccountCollection revenueAccounts = RevenueAccountCollection.Get(Session.State.Token.PortalAccountId);
+            TaxPlanCollection taxPlans = TaxPlanCollection.Get(Session.State.Token);
+            double? cancelFeeExtraId = SpecialEntities.CancellationFeeExtra.Get(Session.State.Token);
+            Extra canFee = Extra.Get(cancelFeeExtraId.Value);
+            if (ExtraEdit.ShowExtraEdit(canFee, taxPlans, revenueAccounts, this) == DialogResult.OK)
             {
                 canFee.Save();
             }

@@ -1074,7 +1074,7 @@ namespace Norvedex.Pms.Client
             int cur = 0;
             // When the grid shrinks, the share and the remainder are both negative. The cur <
             // columnWidthMod test then never holds, so no extra pixels are handed out.
-            int width = columnWidth < 0 ? -1 : 1;
+            int extraPixel = columnWidth < 0 ? -1 : 1;
 
             foreach (DataGridViewColumn col in gridTaxRates.Columns)
             {
@@ -1082,7 +1082,7 @@ namespace Norvedex.Pms.Client
 
                 if (cur < columnWidthMod)
                 {
-                    col.Width = col.Width + width;
+                    col.Width = col.Width + extraPixel;
                 }
                 cur++;
             }

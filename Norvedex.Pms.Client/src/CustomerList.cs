@@ -785,10 +785,10 @@ namespace Norvedex.Pms.Client {
             bool refresh = false;
             PerformMultiUserDelete(delegate {
                 foreach (User user in users) {
-                    bool b = CustomerEdit.DeleteCustomer(user, (PmsForm)((ContainerControl)this).ParentForm, true);
+                    bool deleted = CustomerEdit.DeleteCustomer(user, (PmsForm)((ContainerControl)this).ParentForm, true);
                     // A failure on the first user stops the loop. After at least one successful
                     // delete, a later failure does not stop the rest.
-                    if (refresh == false && b == false) {
+                    if (refresh == false && deleted == false) {
                         break;
                     }
                     refresh = true;
@@ -1036,8 +1036,8 @@ namespace Norvedex.Pms.Client {
                 // A null total is treated as 0, so it is also shown blank instead of failing in
                 // Parse.
                 if (e.Value == null) e.Value = 0;
-                decimal tmp = System.Decimal.Parse(e.Value.ToString());
-                if (tmp == 0) {
+                decimal totalSpent = System.Decimal.Parse(e.Value.ToString());
+                if (totalSpent == 0) {
                     e.Value = "";
                 }
             }

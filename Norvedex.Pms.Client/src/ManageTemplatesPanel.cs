@@ -439,11 +439,10 @@ namespace Norvedex.Pms.Client
             Template template = _templateRecords[gridTemplates.SelectedIndex].Template;
             string defaultname = "Copy of " + template.Name;
 
-            bool giveUp = false;
+            bool nameValid = false;
             InputBoxResult result = null;
-            // The prompt repeats until the name passes validation or the user cancels. Here giveUp
-            // becomes true only for a valid name.
-            while (!giveUp)
+            // The prompt repeats until the name passes validation or the user cancels.
+            while (!nameValid)
             {
                 result = XInputBox.Show(
                     this,
@@ -453,7 +452,7 @@ namespace Norvedex.Pms.Client
                 if (!result.OK) return;
 
                 // Validate template name
-                giveUp = ValidateTemplateName(result);
+                nameValid = ValidateTemplateName(result);
             }
             _templateCollection.DuplicateTemplate(template, result.Text);
 

@@ -386,14 +386,14 @@ namespace Norvedex.Pms.Client
             if (_preview == null)
             {
                 // The menu items act on the current grid selection, like the toolbar buttons.
-                _preview = gridTemplates.ContextMenuStrip.Items.Add("Preview",null, ItemClick);
-                gridTemplates.ContextMenuStrip.Items.Add("Email Subject", null, TemplateClick);
+                _preview = gridTemplates.ContextMenuStrip.Items.Add("Preview",null, PreviewItemClick);
+                gridTemplates.ContextMenuStrip.Items.Add("Email Subject", null, EmailSubjectItemClick);
 
             }
         }
 
         
-        private void ItemClick(object sender, EventArgs e)
+        private void PreviewItemClick(object sender, EventArgs e)
         {
             // Uses the grid's selection because the context menu gives no row of its own.
             Template     template = _templateRecords[gridTemplates.SelectedIndex].Template;
@@ -402,7 +402,7 @@ namespace Norvedex.Pms.Client
         }
 
         
-        private void TemplateClick(object sender, EventArgs e)
+        private void EmailSubjectItemClick(object sender, EventArgs e)
         {
             Template template = _templateRecords[gridTemplates.SelectedIndex].Template;
             TemplateCustomName.ShowCustomTemplateName(FormParent, template.ID);
@@ -918,7 +918,7 @@ namespace Norvedex.Pms.Client
 			// editor.
 			if( e.RowIndex >= 0 )
 			{
-                TemplateClick(sender, e);
+                EmailSubjectItemClick(sender, e);
 			}
 		}
 

@@ -166,7 +166,7 @@ namespace Norvedex.Pms.Client.Tests
             Select(grid, name);
             Assert.Equal("Preview", grid.SelectedRows[0].Cells["colLinkPreview"].FormattedValue);
             double id = Convert.ToDouble(_client.Sql("SELECT ID FROM Templates WHERE Name = '" + name + "' AND Status = 'Active'"));
-            Assert.Empty(Ui.Steps(() => Call(panel, "TemplateClick", null, EventArgs.Empty),     // the grid's menu item Email Subject
+            Assert.Empty(Ui.Steps(() => Call(panel, "EmailSubjectItemClick", null, EventArgs.Empty),     // the grid's menu item Email Subject
                 Ui.On("TemplateCustomName", f => { ((TextBox)Get(f, "txtName")).Text = "Your stay at Test Inn"; Ui.Ok(f); })));
             Assert.Equal("Your stay at Test Inn", _client.Sql("SELECT StringValue FROM MetaAttributes WHERE Name = 'TemplateCustomName' AND Status = 'Active' AND RecordID = "
                 + id.ToString(System.Globalization.CultureInfo.InvariantCulture)));

@@ -791,27 +791,27 @@ namespace Norvedex.Pms.Client
 		{
 			Template template = _templateRecords[ gridTemplates.SelectedIndex ].Template;
 
-		    SaveFileDialog openFileDialog1 = new SaveFileDialog();
+		    SaveFileDialog saveFileDialog = new SaveFileDialog();
             if (Session.State.Server.EnableOpenOffice)
             {
-                openFileDialog1.FileName = WindowsFileSafeName(template.Name) + ".rtf";
-                openFileDialog1.Filter
+                saveFileDialog.FileName = WindowsFileSafeName(template.Name) + ".rtf";
+                saveFileDialog.Filter
                     = "Rich Text Format (*.rtf)|*.rtf";
             }
             else
             {
-                openFileDialog1.FileName = WindowsFileSafeName(template.Name) + ".doc";
-                openFileDialog1.Filter
+                saveFileDialog.FileName = WindowsFileSafeName(template.Name) + ".doc";
+                saveFileDialog.Filter
                     = "Microsoft Word Document Files (*.doc)|*.doc";
             }
-		    openFileDialog1.AddExtension = true;
+		    saveFileDialog.AddExtension = true;
             
             // The template is decompressed only once and kept across retries when the user picks
             // another path.
             byte[] doc = null;
             while (true)
             {
-                DialogResult result = openFileDialog1.ShowDialog();
+                DialogResult result = saveFileDialog.ShowDialog();
                 if (result == DialogResult.Cancel) return;
                 if (result == DialogResult.OK) 
                 {
@@ -823,19 +823,19 @@ namespace Norvedex.Pms.Client
                                 template.GetFormatData(TemplateFormat.Rtf));
                         }
                         // The same RTF bytes are written whichever extension the dialog offered.
-                        Lib.WriteBinaryFile(openFileDialog1.FileName, doc);
+                        Lib.WriteBinaryFile(saveFileDialog.FileName, doc);
                         if (Session.State.Server.EnableOpenOffice)
                         {
                             if (!ReportUtils.OpenOfficeDetection.DetectedInstallation())
                             {
                                 throw new ReportUtils.OpenOfficeDetection.OpenOfficeException();
                             }
-                            EmbeddedOO.Helpers.OpenFile(openFileDialog1.FileName);
+                            EmbeddedOO.Helpers.OpenFile(saveFileDialog.FileName);
                         }
                         else
                         {
                             ReportUtils.WordApplication wordApp = new ReportUtils.WordApplication();
-                            wordApp.Open(openFileDialog1.FileName, false, true);
+                            wordApp.Open(saveFileDialog.FileName, false, true);
                         }                        
                     }
                     catch (IOException ex1)

@@ -567,9 +567,7 @@ namespace Norvedex.Pms.Client
             // name characters. For example, "Folio: A/B" becomes "Folio_ A_B".
             string badCharsRegex = @"[\u0000-\u001f" + Regex.Replace(new string(Path.GetInvalidFileNameChars()), @"[\u0000-\u001F]", "") + "]";
 
-            string result = Regex.Replace(name, badCharsRegex, "_");
-            
-            return result;
+            return Regex.Replace(name, badCharsRegex, "_");
         }
 
         /// <summary>

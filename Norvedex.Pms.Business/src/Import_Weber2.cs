@@ -572,10 +572,10 @@ namespace Norvedex.Pms.Business
                     extra.Price = reader.GetDecimal(3);
                     extra.Description = reader.GetString(4);
                     extra.RevenueAccount = this.ExtrasRevenueAcc;
-                    // When the tax ID matches a single tax rather than a plan, CreatedNewTax wraps
+                    // When the tax ID matches a single tax rather than a plan, CreatedPlanForTax wraps
                     // it in a new plan under the same ID. Anything else falls back to the default
                     // tax plan.
-                    if (_taxPlanAssignments.ContainsKey(TaxplanID) || CreatedNewTax(TaxplanID))
+                    if (_taxPlanAssignments.ContainsKey(TaxplanID) || CreatedPlanForTax(TaxplanID))
                     {
                         extra.TaxPlan = _taxPlanAssignments[TaxplanID];
                     }
@@ -596,7 +596,7 @@ namespace Norvedex.Pms.Business
         /// Creates a one-tax plan named after the tax and registers it under the tax's own ID.
         /// Later extras with the same ID then reuse this plan.
         /// </summary>
-        private bool CreatedNewTax(int taxID)
+        private bool CreatedPlanForTax(int taxID)
         {
             if (_taxTypeAssignments.ContainsKey(taxID))
             {

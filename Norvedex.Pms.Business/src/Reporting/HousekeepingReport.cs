@@ -840,17 +840,17 @@ namespace Norvedex.Pms.Business.Reporting {
 			if (invoiceId == null || reportLineDateNull == null || invoiceId.Value == 0) {
 				NullInvoiceFieldsOnEmptyOrUnfoundInvoice(detail);
 			} else {
-				double invoice = (double) invoiceId;
+				double invoiceIdValue = (double) invoiceId;
 				DateTime reportLineDate = (DateTime) reportLineDateNull;
 				double containerID = (double)detail[Field.Sales.ContainerID];
 
 				// The first row for an invoice loads it. This also fills _containerData for all of
 				// its containers, plus a zero entry for containerID, so the lookup below finds a
 				// value.
-				if (!_invoiceData.ContainsKey(invoice)) {
-					this.GetInformationForInvoice(invoice, reportLineDate, containerID);
+				if (!_invoiceData.ContainsKey(invoiceIdValue)) {
+					this.GetInformationForInvoice(invoiceIdValue, reportLineDate, containerID);
 				}
-				InvoiceInformation information = _invoiceData[invoice];
+				InvoiceInformation information = _invoiceData[invoiceIdValue];
 				ContainerInformation containerInformation = _containerData[containerID];
 
 				detail[Field.Sales.NumGuests] = information.TotalAdults + information.TotalChildren;

@@ -505,8 +505,8 @@ namespace Norvedex.Pms.Business
 
 		private void GetRates(Criteria criteria, IDbTransaction trans)
 		{
-			double missingRateTypeID;
-			string sql = GenerateDefaultSelect(criteria, out missingRateTypeID);
+			double rateTypeId;
+			string sql = GenerateDefaultSelect(criteria, out rateTypeId);
 			sql += " WHERE RateMatrix.Status <> @Deleted and Ratematrix.paid = @paid ";
 			if (!criteria.IncludeEveryRateType)
 				sql += " AND RateMatrix.RateTypeID = @RateTypeID ";
@@ -522,8 +522,8 @@ namespace Norvedex.Pms.Business
 
 			DbParam[] parms = new DbParam[]
 				{
-					DbParam.IntegerIn("@paid",PmsIDGenerator.GetClientID(missingRateTypeID)),
-					DbParam.DoubleIn("@RateTypeID", missingRateTypeID),
+					DbParam.IntegerIn("@paid",PmsIDGenerator.GetClientID(rateTypeId)),
+					DbParam.DoubleIn("@RateTypeID", rateTypeId),
 					DbParam.StringIn("@Room", ProductBaseType.Room),
 					DbParam.StringIn("@Deleted", RateStatus.Deleted),
 					DbParam.StringIn("@Active", Status.Active),
@@ -539,8 +539,8 @@ namespace Norvedex.Pms.Business
             if (rateMatrixIds == null || rateMatrixIds.Count <= 0)
                 return;
 
-            double missingRateTypeID;
-            string sql = GenerateDefaultSelect(null, out missingRateTypeID);
+            double rateTypeId;
+            string sql = GenerateDefaultSelect(null, out rateTypeId);
             sql += " WHERE RateMatrix.Status <> @Deleted AND RateMatrix.ID IN (" + Str.CommaSeparatedList(rateMatrixIds) + ")";
             sql += " ORDER BY RateMatrix.Date";
 
@@ -555,10 +555,10 @@ namespace Norvedex.Pms.Business
             GetRates(sql, trans, parms);
         }
 
-		private static string GenerateDefaultSelect(Criteria criteria, out double changeRateTypeID)
+		private static string GenerateDefaultSelect(Criteria criteria, out double rateTypeId)
 		{
 			// With no criteria the type ID is 0. The ID-based load supplies @paid itself.
-			changeRateTypeID = criteria == null ? 0 : criteria.RateTypeId;
+			rateTypeId = criteria == null ? 0 : criteria.RateTypeId;
 
 			string sql = "SELECT " + EffectiveRate.QueryBuilder.SelectFields;
 			sql +=

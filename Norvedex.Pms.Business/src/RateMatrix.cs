@@ -347,16 +347,16 @@ namespace Norvedex.Pms.Business
 			// WeekendDays is stored as the enum's name. Enum.Parse throws if the setting is
 			// missing or does not match a name.
 			DaysInWeek weekend = (DaysInWeek)Enum.Parse(typeof(DaysInWeek), strWeekend);
-			List<int> wdIndexes, weIndexes;
+			List<int> weekendRateIndexes, weekdayRateIndexes;
 
 			if(!forWeekendChange)
 			{
-				result.DetermineRevertDayRanges(criteria, weekend, out wdIndexes, out weIndexes);
+				result.DetermineRevertDayRanges(criteria, weekend, out weekendRateIndexes, out weekdayRateIndexes);
 			}
 			else
 			{
-				weIndexes = new List<int>();
-				wdIndexes = new List<int>();
+				weekdayRateIndexes = new List<int>();
+				weekendRateIndexes = new List<int>();
 				for(int i = 0; i < 7; i++)
 				{
 					DayOfWeek day = (DayOfWeek)i;
@@ -371,12 +371,12 @@ namespace Norvedex.Pms.Business
 						if((newWeekend & decodedDay) == decodedDay)
 							continue;
 						rateValue = criteria.OldWeekendAmount;
-						where = weIndexes;
+						where = weekdayRateIndexes;
 					}
 					else if((newWeekend & decodedDay) == decodedDay)
 					{
 						rateValue = criteria.OldWeekdayAmount;
-						where = wdIndexes;
+						where = weekendRateIndexes;
 					}
 					else continue;
 					for(int j = 0; j < result.Count; j++)
@@ -403,11 +403,11 @@ namespace Norvedex.Pms.Business
 				udCriteria.ApplyToDays = (DaysInWeek)(127 - (int)weekend);
 				udCriteria.RateAmount = criteria.NewWeekdayAmount;
 				List<double> ids;
-				List<MatrixQuery> queries = result.GenerateUpdateQueries(weIndexes, udCriteria, trans, out ids);
+				List<MatrixQuery> queries = result.GenerateUpdateQueries(weekdayRateIndexes, udCriteria, trans, out ids);
 
 				udCriteria.ApplyToDays = weekend;
 				udCriteria.RateAmount = criteria.NewWeekendAmount;
-				queries.AddRange(result.GenerateUpdateQueries(wdIndexes, udCriteria, trans, out ids));
+				queries.AddRange(result.GenerateUpdateQueries(weekendRateIndexes, udCriteria, trans, out ids));
 
 				Db.SetGlobalLock(trans, _rateLock);
 

@@ -936,7 +936,7 @@ namespace Norvedex.Pms.Business
 			bool prependUnion = false;
 			List<DbParam> entityParams;
 			StringBuilder ehSb = SetupUpdateQueryBatch(out entityParams);
-			bool repeatedRate = false;
+			bool anyRateUpdated = false;
 
 			foreach (int idx in indexes)
 			{
@@ -1003,7 +1003,7 @@ namespace Norvedex.Pms.Business
 				if((info.Status == newStatus) && (info.Rate == newRate) && (info.Available == newAvailable) && (info.MinimumStay == newMinimumStay))
 					continue;
 
-				repeatedRate = true;
+				anyRateUpdated = true;
 				updateSb.Append(info.ID);
 				updatedIds.Add(info.ID);
 
@@ -1045,7 +1045,7 @@ namespace Norvedex.Pms.Business
 				queryIndex++;
 				prependUnion = true;
 			}
-			if(repeatedRate)
+			if(anyRateUpdated)
 			{
 				// This drops the comma left after the last ID before closing the IN list.
 				updateSb.Length = updateSb.Length - 1;

@@ -813,23 +813,23 @@ namespace Norvedex.Pms.Business
 			// Long index lists are split so that each UPDATE has a bounded IN list.
 			if(indexes.Count > 100)
 			{
-				List<int> tempindex = new List<int>();
+				List<int> batchIndexes = new List<int>();
 				int count = 0;
 				foreach(int idx in indexes)
 				{
-					tempindex.Add(idx);
+					batchIndexes.Add(idx);
 					count++;
 					if(count > 100)
 					{
-						queries.AddRange(GenerateUpdateQueriesBatch(tempindex, criteria, trans, updatedIds));
-						tempindex.Clear();
+						queries.AddRange(GenerateUpdateQueriesBatch(batchIndexes, criteria, trans, updatedIds));
+						batchIndexes.Clear();
 						count = 0;
 					}
 				}
 
 				if(count > 0)
 				{
-					queries.AddRange(GenerateUpdateQueriesBatch(tempindex, criteria, trans, updatedIds));
+					queries.AddRange(GenerateUpdateQueriesBatch(batchIndexes, criteria, trans, updatedIds));
 				}
 			}
 			else

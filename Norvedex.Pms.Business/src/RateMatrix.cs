@@ -397,10 +397,10 @@ namespace Norvedex.Pms.Business
 
 			try
 			{
-				// 127 sets the low seven bits, so subtracting the weekend flags leaves the days
+				// DaysInWeek.All sets the low seven bits, so subtracting the weekend flags leaves the days
 				// outside the weekend. This holds only while DaysInWeek uses one bit per day
 				// within those seven bits.
-				udCriteria.ApplyToDays = (DaysInWeek)(127 - (int)weekend);
+				udCriteria.ApplyToDays = (DaysInWeek)((int)DaysInWeek.All - (int)weekend);
 				udCriteria.RateAmount = criteria.NewWeekdayAmount;
 				List<double> ids;
 				List<MatrixQuery> queries = result.GenerateUpdateQueries(weekdayRateIndexes, udCriteria, trans, out ids);

@@ -727,13 +727,13 @@ namespace Norvedex.Pms.Business
 
 					int available = criteria.AvailableAmount;
 
-					string strNewDate = "@dateParam" + queryIndex;
-					dateParams.Add(DbParam.DateTimeIn(strNewDate, day.Date));
+					string dateParamName = "@dateParam" + queryIndex;
+					dateParams.Add(DbParam.DateTimeIn(dateParamName, day.Date));
 					double entityId = idGen.GetNextID();
 					sb.Append("SELECT ").Append(entityId).Append(", ").Append(
 					    criteria.StateToken.PortalAccountId).Append(", '");
 					sb.Append(criteria.RateStatus.ToString()).Append("', ").Append(criteria.RateTypeId).Append(", ");
-					sb.Append(productId).Append(", ").Append(strNewDate).Append(", ").Append(criteria.RateAmount).Append(", ");
+					sb.Append(productId).Append(", ").Append(dateParamName).Append(", ").Append(criteria.RateAmount).Append(", ");
 					sb.Append(criteria.MinimumStayAmount).Append(", ").Append(available.ToString());
 					// Each inserted rate gets its own history row, with an ID from the
 					// EntityHistory sequence for that client.

@@ -305,7 +305,7 @@ namespace Norvedex.Pms.Business
 				// The rows are reloaded only when something ran, so the returned matrix shows the
 				// new values.
 				if (queries.Count > 0)
-					GetRates((Criteria)updateCriteria, null);
+					GetRates(updateCriteria, null);
 			}
 		}
 
@@ -313,7 +313,7 @@ namespace Norvedex.Pms.Business
 		{
 			RateMatrix result = new RateMatrix();
 			Log.Debug("UpdateRates - Getting existing rates.");
-			result.GetRates((Criteria)criteria, trans);
+			result.GetRates(criteria, trans);
 			Log.Debug("UpdateRates - Finished Getting existing rates.");
 			result.GenerateAndRunQueries(criteria, trans);
 		}

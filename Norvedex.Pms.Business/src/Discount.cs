@@ -427,7 +427,7 @@ namespace Norvedex.Pms.Business
         {
             LineItem discountLineItem = GetDiscountLineItem(inv);
             double rateTypeID = GetCurrentRate(inv);
-            double? oldPreviousItem = null;
+            double? discountedProductID = null;
             decimal discountAmount = 0;
             decimal calculationOverrideValue = 1;
             IEnumerable<TaxSummary> taxes = null;
@@ -449,11 +449,11 @@ namespace Norvedex.Pms.Business
                     break;
                 case DiscountAmount.DiscountsType.Extra:
                     lineItems = ApplyExtraDiscount(inv, out discountAmount, discountLineItem,
-                        rateTypeID, out oldPreviousItem, out taxes);
+                        rateTypeID, out discountedProductID, out taxes);
                     break;
                 case DiscountAmount.DiscountsType.Package:
                     lineItems = ApplyPackageDiscount(inv, out discountAmount, discountLineItem,
-                        rateTypeID, out oldPreviousItem, out taxes);
+                        rateTypeID, out discountedProductID, out taxes);
                     break;
                 case DiscountAmount.DiscountsType.FreeNights:  //Amount.Value is the number of free nights.
                     lineItems = GetLastNightsAmount(inv, (int)Amount.Value.Value);
@@ -509,11 +509,11 @@ namespace Norvedex.Pms.Business
             // This must run before AttachDiscount, which reuses discountLineItem. It removes the
             // free extra or package attached by the previous discount unless the new one was
             // placed in the same item.
-            CleanPreviousDiscounts(inv, discountLineItem, oldPreviousItem);
+            CleanPreviousDiscounts(inv, discountLineItem, discountedProductID);
 
             TaxBreakdown tax = GenerateTax(inv.CheckInDate.Value, taxes, calculationOverrideValue);
 
-            AttachDiscount(inv, discountAmount, tax, oldPreviousItem, discountLineItem);
+            AttachDiscount(inv, discountAmount, tax, discountedProductID, discountLineItem);
         }
 
         private IEnumerable<LineItem> ApplyPackageDiscount(Invoice inv, out decimal amt, LineItem discountLI, double ratetypeID,
@@ -611,12 +611,12 @@ namespace Norvedex.Pms.Business
             return lineItems;
         }
 
-        private void CleanPreviousDiscounts(Invoice inv, LineItem discountLI, double? oldItem)
+        private void CleanPreviousDiscounts(Invoice inv, LineItem discountLI, double? newDiscountedProductID)
         {
             if (discountLI != null && discountLI.DiscountedProductID != null)
             {
                 // The previous item is kept when it is the one just reused for the new discount.
-                if (oldItem != null && (double)oldItem == (double)discountLI.DiscountedProductID)
+                if (newDiscountedProductID != null && (double)newDiscountedProductID == (double)discountLI.DiscountedProductID)
                     return;
 
                 Discount discount = Discount.Get((double)discountLI.ProductID);

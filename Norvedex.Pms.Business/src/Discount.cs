@@ -1322,68 +1322,68 @@ namespace Norvedex.Pms.Business
         {
             // A percent-of-extras discount applies only when some container holds an extra line.
             // Every other type skips this check.
-            bool ignoreRestrictions = true;
+            bool passesExtrasCheck = true;
             if (this.Amount.DiscountType == DiscountAmount.DiscountsType.Percent
                 && this.Amount.TypeOfPercent == DiscountAmount.PercentOf.Extras)
             {
-                ignoreRestrictions = false;
+                passesExtrasCheck = false;
                 foreach (Container container in containerLites)
                 {
                     foreach (LineItem line in container.LineItems)
                     {
                         if (line.Type == LineItem.LineItemType.Extra)
                         {
-                            ignoreRestrictions = true;
+                            passesExtrasCheck = true;
                             break;
                         }
                     }
                 }
             }
-            return ignoreRestrictions && AvailableForRooms(containerLites) && this.Restrictions.PassesRestrictions(containerLites, bookedDate, usage, UserID);
+            return passesExtrasCheck && AvailableForRooms(containerLites) && this.Restrictions.PassesRestrictions(containerLites, bookedDate, usage, UserID);
         }
 
         public bool PassesRestrictions(IList<ContainerLite> containerLites, DateTime bookedDate, int? usage, double? UserID)
         {
-            bool ignoreRestrictions = true;
+            bool passesExtrasCheck = true;
             if (this.Amount.DiscountType == DiscountAmount.DiscountsType.Percent
                 && this.Amount.TypeOfPercent == DiscountAmount.PercentOf.Extras)
             {
-                ignoreRestrictions = false;
+                passesExtrasCheck = false;
                 foreach (ContainerLite container in containerLites)
                 {
                     foreach (LineItemLite line in container.LineItems)
                     {
                         if (line.Type == LineItem.LineItemType.Extra)
                         {
-                            ignoreRestrictions = true;
+                            passesExtrasCheck = true;
                             break;
                         }
                     }
                 }
             }
-            return ignoreRestrictions && AvailableForRooms(containerLites) && this.Restrictions.PassesRestrictions(containerLites, bookedDate, usage, UserID);
+            return passesExtrasCheck && AvailableForRooms(containerLites) && this.Restrictions.PassesRestrictions(containerLites, bookedDate, usage, UserID);
         }
 
         public bool PassesRestrictions(Invoice inv, DateTime bookedDate, int? usage)
         {
-            bool ignoreRestrictions = true;
+            bool passesExtrasCheck = true;
             if (this.Amount.DiscountType == DiscountAmount.DiscountsType.Percent
                 && this.Amount.TypeOfPercent == DiscountAmount.PercentOf.Extras)
             {
-                ignoreRestrictions = false;
+                passesExtrasCheck = false;
                 foreach(Container container in inv.Containers)
                 {
                     foreach(LineItem line in container.LineItems)
                     {
                         if(line.Type == LineItem.LineItemType.Extra)
                         {
-                            ignoreRestrictions = true;
+                            passesExtrasCheck = true;
                             break;
                         }
                     }
                 }
             }
-            return ignoreRestrictions && AvailableForRooms(inv) && this.Restrictions.PassesRestrictions(inv, bookedDate, usage);
+            return passesExtrasCheck && AvailableForRooms(inv) && this.Restrictions.PassesRestrictions(inv, bookedDate, usage);
         }
 
         /// <summary>

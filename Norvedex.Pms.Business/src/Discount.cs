@@ -1318,7 +1318,7 @@ namespace Norvedex.Pms.Business
             SpecialEntities.ManualPercentDiscount.Set(discountperc.ID, token);
         }
 
-        public bool PassesRestrictions(IList<Container> containerLites, DateTime bookedDate, int? usage, double? UserID)
+        public bool PassesRestrictions(IList<Container> containers, DateTime bookedDate, int? usage, double? UserID)
         {
             // A percent-of-extras discount applies only when some container holds an extra line.
             // Every other type skips this check.
@@ -1327,7 +1327,7 @@ namespace Norvedex.Pms.Business
                 && this.Amount.TypeOfPercent == DiscountAmount.PercentOf.Extras)
             {
                 passesExtrasCheck = false;
-                foreach (Container container in containerLites)
+                foreach (Container container in containers)
                 {
                     foreach (LineItem line in container.LineItems)
                     {
@@ -1339,7 +1339,7 @@ namespace Norvedex.Pms.Business
                     }
                 }
             }
-            return passesExtrasCheck && AvailableForRooms(containerLites) && this.Restrictions.PassesRestrictions(containerLites, bookedDate, usage, UserID);
+            return passesExtrasCheck && AvailableForRooms(containers) && this.Restrictions.PassesRestrictions(containers, bookedDate, usage, UserID);
         }
 
         public bool PassesRestrictions(IList<ContainerLite> containerLites, DateTime bookedDate, int? usage, double? UserID)

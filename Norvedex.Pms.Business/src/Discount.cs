@@ -995,10 +995,10 @@ namespace Norvedex.Pms.Business
             return tax;
         }
 
-        private static IEnumerable<LineItemLite> GetAllLineItems(IEnumerable<ContainerLite> lineItems)
+        private static IEnumerable<LineItemLite> GetAllLineItems(IEnumerable<ContainerLite> containers)
         {
             List<LineItemLite> newlines = new List<LineItemLite>();
-            foreach (ContainerLite container in lineItems)
+            foreach (ContainerLite container in containers)
             {
                 foreach (LineItemLite line in container.LineItems)
                 {

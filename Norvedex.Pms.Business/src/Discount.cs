@@ -340,10 +340,10 @@ namespace Norvedex.Pms.Business
             {
                 if (SalesTarget == SalesRestrictions.Online)
                 {
-                    List<double> dis = (List<double>)ClientDataPortal.Invoke(this, "OnlineDiscounts", null);
+                    List<double> onlineDiscountIds = (List<double>)ClientDataPortal.Invoke(this, "OnlineDiscounts", null);
                     // Saving passes only if no other active online automatic discount exists. The
                     // list may contain just this discount's own ID.
-                    if (dis.Count > 1 || (dis.Count > 0 && dis[0] != ID))
+                    if (onlineDiscountIds.Count > 1 || (onlineDiscountIds.Count > 0 && onlineDiscountIds[0] != ID))
                     {
                         errorString = " Only one Automatic Discount can be enabled for online reservations.";
                         return false;
@@ -1178,16 +1178,16 @@ namespace Norvedex.Pms.Business
 
         public static void DeleteDiscount(double id)
         {
-            Discount dis = Get(id);
-            if (dis != null)
+            Discount discount = Get(id);
+            if (discount != null)
             {
-                int uses = (int)ClientDataPortal.Invoke(dis, "ActiveUses", new object[] { id });                
+                int uses = (int)ClientDataPortal.Invoke(discount, "ActiveUses", new object[] { id });                
                 // A discount still referenced by active discount lines cannot be deleted. The only
                 // path offered is to set it to Inactive.
                 if (uses > 0)
                     throw new DiscountInUseException("Discount is in use so it can not be deleted, remove applied discount on reservations or you can set it to Inactive.");
-                dis.Status = Status.Deleted;
-                dis.Save();
+                discount.Status = Status.Deleted;
+                discount.Save();
             }
         }
 

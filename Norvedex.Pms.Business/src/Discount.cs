@@ -282,24 +282,24 @@ namespace Norvedex.Pms.Business
             meta.BlackOuts = this.BlackOuts.Serialize();
             meta.Amount = this.Amount.Serialize();
             DiscountMetaAttbs = meta;
-            BusinessBase _base = base.Save();
+            BusinessBase saved = base.Save();
             if (DiscountMetaAttributes != null)
             {
-                MetaAttribute meta1 = MetaAttribute.Get(ID, EntityTypeMap.GetTableNameByEntityType(GetType()), "DiscountMetaAttbs");
-                if (meta1 != null)
+                MetaAttribute blobAttribute = MetaAttribute.Get(ID, EntityTypeMap.GetTableNameByEntityType(GetType()), "DiscountMetaAttbs");
+                if (blobAttribute != null)
                 {
-                    meta1.BlobValue = Common.Lib.ZipSerialize(DiscountMetaAttributes);
-                    meta1.Save();
+                    blobAttribute.BlobValue = Common.Lib.ZipSerialize(DiscountMetaAttributes);
+                    blobAttribute.Save();
                     return Get(ID);
                 }
                 else
                 {
                     DiscountMetaAttributes = null;
-                    return _base;
+                    return saved;
                 }
             }
             else
-                return _base;
+                return saved;
         }
 
         public string CreationDate

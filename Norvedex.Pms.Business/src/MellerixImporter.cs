@@ -261,7 +261,7 @@ namespace Norvedex.Pms.Business
                 = new Dictionary<GiftCertificateAccount, Invoice>();
             Dictionary<GiftCertificateAccount, User> purchasersByCertificate
                 = new Dictionary<GiftCertificateAccount, User>();
-            Bag<DateTime, CertificateAndSalePrice> cBags
+            Bag<DateTime, CertificateAndSalePrice> certificatesBySaleDate
                 = new Bag<DateTime, CertificateAndSalePrice>();
 
             // cache entities!
@@ -375,7 +375,7 @@ namespace Norvedex.Pms.Business
 
                 // Certificates are indexed by sale date and price. This lets payments without a
                 // "GC #" note still be matched.
-                cBags.Add(saleDate.Date, new CertificateAndSalePrice(gca, salePrice));
+                certificatesBySaleDate.Add(saleDate.Date, new CertificateAndSalePrice(gca, salePrice));
 
             }
 
@@ -433,7 +433,7 @@ namespace Norvedex.Pms.Business
                         // exactly the same amount. The matched entry is removed, so two identical
                         // same-day sales are each paid once.
                         DateTime saleDate = payDate.Date;
-                        Bag<DateTime, CertificateAndSalePrice> locatedPrice = cBags;
+                        Bag<DateTime, CertificateAndSalePrice> locatedPrice = certificatesBySaleDate;
                         foreach (CertificateAndSalePrice _cap in locatedPrice[saleDate])
                         {
                             if (_cap.salePrice == value)

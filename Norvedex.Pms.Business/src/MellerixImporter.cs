@@ -433,13 +433,12 @@ namespace Norvedex.Pms.Business
                         // exactly the same amount. The matched entry is removed, so two identical
                         // same-day sales are each paid once.
                         DateTime saleDate = payDate.Date;
-                        Bag<DateTime, CertificateAndSalePrice> locatedPrice = certificatesBySaleDate;
-                        foreach (CertificateAndSalePrice _cap in locatedPrice[saleDate])
+                        foreach (CertificateAndSalePrice _cap in certificatesBySaleDate[saleDate])
                         {
                             if (_cap.salePrice == value)
                             {
                                 matchedCertificate = _cap.gca;
-                                locatedPrice[saleDate].Remove(_cap);
+                                certificatesBySaleDate[saleDate].Remove(_cap);
                                 break;
                             }
                         }

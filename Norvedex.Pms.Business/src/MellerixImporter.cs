@@ -433,12 +433,12 @@ namespace Norvedex.Pms.Business
                         // exactly the same amount. The matched entry is removed, so two identical
                         // same-day sales are each paid once.
                         DateTime saleDate = payDate.Date;
-                        foreach (CertificateAndSalePrice _cap in certificatesBySaleDate[saleDate])
+                        foreach (CertificateAndSalePrice candidate in certificatesBySaleDate[saleDate])
                         {
-                            if (_cap.salePrice == value)
+                            if (candidate.salePrice == value)
                             {
-                                matchedCertificate = _cap.gca;
-                                certificatesBySaleDate[saleDate].Remove(_cap);
+                                matchedCertificate = candidate.gca;
+                                certificatesBySaleDate[saleDate].Remove(candidate);
                                 break;
                             }
                         }

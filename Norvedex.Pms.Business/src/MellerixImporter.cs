@@ -669,17 +669,17 @@ namespace Norvedex.Pms.Business
 
             while (reader.Read())
             {
-                RevenueAccount a = RevenueAccount.New(_token);
-                a.Type = "Extra";
+                RevenueAccount revenueAccount = RevenueAccount.New(_token);
+                revenueAccount.Type = "Extra";
 
                 // Name - String
-                a.Name = reader["Description"] as string ?? "(unnamed)";
+                revenueAccount.Name = reader["Description"] as string ?? "(unnamed)";
                 // The account number is "#" followed by the legacy category id. For example,
                 // category 7 becomes "#7".
-                a.Number = ("#" + ((int)reader["POSCId"]).ToString());
+                revenueAccount.Number = ("#" + ((int)reader["POSCId"]).ToString());
                 // Process and Save
-                a.Save();
-                lookup[((int)reader["POSCId"])] = a.ID;
+                revenueAccount.Save();
+                lookup[((int)reader["POSCId"])] = revenueAccount.ID;
 
                 // LOOP
                 _progressReport.Tick();
@@ -691,33 +691,33 @@ namespace Norvedex.Pms.Business
             while (reader.Read())
             {
                 // Extract (i.e. copy) Data from reader
-                Extra e = Extra.New(_token);
-                e.Company = _propertyCompany;
+                Extra extra = Extra.New(_token);
+                extra.Company = _propertyCompany;
 
                 // Establish (foreign key) link to meta account
-                e.RevenueAccountID = lookup[((int)reader["POSCId"])];
+                extra.RevenueAccountID = lookup[((int)reader["POSCId"])];
 
                 // General
-                e.Name = reader["Description"] as string ?? "(unnamed)";
-                e.Description = reader["Description"] as string ?? "";
-                e.Price = ((decimal)reader["Price"]);
+                extra.Name = reader["Description"] as string ?? "(unnamed)";
+                extra.Description = reader["Description"] as string ?? "";
+                extra.Price = ((decimal)reader["Price"]);
                 int taxID = ((int)reader["TGId"]);
                 // A POS item whose tax group did not import is made tax-free.
                 if (_taxPlanAssignments.ContainsKey(taxID))
                 {
-                    e.TaxPlanID = _taxPlanAssignments[taxID].ID;
+                    extra.TaxPlanID = _taxPlanAssignments[taxID].ID;
                 }
                 else
                 {
-                    e.TaxPlanID = db._defaults.TaxFreePlan.ID;
+                    extra.TaxPlanID = db._defaults.TaxFreePlan.ID;
                 }
 
                 // Process and Save
-                e.Save();
+                extra.Save();
                 // A later extra with the same name replaces the earlier one in this map. Invoice
                 // lines look extras up by name.
-                _extraNameToDoubleId[e.Name] = e.ID;
-                _extraIntToDouble[((int)reader["POSIId"])] = e.ID;
+                _extraNameToDoubleId[extra.Name] = extra.ID;
+                _extraIntToDouble[((int)reader["POSIId"])] = extra.ID;
 
                 // LOOP
                 _progressReport.Tick();

@@ -931,7 +931,7 @@ namespace Norvedex.Pms.Business
         {
             _progressReport.AddRecord("Importing Tax information", db.TaxTypes.Rows.Count + db.TaxTypeSeasons.Rows.Count);
 
-            Dictionary<int, SortedList<DateTime, decimal>> dictionary = new Dictionary<int, SortedList<DateTime, decimal>>();
+            Dictionary<int, SortedList<DateTime, decimal>> seasonRatesByTax = new Dictionary<int, SortedList<DateTime, decimal>>();
 
             // taxtypes
             foreach (DataRow row in db.TaxTypes.Rows)
@@ -946,22 +946,22 @@ namespace Norvedex.Pms.Business
             foreach (DataRow row in db.TaxTypeSeasons.Rows)
             {
                 int taxID = ((int)row["TaxID"]);
-                DateTime? n = row["SDate"] as DateTime?;
-                if (n.HasValue)
+                DateTime? seasonStart = row["SDate"] as DateTime?;
+                if (seasonStart.HasValue)
                 {
-                    if (!dictionary.ContainsKey(taxID))
+                    if (!seasonRatesByTax.ContainsKey(taxID))
                     {
-                        dictionary[taxID] = new SortedList<DateTime, decimal>();
+                        seasonRatesByTax[taxID] = new SortedList<DateTime, decimal>();
                     }
                     // The legacy rate is a float. It is converted to decimal and stored by date,
                     // and a later row for the same tax and date replaces an earlier one.
-                    dictionary[taxID][n.Value.Date] = (decimal)(float)row["Value"];
+                    seasonRatesByTax[taxID][seasonStart.Value.Date] = (decimal)(float)row["Value"];
                 }
                 _progressReport.Tick();
             }
 
             // now that we have dates, set each tax up
-            foreach (KeyValuePair<int, SortedList<DateTime, decimal>> item in dictionary)
+            foreach (KeyValuePair<int, SortedList<DateTime, decimal>> item in seasonRatesByTax)
             {
                 int taxID = item.Key;
                 Tax tax = _taxTypeAssignments[taxID];

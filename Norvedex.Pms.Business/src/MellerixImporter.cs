@@ -1085,17 +1085,17 @@ namespace Norvedex.Pms.Business
                 // becomes 0.
                 if (rezstreamFormat)
                 {
-                    object _p1 = reader["Person1"];
-                    object _p2 = reader["Person2"];
-                    persons = (_p1 == null || _p1 == DBNull.Value ? 0 : (short)_p1);
-                    children = (_p2 == null || _p2 == DBNull.Value ? 0 : (short)_p2);
+                    object person1 = reader["Person1"];
+                    object person2 = reader["Person2"];
+                    persons = (person1 == null || person1 == DBNull.Value ? 0 : (short)person1);
+                    children = (person2 == null || person2 == DBNull.Value ? 0 : (short)person2);
                 }
                 else
                 {
-                    object _Adult = reader["Adult"];
-                    object _Child = reader["Child"];
-                    persons = (_Adult == null || _Adult == DBNull.Value ? 0 : (short)_Adult);
-                    children = (_Child == null || _Child == DBNull.Value ? 0 : (short)_Child);
+                    object adult = reader["Adult"];
+                    object child = reader["Child"];
+                    persons = (adult == null || adult == DBNull.Value ? 0 : (short)adult);
+                    children = (child == null || child == DBNull.Value ? 0 : (short)child);
                 }
 
                 bool taxExempt = (bool)reader["TaxExempt"];

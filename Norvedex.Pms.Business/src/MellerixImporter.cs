@@ -1728,9 +1728,9 @@ namespace Norvedex.Pms.Business
                 // Interests
                 List<string> interests = new List<string>();
                 string[] interestIds = { "I1", "I2", "I3", "I4" };
-                for (int _interestsCount = 0; _interestsCount < interestIds.Length; _interestsCount++)
+                for (int interestIndex = 0; interestIndex < interestIds.Length; interestIndex++)
                 {
-                    string interestKey = interestIds[_interestsCount];
+                    string interestKey = interestIds[interestIndex];
                     try
                     {
                         int interestIdValue = (int)reader[interestKey];
@@ -1757,10 +1757,10 @@ namespace Norvedex.Pms.Business
                 person.Interests = interests;
 
                 // Occasions
-                for (int _occasionCount = 1; _occasionCount <= 4; _occasionCount++)
+                for (int occasionNumber = 1; occasionNumber <= 4; occasionNumber++)
                 {
-                    string currentDateKey = "D" + _occasionCount.ToString();
-                    string currentOccasionTypeKey = "E" + _occasionCount.ToString();
+                    string currentDateKey = "D" + occasionNumber.ToString();
+                    string currentOccasionTypeKey = "E" + occasionNumber.ToString();
                     DateTime? receivedDateTime = reader[currentDateKey] as DateTime?;
 
                     // Occasions need both a date and a known, non-empty occasion type.

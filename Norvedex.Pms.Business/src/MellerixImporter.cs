@@ -1274,7 +1274,7 @@ namespace Norvedex.Pms.Business
                         invoiceCheckInSearch = Norvedex.Common.CollectionHelper.Min(invoiceCheckInSearch, record.dt);
                         invoiceCheckOutSearch = Norvedex.Common.CollectionHelper.Max(invoiceCheckOutSearch, record.dt);
 
-                        LineItem l = null;
+                        LineItem lineItem = null;
 
                         string name = record.name;
                         if (Str.IsEmpty(name))
@@ -1310,19 +1310,19 @@ namespace Norvedex.Pms.Business
                                     extraId = extra.ID;
                                     _extraNameToDoubleId[name] = extra.ID;
                                 }
-                                l = o.ExtrasContainer.LineItems.AddNew(_token);
-                                l.ProductID = extraId;
-                                l.Type = LineItem.LineItemType.Extra;
+                                lineItem = o.ExtrasContainer.LineItems.AddNew(_token);
+                                lineItem.ProductID = extraId;
+                                lineItem.Type = LineItem.LineItemType.Extra;
                                 break;
 
                             case AlririxLineItemType.CancellationFee:
                                 // The cancellation fee line is created standalone and only used
                                 // through Cancel below. Only the last such line on an invoice is
                                 // kept.
-                                l = LineItem.New(_token);
-                                l.ProductID = db._defaults.CancellationFeeExtra.ID;
-                                l.Type = LineItem.LineItemType.Extra;
-                                cancellationFeeLineItem = l;
+                                lineItem = LineItem.New(_token);
+                                lineItem.ProductID = db._defaults.CancellationFeeExtra.ID;
+                                lineItem.Type = LineItem.LineItemType.Extra;
+                                cancellationFeeLineItem = lineItem;
                                 break;
 
                             case AlririxLineItemType.Lodging:
@@ -1353,35 +1353,35 @@ namespace Norvedex.Pms.Business
                                     isFirstLodgingContainer = false;
                                 }
                   
-                                l = container.LineItems.AddNew(_token);
-                                l.RateID = rackRateRateType;
-                                l.ProductID = _roomIntToDouble[record.unitIntId];
-                                l.Type = LineItem.LineItemType.Room;
+                                lineItem = container.LineItems.AddNew(_token);
+                                lineItem.RateID = rackRateRateType;
+                                lineItem.ProductID = _roomIntToDouble[record.unitIntId];
+                                lineItem.Type = LineItem.LineItemType.Room;
                                 break;
                         }
 
-                        l.Name = l.Description = name;
-                        l.Date = record.dt.Date;
-                        l.Quantity = record.quantity;
+                        lineItem.Name = lineItem.Description = name;
+                        lineItem.Date = record.dt.Date;
+                        lineItem.Quantity = record.quantity;
                         // Unit price is the retail total spread over the quantity and rounded to
                         // cents, with a quantity of 0 treated as 1. For example, retail 10.00 over
                         // quantity 3 gives a unit price of 3.33.
-                        l.UnitPrice = decimal.Round(record.retail / (record.quantity == 0 ? 1 : record.quantity), 2);
+                        lineItem.UnitPrice = decimal.Round(record.retail / (record.quantity == 0 ? 1 : record.quantity), 2);
 
                         // Rounding can leave unit price × quantity different from the stored
                         // price. In the example above, 3.33 × 3 = 9.99 against a price of 10.00.
                         // When that happens, the stored price per unit is applied as a fixed
                         // before-tax adjustment.
-                        if ((l.UnitPrice * l.Quantity) != record.price)
+                        if ((lineItem.UnitPrice * lineItem.Quantity) != record.price)
                         {
-                            l.AdjustmentType = AmountType.FixedBeforeTax;
-                            l.AdjustmentValue = record.price / (record.quantity == 0 ? 1 : record.quantity);
+                            lineItem.AdjustmentType = AmountType.FixedBeforeTax;
+                            lineItem.AdjustmentValue = record.price / (record.quantity == 0 ? 1 : record.quantity);
                         }
 
                         TaxBreakdown breakdown = TaxBreakdown.New(
                             db._defaults.TaxFreePlan.ID,
                             db._defaults.TaxFreePlan.Name,
-                            l.Date,
+                            lineItem.Date,
                             o.IsTaxExempt);
                         // Taxes are attached as fixed amounts taken from the legacy tax records
                         // for this line. Each tax id must already exist in _taxTypeAssignments, so
@@ -1394,7 +1394,7 @@ namespace Norvedex.Pms.Business
                             taxSummary.AmountCharged = tax.amount;
                             breakdown.Taxes.Add(taxSummary);
                         }
-                        l.TaxBreakdown = breakdown;
+                        lineItem.TaxBreakdown = breakdown;
                     }
                 }
 
@@ -1823,14 +1823,14 @@ namespace Norvedex.Pms.Business
                 // See if any correspondence exists:
                 foreach (AlririxContactDate corespondanceContact in _alririxContactDates[inputID])
                 {
-                    Activity a = person.Correspondence.AddNew(_token);
-                    a.Name = corespondanceContact.name;
-                    a.Event = corespondanceContact.activityEvent;
-                    a.Notes = corespondanceContact.notes;
-                    a.EventDate = corespondanceContact.timestamp;
-                    a.ReferenceTableName = "Users";
-                    a.ReferenceID = person.ID;
-                    a.UserID = _systemUser.ID;
+                    Activity activity = person.Correspondence.AddNew(_token);
+                    activity.Name = corespondanceContact.name;
+                    activity.Event = corespondanceContact.activityEvent;
+                    activity.Notes = corespondanceContact.notes;
+                    activity.EventDate = corespondanceContact.timestamp;
+                    activity.ReferenceTableName = "Users";
+                    activity.ReferenceID = person.ID;
+                    activity.UserID = _systemUser.ID;
                 }
 
                 // validate

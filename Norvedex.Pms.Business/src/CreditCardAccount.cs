@@ -871,8 +871,7 @@ namespace Norvedex.Pms.Business
 			cc.Role = AccountRole.ConsumerCharges;
 			cc.ExpirationDate = Lib.GetNextMonthStart(DateTime.Now);
 			cc._type = PaymentAccountType.CreditCard;
-			var accountNum = GetHapiAccountNum(cc.ID);
-			cc._accountNum = accountNum;
+			cc._accountNum = GetHapiAccountNum(cc.ID);
 			return cc;
 		}
 

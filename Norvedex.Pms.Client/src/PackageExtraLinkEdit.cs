@@ -881,7 +881,7 @@ namespace Norvedex.Pms.Client
 
             // A link with no parent has no edit session to apply or cancel, so both branches below
             // are skipped for it.
-            bool newChild = link.Parent != null;
+            bool hasParent = link.Parent != null;
             // The wait cursor covers form construction and the modal show, and it is reset once
             // the form is disposed.
             owner.Cursor = Cursors.WaitCursor;
@@ -895,9 +895,9 @@ namespace Norvedex.Pms.Client
 
                 // Procedure call was successful		
                 if (result == DialogResult.OK &&
-                    newChild)
+                    hasParent)
                     link.Parent.ApplyEdit();
-                else if (newChild)
+                else if (hasParent)
                     link.Parent.CancelEdit();
             }
             owner.Cursor = Cursors.Default;

@@ -359,14 +359,13 @@ namespace Norvedex.Pms.Business
 
 		private int DataPortal_GetNumberOfCards(double referenceId)
 		{
-			var nRecords = Db.SelectInteger("SELECT COUNT(*) FROM PaymentAccounts WHERE (Status = @Active or Status = @DeletePending) " +
+			return Db.SelectInteger("SELECT COUNT(*) FROM PaymentAccounts WHERE (Status = @Active or Status = @DeletePending) " +
 			    " AND Type = @CC AND ReferenceID = @RefID",
 			    DbParam.StringIn("@DeletePending", AccountStatus.DeletePending), 
 			    DbParam.StringIn("@Active", AccountStatus.Active), 
 			    DbParam.StringIn("@CC", PaymentAccountType.CreditCard),
 			    DbParam.DoubleIn("@RefID", referenceId)
 			    );
-			return nRecords;
 		}
 
 		/// <summary>

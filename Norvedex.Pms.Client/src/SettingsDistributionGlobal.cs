@@ -158,8 +158,8 @@ public class SettingsDistributionGlobal : PmsForm
 		if ( !Common.Str.IsEmpty(this.txtNotificationEmails.Text) ) {
 			// Addresses are separated by semicolons. Each part is trimmed before it is checked, so
 			// an empty part left by a trailing ';' goes to ValidateEmail as an empty string.
-			string[] emailString = this.txtNotificationEmails.Text.Trim().Split(';');
-			foreach (string s in emailString) {
+			string[] emailAddresses = this.txtNotificationEmails.Text.Trim().Split(';');
+			foreach (string s in emailAddresses) {
 				if (!Common.Lib.ValidateEmail( s.Trim() )) {
 					ShowFormValidationError(Messages.InvalidEmail);
 					// Setting DialogResult to None keeps the dialog open after a failed check.

@@ -3032,14 +3032,14 @@ namespace Norvedex.Pms.Client
             if (MessageBox.Show("Are you SURE? We are going to delete ALL YOUR INVOICES. You are probably INSANE. But are you sure??", "", MessageBoxButtons.OKCancel) == DialogResult.OK)
             if (MessageBox.Show("I have to make absolute certain. You really want all your invoices deleted?", "", MessageBoxButtons.OKCancel) == DialogResult.OK)
             if (MessageBox.Show("Tell me three times to do it. I insist.", "", MessageBoxButtons.OKCancel ) == DialogResult.OK)
-            foreach (Invoice i in InvoiceCollection.Get(new InvoiceCollection.Criteria(Session.State.Token)))
+            foreach (Invoice invoice in InvoiceCollection.Get(new InvoiceCollection.Criteria(Session.State.Token)))
             {
                 try
                 {
-                    i.Delete();
-                    if (i.Type != Invoice.InvoiceType.RetailSale)
+                    invoice.Delete();
+                    if (invoice.Type != Invoice.InvoiceType.RetailSale)
                     {
-                        WaitList.ShowWaitList(this, i.CheckInDate.Value, i.CheckOutDate.Value.AddDays(-1), true);
+                        WaitList.ShowWaitList(this, invoice.CheckInDate.Value, invoice.CheckOutDate.Value.AddDays(-1), true);
                     }
                 }
                 catch (Exception ex)
@@ -3415,14 +3415,14 @@ namespace Norvedex.Pms.Client
                 DialogResult res = f.ShowDialog(this);
                 if (res == DialogResult.Yes || res == DialogResult.OK)
                 {
-                    Invoice i = null;
+                    Invoice invoice = null;
 
                     if (res == DialogResult.Yes)
                     {
                         // Search for additional rooms. 
                         AddRoomForm rf = new AddRoomForm(new List<ContainerLite> { f.SelectedContainer });
                         rf.ShowDialog(this);
-                        i = rf.BookedInvoice;
+                        invoice = rf.BookedInvoice;
                     }
                     else
                     {
@@ -3433,19 +3433,19 @@ namespace Norvedex.Pms.Client
                         // do an invoice create - we cannot use a reservation create
                         // as that requires a InvoiceLite.  Using invoice results in
                         // a problem with the relationship to the lite and invoices db
-                        i = InvoiceLite.CreateInvoice(Session.State.Token, new List<ContainerLite> { cl });
+                        invoice = InvoiceLite.CreateInvoice(Session.State.Token, new List<ContainerLite> { cl });
                         //primary contact needs to be set else refresh the invoice will throw an error - 
                         // the following will accomplish this
-                        if (i.Containers.Count > 0 && i.Containers[0].AdultIds.Count > 0)
+                        if (invoice.Containers.Count > 0 && invoice.Containers[0].AdultIds.Count > 0)
                         {
-                            i.PrimaryContactID = i.Containers[0].AdultIds[0];
+                            invoice.PrimaryContactID = invoice.Containers[0].AdultIds[0];
                         }
                     }
 
-                    if (i != null)
+                    if (invoice != null)
                     {
                         // ReservationEdit will call Refresh() on the invoice and return the refreshed invoice
-                        ReservationEdit.ShowReservationEdit(i, true, this);
+                        ReservationEdit.ShowReservationEdit(invoice, true, this);
                     }
 
                     if (_activeScreen as PmsListScreenBase != null)

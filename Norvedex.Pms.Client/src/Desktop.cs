@@ -3186,16 +3186,16 @@ namespace Norvedex.Pms.Client
                         u.Email2 = positions[14] == -1 ? "" : vals[positions[14]];
                         if (positions[19] != -1)
                         {
-                            List<string> integList = new List<string>();
+                            List<string> interestList = new List<string>();
                             // Interests are split on commas and trimmed. For example, "golf, spa"
                             // gives "golf" and "spa". An empty cell still gives one empty entry.
                             foreach (string intereset in vals[positions[19]].Split(','))
                             {
-                                integList.Add(intereset.Trim());                                
+                                interestList.Add(intereset.Trim());                                
                             }
-                            if (integList.Count > 0)
+                            if (interestList.Count > 0)
                             {
-                                u.Interests = integList;
+                                u.Interests = interestList;
                             }
                         }
                         // The Notes column value is appended after any country/state note

@@ -3505,10 +3505,10 @@ namespace Norvedex.Pms.Client
         /// </summary>
         private void menuitemLoggingMode_Click(object sender, EventArgs e)
         {
-            LoggingMode l = new LoggingMode(Session.State.Server);
-            l.UsedLoggingMode = l.UsedLoggingMode == LoggingModes.INFO ? LoggingModes.DEBUG : LoggingModes.INFO;
+            LoggingMode loggingMode = new LoggingMode(Session.State.Server);
+            loggingMode.UsedLoggingMode = loggingMode.UsedLoggingMode == LoggingModes.INFO ? LoggingModes.DEBUG : LoggingModes.INFO;
 
-            this.menuitemLoggingMode.Text = (l.UsedLoggingMode == LoggingModes.INFO) ?
+            this.menuitemLoggingMode.Text = (loggingMode.UsedLoggingMode == LoggingModes.INFO) ?
                 "Set Logging to Debug Mo&de" : "Set Logging to Normal Mo&de";
         }
 
@@ -3558,8 +3558,8 @@ namespace Norvedex.Pms.Client
         /// </summary>
         private void OpenOfficeMenuItem_Click(object sender, EventArgs e)
         {
-            bool state = Session.State.Server.EnableOpenOffice = !Session.State.Server.EnableOpenOffice;
-            OpenOfficeMenuItem.Text = state ? "Switch to MS Word" : "Switch to OpenOffice";
+            bool openOfficeEnabled = Session.State.Server.EnableOpenOffice = !Session.State.Server.EnableOpenOffice;
+            OpenOfficeMenuItem.Text = openOfficeEnabled ? "Switch to MS Word" : "Switch to OpenOffice";
         }
 
         private void QBMSMenuItem_Click(object sender, EventArgs e)

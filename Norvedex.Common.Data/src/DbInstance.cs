@@ -2159,9 +2159,9 @@ namespace Norvedex.Common.Data
 
         public static string GetConnectionStringForApplication(string appName)
         {
-            bool temp;
+            bool isOracle;
             // The provider flag is discarded.
-            return GetConnectionStringForApplication(appName, out temp);
+            return GetConnectionStringForApplication(appName, out isOracle);
         }
 
         /// <summary>
@@ -2222,8 +2222,8 @@ namespace Norvedex.Common.Data
             // Any failure to read config gives null.
             try
             {
-                bool temp;
-                return ReadConnectionString(appName, exeFilePath, out temp);
+                bool isOracle;
+                return ReadConnectionString(appName, exeFilePath, out isOracle);
             }
             catch (Exception)
             {

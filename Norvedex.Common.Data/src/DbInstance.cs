@@ -1491,15 +1491,15 @@ namespace Norvedex.Common.Data
                     if (IsOracle)
                     {
                         //Something called "debit" can be reached throug @debit in oracle:(
-                        string shortParam = param.Name.Replace(":", "@");
-                        sql = sql.Replace(shortParam, param.Name);
+                        string otherPrefixName = param.Name.Replace(":", "@");
+                        sql = sql.Replace(otherPrefixName, param.Name);
                     }
                     else
                     {
                         //Something caled "IntDebttype" can be reached throug @intdebttype in sql server
-                        string shortParam = param.Name.Replace("@", ":");
+                        string otherPrefixName = param.Name.Replace("@", ":");
                         // Each parameter's ":name" form is rewritten on SQL Server.
-                        sql = sql.Replace(shortParam, param.Name);
+                        sql = sql.Replace(otherPrefixName, param.Name);
                     }
                 }
             }

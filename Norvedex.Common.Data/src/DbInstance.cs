@@ -2317,9 +2317,7 @@ namespace Norvedex.Common.Data
                         {
                             // The plain value goes into connString for this call. The stored entry
                             // is replaced by its encrypted form.
-                            string newString = Lib.Encrypt(connString, stringKey);
-
-                            cs.ConnectionString = newString;
+                            cs.ConnectionString = Lib.Encrypt(connString, stringKey);
                             isOracle = IsOracleConnectionString(cs);
 
                             //Save this Config File
@@ -2387,10 +2385,8 @@ namespace Norvedex.Common.Data
                     csn == appName.ToUpper() + "." + DefaultConnectionStringName))
                 {
                     //Encrypt the new string...
-                    string newString = Lib.Encrypt(newConnection, stringKey);
-
                     // The new value is encrypted no matter what it contains.
-                    cs.ConnectionString = newString;
+                    cs.ConnectionString = Lib.Encrypt(newConnection, stringKey);
 
                     //Save this Config File
                     //Save using the minimal option to do not override anything
@@ -2447,9 +2443,7 @@ namespace Norvedex.Common.Data
                     //Check to see if the connection string is Encrypted...
                     if (connString.Contains("Source") || connString.Contains(CatalogGroupName) || connString.Contains("AttachDBFileName"))
                     {
-                        string newString = Lib.Encrypt(connString, stringKey);
-
-                        cs.ConnectionString = newString;
+                        cs.ConnectionString = Lib.Encrypt(connString, stringKey);
 
                         //Save this Config File
                         //Save using the minimal option to do not override anything

@@ -1009,14 +1009,14 @@ namespace Norvedex.Common.Xml
             }
         }
 
-        public static XmlNode SetNode(XmlDocument sourceDoc, XmlDocument destinationDoc, string expression)
+        public static XmlNode SetNode(XmlDocument document, XmlDocument newDocument, string expression)
         {
-            return SetNode(sourceDoc, destinationDoc.DocumentElement, expression, null);
+            return SetNode(document, newDocument.DocumentElement, expression, null);
         }
 
-        public static XmlNode SetNode(XmlDocument sourceDoc, XmlDocument destinationDoc, string pathExpression, PathHintSet hints)
+        public static XmlNode SetNode(XmlDocument document, XmlDocument newDocument, string pathExpression, PathHintSet hints)
         {
-            return SetNode(sourceDoc, destinationDoc.DocumentElement, pathExpression, hints);
+            return SetNode(document, newDocument.DocumentElement, pathExpression, hints);
         }
 
         public static XmlNode SetNode(XmlDocument document, XmlNode newNode, string pathExpression)

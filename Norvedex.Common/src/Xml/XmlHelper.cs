@@ -314,29 +314,29 @@ namespace Norvedex.Common.Xml
             using (Log.PushContext(LogContext, MethodBase.GetCurrentMethod().Name))
             {
                 List<T> val = new List<T>();
-                XPathNavigator tNav = navigator.CreateNavigator();
+                XPathNavigator namespaceResolver = navigator.CreateNavigator();
                 // The second argument of Select is a namespace resolver. Prefixes in the path
                 // resolve against the namespaces in scope at the first child element, not at the
                 // query start.
-                tNav.MoveToChild(XPathNodeType.Element);
-                XPathNodeIterator iter = navigator.Select(pathExpression, tNav);
+                namespaceResolver.MoveToChild(XPathNodeType.Element);
+                XPathNodeIterator iter = navigator.Select(pathExpression, namespaceResolver);
                 if (iter != null)
                 {
                     // Values that cannot be converted to T are logged and skipped, so the list may
                     // be shorter than the number of matched nodes.
-                    foreach (XPathNavigator itr in iter)
+                    foreach (XPathNavigator matchedNode in iter)
                     {
                         try
                         {
-                            val.Add(Lib.CastTo<T>(itr.Value));
+                            val.Add(Lib.CastTo<T>(matchedNode.Value));
                         }
                         catch (FormatException e)
                         {
-                            Log.WarnFormat("FormatException attempting to add '{0}' to result list of type {1}.", itr.Value ?? string.Empty, typeof(T).Name, e);
+                            Log.WarnFormat("FormatException attempting to add '{0}' to result list of type {1}.", matchedNode.Value ?? string.Empty, typeof(T).Name, e);
                         }
                         catch (InvalidCastException e)
                         {
-                            Log.WarnFormat("InvalidCastException attempting to add '{0}' to result list of type {1}.", itr.Value ?? string.Empty, typeof(T).Name, e);
+                            Log.WarnFormat("InvalidCastException attempting to add '{0}' to result list of type {1}.", matchedNode.Value ?? string.Empty, typeof(T).Name, e);
                         }
                     }
                 }
@@ -424,11 +424,11 @@ namespace Norvedex.Common.Xml
 
                 if (resultType == XPathResultType.NodeSet)
                 {
-                    XPathNavigator tNav = navigator.CreateNavigator();
-                    tNav.MoveToChild(XPathNodeType.Element);
-                    // As in GetValueList, tNav only resolves namespace prefixes; the query itself
+                    XPathNavigator namespaceResolver = navigator.CreateNavigator();
+                    namespaceResolver.MoveToChild(XPathNodeType.Element);
+                    // As in GetValueList, namespaceResolver only resolves namespace prefixes; the query itself
                     // still runs from navigator.
-                    XPathNodeIterator iter = navigator.Select(pathExpression, tNav);
+                    XPathNodeIterator iter = navigator.Select(pathExpression, namespaceResolver);
 
                     // Only the first matched node is used; no match leaves default(T).
                     if (iter.MoveNext())

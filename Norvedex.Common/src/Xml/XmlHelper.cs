@@ -836,7 +836,7 @@ namespace Norvedex.Common.Xml
             }
 
             string pathExpressionParent = string.Empty;
-            string pathExpressionTrimmedReverse = pathExpression.Trim();
+            string lookupPath = pathExpression.Trim();
             // The path is expected to start with '/'. "/a/b/c" splits into "", "a", "b", "c",
             // giving parent "/a/b" and node name "c". A two-part path such as "/a" has no parent,
             // and its node is added to the document itself.
@@ -854,13 +854,13 @@ namespace Norvedex.Common.Xml
 
             // A trailing "[1]" or "[0]" is dropped before the lookup, so any existing node of that
             // name counts as found. "/a/b[1]" matches an existing "/a/b".
-            if (pathExpressionTrimmedReverse.EndsWith("[1]") ||
-                pathExpressionTrimmedReverse.EndsWith("[0]"))
+            if (lookupPath.EndsWith("[1]") ||
+                lookupPath.EndsWith("[0]"))
             {
-                pathExpressionTrimmedReverse = pathExpressionTrimmedReverse.Remove(pathExpressionTrimmedReverse.Length - 3, 3);
+                lookupPath = lookupPath.Remove(lookupPath.Length - 3, 3);
             }
 
-            XmlNode foundNode = document.SelectSingleNode(pathExpressionTrimmedReverse, nsManager);
+            XmlNode foundNode = document.SelectSingleNode(lookupPath, nsManager);
 
             // if the node doesn't exist, we create it.
             if (foundNode == null)

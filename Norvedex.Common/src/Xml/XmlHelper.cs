@@ -1973,9 +1973,8 @@ namespace Norvedex.Common.Xml
                 throw new ArgumentNullException("item");
             }
 
-            string result = Serialize(item, ns);
             // LoadXml replaces everything already in doc with the serialized object.
-            doc.LoadXml(result);
+            doc.LoadXml(Serialize(item, ns));
             return true;
         }
 
@@ -1988,8 +1987,7 @@ namespace Norvedex.Common.Xml
             document.DocumentElement.SetAttributeNode(attributeNamespace);
             // The document is reloaded from its text so the added attribute is parsed as a real
             // namespace declaration and the prefix resolves in later queries.
-            string regenDoc = document.OuterXml;
-            document.LoadXml(regenDoc);
+            document.LoadXml(document.OuterXml);
         }
 
         public static string GetDefaultNamespace(XmlSerializerNamespaces ns)

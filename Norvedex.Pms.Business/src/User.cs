@@ -1452,9 +1452,9 @@ namespace Norvedex.Pms.Business
 				return false;
 			}
 			// return false if username is purely numeric
-			Regex rgEmail = new Regex("^-?\\d+\\.?\\d*$");
+			Regex rgNumeric = new Regex("^-?\\d+\\.?\\d*$");
 
-			if (rgEmail.IsMatch(LoginName))
+			if (rgNumeric.IsMatch(LoginName))
 			{
 				return false;
 			}

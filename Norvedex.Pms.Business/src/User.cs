@@ -1445,16 +1445,16 @@ namespace Norvedex.Pms.Business
 		/// </summary>
 		/// <param name="loginName">The login name to check</param>
 		/// <returns>Returns true if login name is valid, otherwise returns false</returns>
-		public static bool IsValidLoginName(string LoginName)
+		public static bool IsValidLoginName(string loginName)
 		{
-			if (System.String.IsNullOrEmpty(LoginName))
+			if (System.String.IsNullOrEmpty(loginName))
 			{
 				return false;
 			}
 			// return false if username is purely numeric
 			Regex rgNumeric = new Regex("^-?\\d+\\.?\\d*$");
 
-			if (rgNumeric.IsMatch(LoginName))
+			if (rgNumeric.IsMatch(loginName))
 			{
 				return false;
 			}

@@ -711,8 +711,7 @@ namespace Norvedex.Pms.Business
 		{
 			string plainTextPassw = Str.IsEmpty(this.Password) ? "<SSO_DEFAULT_KEY>" : this.Password + "<SSO_PASSWORD_SUFFIX>";
 			string toEncode = this.ID.ToString();
-			string encUser = System.Web.HttpUtility.UrlEncode(Lib.Encrypt(toEncode, plainTextPassw));
-			return encUser;
+			return System.Web.HttpUtility.UrlEncode(Lib.Encrypt(toEncode, plainTextPassw));
 		}
 
 		public static string MakeUniqueLoginName( string baseName )
@@ -757,8 +756,7 @@ namespace Norvedex.Pms.Business
 		{
 			get
 			{
-				string usageMessage = GetIsInUseMessage();
-				return String.IsNullOrEmpty(usageMessage);
+				return String.IsNullOrEmpty(GetIsInUseMessage());
 			}
 		}
 

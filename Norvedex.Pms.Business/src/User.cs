@@ -1872,9 +1872,9 @@ namespace Norvedex.Pms.Business
 				if ( !_userSalesInfo.HasValue)
 				{
 					_userSalesInfo = new UserSalesInfo();
-					DataTable value = (DataTable)ClientDataPortal.Invoke(this, "FetchSalesData", null);
+					DataTable salesData = (DataTable)ClientDataPortal.Invoke(this, "FetchSalesData", null);
 
-					foreach ( DataRow row in value.Rows )
+					foreach ( DataRow row in salesData.Rows )
 					{						
 						_userSalesInfo= new UserSalesInfo() {
 							TotalSales = int.Parse(row[0].ToString()),

@@ -591,7 +591,7 @@ namespace Norvedex.Pms.Business
         {
             locked = false;
 
-            var waitlistFilter = false;
+            var isWaitlistSearch = false;
             var reservable = false;
             WaitListFilterCriteria waitListFilter = null;
             RestrictedStatusCriteria restrictedStatus = null;
@@ -600,7 +600,7 @@ namespace Norvedex.Pms.Business
             // check-in on or before the stop date and check-out after the start date.
             if (criteria is WaitListFilterCriteria)
             {
-                waitlistFilter = true;
+                isWaitlistSearch = true;
                 waitListFilter = (WaitListFilterCriteria) criteria;
                 reservable = waitListFilter.Reservable;
 
@@ -686,7 +686,7 @@ namespace Norvedex.Pms.Business
 
             // The rows are replaced by the classified waitlist result. Each row is re-packed so
             // that its waitlist state is kept in the blob.
-            if (waitlistFilter && InnerList.Count>0)
+            if (isWaitlistSearch && InnerList.Count>0)
             {
                 var reservableWaitlistedInvoices = GetReservableWaitlistedInvoices(this, waitListFilter.Token, reservable);
                 InnerList.Clear();

@@ -646,14 +646,14 @@ namespace Norvedex.Pms.Business
                 groupqueryBuilder.AddFilterOnlyFields(filterCriteriaWithGroups.Filters);
                 AddFilterSubQueries(groupqueryBuilder, filterCriteriaWithGroups.Filters, dbparams);
                 groupqueryBuilder.AddFilterCriteriaWheres(filterCriteriaWithGroups, dbparams);
-                var query1 = groupqueryBuilder.GenerateSelect();
+                var groupQuery = groupqueryBuilder.GenerateSelect();
                 if (restrictedStatus != null)
                 {
                     query = AddStatusRestriction(query, restrictedStatus);
-                    query1 = AddStatusRestriction(query1, restrictedStatus);
+                    groupQuery = AddStatusRestriction(groupQuery, restrictedStatus);
                     restrictedStatus = null;
                 }
-                query = filterCriteriaWithGroups.OnlyGroups ? query1 : UnionQueries(query, query1);
+                query = filterCriteriaWithGroups.OnlyGroups ? groupQuery : UnionQueries(query, groupQuery);
             }
 
             if (restrictedStatus != null)

@@ -880,9 +880,9 @@ namespace Norvedex.Pms.Business
 			queryBuilder.AddNonNullDisplayField("Reason", typeof(string));
 
             var statusField = queryBuilder.AddFilterOnlyField("Status");
-            var primaryAccountIdField = queryBuilder.AddFilterOnlyField("PrimaryContactID");
+            var primaryContactIdField = queryBuilder.AddFilterOnlyField("PrimaryContactID");
             
-            queryBuilder.AddJoin(FilteredQueryBuilder.JoinType.Left, "Users", primaryAccountIdField, "ID");
+            queryBuilder.AddJoin(FilteredQueryBuilder.JoinType.Left, "Users", primaryContactIdField, "ID");
             // StatusEX shows NoShow for a pending or confirmed reservation whose check-in is
             // before today's midnight. DateAdd over DateDiff cuts getdate() down to the date.
             // Retail sales show RetailSale. Everything else shows the stored status.
@@ -987,9 +987,9 @@ namespace Norvedex.Pms.Business
             queryBuilder.AddNonNullDisplayField("Reason", typeof(string));
 
             var statusField = queryBuilder.AddFilterOnlyField("Status");
-            var primaryAccountIdField = queryBuilder.AddFilterOnlyField("PrimaryContactID");
+            var primaryContactIdField = queryBuilder.AddFilterOnlyField("PrimaryContactID");
             
-            queryBuilder.AddJoin(FilteredQueryBuilder.JoinType.Left, "Users", primaryAccountIdField, "ID");
+            queryBuilder.AddJoin(FilteredQueryBuilder.JoinType.Left, "Users", primaryContactIdField, "ID");
 
             //Invoice Creation Date
             queryBuilder.AddSubQueryJoin(

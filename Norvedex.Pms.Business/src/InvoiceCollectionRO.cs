@@ -1080,7 +1080,7 @@ namespace Norvedex.Pms.Business
         public InvoiceCollectionRO QuickSearchFilter(string lookFor)
         {
             string cleanedLookFor = lookFor.Trim();
-            InvoiceCollectionRO check = new InvoiceCollectionRO();
+            InvoiceCollectionRO matches = new InvoiceCollectionRO();
 
             foreach (InvoiceCollectionROInfo invoice in InnerList)
             {
@@ -1106,10 +1106,10 @@ namespace Norvedex.Pms.Business
                     !(invoice.GuestInReservation ?? "").Trim().ToLowerInvariant().Contains(cleanedLookFor.ToLowerInvariant())
                     ) continue;
 
-                check.InnerList.Add(invoice.Clone());
+                matches.InnerList.Add(invoice.Clone());
             }
 
-            return check;
+            return matches;
         }
 
 		/// <summary>

@@ -1177,10 +1177,10 @@ namespace Norvedex.Pms.Business
 			foreach (InvoiceCollectionROInfo invoice in waitListedInvoices)
 			{
 				DateTime checkinDate = (DateTime)invoice.CheckInDate;
-				DateTime checkinOut = (DateTime)invoice.CheckOutDate;
+				DateTime checkoutDate = (DateTime)invoice.CheckOutDate;
 
 				if (checkinDate < earliestDate) earliestDate = checkinDate;
-				if (checkinOut > lastDate) lastDate = checkinOut;
+				if (checkoutDate > lastDate) lastDate = checkoutDate;
 			}
 
 			RoomCollection roomCollection = RoomCollection.Get(token);

@@ -1186,29 +1186,29 @@ namespace Norvedex.Pms.Business
 			RoomCollection roomCollection = RoomCollection.Get(token);
 			int totalRoomNumber = roomCollection.Count;
 
-			Dictionary<double, DatePairList> regulatedRooms = new Dictionary<double, DatePairList>();
+			Dictionary<double, DatePairList> bookedDatesByRoom = new Dictionary<double, DatePairList>();
 
 			foreach (Room room in roomCollection)
 			{
-				regulatedRooms[room.ID] = new DatePairList();
+				bookedDatesByRoom[room.ID] = new DatePairList();
 			}
 
-			Dictionary<DateTime, int> dateMap = new Dictionary<DateTime, int>();
+			Dictionary<DateTime, int> bookedRoomsByDate = new Dictionary<DateTime, int>();
 			// Each day from the earliest check-in to the latest check-out starts at zero booked
 			// rooms. Dates must be at midnight to match the keys.
 			for (DateTime day = earliestDate; day <= lastDate; day = day.AddDays(1))
 			{
-				dateMap[day] = 0;
+				bookedRoomsByDate[day] = 0;
 			}
 
 			LineItemCollection roomsBetweenDates = LineItemCollection.GetRoomsBetweenDates(token, earliestDate, lastDate);
 			foreach (LineItem item in roomsBetweenDates)
 			{
 				// Only line items for rooms in the room collection are counted.
-				if (regulatedRooms.ContainsKey((double)item.ProductID))
+				if (bookedDatesByRoom.ContainsKey((double)item.ProductID))
 				{
-					dateMap[item.Date]++;
-					regulatedRooms[(double)item.ProductID].Add(item.Date);
+					bookedRoomsByDate[item.Date]++;
+					bookedDatesByRoom[(double)item.ProductID].Add(item.Date);
 				}
 			}
 
@@ -1223,7 +1223,7 @@ namespace Norvedex.Pms.Business
 				{
 					// When the booked count equals the total number of rooms, no room is free that
 					// night.
-					if (dateMap[currentdate] == totalRoomNumber)
+					if (bookedRoomsByDate[currentdate] == totalRoomNumber)
 					{
 						waitListInvoice.MarkWaitlistRoomSolution(WaitlistStatus.NotReservable);
 						reservable = false;
@@ -1238,7 +1238,7 @@ namespace Norvedex.Pms.Business
 					foreach (Room room in roomCollection)
 					{
 						bool foundroom = true;
-						DatePairList currentRoomSet = regulatedRooms[room.ID];
+						DatePairList currentRoomSet = bookedDatesByRoom[room.ID];
 						for (DateTime currentdate = waitListInvoice.CheckInDate.Value; currentdate < waitListInvoice.CheckOutDate.Value; currentdate = currentdate.AddDays(1))
 						{
 							if (currentRoomSet.Contains(currentdate))

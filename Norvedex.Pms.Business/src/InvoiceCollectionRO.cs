@@ -676,8 +676,7 @@ namespace Norvedex.Pms.Business
 						using (BinaryWriter writer = new BinaryWriter(resultstream))
 						{
 							SetFields(writer, reader);
-							var res = new InvoiceCollectionROInfo(resultstream.ToArray());
-							InnerList.Add(res);
+							InnerList.Add(new InvoiceCollectionROInfo(resultstream.ToArray()));
 						}
 					}
 				}

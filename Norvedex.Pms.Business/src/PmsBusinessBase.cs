@@ -315,7 +315,7 @@ namespace Norvedex.Pms.Business {
 
 		private bool SetMetaAttributeValue<K>(MetaAttribute meta, K value, bool forceStringIntoXml) {
 			bool metaChanged = false;
-			object objValue = (object)value;
+			object objValue = value;
 
 			if(typeof(K) == typeof(string)) {
 				string tmpValue = (string)objValue;
@@ -334,8 +334,8 @@ namespace Norvedex.Pms.Business {
 				}
 			} else if(typeof(K) == typeof(int) || typeof(K) == typeof(int?)) {
 				int? tmpValue = (int?)objValue;
-				if(meta.NumberValue != (int?)tmpValue) {
-					meta.NumberValue = (int?)tmpValue;
+				if(meta.NumberValue != tmpValue) {
+					meta.NumberValue = tmpValue;
 					metaChanged = true;
 				}
 			} else if(typeof(K) == typeof(double) || typeof(K) == typeof(double?)) {
@@ -349,7 +349,7 @@ namespace Norvedex.Pms.Business {
 			} else if(typeof(K) == typeof(decimal) || typeof(K) == typeof(decimal?)) {
 				decimal? tmpValue = (decimal?)objValue;
 				if(meta.NumberValue != tmpValue) {
-					meta.NumberValue = (decimal?)tmpValue;
+					meta.NumberValue = tmpValue;
 					metaChanged = true;
 				}
 			} else if(typeof(K) == typeof(byte[])) {
@@ -363,7 +363,7 @@ namespace Norvedex.Pms.Business {
 				// Assigns when exactly one side has a value, or when the stored value is set and
 				// differs. A null stored value never counts as changed against a null input.
 				if((meta.DateTimeValue != tmpValue) && (meta.DateTimeValue.HasValue != tmpValue.HasValue) || (meta.DateTimeValue.HasValue && meta.DateTimeValue != tmpValue)) {
-					meta.DateTimeValue = (DateTime?)tmpValue;
+					meta.DateTimeValue = tmpValue;
 					metaChanged = true;
 				}
 			} else if(typeof(K) == typeof(bool) || typeof(K) == typeof(bool?)) {

@@ -489,11 +489,11 @@ namespace Norvedex.Pms.Business {
 				} else if (typeof(K) == typeof(double) || typeof(K) == typeof(double?)) {
 					returnValue = (double?)mc[ordinal].NumberValue;
 				} else if (typeof(K) == typeof(decimal) || typeof(K) == typeof(decimal?)) {
-					returnValue = (decimal?)mc[ordinal].NumberValue;
+					returnValue = mc[ordinal].NumberValue;
 				} else if (typeof(K) == typeof(byte[])) {
 					returnValue = mc[ordinal].BlobValue;
 				} else if (typeof(K) == typeof(DateTime) || typeof(K) == typeof(DateTime?)) {
-					returnValue = (DateTime?)mc[ordinal].DateTimeValue;
+					returnValue = mc[ordinal].DateTimeValue;
 				} else if (typeof(K) == typeof(bool) || typeof(K) == typeof(bool?)) {
 					returnValue = mc[ordinal].StringValue;
 					// Any stored text other than "Y" or "N" reads back as null. For a non-nullable

@@ -1012,13 +1012,13 @@ namespace Norvedex.Pms.Business {
             {
 				// The getter is called with any ID, including 0. A getter that returns null is
 				// called again on the next read.
-				entity = getter((double)idvalue);
+				entity = getter(idvalue);
 			}
 			return entity;
 		} // GetDualEntity
 		protected X GetDualEntity<X>(ref X entity, string propname, ref double? idvalue, GetDualEntityCallback<X> getter) where X : NonGenericPmsBusinessBase {
 			if (entity == null && idvalue != null) {
-				entity = getter((double)idvalue.Value);
+				entity = getter(idvalue.Value);
 			}
 			return entity;
 		} // GetDualEntity

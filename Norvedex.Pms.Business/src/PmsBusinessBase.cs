@@ -193,8 +193,7 @@ namespace Norvedex.Pms.Business {
 		/// </summary>
 		protected List<K> GetCustomMetaPropertyArray<K>(string propertyName) {
 			if (!_meta.ContainsKey(propertyName)) {
-				MetaAttributeCollection newCollection = MetaAttributeCollection.New();
-				_meta[propertyName] = newCollection;
+				_meta[propertyName] = MetaAttributeCollection.New();
 				return new List<K>();
 			}
 			MetaAttributeCollection customMetaPropertyCollection = _meta[propertyName];
@@ -462,8 +461,7 @@ namespace Norvedex.Pms.Business {
 				}
 				return returnValue;
 			} else {
-				MetaAttributeCollection newCollection = MetaAttributeCollection.New();
-				_meta.Add(propertyName, newCollection);
+				_meta.Add(propertyName, MetaAttributeCollection.New());
 				return new List<K>();
 			}
 		}

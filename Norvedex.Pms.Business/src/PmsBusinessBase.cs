@@ -1092,7 +1092,7 @@ namespace Norvedex.Pms.Business {
 		#endregion
 		#region object overrides
 		public bool Equals(T obj) {
-			return Object.Equals((object)this, (object)obj);
+			return Object.Equals(this, obj);
 		}
 
 		/// <summary>

@@ -933,8 +933,7 @@ namespace Norvedex.Pms.Client
 			{
 				string name = txtFirstName.Text ?? txtLastName.Text ?? "";
 
-				string loginName = User.MakeUniqueLoginName(name);
-				txtLoginName.Text = loginName;
+				txtLoginName.Text = User.MakeUniqueLoginName(name);
 			}
 			
 			if ( LoginNameAlreadyExists() )

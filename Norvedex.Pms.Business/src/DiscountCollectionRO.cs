@@ -768,7 +768,7 @@ namespace Norvedex.Pms.Business
                         using (BinaryWriter writer = new BinaryWriter(mem))
                         {
                             string rooms = SetFields(writer, reader);
-                            DiscountInfo WeekInfo = new DiscountInfo(mem.ToArray());
+                            DiscountInfo discountInfo = new DiscountInfo(mem.ToArray());
 
                             // Room names are resolved only for explicit room lists. Names come
                             // only from active products and are sorted by Name, with duplicates
@@ -798,13 +798,13 @@ namespace Norvedex.Pms.Business
                                         }
                                     }
                                 }
-                                WeekInfo._roomNames = Str.CommaSeparatedList(ourRooms);
+                                discountInfo._roomNames = Str.CommaSeparatedList(ourRooms);
                             }
                             else
                             {
-                                WeekInfo._roomNames = "";
+                                discountInfo._roomNames = "";
                             }
-                            InnerList.Add(WeekInfo);
+                            InnerList.Add(discountInfo);
                         }
                     }
                 }

@@ -775,7 +775,7 @@ namespace Norvedex.Pms.Business
                             // removed.
                             if (!string.IsNullOrEmpty(rooms) && rooms != Discount.ALLROOMS)
                             {
-                                List<string> ourRooms = new List<string>();
+                                List<string> roomNames = new List<string>();
                                 List<string> roomIds = new List<string>();
                                 foreach (string roomId in rooms.Split(';'))
                                 {
@@ -794,11 +794,11 @@ namespace Norvedex.Pms.Business
                                     {
                                         while (rr.Read())
                                         {
-                                            ourRooms.Add(rr.GetString(0));
+                                            roomNames.Add(rr.GetString(0));
                                         }
                                     }
                                 }
-                                discountInfo._roomNames = Str.CommaSeparatedList(ourRooms);
+                                discountInfo._roomNames = Str.CommaSeparatedList(roomNames);
                             }
                             else
                             {

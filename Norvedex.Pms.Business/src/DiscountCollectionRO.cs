@@ -538,7 +538,7 @@ namespace Norvedex.Pms.Business
             {
                try
                 {
-                    var intGrid = (int?)null;
+                    var rmoCase = (int?)null;
                     var strSQL = @"SELECT 
                     ( CASE
 	                    WHEN m1.StringValue = 'ByRoom' AND m2.StringValue = 'ByRoom'  THEN 1
@@ -555,9 +555,9 @@ namespace Norvedex.Pms.Business
                     WHERE Category='ServerSettings' 
                     AND m1.[Name]='RateManagementType' 
                     AND LEN(m1.StringValue) >0 AND LEN(m2.StringValue) >0 ";
-                    intGrid = Db.SelectInteger(strSQL);
+                    rmoCase = Db.SelectInteger(strSQL);
 
-                    return (intGrid == 3 && intGrid != null);
+                    return (rmoCase == 3 && rmoCase != null);
                 }
                 catch
                 {

@@ -251,7 +251,7 @@ namespace Norvedex.Pms.Business
                     if (string.IsNullOrEmpty(retValue))
                         return "No restrictions defined.";
 
-                    return retValue; ;
+                    return retValue;
                 }
             }
 
@@ -283,7 +283,7 @@ namespace Norvedex.Pms.Business
                         _id = reader.ReadDouble();
                         _name = reader.ReadString();
                         _code = reader.ReadString();
-                        _status = _status = Str.ToEnum<Status>(reader.ReadString());
+                        _status = Str.ToEnum<Status>(reader.ReadString());
                         _type = Str.ToEnum<ProductBaseType>(reader.ReadString());
                         _salesRestriction = Str.ToEnum<SalesRestrictions>(reader.ReadString());
 

@@ -110,7 +110,7 @@ namespace Norvedex.Pms.Client
             // Filter keys are doubles. Most lists use entity IDs. Booked-by, item and package
             // lists use their position instead, so their keys are not stable across data changes.
             // Dictionary.Add throws on a duplicate key.
-            var r = new Dictionary<double, string>();
+            var filterEntries = new Dictionary<double, string>();
             // This runs before the switch, so the Day and Item buttons are set up before the day
             // rule below can move the checked button.
             ToggleGroupByItem(_currentTemplate);
@@ -123,7 +123,7 @@ namespace Norvedex.Pms.Client
                     ToggleGroupByDay(enabled);
                     foreach (RevenueAccount a in _accounts)
                     {
-                        r.Add(a.ID,a.Name);
+                        filterEntries.Add(a.ID,a.Name);
                     }
                     filters.Text = "Revenue Accounts:";
                     break;
@@ -131,7 +131,7 @@ namespace Norvedex.Pms.Client
                     ToggleGroupByDay(true);
                     foreach (RateType a in _rateTypes)
                     {
-                        r.Add(a.ID, a.Name);
+                        filterEntries.Add(a.ID, a.Name);
                     }
                     filters.Text = "Rate Types:";
                     break;
@@ -139,16 +139,16 @@ namespace Norvedex.Pms.Client
                     ToggleGroupByDay(true);
                     foreach (Room a in _rooms)
                     {
-                        r.Add(a.ID, a.Name);
+                        filterEntries.Add(a.ID, a.Name);
                     }
-                    filters.SetFilters(r);
+                    filters.SetFilters(filterEntries);
                     filters.Text = "Rooms:";
                     break;
                 case TemplateType.Report_Revenue_BySource:
                     ToggleGroupByDay(true);
                     foreach (MetaAttribute a in _sources)
                     {
-                        r.Add(a.ID, a.StringValue);
+                        filterEntries.Add(a.ID, a.StringValue);
                     }
                     filters.Text = "Sources:";
                     break;
@@ -156,7 +156,7 @@ namespace Norvedex.Pms.Client
                     ToggleGroupByDay(true);
                     foreach (MetaAttribute a in _reasons)
                     {
-                        r.Add(a.ID, a.StringValue);
+                        filterEntries.Add(a.ID, a.StringValue);
                     }
                     filters.Text = "Reasons:";
                     break;
@@ -164,7 +164,7 @@ namespace Norvedex.Pms.Client
                     ToggleGroupByDay(true);
                     foreach (MetaAttribute a in _takenbys)
                     {
-                        r.Add(a.ID, a.StringValue);
+                        filterEntries.Add(a.ID, a.StringValue);
                     }
                     filters.Text = "Taken By:";
                     break;
@@ -172,7 +172,7 @@ namespace Norvedex.Pms.Client
                     ToggleGroupByDay(true);
                     for (var i = 0; i < _bookedons.Count; i++)
                     {
-                        r.Add(i,_bookedons[i]);
+                        filterEntries.Add(i,_bookedons[i]);
                     }
                     filters.Text = "Booked By:";
                     break;
@@ -183,11 +183,11 @@ namespace Norvedex.Pms.Client
                     var index = 0;
                     foreach (Room a in _rooms)
                     {
-                        r.Add(index++,"Room: " + a.Name);
+                        filterEntries.Add(index++,"Room: " + a.Name);
                     }
                     foreach (Extra a in _extras)
                     {
-                        r.Add(index++,"Extra: " + a.Name);
+                        filterEntries.Add(index++,"Extra: " + a.Name);
                     }
                     filters.Text = "Items:";
                     rbItem.Text = "Items";
@@ -203,12 +203,12 @@ namespace Norvedex.Pms.Client
                     index = 0;
                     foreach (Package a in _packages)
                     {
-                        r.Add(index++, a.PackageType + ": " + a.Name);
+                        filterEntries.Add(index++, a.PackageType + ": " + a.Name);
                     }
                     filters.Text = "Packages:";
                     break;
             }
-            filters.SetFilters(r);
+            filters.SetFilters(filterEntries);
         }
 
         void ToggleGroupByDay(bool enabled)

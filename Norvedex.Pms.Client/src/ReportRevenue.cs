@@ -424,11 +424,11 @@ namespace Norvedex.Pms.Client
             result["date"] = dateFilter.GetFormDefaults();
             result["comparisonDateFilter"] = comparisonDateFilter.GetFormDefaults();
             var values = filters.GetSelectedValues();
-            var temp = new string[values.Count];
-            values.CopyTo(temp,0);
+            var valueArray = new string[values.Count];
+            values.CopyTo(valueArray,0);
             // Selected filter values are stored as one comma-joined string, and setFormDefaults
             // splits them on commas.
-            result["filters"] = string.Join(",",temp);
+            result["filters"] = string.Join(",",valueArray);
             // Grouping is stored as an index, so it depends on the order of the buttons in the
             // group.
             result["groupBy"] = grpGroupBy.SelectedIndex;

@@ -328,8 +328,7 @@ namespace Norvedex.Pms.Client
                         throw new SwitchCaseNotFoundException(e.Args.Template.Type);
                 }
                 // Every revenue report is produced from the Word (Doc) form of the template.
-                var template = e.Args.Template[TemplateFormat.Rtf];
-                GenerateReport(report, template, report);
+                GenerateReport(report, e.Args.Template[TemplateFormat.Rtf], report);
             }
             catch (ReportUtils.OfficeNotInstalledException officeEx)
             {
@@ -374,8 +373,7 @@ namespace Norvedex.Pms.Client
             }
             try
             {
-                var type= (TemplateType) list[0];
-                _currentTemplate= type;
+                _currentTemplate= (TemplateType) list[0];
                 DoShowWordInformation = false;
                 var tag = new ReportTemplateTag
                               {
@@ -406,8 +404,7 @@ namespace Norvedex.Pms.Client
                 result = new List<string>();
                 foreach (var id in selIds)
                 {
-                    var value = all.GetByID(id);
-                    result.Add(value.StringValue);
+                    result.Add(all.GetByID(id).StringValue);
                 }
             }
             return result;

@@ -558,7 +558,7 @@ namespace Norvedex.Pms.Business
                 ";
 
             using (dt = ClientBusinessProcess.FreeQuery(QUERY, dbParams))
-                LoadCanBeMoved(dt);
+                LoadCantBeMoved(dt);
 
 			QUERY = @"
 					select LI.id, LI.productid, LI.invoiceid, LI.containerid, LI.date, LI.name, 
@@ -867,15 +867,15 @@ namespace Norvedex.Pms.Business
         /// <summary>
         /// Only the exact value "Y" stores true; any other value or null stores false.
         /// </summary>
-        private void LoadCanBeMoved(DataTable dt)
+        private void LoadCantBeMoved(DataTable dt)
         {
             foreach (DataRow dr in dt.Rows)
             {
                 double room = (double)dr[0];
                 DateTime date = ((DateTime)dr[1]).Date;
-                string can = (dr.IsNull(2)) ? null : (string)dr[2];
+                string cantBeMoved = (dr.IsNull(2)) ? null : (string)dr[2];
 
-                if (can != null && can == "Y")
+                if (cantBeMoved != null && cantBeMoved == "Y")
                     CanBeMovedDays[room][date] = true;
                 else
                     CanBeMovedDays[room][date] = false;

@@ -379,8 +379,8 @@ namespace Norvedex.Pms.Business
 						newDocument.AppendChild(newNode);
 						if(mac.Attributes["p"].Value == "ColorFlag")
 						{
-							MetaAttributeCollection mac2 = MetaAttributeCollection.FromXml(newDocument);
-							invoiceInfo.ColorFlag = mac2[0].StringValue;
+							MetaAttributeCollection colorFlagMetas = MetaAttributeCollection.FromXml(newDocument);
+							invoiceInfo.ColorFlag = colorFlagMetas[0].StringValue;
 						}
 					}
 				}

@@ -895,8 +895,8 @@ namespace Norvedex.Pms.Business
 		{
 			detail[Field.Sales.Tax] = detail[Field.Sales.TaxDetail];
 			// AmountDue is never negative. Overpayment shows as RefundDue instead.
-			decimal pastDue = (decimal)detail[Field.Sales.TotalCosts] - (decimal)detail[Field.Sales.AmountPaid];
-			detail[Field.Sales.AmountDue] = pastDue < decimal.Zero ? decimal.Zero : pastDue;
+			decimal amountDue = (decimal)detail[Field.Sales.TotalCosts] - (decimal)detail[Field.Sales.AmountPaid];
+			detail[Field.Sales.AmountDue] = amountDue < decimal.Zero ? decimal.Zero : amountDue;
 			// The divisor is the count of active room line items. A value of zero makes the
 			// decimal division throw DivideByZeroException.
 			detail[Field.Sales.AverageDailyRate] = (decimal)detail[Field.Sales.Revenue] / Convert.ToDecimal(detail[Field.Sales.NumberOfNightsReserved]);

@@ -734,12 +734,12 @@ namespace Norvedex.Pms.Business
 				currentRow[Field.Sales.Revenue.DbColumn] = revenue;
 				if (dataRowIndex != 0 && previousRow != null)
 				{
-					object value1 = previousRow[Field.GroupHeaderTitle.DbColumn];
-					object value2 = currentRow[Field.GroupHeaderTitle.DbColumn];
+					object previousGroupTitle = previousRow[Field.GroupHeaderTitle.DbColumn];
+					object currentGroupTitle = currentRow[Field.GroupHeaderTitle.DbColumn];
 
 					// Only rows in the same group are merged, so one invoice can still appear once
 					// per night or status group.
-					if (value1.Equals(value2))
+					if (previousGroupTitle.Equals(currentGroupTitle))
 					{
 						string previousRoomExtensions = (string)previousRow[Field.Sales.RoomExtensions.DbColumn];
 

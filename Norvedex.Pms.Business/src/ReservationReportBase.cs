@@ -1020,14 +1020,14 @@ namespace Norvedex.Pms.Business
 					
 					decimal amountSum = decimal.Zero;
 					decimal amountWithoutTaxSum = decimal.Zero;
-					decimal amountMin = decimal.Zero;
-					decimal amountMinWithoutTax = decimal.Zero;
+					decimal amountFirstNight = decimal.Zero;
+					decimal amountFirstNightWithoutTax = decimal.Zero;
 					decimal averageAmount = decimal.Zero;
 					decimal averageAmountWithoutTax = decimal.Zero;
 					decimal amountMax = decimal.Zero;
 					decimal amountMaxWithoutTax = decimal.Zero;
 					int lineItemsCount = 0;
-					// amountMin is the amount on the earliest night, not the smallest amount.
+					// amountFirstNight is the amount on the earliest night.
 					DateTime minDate = DateTime.MaxValue;
 					// The deposit figures cover all room line items of the invoice across every
 					// container. The average is recomputed after each container, so after the loop
@@ -1043,8 +1043,8 @@ namespace Norvedex.Pms.Business
 							if (minDate > lineItem.Date)
 							{
 								minDate = lineItem.Date;
-								amountMin = lineItem.Amount + lineItem.Tax;
-								amountMinWithoutTax = lineItem.Amount;
+								amountFirstNight = lineItem.Amount + lineItem.Tax;
+								amountFirstNightWithoutTax = lineItem.Amount;
 							}
 							if (amountMax < lineItem.Amount + lineItem.Tax)
 							{
@@ -1087,7 +1087,7 @@ namespace Norvedex.Pms.Business
 
 					detail[Field.Sales.AddonPackages] = sb.ToString();
 					detail[Field.Sales.RoomsDescription] = GetRoomsDescription(invoice)[RoomReportData.Description];
-					detail[Field.Sales.DepositDue] = PriceCalculator.CalculateDepositAmount(_state, amountSum, amountWithoutTaxSum, amountMin, amountMinWithoutTax, averageAmount, averageAmountWithoutTax, amountMax, amountMaxWithoutTax, lineItemsCount);
+					detail[Field.Sales.DepositDue] = PriceCalculator.CalculateDepositAmount(_state, amountSum, amountWithoutTaxSum, amountFirstNight, amountFirstNightWithoutTax, averageAmount, averageAmountWithoutTax, amountMax, amountMaxWithoutTax, lineItemsCount);
 				}
 				else
 				{

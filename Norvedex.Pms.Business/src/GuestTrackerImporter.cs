@@ -652,30 +652,30 @@ namespace Norvedex.Pms.Business
 
       Dictionary<int, GiftCertificateAccount> intidGcaMapping = new Dictionary<int, GiftCertificateAccount>();
 
-      assignmentRecords = db.Certificates.Reader;
+      IDataReader certificateRecords = db.Certificates.Reader;
       _progressReport.AddRecord("Importing Certificates", db.Certificates.RowCount);
-      while (assignmentRecords.Read()) {
+      while (certificateRecords.Read()) {
         _progressReport.Tick();
 
         // Certificates with no amount are skipped; the progress tick above has already counted
         // them.
-        if (assignmentRecords["amount"] is DBNull)
+        if (certificateRecords["amount"] is DBNull)
           // Should never happen.
           continue;
 
-        int gtid = (int)assignmentRecords["ID"];
-        string conditions = assignmentRecords["name"] as string;
-        decimal amount = (decimal)assignmentRecords["amount"];
-        decimal value = (decimal)assignmentRecords["value"];
-        int? fromId = assignmentRecords["fromId"] as int?;
-        int? toId = assignmentRecords["toId"] as int?;
-        DateTime? expires = assignmentRecords["expires"] as DateTime?;
-        DateTime sold = assignmentRecords["DateSold"] as DateTime? ?? DateTime.Now;
-        int? method = assignmentRecords["SubKind"] as short?;
-        string ccnumber = assignmentRecords["CCNumber"] as string;
-        DateTime? ccexp = assignmentRecords["CCExpDate"] as DateTime?;
-        string ccname = assignmentRecords["CCNameOnCard"] as string;
-        string comments = assignmentRecords["notes"] as string;
+        int gtid = (int)certificateRecords["ID"];
+        string conditions = certificateRecords["name"] as string;
+        decimal amount = (decimal)certificateRecords["amount"];
+        decimal value = (decimal)certificateRecords["value"];
+        int? fromId = certificateRecords["fromId"] as int?;
+        int? toId = certificateRecords["toId"] as int?;
+        DateTime? expires = certificateRecords["expires"] as DateTime?;
+        DateTime sold = certificateRecords["DateSold"] as DateTime? ?? DateTime.Now;
+        int? method = certificateRecords["SubKind"] as short?;
+        string ccnumber = certificateRecords["CCNumber"] as string;
+        DateTime? ccexp = certificateRecords["CCExpDate"] as DateTime?;
+        string ccname = certificateRecords["CCNameOnCard"] as string;
+        string comments = certificateRecords["notes"] as string;
 
         User user;
         // A certificate whose buyer was not imported is attributed to the system user.
@@ -755,41 +755,41 @@ namespace Norvedex.Pms.Business
 
       Bag<int, ChargeRecord> invoiceToCharge = new Bag<int, ChargeRecord>();
 
-      assignmentRecords = db.Charges.Reader;
+      IDataReader chargeRecords = db.Charges.Reader;
 
       _progressReport.AddRecord("Loading Charges", db.Charges.RowCount);
-      while (assignmentRecords.Read()) {
+      while (chargeRecords.Read()) {
         // These charges are dropped before loading, so they never reach a reservation.
-        if (assignmentRecords["Item"] is string && (string)assignmentRecords["Item"] == "Made Reservation") {
+        if (chargeRecords["Item"] is string && (string)chargeRecords["Item"] == "Made Reservation") {
           // "Made Reservation" charges are not imported.
           continue;
         }
 
         ChargeRecord cr = default(ChargeRecord);
-        cr.id = (int)assignmentRecords["ID"];
-        cr.kind = (byte)(short)assignmentRecords["Kind"];
-        if (!(assignmentRecords["SubKind"] is DBNull))
-          cr.subkind = (byte)(short)assignmentRecords["SubKind"];
-        cr.item = CleanString((assignmentRecords["Item"] as string) ?? "(unnamed item)");
-        cr.ccnumber = assignmentRecords["CCNumber"] as string;
-        if (!(assignmentRecords["CCExpDate"] is DBNull))
-          cr.ccexp = assignmentRecords["CCExpDate"] as DateTime?;
+        cr.id = (int)chargeRecords["ID"];
+        cr.kind = (byte)(short)chargeRecords["Kind"];
+        if (!(chargeRecords["SubKind"] is DBNull))
+          cr.subkind = (byte)(short)chargeRecords["SubKind"];
+        cr.item = CleanString((chargeRecords["Item"] as string) ?? "(unnamed item)");
+        cr.ccnumber = chargeRecords["CCNumber"] as string;
+        if (!(chargeRecords["CCExpDate"] is DBNull))
+          cr.ccexp = chargeRecords["CCExpDate"] as DateTime?;
         if (cr.ccexp.HasValue && cr.ccexp.Value < Db.GetDateTimeMinValue())
           cr.ccexp = Db.GetDateTimeMinValue();
-        cr.ccname = assignmentRecords["CCNameOnCard"] as string;
-        cr.personIntId = (int)assignmentRecords["PersonID"];
-        int gtIntInvId = (int)assignmentRecords["ReservationId"];
-        cr.unitIntId = (assignmentRecords["UnitID"] as int?) ?? 0;
-        cr.dt = (DateTime)assignmentRecords["ChargeDate"];
-        cr.postingDate = assignmentRecords["PostingDate"] as DateTime?;
-        cr.quantity = (assignmentRecords["Quantity"] as float?) ?? 0f;
-        cr.totalAmount = (assignmentRecords["TotalAmount"] as decimal?) ?? 0m;
-        cr.totalTax1 = (assignmentRecords["TotalTax1"] as decimal?) ?? 0m;
-        cr.totalTax2 = (assignmentRecords["TotalTax2"] as decimal?) ?? 0m;
-        cr.accountIntId = (assignmentRecords["AccountID"] as int?) ?? 0;
-        cr.packageIntId = (assignmentRecords["PackageID"] as int?) ?? 0;
-        cr.includesTax = (bool)assignmentRecords["IncludesTax"];
-        cr.discount = (assignmentRecords["Discount"] as float?) ?? 0f;
+        cr.ccname = chargeRecords["CCNameOnCard"] as string;
+        cr.personIntId = (int)chargeRecords["PersonID"];
+        int gtIntInvId = (int)chargeRecords["ReservationId"];
+        cr.unitIntId = (chargeRecords["UnitID"] as int?) ?? 0;
+        cr.dt = (DateTime)chargeRecords["ChargeDate"];
+        cr.postingDate = chargeRecords["PostingDate"] as DateTime?;
+        cr.quantity = (chargeRecords["Quantity"] as float?) ?? 0f;
+        cr.totalAmount = (chargeRecords["TotalAmount"] as decimal?) ?? 0m;
+        cr.totalTax1 = (chargeRecords["TotalTax1"] as decimal?) ?? 0m;
+        cr.totalTax2 = (chargeRecords["TotalTax2"] as decimal?) ?? 0m;
+        cr.accountIntId = (chargeRecords["AccountID"] as int?) ?? 0;
+        cr.packageIntId = (chargeRecords["PackageID"] as int?) ?? 0;
+        cr.includesTax = (bool)chargeRecords["IncludesTax"];
+        cr.discount = (chargeRecords["Discount"] as float?) ?? 0f;
 
         // Clamped dates keep midnight; the charge time is added only to dates already within
         // range.
@@ -801,8 +801,8 @@ namespace Norvedex.Pms.Business
           Info("Charge with date {0} is later than the acceptable maximum.  Date set to {1}.", cr.dt, maxDate);
           cr.dt = maxDate;
         }
-        else if (!(assignmentRecords["ChargeTime"] is DBNull))
-          cr.dt += ((DateTime)assignmentRecords["ChargeTime"]).TimeOfDay;
+        else if (!(chargeRecords["ChargeTime"] is DBNull))
+          cr.dt += ((DateTime)chargeRecords["ChargeTime"]).TimeOfDay;
         // Failure to provide a time on dates within minDate and maxDate will result in dates of 00:00, however.
 
         invoiceToCharge.Add(gtIntInvId, cr);

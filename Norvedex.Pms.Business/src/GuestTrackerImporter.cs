@@ -422,11 +422,11 @@ namespace Norvedex.Pms.Business
           }
         }
         else {
-          accountRows = db.Charges.Reader;
+          IDataReader chargeRows = db.Charges.Reader;
 
-          while (accountRows.Read()) {
-            int kind = (short)accountRows["Kind"];
-            int? subkind = accountRows["SubKind"] as short?;
+          while (chargeRows.Read()) {
+            int kind = (short)chargeRows["Kind"];
+            int? subkind = chargeRows["SubKind"] as short?;
             // Sub-kinds 11 and 21, or kind 0 with sub-kind 0, are treated as lodging charges here
             // and as swiped charges during reservation import.
             bool youmustbealodgingcharge = (subkind.HasValue &&
@@ -436,8 +436,8 @@ namespace Norvedex.Pms.Business
                 && subkind.HasValue
                 && subkind.Value == 0);
 
-            if (youmustbealodgingcharge && accountRows["AccountId"] != DBNull.Value) {
-              int accountId = (int)accountRows["AccountId"];
+            if (youmustbealodgingcharge && chargeRows["AccountId"] != DBNull.Value) {
+              int accountId = (int)chargeRows["AccountId"];
               if (!_taxPlans.ContainsKey(accountId)) {
                 _lodgingTaxPlan = db._defaults.TaxFreePlan;
                 break;
@@ -490,12 +490,12 @@ namespace Norvedex.Pms.Business
 
     public void ImportChargeItems(GuestTrackerDatabase db)
     {
-      IDataReader accountRows = db.ChargeItems.Reader;
+      IDataReader chargeItemRows = db.ChargeItems.Reader;
 
       _progressReport.AddRecord("Importing Charge Items", db.ChargeItems.RowCount);
-      while (accountRows.Read()) {
-        CreateExtra(accountRows["Name"] as string, (int)accountRows["AccountId"], Status.Active,
-            (decimal)accountRows["PreTaxPrice"]);
+      while (chargeItemRows.Read()) {
+        CreateExtra(chargeItemRows["Name"] as string, (int)chargeItemRows["AccountId"], Status.Active,
+            (decimal)chargeItemRows["PreTaxPrice"]);
         _progressReport.Tick();
       }
     }

@@ -429,14 +429,14 @@ namespace Norvedex.Pms.Business
             int? subkind = chargeRows["SubKind"] as short?;
             // Sub-kinds 11 and 21, or kind 0 with sub-kind 0, are treated as lodging charges here
             // and as swiped charges during reservation import.
-            bool youmustbealodgingcharge = (subkind.HasValue &&
+            bool isLodgingCharge = (subkind.HasValue &&
                 (subkind.Value == 11
                 || subkind.Value == 21))
                 || (kind == 0
                 && subkind.HasValue
                 && subkind.Value == 0);
 
-            if (youmustbealodgingcharge && chargeRows["AccountId"] != DBNull.Value) {
+            if (isLodgingCharge && chargeRows["AccountId"] != DBNull.Value) {
               int accountId = (int)chargeRows["AccountId"];
               if (!_taxPlans.ContainsKey(accountId)) {
                 _lodgingTaxPlan = db._defaults.TaxFreePlan;

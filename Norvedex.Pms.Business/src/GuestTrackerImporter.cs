@@ -625,7 +625,7 @@ namespace Norvedex.Pms.Business
 
       NonChargingCardGateway nccgtw = new NonChargingCardGateway();
 
-      WorkingDictionary<int, Bag<int, AssignmentRecord>> assByInvId
+      WorkingDictionary<int, Bag<int, AssignmentRecord>> assignmentsByInvoiceId
           = new WorkingDictionary<int, Bag<int, AssignmentRecord>>();
 
       IDataReader assignmentRecords = db.Assignments.Reader;
@@ -644,7 +644,7 @@ namespace Norvedex.Pms.Business
           if (dt < minDate || dt > maxDate)
             Info("Assignment on date {0} is outside of the acceptable range.  Assignment was dropped.", dt);
           else
-            assByInvId[gtInvoiceId].Add(gtUnitId, new AssignmentRecord(dt, gtUnitId));
+            assignmentsByInvoiceId[gtInvoiceId].Add(gtUnitId, new AssignmentRecord(dt, gtUnitId));
 
           _progressReport.Tick();
         }
@@ -1041,10 +1041,10 @@ namespace Norvedex.Pms.Business
 
         // Each unit gets its own lodging containers; a date already seen for that unit starts a
         // new container.
-        foreach (int invoicehasRoomTypeEntry in assByInvId[gtInvoiceIntId].Keys) {
+        foreach (int invoicehasRoomTypeEntry in assignmentsByInvoiceId[gtInvoiceIntId].Keys) {
           invoicehasHadRoomChargesForDateChecker = new Dictionary<DateTime, bool>();
           lc = null;
-          foreach (AssignmentRecord ar in assByInvId[gtInvoiceIntId][invoicehasRoomTypeEntry]) {
+          foreach (AssignmentRecord ar in assignmentsByInvoiceId[gtInvoiceIntId][invoicehasRoomTypeEntry]) {
             if (invoicehasHadRoomChargesForDateChecker.ContainsKey(ar.dt.Date)) {
               lc = null;
             }
@@ -1136,14 +1136,14 @@ namespace Norvedex.Pms.Business
       }
 
       // Out-Of-Service blocks in Guest Tracker are reservations with an ID less than 0.
-      _progressReport.AddRecord("Importing Out-Of-Service", assByInvId.Keys.Count);
+      _progressReport.AddRecord("Importing Out-Of-Service", assignmentsByInvoiceId.Keys.Count);
       ResetCounterUpdateStatistics(512);
       // The service window runs from fifty years back to two years ahead of today.
       using (var oosm = new OutOfServiceManager(_token, DateTime.Today.AddYears(-50), DateTime.Today.AddYears(2))) {
-        foreach (int gtInvoiceIntId in assByInvId.Keys) {
+        foreach (int gtInvoiceIntId in assignmentsByInvoiceId.Keys) {
           _progressReport.Tick();
           if (gtInvoiceIntId < 0) {
-            foreach (AssignmentRecord ar in assByInvId[gtInvoiceIntId]) {
+            foreach (AssignmentRecord ar in assignmentsByInvoiceId[gtInvoiceIntId]) {
               // Each assignment marks a single day as out of service for its unit.
               oosm.Mark(_unitsIntToDouble[ar.unit], ar.dt, ar.dt, OutOfServiceStatus.OutOfService, null);
 

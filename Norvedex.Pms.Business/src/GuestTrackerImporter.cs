@@ -1041,10 +1041,10 @@ namespace Norvedex.Pms.Business
 
         // Each unit gets its own lodging containers; a date already seen for that unit starts a
         // new container.
-        foreach (int invoicehasRoomTypeEntry in assignmentsByInvoiceId[gtInvoiceIntId].Keys) {
+        foreach (int gtUnitId in assignmentsByInvoiceId[gtInvoiceIntId].Keys) {
           invoicehasHadRoomChargesForDateChecker = new Dictionary<DateTime, bool>();
           lc = null;
-          foreach (AssignmentRecord ar in assignmentsByInvoiceId[gtInvoiceIntId][invoicehasRoomTypeEntry]) {
+          foreach (AssignmentRecord ar in assignmentsByInvoiceId[gtInvoiceIntId][gtUnitId]) {
             if (invoicehasHadRoomChargesForDateChecker.ContainsKey(ar.dt.Date)) {
               lc = null;
             }

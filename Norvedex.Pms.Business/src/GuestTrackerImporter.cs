@@ -1034,7 +1034,7 @@ namespace Norvedex.Pms.Business
 
         // One lodging container is created per unit; a repeated date starts a new one.  Only the first container
         // gets the adult count.
-        bool defaultRoomCreator = true;
+        bool isFirstLodgingContainer = true;
 
         Dictionary<DateTime, bool> invoicehasHadRoomChargesForDateChecker;
         Container lc;
@@ -1054,9 +1054,9 @@ namespace Norvedex.Pms.Business
               lc = invoice.AddNewLodging();
               lc.RateTypeID = rackRateRateTypeId;
               // Only the first lodging container created for the invoice gets the adult count.
-              if (defaultRoomCreator)
+              if (isFirstLodgingContainer)
                 lc.AdultCount = numadults;
-              defaultRoomCreator = false;
+              isFirstLodgingContainer = false;
             }
 
             LineItem li = lc.LineItems.AddNew(_token);

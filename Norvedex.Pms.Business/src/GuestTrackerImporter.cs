@@ -1177,7 +1177,7 @@ namespace Norvedex.Pms.Business
         string notes = CleanString(correspondenceRows["Notes"] as string);
         DateTime? date = correspondenceRows["Date"] as DateTime?;
         int guestTrackerUserId = (int)correspondenceRows["PersonID"];
-        int gt_lodgingId = (int)correspondenceRows["ReservationID"];
+        int gtReservationId = (int)correspondenceRows["ReservationID"];
 
         name = name?.Trim('\0');
         notes = notes?.Trim('\0');
@@ -1207,18 +1207,18 @@ namespace Norvedex.Pms.Business
 
         // Person and reservation IDs of 0 or -1 mean no link.
         bool validateUser = guestTrackerUserId != -1 && guestTrackerUserId != 0;
-        bool validateInvoice = gt_lodgingId != -1 && gt_lodgingId != 0;
+        bool validateInvoice = gtReservationId != -1 && gtReservationId != 0;
 
         if (validateUser)
           validateUser = _userIntToDouble.ContainsKey(guestTrackerUserId);
         if (validateInvoice)
-          validateInvoice = _invoiceIntToDouble.ContainsKey(gt_lodgingId);
+          validateInvoice = _invoiceIntToDouble.ContainsKey(gtReservationId);
 
         // Undated correspondence uses the reservation's arrival, or the current time when it has
         // no imported reservation.
         if (!date.HasValue) {
           if (validateInvoice)
-            date = _invoiceIntToCheckInDate[gt_lodgingId];
+            date = _invoiceIntToCheckInDate[gtReservationId];
           else
             date = DateTime.Now;
         }
@@ -1226,7 +1226,7 @@ namespace Norvedex.Pms.Business
         // A reservation link takes precedence over a person link.
         if (validateInvoice) {
           Activity.Write(name, notes, sourceKind,
-            _systemUser.ID, _token, _invoiceIntToDouble[gt_lodgingId], typeof(Invoice), date.Value);
+            _systemUser.ID, _token, _invoiceIntToDouble[gtReservationId], typeof(Invoice), date.Value);
         }
         else if (validateUser) {
           Activity.Write(name, notes, sourceKind,

@@ -1305,11 +1305,11 @@ namespace Norvedex.Pms.Business
 
         // Relationship values 4, 5 and 6 each set one of the three custom booleans defined from
         // the same preference fields.
-        short specialBooleanFields = (people["Relationship"] as short?) ?? (short)0;
+        short relationship = (people["Relationship"] as short?) ?? (short)0;
         List<bool> custombools = new List<bool>();
-        custombools.Add(specialBooleanFields == 4);
-        custombools.Add(specialBooleanFields == 5);
-        custombools.Add(specialBooleanFields == 6);
+        custombools.Add(relationship == 4);
+        custombools.Add(relationship == 5);
+        custombools.Add(relationship == 6);
 
         user.CustomBooleans = custombools;
 

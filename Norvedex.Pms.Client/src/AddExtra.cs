@@ -415,7 +415,7 @@ namespace Norvedex.Pms.Client
 
         private void btnSave_Click( object sender, EventArgs e )
         {
-            bool retVal = SaveItem();
+            SaveItem();
         }
 
         private void btnSaveAndAdd_Click(object sender, EventArgs e)

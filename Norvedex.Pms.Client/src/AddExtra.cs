@@ -293,7 +293,6 @@ namespace Norvedex.Pms.Client
             ddlCalcType.DataSource = calcDic;
             
             // Populate existing data
-            double? existingPayorId;
             // Edit mode restores quantity, date, guest and adjustment from the existing line item.
             if (_lineItem != null)             // Editing an existing line item
             {
@@ -337,7 +336,7 @@ namespace Norvedex.Pms.Client
                         break;
                 }
             }
-            else if((existingPayorId = _invoice.PrimaryContactID) != null) // Editing a package
+            else if(_invoice.PrimaryContactID != null) // Editing a package
             {
                 User user = _guestsOnRes.GetByID(_invoice.PrimaryContactID.Value);
                 if (user != null)

@@ -297,7 +297,7 @@ namespace Norvedex.Pms.Client
             if (_lineItem != null)             // Editing an existing line item
             {
                 updnQuantity.Value = _lineItem.Quantity;
-                dateSale.Value = (DateTime)_lineItem.Date;
+                dateSale.Value = _lineItem.Date;
                 // An item with no assigned guest falls back to the invoice's primary contact.
                 double? existingGuestId = _lineItem.AssignedToUserID ?? _invoice.PrimaryContactID.Value;
                 if(existingGuestId != null)
@@ -392,7 +392,7 @@ namespace Norvedex.Pms.Client
             }
             else if (e.ColumnIndex == colProdAccount.Index)
             {
-                RevenueAccount account = _accounts.GetByID((double)pb.RevenueAccountID.Value);
+                RevenueAccount account = _accounts.GetByID(pb.RevenueAccountID.Value);
                 if (account != null)
                 {
                     e.Value = account.Name;

@@ -442,9 +442,9 @@ namespace Norvedex.Pms.Client
             if (gridExtras.SelectedRows.Count == 1)
             {
                 ProductBase item = gridExtras.SelectedRows[0].DataBoundItem as ProductBase;
-                Extra e = item as Extra;
+                Extra extra = item as Extra;
                 Package p = item as Package;
-                if (e != null)
+                if (extra != null)
                 {
                     if (_lineItem == null)
                     {
@@ -462,7 +462,7 @@ namespace Norvedex.Pms.Client
                         // item is updated in place and stays in its current container.
                         _lineItem = dest.LineItems.AddNew(Session.State.Token);
                     }
-                    SetLineItemValues(_lineItem, e, (int)updnQuantity.Value);
+                    SetLineItemValues(_lineItem, extra, (int)updnQuantity.Value);
                 }
                 else
                 {

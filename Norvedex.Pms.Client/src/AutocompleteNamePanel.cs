@@ -320,8 +320,7 @@ namespace Norvedex.Pms.Client
 			}
 			set
 			{
-				Size size = new Size(value.Width, MyPreferredHeight);
-				base.MinimumSize = size;
+				base.MinimumSize = new Size(value.Width, MyPreferredHeight);
 			}
 		}
 
@@ -333,8 +332,7 @@ namespace Norvedex.Pms.Client
 			}
 			set
 			{
-				Size size = new Size(value.Width, MyPreferredHeight);
-				base.MaximumSize = size;
+				base.MaximumSize = new Size(value.Width, MyPreferredHeight);
 			}
 		}
 

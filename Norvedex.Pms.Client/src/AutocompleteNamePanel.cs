@@ -872,7 +872,7 @@ namespace Norvedex.Pms.Client
 					finally
 					{
 						if (b != null)
-							((IDisposable)b).Dispose();
+							b.Dispose();
 					}
 				}
 				base.OnDrawSubItem(e);

@@ -462,10 +462,9 @@ namespace Norvedex.Pms.Client
 		}
 		protected override bool ProcessDialogKey(Keys keyData)
 		{
-			// Keys.LButton | Keys.Back | Keys.Shift has the same value as Keys.Tab | Keys.Shift,
-			// so this also catches Shift+Tab. While the dropdown is open, both keys cycle Last,
+			// Shift+Tab is caught as well. While the dropdown is open, both keys cycle Last,
 			// then First, then the list, then back to Last, instead of leaving the control.
-			if (keyData == Keys.Tab || keyData == (Keys.LButton | Keys.Back | Keys.Shift))
+			if (keyData == Keys.Tab || keyData == (Keys.Tab | Keys.Shift))
 			{
 				// move to first name if dropped down
 				if (isDropdownShown)

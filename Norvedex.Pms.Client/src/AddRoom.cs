@@ -1811,17 +1811,17 @@ namespace Norvedex.Pms.Client
                 }
             }
 
-            foreach( double roomId in _availability.Keys ) {
-                foreach( double rateTypeId in _availability[ roomId ].Keys ) {
+            foreach( double rateTypeId in _availability.Keys ) {
+                foreach( double roomId in _availability[ rateTypeId ].Keys ) {
                     decimal total = 0;
                     for( int i = 0; i < days; i++ ) {
                         decimal amt;
-                        _availability[ roomId ][ rateTypeId ][ _startDate.AddDays( i ) ].Rate =
-                            amt = rateCollection[ roomId ][ _roomIdToEntity[ rateTypeId ].ProductTypeID ][ _startDate.AddDays( i ) ];
+                        _availability[ rateTypeId ][ roomId ][ _startDate.AddDays( i ) ].Rate =
+                            amt = rateCollection[ rateTypeId ][ _roomIdToEntity[ roomId ].ProductTypeID ][ _startDate.AddDays( i ) ];
                         total += amt;
                     }
                     // Per-room stay totals feed the sort by total price.
-                    _roomTotalAmounts[ rateTypeId ] = total;
+                    _roomTotalAmounts[ roomId ] = total;
                 }
             }
 

@@ -1335,16 +1335,16 @@ namespace Norvedex.Pms.Client
                 // whatever order the selection ranges arrive in. If two selected rooms cover the
                 // same night, Add throws on the repeated key, so each night may be taken by only
                 // one room.
-                SortedDictionary<int, decimal> dic = new SortedDictionary<int, decimal>();
+                SortedDictionary<int, decimal> ratesByNight = new SortedDictionary<int, decimal>();
 
                 foreach (XCalendarView.SelectionRowRange selectedRowAndColumn in selectedRowAndColumns)
                 {
                     for (int j = selectedRowAndColumn.Col0; j <= selectedRowAndColumn.Col1; j++)
                     {
-                        dic.Add(j, _content[selectedRowAndColumn.Row, j].Rate);
+                        ratesByNight.Add(j, _content[selectedRowAndColumn.Row, j].Rate);
                     }
                 }
-                foreach (decimal rate in dic.Values)
+                foreach (decimal rate in ratesByNight.Values)
                 {
                     rates.Add(rate);
                 }

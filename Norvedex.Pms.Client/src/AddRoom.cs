@@ -1413,13 +1413,13 @@ namespace Norvedex.Pms.Client
                 }
             }
             ContainerLite selectedContainer = GenerateUserSelection();
-            InvoiceLite selectedLineItems = new InvoiceLite(selectedContainer);
-            selectedLineItems.CheckInDate = _startDate;
+            InvoiceLite selectedInvoice = new InvoiceLite(selectedContainer);
+            selectedInvoice.CheckInDate = _startDate;
             // _endDate is the last night stayed, so check-out is the following day. For a 3-night
             // stay starting on day 0, _endDate is day 2 and check-out is day 3.
-            selectedLineItems.CheckOutDate = _endDate.AddDays(1);
+            selectedInvoice.CheckOutDate = _endDate.AddDays(1);
 
-            return ValidateMinstay(selectedLineItems, selectedContainer);
+            return ValidateMinstay(selectedInvoice, selectedContainer);
         }
 
         ContainerLite GenerateUserSelection()

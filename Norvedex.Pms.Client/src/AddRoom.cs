@@ -1741,9 +1741,9 @@ namespace Norvedex.Pms.Client
             {
                 _roomIdToEntity[r.ID] = r;
             }
-            foreach (Package r in _packageCollection)
+            foreach (Package package in _packageCollection)
             {
-                _packageIdToEntity[r.ID] = r;
+                _packageIdToEntity[package.ID] = package;
             }
 
 

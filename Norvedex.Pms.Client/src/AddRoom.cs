@@ -1764,14 +1764,14 @@ namespace Norvedex.Pms.Client
                 // In Edit and net-rate modes the booking's own lodging items are passed as ignored
                 // ids. Without this, the nights the booking already holds would show as
                 // unavailable for its own rooms.
-                List<double> lineItems = new List<double>();
+                List<double> lineItemIds = new List<double>();
                 if (_mode == Mode.Edit || _mode == Mode.NetrateChangeRoom)
                 {
                     foreach (LineItem li in _lodgingContainer.LineItems)
                     {
                         if (li.Type == LineItem.LineItemType.Room)
                         {
-                            lineItems.Add(li.ID);
+                            lineItemIds.Add(li.ID);
                             // Remembers the stored amount of each booked night so it can be
                             // reloaded as a manual override.
                             oldRatesLookup[li.Date.Date] = li.Amount;
@@ -1789,7 +1789,7 @@ namespace Norvedex.Pms.Client
                 // row and can be combined with others. Minimum stay is ignored here because it is
                 // checked once the user books.
                 availabilityParameters.IncludePartialAvailability = true;
-                availabilityParameters.IgnoredLineItemIds = lineItems.ToArray();
+                availabilityParameters.IgnoredLineItemIds = lineItemIds.ToArray();
                 availabilityParameters.IgnoreMinStay = true;
                 PossibleReservations rooms = ClientBusinessProcess.AvailabilitySearch( availabilityParameters );
                 foreach (AvailableRoom rr in rooms)

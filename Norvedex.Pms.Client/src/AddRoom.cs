@@ -1797,16 +1797,16 @@ namespace Norvedex.Pms.Client
                     // Rooms that the room collection does not list are left out, because later
                     // lookups through _roomIdToEntity would fail for them.
                     if (!_roomIdToEntity.ContainsKey(rr.ID)) continue;
-                    foreach (var ss in rr.Rates)
+                    foreach (var nightRate in rr.Rates)
                     {
                         RoomNightInfo info = new RoomNightInfo();
-                        info.IsAvailable = ss.Value.IsAvailable;
-                        info.Rate = ss.Value.Rate;
+                        info.IsAvailable = nightRate.Value.IsAvailable;
+                        info.Rate = nightRate.Value.Rate;
                         info.StandardAdults = rr.StandardAdults;
                         info.StandardChildren = rr.StandardChildren;
                         info.ExtraAdultFee = rr.ExtraAdultFee;
                         info.ExtraChildFee = rr.ExtraChildFee;
-                        _availability[rt.ID][rr.ID][ss.Value.Date] = info;
+                        _availability[rt.ID][rr.ID][nightRate.Value.Date] = info;
                     }
                 }
             }

@@ -1828,18 +1828,18 @@ namespace Norvedex.Pms.Client
             bool initializeWithOldRates = false;
             if (_mode == Mode.Edit)
             {
-                bool rc = false;
+                bool askAboutOldRates = false;
                 // In Edit, the user is asked whether to keep old rates in two cases: when no old
                 // rates were stored, or when any lodging night's stored rate differs from today's
                 // rack rate. When the stored count differs from the number of nights, nobody is
                 // asked.
                 if (_lodgingContainer.OldRates.Count == 0)
                 {
-                    rc = true;
+                    askAboutOldRates = true;
                 }
                 else if (_lodgingContainer.OldRates.Count != _days)
                 {
-                    rc = false;
+                    askAboutOldRates = false;
                 }
                 else
                 {
@@ -1859,14 +1859,14 @@ namespace Norvedex.Pms.Client
                                 rackRate = rateCollection[li.RateID.Value][li.Product.ProductTypeID][date];
                             if (resRate != rackRate)
                             {
-                                rc = true;
+                                askAboutOldRates = true;
                                 break;
                             }
                         }
                     }
                 }
 
-                if (rc)
+                if (askAboutOldRates)
                 {
                     DialogResult result = MessageBox.Show(Messages.UseOldRates, "Edit Reservation", MessageBoxButtons.YesNo);
                     if (result == DialogResult.Yes) initializeWithOldRates = true;

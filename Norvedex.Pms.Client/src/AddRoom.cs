@@ -2346,9 +2346,8 @@ namespace Norvedex.Pms.Client
             }
 
             _roomsOrPackages = new List<RoomOrPackageRecord>();
-            foreach (double rid in roomIds)
+            foreach (double roomId in roomIds)
             {
-                double roomId = rid;
                 Room r = _roomIdToEntity[ roomId ];
                 int availabilityForAllDays = 0;
                 // Counts available nights inside the stay, ignoring any dates returned outside it.

@@ -2330,8 +2330,8 @@ namespace Norvedex.Pms.Client
         {
             // Only rooms that the availability search returned for the selected rate type get
             // rows.
-            Dictionary<double, WorkingDictionary<DateTime, RoomNightInfo>> availableAtRates = _availability[_selectedRate.ID];
-            List<double> roomIds = new List<double>(availableAtRates.Keys);
+            Dictionary<double, WorkingDictionary<DateTime, RoomNightInfo>> availabilityByRoom = _availability[_selectedRate.ID];
+            List<double> roomIds = new List<double>(availabilityByRoom.Keys);
 
             if( _sortMode == SortMode.ByName ) {
                 roomIds.Sort(delegate( double l, double r ) {
@@ -2351,7 +2351,7 @@ namespace Norvedex.Pms.Client
                 Room r = _roomIdToEntity[ roomId ];
                 int availabilityForAllDays = 0;
                 // Counts available nights inside the stay, ignoring any dates returned outside it.
-                foreach( KeyValuePair<DateTime, RoomNightInfo> kvp in availableAtRates[ roomId ] ) {
+                foreach( KeyValuePair<DateTime, RoomNightInfo> kvp in availabilityByRoom[ roomId ] ) {
                     DateTime date = kvp.Key;
                     if( date < _startDate || date > _endDate ) continue;
                     RoomNightInfo it = kvp.Value;

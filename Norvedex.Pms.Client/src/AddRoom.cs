@@ -2531,8 +2531,8 @@ namespace Norvedex.Pms.Client
                 _adultNames.Add( _primaryContactRecord );
             }
 
-            ListMagic( (int) nudAdultsByName.Value, _adultNames );
-            ListMagic( (int) nudChildrenByName.Value, _childNames );
+            ResizeGuestList( (int) nudAdultsByName.Value, _adultNames );
+            ResizeGuestList( (int) nudChildrenByName.Value, _childNames );
             // Rebuilds both name lists from the per-slot counts with all slots unassigned, then
             // puts the primary contact back in the first adult slot.
             ClearGuestLists();
@@ -2567,8 +2567,8 @@ namespace Norvedex.Pms.Client
             // Clears the guestNameLists without removing the primary contact. Also zeroes all known ids
             _adultNames.Clear();
             _childNames.Clear();
-            ListMagic( (int) nudAdults.Value, _adultNames );
-            ListMagic( (int) nudChildren.Value, _childNames );
+            ResizeGuestList( (int) nudAdults.Value, _adultNames );
+            ResizeGuestList( (int) nudChildren.Value, _childNames );
             if( _adultNames.Count > 0 && _primaryContactRecord != null ) {
                 // Replaces the first slot rather than adding to it, so the count does not grow.
                 _adultNames[ 0 ] = _primaryContactRecord;
@@ -2648,7 +2648,7 @@ namespace Norvedex.Pms.Client
             RefreshContent();
         }
 
-        void ListMagic( int value, IList<GuestNameRecord> list )
+        void ResizeGuestList( int value, IList<GuestNameRecord> list )
         {
             // Trims the list down to value entries, then pads it back up to value. It keeps
             // removing at index value, so a list of 5 with value 3 loses index 3 twice and keeps
@@ -2667,11 +2667,11 @@ namespace Norvedex.Pms.Client
         }
 
         private void nudAdultsByName_ValueChanged( object sender, EventArgs e ) {
-            ListMagic( (int) nudAdultsByName.Value, _adultNames );
+            ResizeGuestList( (int) nudAdultsByName.Value, _adultNames );
         }
 
         private void nudChildrenByName_ValueChanged( object sender, EventArgs e ) {
-            ListMagic( (int) nudChildrenByName.Value, _childNames );
+            ResizeGuestList( (int) nudChildrenByName.Value, _childNames );
         }
 
         private void nudAdults_ValueChanged( object sender, EventArgs e ) {

@@ -1585,8 +1585,7 @@ namespace Norvedex.Pms.Client
             if( result != DialogResult.OK ) return result;
             // The override values are read only after OK and applied to every returned container.
             PrepareReturnOverrideRates();
-            LineItemGenerator2.InvoiceLite li = GenerateMultibookSelection();
-            _multibookReturnInvoice = li.SpawnInvoice(Session.State.Token);
+            _multibookReturnInvoice = GenerateMultibookSelection().SpawnInvoice(Session.State.Token);
             foreach( Container c in _multibookReturnInvoice.Containers ) {
                 ApplyReturnOverrideRates(c);
             }

@@ -2105,8 +2105,7 @@ namespace Norvedex.Pms.Client
 
         private void btnCopyUrl_Click(object sender, EventArgs e)
         {
-            string url = this.GetBookingEngineUrl();
-            Lib.ClipboardSetText(url);
+            Lib.ClipboardSetText(this.GetBookingEngineUrl());
             this.ShowMessage(Messages.BeLinkCopiedMessage);
         }
 
@@ -2148,8 +2147,7 @@ namespace Norvedex.Pms.Client
 
         private void EmailUrl_Click(object sender, EventArgs e)
         {
-            string url = this.GetBookingEngineUrl();
-            SendEmail(url);
+            SendEmail(this.GetBookingEngineUrl());
         }
 
         private void rbUseCustomTemplate_CheckedChanged(object sender, EventArgs e)
@@ -2178,28 +2176,24 @@ namespace Norvedex.Pms.Client
         
         private void btnCopyAvailCalendarUrl_Click(object sender, EventArgs e)
         {
-            string url = this.GetAvailabilityCalendarUrl();
-            Lib.ClipboardSetText(url);
+            Lib.ClipboardSetText(this.GetAvailabilityCalendarUrl());
             this.ShowMessage(Messages.BeAvailCalendarCopiedMessage);
         }
 
         private void EmailAvailCalendarUrlUrl_Click(object sender, EventArgs e)
         {
-            string url = this.GetAvailabilityCalendarUrl();
-            SendEmail(url);
+            SendEmail(this.GetAvailabilityCalendarUrl());
         }
 
         private void btnCopyEmbeddedSearchUrl_Click(object sender, EventArgs e)
         {
-            string url = this.GetEmbeddedSearchMarkup();
-            Lib.ClipboardSetText(url);
+            Lib.ClipboardSetText(this.GetEmbeddedSearchMarkup());
             this.ShowMessage(Messages.BeMarkupCopiedMessage);
         }
 
         private void EmailEmbeddedSearchUrl_Click(object sender, EventArgs e)
         {
-            string url = this.GetEmbeddedSearchMarkup();
-            SendEmail(url);
+            SendEmail(this.GetEmbeddedSearchMarkup());
         }
 
         private void linkChooseColorSchema_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -2209,15 +2203,13 @@ namespace Norvedex.Pms.Client
 
         private void GCButton_Click(object sender, EventArgs e)
         {
-            string url = this.GetGiftCertificateUrl();
-            Lib.ClipboardSetText(url);
+            Lib.ClipboardSetText(this.GetGiftCertificateUrl());
             this.ShowMessage(Messages.BeGCCopiedMessage);
         }
 
         private void EmailGC_Click(object sender, EventArgs e)
         {
-            string gc = this.GetGiftCertificateUrl();
-            SendEmail(gc);
+            SendEmail(this.GetGiftCertificateUrl());
         }
 
         private void cbShowNotesField_CheckedChanged(object sender, EventArgs e)

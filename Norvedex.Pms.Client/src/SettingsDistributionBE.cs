@@ -1884,7 +1884,7 @@ namespace Norvedex.Pms.Client
 
         private BookingEngineStatus GetBeStatus(MetaAttributeCollection settings)
         {
-            // If BeStatus is missing or does not parse, Deactivate is returned.
+            // If BeStatus is missing or does not parse, Disabled is returned.
             BookingEngineStatus status = BookingEngineStatus.Disabled;
             try
             {
@@ -1892,7 +1892,7 @@ namespace Norvedex.Pms.Client
             }
             catch (Exception)
             {
-                // ignore any exceptions, and return -deactivate-
+                // ignore any exceptions, and return -disabled-
             }
             return status;
         }
@@ -1904,7 +1904,7 @@ namespace Norvedex.Pms.Client
 
         private BookingEngineTemplateType GetBeTemplateType(MetaAttributeCollection settings)
         {
-            // If BeTemplateType is missing or does not parse, Default is returned.
+            // If BeTemplateType is missing or does not parse, Builtin_Blue is returned.
             BookingEngineTemplateType type = BookingEngineTemplateType.Builtin_Blue;
             try
             {
@@ -1912,7 +1912,7 @@ namespace Norvedex.Pms.Client
             }
             catch (Exception)
             {
-                // ignore any exceptions, and return -default-
+                // ignore any exceptions, and return -builtin blue-
             }
             return type;
         }

@@ -886,14 +886,14 @@ namespace Norvedex.Pms.Client
 					cell.Available = Availability.Availability[rate.ID][pair.Key][StartDate.AddDays(cell.ColumnIndex)].IsAvailable;
 					cell.BaseRate = Availability.Availability[rate.ID][pair.Key][StartDate.AddDays(cell.ColumnIndex)].Rate;
 					// We have to find a valid rate on each container, at the current date
-					var rateContainer = container.NightPrice(StartDate.AddDays(cell.ColumnIndex), pair.Key);
+					var bookedNight = container.NightPrice(StartDate.AddDays(cell.ColumnIndex), pair.Key);
 					
-					if (rateContainer.HasValue)
+					if (bookedNight.HasValue)
 					{
 						cell.Booked = true;
 						// Only when editing and the stored base rate differs from today's is the
 						// user asked, once per dialog, whether to keep the old rates.
-						if (_invoice != null && rateContainer.Value.BaseRate.HasValue && rateContainer.Value.BaseRate != cell.BaseRate && _rateAdjustment != RateAdjustmentType.Override)
+						if (_invoice != null && bookedNight.Value.BaseRate.HasValue && bookedNight.Value.BaseRate != cell.BaseRate && _rateAdjustment != RateAdjustmentType.Override)
 						{
 							// Give the user a chance to use their current rates in the booking
 							if (!this._askedtoIncludeRates)
@@ -906,16 +906,16 @@ namespace Norvedex.Pms.Client
 
 							if (_includeOldRates)
 							{
-								cell.BaseRate = rateContainer.Value.BaseRate.Value;
+								cell.BaseRate = bookedNight.Value.BaseRate.Value;
 							}
 						}
 					}
 
 					// Manual override keeps the booked amount of each stored night; otherwise the
 					// night shows the base rate and the adjustment is applied by the row.
-					if (_rateAdjustment == RateAdjustmentType.Override && rateContainer.HasValue)
+					if (_rateAdjustment == RateAdjustmentType.Override && bookedNight.HasValue)
 					{
-						cell.Amount = rateContainer.Value.BookedAmount;
+						cell.Amount = bookedNight.Value.BookedAmount;
 					}
 					else
 					{

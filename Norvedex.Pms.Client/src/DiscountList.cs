@@ -174,9 +174,9 @@ namespace Norvedex.Pms.Client
         this.gridDiscounts.Size = new System.Drawing.Size(786, 245);
         this.gridDiscounts.TabIndex = 31;
         this.gridDiscounts.User = null;
-        this.gridDiscounts.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.gridPackages_CellDoubleClick);
+        this.gridDiscounts.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.gridDiscounts_CellDoubleClick);
         this.gridDiscounts.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.gridDiscounts_CellFormatting);
-        this.gridDiscounts.KeyDown += new System.Windows.Forms.KeyEventHandler(this.gridPackages_KeyDown);
+        this.gridDiscounts.KeyDown += new System.Windows.Forms.KeyEventHandler(this.gridDiscounts_KeyDown);
         // 
         // btnClose
         // 
@@ -484,7 +484,7 @@ namespace Norvedex.Pms.Client
         this.controlPositionProvider.SetPersistLayout(this, true);
         this.tabOrderProvider.SetTabScheme(this, Norvedex.Common.UI.Win.XTabOrderManager.TabScheme.Vertical);
         this.Text = "Discounts & Promotions";
-        this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.PackagesList_FormClosing);
+        this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.DiscountList_FormClosing);
         ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).EndInit();
         ((System.ComponentModel.ISupportInitialize)(this.gridDiscounts)).EndInit();
         this.tableLayoutPanel1.ResumeLayout(false);
@@ -607,7 +607,7 @@ namespace Norvedex.Pms.Client
     /// </summary>
     /// <param name="sender"></param>
     /// <param name="e"></param>
-    private void PackagesList_FormClosing(object sender, FormClosingEventArgs e)
+    private void DiscountList_FormClosing(object sender, FormClosingEventArgs e)
     {
     }
 
@@ -637,7 +637,7 @@ namespace Norvedex.Pms.Client
       }
     }
 
-    private void gridPackages_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+    private void gridDiscounts_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
     {
       if (e.RowIndex >= 0)
       {
@@ -645,7 +645,7 @@ namespace Norvedex.Pms.Client
       }
     }
 
-    private void gridPackages_KeyDown(object sender, KeyEventArgs e)
+    private void gridDiscounts_KeyDown(object sender, KeyEventArgs e)
     {
       if (e.KeyCode == Keys.Return && this.gridDiscounts.SelectedRows.Count > 0)
       {

@@ -802,7 +802,7 @@ namespace Norvedex.Pms.Client
     /// </summary>
     private void RefreshList()
     {
-      DateTime createdate;
+      DateTime pickedDate;
 
       ProductBaseType? selectedType = null;
       // Subtracting 1 maps the combo items onto cases: "All" gives -1 (no type filter),
@@ -832,18 +832,18 @@ namespace Norvedex.Pms.Client
           break;
       }
       DateTime? start = null;
-      if (DateTime.TryParse(this.dtCreationDate.Text, out createdate))
+      if (DateTime.TryParse(this.dtCreationDate.Text, out pickedDate))
       {
         // Uses the start of the parsed day, e.g. 1/1 becomes 1/1 00:00:00. An
         // unparsable picker text leaves the bound null.
-        start = createdate;
+        start = pickedDate;
       }
       DateTime? end = null;
-      if (DateTime.TryParse(this.dtThroughDate.Text, out createdate))
+      if (DateTime.TryParse(this.dtThroughDate.Text, out pickedDate))
       {
         // The upper bound moves to the last second of the day, so discounts created any time on the through
         // date still fall inside the range.
-        end = createdate.AddDays(1).AddSeconds(-1);
+        end = pickedDate.AddDays(1).AddSeconds(-1);
       }
 
       BeginLongGuiOperation(delegate

@@ -905,7 +905,7 @@ namespace Norvedex.Pms.Client
 
     public override void setFormDefaults(SerializableDictionary defaults)
     {
-      DateTime temp;
+      DateTime parsedDate;
 
       foreach (KeyValuePair<string, object> entry in defaults.Data)
       {
@@ -924,13 +924,13 @@ namespace Norvedex.Pms.Client
 
           case "dtCreationDate":
             // Dates that fail to parse are ignored and the constructor defaults stay in place.
-            if (DateTime.TryParse((string)value, out temp))
-              this.dtCreationDate.Value = temp;
+            if (DateTime.TryParse((string)value, out parsedDate))
+              this.dtCreationDate.Value = parsedDate;
             break;
 
           case "dtThroughDate":
-            if (DateTime.TryParse((string)value, out temp))
-              this.dtThroughDate.Value = temp;
+            if (DateTime.TryParse((string)value, out parsedDate))
+              this.dtThroughDate.Value = parsedDate;
             break;
         }
       }

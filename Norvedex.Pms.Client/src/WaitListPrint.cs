@@ -567,8 +567,8 @@ namespace Norvedex.Pms.Client
       string datasheet = Generate();
       // Each print gets its own file name, so an earlier output that is still open is not
       // overwritten.
-      string html = Lib.GetUniqueFilename("waitlist.htm");
-      Lib.WriteTextFile(html, datasheet);
+      string htmlFile = Lib.GetUniqueFilename("waitlist.htm");
+      Lib.WriteTextFile(htmlFile, datasheet);
       try
       {
         // Only an explicit true selects the Writer path. If no installation is detected, the
@@ -580,13 +580,13 @@ namespace Norvedex.Pms.Client
             throw new OpenOfficeDetection.OpenOfficeException();
           }
 
-          Helpers.OpenWith(html, Helpers.OOApplications.swriter);
+          Helpers.OpenWith(htmlFile, Helpers.OOApplications.swriter);
         }
         else
         {
           WordApplication word = new WordApplication();
 
-          word.Open(html, true, true);
+          word.Open(htmlFile, true, true);
 
         }
       }
@@ -596,7 +596,7 @@ namespace Norvedex.Pms.Client
         {
           // Passing a file path lets the shell open it with whatever program is registered for
           // .htm files.
-          Process.Start(html); // Have windows figure out how to open the HTML file
+          Process.Start(htmlFile); // Have windows figure out how to open the HTML file
         }
         catch (Exception ex2)
         {

@@ -480,59 +480,59 @@ namespace Norvedex.Pms.Client
         // The stored value is cast straight to bool, so a non-bool entry throws
         // InvalidCastException. Keys that match none of the cases are ignored, and checkboxes with
         // no stored key keep their current state.
-        bool vbool = (bool)item.Value;
+        bool isChecked = (bool)item.Value;
         switch (name)
         {
             case "cbGuestName":
-                cbGuestName.Checked = vbool;
+                cbGuestName.Checked = isChecked;
                 break;
             case "cbConfirmationNumber":
-                cbConfirmationNumber.Checked = vbool;
+                cbConfirmationNumber.Checked = isChecked;
                 break;
             case "cbCheckInDate":
-                cbCheckInDate.Checked = vbool;
+                cbCheckInDate.Checked = isChecked;
                 break;
             case "cbCheckOutDate":
-                cbCheckOutDate.Checked = vbool;
+                cbCheckOutDate.Checked = isChecked;
                 break;
             case "cbCreated":
-                cbCreated.Checked = vbool;
+                cbCreated.Checked = isChecked;
                 break;
             case "cbContactName":
-                cbContactName.Checked = vbool;
+                cbContactName.Checked = isChecked;
                 break;
             case "cbLocation":
-                cbLocation.Checked = vbool;
+                cbLocation.Checked = isChecked;
                 break;
             case "cbEmail":
-                cbEmail.Checked = vbool;
+                cbEmail.Checked = isChecked;
                 break;
             case "cbPhone":
-                cbPhone.Checked = vbool;
+                cbPhone.Checked = isChecked;
                 break;
             case "cbSplitNotNeeded":
-                cbSplitNotNeeded.Checked = vbool;
+                cbSplitNotNeeded.Checked = isChecked;
                 break;
             case "cbGuestNotes":
-                cbGuestNotes.Checked = vbool;
+                cbGuestNotes.Checked = isChecked;
                 break;
             case "cbAdultCount":
-                cbAdultCount.Checked = vbool;
+                cbAdultCount.Checked = isChecked;
             break;
             case "cbChildCount":
-                cbChildCount.Checked = vbool;
+                cbChildCount.Checked = isChecked;
                 break;
             case "cbGuestCount":
-                cbGuestCount.Checked = vbool;
+                cbGuestCount.Checked = isChecked;
                 break;
             case "cbTakenBy":
-                cbTakenBy.Checked = vbool;
+                cbTakenBy.Checked = isChecked;
                 break;
             case "cbSource":
-                cbSource.Checked = vbool;
+                cbSource.Checked = isChecked;
                 break;
             case "cbReason":
-                cbReason.Checked = vbool;
+                cbReason.Checked = isChecked;
                 break;   
         }
       }

@@ -411,7 +411,7 @@ namespace Norvedex.Pms.Client
 
     #endregion
 
-    #region ShowMap
+    #region ShowWaitList
     /// <summary>
     /// Display the WaitListPrint window.
     /// </summary>

@@ -1060,7 +1060,7 @@ order by 1" );
 		{
 			// If the name with dashes would give the alias more than 5 words, the property name is
 			// squeezed into one unbroken word instead.
-			int maxNumberOfSpaces = 5;
+			int maxNumberOfWords = 5;
 
 			// Normal name just gets the poperty name with dashes between every word in the name:
 			propertyName = CleanAliasFormat( propertyName );
@@ -1069,7 +1069,7 @@ order by 1" );
 			// so dashes count as word breaks.
 			string checkForSpaces = CleanAliasFormat( alias.Replace( "[PropName]", propertyName ) ).Replace( "-", " " );
 
-			if( NumberOfSpaces( checkForSpaces ) > maxNumberOfSpaces )
+			if( NumberOfWords( checkForSpaces ) > maxNumberOfWords )
 				alias = alias.Replace( "[PropName]", propertyName.Replace( " ", "" ).Replace( "-", "" ) );
 			else
 				alias = alias.Replace( "[PropName]", propertyName );
@@ -1077,12 +1077,12 @@ order by 1" );
 			return CleanAliasFormat( alias );
 		}
 
-		private static int NumberOfSpaces( string alias )
+		private static int NumberOfWords( string alias )
 		{
-			string repeatSpaces = alias.Replace( "  ", " " ).Replace( "  ", " " );
+			string singleSpaced = alias.Replace( "  ", " " ).Replace( "  ", " " );
 			// This counts words, not spaces: Split returns the number of pieces. Example: "stowe
 			// green mountain inn" gives 4.
-			return repeatSpaces.Split( ' ' ).Length;
+			return singleSpaced.Split( ' ' ).Length;
 		}
 
 		/// <summary>Custom formatting for the alias space/punctuation clean up. Cannot be changed at any time!</summary>

@@ -768,7 +768,7 @@ namespace Norvedex.Common.Data
 		/// Example: city "Stowe", state "Vermont", property "Green Inn" gives
 		/// "vermont-stowe-green-inn". With no state, the country is used.
 		/// </summary>
-		public static string GenerateAliasForProperty( int propertyID, string property, string country, string state, string city, bool checkForUniqueness )
+		public static string GenerateAliasForProperty( int propertyID, string propertyName, string country, string state, string city, bool checkForUniqueness )
 		{
 			string alias = city;
 
@@ -777,7 +777,7 @@ namespace Norvedex.Common.Data
 			else
 				alias = state + " " + alias;
 
-			alias = InsertPropertyNameWithConditionalDashes( alias + " [PropName]", property.Trim() );
+			alias = InsertPropertyNameWithConditionalDashes( alias + " [PropName]", propertyName.Trim() );
 
 			if( checkForUniqueness )
 				alias = PickTheBestAvailableAlias( EntityType.Property, propertyID, "", alias, "page", "details", "info", "data", "listing", "description", "information", "home", "view", "show", "display", "new", "random" );

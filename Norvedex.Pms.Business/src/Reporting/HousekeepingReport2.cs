@@ -575,18 +575,18 @@ namespace Norvedex.Pms.Business.Reporting
 			string housekeeper1 = (string)row1[HousekeeperField];
 			string housekeeper2 = (string)row2[HousekeeperField];
 
-			string rowStatusPart = "";
-			string row2StatusPart = "";
+			string sortKey1 = "";
+			string sortKey2 = "";
 			if (_groupBy == GroupBy.Month)
 			{
-				rowStatusPart = (status1 ?? "");
-				row2StatusPart = (status2 ?? "");
+				sortKey1 = (status1 ?? "");
+				sortKey2 = (status2 ?? "");
 			}
 
 			if (_groupBy == GroupBy.Year)
 			{
-				rowStatusPart = (housekeeper1 ?? "");
-				row2StatusPart = (housekeeper2 ?? "");
+				sortKey1 = (housekeeper1 ?? "");
+				sortKey2 = (housekeeper2 ?? "");
 			}
 
 			string room1, room2;
@@ -605,34 +605,34 @@ namespace Norvedex.Pms.Business.Reporting
 
 			if (_sortBy == SortBy.ReservationName)
 			{
-				rowStatusPart += name1 + " " + room1 + " " + status1;
-				row2StatusPart += name2 + " " + room2 + " " + status2;
+				sortKey1 += name1 + " " + room1 + " " + status1;
+				sortKey2 += name2 + " " + room2 + " " + status2;
 			}
 			else if (_sortBy == SortBy.Status)
 			{
-				rowStatusPart = status1 + " " + room1;
-				row2StatusPart = status2 + " " + room2;
+				sortKey1 = status1 + " " + room1;
+				sortKey2 = status2 + " " + room2;
 			}
 			else	// SortBy.RoomName
 			{
 				if (_roomSortBy == RoomSortBy.RoomName)     // name then status
 				{
-					rowStatusPart += room1 + " " + status1;
-					row2StatusPart += room2 + " " + status2;
+					sortKey1 += room1 + " " + status1;
+					sortKey2 += room2 + " " + status2;
 				}
 				else if (_roomSortBy == RoomSortBy.RoomType)
 				{
-					rowStatusPart += (string)row1[Field.Room.RoomType.DbColumn] + " " + status1 + " " + (string)row1[Field.Room.Abbreviation.DbColumn];
-					row2StatusPart += (string)row2[Field.Room.RoomType.DbColumn] + " " + status2 + " " + (string)row2[Field.Room.Abbreviation.DbColumn];
+					sortKey1 += (string)row1[Field.Room.RoomType.DbColumn] + " " + status1 + " " + (string)row1[Field.Room.Abbreviation.DbColumn];
+					sortKey2 += (string)row2[Field.Room.RoomType.DbColumn] + " " + status2 + " " + (string)row2[Field.Room.Abbreviation.DbColumn];
 				}
 				else
 				{
-					rowStatusPart += (string)row1[Field.Room.Abbreviation.DbColumn] + " " + status1 + " " + (string)row1[Field.Room.RoomType.DbColumn];
-					row2StatusPart += (string)row2[Field.Room.Abbreviation.DbColumn] + " " + status2 + " " + (string)row2[Field.Room.RoomType.DbColumn];
+					sortKey1 += (string)row1[Field.Room.Abbreviation.DbColumn] + " " + status1 + " " + (string)row1[Field.Room.RoomType.DbColumn];
+					sortKey2 += (string)row2[Field.Room.Abbreviation.DbColumn] + " " + status2 + " " + (string)row2[Field.Room.RoomType.DbColumn];
 				}
 			}
 
-			if (rowStatusPart.CompareTo(row2StatusPart) > 0)
+			if (sortKey1.CompareTo(sortKey2) > 0)
 				return true;
 
 			return false;

@@ -500,9 +500,9 @@ namespace Norvedex.Pms.Business.Reporting
 			// Rows are sorted by room and then date. Walking back through the same room until a
 			// different invoice appears gives the night before this stay began, so the stay starts
 			// the day after that row.
-			for (int previousRow = rowNumber - 1; previousRow >= 0; previousRow--)
+			for (int previousRowNumber = rowNumber - 1; previousRowNumber >= 0; previousRowNumber--)
 			{
-				DataRow previous = dataTable.Rows[previousRow];
+				DataRow previous = dataTable.Rows[previousRowNumber];
 				string previousRoomName = (string)previous[RoomNameField];
 				if (previousRoomName != roomName)
 					break;

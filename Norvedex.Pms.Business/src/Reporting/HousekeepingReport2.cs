@@ -519,19 +519,19 @@ namespace Norvedex.Pms.Business.Reporting
 
 			// The stay began before the fetched window, or the first row is this room, so the
 			// start date is taken from the room's line items instead. The code assumes that query
-			// returns at least one row; rows.Rows[0] fails on an empty result.
+			// returns at least one row; roomNights.Rows[0] fails on an empty result.
 			if (!foundPreviousFirstRowOfReservation)
 			{
 				string query = string.Format(@"SELECT LI.Date FROM LineItems LI JOIN Products P ON P.ID = LI.ProductID AND " +
 					@" LI.InvoiceID = {0} AND LI.Status = 'Active' AND P.Name = @RoomName ORDER BY DATE", invoiceID);
 
-				DataTable rows = ClientBusinessProcess.FreeQuery(query, Timeout, new DbParam[] { DbParam.StringIn("@RoomName", roomName) });
+				DataTable roomNights = ClientBusinessProcess.FreeQuery(query, Timeout, new DbParam[] { DbParam.StringIn("@RoomName", roomName) });
 				DateTime previousRowDate;
-				firstDateOfCurrentReservation = ((DateTime)rows.Rows[0][0]).Date;
+				firstDateOfCurrentReservation = ((DateTime)roomNights.Rows[0][0]).Date;
 				previousRowDate = firstDateOfCurrentReservation;
-				for (int i = 1; i < rows.Rows.Count; i++)
+				for (int i = 1; i < roomNights.Rows.Count; i++)
 				{
-					DateTime date = (DateTime)rows.Rows[i][0];
+					DateTime date = (DateTime)roomNights.Rows[i][0];
 					// A gap in the dates restarts the count. For example, nights on the 1st, 2nd,
 					// 5th and 6th give a start of the 5th for the 6th.
 					if (previousRowDate.AddDays(1) != date)			// non-contiguous dates indicate a second non-contiguous booking of the same room.

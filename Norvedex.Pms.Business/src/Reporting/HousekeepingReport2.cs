@@ -1037,8 +1037,7 @@ namespace Norvedex.Pms.Business.Reporting
 		{
 			if (_groupBy == GroupBy.Day)
 			{
-				object	groupTitle = group[Field.GroupHeaderTitle];
-				group[Field.GroupHeaderTitle] = DateTime.Parse((string)groupTitle).ToLongDateString();
+				group[Field.GroupHeaderTitle] = DateTime.Parse((string)group[Field.GroupHeaderTitle]).ToLongDateString();
 			}
 			if (_groupBy == GroupBy.Month)
 			{

@@ -42,10 +42,10 @@ namespace Norvedex.Pms.Client
                         // order is kept because the insert reuses index i.
                         if (nodeTrans.ReferencingTransactionID == existingTrans.ID.ToString())
                         {
-                            TreeNode parentNode = collection[i];
-                            collection.Remove(parentNode);
+                            TreeNode existingNode = collection[i];
+                            collection.Remove(existingNode);
                             collection.Insert(i, node);
-                            node.Nodes.Add(parentNode);
+                            node.Nodes.Add(existingNode);
                             // An authorization that refers to a capture is shown with "Payment
                             // Capture" in place of the word Authorization, so the top node reads
                             // as a capture.
@@ -59,14 +59,14 @@ namespace Norvedex.Pms.Client
                             // _shortTransaction, which must hold an entry for every Transaction ID
                             // placed in the tree or the lookup throws. A node already labelled as
                             // a capture keeps that label after the reset.
-                            if (parentNode.Text.StartsWith("Payment Capture"))
+                            if (existingNode.Text.StartsWith("Payment Capture"))
                             {
-                                parentNode.Text = _shortTransaction[((Transaction)parentNode.Tag).ID];
-                                parentNode.Text = parentNode.Text.Replace(Transaction.TransactionType.Authorization.ToString(), "Payment Capture");
+                                existingNode.Text = _shortTransaction[((Transaction)existingNode.Tag).ID];
+                                existingNode.Text = existingNode.Text.Replace(Transaction.TransactionType.Authorization.ToString(), "Payment Capture");
                             }
                             else
                             {
-                                parentNode.Text = _shortTransaction[((Transaction)parentNode.Tag).ID];
+                                existingNode.Text = _shortTransaction[((Transaction)existingNode.Tag).ID];
                             }
 
                             return true;
@@ -79,19 +79,19 @@ namespace Norvedex.Pms.Client
                     if (nodeTrans != null && existingTrans != null && nodeTrans.ReferencingTransactionID != null &&
                         nodeTrans.ReferencingTransactionID == existingTrans.ReferencingTransactionID)
                     {
-                        TreeNode parentNode = collection[i];
-                        collection.Remove(parentNode);
+                        TreeNode existingNode = collection[i];
+                        collection.Remove(existingNode);
                         collection.Insert(i, node);
-                        node.Nodes.Insert(0, parentNode);
-                        parentNode.Text = _shortTransaction[((Transaction)parentNode.Tag).ID];
+                        node.Nodes.Insert(0, existingNode);
+                        existingNode.Text = _shortTransaction[((Transaction)existingNode.Tag).ID];
                         // Walking backwards lets RemoveAt(j) leave the lower indexes valid.
                         // Inserting each child at index 1 places it after the old node and
                         // preserves the original order. For example, children A, B, C move in the
                         // order C, B, A and end up as old, A, B, C.
-                        for (int j = parentNode.Nodes.Count - 1; j >= 0; j--)
+                        for (int j = existingNode.Nodes.Count - 1; j >= 0; j--)
                         {
-                            TreeNode childNode = parentNode.Nodes[j];
-                            parentNode.Nodes.RemoveAt(j);
+                            TreeNode childNode = existingNode.Nodes[j];
+                            existingNode.Nodes.RemoveAt(j);
                             node.Nodes.Insert(1, childNode);
                         }
                         return true;

@@ -842,7 +842,7 @@ namespace Norvedex.Pms.Client
                                 // summed. Those amounts are normally negative, so the sum reduces
                                 // what can still be voided or refunded. For example, 100 with a
                                 // refund of -100 gives 0, which hides the action.
-                                decimal captured = 0;
+                                decimal refundedOrVoided = 0;
                                 //get the desired capture transaction
                                 foreach (Transaction child in _transManager.Transactions)
                                 {
@@ -853,11 +853,11 @@ namespace Norvedex.Pms.Client
                                         if (child.Type == Transaction.TransactionType.Refund ||
                                             child.Type == Transaction.TransactionType.Void)
                                         {
-                                            captured += child.Amount;
+                                            refundedOrVoided += child.Amount;
                                         }
                                     }
                                 }
-                                if ((selectedTransaction.Amount + captured) > 0)
+                                if ((selectedTransaction.Amount + refundedOrVoided) > 0)
                                 {
                                     btnPaymentAction.Text = "Void/Refund";
                                     btnPaymentAction.Visible = true;

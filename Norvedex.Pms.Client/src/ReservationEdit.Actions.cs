@@ -279,8 +279,7 @@ namespace Norvedex.Pms.Client
         {
             // The form saves only after a confirmed check-in, which keeps the dialog's pending
             // edits unsaved when the user declines.
-            bool response = CheckInInvoice(ref this._invoice, this, false);
-            if (response)
+            if (CheckInInvoice(ref this._invoice, this, false))
             {
                 SaveInvoiceAfterLineItemEdit(true);
             }
@@ -364,8 +363,7 @@ namespace Norvedex.Pms.Client
         /// </summary>
         private void BtnCheckOutClick(object sender, EventArgs e)
         {
-            bool response = CheckOutInvoice(ref this._invoice, this, false);
-            if (response)
+            if (CheckOutInvoice(ref this._invoice, this, false))
             {
                 SaveInvoiceAfterLineItemEdit(true);
             }

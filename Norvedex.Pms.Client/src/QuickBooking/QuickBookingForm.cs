@@ -1326,17 +1326,17 @@ namespace Norvedex.Pms.Client.QuickBooking
         /// </summary>
         private void GetRateInfo()
         {
-            List<decimal> o = new List<decimal>();
-            List<decimal> n = new List<decimal>();
+            List<decimal> oldRates = new List<decimal>();
+            List<decimal> overrideRates = new List<decimal>();
 
             foreach (LineItemLite li in this.SelectedContainer.LineItems)
             {
-                o.Add(li.UnitPrice);
-                n.Add(li.Amount);
+                oldRates.Add(li.UnitPrice);
+                overrideRates.Add(li.Amount);
             }
 
-            this.SelectedContainer.OldRates = o;
-            this.SelectedContainer.OverrideRates = n;
+            this.SelectedContainer.OldRates = oldRates;
+            this.SelectedContainer.OverrideRates = overrideRates;
         }
 
         private void dateArrival_ValueChanged(object sender, EventArgs e)

@@ -893,7 +893,7 @@ namespace Norvedex.Pms.Client.QuickBooking
                 string currentSelection = this.cmboRoomType.Text;
 
                 List<string> roomTypes = new List<string>();
-                bool fullUpdate = true;
+                bool allListed = true;
                 foreach (DataRow dr in _dtResults.Rows)
                 {
                     string rt = dr["RoomTypeName"].ToString();
@@ -904,12 +904,12 @@ namespace Norvedex.Pms.Client.QuickBooking
 
                     if (!this.cmboRoomType.Items.Contains(rt))
                     {
-                        fullUpdate = false;
+                        allListed = false;
                     }
                 }
 
                 // The item count includes the extra "All" entry, hence the +1.
-                if ((roomTypes.Count + 1 != this.cmboRoomType.Items.Count) || !fullUpdate)
+                if ((roomTypes.Count + 1 != this.cmboRoomType.Items.Count) || !allListed)
                 {
                     this.cmboRoomType.Items.Clear();
                     this.cmboRoomType.Items.Add("All");
@@ -940,7 +940,7 @@ namespace Norvedex.Pms.Client.QuickBooking
             if (_dtResults.Rows.Count > 0)
             {
                 List<string> rateTypes = new List<string>();
-                bool fullUpdate = true;
+                bool allListed = true;
                 foreach (DataRow dr in _dtResults.Rows)
                 {
                     string rt = dr["RateTypeName"].ToString();
@@ -951,11 +951,11 @@ namespace Norvedex.Pms.Client.QuickBooking
 
                     if (!this.cmboRateType.Items.Contains(rt))
                     {
-                        fullUpdate = false;
+                        allListed = false;
                     }
                 }
 
-                if ((rateTypes.Count + 1 != this.cmboRateType.Items.Count) || !fullUpdate)
+                if ((rateTypes.Count + 1 != this.cmboRateType.Items.Count) || !allListed)
                 {
                     this.cmboRateType.Items.Clear();
                     this.cmboRateType.Items.Add("All");

@@ -1106,15 +1106,15 @@ namespace Norvedex.Pms.Client.QuickBooking
                         where ppl.ProductId=@RoomId and ppl.status='active' and p.status='active'",
                         queryParams);
 
-                    foreach (DataRow dr1 in dtPackages.Rows)
+                    foreach (DataRow packageRow in dtPackages.Rows)
                     {
-                        if (dr1["FromDay"] != DBNull.Value && dr1["ToDay"] != DBNull.Value)
+                        if (packageRow["FromDay"] != DBNull.Value && packageRow["ToDay"] != DBNull.Value)
                         {
                             // Season bounds are stored as month and day only. They are built in
                             // the leap year 2000 and then shifted to the arrival year, so a
                             // 29 February bound is still valid.
-                            DateTime fromDate = new DateTime(2000, Convert.ToInt32(dr1["FromMonth"]), Convert.ToInt32(dr1["FromDay"]));
-                            DateTime toDate = new DateTime(2000, Convert.ToInt32(dr1["ToMonth"]), Convert.ToInt32(dr1["ToDay"]));
+                            DateTime fromDate = new DateTime(2000, Convert.ToInt32(packageRow["FromMonth"]), Convert.ToInt32(packageRow["FromDay"]));
+                            DateTime toDate = new DateTime(2000, Convert.ToInt32(packageRow["ToMonth"]), Convert.ToInt32(packageRow["ToDay"]));
                             DateTime checkInDate = this.FirstDay;
                             int yearOffset = checkInDate.Year - 2000;
                             fromDate = fromDate.AddYears(yearOffset);
@@ -1144,7 +1144,7 @@ namespace Norvedex.Pms.Client.QuickBooking
                             }
                         }
 
-                        Package p = Package.Get((double)dr1["packageid"]);
+                        Package p = Package.Get((double)packageRow["packageid"]);
 
                         if (_numNights < p.MinimumReservationLength || _numNights > p.MaximumReservationLength)
                         {

@@ -606,13 +606,13 @@ namespace Norvedex.Pms.Client.QuickBooking
             get
             {
                 // Returns -1 when the text is not a number, such as "All".
-                int maxGuests = -1;
-                if (!int.TryParse(this.cmboGuests.Text, out maxGuests))
+                int guestCount = -1;
+                if (!int.TryParse(this.cmboGuests.Text, out guestCount))
                 {
-                    maxGuests = -1;
+                    guestCount = -1;
                 }
 
-                return maxGuests;
+                return guestCount;
             }
         }
 

@@ -1061,10 +1061,8 @@ namespace Norvedex.Pms.Client.QuickBooking
                 stayDays |= EnumHelper.ConvertDayOfWeek(checkDay.DayOfWeek);
             }
 
-            DateTime firstDay = this.FirstDay;
-            DaysInWeek arriveDay = EnumHelper.ConvertDayOfWeek(firstDay.DayOfWeek);
-            StateToken token = Session.State.Token;
-            SeasonCollection seasons = SeasonCollection.Get(token);
+            DaysInWeek arriveDay = EnumHelper.ConvertDayOfWeek(this.FirstDay.DayOfWeek);
+            SeasonCollection seasons = SeasonCollection.Get(Session.State.Token);
 
             for (int i = 0; i < _dvFilteredResults.Count; ++i)
             {

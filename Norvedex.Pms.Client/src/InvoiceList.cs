@@ -335,10 +335,10 @@ namespace Norvedex.Pms.Client
 		/// </summary>
 		private CriteriaBase GetDefaultFilterFor(RadioButton rb, out string filterName)
 		{
-			// Despite the name, this is today at midnight. No Shows therefore lists Requested or
+			// This is today at midnight. No Shows therefore lists Requested or
 			// Confirmed reservations whose check-in date is before today. For example, run on the
 			// 10th, a check-in on the 9th is included and one on the 10th is not.
-			DateTime yesterday = DateTime.Now.Date;
+			DateTime today = DateTime.Now.Date;
 			// Recent covers check-in dates after this point, twelve months back from today. For
 			// example, run on 2 March, the cutoff is 2 March of the previous year.
 			DateTime lastYear = DateTime.Now.Date.AddMonths(-12);
@@ -396,7 +396,7 @@ namespace Norvedex.Pms.Client
 				filterName = "no shows";
 				fc = new FilterCriteria(typeof(InvoiceCollectionRO), FilterCriteria.CombinationType.And,
 					new Filter(new DropDownFilterTemplate("Invoices.Type"), Conditional.IsEnumEqual, Invoice.InvoiceType.Reservation),
-					new Filter(new DateFilterTemplate("Invoices.CheckInDate"), Conditional.IsBeforeDay, yesterday),
+					new Filter(new DateFilterTemplate("Invoices.CheckInDate"), Conditional.IsBeforeDay, today),
 					new Filter(new DropDownFilterTemplate("Invoices.Status"), Conditional.IsEnumEqualToAny, Invoice.InvoiceStatus.Pending, Invoice.InvoiceStatus.Confirmed));
 			}
 			else if (rb == rbAllSales)

@@ -463,7 +463,7 @@ namespace Norvedex.Pms.Client
 				// and restored after binding, so a refresh keeps the user's place.
 				gridInvoices.RememberPosition();
 
-				int staysCount = 0, roomCount = 0, guestCount = 0, reservationCount = 0;
+				int reservationCount = 0, roomCount = 0, guestCount = 0, groupCount = 0;
 				// These counts feed the status text returned by Things. Rows with an empty status
 				// are skipped entirely. Rows with zero room nights count only if they are group
 				// invoices.
@@ -479,11 +479,11 @@ namespace Norvedex.Pms.Client
 						// alongside the member reservations.
 						if (invoice.StatusString == Invoice.InvoiceStatus.Group.ToString())
 						{
-							++reservationCount;
+							++groupCount;
 							if (!rbGroups.Checked)
 								continue;
 						}
-						else ++staysCount;
+						else ++reservationCount;
 
 						roomCount += invoice.NightRooms;
 						guestCount += invoice.GuestCount;
@@ -491,7 +491,7 @@ namespace Norvedex.Pms.Client
 				}
 
 				_statusinfo = string.Format("invoices, {0} groups, {1} reservations, {2} guests, {3} room nights",
-						reservationCount, staysCount, guestCount, roomCount);
+						groupCount, reservationCount, guestCount, roomCount);
 
 				Log.Debug("#### List: Bind grid begin");
 				gridInvoices.FilterName = "No " + _searchFilterName + " found.";

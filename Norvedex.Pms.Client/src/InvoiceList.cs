@@ -463,7 +463,7 @@ namespace Norvedex.Pms.Client
 				// and restored after binding, so a refresh keeps the user's place.
 				gridInvoices.RememberPosition();
 
-				int reservationCount = 0, roomCount = 0, guestCount = 0, groupCount = 0;
+				int reservationCount = 0, roomNightCount = 0, guestCount = 0, groupCount = 0;
 				// These counts feed the status text returned by Things. Rows with an empty status
 				// are skipped entirely. Rows with zero room nights count only if they are group
 				// invoices.
@@ -485,13 +485,13 @@ namespace Norvedex.Pms.Client
 						}
 						else ++reservationCount;
 
-						roomCount += invoice.NightRooms;
+						roomNightCount += invoice.NightRooms;
 						guestCount += invoice.GuestCount;
 					}
 				}
 
 				_statusinfo = string.Format("invoices, {0} groups, {1} reservations, {2} guests, {3} room nights",
-						groupCount, reservationCount, guestCount, roomCount);
+						groupCount, reservationCount, guestCount, roomNightCount);
 
 				Log.Debug("#### List: Bind grid begin");
 				gridInvoices.FilterName = "No " + _searchFilterName + " found.";

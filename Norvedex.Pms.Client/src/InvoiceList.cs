@@ -1079,20 +1079,20 @@ namespace Norvedex.Pms.Client
 					return;
 			}
 
-			bool isDeletingMultipleInvoices = false;
+			bool anyCheckedOut = false;
 			// Every selected invoice is attempted. After the first one succeeds, the flag is true,
 			// so later failures no longer stop the loop. A failure on the first invoice ends the
 			// loop and skips the refresh.
 			foreach (Invoice inv in invoices)
 			{
 				var invoice = inv;
-				bool success = ReservationEdit.CheckOutInvoice(ref invoice, (PmsForm)ParentForm, isDeletingMultipleInvoices);
-				if (!isDeletingMultipleInvoices && !success)
+				bool success = ReservationEdit.CheckOutInvoice(ref invoice, (PmsForm)ParentForm, anyCheckedOut);
+				if (!anyCheckedOut && !success)
 					break;
-				isDeletingMultipleInvoices = true;
+				anyCheckedOut = true;
 			}
 
-			if (isDeletingMultipleInvoices)
+			if (anyCheckedOut)
 				RefreshData(false);
 		}
 
@@ -1115,19 +1115,19 @@ namespace Norvedex.Pms.Client
 					return;
 			}
 
-			bool isDeletingMultipleInvoices = false;
+			bool anyCheckedIn = false;
 			// This uses the same stop-on-first-failure rule as check-out. The list refreshes only
 			// once at least one check-in has succeeded.
 			foreach (Invoice inv in invoices)
 			{
 				var invoice = inv;
-				bool success = ReservationEdit.CheckInInvoice(ref invoice, (PmsForm)ParentForm, isDeletingMultipleInvoices);
-				if (!isDeletingMultipleInvoices && !success)
+				bool success = ReservationEdit.CheckInInvoice(ref invoice, (PmsForm)ParentForm, anyCheckedIn);
+				if (!anyCheckedIn && !success)
 					break;
-				isDeletingMultipleInvoices = true;
+				anyCheckedIn = true;
 			}
 
-			if (isDeletingMultipleInvoices)
+			if (anyCheckedIn)
 				RefreshData(false);
 		}
 

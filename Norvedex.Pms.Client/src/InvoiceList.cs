@@ -1529,12 +1529,12 @@ namespace Norvedex.Pms.Client
 			}
 			else if (invoices.Count > 1)
 			{
-				ToolStripItem OwnerItem;
+				ToolStripItem topItem;
 				// This climbs to the top-level menu item so the whole context menu can be closed
 				// before a long multi-invoice print starts.
-				for (OwnerItem = e.ClickedItem; OwnerItem.OwnerItem != null; OwnerItem = OwnerItem.OwnerItem);
+				for (topItem = e.ClickedItem; topItem.OwnerItem != null; topItem = topItem.OwnerItem);
 
-				ToolStripMenuItem topMenu = OwnerItem as ToolStripMenuItem;
+				ToolStripMenuItem topMenu = topItem as ToolStripMenuItem;
 				if (topMenu != null)
 				{
 					ContextMenuStrip strip = topMenu.Owner as ContextMenuStrip;

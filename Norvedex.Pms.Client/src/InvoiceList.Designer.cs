@@ -423,10 +423,10 @@ namespace Norvedex.Pms.Client
 			this.gridInvoices.Size = new System.Drawing.Size(632, 360);
 			this.gridInvoices.TabIndex = 16;
 			this.gridInvoices.User = null;
-			this.gridInvoices.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.XDataGridView1CellDoubleClick);
+			this.gridInvoices.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.GridInvoicesCellDoubleClick);
 			this.gridInvoices.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.GridInvoicesCellFormatting);
-			this.gridInvoices.SelectionChanged += new System.EventHandler(this.XDataGridView1SelectionChanged);
-			this.gridInvoices.KeyDown += new System.Windows.Forms.KeyEventHandler(this.XDataGridView1KeyDown);
+			this.gridInvoices.SelectionChanged += new System.EventHandler(this.GridInvoicesSelectionChanged);
+			this.gridInvoices.KeyDown += new System.Windows.Forms.KeyEventHandler(this.GridInvoicesKeyDown);
 			this.gridInvoices.KeyUp += new System.Windows.Forms.KeyEventHandler(this.GridInvoicesKeyUp);
 			// 
 			// menuContext

@@ -76,7 +76,7 @@ namespace Norvedex.Pms.Client
 			btnPrePaidRefund.Tag = TransactionRequestType.RefundPrePaid;
 			btnOtherRefund.Tag = TransactionRequestType.RefundOther;
 
-			gridInvoices.SelectionChanged += XDataGridView1SelectionChanged;
+			gridInvoices.SelectionChanged += GridInvoicesSelectionChanged;
 
 			// In the designer there is no session, so the steps after this that read user settings
 			// or load metadata are skipped.
@@ -431,7 +431,7 @@ namespace Norvedex.Pms.Client
 			return fc;
 		}
 
-		private void XDataGridView1SelectionChanged(object sender, EventArgs e)
+		private void GridInvoicesSelectionChanged(object sender, EventArgs e)
 		{
 			OnToolbarOptionsChanged();
 		}
@@ -701,7 +701,7 @@ namespace Norvedex.Pms.Client
 			}
 		}
 
-		private void XDataGridView1CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+		private void GridInvoicesCellDoubleClick(object sender, DataGridViewCellEventArgs e)
 		{
 			if (e.RowIndex >= 0)
 				EditInvoice();
@@ -795,7 +795,7 @@ namespace Norvedex.Pms.Client
 
 		#region UI Event Handling
 
-		private void XDataGridView1KeyDown(object sender, KeyEventArgs e)
+		private void GridInvoicesKeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.Return && gridInvoices.SelectedRows.Count > 0)
 			{

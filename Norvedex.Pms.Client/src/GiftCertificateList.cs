@@ -107,7 +107,7 @@ namespace Norvedex.Pms.Client
                 _toolbarItems.Add(tsi);
             }
 
-            gridGiftCertificates.SelectionChanged += XDataGridView1SelectionChanged;
+            gridGiftCertificates.SelectionChanged += GridGiftCertificatesSelectionChanged;
 
             // The designer instantiates the control too; stop here so it never touches session
             // settings or the business layer.
@@ -434,9 +434,9 @@ namespace Norvedex.Pms.Client
             this.gridGiftCertificates.Size = new System.Drawing.Size(639, 360);
             this.gridGiftCertificates.TabIndex = 16;
             this.gridGiftCertificates.User = null;
-            this.gridGiftCertificates.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.XDataGridView1CellDoubleClick);
-            this.gridGiftCertificates.SelectionChanged += new System.EventHandler(this.XDataGridView1SelectionChanged);
-            this.gridGiftCertificates.KeyDown += new System.Windows.Forms.KeyEventHandler(this.XDataGridView1KeyDown);
+            this.gridGiftCertificates.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.GridGiftCertificatesCellDoubleClick);
+            this.gridGiftCertificates.SelectionChanged += new System.EventHandler(this.GridGiftCertificatesSelectionChanged);
+            this.gridGiftCertificates.KeyDown += new System.Windows.Forms.KeyEventHandler(this.GridGiftCertificatesKeyDown);
             this.gridGiftCertificates.KeyUp += new System.Windows.Forms.KeyEventHandler(this.GridGiftCertificatesKeyUp);
             // 
             // colID
@@ -1181,7 +1181,7 @@ namespace Norvedex.Pms.Client
             return currentFilter;
         }
 
-        private void XDataGridView1SelectionChanged(object sender, EventArgs e)
+        private void GridGiftCertificatesSelectionChanged(object sender, EventArgs e)
         {
             OnToolbarOptionsChanged();
         }
@@ -1488,7 +1488,7 @@ namespace Norvedex.Pms.Client
         /// <summary>
         /// Header-row double-clicks have a negative row index and do not open the editor.
         /// </summary>
-        private void XDataGridView1CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        private void GridGiftCertificatesCellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex >= 0)
             {
@@ -1695,7 +1695,7 @@ namespace Norvedex.Pms.Client
             RefreshData(false);
         }
 
-        private void XDataGridView1KeyDown(object sender, KeyEventArgs e)
+        private void GridGiftCertificatesKeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return && gridGiftCertificates.SelectedRows.Count > 0)
             {

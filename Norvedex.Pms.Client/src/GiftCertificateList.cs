@@ -915,7 +915,7 @@ namespace Norvedex.Pms.Client
                 }
                 );
             
-            StringFilterTemplate filterClass = new StringFilterTemplate(
+            StringFilterTemplate filterPurchasedBy = new StringFilterTemplate(
                 "Purchased By",
                 new[]
                 {
@@ -987,7 +987,7 @@ namespace Norvedex.Pms.Client
                     filterRedemptionStatus,
                     filterTo,
                     filterFrom,
-                    filterClass,
+                    filterPurchasedBy,
                     filterMessage,
                     filterFaceValue,
                     filterValueDetails,

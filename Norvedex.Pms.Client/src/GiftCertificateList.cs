@@ -1547,7 +1547,7 @@ namespace Norvedex.Pms.Client
         /// </summary>
         private bool DontProcessBecauseSomeItemsArePrePaids(string process)
         {
-            bool someArePrepands = false;
+            bool someArePrePaids = false;
 
             if (gridGiftCertificates.SelectedRows.Count == 0)
             {
@@ -1555,7 +1555,7 @@ namespace Norvedex.Pms.Client
                 {
                     if ((string) row.Cells["colType"].Value != "Gift Certificate")
                     {
-                        someArePrepands = true;
+                        someArePrePaids = true;
                         break;
                     }
                 }
@@ -1566,13 +1566,13 @@ namespace Norvedex.Pms.Client
                 {
                     if ((string)row.Cells["colType"].Value != "Gift Certificate")
                     {
-                        someArePrepands = true;
+                        someArePrePaids = true;
                         break;
                     }
                 }
             }
 
-            return someArePrepands && MessageBox.Show(this,
+            return someArePrePaids && MessageBox.Show(this,
                                                   String.Format(
                                                       "Prepaid accounts can not be {0}ed, {0} only the Gift Certificates?",
                                                       process),

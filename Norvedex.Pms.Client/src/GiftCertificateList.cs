@@ -1849,13 +1849,11 @@ namespace Norvedex.Pms.Client
 
                 if (type == "Gift Certificate")
                 {
-                    GiftCertificate gc = GiftCertificate.Get(id);
-                    products.Add(gc);
+                    products.Add(GiftCertificate.Get(id));
                 }
                 else
                 {
-                    PrePaidAccountProduct ppa = PrePaidAccountProduct.Get(id);
-                    products.Add(ppa);
+                    products.Add(PrePaidAccountProduct.Get(id));
                 }
             }
 

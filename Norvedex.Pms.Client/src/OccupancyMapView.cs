@@ -2499,9 +2499,9 @@ namespace Norvedex.Pms.Client {
 		public void PaintReservationBorder(ICellVirtual pCell, Position pCellPosition, PaintEventArgs e, Rectangle pClientRectangle) {
 
 			DataForCell datacell = GetDataForCell(pCellPosition.Row, pCellPosition.Column);
-			bool end = datacell.DayInfo.BlobDay != null;
-			bool day = end && datacell.DayInfo.BlobDay.Index == datacell.DayInfo.BlobDay.Blob.Length - 1;
-			bool start = end && datacell.DayInfo.BlobDay.Index == 0;
+			bool isBooked = datacell.DayInfo.BlobDay != null;
+			bool isLastDay = isBooked && datacell.DayInfo.BlobDay.Index == datacell.DayInfo.BlobDay.Blob.Length - 1;
+			bool isFirstDay = isBooked && datacell.DayInfo.BlobDay.Index == 0;
 			bool isToday = IsColumnToday(pCellPosition.Column + 1);
 
 			pClientRectangle.Width -= 1;
@@ -2509,12 +2509,12 @@ namespace Norvedex.Pms.Client {
 
 			Color color = isToday ? Colors.CurrentDayBorder : Colors.DayBorder;
 			Pen pen = _penCache[new PenCacheInfo(color)];
-			if (day || !end) {
+			if (isLastDay || !isBooked) {
 				e.Graphics.DrawLine(pen, pClientRectangle.Right, pClientRectangle.Y, pClientRectangle.Right, pClientRectangle.Bottom);
 			}
 			pen = _penCache[new PenCacheInfo(Colors.RoomBorder)];
 			e.Graphics.DrawLine(pen, pClientRectangle.Left, pClientRectangle.Bottom, pClientRectangle.Right, pClientRectangle.Bottom);
-			if (end) {
+			if (isBooked) {
 				pen = _penCache[new PenCacheInfo(Colors.ReservationEdge)];
 				if (datacell.CantBeMoved) {
 					// This pen comes from the cache and is changed in place, so it is shared by
@@ -2524,13 +2524,13 @@ namespace Norvedex.Pms.Client {
 					pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
 					pen.Width = 2.0F;
 				}
-				if (day) {
+				if (isLastDay) {
 					e.Graphics.DrawLine(pen, pClientRectangle.Right - 1, pClientRectangle.Top, pClientRectangle.Right - 1, pClientRectangle.Bottom - 1);
 				}
-				if (start) {
+				if (isFirstDay) {
 					e.Graphics.DrawLine(pen, pClientRectangle.Left, pClientRectangle.Top, pClientRectangle.Left, pClientRectangle.Bottom - 1);
 				}
-				int counter = day ? 0 : 1;
+				int counter = isLastDay ? 0 : 1;
 				e.Graphics.DrawLine(pen, pClientRectangle.Left, pClientRectangle.Top, pClientRectangle.Right - 1 + counter, pClientRectangle.Top);
 				e.Graphics.DrawLine(pen, pClientRectangle.Left, pClientRectangle.Bottom - 1, pClientRectangle.Right - 1 + counter, pClientRectangle.Bottom - 1);
 			}

@@ -673,11 +673,11 @@ namespace Norvedex.Pms.Client {
 
 			DateTime date = StartDate.AddDays(col - HeaderColumns);
 			OccupancyMapInfo.DayInfo dayInfo;
-			bool flag = false;
+			bool selected = false;
 			if ((_isCreating || _isCleaningOos) && row == _creatingPosition.Row && col >= _creatingMinCol && col <= _creatingMaxCol) {
 				dayInfo = new OccupancyMapInfo.DayInfo();
 				dayInfo.AddBlobDay(new OccupancyMapInfo.BlobDay(_creatingBlob, col - _creatingMinCol));
-				flag = true;
+				selected = true;
 			} else if (_isMultibooking && _multibookManager.IsSilhouetted(col, row)) {
 				dayInfo = new OccupancyMapInfo.DayInfo();
 				BlobSilhouette pc = (BlobSilhouette)_multibookManager.FindSilhouette(col, row);
@@ -690,7 +690,7 @@ namespace Norvedex.Pms.Client {
 				eb.End = pcEnd;
 				eb.Length = pc.Length;
 				dayInfo.AddBlobDay(new OccupancyMapInfo.BlobDay(eb, col - pc.X));
-				flag = true;
+				selected = true;
 			} else {
 				dayInfo = _occupancyMapInfo.DayInfos[room.ID][date];
 			}
@@ -711,7 +711,7 @@ namespace Norvedex.Pms.Client {
 
 			return new DataForCell(roomIndex, room, date, dayInfo, outOfService, cantBeMoved) {
                 IsSilhouette = _silhouetteManager.IsSilhouetted(col - HeaderColumns, roomIndex),
-                Selected = flag
+                Selected = selected
 			};
 		}
 		#endregion

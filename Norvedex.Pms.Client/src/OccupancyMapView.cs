@@ -452,14 +452,14 @@ namespace Norvedex.Pms.Client {
 				}
 			}
 
-			int cols = rows.Count;
+			int rowCount = rows.Count;
 
 		   HeaderColumnWidth = 130;
             ColumnWidth = Session.State.Server.OccMapColumnWidth;
 
             // A stored height of -1 means automatic: two lines of text plus 2 pixels.
             RowHeight = Session.State.Server.OccMapRowHeight != -1 ? Session.State.Server.OccMapRowHeight : FontHeight * 2 + 2;
-			PrepareGrid(cols, StartDate, StartDate.AddDays(dayCount - 1), HeaderWidth, ColumnWidth);
+			PrepareGrid(rowCount, StartDate, StartDate.AddDays(dayCount - 1), HeaderWidth, ColumnWidth);
 
 			PopulateRowHeaders(rows, rowHeaders);
 

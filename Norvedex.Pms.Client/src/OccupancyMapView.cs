@@ -454,7 +454,7 @@ namespace Norvedex.Pms.Client {
 
 			int rowCount = rows.Count;
 
-		   HeaderColumnWidth = 130;
+		   HeaderColumnWidth = HeaderWidth;
             ColumnWidth = Session.State.Server.OccMapColumnWidth;
 
             // A stored height of -1 means automatic: two lines of text plus 2 pixels.

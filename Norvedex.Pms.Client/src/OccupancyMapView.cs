@@ -1041,14 +1041,14 @@ namespace Norvedex.Pms.Client {
 
 			if (datacell.DayInfo.BlobDay == null) {
 				if (position.Column == 0) {
-					string dirtyRoomName = null;
+					string markRoomText = null;
                if (datacell.Room != null && datacell.Room.IsRoomDirty < DateTime.Now) {
-						dirtyRoomName = "Mark room as clean";
+						markRoomText = "Mark room as clean";
 					} else {
-						dirtyRoomName = "Mark room as dirty";
+						markRoomText = "Mark room as dirty";
 					}
 					return new[] {
-                  CreateMenuItem(dirtyRoomName, ContextCommand.MarkDirty, datacell)
+                  CreateMenuItem(markRoomText, ContextCommand.MarkDirty, datacell)
 					};
 				} 
 				DateTime date = StartDate.AddDays(position.Column - 1);

@@ -1057,31 +1057,31 @@ namespace Norvedex.Pms.Client {
 					Refresh();
 					return new MenuItem[] { };
 				}
-				List<MenuItem> cmenu = new List<MenuItem>();
+				List<MenuItem> waitListMenu = new List<MenuItem>();
 				MenuItem item = CreateMenuItem("Show Waitlist", ContextCommand.ShowWaitList, waitingList, date);
-				cmenu.AddRange(new[] {
+				waitListMenu.AddRange(new[] {
 					item
 				});
-				return cmenu;
+				return waitListMenu;
 			}
 
 			if (datacell.DayInfo.BlobDay.Blob is EmptyBlob && _isMultibooking) {
 				if (datacell.OutOfService) {
-					List<MenuItem> cmenu0 = new List<MenuItem>();
+					List<MenuItem> outOfServiceMenu = new List<MenuItem>();
 					if (Session.ActiveUser.CanUpdatePmsData) {
-					cmenu0.Add(CreateMenuItem("Remove Out of Service", ContextCommand.OutOfService, datacell));
+					outOfServiceMenu.Add(CreateMenuItem("Remove Out of Service", ContextCommand.OutOfService, datacell));
 				}
-					cmenu0.Add(CreateMenuItem("Clear Selection", ContextCommand.ClearSelection, datacell));
-				return cmenu0;
+					outOfServiceMenu.Add(CreateMenuItem("Clear Selection", ContextCommand.ClearSelection, datacell));
+				return outOfServiceMenu;
 			}
 
-				List<MenuItem> cmenu2 = new List<MenuItem>();
+				List<MenuItem> selectionMenu = new List<MenuItem>();
 			if (Session.ActiveUser.CanUpdatePmsData) {
-				cmenu2.Add(CreateMenuItem("Book Reservation", ContextCommand.BookReservation, datacell));
-				cmenu2.Add(CreateMenuItem("Mark Out of Service", ContextCommand.OutOfService, datacell));
+				selectionMenu.Add(CreateMenuItem("Book Reservation", ContextCommand.BookReservation, datacell));
+				selectionMenu.Add(CreateMenuItem("Mark Out of Service", ContextCommand.OutOfService, datacell));
 			}
-				cmenu2.Add(CreateMenuItem("Clear Selection", ContextCommand.ClearSelection, datacell));
-			return cmenu2;
+				selectionMenu.Add(CreateMenuItem("Clear Selection", ContextCommand.ClearSelection, datacell));
+			return selectionMenu;
 		}
 
 			if (datacell.OutOfService) {
@@ -1093,52 +1093,52 @@ namespace Norvedex.Pms.Client {
 			OccupancyMapInfo.InvoiceInfo info = datacell.DayInfo.BlobDay.Blob.InvoiceInfo;
 			Invoice invoice = Invoice.Get(info.ID);
 
-			List<MenuItem> cmenu1 = new List<MenuItem>();
+			List<MenuItem> reservationMenu = new List<MenuItem>();
 
 			#region in-house menu items
 			MenuItem item1 = CreateMenuItem("Check In", ContextCommand.CheckIn, datacell);
 			MenuItem item2 = CreateMenuItem("Check Out", ContextCommand.CheckOut, datacell);
 			MenuItem item3 = CreateMenuItem("Edit Room", ContextCommand.ChangeRoom, datacell);
 			if (info.Status == Invoice.InvoiceStatus.Confirmed || info.Status == Invoice.InvoiceStatus.Pending) {
-				cmenu1.Add(item1);
+				reservationMenu.Add(item1);
 			}
 			if (info.Status == Invoice.InvoiceStatus.CheckedOut) {
-				cmenu1.Add(item1);
+				reservationMenu.Add(item1);
 			}
 			if (info.Status == Invoice.InvoiceStatus.CheckedIn) {
-				cmenu1.Add(item2);
+				reservationMenu.Add(item2);
 			}
 
 			if (invoice.CantBeMoved) {
-				cmenu1.Add(CreateMenuItem("Clear Do Not Move", ContextCommand.RemoveDoNotMove, datacell));
+				reservationMenu.Add(CreateMenuItem("Clear Do Not Move", ContextCommand.RemoveDoNotMove, datacell));
 				item3.Enabled = false;
 			} else {
-				cmenu1.Add(CreateMenuItem("Do Not Move", ContextCommand.DoNotMove, datacell));
+				reservationMenu.Add(CreateMenuItem("Do Not Move", ContextCommand.DoNotMove, datacell));
 			}
 
 			if (info.Status == Invoice.InvoiceStatus.Confirmed || info.Status == Invoice.InvoiceStatus.Pending) {
-				cmenu1.Add(item3);
+				reservationMenu.Add(item3);
 			}
 
-			cmenu1.Add(CreateMenuItem("Edit Reservation", ContextCommand.Edit, datacell));
-			cmenu1.Add(new MenuItem("-"));
+			reservationMenu.Add(CreateMenuItem("Edit Reservation", ContextCommand.Edit, datacell));
+			reservationMenu.Add(new MenuItem("-"));
 			#endregion
 			#region assign colorflag
 			foreach(KeyValuePair<string, OccMapFlagInfo> kv in Session.State.Server.OccMapFlags)
 			{
 				DataForCell dfc = new DataForCell(datacell) {FlagID = kv.Key};
-				cmenu1.Add(CreateMenuItem("Flag as "+kv.Value.FlagName, ContextCommand.ColorFlag, dfc));
+				reservationMenu.Add(CreateMenuItem("Flag as "+kv.Value.FlagName, ContextCommand.ColorFlag, dfc));
 			}
 			if(datacell.DayInfo.BlobDay.Blob.InvoiceInfo.ColorFlag != "") {
 				DataForCell dfc = new DataForCell(datacell) { FlagID = "" };
-				cmenu1.Add(CreateMenuItem("Remove Color Flag", ContextCommand.ColorFlag, dfc));
+				reservationMenu.Add(CreateMenuItem("Remove Color Flag", ContextCommand.ColorFlag, dfc));
 			}
-			cmenu1.Add(new MenuItem("-"));
+			reservationMenu.Add(new MenuItem("-"));
 			#endregion
 			#region override payment checking rules
 			// BedandBreakfast reservations stop here, without payment, report or group items.
 			if (info.BookedOn == ReservationBookedOn.EvdaRiaNetRate) {
-				return cmenu1.ToArray();
+				return reservationMenu.ToArray();
 			}
 
 			MetaAttributeCollection mac = MetaAttributeCollection.Get(new MetaAttributeCollection.Criteria(Session.State.Token, MetaCategory.PropertySettings));
@@ -1163,36 +1163,36 @@ namespace Norvedex.Pms.Client {
 				addRefund.MenuItems.Add(CreateMenuItem("Third Party Gift Certificate", TransactionRequestType.RefundThirdParty, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptThirdPartyGCs"].BoolValue));
 				addRefund.MenuItems.Add(CreateMenuItem("Pre-Paid Account", TransactionRequestType.RefundPrePaid, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptPrepaidAccounts"].BoolValue));
 				addRefund.MenuItems.Add(CreateMenuItem("Other", TransactionRequestType.RefundOther, datacell, mac.ByCategoryByName[MetaCategory.PropertySettings]["AcceptOtherPayments"].BoolValue));
-			cmenu1.Add(addPayment);
-			cmenu1.Add(addRefund);
+			reservationMenu.Add(addPayment);
+			reservationMenu.Add(addRefund);
 			if (invoice.CardOnHold != null) {
-				cmenu1.Add(CreateMenuItem("Remove Credit Card Hold", TransactionRequestType.CreditCardHold, datacell, false));
+				reservationMenu.Add(CreateMenuItem("Remove Credit Card Hold", TransactionRequestType.CreditCardHold, datacell, false));
 			} else {
-				cmenu1.Add(CreateMenuItem("Add Credit Card Hold", TransactionRequestType.CreditCardHold, datacell, true));
+				reservationMenu.Add(CreateMenuItem("Add Credit Card Hold", TransactionRequestType.CreditCardHold, datacell, true));
 			}
 			#endregion
 			#region reports
-			cmenu1.Add(new MenuItem("-"));
+			reservationMenu.Add(new MenuItem("-"));
 			MenuItem mPrint = new MenuItem("Print");
 			PopulateMenu(invoice, mPrint, PrintReport);
-			cmenu1.Add(mPrint);
+			reservationMenu.Add(mPrint);
 			MenuItem mEmail = new MenuItem("Email");
 			PopulateMenu(invoice, mEmail, EmailReport);
-			cmenu1.Add(mEmail);
+			reservationMenu.Add(mEmail);
 			#endregion
 
 			if (invoice.GroupInvoiceID == null && invoice.Type != Invoice.InvoiceType.Group) {
-				cmenu1.Add(new MenuItem("-"));
-				cmenu1.Add(CreateMenuItem("Add to Group", ContextCommand.AddtoGroup, datacell));
+				reservationMenu.Add(new MenuItem("-"));
+				reservationMenu.Add(CreateMenuItem("Add to Group", ContextCommand.AddtoGroup, datacell));
 				if (invoice.BookedOn != ReservationBookedOn.EvdaRiaNetRate) {
-					cmenu1.Add(CreateMenuItem("Convert to Group", ContextCommand.ConvertToGroup, datacell));
+					reservationMenu.Add(CreateMenuItem("Convert to Group", ContextCommand.ConvertToGroup, datacell));
 				}
 			}
 			if (Session.ActiveUser.CancelPermission || Session.ActiveUser.DeletePermission) {
-				cmenu1.Add(new MenuItem("-"));
+				reservationMenu.Add(new MenuItem("-"));
 			}
 			if (Session.ActiveUser.CancelPermission) {
-				cmenu1.Add(CreateMenuItem("Cancel Reservation", ContextCommand.Cancel, datacell));
+				reservationMenu.Add(CreateMenuItem("Cancel Reservation", ContextCommand.Cancel, datacell));
 			}
 
 			MenuItem deleteItem = CreateMenuItem("Delete Reservation", ContextCommand.Delete, datacell);
@@ -1200,9 +1200,9 @@ namespace Norvedex.Pms.Client {
 				deleteItem.Enabled = false;
 			}
 			if (Session.ActiveUser.DeletePermission) {
-				cmenu1.Add(deleteItem);
+				reservationMenu.Add(deleteItem);
 			}
-			return cmenu1.ToArray();
+			return reservationMenu.ToArray();
 		}
 
 		protected void PopulateMenu(Invoice inv, MenuItem item, EventHandler onClick) {

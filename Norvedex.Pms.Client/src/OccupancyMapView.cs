@@ -1096,28 +1096,28 @@ namespace Norvedex.Pms.Client {
 			List<MenuItem> reservationMenu = new List<MenuItem>();
 
 			#region in-house menu items
-			MenuItem item1 = CreateMenuItem("Check In", ContextCommand.CheckIn, datacell);
-			MenuItem item2 = CreateMenuItem("Check Out", ContextCommand.CheckOut, datacell);
-			MenuItem item3 = CreateMenuItem("Edit Room", ContextCommand.ChangeRoom, datacell);
+			MenuItem checkInItem = CreateMenuItem("Check In", ContextCommand.CheckIn, datacell);
+			MenuItem checkOutItem = CreateMenuItem("Check Out", ContextCommand.CheckOut, datacell);
+			MenuItem editRoomItem = CreateMenuItem("Edit Room", ContextCommand.ChangeRoom, datacell);
 			if (info.Status == Invoice.InvoiceStatus.Confirmed || info.Status == Invoice.InvoiceStatus.Pending) {
-				reservationMenu.Add(item1);
+				reservationMenu.Add(checkInItem);
 			}
 			if (info.Status == Invoice.InvoiceStatus.CheckedOut) {
-				reservationMenu.Add(item1);
+				reservationMenu.Add(checkInItem);
 			}
 			if (info.Status == Invoice.InvoiceStatus.CheckedIn) {
-				reservationMenu.Add(item2);
+				reservationMenu.Add(checkOutItem);
 			}
 
 			if (invoice.CantBeMoved) {
 				reservationMenu.Add(CreateMenuItem("Clear Do Not Move", ContextCommand.RemoveDoNotMove, datacell));
-				item3.Enabled = false;
+				editRoomItem.Enabled = false;
 			} else {
 				reservationMenu.Add(CreateMenuItem("Do Not Move", ContextCommand.DoNotMove, datacell));
 			}
 
 			if (info.Status == Invoice.InvoiceStatus.Confirmed || info.Status == Invoice.InvoiceStatus.Pending) {
-				reservationMenu.Add(item3);
+				reservationMenu.Add(editRoomItem);
 			}
 
 			reservationMenu.Add(CreateMenuItem("Edit Reservation", ContextCommand.Edit, datacell));

@@ -1320,8 +1320,8 @@ namespace Norvedex.Pms.Client {
 						if (inv == null) break;
 						string flagid = inv.ColorFlag;
 						bool isRemoveAll = (tag.Command == ContextCommand.RemoveAllColorFlag);
-						string nouiString = isRemoveAll ? "" : " of this color";
-						if (PmsForm.ShowDefaultYesNoWarning(this, "Delete all color flags" + nouiString, "Are you sure you want to clear all color flags" + nouiString + "?") == DialogResult.No) break;
+						string colorScopeText = isRemoveAll ? "" : " of this color";
+						if (PmsForm.ShowDefaultYesNoWarning(this, "Delete all color flags" + colorScopeText, "Are you sure you want to clear all color flags" + colorScopeText + "?") == DialogResult.No) break;
 						Cursor = Cursors.Default;
 						if (!LockablePmsForm.AssertUpdatePmsDataPermission(this, Session.ActiveUser)) break;
 						if (!LockablePmsForm.AssertNotLocked(this, Session.ActiveUser, inv)) break;
@@ -1336,9 +1336,9 @@ namespace Norvedex.Pms.Client {
 									if ((day.Blob != null) && (day.Blob.InvoiceInfo != null)) {
 										string flag = day.Blob.InvoiceInfo.ColorFlag;
 										if (((isRemoveAll && !String.IsNullOrEmpty(flag)) || flag == flagid) && (inv.ID != day.Blob.InvoiceID)) {
-											Invoice tmpInv = Invoice.Get(day.Blob.InvoiceID);
-											tmpInv.ColorFlag = "";
-											tmpInv.Save();
+											Invoice flaggedInvoice = Invoice.Get(day.Blob.InvoiceID);
+											flaggedInvoice.ColorFlag = "";
+											flaggedInvoice.Save();
 											day.Blob.InvoiceInfo.ColorFlag = "";
 										}
 									}

@@ -1511,8 +1511,8 @@ namespace Norvedex.Pms.Client {
 		/// </summary>
 		void ExecuteMultibook() {
 			Desktop.Instance.UnregisterKeyHandler(this);
-			Dictionary<double, ContainerLite> cls = new Dictionary<double, ContainerLite>();
-			List<ContainerLite> cList = new List<ContainerLite>();
+			Dictionary<double, ContainerLite> containersByRoom = new Dictionary<double, ContainerLite>();
+			List<ContainerLite> containers = new List<ContainerLite>();
 			foreach(BlobSilhouette c in _multibookManager.Children) {
 				int roomIndex = c.Y - HeaderRows;
 				Room room = _roomArray[roomIndex];
@@ -1524,18 +1524,18 @@ namespace Norvedex.Pms.Client {
 					li.Date = start.AddDays(i);
 					lineItems.Add(li);
 				}
-				if (cls.ContainsKey(room.ID)) {
-					cls[room.ID].LineItems.AddRange(lineItems);
+				if (containersByRoom.ContainsKey(room.ID)) {
+					containersByRoom[room.ID].LineItems.AddRange(lineItems);
 				} else {
-					ContainerLite cls0 = new ContainerLite(Norvedex.Pms.Business.Container.ContainerType.Lodging, lineItems.ToArray());
-					cList.Add(cls0);
-					cls.Add(room.ID, cls0);
+					ContainerLite roomContainer = new ContainerLite(Norvedex.Pms.Business.Container.ContainerType.Lodging, lineItems.ToArray());
+					containers.Add(roomContainer);
+					containersByRoom.Add(room.ID, roomContainer);
 				}
 			}
 			_waitForOperation = true;
 			AddRoomForm arf = null;
 			BeginLongGuiOperation(delegate {
-				arf = new AddRoomForm(cList);
+				arf = new AddRoomForm(containers);
 			});
 			if (arf != null)
 			{

@@ -586,14 +586,14 @@ namespace Norvedex.Pms.Client {
 							continue;
 						}
 
-						Room w = Room.Get(r.ID);
+						Room editedRoom = Room.Get(r.ID);
 
 						if (DateTime.Today.AddDays(Session.State.Server.RepSettingChangeSheets).Date <= dayInfoToday.BlobDay.Blob.End.AddDays(1).Date) {
-							w.IsRoomDirty = DateTime.Today.AddDays(Session.State.Server.RepSettingChangeSheets).Date;
+							editedRoom.IsRoomDirty = DateTime.Today.AddDays(Session.State.Server.RepSettingChangeSheets).Date;
 						} else {
-							w.IsRoomDirty = dayInfoToday.BlobDay.Blob.End.AddDays(1).Date;
+							editedRoom.IsRoomDirty = dayInfoToday.BlobDay.Blob.End.AddDays(1).Date;
 						}
-						_roomArray[_roomIndexLookup[w.ID]] = (Room)w.Save();
+						_roomArray[_roomIndexLookup[editedRoom.ID]] = (Room)editedRoom.Save();
 					}
 				}
 			}
@@ -1425,22 +1425,22 @@ namespace Norvedex.Pms.Client {
 					break;
 				case ContextCommand.MarkDirty:
 					// is room dirty today?
-               Room w = Room.Get(dfc.Room.ID);
-					if (w.IsRoomDirty < DateTime.Now) {
-						OccupancyMapInfo.DayInfo dayInfoToday = _occupancyMapInfo.DayInfos[w.ID][DateTime.Today];
+               Room editedRoom = Room.Get(dfc.Room.ID);
+					if (editedRoom.IsRoomDirty < DateTime.Now) {
+						OccupancyMapInfo.DayInfo dayInfoToday = _occupancyMapInfo.DayInfos[editedRoom.ID][DateTime.Today];
                   if (dayInfoToday != null && dayInfoToday.IsBooked && dayInfoToday.BlobDay != null && dayInfoToday.BlobDay.Blob != null) {
 							if (DateTime.Today.AddDays(Session.State.Server.RepSettingChangeSheets).Date <= dayInfoToday.BlobDay.Blob.End.AddDays(1).Date) {
-								w.IsRoomDirty = DateTime.Today.AddDays(Session.State.Server.RepSettingChangeSheets).Date;
+								editedRoom.IsRoomDirty = DateTime.Today.AddDays(Session.State.Server.RepSettingChangeSheets).Date;
 							} else {
-								w.IsRoomDirty = dayInfoToday.BlobDay.Blob.End.AddDays(1).Date;
+								editedRoom.IsRoomDirty = dayInfoToday.BlobDay.Blob.End.AddDays(1).Date;
 							}
 						} else {
-							w.IsRoomDirty = DateTime.MaxValue;
+							editedRoom.IsRoomDirty = DateTime.MaxValue;
 						}
 					} else {
-						w.IsRoomDirty = DateTime.Today;
+						editedRoom.IsRoomDirty = DateTime.Today;
 				}
-               _roomArray[_roomIndexLookup[dfc.Room.ID]] = (Room)w.Save();
+               _roomArray[_roomIndexLookup[dfc.Room.ID]] = (Room)editedRoom.Save();
 					break;
 				}
 			} else if (tag.RequestType != TransactionRequestType.Empty) {

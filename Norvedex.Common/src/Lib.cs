@@ -569,16 +569,16 @@ namespace Norvedex.Common
                 return true; //unknown user agent
         } //CheckIfClientIsSpider
 
-        public static bool CheckIfClientIsSpider(string userAddress, string hostAddress)
+        public static bool CheckIfClientIsSpider(string userAgent, string userHostAddress)
         {
-            string UA = userAddress;
+            string UA = userAgent;
             if (string.IsNullOrEmpty(UA))
                 return false; //no user agent == probably not a bot
 
             if (!string.IsNullOrEmpty(CommonSettings.BotIPs))
             {
                 ArrayList bots = new ArrayList(CommonSettings.BotIPs.Split(','));
-                if (bots.Contains(hostAddress))
+                if (bots.Contains(userHostAddress))
                     return true;
             }
 

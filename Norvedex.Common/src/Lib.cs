@@ -1458,7 +1458,7 @@ namespace Norvedex.Common
                     Array.Sort(destFiles, fileComparer);
                     Array.Sort(sourceFiles, fileComparer);
                     int fileFoundIndex;
-                    FileInfoComparer nameComparer;
+                    FileInfoComparer writeTimeComparer;
                     string destFilePath;
                     foreach (FileInfo file in sourceFiles)
                     {
@@ -1466,9 +1466,9 @@ namespace Norvedex.Common
                         // file found
                         if (fileFoundIndex >= 0)
                         {
-                            nameComparer = new FileInfoComparer(FileInfoCompareByOptions.LastWriteTime);
+                            writeTimeComparer = new FileInfoComparer(FileInfoCompareByOptions.LastWriteTime);
                             // the files are different
-                            if (nameComparer.Compare(file, destFiles[fileFoundIndex]) != 0)
+                            if (writeTimeComparer.Compare(file, destFiles[fileFoundIndex]) != 0)
                             {
                                 destFilePath = Path.Combine(dest.FullName, destFiles[fileFoundIndex].Name);
                                 if (file.Exists)

@@ -1545,8 +1545,6 @@ namespace Norvedex.Common
         public static long DateDiff(DateInterval interval, DateTime date1, DateTime date2)
         {
             TimeSpan diff = date2 - date1;
-            TimeSpan ts = diff;
-            ts = diff;
 
             switch (interval)
             {
@@ -1557,19 +1555,19 @@ namespace Norvedex.Common
                     return date2.Year - date1.Year;
 
                 case DateInterval.Day:
-                    return Fix(ts.TotalDays);
+                    return Fix(diff.TotalDays);
 
                 case DateInterval.Weekday:
-                    return Fix(ts.TotalDays) / 7;
+                    return Fix(diff.TotalDays) / 7;
 
                 case DateInterval.Hour:
-                    return Fix(ts.TotalHours);
+                    return Fix(diff.TotalHours);
 
                 case DateInterval.Minute:
-                    return Fix(ts.TotalMinutes);
+                    return Fix(diff.TotalMinutes);
 
                 default:
-                    return Fix(ts.TotalSeconds);
+                    return Fix(diff.TotalSeconds);
             }
         } //DateDiff
 

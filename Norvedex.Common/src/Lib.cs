@@ -2053,13 +2053,13 @@ namespace Norvedex.Common
 
             req.Method = "POST";
             req.ContentType = "application/x-www-form-urlencoded";
-            byte[] utfData = Encoding.GetEncoding(1252).GetBytes(postData.ToString());
-            req.ContentLength = utfData.Length;
+            byte[] postBytes = Encoding.GetEncoding(1252).GetBytes(postData.ToString());
+            req.ContentLength = postBytes.Length;
 
             using( Stream writeStream = req.GetRequestStream())
             {
                 // send the data by stream writer
-                writeStream.Write( utfData, 0, utfData.Length );
+                writeStream.Write( postBytes, 0, postBytes.Length );
                 // we have the web response now
                 HttpWebResponse response = (HttpWebResponse)req.GetResponse();
                 string result;

@@ -2678,11 +2678,11 @@ namespace Norvedex.Common
                 Object obj = en.Current;
                 if (obj != null)
                 {
-                    Boolean first = false;
+                    Boolean notFirst = false;
                     foreach (PropertyInfo p in obj.GetType().GetProperties())
                     {
-                        swOut.Write(string.Format("{0}{1}", first ? "," : "", Convert.ToString(p.GetValue(obj, null))));
-                        first = true;
+                        swOut.Write(string.Format("{0}{1}", notFirst ? "," : "", Convert.ToString(p.GetValue(obj, null))));
+                        notFirst = true;
                     }
                     swOut.Write("\n");
                 }

@@ -1792,16 +1792,16 @@ namespace Norvedex.Common
         /// <summary>
         /// Compresses a set of bytes in memory using the DEFLATE algorithm
         /// </summary>
-        /// <param name="stuff"></param>
+        /// <param name="data"></param>
         /// <returns></returns>
-        public static byte[] Zip(byte[] stuff)
+        public static byte[] Zip(byte[] data)
         {
-            if (stuff == null)
+            if (data == null)
                 throw new ApplicationException("Lib.Zip expects a non-empty data buffer");
             MemoryStream s = new MemoryStream();
             DeflateStream zipStream = new DeflateStream(s, CompressionMode.Compress);
 
-            zipStream.Write(stuff, 0, stuff.Length);
+            zipStream.Write(data, 0, data.Length);
             zipStream.Flush();
             zipStream.Close();
 
@@ -1838,13 +1838,13 @@ namespace Norvedex.Common
         /// <summary>
         /// Decompresses a set of bytes in memory using the DEFLATE algorithm
         /// </summary>
-        /// <param name="stuff"></param>
+        /// <param name="data"></param>
         /// <returns></returns>
-        public static byte[] Unzip(byte[] stuff)
+        public static byte[] Unzip(byte[] data)
         {
-            if (stuff == null)
+            if (data == null)
                 return null;
-            MemoryStream s = new MemoryStream(stuff);
+            MemoryStream s = new MemoryStream(data);
             s.Seek(0, SeekOrigin.Begin);
             DeflateStream zipStream = new DeflateStream(s, CompressionMode.Decompress, true);
 

@@ -2552,9 +2552,9 @@ namespace Norvedex.Common
                     object[] ParametersArray = new object[] { numbertrimmed, p};
                     MethodInfo method = type.GetMethod("TryParse", new Type[] { typeof(string), type.MakeByRefType() });
 
-                    bool re = (bool)method.Invoke(null, ParametersArray);
+                    bool isNumber = (bool)method.Invoke(null, ParametersArray);
                     
-                    if (!re)
+                    if (!isNumber)
                         return false;
                 }
 

@@ -2233,13 +2233,13 @@ namespace Norvedex.Common
         {
             List<FieldType> result = new List<FieldType>();
             FieldInfo[] fields = typeof(ClassWithFields).GetFields(BindingFlags.Public | BindingFlags.Static);
-            FieldType record;
+            FieldType value;
             foreach (FieldInfo field in fields)
             {
                 if (field.FieldType.Equals(typeof(FieldType)))
                 {
-                    record = (FieldType)field.GetValue(null);
-                    result.Add( record );
+                    value = (FieldType)field.GetValue(null);
+                    result.Add( value );
                 }
             }
             return result.ToArray();

@@ -1307,9 +1307,9 @@ namespace Norvedex.Common
         public static void SetLoggingLevel(log4net.Core.Level level)
         {
             // Root logger
-            Hierarchy rootLog = LogManager.GetRepository() as Hierarchy;
+            Hierarchy hierarchy = LogManager.GetRepository() as Hierarchy;
             // Set root level
-            if (rootLog != null) { rootLog.Root.Level = level; }
+            if (hierarchy != null) { hierarchy.Root.Level = level; }
         }
 
         /// <summary>
@@ -1359,9 +1359,9 @@ namespace Norvedex.Common
         public static void DisableAllLogging()
         {
             // Root logger
-            Hierarchy rootLog = LogManager.GetRepository() as Hierarchy;
+            Hierarchy hierarchy = LogManager.GetRepository() as Hierarchy;
             // Log nothing
-            if (rootLog != null) { rootLog.Root.Level = Level.Off; }
+            if (hierarchy != null) { hierarchy.Root.Level = Level.Off; }
         }
 
         /// <summary>

@@ -480,8 +480,8 @@ namespace Norvedex.Pms.Business
 
                 // Security descriptors are read before the detach because detaching can change the
                 // files' permissions. They are written back below.
-                byte[] mdfAttributes = File.GetAccessControl(mdfFile).GetSecurityDescriptorBinaryForm();
-                byte[] ldfAttributes = File.GetAccessControl(ldfFile).GetSecurityDescriptorBinaryForm();
+                byte[] mdfSecurityDescriptor = File.GetAccessControl(mdfFile).GetSecurityDescriptorBinaryForm();
+                byte[] ldfSecurityDescriptor = File.GetAccessControl(ldfFile).GetSecurityDescriptorBinaryForm();
 
                 Db.Run("EXEC master.dbo.sp_detach_db @dbname = @pdbname, @skipchecks = 'true', @keepfulltextindexfile = 'false'",
                     DbParam.StringIn("@pdbname", mdfFile));
@@ -494,11 +494,11 @@ namespace Norvedex.Pms.Business
                 try
                 {
                     FileSecurity mdfSecurity = new FileSecurity();
-                    mdfSecurity.SetSecurityDescriptorBinaryForm(mdfAttributes);
+                    mdfSecurity.SetSecurityDescriptorBinaryForm(mdfSecurityDescriptor);
                     File.SetAccessControl(mdfFile, mdfSecurity);
 
                     FileSecurity ldfSecurity = new FileSecurity();
-                    ldfSecurity.SetSecurityDescriptorBinaryForm(ldfAttributes);
+                    ldfSecurity.SetSecurityDescriptorBinaryForm(ldfSecurityDescriptor);
                     File.SetAccessControl(ldfFile, ldfSecurity);
 
                     if (deleteMdf)

@@ -779,8 +779,8 @@ namespace Norvedex.Pms.Business
             string oldConnStr = Db.DatabaseConnectionString;
             // Hides every value in the string for logging. Example: "Data Source=x;Password=y;"
             // becomes "Data Source=MASKED;Password=MASKED;".
-            string newConnStr = Regex.Replace(oldConnStr, "=[^;]*", "=MASKED");
-            Log.Debug("RestoreDatabase has saved the old connection string: " + newConnStr);
+            string maskedConnStr = Regex.Replace(oldConnStr, "=[^;]*", "=MASKED");
+            Log.Debug("RestoreDatabase has saved the old connection string: " + maskedConnStr);
 
 
             string oldConnectionString = Db.DatabaseConnectionString;

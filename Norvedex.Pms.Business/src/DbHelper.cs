@@ -1200,13 +1200,13 @@ namespace Norvedex.Pms.Business
 
             // A deleted invoice with one lodging container serves as the out-of-service holder.
             // Its sold activity is suppressed so it never shows as a sale.
-            Invoice spareInvoice = Invoice.New(token);
-            Container bogusContainer = spareInvoice.AddNewLodging();
-            spareInvoice.SetAsDeleted();
-            spareInvoice.InsertReservationSoldActivity = false;
-            spareInvoice.Save();
-            SpecialEntities.OutOfServiceInvoice.Set(spareInvoice.ID, token);
-            SpecialEntities.OutOfServiceContainer.Set(bogusContainer.ID, token);
+            Invoice outOfServiceInvoice = Invoice.New(token);
+            Container outOfServiceContainer = outOfServiceInvoice.AddNewLodging();
+            outOfServiceInvoice.SetAsDeleted();
+            outOfServiceInvoice.InsertReservationSoldActivity = false;
+            outOfServiceInvoice.Save();
+            SpecialEntities.OutOfServiceInvoice.Set(outOfServiceInvoice.ID, token);
+            SpecialEntities.OutOfServiceContainer.Set(outOfServiceContainer.ID, token);
 
             return entities;
         }

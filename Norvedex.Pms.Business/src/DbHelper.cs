@@ -1338,7 +1338,7 @@ namespace Norvedex.Pms.Business
                 TemplateCollection dbCollectionFull = TemplateCollection.Get(state, type);
                 // The default is read from the full collection before changes, because added rows
                 // could otherwise change it.
-                decimal? defaultTempCode = (dbCollectionFull.Count > 0) ? (decimal?)dbCollectionFull.DefaultCode : null;
+                decimal? defaultTemplateCode = (dbCollectionFull.Count > 0) ? (decimal?)dbCollectionFull.DefaultCode : null;
 
                 List<TemplateArchiveDirectoryEntry> matchingEntries = new List<TemplateArchiveDirectoryEntry>();
                 foreach (Template dbTemplate in dbTemplates)
@@ -1401,21 +1401,21 @@ namespace Norvedex.Pms.Business
                     }
                 }
 
-                foreach (TemplateArchiveDirectoryEntry over in overrideEntries)
+                foreach (TemplateArchiveDirectoryEntry overrideEntry in overrideEntries)
                 {
                     // New rows are added as new revisions rather than edits of existing rows.
-                    Template overTemp = dbCollection.AddNew(state);
-                    overTemp.Type = type;
-                    overTemp.Name = over.name;
-                    overTemp.Code = (decimal)over.code;
-                    overTemp.Revision = over.revision;
-                    overTemp.LoadBlobsFrom(over, data);
-                    overTemp.IsBuiltin = true;
+                    Template newTemplate = dbCollection.AddNew(state);
+                    newTemplate.Type = type;
+                    newTemplate.Name = overrideEntry.name;
+                    newTemplate.Code = (decimal)overrideEntry.code;
+                    newTemplate.Revision = overrideEntry.revision;
+                    newTemplate.LoadBlobsFrom(overrideEntry, data);
+                    newTemplate.IsBuiltin = true;
                 }
 
-                if (defaultTempCode != null)
+                if (defaultTemplateCode != null)
                 {
-                    dbCollection.DefaultCode = defaultTempCode.Value;
+                    dbCollection.DefaultCode = defaultTemplateCode.Value;
                 }
                 dbCollection.Save();
             }

@@ -1520,8 +1520,8 @@ namespace Norvedex.Pms.Business
                 new MetaAttributeCollection.Criteria(token,
                 MetaCategory.ServerSettings));
 
-            MetaAttribute temp = GetSetting(token, records, MetaCategory.ServerSettings, MetaNames.ServerSettings_MatrixPopulationInterval);
-            int IntervalToUse = temp.NumberValueInt;
+            MetaAttribute setting = GetSetting(token, records, MetaCategory.ServerSettings, MetaNames.ServerSettings_MatrixPopulationInterval);
+            int IntervalToUse = setting.NumberValueInt;
 
             // The interval comes from ServerSettings_MatrixPopulationInterval; a missing setting
             // reads as a new attribute's default.
@@ -1533,11 +1533,11 @@ namespace Norvedex.Pms.Business
                 max = DateTime.Now.AddMonths(6);
             }
 
-            temp = GetSetting(token, records, MetaCategory.ServerSettings, MetaNames.ServerSettings_MinDateInMatrixes);
-            temp.DateTimeValue = min;
+            setting = GetSetting(token, records, MetaCategory.ServerSettings, MetaNames.ServerSettings_MinDateInMatrixes);
+            setting.DateTimeValue = min;
 
-            temp = GetSetting(token, records, MetaCategory.ServerSettings, MetaNames.ServerSettings_MaxDateInMatrixes);
-            temp.DateTimeValue = max;
+            setting = GetSetting(token, records, MetaCategory.ServerSettings, MetaNames.ServerSettings_MaxDateInMatrixes);
+            setting.DateTimeValue = max;
 
             records.Save();
         }
@@ -1547,11 +1547,11 @@ namespace Norvedex.Pms.Business
             MetaAttributeCollection records = MetaAttributeCollection.Get(
                 new MetaAttributeCollection.Criteria(token, MetaCategory.ServerSettings));
 
-            MetaAttribute temp = GetSetting(token, records, MetaCategory.ServerSettings, MetaNames.ServerSettings_RoomManagementType);
-            temp.StringValue = roomManagementType.ToString();
+            MetaAttribute setting = GetSetting(token, records, MetaCategory.ServerSettings, MetaNames.ServerSettings_RoomManagementType);
+            setting.StringValue = roomManagementType.ToString();
 
-            temp = GetSetting(token, records, MetaCategory.ServerSettings, MetaNames.ServerSettings_RateManagementType);
-            temp.StringValue = rateManagementType.ToString();
+            setting = GetSetting(token, records, MetaCategory.ServerSettings, MetaNames.ServerSettings_RateManagementType);
+            setting.StringValue = rateManagementType.ToString();
 
             records.Save();
         }
@@ -1802,11 +1802,11 @@ namespace Norvedex.Pms.Business
         /// </summary>
         private static MetaAttribute GetMetaAttribute(StateToken state, MetaAttributeCollection records, string fileName)
         {
-            foreach (MetaAttribute temp in records)
+            foreach (MetaAttribute attr in records)
             {
-                if (temp.Name.Equals(fileName))
+                if (attr.Name.Equals(fileName))
                 {
-                    return temp;
+                    return attr;
                 }
             }
 

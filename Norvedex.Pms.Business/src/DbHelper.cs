@@ -2220,21 +2220,21 @@ namespace Norvedex.Pms.Business
                 bulkCopy.DestinationTableName = pTableName;
 
                 String[] filePaths = Directory.GetFiles(tempDirectoryPath);
-                DateTime[] modificationTimes = new DateTime[filePaths.Length];
+                DateTime[] creationTimes = new DateTime[filePaths.Length];
 
                 for (int i = 0; i < filePaths.Length; i++)
                 {
-                    modificationTimes[i] = new FileInfo(filePaths[i]).CreationTime;
+                    creationTimes[i] = new FileInfo(filePaths[i]).CreationTime;
                 }
 
                 // Creation time keeps the original page order. Name order would put "-10.xml"
                 // before "-2.xml".
-                Array.Sort(modificationTimes, filePaths); //Sorting filenames after their creation times
+                Array.Sort(creationTimes, filePaths); //Sorting filenames after their creation times
 
                 Log.DebugFormat("Files ordered by creation time");
                 for (int i = 0; i < filePaths.Length; i++)
                 {
-                    Log.DebugFormat("{0}: {1}", modificationTimes[i], filePaths[i]);
+                    Log.DebugFormat("{0}: {1}", creationTimes[i], filePaths[i]);
                 }
 
                 foreach (string filePath in filePaths)
@@ -2379,19 +2379,19 @@ namespace Norvedex.Pms.Business
             dt.ReadXmlSchema(Path.Combine(tempDirectoryPath, "EntityHistory.xsd"));
 
             String[] filePaths = Directory.GetFiles(tempDirectoryPath);
-            DateTime[] modificationTimes = new DateTime[filePaths.Length];
+            DateTime[] creationTimes = new DateTime[filePaths.Length];
 
             for (int i = 0; i < filePaths.Length; i++)
             {
-                modificationTimes[i] = new FileInfo(filePaths[i]).CreationTime;
+                creationTimes[i] = new FileInfo(filePaths[i]).CreationTime;
             }
 
-            Array.Sort(modificationTimes, filePaths); //Sorting filenames after their creation times
+            Array.Sort(creationTimes, filePaths); //Sorting filenames after their creation times
 
             Log.DebugFormat("Files ordered by creation time");
             for (int i = 0; i < filePaths.Length; i++)
             {
-                Log.DebugFormat("{0}: {1}", modificationTimes[i], filePaths[i]);
+                Log.DebugFormat("{0}: {1}", creationTimes[i], filePaths[i]);
             }
 
             foreach (string filePath in filePaths)

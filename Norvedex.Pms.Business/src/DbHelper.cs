@@ -2552,9 +2552,8 @@ namespace Norvedex.Pms.Business
                                 {
                                     DeleteObject("Templates", "Templates", tId);
                                     deleteT.Add(tId);
-                                    foreach (double objTag in foundMetaIDs)
+                                    foreach (double MAID in foundMetaIDs)
                                     {
-                                        double MAID = (double)objTag;
                                         DeleteObject("MetaAttributes", "MetaAttributes", MAID);                                                                                
                                         deleteTMA.Add(MAID);
                                     }
@@ -2564,9 +2563,8 @@ namespace Norvedex.Pms.Business
                                 {
                                     DeleteIntermediateEntityHistories("Templates", "Templates", tId);
                                     notDeleteT.Add(tId);
-                                    foreach (double objTag in foundMetaIDs)
+                                    foreach (double MAID in foundMetaIDs)
                                     {
-                                        double MAID = (double)objTag;
                                         DeleteIntermediateEntityHistories("MetaAttributes", "MetaAttributes", MAID);
                                         notDeleteTMA.Add(MAID);
                                     }

@@ -2449,9 +2449,9 @@ namespace Norvedex.Pms.Business
                             {
                                 while (sqlDataReader.Read())
                                 {
-                                    double id2 = sqlDataReader.GetDouble(0);
-                                    portalList.Add(id2);
-                                    DeleteIntermediateEntityHistories("RateMatrix", "RateMatrix", id2);
+                                    double rateMatrixId = sqlDataReader.GetDouble(0);
+                                    portalList.Add(rateMatrixId);
+                                    DeleteIntermediateEntityHistories("RateMatrix", "RateMatrix", rateMatrixId);
                                     // Batches hold up to 151 IDs before being handed to a portal
                                     // job.
                                     if (portalList.Count > 150)

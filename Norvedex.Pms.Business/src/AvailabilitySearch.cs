@@ -19,9 +19,9 @@ namespace Norvedex.Pms.Business
             Dictionary<int, decimal> markups;
 
             List<int> portalIds = new List<int>();
-            foreach (StateToken strToken in parameters.Tokens)
+            foreach (StateToken token in parameters.Tokens)
             {
-                portalIds.Add(strToken.PortalAccountId);
+                portalIds.Add(token.PortalAccountId);
             }
 
             GetEvdaRiaRatesAndMarkups(portalIds, out rateIds, out markups);
@@ -119,9 +119,9 @@ namespace Norvedex.Pms.Business
             Dictionary<int, decimal> markups;
 
             List<int> portalIds = new List<int>();
-            foreach (StateToken strToken in parameters.Tokens)
+            foreach (StateToken token in parameters.Tokens)
             {
-                portalIds.Add(strToken.PortalAccountId);
+                portalIds.Add(token.PortalAccountId);
             }
 
             GetEvdaRiaRatesAndMarkups(portalIds, out rateIds, out markups);

@@ -359,19 +359,18 @@ namespace Norvedex.Pms.Business
                 // and any one season that contains the whole stay is enough.
                 foreach (double seasonID in package.SeasonIds)
                 {
-                    double lodgingProductID = (double)seasonID;
                     packageValid = false;
 
                     // Get Season
                     Season season;
-                    if (seasonCache.ContainsKey(lodgingProductID))
+                    if (seasonCache.ContainsKey(seasonID))
                     {
-                        season = seasonCache[lodgingProductID];
+                        season = seasonCache[seasonID];
                     }
                     else
                     {
-                        season = Season.Get(lodgingProductID);
-                        seasonCache.Add(lodgingProductID, season);
+                        season = Season.Get(seasonID);
+                        seasonCache.Add(seasonID, season);
                     }
 
                     // Get Season Dates

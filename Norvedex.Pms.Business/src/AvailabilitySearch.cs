@@ -424,8 +424,7 @@ namespace Norvedex.Pms.Business
             {
                 if (reader.Read() && !reader.IsDBNull(0))
                 {
-                    object maxObject = reader[0];
-                    return (int)(decimal)maxObject;
+                    return (int)(decimal)reader[0];
                 }
             }
 

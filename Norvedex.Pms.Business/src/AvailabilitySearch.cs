@@ -663,16 +663,16 @@ namespace Norvedex.Pms.Business
 
         protected virtual bool ShouldFilterLineItems(AvailabilitySearchParams parameters, AvailabilitySearchRow roomNight)
         {
-            // The name reads inversely. This returns true, meaning the night is unavailable, when
-            // a line item is joined and it is not one of the ignored IDs. A night with no line
-            // item, or whose line item is being ignored, passes.
-            bool shouldfilterLineItems = roomNight.IsLineItemJoinNull();
-            if (!shouldfilterLineItems && parameters.IgnoredLineItemIds != null && parameters.IgnoredLineItemIds.Length > 0)
+            // This returns true, meaning the night is unavailable, when a line item is joined and
+            // it is not one of the ignored IDs. A night with no line item, or whose line item is
+            // being ignored, passes.
+            bool noBlockingLineItem = roomNight.IsLineItemJoinNull();
+            if (!noBlockingLineItem && parameters.IgnoredLineItemIds != null && parameters.IgnoredLineItemIds.Length > 0)
             {
-                shouldfilterLineItems = CollectionHelper.In(roomNight.LineItemJoin, parameters.IgnoredLineItemIds);
+                noBlockingLineItem = CollectionHelper.In(roomNight.LineItemJoin, parameters.IgnoredLineItemIds);
             }
 
-            return !shouldfilterLineItems;
+            return !noBlockingLineItem;
         }
 
         protected virtual bool ShouldFilterDoubleBookings(AvailabilitySearchParams parameters, AvailabilitySearchRow roomNight)

@@ -690,7 +690,7 @@ namespace Norvedex.Pms.Business
 
             // The markup comes from the parameters; in multi-property searches it is set per
             // property before this call.
-            return new DailyRate(isAvailable, roomNight.Date, rate, (decimal)(double)parameters.MarkupRate, roomNight.MinimumStay, roomNight.ExtraAdult, lineItemRateTypeID);
+            return new DailyRate(isAvailable, roomNight.Date, rate, (decimal)parameters.MarkupRate, roomNight.MinimumStay, roomNight.ExtraAdult, lineItemRateTypeID);
         }
 
         protected virtual List<AvailableRoom> ApplyLengthOfStayFilters(AvailabilitySearchParams parameters, List<AvailableRoom> availableRooms)

@@ -109,12 +109,12 @@ namespace Norvedex.Pms.Business
             /// </summary>
             public int GetAvailableId()
             {
-                int minId = -1;
+                int maxId = -1;
                 foreach (ScannedRoomType rt in Values)
                 {
-                    minId = Math.Max(minId, rt.ID);
+                    maxId = Math.Max(maxId, rt.ID);
                 }
-                return minId + 1;
+                return maxId + 1;
             }
         }
 

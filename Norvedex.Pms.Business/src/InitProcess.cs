@@ -424,11 +424,11 @@ namespace Norvedex.Pms.Business
                         PerformFinalTasks(stateToken, false);
 
                         Log.Info("BeginRestoreBackupFromPortal - scheduling job.");
-                        Job resetJob = Job.New(stateToken);
-                        resetJob.Name = Job.PmsJobs.RestoreDatabaseFromPortal.ToString();
-                        resetJob.Type = Job.JobType.PmsOnly;
-                        resetJob.ExecuteDate = DateTime.Now;
-                        resetJob.Save();
+                        Job restoreJob = Job.New(stateToken);
+                        restoreJob.Name = Job.PmsJobs.RestoreDatabaseFromPortal.ToString();
+                        restoreJob.Type = Job.JobType.PmsOnly;
+                        restoreJob.ExecuteDate = DateTime.Now;
+                        restoreJob.Save();
                         Log.Info("BeginRestoreBackupFromPortal - job has been scheduled successfully.");
 
                         // gets back updated progress counters

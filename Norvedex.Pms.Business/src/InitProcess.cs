@@ -958,7 +958,7 @@ namespace Norvedex.Pms.Business
             BeginTask(Task.Import, delegate
             {
                 // allow really long queries
-                int? CommandTimeout = Norvedex.Common.Data.DbInstance.Timeout;
+                int? defaultTimeout = Norvedex.Common.Data.DbInstance.Timeout;
                 int commandTimeout = Norvedex.Common.Data.Db.Instance.CommandTimeout;
                 Norvedex.Common.Data.DbInstance.Timeout = 1200; // 20 minutes
                 Norvedex.Common.Data.Db.Instance.CommandTimeout = 1200; // 20 minutes
@@ -985,7 +985,7 @@ namespace Norvedex.Pms.Business
 
                 DbParam.ClampDateTimes = false;
 
-                Norvedex.Common.Data.DbInstance.Timeout = CommandTimeout;
+                Norvedex.Common.Data.DbInstance.Timeout = defaultTimeout;
                 Norvedex.Common.Data.Db.Instance.CommandTimeout = commandTimeout;
             });
         }

@@ -743,28 +743,28 @@ namespace Norvedex.Pms.Client
 		/// <param name="e">Ignored.</param>
 		private void PageChooseScenarioBeforeMoveNext(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			ManagementType mtCenters;
-			ManagementType mtDomestics;
+			ManagementType roomManagementType;
+			ManagementType rateManagementType;
 			// Get the selected scenario managemen types and activation key.
 			// Get the select management type corresponding to the radio selected.
 			string act;
-			// Scenario mapping: scenario 1 uses Centers for both types, scenario 2 uses Domestics
-			// with Centers, and scenario 3 uses Domestics for both. Each scenario uses demo key
-			// index 0, 1 or 2.
+			// Scenario mapping: scenario 1 manages rooms and rates by room, scenario 2 manages rates
+			// by room type and rooms by room, and scenario 3 manages both by room type. Each
+			// scenario uses demo key index 0, 1 or 2.
 			if (rbScenario1.Checked)
 			{
-				mtCenters = mtDomestics = ManagementType.ByRoom;
+				roomManagementType = rateManagementType = ManagementType.ByRoom;
 				act = Defaults.Pms.InitializationSettings.DemoActivationKeys[0];
 			}
 			else if (rbScenario2.Checked)
 			{
-				mtDomestics = ManagementType.ByRoomType;
-				mtCenters = ManagementType.ByRoom;
+				rateManagementType = ManagementType.ByRoomType;
+				roomManagementType = ManagementType.ByRoom;
 				act = Defaults.Pms.InitializationSettings.DemoActivationKeys[1];
 			}
 			else if (rbScenario3.Checked)
 			{
-				mtCenters = mtDomestics = ManagementType.ByRoomType;
+				roomManagementType = rateManagementType = ManagementType.ByRoomType;
 				act = Defaults.Pms.InitializationSettings.DemoActivationKeys[2];
 			}
 			else
@@ -788,7 +788,7 @@ namespace Norvedex.Pms.Client
 			else // A file to import.
 			{
 				// Set the management type for the ongoing file import
-				_initProcess.SetManagementTypes(Session.State.Token, mtCenters, mtDomestics);
+				_initProcess.SetManagementTypes(Session.State.Token, roomManagementType, rateManagementType);
 
 				if (rbImportDatabase.Checked)
 				{

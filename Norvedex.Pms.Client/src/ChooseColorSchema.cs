@@ -849,7 +849,7 @@ namespace Norvedex.Pms.Client
             MetaAttribute attr = MetaAttribute.Get(Session.State.Token, MetaCategory.PropertySettings, "ColorSchema");
             // Stored codes and tags are both lowercased before comparing, so a code saved in upper
             // case still selects its button.
-            string currentAttr = (attr != null) ? attr.StringValue.ToLower() : BlueTheme;
+            string currentTheme = (attr != null) ? attr.StringValue.ToLower() : BlueTheme;
             // Only radio buttons directly inside the table are searched; the header panels are
             // skipped by the type check. The first tag match wins.
             foreach (object o in this.tblColorSelectors.Controls)
@@ -858,7 +858,7 @@ namespace Norvedex.Pms.Client
                 if (rb != null)
                 {
                     string themeTag = rb.Tag as string;
-                    if (!string.IsNullOrWhiteSpace(themeTag) && themeTag.Trim().ToLower() == currentAttr)
+                    if (!string.IsNullOrWhiteSpace(themeTag) && themeTag.Trim().ToLower() == currentTheme)
                     {
                         rb.Checked = true;
                         break;

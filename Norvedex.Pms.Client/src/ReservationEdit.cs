@@ -284,32 +284,32 @@ namespace Norvedex.Pms.Client
                     if ((dpi != null) && (!dpi.DropDownItems.ContainsKey
                             ("_addGroupAccountPaymentBtn")))
                     {
-                        var button = new XToolStripMenuItem();
-                        button.Name = @"_addGroupAccountPaymentBtn";
-                        button.Overflow = ToolStripItemOverflow.Never;
-                        button.Size = new System.Drawing.Size(46, 22);
-                        button.Text = @"Group";
-                        button.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
-                        button.Tag = TransactionRequestType
+                        var paymentButton = new XToolStripMenuItem();
+                        paymentButton.Name = @"_addGroupAccountPaymentBtn";
+                        paymentButton.Overflow = ToolStripItemOverflow.Never;
+                        paymentButton.Size = new System.Drawing.Size(46, 22);
+                        paymentButton.Text = @"Group";
+                        paymentButton.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
+                        paymentButton.Tag = TransactionRequestType
                             .PaymentGroup;
-                        dpi.DropDownItems.Add(button);
-                        button.Click += GroupButtonClick;
+                        dpi.DropDownItems.Add(paymentButton);
+                        paymentButton.Click += GroupButtonClick;
 
                         dpi =
                             toolbarPayments.Items["_addRefundBtn"] as
                             ToolStripDropDownButton;
-                        var button2 = new XToolStripMenuItem();
-                        button2.Name = @"_addGroupAccountRefundBtn";
-                        button2.Overflow = ToolStripItemOverflow.Never;
-                        button2.Size = new System.Drawing.Size(46, 22);
-                        button2.Text = @"Group";
-                        button2.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
-                        button2.Tag = TransactionRequestType
+                        var refundButton = new XToolStripMenuItem();
+                        refundButton.Name = @"_addGroupAccountRefundBtn";
+                        refundButton.Overflow = ToolStripItemOverflow.Never;
+                        refundButton.Size = new System.Drawing.Size(46, 22);
+                        refundButton.Text = @"Group";
+                        refundButton.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
+                        refundButton.Tag = TransactionRequestType
                             .RefundGroup;
 
                         if (dpi != null)
-                            dpi.DropDownItems.Add(button2);
-                        button2.Click += GroupButtonClick;
+                            dpi.DropDownItems.Add(refundButton);
+                        refundButton.Click += GroupButtonClick;
                     }
                 }
                 else

@@ -122,29 +122,29 @@ namespace Norvedex.Common.Data
 
         private static Lock<T> TryGetLock(DbInstance dbForLock, T referenceId, string action, bool silent, int timeout, out bool success)
         {
-            Lock<T> newLock = new Lock<T>(dbForLock, referenceId, action);
+            Lock<T> l = new Lock<T>(dbForLock, referenceId, action);
             success = false;
             // Start time of the wait. The deadline is this time plus timeout.
-            DateTime startTime = DateTime.Now;
+            DateTime endTime = DateTime.Now;
             int sleepTime = 1;
             bool triedOnce = false;
             while (!success)
             {
-                success = newLock.ObtainLock();
+                success = l.ObtainLock();
                 if (success)
                 {
                     if (triedOnce)
                     {
-                        Log.DebugFormat("'obtained {0}' lock for '{1}' on retry!", newLock._action, newLock._key);
+                        Log.DebugFormat("'obtained {0}' lock for '{1}' on retry!", l._action, l._key);
                     }
                     break;
                 }
-                else if (DateTime.Now >= startTime.AddMilliseconds(timeout))
+                else if (DateTime.Now >= endTime.AddMilliseconds(timeout))
                 {
                     break;
                 }
                 triedOnce = true;
-                Log.DebugFormat("'{0}' lock for '{1}' already exists - retrying", newLock._action, newLock._key);
+                Log.DebugFormat("'{0}' lock for '{1}' already exists - retrying", l._action, l._key);
 
                 //incrementally back off the retry time to maybe someday catch
                 //the locks, but increasing the chances they'll come free in that period
@@ -156,11 +156,11 @@ namespace Norvedex.Common.Data
         
             if (!success)
             {
-                newLock=null;
+                l=null;
                 if (!silent)
                     throw new DeadLockException();
             }
-            return newLock;
+            return l;
         }
 
 

@@ -258,16 +258,16 @@ namespace Norvedex.Common.Data
 			_db = db;
 			// Size is at least 1, so an empty string still gets a valid declared length. For
 			// example, "" gives 1 and "abc" gives 3.
-			var size = (val == null || val.Length == 0) ? 1 : val.Length;
+			var outputSize = (val == null || val.Length == 0) ? 1 : val.Length;
 			if (_db.IsOracle)
 			{
 				if (val != null)
 				{
 					// Non-ascii values are passed as NVarChar.
 					if (Str.IsAscii(val))
-						_oraParam = new OracleParameter(CheckParamName(name), OracleType.VarChar, size, ParameterDirection.Input, true, 0, 0, "", DataRowVersion.Default, val);
+						_oraParam = new OracleParameter(CheckParamName(name), OracleType.VarChar, outputSize, ParameterDirection.Input, true, 0, 0, "", DataRowVersion.Default, val);
 					else
-						_oraParam = new OracleParameter(CheckParamName(name), OracleType.NVarChar, size, ParameterDirection.Input, true, 0, 0, "", DataRowVersion.Default, val);
+						_oraParam = new OracleParameter(CheckParamName(name), OracleType.NVarChar, outputSize, ParameterDirection.Input, true, 0, 0, "", DataRowVersion.Default, val);
 				}
 				else
 					SetOracleParamNull(name, DbType.String);
@@ -279,9 +279,9 @@ namespace Norvedex.Common.Data
 					// This is because SQL server does differentiate between varchar and nvarchar. Oracle does not.
 					if (val.Length > 100 || // values longer than 100 characters are passed as nvarchar.
 						!Str.IsAscii(val)) // same as above Oracle note.
-						_sqlParam = new SqlParameter(CheckParamName(name), SqlDbType.NVarChar, size, ParameterDirection.Input, true, 0, 0, "", DataRowVersion.Default, val);
+						_sqlParam = new SqlParameter(CheckParamName(name), SqlDbType.NVarChar, outputSize, ParameterDirection.Input, true, 0, 0, "", DataRowVersion.Default, val);
 					else
-						_sqlParam = new SqlParameter(CheckParamName(name), SqlDbType.VarChar, size, ParameterDirection.Input, true, 0, 0, "", DataRowVersion.Default, val);
+						_sqlParam = new SqlParameter(CheckParamName(name), SqlDbType.VarChar, outputSize, ParameterDirection.Input, true, 0, 0, "", DataRowVersion.Default, val);
 				}
 				else
 					SetSqlParamNull(name, DbType.String);
@@ -330,12 +330,12 @@ namespace Norvedex.Common.Data
 		{
 			// Same minimum size of 1 as the plain string constructor. The nclob flag only selects
 			// this overload; its value is never read.
-			var size = (string.IsNullOrEmpty(val)) ? 1 : val.Length;
+			var outputSize = (string.IsNullOrEmpty(val)) ? 1 : val.Length;
 			_db = db;
 			if (_db.IsOracle)
 			{
 				if (val != null)
-					_oraParam = new OracleParameter(CheckParamName(name), OracleType.NClob, size, ParameterDirection.Input, false, 0, 0, null, DataRowVersion.Current, val);
+					_oraParam = new OracleParameter(CheckParamName(name), OracleType.NClob, outputSize, ParameterDirection.Input, false, 0, 0, null, DataRowVersion.Current, val);
 				else
 					SetOracleParamNull(name, DbType.String);
 			}

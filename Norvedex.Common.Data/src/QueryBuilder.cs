@@ -297,9 +297,9 @@ namespace Norvedex.Common.Data
 		/// </summary>
 		private static string GetShortName(string fieldName)
 		{
-			int dotIndex= fieldName.IndexOf(".");
+			int indxLast= fieldName.IndexOf(".");
 
-			return dotIndex > 0 ? fieldName.Substring(dotIndex+1) : fieldName;
+			return indxLast > 0 ? fieldName.Substring(indxLast+1) : fieldName;
 		}
 	
 		private List<Field> _fields= new List<Field>();

@@ -121,33 +121,33 @@ namespace Norvedex.Common.Reporting
             // with no markers.
             if (info.DetailsCounts == null || info.DetailsCounts.Count == 0 || (info.DetailsCounts.Count == 1 && info.DetailsCounts[0].Count == 0)) return html;
 
-            StringBuilder expandedHtml = new StringBuilder();
+            StringBuilder secondHTML = new StringBuilder();
             for (int irow = 0; irow < rows.Length; irow++)
             {
                 if (irow == info.Structure.ReportMin)
                 {
                     for (int i = 0; i < info.DetailsCounts.Count; i++)
                     {
-                        expandedHtml.Append("[$$startreport$$]");
+                        secondHTML.Append("[$$startreport$$]");
                         for (int rrow = info.Structure.ReportMin; rrow <= info.Structure.ReportMax; rrow++)
                         {
                             if (rrow == info.Structure.GroupMin)
                             {
                                 for (int j = 0; j < info.DetailsCounts[i].Count; j++)
                                 {
-                                    expandedHtml.Append("[$$startgroup$$]");
+                                    secondHTML.Append("[$$startgroup$$]");
                                     for (int row = info.Structure.GroupMin; row <= info.Structure.GroupMax; row++)
                                     {
                                         if (row == info.Structure.DetailsMin)
                                         {
                                             for (int k = 0; k < info.DetailsCounts[i][j]; k++)
                                             {
-                                                expandedHtml.Append("[$$startdetail$$]");
+                                                secondHTML.Append("[$$startdetail$$]");
                                                 for (int detailsrow = info.Structure.DetailsMin; detailsrow <= info.Structure.DetailsMax; detailsrow++)
                                                 {
-                                                    expandedHtml.Append(rows[detailsrow]);
+                                                    secondHTML.Append(rows[detailsrow]);
                                                 }
-                                                expandedHtml.Append("[$$nextdetail$$]");
+                                                secondHTML.Append("[$$nextdetail$$]");
                                             }
                                             // Skip to the end of the details range because that
                                             // range was already emitted above; the loop's ++
@@ -156,29 +156,29 @@ namespace Norvedex.Common.Reporting
                                         }
                                         else
                                         {
-                                            expandedHtml.Append(rows[row]);
+                                            secondHTML.Append(rows[row]);
                                         }
                                     }
-                                    expandedHtml.Append("[$$nextgroup$$]");
+                                    secondHTML.Append("[$$nextgroup$$]");
                                 }
                                 // The same skip for the group range inside the report loop.
                                 rrow = info.Structure.GroupMax;
                             }
                             else
                             {
-                                expandedHtml.Append(rows[rrow]);
+                                secondHTML.Append(rows[rrow]);
                             }
                         }
-                        expandedHtml.Append("[$$nextreport$$]");
+                        secondHTML.Append("[$$nextreport$$]");
                     }
                     irow = info.Structure.ReportMax;
                 }
                 else
                 {
-                    expandedHtml.Append(rows[irow]);
+                    secondHTML.Append(rows[irow]);
                 }
             }
-            return expandedHtml.ToString();
+            return secondHTML.ToString();
         }
 	}
 }

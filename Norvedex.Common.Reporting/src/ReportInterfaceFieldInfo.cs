@@ -18,7 +18,7 @@ namespace Norvedex.Common.Reporting
         internal Dictionary<ReportFieldDescriptor, FieldType> FieldTypes =
         new Dictionary<ReportFieldDescriptor, FieldType>();
 
-        private readonly Dictionary<string, ReportFieldDescriptor> _descriptorsByName = new Dictionary<string, ReportFieldDescriptor>();
+        private readonly Dictionary<string, ReportFieldDescriptor> _fieldNameFieldTypeLookup = new Dictionary<string, ReportFieldDescriptor>();
 
         public ReportInterfaceFieldInfo()
         {
@@ -30,8 +30,8 @@ namespace Norvedex.Common.Reporting
 
         internal ReportFieldDescriptor FindDescriptorForKey(string fieldName)
         {
-            return _descriptorsByName.ContainsKey(fieldName)
-                ? _descriptorsByName[fieldName]
+            return _fieldNameFieldTypeLookup.ContainsKey(fieldName)
+                ? _fieldNameFieldTypeLookup[fieldName]
                 : null;
         }
 
@@ -55,11 +55,11 @@ namespace Norvedex.Common.Reporting
             FieldTypes[field] = fieldType;
             // Lookup keys are ToString() plus synonyms, and a later field overwrites an earlier
             // one that shares a name.
-            _descriptorsByName[field.ToString()] = field;
+            _fieldNameFieldTypeLookup[field.ToString()] = field;
             if (field.Synonyms != null)
             {
                 foreach (string synonym in field.Synonyms)
-                    _descriptorsByName[synonym] = field;
+                    _fieldNameFieldTypeLookup[synonym] = field;
             }
         }
 

@@ -16,8 +16,8 @@ namespace Norvedex.Common.Reporting
             // method returns.
             string filename = Lib.WriteTextFileToTemp(rtf);
 
-            ReportUtils.WordApplication word = new ReportUtils.WordApplication();
-            word.Open(filename, false, true);
+            ReportUtils.WordApplication wordHtml = new ReportUtils.WordApplication();
+            wordHtml.Open(filename, false, true);
 
         }
 
@@ -25,8 +25,8 @@ namespace Norvedex.Common.Reporting
         {
             Lib.WriteTextFile(filename, rtf);
 
-            ReportUtils.WordApplication word = new ReportUtils.WordApplication();
-            word.Open(filename, false, true);
+            ReportUtils.WordApplication wordHtml = new ReportUtils.WordApplication();
+            wordHtml.Open(filename, false, true);
 
         }
 
@@ -37,9 +37,9 @@ namespace Norvedex.Common.Reporting
         {
             Lib.WriteTextFile(filename, rtf);
 
-            ReportUtils.WordApplication word = new ReportUtils.WordApplication();
-            word.WindowState = state;
-            word.Open(filename, false, true);
+            ReportUtils.WordApplication wordHtml = new ReportUtils.WordApplication();
+            wordHtml.WindowState = state;
+            wordHtml.Open(filename, false, true);
 
         }
 

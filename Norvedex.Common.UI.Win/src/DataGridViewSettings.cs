@@ -29,18 +29,18 @@ namespace Norvedex.Common.UI.Win
             XmlElement node = doc.CreateElement(dataGridView.Name);
             doc.DocumentElement.AppendChild(node);
             XmlNode columnNode;
-            XmlAttribute attribute;
+            XmlAttribute columnName;
 
             // Each column is stored as <col n="name" w="width"/>.
             foreach (string columnKey in Columns.Keys)
             {
                 columnNode = XmlHelper.AppendNode(doc, node, "col", "");
-                attribute = doc.CreateAttribute("n");
-                attribute.Value = columnKey;
-                columnNode.Attributes.Append(attribute);
-                attribute = doc.CreateAttribute("w");
-                attribute.Value = Columns[columnKey].ToString();
-                columnNode.Attributes.Append(attribute);
+                columnName = doc.CreateAttribute("n");
+                columnName.Value = columnKey;
+                columnNode.Attributes.Append(columnName);
+                columnName = doc.CreateAttribute("w");
+                columnName.Value = Columns[columnKey].ToString();
+                columnNode.Attributes.Append(columnName);
             }
         }
 

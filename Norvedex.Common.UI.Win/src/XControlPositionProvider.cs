@@ -76,7 +76,8 @@ namespace Norvedex.Common.UI.Win
 
             if (item == null)
             {
-                item = new ControlItem(this, control, new IntPtr(++_itemIdCounter));
+                var itemIdCounter = ++_itemIdCounter;
+                item = new ControlItem(this, control, new IntPtr(itemIdCounter));
                 // Registering subscribes to the control's events, so the item stays alive as long
                 // as the control does.
                 _items[control] = item;
@@ -182,17 +183,17 @@ namespace Norvedex.Common.UI.Win
                 }
                 else
                 {
-                    var dataGridView = control as DataGridView;
+                    var dataGrids = control as DataGridView;
 
-                    if (dataGridView != null)
+                    if (dataGrids != null)
                     {
-                        _settings = new DataGridViewSettings(dataGridView);
+                        _settings = new DataGridViewSettings(dataGrids);
 
-                        dataGridView.ColumnNameChanged += ColumnNameChanged;
-                        dataGridView.ColumnAdded += ColumnAdded;
-                        dataGridView.ColumnRemoved += ColumnRemoved;
-                        dataGridView.ColumnWidthChanged += ColumnWidthChanged;
-                        dataGridView.ColumnDisplayIndexChanged += ColumnDisplayIndexChanged;
+                        dataGrids.ColumnNameChanged += ColumnNameChanged;
+                        dataGrids.ColumnAdded += ColumnAdded;
+                        dataGrids.ColumnRemoved += ColumnRemoved;
+                        dataGrids.ColumnWidthChanged += ColumnWidthChanged;
+                        dataGrids.ColumnDisplayIndexChanged += ColumnDisplayIndexChanged;
 
                     }
                 }

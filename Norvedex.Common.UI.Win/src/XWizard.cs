@@ -309,7 +309,7 @@ namespace Norvedex.Common.UI.Win
 		/// <summary>
 		/// The default height and width of the command buttons.
 		/// </summary>
-		private Size _buttonSize;
+		private Size _centerHeight;
 
 		// controls
 		private Button _prevButton;
@@ -404,7 +404,8 @@ namespace Norvedex.Common.UI.Win
 					// otherwise just move the next page
 					else
 					{
-						this.SelectedPage = page.NextPage;
+						XWizardPageBase nextPage = page.NextPage;
+						this.SelectedPage = nextPage;
 					}
 				}
 				finally
@@ -909,7 +910,7 @@ namespace Norvedex.Common.UI.Win
 		{
 			// calculate new navigation height
 			this._navigationHeight = ( int )( Control.DefaultFont.Height * 3.5f );
-			this._buttonSize = new Size( ( int )( Control.DefaultFont.Height * 5.8f ), ( int )( Control.DefaultFont.Height * 1.8f ) );
+			this._centerHeight = new Size( ( int )( Control.DefaultFont.Height * 5.8f ), ( int )( Control.DefaultFont.Height * 1.8f ) );
 			this._topBarHeight = ( int )( Control.DefaultFont.Height * 4.5f );
 			this.ConfigureCurrentPage();
 		}
@@ -948,22 +949,22 @@ namespace Norvedex.Common.UI.Win
 			}
 
 			// button bounds
-			int offset = this.ClientRectangle.Bottom - ( this._navigationHeight / 2 ) - ( this._buttonSize.Height / 2 );
+			int offset = this.ClientRectangle.Bottom - ( this._navigationHeight / 2 ) - ( this._centerHeight.Height / 2 );
 			int edge = offset - ( this.ClientRectangle.Bottom - this._navigationHeight );
 
-			Rectangle current = new Rectangle( this.ClientRectangle.Right - edge - this._buttonSize.Width, offset, this._buttonSize.Width, this._buttonSize.Height );
+			Rectangle current = new Rectangle( this.ClientRectangle.Right - edge - this._centerHeight.Width, offset, this._centerHeight.Width, this._centerHeight.Height );
 			if( this.HelpVisible )
 			{
 				this._helpButton.Bounds = current;
-				current.Offset( -( this._buttonSize.Width + edge ), 0 );
+				current.Offset( -( this._centerHeight.Width + edge ), 0 );
 			}
 			this._helpButton.Visible = this.HelpVisible;
 			this._cancelButton.Bounds = current;
 			// Buttons are laid out right to left: Help (when visible), Cancel, Next, then Back.
 			// Back gets no gap before Next so the two read as one pair.
-			current.Offset( -( this._buttonSize.Width + edge ), 0 );
+			current.Offset( -( this._centerHeight.Width + edge ), 0 );
 			this._nextButton.Bounds = current;
-			current.Offset( -( this._buttonSize.Width ), 0 );
+			current.Offset( -( this._centerHeight.Width ), 0 );
 			this._prevButton.Bounds = current;
 
 			// repaint ourselves

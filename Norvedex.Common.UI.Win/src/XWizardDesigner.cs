@@ -269,18 +269,18 @@ namespace Norvedex.Common.UI.Win
 			IDesignerHost host = ( IDesignerHost )GetService( typeof( IDesignerHost ) );
 
 			// create our pages
-			XWizardIntroductionPage introductionPage = ( XWizardIntroductionPage )host.CreateComponent( typeof( XWizardIntroductionPage ) );
-			XWizardFinishPage finishPage = ( XWizardFinishPage )host.CreateComponent( typeof( XWizardFinishPage ) );
-			XWizardPage contentPage = ( XWizardPage )host.CreateComponent( typeof( XWizardPage ) );
+			XWizardIntroductionPage page1 = ( XWizardIntroductionPage )host.CreateComponent( typeof( XWizardIntroductionPage ) );
+			XWizardFinishPage page2 = ( XWizardFinishPage )host.CreateComponent( typeof( XWizardFinishPage ) );
+			XWizardPage page3 = ( XWizardPage )host.CreateComponent( typeof( XWizardPage ) );
 
 			// add them to the wizard
-			this.Wizard.Controls.AddRange( new Control[] { introductionPage, contentPage, finishPage } );
+			this.Wizard.Controls.AddRange( new Control[] { page1, page3, page2 } );
 
 			// create relationships
-			introductionPage.NextPage = contentPage;
-			contentPage.NextPage = finishPage;
-			contentPage.PreviousPage = introductionPage;
-			finishPage.PreviousPage = contentPage;
+			page1.NextPage = page3;
+			page3.NextPage = page2;
+			page3.PreviousPage = page1;
+			page2.PreviousPage = page3;
 		}
 
 		/// <summary>

@@ -180,15 +180,15 @@ namespace Norvedex.Common
             if (args.Length == 0)
                 throw new ArgumentException("args must not be empty", "args");
 
-            Int32 minIndex = 0;
+            Int32 dtx = 0;
 
             for (Int32 x = 0; x < args.Length; x++)
             {
-                if (args[x] < args[minIndex])
-                    minIndex = x;
+                if (args[x] < args[dtx])
+                    dtx = x;
             }
 
-            return args[minIndex];
+            return args[dtx];
         }
         /// <summary>
         /// Returns the specified DateTime value in a variable number of 
@@ -202,15 +202,15 @@ namespace Norvedex.Common
             if (args.Length == 0)
                 throw new ArgumentException("args must not be empty", "args");
 
-            Int32 maxIndex = 0;
+            Int32 dtx = 0;
 
             for (Int32 x = 0; x < args.Length; x++)
             {
-                if (args[x] > args[maxIndex])
-                    maxIndex = x;
+                if (args[x] > args[dtx])
+                    dtx = x;
             }
 
-            return args[maxIndex];
+            return args[dtx];
         }
 
         /// <summary>
@@ -323,12 +323,12 @@ namespace Norvedex.Common
             if (count < 2)
                 return;
 
-            ArrayList rangeItems = new ArrayList(count);
+            ArrayList temp = new ArrayList(count);
 
             //keep track of the original order of the range elements
             int i;
             for (i = 0; i < count; i++)
-                rangeItems.Add(source[i + beginIndex]);
+                temp.Add(source[i + beginIndex]);
 
             Random rnd = new Random((int)DateTime.Now.Ticks);
 
@@ -336,8 +336,8 @@ namespace Norvedex.Common
             {
                 int j = count - i;
                 int k = rnd.Next(j);
-                source[beginIndex + i] = rangeItems[k];
-                rangeItems.RemoveAt(k);
+                source[beginIndex + i] = temp[k];
+                temp.RemoveAt(k);
             }
         }
         ///<summary>

@@ -74,7 +74,7 @@ namespace Norvedex.Common
                 {
                     // Until the ring has wrapped, the rate is taken from the first slot: 5 events
                     // over 10 s gives 0.5 per second.
-                    DateTime startTime = (DateTime)_events[0];
+                    DateTime startTime = (DateTime)_events[(int)0];
                     TimeSpan interval = DateTime.Now.Subtract(startTime);
                     currentFrequency = Convert.ToDouble(_currentIndex * 1000.0 / interval.TotalMilliseconds);
                 }

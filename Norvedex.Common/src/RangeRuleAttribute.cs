@@ -52,7 +52,7 @@ namespace Norvedex.Common
     public override bool Validate(object sender, BrokenRules.RuleArgs e)
     {
       object value = GetObjectValue(sender, e.PropertyName);
-      bool isValid;
+      bool isBroken;
 
       if (value is int ||
           value is Nullable<int> ||
@@ -64,13 +64,13 @@ namespace Norvedex.Common
         // A boxed nullable arrives as its underlying type. A double beyond decimal's range (about
         // 7.9e28), such as 1e30, makes Convert.ToDecimal throw OverflowException.
         Nullable<decimal> numericValue = Convert.ToDecimal(value);
-        isValid = (numericValue >= _minValue) && (numericValue <= _maxValue);
+        isBroken = (numericValue >= _minValue) && (numericValue <= _maxValue);
       }
       else
       {
-        isValid = true;	// only validate numeric values
+        isBroken = true;	// only validate numeric values
       }
-      return isValid;
+      return isBroken;
     }
 
     public override string ErrorMessage

@@ -101,7 +101,7 @@ namespace Norvedex.Common
       : base(info, context)
     {
       _result = (DataPortalResult)info.GetValue("_result", typeof(DataPortalResult));
-      _innerStackTrace = info.GetString("_innerStackTrace");
+      _innerStackTrace = (string)info.GetString("_innerStackTrace");
     }
 
     /// <summary>

@@ -21,8 +21,8 @@ namespace Norvedex.Common
 			// The remote side returns a new array of count bytes and the number of bytes actually
 			// read. That number is what this method returns.
 			object[] res = (object[])_conn.Request (ServerStreamConnection.MessageType.Read, count);
-			byte[] received = (byte[]) res [0];
-			Array.Copy (received, 0, buffer, offset, count);
+			byte[] rb = (byte[]) res [0];
+			Array.Copy (rb, 0, buffer, offset, count);
 			return (int)res [1];
 		}
 		

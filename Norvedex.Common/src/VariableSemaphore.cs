@@ -17,13 +17,13 @@ namespace Norvedex.Common
             {
                 _items.Enqueue(ev);
             }
-            ReleaseWaiters();
+            Shake();
             ev.WaitOne();
             ev.Close();
             return new ThreadQueueLock(this);
         }
 
-        private void ReleaseWaiters()
+        private void Shake()
         {
             int limit;
             EventWaitHandle ev;
@@ -47,7 +47,7 @@ namespace Norvedex.Common
             {
                 _active--;
             }
-            ReleaseWaiters();
+            Shake();
         }
 
         private Queue<EventWaitHandle> _items = new Queue<EventWaitHandle>();

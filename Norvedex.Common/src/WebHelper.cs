@@ -56,7 +56,8 @@ namespace Norvedex.Common
 
             public static string GetDeviceId()
             {
-                return "";
+                string DevId = "";
+                return DevId;
             }
 
             public static string EnDecrypt(string pString)

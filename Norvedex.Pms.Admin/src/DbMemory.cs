@@ -192,9 +192,9 @@ namespace Norvedex.Pms.Admin
 			Norvedex.Common.Log.DebugFormat("DbConfig.MaxServerMemory: {0} MB", memMax);
 			// ToInt is an extension whose result on a missing or non-numeric value isn't visible
 			// here; the checks below rely only on Int32.MaxValue or -1 meaning unlimited.
-			int currentLimit = memMax.ToInt();
+			int icurr = memMax.ToInt();
 
-			if (currentLimit == Int32.MaxValue || currentLimit == -1)
+			if (icurr == Int32.MaxValue || icurr == -1)
 			{
 				rbUnlimited.Checked = true;
 			}
@@ -203,7 +203,7 @@ namespace Norvedex.Pms.Admin
 				rbCustom.Checked = true;
 				// Assigning Value outside 16..2147483646 throws ArgumentOutOfRangeException, so a
 				// stored limit below 16 MB would fail the constructor.
-				updnMegs.Value = currentLimit;
+				updnMegs.Value = icurr;
 			}
 		}
 

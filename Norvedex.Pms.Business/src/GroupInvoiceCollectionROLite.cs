@@ -120,7 +120,8 @@ FROM ( " +
      ) QUERY ";
 
 
-      return Db.ExecuteReader(sql, dbParams.ToArray());
+      IDataReader reader = Db.ExecuteReader(sql, dbParams.ToArray());
+      return reader;
     }
     #endregion
 

@@ -34,7 +34,8 @@ namespace Norvedex.Pms.Business
         // fetched.
         readerSettings.DtdProcessing = DtdProcessing.Prohibit;
         readerSettings.XmlResolver = null;
-        return (T)deserializer.Deserialize(XmlReader.Create(reader, readerSettings));
+        T routine = (T)deserializer.Deserialize(XmlReader.Create(reader, readerSettings));
+        return routine;
       }
       catch
       {

@@ -255,8 +255,9 @@ namespace Norvedex.Pms.Business
         /// </summary>
         public static Package New(StateToken state)
         {
-            return (Package)ClientDataPortal.Create(
+            Package Package = (Package)ClientDataPortal.Create(
                 new CreateCriteria(state, typeof (Package), ProductBaseType.Package));
+            return Package;
         }
 
         /// <summary>

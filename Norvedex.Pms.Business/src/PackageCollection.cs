@@ -107,7 +107,8 @@ namespace Norvedex.Pms.Business
         [NotNull]
 		public static PackageCollection Get( StateToken state )
 		{
-			return (PackageCollection) ClientDataPortal.Fetch( new PackageCriteria( state ) );
+			PackageCollection pc = (PackageCollection) ClientDataPortal.Fetch( new PackageCriteria( state ) );
+			return pc;
 		}
 
         /// <summary>
@@ -119,7 +120,8 @@ namespace Norvedex.Pms.Business
         [NotNull]
         public static PackageCollection Get(StateToken state, Package.PackageTypes packageType)
         {
-            return (PackageCollection)ClientDataPortal.Fetch(new PackageCriteria(state) { PackageType = packageType });
+            PackageCollection pc = (PackageCollection)ClientDataPortal.Fetch(new PackageCriteria(state) { PackageType = packageType });
+            return pc;
         }
 
 		/// <summary>

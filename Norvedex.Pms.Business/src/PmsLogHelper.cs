@@ -41,7 +41,8 @@ namespace Norvedex.Pms.Business {
                     // folder.
                     logConfigFolder = SystemInfo.ApplicationBaseDirectory;
                 }
-                return Path.Combine(logConfigFolder, "logging.config");
+                string logConfigFile = Path.Combine(logConfigFolder, "logging.config");
+                return logConfigFile;
             }
         }
 

@@ -108,8 +108,9 @@ namespace Norvedex.Pms.Business
 		public static TaxBreakdown New(TaxPlan taxPlan, DateTime effectiveDay, bool isExempt)
 		{
 			var tb = New(taxPlan.ID, taxPlan.Name, effectiveDay, isExempt);
-			foreach (double taxId in taxPlan.TaxIds)
+			foreach (var ii in taxPlan.TaxIds)
 			{
+				double taxId = (double)ii;
 				// Each tax is matched against the matrix for the single effective day only. One
 				// tax ID can add several summaries or none.
 				foreach (EffectiveTaxSubsetInfo e in TaxMatrix.Get(effectiveDay, effectiveDay, taxId))

@@ -29,16 +29,16 @@ namespace Norvedex.Pms.Client
             ref Norvedex.Common.Email.EmailDetails emailDetails,
             bool multi)
         {
-            using (ChooseEmail dialog = new ChooseEmail())
+            using (ChooseEmail thing = new ChooseEmail())
             {
                 // The recipient panel is filled before the dialog opens and its edits are written
                 // back to the caller's details on every close, including Cancel, so callers must
                 // check the result before using them.
-                dialog.panelRecipient.Prepare(multi, emailDetails);
-                dialog.Multi = multi;
+                thing.panelRecipient.Prepare(multi, emailDetails);
+                thing.Multi = multi;
                 System.Windows.Forms.DialogResult result = 
-                    dialog.ShowDialog(owner);
-                dialog.panelRecipient.Save(ref emailDetails);
+                    thing.ShowDialog(owner);
+                thing.panelRecipient.Save(ref emailDetails);
     
                 return result;
             }

@@ -170,17 +170,20 @@ namespace Norvedex.Pms.Client
         {
             // Control names are numbered from 1, so index 0 finds "lbl1"; a missing name yields
             // null.
-            return _txtTable.Controls[Lbl + (i + 1)] as Label;
+            Label label = _txtTable.Controls[Lbl + (i + 1)] as Label;
+            return label;
         }
 
         protected CheckBox GetCheckBox(int i)
         {
-            return _chkTable.Controls[Cb + (i + 1)] as CheckBox;
+            CheckBox checkbox = _chkTable.Controls[Cb + (i + 1)] as CheckBox;
+            return checkbox;
         }
 
         protected TextBox GetTextBox(int i)
         {
-            return _txtTable.Controls[Txt + (i + 1)] as TextBox;
+            TextBox textbox = _txtTable.Controls[Txt + (i + 1)] as TextBox;
+            return textbox;
         }
     }
 }

@@ -152,7 +152,7 @@ namespace Norvedex.Pms.Client
         private void ListFiltersFormat(object sender, ListControlConvertEventArgs e)
         {
             var thisObjComPart = (KeyValuePair<object, string>)(e.ListItem);
-            e.Value = thisObjComPart.Value;
+            e.Value = (object)thisObjComPart.Value;
         }
 
         public void SelectAll()

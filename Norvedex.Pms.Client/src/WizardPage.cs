@@ -22,7 +22,8 @@ namespace Norvedex.Pms.Client
 		/// </summary>
 		protected WizardDialog GetWizard()
 		{
-			return (WizardDialog)this.ParentForm;
+			WizardDialog wiz = (WizardDialog)this.ParentForm;
+			return wiz;
 		}
 
 		protected void SetWizardButtons(WizardButtons buttons)

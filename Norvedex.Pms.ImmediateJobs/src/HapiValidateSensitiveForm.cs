@@ -33,9 +33,9 @@ namespace Norvedex.Pms.ImmediateJobs
             // The constructor is private, so this is the only way to build and run the job from
             // outside.
             var instance = new HapiValidateSensitiveForm(clientInfo, accountId, sessionId, form);
-            var rslt = instance.Run();
+            var ieres = instance.Run();
             newform = instance._newform;
-            return rslt;
+            return ieres;
         }
 
         /// <summary>

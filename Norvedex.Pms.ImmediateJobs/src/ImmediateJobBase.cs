@@ -22,7 +22,8 @@ namespace Norvedex.Pms.ImmediateJobs
             try
             {
                 // The method name must match RunBody exactly, since it is given as a string.
-                return (ImmediateJobExecutionResult)ClientDataPortal.Invoke(this,"RunBody",new object[0]);
+                var result = ((ImmediateJobExecutionResult)ClientDataPortal.Invoke(this,"RunBody",new object[0]));
+                return result;
             }
 
             catch (Exception e)

@@ -28,8 +28,8 @@ namespace Norvedex.Pms.ImmediateJobs
         /// <returns></returns>
         public static ImmediateJobExecutionResult Run(int portalId)
         {
-            var cmd = new IsDataOnServer(portalId);
-            return cmd.Run();
+            var ijd = new IsDataOnServer(portalId);
+            return ijd.Run();
         }
 
 
@@ -39,16 +39,16 @@ namespace Norvedex.Pms.ImmediateJobs
         /// <returns></returns>
         public override ImmediateJobExecutionResult RunBody()
         {
-            double lastUpdateIdImportedByPortal;
+            double utmSendToComputer;
             var portalApi = Session.GetPortalApi();
             // Client info is passed as null. Only the portal ID identifies the request.
-            var retVal = portalApi.GetLastUpdateIDImportedByPortal(null, _portalId, out lastUpdateIdImportedByPortal);
+            var retVal = portalApi.GetLastUpdateIDImportedByPortal(null, _portalId, out utmSendToComputer);
             if (retVal != PortalApiReturnCodes.Success)
             {
                 // A failed call is tolerated only for an instance ID mismatch that still returned
                 // a positive value. That case falls through and is judged like a success.
                 if ((retVal != PortalApiReturnCodes.InstanceIDMismatch)
-                    || (lastUpdateIdImportedByPortal <= 0.0))
+                    || (utmSendToComputer <= 0.0))
                 {
                     return new ImmediateJobExecutionResult(ImmediateJobExecutionResult.ExecutionResult.Error);
                 }
@@ -56,7 +56,7 @@ namespace Norvedex.Pms.ImmediateJobs
 
             // Values of 1.0 or more mean Found. Anything lower, such as 0.5 after a tolerated
             // mismatch, or 0 or less after success, gives NotFound.
-            return new ImmediateJobExecutionResult(lastUpdateIdImportedByPortal >= 1.0
+            return new ImmediateJobExecutionResult(utmSendToComputer >= 1.0
                                                        ? ImmediateJobExecutionResult.ExecutionResult.Found
                                                        : ImmediateJobExecutionResult.ExecutionResult.NotFound);
         }

@@ -131,23 +131,23 @@ namespace Norvedex.Pms.Loader
 
         class Shim
         {
-            Form _form;
+            Form f;
 
-            public Shim(Form form)
+            public Shim(Form f)
             {
-                this._form = form;
+                this.f = f;
             }
             public void DoCommand(int cmd)
             {
-                this._form.Invoke(new MethodInvoker(delegate
+                this.f.Invoke(new MethodInvoker(delegate
                    {
                        if (cmd == 0)
                        {
-                           this._form.Hide();
+                           this.f.Hide();
                        }
                        else
                        {
-                           this._form.Show();
+                           this.f.Show();
                        }
                    }));
             }

@@ -65,7 +65,7 @@ namespace Norvedex.Pms.UpdateHelper
 		/// <summary>
 		/// Copy constructor used to take a snapshot while the lock is held.
 		/// </summary>
-		public UpdateRecordList(UpdateRecordList records) : base(records) { }
+		public UpdateRecordList(UpdateRecordList url) : base(url) { }
 		public UpdateRecordList() : base() { }
 	}
 	#endregion

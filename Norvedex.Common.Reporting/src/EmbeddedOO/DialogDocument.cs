@@ -124,7 +124,9 @@ namespace Norvedex.Common.Reporting.EmbeddedOO
                 // _self targets the frame just built, so the document appears inside the dialog
                 // instead of a separate office window; Preview and ReadOnly set to false keep it
                 // editable.
-                return xCompLoader.loadComponentFromURL(_sUrl, "_self", 0, aMediaDesc);
+                XComponent xComponent = xCompLoader.loadComponentFromURL(_sUrl, "_self", 0, aMediaDesc);
+
+                return xComponent;
             }
             catch (unoidl.com.sun.star.lang.IllegalArgumentException e)
             {

@@ -72,7 +72,8 @@ namespace Norvedex.Common.Reporting.EmbeddedOO
                     unoidl.com.sun.star.awt.XWindow xWindow = xFrame.getContainerWindow();
                     if (xWindow != null)
                     {
-                        return (unoidl.com.sun.star.awt.XWindowPeer)xWindow;
+                        unoidl.com.sun.star.awt.XWindowPeer xWindowPeer = (unoidl.com.sun.star.awt.XWindowPeer)xWindow;
+                        return xWindowPeer;
                     }
                 }
             }

@@ -153,7 +153,7 @@ namespace Norvedex.Common.Reporting.Rtf
         {
             //system declarations
             string key = "";
-            string paramDigits = "";
+            string valuek = "";
             int value = 0;
             int c;
             bool minus = false;
@@ -203,18 +203,18 @@ namespace Norvedex.Common.Reporting.Rtf
             if ((this.isDigit(c)) || (c == '-'))
             {
                 token.hasParam = true;
-                // A lone "-" with no digits leaves paramDigits empty, and Convert.ToInt32 then
-                // throws a FormatException.
+                // A lone "-" with no digits leaves valuek empty, and Convert.ToInt32 then throws a
+                // FormatException.
                 if (c == '-') { minus = true; rtf.Read(); }
                 c = rtf.Peek();
                 while (this.isDigit(c))
                 {
                     rtf.Read();
-                    paramDigits = paramDigits + ((char)c);
+                    valuek = valuek + ((char)c);
                     c = rtf.Peek();
                 }
                 // Digit runs above int.MaxValue throw an OverflowException.
-                value = Convert.ToInt32(paramDigits);
+                value = Convert.ToInt32(valuek);
                 if (minus) { value = (-value); }
                 token.param = value;
             }

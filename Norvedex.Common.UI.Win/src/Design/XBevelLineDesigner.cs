@@ -15,7 +15,8 @@ namespace Norvedex.Common.UI.Win.Design
             get
             {
                 // Kept as an override so the rules can be narrowed here without changing callers.
-                return base.SelectionRules;
+                SelectionRules selectionRules = base.SelectionRules;
+                return selectionRules;
             }
         }
     }

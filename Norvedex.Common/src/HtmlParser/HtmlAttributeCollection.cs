@@ -37,7 +37,7 @@ namespace Norvedex.Common.HtmlParser
 		public int Add( HtmlAttribute attribute )
 		{
 			// Duplicate names are accepted. Lookups by name always return the first match.
-			return List.Add( attribute );
+			return List.Add( (Object) attribute );
 		}
 
 

@@ -57,7 +57,7 @@ namespace Norvedex.Pms.Client.PaymentControls
             {
                 _creditCardControl.AccountUsed = _invoice.CardOnHold;
                 if (_invoice.CardOnHold.ReferenceID != null) // associated to a user
-                    selectGuestControl.SetSelectedGuest(_invoice.CardOnHold.ReferenceID.Value);
+                    selectGuestControl.SetSelectedGuest((double)_invoice.CardOnHold.ReferenceID.Value);
             }
             else if (_invoice.PrimaryContact != null)
                 _creditCardControl.NameOnCard = _invoice.PrimaryContact.FullName;

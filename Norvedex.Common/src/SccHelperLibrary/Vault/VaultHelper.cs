@@ -92,14 +92,14 @@ namespace Norvedex.Common.SccHelperLibrary.Vault
             // left out.
             var parms = "history -host " + QuoteArgument(this._vaultHost) + " -user " + QuoteArgument(this._vaultUser) + " -password " + QuoteArgument(this._vaultUserPassword) + " -repository " + QuoteArgument(this._vaultRepository) + " -begindate " + QuoteArgument(searchDate.ToString()) + " -excludeusers Builder " + QuoteArgument(vaultDirectory);
 
-            var startInfo = new ProcessStartInfo(this._vaultCmd, parms);
-            startInfo.UseShellExecute = false;
-            startInfo.RedirectStandardOutput = true;
-            var process = Process.Start(startInfo);
+            var proc = new ProcessStartInfo(this._vaultCmd, parms);
+            proc.UseShellExecute = false;
+            proc.RedirectStandardOutput = true;
+            var proc2 = Process.Start(proc);
             // Reads stdout to the end, which blocks until the client closes it. The exit code is
             // never checked, so only the "<ERROR>" text signals failure. The other commands follow
             // the same pattern.
-            var returnResult = process.StandardOutput.ReadToEnd();
+            var returnResult = proc2.StandardOutput.ReadToEnd();
             this.VaultMessageValidator(returnResult);
 
             var convertedFile = new XmlDocument();
@@ -147,11 +147,11 @@ namespace Norvedex.Common.SccHelperLibrary.Vault
         {
             var parms = "setworkingfolder -host " + QuoteArgument(this._vaultHost) + " -user " + QuoteArgument(this._vaultUser) + " -password " + QuoteArgument(this._vaultUserPassword) + " -repository " + QuoteArgument(this._vaultRepository) + " " + QuoteArgument(vaultDirectory) + " " + QuoteArgument(localDirectory);
 
-            var startInfo = new ProcessStartInfo(this._vaultCmd, parms);
-            startInfo.UseShellExecute = false;
-            startInfo.RedirectStandardOutput = true;
-            var process = Process.Start(startInfo);
-            var returnResult = process.StandardOutput.ReadToEnd();
+            var proc = new ProcessStartInfo(this._vaultCmd, parms);
+            proc.UseShellExecute = false;
+            proc.RedirectStandardOutput = true;
+            var proc2 = Process.Start(proc);
+            var returnResult = proc2.StandardOutput.ReadToEnd();
             this.VaultMessageValidator(returnResult);
         }
 
@@ -159,11 +159,11 @@ namespace Norvedex.Common.SccHelperLibrary.Vault
         {
             var parms = "unsetworkingfolder -host " + QuoteArgument(this._vaultHost) + " -user " + QuoteArgument(this._vaultUser) + " -password " + QuoteArgument(this._vaultUserPassword) + " -repository " + QuoteArgument(this._vaultRepository) + " " + QuoteArgument(vaultDirectory);
 
-            var startInfo = new ProcessStartInfo(this._vaultCmd, parms);
-            startInfo.UseShellExecute = false;
-            startInfo.RedirectStandardOutput = true;
-            var process = Process.Start(startInfo);
-            var returnResult = process.StandardOutput.ReadToEnd();
+            var proc = new ProcessStartInfo(this._vaultCmd, parms);
+            proc.UseShellExecute = false;
+            proc.RedirectStandardOutput = true;
+            var proc2 = Process.Start(proc);
+            var returnResult = proc2.StandardOutput.ReadToEnd();
             this.VaultMessageValidator(returnResult);
         }
 
@@ -172,11 +172,11 @@ namespace Norvedex.Common.SccHelperLibrary.Vault
             // version is an int, so it goes in unquoted.
             var parms = "getversion -host " + QuoteArgument(this._vaultHost) + " -user " + QuoteArgument(this._vaultUser) + " -password " + QuoteArgument(this._vaultUserPassword) + " -repository " + QuoteArgument(this._vaultRepository) + " " + version + " " + QuoteArgument(itemName);
 
-            var startInfo = new ProcessStartInfo(this._vaultCmd, parms);
-            startInfo.UseShellExecute = false;
-            startInfo.RedirectStandardOutput = true;
-            var process = Process.Start(startInfo);
-            var returnResult = process.StandardOutput.ReadToEnd();
+            var proc = new ProcessStartInfo(this._vaultCmd, parms);
+            proc.UseShellExecute = false;
+            proc.RedirectStandardOutput = true;
+            var proc2 = Process.Start(proc);
+            var returnResult = proc2.StandardOutput.ReadToEnd();
             this.VaultMessageValidator(returnResult);
         }
 
@@ -189,11 +189,11 @@ namespace Norvedex.Common.SccHelperLibrary.Vault
             }
             var parms = "checkout -host " + QuoteArgument(this._vaultHost) + " -user " + QuoteArgument(this._vaultUser) + " -password " + QuoteArgument(this._vaultUserPassword) + " -repository " + QuoteArgument(this._vaultRepository) + " -merge " + QuoteArgument(merge) + " " + QuoteArgument(itemName);
 
-            var startInfo = new ProcessStartInfo(this._vaultCmd, parms);
-            startInfo.UseShellExecute = false;
-            startInfo.RedirectStandardOutput = true;
-            var process = Process.Start(startInfo);
-            var returnResult = process.StandardOutput.ReadToEnd();
+            var proc = new ProcessStartInfo(this._vaultCmd, parms);
+            proc.UseShellExecute = false;
+            proc.RedirectStandardOutput = true;
+            var proc2 = Process.Start(proc);
+            var returnResult = proc2.StandardOutput.ReadToEnd();
             this.VaultMessageValidator(returnResult);
         }
 
@@ -203,11 +203,11 @@ namespace Norvedex.Common.SccHelperLibrary.Vault
             var parms = "checkin -host " + QuoteArgument(this._vaultHost) + " -user " + QuoteArgument(this._vaultUser) + " -password " + QuoteArgument(this._vaultUserPassword) + " -repository " + QuoteArgument(this._vaultRepository) +
                 " -unchanged checkin -comment " + QuoteArgument(" " + comment) + " " + QuoteArgument(itemName);
 
-            var startInfo = new ProcessStartInfo(this._vaultCmd, parms);
-            startInfo.UseShellExecute = false;
-            startInfo.RedirectStandardOutput = true;
-            var process = Process.Start(startInfo);
-            var returnResult = process.StandardOutput.ReadToEnd();
+            var proc = new ProcessStartInfo(this._vaultCmd, parms);
+            proc.UseShellExecute = false;
+            proc.RedirectStandardOutput = true;
+            var proc2 = Process.Start(proc);
+            var returnResult = proc2.StandardOutput.ReadToEnd();
             this.VaultMessageValidator(returnResult);
         }
 
@@ -216,11 +216,11 @@ namespace Norvedex.Common.SccHelperLibrary.Vault
             var parms = "commit -host " + QuoteArgument(this._vaultHost) + " -user " + QuoteArgument(this._vaultUser) + " -password " + QuoteArgument(this._vaultUserPassword) + " -repository " + QuoteArgument(this._vaultRepository) +
                 " -unchanged checkin -comment " + QuoteArgument(" " + comment) + " " + QuoteArgument(itemName);
 
-            var startInfo = new ProcessStartInfo(this._vaultCmd, parms);
-            startInfo.UseShellExecute = false;
-            startInfo.RedirectStandardOutput = true;
-            var process = Process.Start(startInfo);
-            var returnResult = process.StandardOutput.ReadToEnd();
+            var proc = new ProcessStartInfo(this._vaultCmd, parms);
+            proc.UseShellExecute = false;
+            proc.RedirectStandardOutput = true;
+            var proc2 = Process.Start(proc);
+            var returnResult = proc2.StandardOutput.ReadToEnd();
             this.VaultMessageValidator(returnResult);
         }
 
@@ -230,11 +230,11 @@ namespace Norvedex.Common.SccHelperLibrary.Vault
             var parms = "listcheckouts -host " + QuoteArgument(this._vaultHost) + " -user " + QuoteArgument(this._vaultUser) + " -password " + QuoteArgument(this._vaultUserPassword) + " -repository " + QuoteArgument(this._vaultRepository);
                 
 
-            var startInfo = new ProcessStartInfo(this._vaultCmd, parms);
-            startInfo.UseShellExecute = false;
-            startInfo.RedirectStandardOutput = true;
-            var process = Process.Start(startInfo);
-            var returnResult = process.StandardOutput.ReadToEnd();
+            var proc = new ProcessStartInfo(this._vaultCmd, parms);
+            proc.UseShellExecute = false;
+            proc.RedirectStandardOutput = true;
+            var proc2 = Process.Start(proc);
+            var returnResult = proc2.StandardOutput.ReadToEnd();
             this.VaultMessageValidator(returnResult);
         }
     }

@@ -144,7 +144,7 @@ namespace Norvedex.Common.HAPI {
         public String DataString() {
             // Starts from a null accumulator so the first field has nothing before it; each call
             // appends the next field in the order the string constructor reads them back.
-            String output = ToStringCreator( null, Title );
+            String output = ToStringCreator( (string)null, Title );
             output = ToStringCreator( output, FirstName );
             output = ToStringCreator( output, MiddleName );
             output = ToStringCreator( output, LastName );

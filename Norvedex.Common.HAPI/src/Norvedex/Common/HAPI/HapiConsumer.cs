@@ -189,51 +189,52 @@ namespace Norvedex.Common.HAPI
 
         /// <summary>
         /// Builds base + optional "api/private/v1" + "accounts/{Account}" + "users/{user}" +
-        /// command + extra, putting one slash between segments. endsWithSlash is true only while the
+        /// command + extra, putting one slash between segments. noSlash is true only while the
         /// builder still ends in a slash.
         /// </summary>
         private string BuildURL(string user, string command, string extraCommand)
         {
             var url = new StringBuilder(_baseURL);
-            var lastChar = _baseURL.Substring(_baseURL.Length - 1);
-            var endsWithSlash = lastChar == "/";
+            var l = _baseURL.Length;
+            var lastChar = _baseURL.Substring(l - 1);
+            var noSlash = lastChar == "/";
 
             // The private API prefix is skipped when the base already contains it, so a base URL
             // that includes it is not doubled.
             if(UseApiPrivate && ! _baseURL.Contains("/api/private/v1"))
             {
-                if (!endsWithSlash)
+                if (!noSlash)
                     url.Append("/");
                 url.Append("api/private/v1");
-                endsWithSlash = false;
+                noSlash = false;
             }
 
             // NoLoginOnUrl drops both the account and the user segments from the path; the command
             // and extra parts are still added.
             if (!_noLoginOnUrl && !string.IsNullOrEmpty(Account))
             {
-                if (!endsWithSlash)
+                if (!noSlash)
                     url.Append("/");
                 url.Append("accounts/");
                 url.Append(Account);
-                endsWithSlash = false;
+                noSlash = false;
             }
 
             if(!_noLoginOnUrl && !string.IsNullOrEmpty(user))
             {
-                if(!endsWithSlash)
+                if(!noSlash)
                     url.Append("/");
                 url.Append("users/");
                 url.Append(user);
-                endsWithSlash = false;
+                noSlash = false;
             }
 
             if(!string.IsNullOrEmpty(command))
             {
-                if(!endsWithSlash)
+                if(!noSlash)
                     url.Append("/");
                 url.Append(command);
-                endsWithSlash = false;
+                noSlash = false;
             }
 
             if (!string.IsNullOrEmpty(extraCommand))
@@ -241,7 +242,7 @@ namespace Norvedex.Common.HAPI
                 // Query strings ("?...") and segments that already start with "/" are appended as
                 // they are. For example command "tokens" with extra "?sessionUuid=X" gives
                 // ".../tokens?sessionUuid=X".
-                if (!extraCommand.StartsWith("?") && !extraCommand.StartsWith("/") && !endsWithSlash)
+                if (!extraCommand.StartsWith("?") && !extraCommand.StartsWith("/") && !noSlash)
                     url.Append("/");
                 url.Append(extraCommand);
             }
@@ -297,9 +298,9 @@ namespace Norvedex.Common.HAPI
         /// </summary>
         private string DoCall(string user, string command, string extra, string serializeInput, RestServiceConsumer.EmWebMethod restType, string logString)
         {
-            var passed = DoBoolCall(user, command, extra, serializeInput, restType, logString);
+            var s = DoBoolCall(user, command, extra, serializeInput, restType, logString);
 
-            return !passed
+            return !s
                        ? null
                        : Response;
         }
@@ -311,9 +312,9 @@ namespace Norvedex.Common.HAPI
         private T DoCall<T>(string user, string command, string extra, string serializedInput, RestServiceConsumer.EmWebMethod restType, string logString)
             where T : HapiBaseObject<T>
         {
-            var passed = DoBoolCall(user, command, extra, serializedInput, restType, logString);
+            var s = DoBoolCall(user, command, extra, serializedInput, restType, logString);
 
-            return !passed
+            return !s
                        ? null
                        : (T)HapiBaseObject<T>.XmlDeserializeObject(Response);
         }
@@ -341,9 +342,9 @@ namespace Norvedex.Common.HAPI
             if (!string.IsNullOrEmpty(serializeInput))
                 HapiLog.DebugFormat("    Request = {0}", serializeInput);
             // The login sent is _login, which is null while NoLogin is set.
-            var passed = restSvc.SendRequest(url, serializeInput, _login, _password, restType, out _response);
-            HapiLog.DebugFormat("    Call {0}\n    Response = {1}", passed ? "Passed" : "Failed", Response);
-            return passed;
+            var s = restSvc.SendRequest(url, serializeInput, _login, _password, restType, out _response);
+            HapiLog.DebugFormat("    Call {0}\n    Response = {1}", s ? "Passed" : "Failed", Response);
+            return s;
         }
 
         #region Session

@@ -45,11 +45,12 @@ namespace Norvedex.Common.HAPI
                 NoLoginOnUrl = true,
                 UseApiPrivate = false
             };
-            var response = consumer.DoPost<HapiProxyResponse>("", "proxy", "", request.XmlSerializeObject(), "Proxy call");
+            var serialized = request.XmlSerializeObject();
+            var nominal = consumer.DoPost<HapiProxyResponse>("", "proxy", "", serialized, "Proxy call");
             // The return value is ignored here. Callers read Error and Response when the result is
             // null.
-            SetResponseAndError(consumer, "Form", "", response == null);
-            return response;
+            SetResponseAndError(consumer, "Form", "", nominal == null);
+            return nominal;
         }
 
         public void AddHeader(string key, string value)

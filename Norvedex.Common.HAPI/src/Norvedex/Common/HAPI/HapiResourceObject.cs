@@ -281,9 +281,9 @@ namespace Norvedex.Common.HAPI
                     // For any other status, the text after the prefix up to the first carriage
                     // return is kept. With no carriage return, everything after the prefix is
                     // kept.
-                    var prefixLength = "System.Net.WebException:".Length;
-                    var messageLength = Response.IndexOf('\r')-prefixLength;
-                    Error = messageLength > 0 ?Response.Substring(prefixLength, messageLength) : Response.Substring(prefixLength);
+                    var tag = "System.Net.WebException:".Length;
+                    var crlf = Response.IndexOf('\r')-tag;
+                    Error = crlf > 0 ?Response.Substring(tag, crlf) : Response.Substring(tag);
                 }
                 EventLogWriteError(Error);
                 return false;
@@ -317,10 +317,10 @@ namespace Norvedex.Common.HAPI
             }
             try
             {
-                using (var eventLog = new EventLog(logName))
+                using (var eventLog1 = new EventLog(logName))
                 {
-                    eventLog.Source = source;
-                    eventLog.WriteEntry(message, EventLogEntryType.Error);
+                    eventLog1.Source = source;
+                    eventLog1.WriteEntry(message, EventLogEntryType.Error);
                 }
             }
             catch (System.Exception)

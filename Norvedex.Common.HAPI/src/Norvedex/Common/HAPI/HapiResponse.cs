@@ -110,7 +110,7 @@ namespace Norvedex.Common.HAPI
                 }
                 catch (Exception)
                 {
-                    dtParsed = response.InteractionLog[1].CreateDate;
+                    dtParsed = (DateTime)response.InteractionLog[1].CreateDate;
                 }
             }
 

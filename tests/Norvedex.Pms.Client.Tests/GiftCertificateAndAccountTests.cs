@@ -424,6 +424,7 @@ namespace Norvedex.Pms.Client.Tests
                             if (noDiscountAccount)
                             {
                                 ((ComboBox)Get(form, "cbRevenueAccounts")).SelectedIndex = -1;
+                                ((ComboBox)Get(form, "cbRevenueAccounts")).SelectedIndex = -1;   // twice: a bound box that shows an account keeps it on the first
                                 ((DataGridView)Get(form, "gridAccounts")).Rows[0].Selected = true;
                                 Call(form, "toolbarAddEdDel_EditClick", null, EventArgs.Empty); // a blank box stays blank
                                 ((Button)Get(form, "btnOk")).PerformClick();

@@ -100,7 +100,7 @@ namespace Norvedex.Pms.Client.Tests
         {
             get
             {
-                if (_owner == null) { _owner = new Form { ShowInTaskbar = false }; _owner.Show(); }
+                if (_owner == null || _owner.IsDisposed) { _owner = new Form { ShowInTaskbar = false }; _owner.Show(); }
                 return _owner;
             }
         }

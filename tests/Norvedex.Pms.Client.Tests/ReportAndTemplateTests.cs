@@ -53,6 +53,7 @@ namespace Norvedex.Pms.Client.Tests
             Room room = rooms.AddNew(token);
             room.Name = "R" + tag;
             room.AssignProductType(type, Session.State.Server.RoomManagementType == ManagementType.ByRoomType, Session.State.Server.RateManagementType == ManagementType.ByRoomType);
+            room.RevenueAccountID = type.RevenueAccountID;   // as the room editor does: a room managed alone is listed among the room types
             room = ((RoomCollection)rooms.Save()).Cast<Room>().First(r => r.Name == "R" + tag);
             RateType rate = RateTypeCollection.Get(token).Cast<RateType>().First();
             RateMatrix.UpdateRates(new RateMatrix.UpdateCriteria(token, DateTime.Today, DateTime.Today.AddDays(7), new List<double> { room.ProductTypeID }, rate.ID)

@@ -25,12 +25,12 @@ namespace Norvedex.Pms.Client.Tests
             if (_rooms != null) return;
             StateToken token = Session.State.Token;
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-            var types = ProductTypeCollection.New();     // only its own (the stored ones are not all valid beside other tests)
+            var types = ProductTypeCollection.Get(token);
             ProductType type = types.AddNew(token);
             type.Name = "Map" + tag;
             type.RevenueAccountID = RevenueAccountCollection.Get(token.PortalAccountId).Cast<RevenueAccount>().First().ID;
             ProductType saved = ((ProductTypeCollection)types.Save()).Cast<ProductType>().First(t => t.Name == type.Name);
-            var rooms = RoomCollection.New();
+            var rooms = RoomCollection.Get(token);
             foreach (string name in new[] { "M" + tag + "a", "M" + tag + "b" })
             {
                 Room room = rooms.AddNew(token);

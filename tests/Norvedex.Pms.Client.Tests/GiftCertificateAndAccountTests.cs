@@ -518,6 +518,7 @@ namespace Norvedex.Pms.Client.Tests
         public void PaymentSettingsKeepAFixedCancellationFeeAndItsExtra()
         {
             string feeType = Setting(MetaCategory.PropertySettings, "CancelFeeType").StringValue;
+            bool singleNight = Setting(MetaCategory.PropertySettings, "DepositFullSingleNight").BoolValue;   // OK clears it without a percent deposit
             string code = "CX" + _tag.Substring(0, 4);
             var asked = new List<string>();
             try
@@ -553,6 +554,7 @@ namespace Norvedex.Pms.Client.Tests
             finally
             {
                 MetaAttribute.Set(Session.State.Token, MetaCategory.PropertySettings, "CancelFeeType", feeType);
+                MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.PropertySettings, "DepositFullSingleNight", singleNight);
             }
         }
 

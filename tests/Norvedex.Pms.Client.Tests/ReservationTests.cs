@@ -87,9 +87,6 @@ namespace Norvedex.Pms.Client.Tests
         [Fact]
         public void NewReservationIsSavedWithItsGuestAndRoom()
         {
-            // the seeded deposit rule (other tests save the payment settings): a one-night stay owes its first night, so unpaid it is Pending
-            MetaAttribute.SetOrCreate(Session.State.Token, MetaCategory.PropertySettings, "DepositFullSingleNight", true);
-            Session.State.RefreshSettings();
             Invoice invoice = NewStay("Newman");
             Assert.Equal(DialogResult.OK, ShowAndSave(invoice, true));
             double id = Saved(invoice);

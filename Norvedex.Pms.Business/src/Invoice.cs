@@ -2170,7 +2170,7 @@ namespace Norvedex.Pms.Business
 			foreach (LineItem lineItem in container.LineItems)
 			{
 				//Save the line item for later regeneration
-				if (lineItem.Type != LineItem.LineItemType.Room || lineItem.Type != LineItem.LineItemType.OutOfService)
+				if (lineItem.Type != LineItem.LineItemType.Room && lineItem.Type != LineItem.LineItemType.OutOfService)
 				{
 					//If its rate is not null it is a lodging package item.
 					//Otherwise we create a lineitem lite which is similar in structure

@@ -173,6 +173,21 @@ namespace Norvedex.Pms.Business.Tests
             Assert.Equal(20m, breakfasts.Sum(li => li.Amount));
         }
 
+        /// <summary>The booked stay's lodging, its nights holding no rate (as older stays' may), moved a day later
+        /// (Invoice.MoveContainerWithRooms): one room line a night of the new dates, the old nights not carried over beside them.</summary>
+        [Fact]
+        public void Invoice_MovesLodgingWithoutDuplicatingItsNights()
+        {
+            Invoice stay = Invoice.Get(_db.BookStay().ID);
+            Container lodging = stay.Containers.Cast<Container>().Single(c => c.Type == Container.ContainerType.Lodging);
+            foreach (LineItem night in lodging.LineItems)
+                night.RateID = null;
+            stay.MoveContainerWithRooms(lodging, Mar4.AddDays(1), Mar7.AddDays(1), Mar4, Mar7);
+
+            Assert.Equal(new[] { Mar4.AddDays(1), Mar4.AddDays(2), Mar4.AddDays(3) },
+                lodging.LineItems.Cast<LineItem>().Where(li => li.Type == LineItem.LineItemType.Room).Select(li => li.Date));
+        }
+
         /// <summary>A season saved with a minimum stay of 3 nights reads back with it (Season.Get, as Package's copy reads it).</summary>
         [Fact]
         public void Season_ReadsBackItsMinimumStay()

@@ -178,9 +178,9 @@ namespace Norvedex.Pms.Business
 				{
 					if (rate.Date >= _checkInDate.Date && rate.Date < _checkOutDate.Date)
 					{
-						count++;
 						if (rate.IsAvailable)
 						{
+							count++;
 							totalRate += rate.RateAndMarkup;
 						}
 					}

@@ -86,6 +86,20 @@ namespace Norvedex.Pms.Business.Tests
             Assert.Equal(amount, line.Amount);
         }
 
+        /// <summary>A room type's average rate over a three-night stay whose middle night is not available (100.00, none, 80.00)
+        /// is taken over the nights it can be booked, as AvailableRoom's is: 90.00.</summary>
+        [Fact]
+        public void AvailableRoomType_AveragesOnlyTheAvailableNights()
+        {
+            DateTime day = new DateTime(2024, 3, 4);
+            Func<Type, object[], object> make = (type, args) => Activator.CreateInstance(type, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, args, null);
+            var roomType = (AvailableRoomType)make(typeof(AvailableRoomType), new object[] { 1.12, "Double", "", "D", 2, 2, day, day.AddDays(3) });
+            foreach (var (offset, available, rate) in new[] { (0, true, 100m), (1, false, 120m), (2, true, 80m) })
+                roomType.Rates[day.AddDays(offset)] = (DailyRate)make(typeof(DailyRate), new object[] { available, day.AddDays(offset), rate, 0m, 1, 0m, (double?)6.12 });
+
+            Assert.Equal(90m, roomType.AverageRate);
+        }
+
         /// <summary>A HAPI card gateway object written to XML and read back keeps a non-ASCII name.</summary>
         [Fact]
         public void HapiBaseObject_XmlRoundTripKeepsNonAsciiText()

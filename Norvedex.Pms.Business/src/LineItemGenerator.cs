@@ -99,8 +99,8 @@ namespace Norvedex.Pms.Business
 				// A date with no matching rate is priced at 0. For example, three dates with two
 				// rates leave the last night at 0.
 				lineItem.UnitPrice = roomRates.Count > index ? roomRates[index] : 0;
-				lineItem.TaxBreakdown = _cache.GetTaxBreakdown(day, roomRateType.TaxPlanId);
-				lineItem.RateID = roomRateType.ID;
+				lineItem.TaxBreakdown = roomRateType == null ? TaxBreakdown.New(day) : _cache.GetTaxBreakdown(day, roomRateType.TaxPlanId);
+				lineItem.RateID = roomRateType?.ID;
 			}
 			roomContainer.RecalculateTaxes(include);
 			return roomContainer;

@@ -173,6 +173,17 @@ namespace Norvedex.Pms.Business.Tests
             Assert.Equal(20m, breakfasts.Sum(li => li.Amount));
         }
 
+        /// <summary>Lodging asked of LineItemGenerator with no rate type (as AddRoom asks for it with no rate selected): one room
+        /// line a night at its price, untaxed and with no rate.</summary>
+        [Fact]
+        public void LineItemGenerator_GivesLodgingWithoutARateType()
+        {
+            ContainerLite lodging = new LineItemGenerator(new EntityCache()).GenerateLodging(Mar4, Mar7, 5.12, null, new List<decimal> { 100, 120, 80 }, true);
+
+            Assert.Equal("100,120,80", Join(lodging.LineItems.Select(li => li.Amount), "0.##"));
+            Assert.All(lodging.LineItems, li => { Assert.Null(li.RateID); Assert.Equal(0m, li.Tax); });
+        }
+
         /// <summary>The booked stay's lodging, its nights holding no rate (as older stays' may), moved a day later
         /// (Invoice.MoveContainerWithRooms): one room line a night of the new dates, the old nights not carried over beside them.</summary>
         [Fact]

@@ -274,13 +274,12 @@ namespace Norvedex.Pms.Business
         }
         /// <summary>
         /// The item is wrapped in a temporary one-item container to run the invoice tax calculation
-        /// on it alone. Types other than Extra or Lodging leave cl null, and the Add below then
-        /// throws NullReferenceException.
+        /// on it alone. Every type other than Room is taxed in an extras container.
         /// </summary>
         public void RecalculateTaxes(bool includePerInvoice, bool includePerContainer, bool includePerNight)
         {
             ContainerLite cl = null;
-            if (Type == LineItem.LineItemType.Extra)
+            if (Type != LineItem.LineItemType.Room)
             {
                 cl = new ContainerLite(Container.ContainerType.Extra);
             }

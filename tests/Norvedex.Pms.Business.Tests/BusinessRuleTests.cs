@@ -86,6 +86,21 @@ namespace Norvedex.Pms.Business.Tests
             Assert.Equal(amount, line.Amount);
         }
 
+        /// <summary>A markup line (neither room nor extra) has its taxes recalculated on its own as InvoiceLite recalculates an
+        /// invoice's, which charges no tax on it, in both line item generators' LineItemLite.</summary>
+        [Fact]
+        public void LineItemLite_RecalculatesTheTaxesOfAMarkupLine()
+        {
+            LineItemLite line = Night(4, AmountType.PercentageAdjust, 0.08m, TaxCalculation.PerNight);
+            line.Type = LineItem.LineItemType.Markup;
+            line.RecalculateTaxes(true, true, true);
+            Assert.Equal(0m, line.Tax);
+
+            var line2 = new LineItemGenerator2.LineItemLite(100, line.TaxBreakdown) { Type = LineItem.LineItemType.Markup };
+            line2.RecalculateTaxes(true, true, true);
+            Assert.Equal(0m, line2.Tax);
+        }
+
         /// <summary>A room type's average rate over a three-night stay whose middle night is not available (100.00, none, 80.00)
         /// is taken over the nights it can be booked, as AvailableRoom's is: 90.00.</summary>
         [Fact]

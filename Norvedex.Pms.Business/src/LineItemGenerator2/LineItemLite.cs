@@ -294,10 +294,9 @@ namespace Norvedex.Pms.Business.LineItemGenerator2
         /// </summary>
         public void RecalculateTaxes(bool includePerInvoice, bool includePerContainer, bool includePerNight)
         {
-            // Only Extra and Lodging items get a container; any other Type leaves cont null and
-            // the Add below throws.
+            // Room items get a lodging container; every other Type gets an extras container.
             ContainerLite cont = null;
-            if (this.Type == LineItem.LineItemType.Extra)
+            if (this.Type != LineItem.LineItemType.Room)
             {
                 cont = new ContainerLite(Container.ContainerType.Extra, new LineItemLite[] { });
             }

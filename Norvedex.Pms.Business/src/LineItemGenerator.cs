@@ -190,8 +190,8 @@ namespace Norvedex.Pms.Business
 					li.Type = LineItem.LineItemType.Room;
 					li.Quantity = 1;
 					li.UnitPrice = day_rate;
-					li.TaxBreakdown = _cache.GetTaxBreakdown(day, roomRateType.TaxPlanId);
-					li.RateID = roomRateType.ID;
+					li.TaxBreakdown = roomRateType == null ? TaxBreakdown.New(day) : _cache.GetTaxBreakdown(day, roomRateType.TaxPlanId);
+					li.RateID = roomRateType?.ID;
 					li.AdjustmentType = prl.AdjustmentType;
 					li.AdjustmentValue = prl.Adjustment;
 				}
@@ -205,7 +205,7 @@ namespace Norvedex.Pms.Business
 
 						if (pel.ChargedTo == GuestsToCharge.Unspecified)
 						{
-							lineItems.Add(GenerateLodgingPackageExtra(day, extra, pel, 1, null, roomRateType.ID));
+							lineItems.Add(GenerateLodgingPackageExtra(day, extra, pel, 1, null, roomRateType?.ID));
 						}
 						else
 						{
@@ -225,7 +225,7 @@ namespace Norvedex.Pms.Business
 										count += guestInfo.AdultCount;
 										foreach (double adult in guestInfo.Adults)
 										{
-											lineItems.Add(GenerateLodgingPackageExtra(day, extra, pel, 1, adult, roomRateType.ID));
+											lineItems.Add(GenerateLodgingPackageExtra(day, extra, pel, 1, adult, roomRateType?.ID));
 											hadSpecificGuests = true;
 										}
 									}
@@ -236,7 +236,7 @@ namespace Norvedex.Pms.Business
 										{
 											foreach (double child in guestInfo.Children)
 											{
-												lineItems.Add(GenerateLodgingPackageExtra(day, extra, pel, 1, child, roomRateType.ID));
+												lineItems.Add(GenerateLodgingPackageExtra(day, extra, pel, 1, child, roomRateType?.ID));
 												hadSpecificGuests = true;
 											}
 										}
@@ -263,7 +263,7 @@ namespace Norvedex.Pms.Business
 							}
 							if (!hadSpecificGuests)
 							{
-								lineItems.Add(GenerateLodgingPackageExtra(day, extra, pel, count, null, roomRateType.ID));
+								lineItems.Add(GenerateLodgingPackageExtra(day, extra, pel, count, null, roomRateType?.ID));
 							}
 						}
 					}
@@ -302,7 +302,7 @@ namespace Norvedex.Pms.Business
 			};
 		}
 
-		private LineItemLite GenerateLodgingPackageExtra(DateTime today, Extra extra, PackageExtraLink pel, int quantity, double? assignedToUserID, double rateID)
+		private LineItemLite GenerateLodgingPackageExtra(DateTime today, Extra extra, PackageExtraLink pel, int quantity, double? assignedToUserID, double? rateID)
 		{
 			return new LineItemLite
 			{

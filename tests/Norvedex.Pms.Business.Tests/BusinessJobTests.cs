@@ -174,7 +174,7 @@ namespace Norvedex.Pms.Business.Tests
         }
 
         /// <summary>Lodging asked of LineItemGenerator with no rate type (as AddRoom asks for it with no rate selected): one room
-        /// line a night at its price, untaxed and with no rate.</summary>
+        /// line a night at its price, untaxed and with no rate; a lodging package's night the same.</summary>
         [Fact]
         public void LineItemGenerator_GivesLodgingWithoutARateType()
         {
@@ -182,6 +182,10 @@ namespace Norvedex.Pms.Business.Tests
 
             Assert.Equal("100,120,80", Join(lodging.LineItems.Select(li => li.Amount), "0.##"));
             Assert.All(lodging.LineItems, li => { Assert.Null(li.RateID); Assert.Equal(0m, li.Tax); });
+            Package package = Package.New(PropertyDatabase.Token);
+            package.LinkedRooms.AddNew(PropertyDatabase.Token, package.ID).ProductId = 5.12;
+            ContainerLite stay = new LineItemGenerator(new EntityCache()).GenerateLodgingPackage(new LineItemGenerator.GuestInfo(), package, Mar4, Mar4, 5.12, null, new List<decimal> { 100 }, true);
+            Assert.Null(stay.LineItems.Single().RateID);
         }
 
         /// <summary>The booked stay's lodging, its nights holding no rate (as older stays' may), moved a day later

@@ -94,7 +94,7 @@ namespace Norvedex.Pms.Business
 
 		/// <summary>
 		/// Deleted invoices are written before the live ones, all inside one transaction that
-		/// commits only if every update returns.
+		/// commits only if every update returns; they stay queued until it commits.
 		/// </summary>
 		protected override void DataPortal_Update(object criteria)
 		{
@@ -107,14 +107,13 @@ namespace Norvedex.Pms.Business
 					i.SetStatusDeleted();
 					i.Update(updateCriteria.SaveEntityHistory, updateCriteria.IgnoreCascadeOperations, trans);
 				}
-				// Cleared only after every delete was written, so an exception leaves them queued
-				// for a retry.
-				deletedList.Clear();
 
 				foreach (Invoice i in List)
 					i.Update(updateCriteria.SaveEntityHistory, updateCriteria.IgnoreCascadeOperations, trans);
 
 				Db.CommitTransaction(trans);
+				// Cleared only once the commit went through, so an exception leaves them queued.
+				deletedList.Clear();
 			}
 		}
 

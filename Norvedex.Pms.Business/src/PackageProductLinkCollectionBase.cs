@@ -26,8 +26,8 @@ namespace Norvedex.Pms.Business
 		#region Internal Methods
 
 		/// <summary>
-		/// Deletions are saved first and then dropped from deletedList, so a repeated call never
-		/// re-saves them. Remaining links are saved afterwards.
+		/// Deletions are saved first and remaining links afterwards; deletedList is emptied only
+		/// once both went through, so an exception leaves the deletions queued.
 		/// </summary>
 		internal void Update(bool saveEntityHistory, bool ignoreCascade, IDbTransaction trans)
 		{
@@ -36,12 +36,12 @@ namespace Norvedex.Pms.Business
 				p.Status = Status.Deleted;
 				p.Update(saveEntityHistory, ignoreCascade, trans);
             }
-            deletedList.Clear();
 
             foreach (PackageProductLinkBase p in List)
 			{
 				p.Update(saveEntityHistory, ignoreCascade, trans);
             }
+            deletedList.Clear();
         }
 
 		#endregion

@@ -111,16 +111,14 @@ namespace Norvedex.Pms.Business
 					item.Update(c.SaveEntityHistory, c.IgnoreCascadeOperations, tx);
 				}
 
-				// Cleared only after every deleted item has been written, so a later save does not
-				// mark them deleted again.
-				deletedList.Clear();
-
 				foreach (TaxPlan item in base.List)
 				{
 					item.Update(c.SaveEntityHistory, c.IgnoreCascadeOperations, tx);
 				}
 
 				Db.CommitTransaction(tx);
+				// Cleared only once the commit went through, so an exception leaves them queued.
+				deletedList.Clear();
 			}
 		}
 
@@ -230,14 +228,13 @@ namespace Norvedex.Pms.Business
 					item.Update(c.SaveEntityHistory, c.IgnoreCascadeOperations, tx);
 				}
 
-				deletedList.Clear();
-
 				foreach (Season item in base.List)
 				{
 					item.Update(c.SaveEntityHistory, c.IgnoreCascadeOperations, tx);
 				}
 
 				Db.CommitTransaction(tx);
+				deletedList.Clear();
 			}
 		}
 

@@ -881,12 +881,12 @@ namespace Norvedex.Pms.Business
                 Log.Error("Exception caught in GetLastPortalUpdateId: ", ex);
                 _progress.Exception = ex;
                 _progress.SetStatus(ProgressReport.Status.Failed);
+                return;
             }
 
 
 
-            // This polling runs even if scheduling failed above, and then waits until some job
-            // sets a final status.
+            // Reached only once the job was scheduled; waits until the job sets a final status.
             Boolean completed = false;
             while (!completed)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Globalization;
@@ -6,6 +7,11 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Serialization.Formatters;
 using Norvedex.Common;
 using Norvedex.Common.Reporting;
 using Norvedex.Pms.Business.Reporting;
@@ -537,6 +543,34 @@ namespace Norvedex.Pms.Business.Tests
             Season season = Season.New(PropertyDatabase.Token);
             season.FromMonth = fromMonth; season.FromDay = fromDay; season.ToMonth = toMonth; season.ToDay = toDay;
             Assert.Equal(inRange, season.IsDateInRange(DateTime.Parse(date)));
+        }
+
+        /// <summary>Asking for the portal's last update ID when the service cannot start its job controller (ClientManager
+        /// served in process as the service serves it): the call reports the failure and returns instead of waiting for a job
+        /// that was never scheduled.</summary>
+        [Fact]
+        public void InitProcess_ReturnsWhenTheLastUpdateIdJobCannotBeScheduled()
+        {
+            var channel = new TcpChannel(new Hashtable { ["port"] = 0 }, new BinaryClientFormatterSinkProvider(),
+                new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full });
+            ChannelServices.RegisterChannel(channel, false);
+            ClientManager.Initialize("127.0.0.1", new Uri(((ChannelDataStore)channel.ChannelData).ChannelUris[0]).Port);
+            RemotingConfiguration.RegisterWellKnownServiceType(typeof(ClientManager), "ClientManager.rem", WellKnownObjectMode.Singleton);
+            BusinessProcess.PmsServiceCallback callback = BusinessProcess.ServiceCallback;
+            BusinessProcess.ServiceCallback = (message, args) => throw new InvalidOperationException("The job controller could not start.");
+            try
+            {
+                var init = new InitProcess();
+                Task call = Task.Run(() => init.GetLastPortalUpdateId(PropertyDatabase.Token));
+
+                Assert.True(call.Wait(TimeSpan.FromSeconds(30)));
+                Assert.Equal(ProgressReport.Status.Failed, init.Progress.status);
+            }
+            finally
+            {
+                BusinessProcess.ServiceCallback = callback;
+                ChannelServices.UnregisterChannel(channel);
+            }
         }
     }
 }

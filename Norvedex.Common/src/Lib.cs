@@ -1783,6 +1783,42 @@ namespace Norvedex.Common
             }
         } //BinaryDeserialize
 
+        /// <summary>
+        /// Reads the bytes as BinaryDeserialize does, but builds only the given types (and, for an array type, its
+        /// elements); any other type in the bytes is refused with a SerializationException before it is built.
+        /// </summary>
+        public static object BinaryDeserialize(byte[] obj, params Type[] allowedTypes)
+        {
+            using (MemoryStream ms = new MemoryStream(obj))
+            {
+                BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new AllowedTypesBinder(allowedTypes);
+                return bf.Deserialize(ms);
+            }
+        } //BinaryDeserialize
+
+        private class AllowedTypesBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            private readonly Type[] _allowedTypes;
+
+            public AllowedTypesBinder(Type[] allowedTypes)
+            {
+                _allowedTypes = allowedTypes;
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                foreach (Type type in _allowedTypes)
+                {
+                    if (type.FullName == typeName)
+                        return type;
+                    if (type.IsArray && type.GetElementType().FullName == typeName)
+                        return type.GetElementType();
+                }
+                throw new System.Runtime.Serialization.SerializationException("The type " + typeName + " may not be read here.");
+            }
+        }
+
         public static K Clone<K>(object objectToClone)
         {
             return (K)BinaryDeserialize(BinarySerialize(objectToClone));

@@ -105,7 +105,7 @@ namespace Norvedex.Pms.Business
             try
             {
                 serverFile.LoadFile();
-                FileDescriptor[] arFiles = (FileDescriptor[]) Lib.BinaryDeserialize(serverFile.FileContents);
+                FileDescriptor[] arFiles = (FileDescriptor[]) Lib.BinaryDeserialize(serverFile.FileContents, typeof(FileDescriptor[]));
 
                 // The AdminBase folder will contain the base install image without the patches that clients
                 //  are installing in their update folders. Patches will be installed over the AdminBase image

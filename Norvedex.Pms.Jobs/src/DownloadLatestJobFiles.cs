@@ -139,7 +139,7 @@ namespace Norvedex.Pms.Jobs
             Log.Info("Unzipping the job files into RAM.");
             // unzip the zip and see what other zips it contains
             Norvedex.Common.FileDescriptor[] zipsInJobFileZip = (Norvedex.Common.FileDescriptor[])
-                Lib.BinaryDeserialize(jobFileContainer.FileContents);
+                Lib.BinaryDeserialize(jobFileContainer.FileContents, typeof(Norvedex.Common.FileDescriptor[]));
 
             Log.Info("Job files downloaded via zip. Saving to filesystem.");
             foreach (Common.FileDescriptor jobUpdate in zipsInJobFileZip)

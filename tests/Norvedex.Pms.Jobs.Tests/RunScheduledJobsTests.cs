@@ -152,6 +152,20 @@ namespace Norvedex.Pms.Jobs.Tests
             Assert.InRange(JobsDomain.Jobs(Job.PmsJobs.PurgePmsJobsScheduledTooManyTimes)[1].ExecuteDate, now.AddDays(1), DateTime.Now.AddDays(1));
         }
 
+        /// <summary>The job file zip as DownloadLatestJobFiles reads it: file descriptors are read back, any other object
+        /// in the downloaded bytes is refused before it is built.</summary>
+        [Fact]
+        public void JobFileZip_ReadsOnlyFileDescriptors()
+        {
+            byte[] zip = Lib.BinarySerialize(new[] { new Norvedex.Common.FileDescriptor("Jobs.dll") { FileContents = Lib.Zip(new byte[] { 1, 2 }) } });
+            var files = (Norvedex.Common.FileDescriptor[])Lib.BinaryDeserialize(zip, typeof(Norvedex.Common.FileDescriptor[]));
+            Assert.Equal("Jobs.dll", files.Single().Name);
+            Assert.Equal(new byte[] { 1, 2 }, Lib.Unzip(files.Single().FileContents));
+
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() =>
+                Lib.BinaryDeserialize(Lib.BinarySerialize(new System.Collections.Generic.List<string> { "Jobs.dll" }), typeof(Norvedex.Common.FileDescriptor[])));
+        }
+
         /// <summary>With a schema too old to reach the portal (as Controller finds it), RunScheduledJobs refuses to run
         /// RestoreDatabaseFromPortal: it throws before the job starts, and the job stays scheduled. The loop, so started,
         /// still runs the due job after it (GetLastUpdateId, after the minute's wait the loop gives it).</summary>

@@ -771,9 +771,9 @@ namespace Norvedex.Pms.Admin
       WaitForNextGetAndThenALittleMore(); // give the status window one more chance to get the message
       Session.Dispose();
 
-      Log.Info("UpdateMelleRixPropertyManagerService successfully finished.");
-      //only display this if this is the demo or backup update
-      if (string.IsNullOrEmpty(serverName))
+      Log.Info("UpdateMelleRixPropertyManagerService " + (updateWasSuccessful ? "successfully finished." : "failed."));
+      //only display this if this is the demo or backup update and the update succeeded
+      if (updateWasSuccessful && string.IsNullOrEmpty(serverName))
         MessageBox.Show("MelleRix GT has been successfully updated! You can close this message and start using MelleRix GT any time.", "MelleRix GT", MessageBoxButtons.OK, MessageBoxIcon.Information,
             MessageBoxDefaultButton.Button1, MessageBoxOptions.ServiceNotification);
     }

@@ -25,5 +25,21 @@ namespace MelleRixAdmin.Tests
             Assert.Equal(UpdateStatus.Failure, records.Last().Status);
             Assert.Equal(2, (int)UpdateProcessMonitor.GetStatus()["status"]);
         }
+
+        /// <summary>
+        /// The demo or backup update (no server name) that fails ends on failure without telling the user, in a
+        /// message box that waits to be closed, that the update succeeded.
+        /// </summary>
+        [Fact]
+        public void FailedDemoUpdateShowsNoSuccessMessage()
+        {
+            NewUpdateProcessMonitor.GetUpdateRecords();
+
+            var update = new System.Threading.Thread(() => Updater.UpdateMelleRixPropertyManagerService("", 7412)) { IsBackground = true };
+            update.Start();
+
+            Assert.True(update.Join(60000), "the update waits on a message box");
+            Assert.Equal(UpdateStatus.Failure, NewUpdateProcessMonitor.GetUpdateRecords().Last().Status);
+        }
     }
 }

@@ -215,11 +215,12 @@ namespace Norvedex.Common.Reporting.EmbeddedOO
                         emailDialog.details.Content = File.ReadAllBytes(emailDialog.tempoutputfile);
                         Log.Info("OPEN OFFICE EMAILPREVIEW - loading the content of the file :" + emailDialog.tempoutputfile);
 
+                        // The only place the result becomes true. It is set before the dialog ends,
+                        // because executeDialog may return in ShowDialog as soon as endExecute runs;
+                        // the output file is deleted after its bytes are already held in details.Content.
+                        emailDialog._result = true;
                         //ending the execution of the dialog
                         emailDialog.oDialogDocument.endExecute();
-                        // The only place the result becomes true; the output file is deleted after
-                        // its bytes are already held in details.Content.
-                        emailDialog._result = true;
                         File.Delete(emailDialog.tempoutputfile);
                         Log.Info("OPEN OFFICE EMAILPREVIEW - Deleted " + emailDialog.tempoutputfile);
 

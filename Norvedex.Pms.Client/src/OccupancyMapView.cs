@@ -1643,7 +1643,8 @@ namespace Norvedex.Pms.Client {
 							 if (inv.CantBeMoved) {
 								 MessageBox.Show(Messages.DoNotMoveReservation);
 							 } else {
-								 if (MessageBox.Show(this, "Would you like to resize this reservation?", "Confirm Resize", MessageBoxButtons.OKCancel) == DialogResult.OK) {
+								 if (MessageBox.Show(this, "Would you like to resize this reservation?", "Confirm Resize", MessageBoxButtons.OKCancel) == DialogResult.OK
+									 && LockablePmsForm.AssertUpdatePmsDataPermission(ParentForm, Session.ActiveUser) && LockablePmsForm.AssertNotLocked(this, Session.ActiveUser, inv)) {
 									 MoveBlob(inv, _resizeInfo.ResizeBlob, StartDate.AddDays(ccri.TotalStart).Date, ccri.TotalLength);
 									 RefreshInvoices();
 								 }

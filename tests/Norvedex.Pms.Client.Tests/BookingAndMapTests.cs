@@ -302,6 +302,43 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(2L, RoomNights(stay.ID, _rooms[1]));
         }
 
+        /// <summary>A stay another user has open is not resized on the map: dragging its right edge one night later tells the
+        /// user who holds it and keeps its nights, as a drag does.</summary>
+        [Fact]
+        public void ResizingAStayAnotherUserHoldsKeepsItsNights()
+        {
+            DateTime day = DateTime.Today.AddDays(50);
+            Invoice stay = Stored(_rooms[1], day, 2, "Resized");
+            User other = Guest("Holder");
+            Assert.True(ClientManager.Current.TryGetLock(other, "FrontDesk2", stay.ID, "Invoice", out _, out _));
+            var messages = new List<string>();
+            try
+            {
+                using (var desktop = new Desktop())   // not shown: the map registers itself with the Desktop's key handlers
+                using (OccupancyMapView view = Map(out var cell))
+                {
+                    view.Size = new System.Drawing.Size(1200, 800);
+                    desktop.Controls.Add(view);
+                    view.Grid.ShowCell(cell(_rooms[1], day.AddDays(2)));
+                    var last = (System.Drawing.Rectangle)Call(view.Grid, "DisplayRectangle", cell(_rooms[1], day.AddDays(1)).Row, cell(_rooms[1], day.AddDays(1)).Column, 1);
+                    var next = (System.Drawing.Rectangle)Call(view.Grid, "DisplayRectangle", cell(_rooms[1], day.AddDays(2)).Row, cell(_rooms[1], day.AddDays(2)).Column, 1);
+                    Action<string, int, int> mouse = (what, x, y) => Call(view.Grid, what, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+                    // pressed on the right edge of the stay's last night, dragged to the middle of the next night and let go
+                    mouse("OnMouseDown", last.Right - 3, last.Y + last.Height / 2);
+                    mouse("OnMouseMove", next.X + next.Width / 2, next.Y + next.Height / 2);
+                    ClientFixture.Drive(() => mouse("OnMouseUp", next.X + next.Width / 2, next.Y + next.Height / 2), box =>
+                    {
+                        if (box.GetType().Name != "MessageBoxForm") return;
+                        messages.Add((string)Get(box, "msgbox_text"));
+                        Confirm(box);
+                    });
+                }
+            }
+            finally { ClientManager.Current.DisposeLock(other, stay.ID, "Invoice"); }
+            Assert.Contains(messages, m => m.StartsWith("This reservation is in use by"));
+            Assert.Equal(2L, RoomNights(stay.ID, _rooms[1]));
+        }
+
         /// <summary>Check-in asks, and a No leaves the stay Confirmed.</summary>
         [Fact]
         public void DecliningTheCheckInLeavesTheStayConfirmed()

@@ -829,8 +829,9 @@ namespace Norvedex.Common
             return Convert.ToBase64String(EncryptBinary(Encoding.ASCII.GetBytes(strData), key));
         } //Encrypt
         /// <summary>
-        /// Given a byte buffer, encrypts it by applying an appropriate key. This is fairly secure. Use this for sensitive stuff
-        /// such as credit card processing I guess. Key is MD5 hashed to give the key for Triple-DES encryption of the block.
+        /// Given a byte buffer, encrypts it with Triple-DES in ECB mode under the MD5 hash of the key. This is weak: equal
+        /// blocks of plain text give equal blocks of cipher text. It is kept because the values already stored with it (card
+        /// numbers among them) must still decrypt with DecryptBinary.
         /// </summary>
         /// <param name="data"></param>
         /// <param name="encryptionKey"></param>

@@ -1122,7 +1122,7 @@ namespace Norvedex.Common.Data
 	/// <summary>
 	/// Used to contain a transaction object, provides data access helper methods.
 	/// </summary>
-	public class NorvedexDbTransaction : DbTransaction
+	public class NorvedexDbTransaction : DbTransaction, IDisposable
 	{
 		/// <summary>
 		/// The internal database transaction.

@@ -160,6 +160,17 @@ namespace Norvedex.Common.Data.Tests
         }
 
         [Fact]
+        public void Transaction_LeftWithoutCommit_RollsBackAndClosesItsConnection()
+        {
+            // the savers' using (IDbTransaction trans = Db.BeginTransaction()) { ... } left by an exception before the commit
+            IDbTransaction trans = Db.BeginTransaction();
+            using (trans)
+                Db.Run(trans, "INSERT INTO Locks (ReferenceID, Action, CreationDate) VALUES (22.12, 'Save', getdate())");
+            Assert.Equal(ConnectionState.Closed, ((NorvedexDbTransaction)trans).Connection.State);
+            Assert.Equal(0, Db.SelectInteger("SELECT count(*) FROM Locks WHERE ReferenceID = 22.12"));
+        }
+
+        [Fact]
         public void PAIDTrigger_AsDbHelperCreatesIt_FillsPAIDFromTheIDsFraction()
         {
             // DbHelper.CreatePAIDTriggers, run twice as each initialisation does: the second run drops the first trigger

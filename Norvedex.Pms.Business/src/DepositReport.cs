@@ -55,7 +55,7 @@ T.InsertDate AS {8}
 FROM Transactions T 
 JOIN PaymentAccounts A ON A.ID = T.PaymentAccountID AND A.ReferenceTable = 'Users'
 LEFT OUTER JOIN Users U on U.ID = A.ReferenceID
-WHERE T.Event='Commit' AND T.Status = 'Success' AND T.ReferenceTable = 'Invoices' AND T.InsertDate BETWEEN @FromDate and @ToDate
+WHERE T.PAID=@PAID AND T.Event='Commit' AND T.Status = 'Success' AND T.ReferenceTable = 'Invoices' AND T.InsertDate BETWEEN @FromDate and @ToDate
             ",
 					CastDateGroupByColumn("T.InsertDate",_groupBy),
 					Field.GroupHeaderTitle.DbColumn,
@@ -68,6 +68,7 @@ WHERE T.Event='Commit' AND T.Status = 'Success' AND T.ReferenceTable = 'Invoices
 			DbParam[] parameters = new DbParam[]{
                 DbParam.DateTimeIn("@FromDate", this.StartDate.Date),
                 DbParam.DateTimeIn("@ToDate", GetEndOfDay(this.EndDate)),
+                DbParam.IntegerIn("@PAID", Property.PortalAccountID),
             };
 			return new DataTable[] { ClientBusinessProcess.FreeQuery(query, Timeout, parameters) };
 		}

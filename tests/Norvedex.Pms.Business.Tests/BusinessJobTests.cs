@@ -378,6 +378,7 @@ namespace Norvedex.Pms.Business.Tests
             [TemplateType.Report_Rez_Forecast] = s => new ReservationForecast(s, StayDates),
             [TemplateType.Report_Payments_Summary] = s => new PaymentsSummary(s, Today, GroupBy.Day, 6),
             [TemplateType.Report_Deposits_Deposits] = s => new DepositReport(s, Today, GroupBy.Day),
+            [TemplateType.Report_Payments_DepositsUsed] = s => new PaymentsDepositsUsed(s, Today, GroupBy.Day),
             [TemplateType.Report_Taxes_Tax] = s => new TaxReport(s, TaxCollection.GetIncludingDeleted(PropertyDatabase.Token), new List<double> { 8.12, 9.12 }, StayDates, GroupBy.Day),
             [TemplateType.Report_Comparison_ByUnit] = s => new ComparisonByUnitReport(s, null, null, TwoYears),
             [TemplateType.Report_Housekeeping_HK] = s => new HousekeepingReport(s, StayDates, HousekeepingReport.FilterBy.StayOvers, GroupBy.Day, SortBy.Room),
@@ -441,6 +442,28 @@ namespace Norvedex.Pms.Business.Tests
             {
                 // the rooms leave the other tests' reports as they were
                 Db.Run("DELETE FROM LineItems WHERE ID IN (903.12, 904.12) DELETE FROM Products WHERE ID IN (901.12, 902.12)");
+            }
+        }
+
+        /// <summary>The deposit reports over today, another property (account 13) having a 50.00 payment today in the same
+        /// database: only this property's cash payment of 100.00 is listed and totalled.</summary>
+        [Theory]
+        [InlineData(TemplateType.Report_Deposits_Deposits)]
+        [InlineData(TemplateType.Report_Payments_DepositsUsed)]
+        public void DepositReport_ListsOnlyThePropertysOwnDeposits(TemplateType type)
+        {
+            _db.BookStay();
+            Db.Run(@"INSERT INTO PaymentAccounts (ID, Status, Type, ReferenceTable, ReferenceID, Name, PAID) VALUES (910.13, 'Active', 'Cash', 'Users', 911.13, 'Cash Account', 13)
+                INSERT INTO Transactions (ID, Event, Status, Amount, InsertDate, PaymentAccountID, ReferenceTable, ReferenceID, PAID) VALUES (912.13, 'Commit', 'Success', 50, GETDATE(), 910.13, 'Invoices', 913.13, 13)");
+            try
+            {
+                string text = Fill(ShippedTemplate(type), ReportForms[type](_db.State), _db.State).text;
+
+                Assert.Contains("Deposit Used Total: " + 100m.ToString("C2") + " ", text);
+            }
+            finally
+            {
+                Db.Run("DELETE FROM Transactions WHERE ID = 912.13 DELETE FROM PaymentAccounts WHERE ID = 910.13");
             }
         }
 

@@ -60,7 +60,7 @@ T.InsertDate AS {9}
 FROM Transactions T 
 JOIN PaymentAccounts A ON A.ID = T.PaymentAccountID AND A.ReferenceTable = 'Users'
 LEFT OUTER JOIN Users U on U.ID = A.ReferenceID
-WHERE T.Event='Commit' AND T.Status = 'Success' AND T.ReferenceTable = 'Invoices' AND T.InsertDate BETWEEN @FromDate and @ToDate
+WHERE T.PAID=@PAID AND T.Event='Commit' AND T.Status = 'Success' AND T.ReferenceTable = 'Invoices' AND T.InsertDate BETWEEN @FromDate and @ToDate
             ",
 			// 0            1                            2                      3                  4                5                 6                  7                     8                    9
             CastDateGroupByColumn("T.InsertDate", _groupBy), Field.GroupHeaderTitle.DbColumn, Field.GuestName.DbColumn, Field.Payments.AccountName.DbColumn, Field.Payments.AccountType.DbColumn,
@@ -69,7 +69,7 @@ WHERE T.Event='Commit' AND T.Status = 'Success' AND T.ReferenceTable = 'Invoices
 			// The range runs from the start of the first day to the end of the last, so BETWEEN
 			// includes every transaction on both end days.
 			DataTable payments = ClientBusinessProcess.FreeQuery( query, Timeout,
-                DbParam.DateTimeIn("@FromDate", StartDate.Date), DbParam.DateTimeIn("@ToDate", PmsReportBase.GetEndOfDay(EndDate)));
+                DbParam.DateTimeIn("@FromDate", StartDate.Date), DbParam.DateTimeIn("@ToDate", PmsReportBase.GetEndOfDay(EndDate)), DbParam.IntegerIn("@PAID", Property.PortalAccountID));
 		    // Group account payments are dropped after the query; the group subtotal and the total
 		    // are built from the rows that remain, so those payments never reach the sums.
 		    RemoveBadRows(payments);

@@ -228,7 +228,7 @@ namespace Norvedex.Pms.Client
             if (_discount != null)
             {
                 lblDiscountAmt.Text = " " + _discount.Amount;
-                if (_discount.Amount.DiscountType != DiscountAmount.DiscountsType.FreeNights || _discount.Amount.DiscountType != DiscountAmount.DiscountsType.Extra)
+                if (_discount.Amount.DiscountType != DiscountAmount.DiscountsType.FreeNights && _discount.Amount.DiscountType != DiscountAmount.DiscountsType.Extra)
                 {
 
                     lblDiscountAmt.Text += " - " + _discount.CalculateDiscount(_invoice, _discount.Restrictions.MaxDiscount, out amount).ToString("C2") + Session.GetResourceString("DiscountAmount_BEFORE_TAX");

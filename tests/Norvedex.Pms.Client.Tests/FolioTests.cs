@@ -600,15 +600,32 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(85m, total);
         }
 
+        // A coupon of one free night, its code typed in: the dialog shows the free night, with no amount before tax
+        [Fact]
+        public void AFreeNightCouponShowsNoAmountBeforeTax()
+        {
+            Discount coupon = StoredCoupon(DiscountAmount.DiscountsType.FreeNights);
+            string shown = null;
+            FolioWithDiscount(false, f =>
+            {
+                ((RadioButton)Get(f, "rbCouponDiscount")).Checked = true;
+                ((TextBox)Get(f, "txtCouponCode")).Text = coupon.Code;
+                shown = ((Label)Get(f, "lblDiscountAmt")).Text;
+                Click(f, "btnCancel");
+            }, new System.Collections.Generic.List<string>());
+            Assert.StartsWith(" 1", shown);
+            Assert.DoesNotContain("before tax", shown);
+        }
+
         // a coupon of 15 off, for every channel as the discount form stores it
-        static Discount StoredCoupon()
+        static Discount StoredCoupon(DiscountAmount.DiscountsType type = DiscountAmount.DiscountsType.Fixed)
         {
             Discount coupon = Discount.New(Session.State.Token);
             coupon.Name = "Coupon";
             coupon.Code = "C" + DateTime.Now.Ticks;
             coupon.Status = Status.Active;
-            coupon.Amount.DiscountType = DiscountAmount.DiscountsType.Fixed;
-            coupon.Amount.Value = 15;
+            coupon.Amount.DiscountType = type;
+            coupon.Amount.Value = type == DiscountAmount.DiscountsType.Fixed ? 15 : 1;
             coupon.SalesTarget = SalesRestrictions.All;
             coupon.RevenueAccountID = RevenueAccountCollection.Get(Session.State.Token.PortalAccountId).Cast<RevenueAccount>().First().ID;
             coupon.Save();

@@ -118,7 +118,9 @@ namespace Norvedex.Pms.Client {
         
         public bool ValidateOperands()
         {
-            return fltOperandPanelR.ValidateOperands();
+            if (flpRegular.Enabled)
+                return fltOperandPanelR.ValidateOperands();
+            return fltPreOperandPanelP.ValidateOperands() && fltOperandPanelP.ValidateOperands();
         }
 
         private void BtnDeleteClick(object sender, EventArgs e) {

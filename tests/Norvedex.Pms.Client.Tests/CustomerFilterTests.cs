@@ -33,5 +33,25 @@ namespace Norvedex.Pms.Client.Tests
                 Assert.Equal(field.Items.Cast<IFilterTemplate>().Select(t => t.FieldText), texts);
             }
         }
+
+        /// <summary>Number Of Sales picked with letters typed, then an occasion date field picked: the row's active operands
+        /// (the occasion and today's date) are valid, whatever the hidden number box still holds.</summary>
+        [Fact]
+        public void AnOccasionFieldIsValidWhateverTheHiddenNumberHolds()
+        {
+            var occasions = MetaAttributeCollection.New();
+            occasions.AddNew(Session.State.Token, MetaCategory.Enumerators, EnumeratorType.OccasionType.ToString()).StringValue = "Birthday";
+            using (var host = new PmsForm())
+            {
+                var row = new FilterRow();
+                host.Controls.Add(row);
+                host.Show();
+                row.SetFilters(new IFilterTemplate[] { new NumericFilterTemplate<int>("Number Of Sales", "InvoiceCount"),
+                    new CustomFieldFilterTemplate("Occasion Original Date", "Occasion", occasions, false) });
+                ((Control)ClientFixture.Get(ClientFixture.Get(row, "fltOperandPanelR"), "textField")).Text = "abc";
+                ((ComboBox)ClientFixture.Get(row, "ddlField")).SelectedIndex = 1;
+                Assert.True(row.ValidateOperands());
+            }
+        }
     }
 }

@@ -119,9 +119,6 @@ namespace Norvedex.Pms.Client
                     btnOk.TemplateType = TemplateType.Report_Payments_Detail;
 
                     lastGrouping = _lastGroupingPaymentDetail;
-                    // btnOk.TemplateType is set above first, because
-                    // SetGroupShowingForSingleDayOnly returns at once unless it is PaymentDetail.
-                    SetGroupShowingForSingleDayOnly();
                     break;
 
                 case TemplateType.Report_Payments_ADDetail:
@@ -167,6 +164,10 @@ namespace Norvedex.Pms.Client
                     rbYear.Checked = true;
                     break;
             }
+            // This runs after the stored grouping is restored, so a restored Status is moved off it
+            // on a range. btnOk.TemplateType is set above first, because
+            // SetGroupShowingForSingleDayOnly returns at once unless it is PaymentDetail.
+            SetGroupShowingForSingleDayOnly();
         }
 
         private void BtnOkActivated(object sender, ReportMgmtEventArgs<ReportTemplateTag> e)

@@ -145,6 +145,25 @@ namespace Norvedex.Pms.Client.Tests
             }
         }
 
+        /// <summary>Payments detail by Status on a single day, then the summary over a range: back on the detail, Status is
+        /// hidden and not the grouping the report runs by.</summary>
+        [Fact]
+        public void PaymentsDetailDoesNotReturnToAHiddenStatusOverARange()
+        {
+            using (var form = new ReportPayments())
+            {
+                var types = (ReportTypeRadioGroup)Get(form, "reportTypes");
+                var singleDay = (CheckBox)Get(Get(form, "dateFilter"), "cbSingleDayOnly");
+                types.SelectedTemplate = TemplateType.Report_Payments_Detail;
+                singleDay.Checked = true;
+                ((RadioButton)Get(form, "rbYear")).Checked = true;
+                types.SelectedTemplate = TemplateType.Report_Payments_Summary;
+                singleDay.Checked = false;
+                types.SelectedTemplate = TemplateType.Report_Payments_Detail;
+                Assert.Equal(Norvedex.Pms.Business.Reporting.PaymentsDetail.PaymentsDetailGrouping.None, ((Norvedex.Common.UI.Win.XRadioGroupBox)Get(form, "grpGroupBy")).SelectedValue);
+            }
+        }
+
         /// <summary>Managing the housekeeping templates: duplicate the built-in one under a new name (a new row, with its Preview
         /// link), give it an e-mail subject, set the copy as the default, then delete it (its rows archived).</summary>
         [Fact]

@@ -269,6 +269,10 @@ namespace Norvedex.Pms.Client
                     invoice = invoice.CheckIn();
                 }
             }
+            else
+            {
+                shouldCheckIn = false;
+            }
             return shouldCheckIn;
         }
 

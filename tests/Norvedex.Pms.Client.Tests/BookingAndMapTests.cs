@@ -360,6 +360,27 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal("Confirmed", _client.Sql($"SELECT Status FROM Invoices WHERE ID = {Str(stay.ID)}"));
         }
 
+        /// <summary>A stay another user has open is not checked in, and the check-in says so to its caller.</summary>
+        [Fact]
+        public void CheckingInAStayAnotherUserHoldsFails()
+        {
+            Invoice stay = Stored(_rooms[0], DateTime.Today.AddDays(60), 1, "Held");
+            User other = Guest("Holder");
+            Assert.True(ClientManager.Current.TryGetLock(other, "FrontDesk2", stay.ID, "Invoice", out _, out _));
+            bool checkedIn = true;
+            try
+            {
+                using (var form = new Norvedex.Pms.UI.Win.PmsForm())
+                    ClientFixture.Drive(() => checkedIn = ReservationEdit.CheckInInvoice(ref stay, form, true), box =>
+                    {
+                        if (box.GetType().Name == "MessageBoxForm") Confirm(box);
+                    });
+            }
+            finally { ClientManager.Current.DisposeLock(other, stay.ID, "Invoice"); }
+            Assert.False(checkedIn);
+            Assert.NotEqual("CheckedIn", _client.Sql($"SELECT Status FROM Invoices WHERE ID = {Str(stay.ID)}"));
+        }
+
         /// <summary>After Actions > Check In > Yes the open form's Actions menu offers Check Out, no longer Check In.</summary>
         [Fact]
         public void CheckingInOnTheFormSwitchesItsActionsMenuToCheckOut()

@@ -67,7 +67,7 @@ namespace Norvedex.Pms.Client
             // Basic room management hides the capacity, amenities, photo and description columns
             // and drops the row height back to the grid default, so rows are not sized for
             // thumbnails that never show.
-            if (Session.State.Server.RoomManagementType == ManagementType.ByRoomType)
+            if (Session.State != null && Session.State.Server.RoomManagementType == ManagementType.ByRoomType)
             {
                 foreach (DataGridViewColumn column in columnsToHide)
                 {
@@ -76,7 +76,7 @@ namespace Norvedex.Pms.Client
 
                 gridRooms.RowTemplate.Height = gridRooms.DefaultRowHeight;
             }
-            else 
+            else if (Session.State != null)
             {
                 // The room type column is hidden only when both rates and rooms are unmanaged;
                 // under Basic room management it stays visible.

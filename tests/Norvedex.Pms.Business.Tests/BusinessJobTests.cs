@@ -515,6 +515,18 @@ namespace Norvedex.Pms.Business.Tests
             }
         }
 
+        /// <summary>The second housekeeping report over the stay (one room, three nights), its totals filled into a template: one
+        /// room and three nights booked.</summary>
+        [Fact]
+        public void HousekeepingReport2_TotalsTheStaysRoomsAndNights()
+        {
+            _db.BookStay();
+            string text = Fill(ReportTemplate.CreateTemplateFromDocument(@"{\rtf1\ansi\pard Rooms [rNumRmTot] Nights [rNumNtTot]\par}"),
+                new HousekeepingReport2(_db.State, StayDates, HousekeepingReport.FilterBy.StayOvers, GroupBy.Day, SortBy.Room), _db.State).text;
+
+            Assert.Contains(" Rooms 1 Nights 3 ", text);
+        }
+
         /// <summary>A stay's documents, the confirmation printed (Word format) and the scheduled reminder e-mailed (HTML), filled from
         /// their shipped templates as InvoiceReportManager and SendScheduledEmails fill them: the guest and stay, every field resolved.</summary>
         [Theory]

@@ -197,6 +197,9 @@ namespace Norvedex.Pms.Business.Reporting
 				Field.Sales.NumGuestsInRoom, Field.Sales.NumAdultsInRoom, Field.Sales.NumChildrenInRoom,
 				Field.Sales.GuestsInRoom, Field.Sales.Extra, Field.Sales.RoomsDescription,
 				Field.Sales.CreditCardType, Field.Sales.CreditCardUsed);
+			DefineReportFields(Field.Sales.NumberOfAdultsTotal, Field.Sales.NumberOfChildrenTotal, Field.Sales.NumAdultsInRoomTot,
+				Field.Sales.NumChildrenInRoomTot, Field.Sales.NumGuestsInRoomTot, Field.Sales.NumberOfGuestsTotal,
+				Field.NumberOfRoomsTotal, Field.NumNightsBookedTotal, Field.Sales.NumNightsInRoomTotal);
 		}
 
 		void DefineSelectedCustomerFields()
@@ -295,6 +298,10 @@ namespace Norvedex.Pms.Business.Reporting
 		    (SELECT COUNT(*) FROM (SELECT DISTINCT productid FROM LineItems LI2 WHERE LI2.InvoiceID= I.ID AND LI2.Type = @Room AND LI2.Status = @Active)X) as {74},
 		    (SELECT COUNT(*) FROM (SELECT LI2.ID FROM LineItems LI2 WHERE LI2.InvoiceID= I.ID AND LI2.ProductID = LI.ProductID AND LI2.Status = @Active)X) as {79},
 		    1 as {75},
+		    COALESCE((SELECT SUM(C.AdultCount) FROM Containers C WHERE C.InvoiceID = I.ID AND C.Status = 'Active' AND C.Type = 'Lodging'), 0) as {77},
+		    COALESCE((SELECT SUM(C.ChildCount) FROM Containers C WHERE C.InvoiceID = I.ID AND C.Status = 'Active' AND C.Type = 'Lodging'), 0)  as {78},
+		    COALESCE((SELECT C.AdultCount FROM Containers C WHERE C.ID = LI.ContainerID), 0) as {67},
+		    COALESCE((SELECT C.ChildCount FROM Containers C WHERE C.ID = LI.ContainerID), 0)  as {68},
                     COALESCE(LI.ContainerID, 0.0) as {71},
                     COALESCE(MP.StringValue, '') as {82},
                     COALESCE(HK.StringValue, '') as {83}
@@ -331,7 +338,7 @@ namespace Norvedex.Pms.Business.Reporting
 
 		/// <summary>
 		/// Rewrites the raw per-room-per-day rows into housekeeping statuses, drops rows that are
-		/// outside the filter or date range, sorts them, and resets the totals. It depends on the
+		/// outside the filter or date range, sorts them, and counts the totals. It depends on the
 		/// SQL order of room name, room code and date. Neighbouring rows are compared as the same
 		/// room on consecutive days, so a reordered query would break arrival, departure and
 		/// back-in-service detection.
@@ -457,8 +464,8 @@ namespace Norvedex.Pms.Business.Reporting
 				}
 			}
 
-			// The totals are reset to zero for each run. Nothing in this class adds to them, so
-			// EndReport reports whatever these hold.
+			// The totals are reset to zero for each run and count each invoice once, taken from its
+			// first row in sorted order. Empty rooms (invoice 0) add nothing.
 			_numberOfAdults = 0;
 			_numberOfChildren = 0;
 			_numberOfAdultsInRoom = 0;
@@ -466,6 +473,31 @@ namespace Norvedex.Pms.Business.Reporting
 			_numberofRoom = 0;
 			_numberofRoomNights = 0;
 			_numberofNightsInRoom = 0;
+			List<double> list = new List<double>();
+			for (int i = 0; i < dataTable.Rows.Count; i++)
+			{
+				DataRow row = dataTable.Rows[i];
+				double invoiceId = (double)row[InvoiceIdString];
+				if (!list.Contains(invoiceId))
+				{
+					list.Add(invoiceId);
+
+					if (row[Field.Sales.NumberOfAdultsDetail.DbColumn] != DBNull.Value)
+						_numberOfAdults += (int)row[Field.Sales.NumberOfAdultsDetail.DbColumn];
+					if (row[Field.Sales.NumberOfChildrenDetail.DbColumn] != DBNull.Value)
+						_numberOfChildren += (int)row[Field.Sales.NumberOfChildrenDetail.DbColumn];
+					if (row[Field.Sales.NumberOfAdultsDetail.DbColumn] != DBNull.Value)
+						_numberOfAdultsInRoom += (int)row[Field.Sales.NumAdultsInRoom.DbColumn];
+					if (row[Field.Sales.NumberOfChildrenDetail.DbColumn] != DBNull.Value)
+						_numberOfChildrenInRoom += (int)row[Field.Sales.NumChildrenInRoom.DbColumn];
+					if (row[Field.NumberOfRooms.DbColumn] != DBNull.Value)
+						_numberofRoom += (int)row[Field.NumberOfRooms.DbColumn];
+					if (row[Field.Sales.NumberOfNights.DbColumn] != DBNull.Value)
+						_numberofRoomNights += (int)row[Field.Sales.NumberOfNights.DbColumn];
+					if (row[Field.Sales.NumberOfNights.DbColumn] != DBNull.Value)
+						_numberofNightsInRoom += (int)row[Field.Sales.NumNightsInRoomDtl.DbColumn];
+				}
+			}
 		}
 
 		/// <summary>

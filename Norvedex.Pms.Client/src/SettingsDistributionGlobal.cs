@@ -149,10 +149,6 @@ public class SettingsDistributionGlobal : PmsForm
 	private void btnOK_Click(object sender, EventArgs e)
 	{
 
-		// This runs before validation, so MinDaysToCheckin and the SMS attribute are written even
-		// when validation fails and the dialog stays open.
-		ParseAdvanceResSettings();
-
 		// Validate Settings
 		// Email Validation
 		if ( !Common.Str.IsEmpty(this.txtNotificationEmails.Text) ) {
@@ -175,6 +171,9 @@ public class SettingsDistributionGlobal : PmsForm
 			this.DialogResult = DialogResult.None;
 			return;
 		}
+
+		// MinDaysToCheckin and the SMS attribute are written only once validation has passed.
+		ParseAdvanceResSettings();
 
 		// The session is reinitialised after saving so that it picks up the stored settings.
 		_settings.Save();

@@ -286,6 +286,25 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         [Fact]
+        public void CommonOnlineSettingsKeepARefusedPhoneListUnsavedOnCancel()
+        {
+            int step = 0;
+            ClientFixture.Drive(() => ClickLink("linkCommonSettings"), form =>
+            {
+                if (form.GetType().Name == "MessageBoxForm") { step = 2; form.Close(); }
+                else if (form is SettingsDistributionGlobal && step == 0)
+                {
+                    step = 1;
+                    ((TextBox)Get(form, "txtNotificationSMSes")).Text = "555 abc";
+                    Press(form, (Button)Get(form, "btnOK"));
+                }
+                else if (form is SettingsDistributionGlobal && step == 2) { step = 3; Press(form, (Button)Get(form, "btnCancel")); }
+            });
+            Assert.Equal(3, step);
+            Assert.NotEqual("555 abc", Setting(MetaCategory.DistributionSettings, "NotificationSMSes").StringValue);
+        }
+
+        [Fact]
         public void BookingEngineSettingsSaveTheTermsAndCancellationPolicy()
         {
             string terms = Unique("Terms"), policy = Unique("Policy");

@@ -770,7 +770,7 @@ namespace Norvedex.Pms.Client
         if (cbContactName.Checked)
         {
             cell = row.AddElement("td", null);
-            cell.AddText(theInfo.ConfirmationNumber);
+            cell.AddText(theInfo.ContactName);
         }
         {
             // The location string is built for every row, whether or not the Location column is

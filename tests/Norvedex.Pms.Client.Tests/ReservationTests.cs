@@ -467,6 +467,19 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         [Fact]
+        public void PrintedWaitListShowsTheContactName()
+        {
+            string last = Unique("Contact");
+            Stored(last);
+            using (var print = new WaitListPrint())
+            {
+                foreach (CheckBox box in ((Control)Get(print, "grpSelect")).Controls.OfType<CheckBox>()) box.Checked = box.Name == "cbContactName";
+                print.Invoices = InvoiceCollectionRO.Get();
+                Assert.Contains("<td>Anna " + last + "</td>", (string)Call(print, "Generate"));
+            }
+        }
+
+        [Fact]
         public void CorrespondenceIsAddedEditedAndDeleted()
         {
             Invoice stay = Stored(Unique("Writer"));

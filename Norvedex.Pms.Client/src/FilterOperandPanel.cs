@@ -132,7 +132,7 @@ namespace Norvedex.Pms.Client
                     if (ddoi._labels != null)
                         ddoi._labels.Clear();
                     // Options and labels come from the same serialized list, so after a restore
-                    // each option equals its label text.
+                    // each label equals its option's text.
                     ddoi._options = (List<object>)sl.Data;
                     ddoi._labels = sl.ToStringList();
                     int selected = (int)value[0];
@@ -361,12 +361,12 @@ namespace Norvedex.Pms.Client
             else if (OperandInfo is DropDownOperandInfo)
             {
                 sd["NumberOfOperands"] = 2;
-                // A drop-down is stored as the selected index plus the displayed labels. On
+                // A drop-down is stored as the selected index plus the option values as text. On
                 // restore, both the options and the labels are rebuilt from that one list.
                 sd["Operand1"] = ddlField.SelectedIndex;
                 SerializableList operand2 = new SerializableList();
-                foreach (object item in ddlField.Items)
-                    operand2.Add(item);
+                foreach (object item in (OperandInfo as DropDownOperandInfo)._options)
+                    operand2.Add(item.ToString());
                 sd["Operand2"] = operand2.ToString();
             }
             else

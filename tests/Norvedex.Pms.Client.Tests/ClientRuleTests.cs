@@ -43,6 +43,33 @@ namespace Norvedex.Pms.Client.Tests
             }
         }
 
+        // A saved drop-down filter, restored, still filters on the chosen option's value and not on its label.
+        [Fact]
+        public void SavedDropDownFilterIsRestoredWithTheOptionValue()
+        {
+            var templates = new List<IFilterTemplate> { new DropDownFilterTemplate("Redemption Status", "Redeemed",
+                new List<Enum> { GiftCertificate.RedemptionStatus.FullyRedeemed, GiftCertificate.RedemptionStatus.NotRedeemed }) };
+            string saved;
+            using (var panel = new CriteriaPanel())
+            {
+                panel.SetFilters(templates);
+                var row = ((FilterRowCollection)ClientFixture.Get(panel, "filterRowCollection1")).Filters.Single();
+                ((ComboBox)ClientFixture.Get(ClientFixture.Get(row, "fltOperandPanelR"), "ddlField")).SelectedIndex = 1;
+                saved = panel.getFormDefaults();
+            }
+            using (var panel = new CriteriaPanel())
+            {
+                panel.SetFilters(templates);
+                panel.setFormDefaults(saved);
+                FilterCriteria applied = null;
+                panel.ApplyCriteria += (s, e) => applied = e.FilterCriteria;
+                panel.OnApplyCriteria();
+                var dbparams = new DbParamCollection();
+                Assert.Equal("(Redeemed = @Param0)", applied.GenerateConditionsAndParameters(dbparams));
+                Assert.Equal(new object[] { "NotRedeemed" }, dbparams.Select(p => p.Value).ToArray());
+            }
+        }
+
         private static string Row(int field, string conditional, string text)
         {
             var operand = new SerializableDictionary();

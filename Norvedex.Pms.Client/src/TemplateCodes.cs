@@ -50,6 +50,7 @@ namespace Norvedex.Pms.Client
 
             foreach (Common.Reporting.ReportFieldDescriptor field in reportFields)
             {
+                sb.AppendCode(field.Field, field.Description);
                 sb.AppendSeperator();
             }
 
@@ -152,6 +153,11 @@ namespace Norvedex.Pms.Client
         private class CodeStringBuilder
         {
             private StringBuilder _sb = new StringBuilder();
+
+            public void AppendCode(string code, string description)
+            {
+                this._sb.AppendLine("[" + code + "] " + description);
+            }
 
             public void AppendSeperator()
             {

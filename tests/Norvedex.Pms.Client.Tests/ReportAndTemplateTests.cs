@@ -164,6 +164,20 @@ namespace Norvedex.Pms.Client.Tests
             }
         }
 
+        /// <summary>The housekeeping template's codes dialog lists each field's code with its description.</summary>
+        [Fact]
+        public void TemplateCodesListEachFieldsCodeAndDescription()
+        {
+            string codes = null;
+            ClientFixture.Drive(() => TemplateCodes.ShowDialog(TemplateType.Report_Housekeeping_HK, Ui.Owner), form =>
+            {
+                if (!(form is TemplateCodes)) return;
+                codes = ((TextBox)Get(form, "txtCodes")).Text;
+                form.Close();
+            });
+            Assert.Contains("[tFilter] Template filter", codes);
+        }
+
         /// <summary>Managing the housekeeping templates: duplicate the built-in one under a new name (a new row, with its Preview
         /// link), give it an e-mail subject, set the copy as the default, then delete it (its rows archived).</summary>
         [Fact]

@@ -606,9 +606,9 @@ namespace Norvedex.Common.Data
 		/// <returns></returns>
 		public static DbParam StringIn(DbInstance db, string paramName, string paramValue, int maxLength)
 		{
-			// paramValue must not be null here, or Length throws. maxLength counts UTF-16
-			// characters.
-			if (paramValue.Length > maxLength)
+			// A null paramValue gives a typed null, as the plain StringIn does. maxLength counts
+			// UTF-16 characters.
+			if (paramValue != null && paramValue.Length > maxLength)
 				paramValue = paramValue.Substring(0, maxLength);
 
 			return new DbParam(db, paramName, paramValue);

@@ -249,6 +249,15 @@ namespace Norvedex.Common.Data.Tests
         }
 
         [Fact]
+        public void StringIn_NullWithMaxLength_IsTypedDbNull()
+        {
+            IDbDataParameter p = DbParam.StringIn("@Name", null, 50).DbSpecificParameter;
+
+            Assert.Equal(DBNull.Value, p.Value);
+            Assert.Equal(DbType.String, p.DbType);
+        }
+
+        [Fact]
         public void ToXml_FromXml_GivesBackNameTypeAndValue()
         {
             DbParam[] sent =

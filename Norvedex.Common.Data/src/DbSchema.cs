@@ -92,9 +92,8 @@ namespace Norvedex.Common.Data
             if (Source.Instance != Target.Instance)
                 throw new Exception("Can't correlate tables from different Databases (tables '" + Source.T + "' on '" + Source.Instance.LogContext() + "' and '" + Target.T + "' on '" + Target.Instance.LogContext());
 
-            // Single throws unless Source has exactly one primary key column, so composite keys
-            // and keyless tables fail here.
-            var PK = PrimaryKeys.Single(f => f.T == Source)!=null;
+            // Source may have one primary key column, several (a composite key) or none.
+            var PK = PrimaryKeys.Any(f => f.T == Source);
             var SPK = PrimaryKeys.Where(f => f.T == Source).Select(f => f.C).ToList();
             var TPK = PrimaryKeys.Where(f => f.T == Target).Select(f => f.C).ToList();
             var SFK = ForeignKeys.Where(f => f.ST == Source).Select(f => new { f.SC, f.TT, f.TC, f.ST }).ToList();

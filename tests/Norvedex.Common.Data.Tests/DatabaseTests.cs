@@ -1,10 +1,12 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
@@ -306,6 +308,21 @@ namespace Norvedex.Common.Data.Tests
             string sql = Db.EmbedParametersIntoSQL("SELECT * FROM Guests WHERE Name = @Name AND NameID = @NameID AND Note = @Note", parameters);
 
             Assert.Equal("SELECT * FROM Guests\n\t WHERE Name = 'O''Brien' AND NameID = 7 AND Note = NULL", sql);
+        }
+
+        /// <summary>A table whose primary key has two columns (Query loads a row for each) correlates with the table its
+        /// foreign key names, as a table with a one-column key does.</summary>
+        [Fact]
+        public void Correlate_TableWithTwoColumnPrimaryKey_GivesTheCorrelations()
+        {
+            var schema = new DbSchema(null);
+            var source = new DbSchema.Table("InvoiceRooms");
+            var target = new DbSchema.Table("Invoices");
+            void Set(string field, object value) => typeof(DbSchema).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(schema, value);
+            Set("PrimaryKeys", new List<DbSchema.PrimaryKey> { new DbSchema.PrimaryKey(source, "InvoiceID"), new DbSchema.PrimaryKey(source, "RoomID"), new DbSchema.PrimaryKey(target, "ID") });
+            Set("ForeignKeys", new List<DbSchema.ForeignKey> { new DbSchema.ForeignKey(source, "InvoiceID", target, "ID") });
+
+            Assert.Empty(schema.Correlate(source, target));
         }
     }
 }

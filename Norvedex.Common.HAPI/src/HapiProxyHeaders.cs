@@ -11,18 +11,19 @@ public abstract class HapiProxyHeaders<T> : Norvedex.Common.HAPI.HapiBaseObject<
 
     [XmlArrayItem("header")]
     [XmlArray("headers")]
-    public List<string> Headers
+    public string[] Headers
     {
         get
         {
+            // An array, so that the XmlSerializer hands the headers it reads to the setter; a list
+            // it would fill in place, and here that is a copy.
             var ret = new List<string>();
             foreach (var kv in _values)
             {
-                // A space is written after the colon. The setter keeps everything after the colon,
-                // so a round trip adds one leading space to each value.
+                // A space is written after the colon; the setter drops it again.
                 ret.Add(kv.Key + ": " + kv.Value);
             }
-            return ret;
+            return ret.ToArray();
         }
         set
         {
@@ -35,6 +36,7 @@ public abstract class HapiProxyHeaders<T> : Norvedex.Common.HAPI.HapiBaseObject<
                 if (index < 1) continue;
                 var name = header.Substring(0, index);
                 var val = header.Substring(index + 1);
+                if (val.StartsWith(" ")) val = val.Substring(1);
                 _values[name] = val;
             }
         }

@@ -124,6 +124,17 @@ namespace Norvedex.Pms.Business.Tests
             Assert.Equal("M\u00fcller", ((HapiBillToAddress)HapiBillToAddress.XmlDeserializeObject(xml)).LastName);
         }
 
+        /// <summary>A proxy request's header goes to XML as "name: value" and reads back with the same value.</summary>
+        [Fact]
+        public void HapiProxyRequest_XmlRoundTripKeepsHeaderValues()
+        {
+            var request = new HapiProxyRequest("https://example.com/pay", RestServiceConsumer.EmWebMethod.Post, "a=1");
+            request.Add("Content-Type", "text/xml");
+            string xml = request.XmlSerializeObject();
+            Assert.Contains("<header>Content-Type: text/xml</header>", xml);
+            Assert.Equal(new[] { "Content-Type: text/xml" }, ((HapiProxyRequest)HapiProxyRequest.XmlDeserializeObject(xml)).Headers);
+        }
+
         /// <summary>The card type in a gateway reply names a known card whatever its case; a card it does not know is Unknown.</summary>
         [Fact]
         public void HapiResponseGatewayResponse_ReadsTheCardType()

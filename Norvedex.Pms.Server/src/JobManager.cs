@@ -324,9 +324,9 @@ namespace Norvedex.Pms.Server
 					FileSystemInfo[] newFiles = di.GetFileSystemInfos("*.*");
 					foreach (FileSystemInfo staged in newFiles)
 					{
-						if (staged.Name.IndexOf("New") > -1)
+						if (staged.Name.EndsWith("New"))
 						{
-							string destName = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(staged.FullName), staged.Name.Replace("New", ""));
+							string destName = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(staged.FullName), staged.Name.Substring(0, staged.Name.Length - "New".Length));
                             File.Delete(destName);
                             File.Move(staged.FullName, destName);
 						}

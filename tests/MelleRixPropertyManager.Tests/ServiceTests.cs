@@ -41,6 +41,8 @@ namespace MelleRixPropertyManager.Tests
             object controller = typeof(JobManager).GetField("_controller", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             return controller != null && RemotingServices.IsTransparentProxy(controller);
         }
+
+        public void UpdateJobFiles() { JobManager.UpdateJobFiles(); }
     }
 
     /// <summary>A service folder (a copy of the build's bin/ with its Jobs/), the shipped config on a free port and the
@@ -168,6 +170,27 @@ namespace MelleRixPropertyManager.Tests
                 Assert.Equal("Service OK", service.Health.Message);
                 for (int i = 0; i < 60 && !service.Host.JobControllerRuns(); i++) Thread.Sleep(500);
                 Assert.True(service.Host.JobControllerRuns());
+            }
+        }
+
+        /// <summary>Once the job files come the new way (the job manager's first update on a ready database marks it so),
+        /// an update puts each downloaded file, staged in Jobs/ as its name followed by "New", in its place, and leaves the
+        /// folder's other files as they are, "New" in their name or not.</summary>
+        [Fact]
+        public void JobFilesUpdatePutsStagedFilesInPlaceAndKeepsTheOthers()
+        {
+            using (var service = new StartedService(true, ready: true))
+            {
+                for (int i = 0; i < 60 && !service.Host.JobControllerRuns(); i++) Thread.Sleep(500);
+                string jobs = Path.Combine(service.Dir, "Jobs");
+                File.Copy(Path.Combine(jobs, "Norvedex.Pms.Jobs.dll"), Path.Combine(jobs, "Norvedex.Pms.Jobs.dllNew"));
+                File.WriteAllText(Path.Combine(jobs, "Newtonsoft.Json.dll"), "json");
+
+                service.Host.UpdateJobFiles();
+
+                Assert.False(File.Exists(Path.Combine(jobs, "Norvedex.Pms.Jobs.dllNew")));
+                Assert.True(File.Exists(Path.Combine(jobs, "Norvedex.Pms.Jobs.dll")));
+                Assert.Equal("json", File.ReadAllText(Path.Combine(jobs, "Newtonsoft.Json.dll")));
             }
         }
 

@@ -655,16 +655,18 @@ namespace Norvedex.Pms.Business
                                             (SELECT RecordID, MIN(LocalTime) Created FROM EntityHistory WHERE TableName = 'Invoices' GROUP BY RecordId) E
                                         on I.ID = E.RecordID where I.PrimaryContactID = @User";
 
-			System.Data.IDataReader dr = Db.ExecuteReader(sqlQuery
+			using (System.Data.IDataReader dr = Db.ExecuteReader(sqlQuery
 					, DbParam.DoubleIn("@User", ID),
 					DbParam.StringIn("@Deleted", Invoice.InvoiceStatus.Deleted),
-					DbParam.StringIn("@Cancelled", Invoice.InvoiceStatus.Cancelled));
-			DateTime lastDate = new DateTime();
-			if (dr.Read())
+					DbParam.StringIn("@Cancelled", Invoice.InvoiceStatus.Cancelled)))
 			{
-				DateTime.TryParse(dr.GetValue(0).ToString(), out lastDate);
+				DateTime lastDate = new DateTime();
+				if (dr.Read())
+				{
+					DateTime.TryParse(dr.GetValue(0).ToString(), out lastDate);
+				}
+				return lastDate;
 			}
-			return lastDate;
 		}
 		public DateTime GetClientLastInvoice()
 		{

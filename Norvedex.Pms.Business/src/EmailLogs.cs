@@ -424,6 +424,7 @@ namespace Norvedex.Pms.Business
 							byte[] buffer = new byte[toRead];
 							file.Seek(file.Length - toRead, System.IO.SeekOrigin.Begin);
 							file.Read(buffer, 0,toRead );
+							file.Close();
 							return buffer;
 						}
 					}

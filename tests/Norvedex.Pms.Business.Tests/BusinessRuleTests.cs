@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Text;
 using Norvedex.Common.HAPI;
 using Xunit;
 
@@ -113,6 +115,25 @@ namespace Norvedex.Pms.Business.Tests
                 roomType.Rates[day.AddDays(offset)] = (DailyRate)make(typeof(DailyRate), new object[] { available, day.AddDays(offset), rate, 0m, 1, 0m, (double?)6.12 });
 
             Assert.Equal(90m, roomType.AverageRate);
+        }
+
+        /// <summary>The service's log fetched for the client's e-mail (EmailLogs.FetchServiceLog, the tail of a file in the
+        /// temp MelleRixGT folder): its last bytes, and the file is closed again, so the log can be written after.</summary>
+        [Fact]
+        public void EmailLogs_FetchesTheTailOfAServiceLogAndClosesIt()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "MelleRixGT"), name = "Test-" + Guid.NewGuid().ToString("N") + ".log", path = Path.Combine(dir, name);
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(path, new string('a', 1500) + new string('b', 1000));
+            try
+            {
+                Assert.Equal(new string('b', 1000), Encoding.ASCII.GetString(new EmailLogs().FetchServiceLog(name, 1)));
+                using (new FileStream(path, FileMode.Append, FileAccess.Write, FileShare.None)) { }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
 
         /// <summary>A HAPI card gateway object written to XML and read back keeps a non-ASCII name.</summary>

@@ -424,7 +424,7 @@ namespace Norvedex.Common.Reporting
                         // Subkeys that do not parse leave the value at 0, so they never raise the
                         // highest version found.
                         double iSubVersion = -1;
-                        double.TryParse(subKeyName, out iSubVersion);
+                        double.TryParse(subKeyName, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out iSubVersion);
                         iVersion = iSubVersion > iVersion ? iSubVersion : iVersion;
                     }
                     SoftwareRoot.Close();

@@ -1,8 +1,11 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
+using Microsoft.Win32;
 using Norvedex.Common;
 using Norvedex.Common.Reporting;
 using Xunit;
@@ -106,6 +109,25 @@ namespace Norvedex.Common.Reporting.Tests
             Assert.Equal(result.Length - 1, result.Select((c, i) => (c == '{' ? ++depth : c == '}' ? --depth : depth, i)).First(d => d.Item1 == 0).i);
             Assert.Equal("1 101,2 Ann,2 Bob,1 Sub,1 102,2 Cy,1 Sub,1 103,2 Di,1 Sub", string.Join(",", Regex.Matches(result, @"\\trowd((\\cellx\d+)+)\\pard(\\intbl)+ (\w+)")
                 .Cast<Match>().Select(m => m.Groups[2].Captures.Count + " " + m.Groups[4].Value)));
+        }
+
+        /// <summary>OpenOffice 3.2 in the registry (its version key under SOFTWARE\OpenOffice.org\OpenOffice.org) is found as an
+        /// installation under a culture that writes a comma for the decimal point (French) as under any other.</summary>
+        [Fact]
+        public void OpenOfficeDetection_ReadsTheVersionKeyInAnyCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Registry.LocalMachine.CreateSubKey(@"SOFTWARE\OpenOffice.org\OpenOffice.org\3.2").Close();
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
+                Assert.True(ReportUtils.OpenOfficeDetection.DetectedInstallation());
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\OpenOffice.org");
+            }
         }
 
         /// <summary>A new group starts wherever a database group field changes; an empty table has no groups.</summary>

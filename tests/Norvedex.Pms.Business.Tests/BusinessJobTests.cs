@@ -445,6 +445,32 @@ namespace Norvedex.Pms.Business.Tests
             }
         }
 
+        /// <summary>Revenue by package on 1 July 2022, one invoice holding two packages (Breakfast 40.00 and Spa 60.00) and a
+        /// discount of 10.00 in its extras: the discount is taken once, so the packages' revenue total is 90.00.</summary>
+        [Fact]
+        public void RevenueByPackage_TakesAnInvoicesDiscountOnce()
+        {
+            _db.BookStay();
+            Db.Run(@"INSERT INTO Products (ID, Status, Type, Name, ExtendedProductID, ExtendedRateID, PAID) VALUES (920.12, 'Active', 'Package', 'Breakfast', 920.12, 920.12, 12), (921.12, 'Active', 'Package', 'Spa', 921.12, 921.12, 12)
+                INSERT INTO Invoices (ID, Status, Type, CheckInDate, CheckOutDate, PAID) VALUES (922.12, 'Confirmed', 'Reservation', '20220701', '20220702', 12)
+                INSERT INTO Containers (ID, Status, Type, InvoiceID, PackageID, PAID) VALUES (923.12, 'Active', 'Package', 922.12, 920.12, 12), (924.12, 'Active', 'Package', 922.12, 921.12, 12), (925.12, 'Active', 'Extra', 922.12, NULL, 12)
+                INSERT INTO LineItems (ID, Status, Type, Date, DatePaid, InvoiceID, ContainerID, Amount, Tax, PAID) VALUES (926.12, 'Active', 'Extra', '20220701', '20220701', 922.12, 923.12, 40, 0, 12),
+                    (927.12, 'Active', 'Extra', '20220701', '20220701', 922.12, 924.12, 60, 0, 12), (928.12, 'Active', 'Discount', '20220701', '20220701', 922.12, 925.12, -10, 0, 12)");
+            try
+            {
+                DatePair[] day = { new DatePair { StartDate = new DateTime(2022, 7, 1), EndDate = new DateTime(2022, 7, 1) } };
+                string text = Fill(ReportTemplate.CreateTemplateFromDocument(@"{\rtf1\ansi\pard Revenue [rRevTot]\par}"),
+                    new RevenueByPackage(null, _db.State, day, GroupBy.None), _db.State).text;
+
+                Assert.Contains(" Revenue " + 90m.ToString("C2") + " ", text);
+            }
+            finally
+            {
+                Db.Run(@"DELETE FROM LineItems WHERE ID IN (926.12, 927.12, 928.12) DELETE FROM Containers WHERE ID IN (923.12, 924.12, 925.12)
+                    DELETE FROM Invoices WHERE ID = 922.12 DELETE FROM Products WHERE ID IN (920.12, 921.12)");
+            }
+        }
+
         /// <summary>The deposit reports over today, another property (account 13) having a 50.00 payment today in the same
         /// database: only this property's cash payment of 100.00 is listed and totalled.</summary>
         [Theory]

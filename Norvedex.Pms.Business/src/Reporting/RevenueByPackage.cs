@@ -90,7 +90,7 @@ SELECT
     JOIN Containers C 
       ON C.PackageID = P.ID AND C.Status = 'Active' AND P.Status = 'Active'
     JOIN LineItems LI
-      ON (LI.ContainerID = C.ID OR (LI.InvoiceID= C.InvoiceID AND LI.Type='Discount')) AND LI.Status = 'Active'
+      ON (LI.ContainerID = C.ID OR (LI.InvoiceID= C.InvoiceID AND LI.Type='Discount' AND C.ID = (SELECT MIN(C2.ID) FROM Containers C2 JOIN Products P2 ON C2.PackageID = P2.ID AND C2.Status = 'Active' AND P2.Status = 'Active' WHERE C2.InvoiceID = C.InvoiceID))) AND LI.Status = 'Active'
     JOIN Invoices I
       ON LI.InvoiceId = I.ID
   WHERE

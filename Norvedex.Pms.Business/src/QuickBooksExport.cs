@@ -146,19 +146,18 @@ namespace Norvedex.Pms.Business
             switch (_settings.RevenueRecognized)
             {
                 case RevenueRecognizeOption.DepartureDate:
-                    // An invoice matches if it checks out in the range or has a successful commit
-                    // transaction in the range; GROUP BY removes duplicates from the join.
+                    // An invoice not deleted matches if it checks out in the range or has a successful
+                    // commit transaction in the range; GROUP BY removes duplicates from the join.
                     sqlQuery = @"SELECT I.ID 
                         FROM Invoices as I LEFT JOIN Transactions as T ON I.ID = T.ReferenceID
-                          AND I.Status <> 'Deleted'
                           AND T.Event='Commit' AND T.Status='Success' AND T.ReferenceTable='Invoices'
-                        WHERE (I.CheckOutDate >= @DateFrom AND I.CheckOutDate <= @DateTo) OR
-                          (T.InsertDate >= @DateFrom AND T.InsertDate <= @DateTo)
+                        WHERE I.Status <> @Deleted AND ((I.CheckOutDate >= @DateFrom AND I.CheckOutDate <= @DateTo) OR
+                          (T.InsertDate >= @DateFrom AND T.InsertDate <= @DateTo))
                         GROUP BY I.ID";
                     break;
 
                 case RevenueRecognizeOption.EachNight:
-                    // An invoice matches if any line item falls in the range or a commit
+                    // An invoice not deleted matches if any line item falls in the range or a commit
                     // transaction does, so multi-night stays can be picked up by several exports.
                     sqlQuery = @"
                         SELECT I.ID 
@@ -166,8 +165,8 @@ namespace Norvedex.Pms.Business
                           LEFT JOIN Transactions as T ON I.ID = T.ReferenceID
                           AND LI.Status IN ('Active', 'Cancelled') AND LI.Type <> 'OutOfService'
                           AND T.Event='Commit' AND T.Status='Success' AND T.ReferenceTable='Invoices'
-                        WHERE (LI.Date >= @DateFrom AND LI.Date <= @DateTo) OR
-                          (T.InsertDate >= @DateFrom AND T.InsertDate <= @DateTo)
+                        WHERE I.Status <> @Deleted AND ((LI.Date >= @DateFrom AND LI.Date <= @DateTo) OR
+                          (T.InsertDate >= @DateFrom AND T.InsertDate <= @DateTo))
                         GROUP BY I.ID";
                     break;
 

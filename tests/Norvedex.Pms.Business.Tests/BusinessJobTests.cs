@@ -471,6 +471,49 @@ namespace Norvedex.Pms.Business.Tests
             }
         }
 
+        /// <summary>The QuickBooks export of 4–7 March by departure date or by night, a deleted invoice also checking out on 7 March
+        /// and still holding a room's out-of-service night on the 6th (as the out-of-service holder, a deleted invoice, holds its
+        /// nights): the stay is exported and the deleted invoice is not.</summary>
+        [Theory]
+        [InlineData(RevenueRecognizeOption.DepartureDate)]
+        [InlineData(RevenueRecognizeOption.EachNight)]
+        public void QuickBooksExport_LeavesOutDeletedInvoices(RevenueRecognizeOption recognized)
+        {
+            Invoice stay = _db.BookStay();
+            Db.Run(@"INSERT INTO Invoices (ID, Status, Type, CheckInDate, CheckOutDate, PrimaryContactID, ConfirmationType, ConfirmationNumber, MetaXml, PAID)
+                    SELECT 930.12, 'Deleted', Type, CheckInDate, CheckOutDate, PrimaryContactID, ConfirmationType, 'DEL930', MetaXml, PAID FROM Invoices WHERE ConfirmationNumber = @stay
+                INSERT INTO LineItems (ID, Status, Type, Date, InvoiceID, ContainerID, ProductID, AssignedToUserID, RateID, UnitPrice, Quantity, AdjustmentType, AdjustmentValue, Amount, Tax, TaxBreakdown, Name, Description, MetaXml, DatePaid, PAID)
+                    SELECT TOP 1 931.12, LI.Status, 'OutOfService', LI.Date, 930.12, LI.ContainerID, LI.ProductID, LI.AssignedToUserID, LI.RateID, 0, LI.Quantity, LI.AdjustmentType, LI.AdjustmentValue, 0, 0, NULL, LI.Name, LI.Description, LI.MetaXml, LI.DatePaid, LI.PAID
+                    FROM LineItems LI JOIN Invoices I ON LI.InvoiceID = I.ID WHERE I.ConfirmationNumber = @stay ORDER BY LI.Date DESC",
+                DbParam.StringIn("@stay", stay.ConfirmationNumber));
+            // the QuickBooks accounts that the export maps the room's revenue, the taxes and the cash payment to
+            RevenueAccount lodging = RevenueAccount.New(PropertyDatabase.Token);
+            lodging.Name = "Lodging";
+            lodging.QuickBooksExportAccount = "Room Sales";
+            Db.Run("UPDATE Products SET RevenueAccountID = @account WHERE ID = 5.12", DbParam.DoubleIn("@account", ((RevenueAccount)lodging.Save()).ID));
+            foreach (double id in new[] { 8.12, 9.12 })
+            {
+                Tax tax = Tax.Get(id);
+                tax.QuickBooksExportAccount = "Sales Tax";
+                tax.Save();
+            }
+            MetaAttribute.SetOrCreate(PropertyDatabase.Token, MetaCategory.AccountingSettings, "QuickBooksAccount4Cash", "Cash");
+            MetaAttribute.SetOrCreate(PropertyDatabase.Token, MetaCategory.AccountingSettings, "RevenueRecognized", recognized);
+            MetaAttribute.SetOrCreate(PropertyDatabase.Token, MetaCategory.AccountingSettings, "QuickBooksAccount4Deposits", "Advance Deposits");
+            try
+            {
+                string iif = QuickBooksExport.GetQuickBooksData(PropertyDatabase.Token, Mar4, Mar7.AddDays(1), null, null, null);
+
+                Assert.Contains(stay.ConfirmationNumber, iif);
+                Assert.DoesNotContain("DEL930", iif);
+            }
+            finally
+            {
+                MetaAttribute.SetOrCreate(PropertyDatabase.Token, MetaCategory.AccountingSettings, "RevenueRecognized", RevenueRecognizeOption.EachNight);
+                Db.Run("DELETE FROM LineItems WHERE ID = 931.12 DELETE FROM Invoices WHERE ID = 930.12 UPDATE Products SET RevenueAccountID = NULL WHERE ID = 5.12");
+            }
+        }
+
         /// <summary>The deposit reports over today, another property (account 13) having a 50.00 payment today in the same
         /// database: only this property's cash payment of 100.00 is listed and totalled.</summary>
         [Theory]

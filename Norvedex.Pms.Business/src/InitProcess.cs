@@ -964,29 +964,40 @@ namespace Norvedex.Pms.Business
                 Norvedex.Common.Data.Db.Instance.CommandTimeout = 1200; // 20 minutes
 
                 // Date clamping stays on only while legacy data is imported, and it is switched
-                // off again after CompleteTask.
+                // off again when the import ends, whether it succeeds, fails or is aborted.
                 DbParam.ClampDateTimes = true;
 
-                // Weber2 import
-                if ((_weber2Import != null) && (_weber2Import.IsSelected))
+                try
                 {
-                    _weber2Import.BeginImportProcess();
-                }
+                    // Weber2 import
+                    if ((_weber2Import != null) && (_weber2Import.IsSelected))
+                    {
+                        _weber2Import.BeginImportProcess();
+                    }
 
-                // GT/Alririx import
-                if (_databaseType == DatabaseType.GuestTracker)
+                    // GT/Alririx import
+                    if (_databaseType == DatabaseType.GuestTracker)
+                    {
+                        _gtdb.Read(state, _progress, this);
+                    }
+                    else if (_databaseType == DatabaseType.Mellerix)
+                        _rezodb.Read(state, Progress, this);
+
+                    CompleteTask();
+                }
+                catch (Exception ex)
                 {
-                    _gtdb.Read(state, _progress, this);
+                    _progress.Exception = ex;
+                    _progress.failureMessage = ex.ToString();
+                    _progress.SetStatus(ProgressReport.Status.Failed);
                 }
-                else if (_databaseType == DatabaseType.Mellerix)
-                    _rezodb.Read(state, Progress, this);
+                finally
+                {
+                    DbParam.ClampDateTimes = false;
 
-                CompleteTask();
-
-                DbParam.ClampDateTimes = false;
-
-                Norvedex.Common.Data.DbInstance.Timeout = defaultTimeout;
-                Norvedex.Common.Data.Db.Instance.CommandTimeout = commandTimeout;
+                    Norvedex.Common.Data.DbInstance.Timeout = defaultTimeout;
+                    Norvedex.Common.Data.Db.Instance.CommandTimeout = commandTimeout;
+                }
             });
         }
 

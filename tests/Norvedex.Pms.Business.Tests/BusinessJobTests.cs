@@ -676,5 +676,26 @@ namespace Norvedex.Pms.Business.Tests
                 ChannelServices.UnregisterChannel(channel);
             }
         }
+
+        /// <summary>A Weber2 import whose Weber database cannot be reached (InitProcess.BeginImport, as the wizard's import page
+        /// starts it): the import reports the failure, and date clamping and the 20-minute timeouts are off again.</summary>
+        [Fact]
+        public void InitProcess_ReportsAFailedImportAndRestoresItsSettings()
+        {
+            _db.BookStay();
+            int? timeout = DbInstance.Timeout;
+            int commandTimeout = Db.Instance.CommandTimeout;
+            var init = new InitProcess();
+            // the import's state for the account (SubState(State) would also read the card key, which this database has not)
+            var state = (SubState)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(SubState));
+            state.Token = PropertyDatabase.Token;
+            state.PortalAccountId = 12;
+            init.SetWeber2Import(state, "Data Source=127.0.0.1,1;User ID=sa;Password=sa;Connect Timeout=1;");
+            init.SelectWeber2Import();
+            init.BeginImport(PropertyDatabase.Token);
+
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => init.Progress.status == ProgressReport.Status.Failed && !DbParam.ClampDateTimes
+                && DbInstance.Timeout == timeout && Db.Instance.CommandTimeout == commandTimeout, TimeSpan.FromSeconds(60)));
+        }
     }
 }

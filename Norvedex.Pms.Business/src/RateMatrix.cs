@@ -699,6 +699,12 @@ namespace Norvedex.Pms.Business
 			EffectiveRateSubsetInfo[] oldList = new EffectiveRateSubsetInfo[List.Count];
 			List.CopyTo(oldList, 0);
 
+			// A missing day has no rate of its own to keep or adjust, so whatever the update does not
+			// set comes from the product's base rate: its weekday or weekend rate, its minimum stay,
+			// and every room of the product available.
+			Dictionary<double, BaseRate> baseRates = new Dictionary<double, BaseRate>();
+			DaysInWeek? weekend = null;
+
 			for (int i = 0; i < days.Count; ++i)
 			{
 				DateTime day = days[i];
@@ -706,6 +712,28 @@ namespace Norvedex.Pms.Business
 				{
 					if (!criteria.IsLoadedRateReallyBase() && HasRate(day, productId))
 						continue;
+					decimal rate = criteria.RateAmount;
+					int minimumStay = criteria.MinimumStayAmount;
+					if (criteria.RateChange != RateChange.Fixed || criteria.MinimumStayChange == MinimumStayChange.None)
+					{
+						BaseRate baseRate;
+						if (!baseRates.TryGetValue(productId, out baseRate))
+							baseRates[productId] = baseRate = BaseRate.Get(productId, criteria.RateTypeId);
+						// Without a base rate the day has no rate to start from, so it is not added.
+						if (baseRate == null && criteria.RateChange != RateChange.Fixed)
+							continue;
+						if (criteria.RateChange != RateChange.Fixed)
+						{
+							weekend = weekend ?? new Settings.Property(criteria.StateToken).WeekendDays;
+							rate = day.DayOfWeek.IsDayOfWeekInDaysInWeek(weekend.Value) ? baseRate.WeekendRate : baseRate.WeekdayRate;
+							if (criteria.RateChange == RateChange.AdjustFixed)
+								rate += criteria.RateAmount;
+							else if (criteria.RateChange == RateChange.AdjustPercent)
+								rate += rate * criteria.RateAmount;
+						}
+						if (baseRate != null && criteria.MinimumStayChange == MinimumStayChange.None)
+							minimumStay = baseRate.MinimumStay;
+					}
 					// A batch is flushed once it holds UnionsPerQuery rows. Each flush adds two
 					// queries, the RateMatrix insert and its matching EntityHistory insert, so the
 					// two lists always stay paired.
@@ -725,7 +753,7 @@ namespace Norvedex.Pms.Business
 						ehSb.Append(" UNION ALL ");
 					}
 
-					int available = criteria.AvailableAmount;
+					int available = criteria.AvailableChange == AvailableChange.Fixed ? criteria.AvailableAmount : ProductType.GetMaxAvailability(trans, productId);
 
 					string dateParamName = "@dateParam" + queryIndex;
 					dateParams.Add(DbParam.DateTimeIn(dateParamName, day.Date));
@@ -733,8 +761,8 @@ namespace Norvedex.Pms.Business
 					sb.Append("SELECT ").Append(entityId).Append(", ").Append(
 					    criteria.StateToken.PortalAccountId).Append(", '");
 					sb.Append(criteria.RateStatus.ToString()).Append("', ").Append(criteria.RateTypeId).Append(", ");
-					sb.Append(productId).Append(", ").Append(dateParamName).Append(", ").Append(criteria.RateAmount).Append(", ");
-					sb.Append(criteria.MinimumStayAmount).Append(", ").Append(available.ToString());
+					sb.Append(productId).Append(", ").Append(dateParamName).Append(", ").Append(rate).Append(", ");
+					sb.Append(minimumStay).Append(", ").Append(available.ToString());
 					// Each inserted rate gets its own history row, with an ID from the
 					// EntityHistory sequence for that client.
 					double ehID = PmsIDGenerator.Get(Sequence.EntityHistory.ToString(), PmsIDGenerator.GetClientID(entityId), 100, 100).GetNextID();
@@ -743,7 +771,7 @@ namespace Norvedex.Pms.Business
 					if(Db.GetTransactionID(trans) == null)
 						Db.SetTransactionID(trans, ehID);
 					DbParam[] parameters = EffectiveRate.CreateParameters(entityId, criteria.RateStatus,
-						criteria.RateTypeId, productId, day.Date, criteria.RateAmount, criteria.MinimumStayAmount, available);
+						criteria.RateTypeId, productId, day.Date, rate, minimumStay, available);
 					ehSb.Append("SELECT ");
 					ehSb.Append(ehID);
 					ehSb.Append(", ").Append(criteria.StateToken.PortalAccountId);

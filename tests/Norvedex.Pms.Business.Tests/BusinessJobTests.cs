@@ -340,6 +340,32 @@ namespace Norvedex.Pms.Business.Tests
             Assert.Equal("100,100,100,110,165,165,100", Join(week.Cast<EffectiveRateSubsetInfo>().Select(r => r.Rate), "0.##"));
         }
 
+        /// <summary>Days of 4–6 April (Thursday to Saturday) with no rate yet, raised 10% as EditRatesPopup raises them, or given only
+        /// every room as available: each day is added at its base rate (weekday 90.00, weekend 130.00) so raised or kept, with the
+        /// base rate's minimum stay of 2 and every room (one) available.</summary>
+        [Theory]
+        [InlineData(RateMatrix.RateChange.AdjustPercent, 0.1, "99,143,143")]
+        [InlineData(RateMatrix.RateChange.None, 0, "90,130,130")]
+        public void RateMatrix_AddsMissingDaysAtTheirBaseRate(RateMatrix.RateChange change, double amount, string rates)
+        {
+            _db.BookStay();
+            DateTime apr4 = new DateTime(2024, 4, 4);
+            Db.Run("INSERT INTO BaseRates (ID, Status, RateTypeID, ProductID, WeekdayRate, WeekendRate, ExtraAdult, ExtraChild, MinimumStay, PAID) VALUES (915.12, 'Active', 6.12, 5.12, 90, 130, 0, 0, 2, 12)");
+            try
+            {
+                RateMatrix.UpdateRates(new RateMatrix.UpdateCriteria(PropertyDatabase.Token, apr4, apr4.AddDays(2), 5.12, 6.12)
+                    { RateChange = change, RateAmount = (decimal)amount, AvailableChange = RateMatrix.AvailableChange.MaxAvailable });
+
+                EffectiveRateSubsetInfo[] days = RateMatrix.Get(apr4, apr4.AddDays(2), new List<double> { 5.12 }, 6.12).Cast<EffectiveRateSubsetInfo>().ToArray();
+                Assert.Equal(rates, Join(days.Select(r => r.Rate), "0.##"));
+                Assert.All(days, r => { Assert.Equal(2, r.MinimumStay); Assert.Equal(1, r.Available); });
+            }
+            finally
+            {
+                Db.Run("DELETE FROM RateMatrix WHERE Date >= '20240404' AND Date <= '20240406' DELETE FROM BaseRates WHERE ID = 915.12");
+            }
+        }
+
         /// <summary>A type's shipped template as the service loads it (bin/templates, DbHelper.SynchBuiltinTemplates) and Template[Rtf] reads it.</summary>
         static ReportTemplate ShippedTemplate(TemplateType type, TemplateFormat format = TemplateFormat.Rtf)
         {

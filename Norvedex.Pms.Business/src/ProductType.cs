@@ -299,8 +299,9 @@ SELECT
             };
 
             // Fallback when no room is free for the whole stay: take any room free on this single
-            // night. Unlike the first query, this one does not skip disabled rooms.
-            query = @"select * from Products where ExtendedRateID=@RoomTypeId and ID not in (select ProductID from LineItems where Paid=@PAID and ProductID in (select ID from Products where Type='Room' and ExtendedRateId=@RoomTypeID) and Date=@ThisDate and Status not in ('Deleted', 'Cancelled')) and Type='Room'";
+            // night. Like the first query, this one skips disabled rooms.
+            query = @"select * from Products where ExtendedRateID=@RoomTypeId and ID not in (select ProductID from LineItems where Paid=@PAID and ProductID in (select ID from Products where Type='Room' and ExtendedRateId=@RoomTypeID) and Date=@ThisDate and Status not in ('Deleted', 'Cancelled')) and Type='Room'"
+                + " and ID not in (select RecordID from MetaAttributes where Category='Products' and Name='IsDisabled' and StringValueShort='Y' and PAID=@PAID)";
 
             rooms = new DataTable();
             Db.Select(rooms, query, parms);

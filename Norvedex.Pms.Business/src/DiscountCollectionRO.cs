@@ -516,7 +516,7 @@ namespace Norvedex.Pms.Business
                 {
                     // This runs through the client data portal once per struct copy. The result is
                     // cached in RMO3Config.
-                    RMO3Config = (bool)ClientDataPortal.Invoke(this, "RequireRMO3Config");
+                    RMO3Config = (bool)ClientDataPortal.Invoke(this, "RequireRMO3Config", PmsIDGenerator.GetClientID(ID));
                 }
 
                 if ((bool)RMO3Config)
@@ -531,10 +531,10 @@ namespace Norvedex.Pms.Business
             }
 
             /// <summary>
-            /// Returns true only when both rate and room management are set to ByRoomType (query
-            /// result 3). Any query error counts as false.
+            /// Returns true only when both rate and room management of the discount's account are set
+            /// to ByRoomType (query result 3). Any query error counts as false.
             /// </summary>
-            public bool RequireRMO3Config()
+            public bool RequireRMO3Config(int paid)
             {
                try
                 {
@@ -554,8 +554,8 @@ namespace Norvedex.Pms.Business
 		                    as m2 on m1.PAID = m2.PAID
                     WHERE Category='ServerSettings' 
                     AND m1.[Name]='RateManagementType' 
-                    AND LEN(m1.StringValue) >0 AND LEN(m2.StringValue) >0 ";
-                    rmoCase = Db.SelectInteger(strSQL);
+                    AND LEN(m1.StringValue) >0 AND LEN(m2.StringValue) >0 AND m1.PAID = @PAID ";
+                    rmoCase = Db.SelectInteger(strSQL, DbParam.IntegerIn("@PAID", paid));
 
                     return (rmoCase == 3 && rmoCase != null);
                 }

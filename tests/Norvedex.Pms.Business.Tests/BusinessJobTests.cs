@@ -336,6 +336,38 @@ namespace Norvedex.Pms.Business.Tests
             Assert.Equal((decimal)tax, taxBack);
         }
 
+        /// <summary>A saved discount for room Suite 1 only (a room of the Suite type), the property managing rates and rooms by room
+        /// and another property (account 13) in the same database by room type: a stay in Suite 1 passes the discount's room check as
+        /// the discount list (DiscountCollectionRO) makes it.</summary>
+        [Fact]
+        public void DiscountInfo_MatchesRoomsByThePropertysOwnManagementType()
+        {
+            _db.BookStay();
+            Db.Run(@"INSERT INTO MetaAttributes (ID, Category, Status, Name, Ordinal, PAID, StringValue) VALUES (930.13, 'ServerSettings', 'Active', 'RoomManagementType', 0, 13, 'ByRoomType'), (931.13, 'ServerSettings', 'Active', 'RateManagementType', 0, 13, 'ByRoomType')
+                INSERT INTO Products (ID, Status, Type, Name, ExtendedProductID, ExtendedRateID, PAID) VALUES (920.12, 'Active', 'ProductType', 'Suite', 920.12, 920.12, 12)
+                INSERT INTO Products (ID, Status, Type, Name, ExtendedProductID, ExtendedRateID, PAID) VALUES (921.12, 'Active', 'Room', 'Suite 1', 920.12, 920.12, 12)");
+            try
+            {
+                DbHelper.SetManagementTypes(PropertyDatabase.Token, ManagementType.ByRoom, ManagementType.ByRoom);
+                Discount discount = Discount.New(PropertyDatabase.Token);
+                discount.Name = "Suite Deal";
+                discount.Code = "SUITE";
+                discount.Amount.DiscountType = DiscountAmount.DiscountsType.Percent;
+                discount.Amount.Value = 10;
+                discount.AllRooms = false;
+                discount.SelectedRooms = "921.12";
+                discount.Save();
+                var stay = new List<ContainerLite> { new LineItemGenerator(new EntityCache()).GenerateLodging(Mar4, Mar7, 921.12, RateType.Get(6.12), new List<decimal> { 100, 120, 80 }, true) };
+
+                DiscountCollectionRO.DiscountInfo info = DiscountCollectionRO.Get(PropertyDatabase.Token).Cast<DiscountCollectionRO.DiscountInfo>().Single(d => d.Name == "Suite Deal");
+                Assert.True(info.PassesRestrictions(stay, new DateTime(2024, 3, 1), 0, null));
+            }
+            finally
+            {
+                Db.Run("DELETE FROM MetaAttributes WHERE ID IN (930.13, 931.13) DELETE FROM Products WHERE ID IN (920.12, 921.12)");
+            }
+        }
+
         /// <summary>The rate matrix of a week as BaseRate fills it (weekday rate on the days outside the property's weekend,
         /// weekend rate on Friday and Saturday) and EditRatesPopup then raises a season of it by 10%.</summary>
         [Fact]

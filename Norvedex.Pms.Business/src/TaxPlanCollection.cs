@@ -249,8 +249,10 @@ namespace Norvedex.Pms.Business
 
             string sCriteria = "Status = @Status";
 
-            // A null or empty ID list adds no ID filter, so every active season matching the other
-            // clauses is returned.
+            // An empty ID list asks for no seasons. A null list adds no ID filter, so every active
+            // season matching the other clauses is returned.
+            if (c.Ids != null && c.Ids.Count == 0)
+                return;
             if (c.Ids != null && c.Ids.Count > 0)
             {
                 sCriteria += " AND ID IN (" + Str.CommaSeparatedList(c.Ids) + ")";

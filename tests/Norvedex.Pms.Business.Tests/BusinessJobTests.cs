@@ -221,6 +221,18 @@ namespace Norvedex.Pms.Business.Tests
             Assert.Equal(3, Season.Get(season.ID).MinimumStay);
         }
 
+        /// <summary>Seasons asked for by an empty list of IDs (SeasonCollection.Get), an active season being saved: none.</summary>
+        [Fact]
+        public void SeasonCollection_GivesNoSeasonsForNoIds()
+        {
+            _db.BookStay();
+            Season season = Season.New(PropertyDatabase.Token);
+            season.Name = "Low"; season.FromMonth = 1; season.ToMonth = 2; season.ToDay = 28;
+            season.Save();
+
+            Assert.Empty(SeasonCollection.Get(new List<double>()).Cast<Season>());
+        }
+
         /// <summary>A group renamed and saved renames its group account too.</summary>
         [Fact]
         public void GroupInvoice_RenamesItsAccountWithTheGroup()

@@ -195,7 +195,8 @@ namespace Norvedex.Pms.Business
             };
 
             // First choice is a room of this type that is free for the whole stay, from startDate
-            // to endDate inclusive. Rooms flagged IsDisabled = 'Y' in MetaAttributes are skipped.
+            // to endDate inclusive. Deleted rooms and rooms flagged IsDisabled = 'Y' in MetaAttributes
+            // are skipped.
             query = @"
 SELECT
     ID
@@ -235,6 +236,8 @@ SELECT
         )
     AND
       Type = 'Room'
+    AND
+      Status <> 'Deleted'
     AND
       ID NOT IN
         (
@@ -299,9 +302,9 @@ SELECT
             };
 
             // Fallback when no room is free for the whole stay: take any room free on this single
-            // night. Like the first query, this one skips disabled rooms.
+            // night. Like the first query, this one skips deleted and disabled rooms.
             query = @"select * from Products where ExtendedRateID=@RoomTypeId and ID not in (select ProductID from LineItems where Paid=@PAID and ProductID in (select ID from Products where Type='Room' and ExtendedRateId=@RoomTypeID) and Date=@ThisDate and Status not in ('Deleted', 'Cancelled')) and Type='Room'"
-                + " and ID not in (select RecordID from MetaAttributes where Category='Products' and Name='IsDisabled' and StringValueShort='Y' and PAID=@PAID)";
+                + " and Status <> 'Deleted' and ID not in (select RecordID from MetaAttributes where Category='Products' and Name='IsDisabled' and StringValueShort='Y' and PAID=@PAID)";
 
             rooms = new DataTable();
             Db.Select(rooms, query, parms);

@@ -262,13 +262,15 @@ namespace Norvedex.Pms.Business.Tests
             Assert.Single(LineItemCollection.GetOutOfService(PropertyDatabase.Token, 5.12).Cast<LineItem>(), li => li.Date == day);
         }
 
-        /// <summary>A room type (Suite) whose one enabled room is booked on 5 March and whose other room is disabled, asked for a room
-        /// for that night of a 4–6 March stay (ProductType.GetAvailableRoomOfType): no room is free, so it gives the room type itself.</summary>
+        /// <summary>A room type (Suite) whose one enabled room is booked on 5 March, whose second room is disabled and whose third was
+        /// deleted, asked for a room for that night of a 4–6 March stay (ProductType.GetAvailableRoomOfType): no room is free, so it
+        /// gives the room type itself.</summary>
         [Fact]
-        public void ProductType_DoesNotAssignADisabledRoom()
+        public void ProductType_AssignsNoDisabledOrDeletedRoom()
         {
             Db.Run(@"INSERT INTO Products (ID, Status, Type, Name, ExtendedProductID, ExtendedRateID, PAID) VALUES (920.12, 'Active', 'ProductType', 'Suite', 920.12, 920.12, 12)
-                INSERT INTO Products (ID, Status, Type, Name, ExtendedProductID, ExtendedRateID, PAID) VALUES (921.12, 'Active', 'Room', 'Suite 1', 920.12, 920.12, 12), (922.12, 'Active', 'Room', 'Suite 2', 920.12, 920.12, 12)
+                INSERT INTO Products (ID, Status, Type, Name, ExtendedProductID, ExtendedRateID, PAID) VALUES (921.12, 'Active', 'Room', 'Suite 1', 920.12, 920.12, 12), (922.12, 'Active', 'Room', 'Suite 2', 920.12, 920.12, 12),
+                    (925.12, 'Deleted', 'Room', 'Suite 3', 920.12, 920.12, 12)
                 INSERT INTO LineItems (ID, Status, Type, Date, ProductID, Amount, Tax, PAID) VALUES (923.12, 'Active', 'Room', '20240305', 921.12, 100, 0, 12)
                 INSERT INTO MetaAttributes (ID, Category, Status, Name, Ordinal, PAID, RecordID, StringValue) VALUES (924.12, 'Products', 'Active', 'IsDisabled', 0, 12, 922.12, 'Y')");
             try
@@ -277,7 +279,7 @@ namespace Norvedex.Pms.Business.Tests
             }
             finally
             {
-                Db.Run("DELETE FROM LineItems WHERE ID = 923.12 DELETE FROM MetaAttributes WHERE ID = 924.12 DELETE FROM Products WHERE ID IN (920.12, 921.12, 922.12)");
+                Db.Run("DELETE FROM LineItems WHERE ID = 923.12 DELETE FROM MetaAttributes WHERE ID = 924.12 DELETE FROM Products WHERE ID IN (920.12, 921.12, 922.12, 925.12)");
             }
         }
 

@@ -2234,12 +2234,12 @@ namespace Norvedex.Pms.Business
 					int newdays = (newCheckOutDate - newCheckInDate).Days + 1;
 					// On a shorter stay, an extra beyond the new end keeps its distance from the
 					// end, capped by the new length. With old 6 days, new 4 and offset 5,
-					// offsetFromEnd is 0 and the new offset is 4, the departure day.
+					// offsetFromEnd is 1 and the new offset is 3, the departure day.
 					if (olddays > newdays)
 					{
 						if (offset >= newdays)
 						{
-							int offsetFromEnd = olddays - offset - 1;
+							int offsetFromEnd = olddays - offset;
 							offsetFromEnd = (offsetFromEnd>=newdays)?newdays:offsetFromEnd;
 							offset = newdays - offsetFromEnd;
 						}

@@ -209,6 +209,28 @@ namespace Norvedex.Pms.Business.Tests
                 lodging.LineItems.Cast<LineItem>().Where(li => li.Type == LineItem.LineItemType.Room).Select(li => li.Date));
         }
 
+        /// <summary>The booked stay (4–7 March) with an extra on its departure day, shortened by a night (Invoice.ChangeDates): the
+        /// extra moves to the new departure day, 6 March.</summary>
+        [Fact]
+        public void Invoice_KeepsADepartureDayExtraOnTheShortenedStaysDepartureDay()
+        {
+            Invoice stay = Invoice.Get(_db.BookStay().ID);
+            Db.Run("INSERT INTO Products (ID, Status, Type, Name, Price, TaxPlanID, ExtendedProductID, ExtendedRateID, PAID) VALUES (940.12, 'Active', 'Extra', 'Late Checkout', 20, 7.12, 940.12, 940.12, 12)");
+            try
+            {
+                LineItem late = stay.AddNewExtra();
+                late.ProductID = 940.12;
+                late.Date = Mar7;
+                stay.ChangeDates(Mar4, Mar7.AddDays(-1));
+
+                Assert.Equal(Mar7.AddDays(-1), late.Date);
+            }
+            finally
+            {
+                Db.Run("DELETE FROM Products WHERE ID = 940.12");
+            }
+        }
+
         /// <summary>A season saved with a minimum stay of 3 nights reads back with it (Season.Get, as Package's copy reads it).</summary>
         [Fact]
         public void Season_ReadsBackItsMinimumStay()

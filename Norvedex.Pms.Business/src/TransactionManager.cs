@@ -143,8 +143,7 @@ namespace Norvedex.Pms.Business
 			get {
 				decimal r = decimal.Zero;
 				foreach (Transaction t in Transactions) {
-					// Unlike Balance, this total does not drop Authorization transactions.
-					if (t.ID >= 0 && t.IsSuccessfulCommit)
+					if (t.ID >= 0 && t.IsSuccessfulCommit && t.Type != Transaction.TransactionType.Authorization)
 						r += t.Amount;
 				}
 				return r;

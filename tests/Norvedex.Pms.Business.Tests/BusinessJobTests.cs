@@ -231,6 +231,23 @@ namespace Norvedex.Pms.Business.Tests
             }
         }
 
+        /// <summary>The booked stay's payments (100.00 in cash) and a committed 50.00 card authorization: the balance without
+        /// prepaids leaves the authorization out as the balance does, 100.00.</summary>
+        [Fact]
+        public void TransactionManager_LeavesAuthorizationsOutOfTheBalanceWithoutPrepaids()
+        {
+            Invoice stay = _db.BookStay();
+            TransactionManager payments = TransactionManager.Get(stay.ID, typeof(Invoice));
+            Transaction authorization = Transaction.New(PropertyDatabase.Token, CashAccount.GetByUser(PropertyDatabase.Token, stay.PrimaryContact));
+            authorization.Type = Transaction.TransactionType.Authorization;
+            authorization.Event = Transaction.TransactionEvent.Commit;
+            authorization.Status = Transaction.TransactionStatus.Success;
+            authorization.Amount = 50;
+            payments.Transactions.Add(authorization);
+
+            Assert.Equal(100m, payments.BalanceWithoutPrepaids);
+        }
+
         /// <summary>A season saved with a minimum stay of 3 nights reads back with it (Season.Get, as Package's copy reads it).</summary>
         [Fact]
         public void Season_ReadsBackItsMinimumStay()

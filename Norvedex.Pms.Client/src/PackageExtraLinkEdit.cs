@@ -769,17 +769,17 @@ namespace Norvedex.Pms.Client
 
             // Both values are reset first so that unchecked options clear anything the link held
             // before. With "Once" chosen, the panel checkboxes may still be checked from loading,
-            // and they are read anyway.
+            // so they are read only with "Multiple times" chosen.
             _link.ChargedTo = GuestsToCharge.Unspecified;
             _link.ChargeForDates = WhenToCharge.Unspecified;
 
-            if (cbPerGuest.Checked)
+            if (rbChargeMulti.Checked && cbPerGuest.Checked)
             {
                 // This relies on the radio buttons' Tag values, set in AddBindings, being what the
                 // panel reports as its SelectedValue.
                 _link.ChargedTo = (GuestsToCharge)pnlPerGuest.SelectedValue;
             }
-            if (cbChargeDays.Checked)
+            if (rbChargeMulti.Checked && cbChargeDays.Checked)
             {
                 _link.ChargeForDates = WhenToCharge.Unspecified;
                 if (cbChargeArrival.Checked)

@@ -409,6 +409,25 @@ namespace Norvedex.Pms.Client.Tests
         }
 
         [Fact]
+        public void PackagesSwitchingALinkToOnceClearsItsGuestAndDateCharges()
+        {
+            Package package = PackageCollection.Get(Session.State.Token).AddNew(Session.State.Token);
+            PackageExtraLink link = package.LinkedExtras.AddNew(Session.State.Token, package.ID);
+            link.ProductId = ExtraCollection.GetActive(Session.State.Token).Cast<Extra>().First().ID;
+            link.ChargedTo = GuestsToCharge.Everyone;
+            link.ChargeForDates = WhenToCharge.ArrivalDate;
+            var messages = Ui.Steps(() => PackageExtraLinkEdit.ShowPackageExtraLinkEdit(link, ExtraCollection.GetActive(Session.State.Token), Package.PackageTypes.Lodging, Ui.Owner),
+                Ui.On("PackageExtraLinkEdit", f =>
+                {
+                    ((RadioButton)Get(f, "rbChargeOnce")).Checked = true;
+                    Ui.Click(f, "btnOK_Click");
+                }));
+            Assert.Equal(new string[0], messages);
+            Assert.Equal(GuestsToCharge.Unspecified, link.ChargedTo);
+            Assert.Equal(WhenToCharge.Unspecified, link.ChargeForDates);
+        }
+
+        [Fact]
         public void DiscountsAddACouponAndRefuseANoughtAmount()
         {
             var messages = Ui.Steps(() => DiscountList.ShowDiscountList(Ui.Owner),

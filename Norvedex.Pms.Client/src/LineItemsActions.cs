@@ -589,6 +589,7 @@ namespace Norvedex.Pms.Client
             if (_owner.ShowDeleteConfirmation(message, "Confirm Delete") == DialogResult.Yes)
             {
                 Container lineItemContainer = _invoice.Containers.GetByID(selectedItem.ContainerID);
+                PaymentAccountBase deletedAccount = null;
 
                 switch (selectedItem.Type)
                 {
@@ -631,28 +632,29 @@ namespace Norvedex.Pms.Client
                         LineItem giftCert = lineItemContainer.LineItems.GetByID(selectedItem.ID);
                         double? gcProdID = giftCert.ProductID;
                         // Deleting a gift certificate or prepaid account line also expires the
-                        // linked account and saves it at once, before the invoice itself is saved;
+                        // linked account, saved below only once the invoice is kept;
                         // Value throws if the line has no product ID.
                         GiftCertificateAccount gca = GiftCertificateAccount.GetByProductID(gcProdID.Value);
                         gca.Status = AccountStatus.Deleted;
-                        gca.Save();
+                        deletedAccount = gca;
                         lineItemContainer.LineItems.Remove(giftCert);
                         break;
                     case ItemType.PrepaidAccount:
                         LineItem PrepaidAcct = lineItemContainer.LineItems.GetByID(selectedItem.ID);
                         PrePaidAccount ppa = PrePaidAccount.GetByProductID(PrepaidAcct.ProductID.Value);
                         ppa.Status = AccountStatus.Deleted;
-                        ppa.Save();
+                        deletedAccount = ppa;
                         lineItemContainer.LineItems.Remove(PrepaidAcct);
                         break;
 
 
                 }
                 // If the deletion breaks the discount's rules, CheckDiscountRestrictions reloads
-                // the invoice, discarding the in-memory removal. Account expirations saved above
-                // are not undone.
+                // the invoice, discarding the in-memory removal, and the account is left as it was.
                 if (CheckDiscountRestrictions())
                 {
+                    if (deletedAccount != null)
+                        deletedAccount.Save();
                     onSaveInvoice();
                 }
             }

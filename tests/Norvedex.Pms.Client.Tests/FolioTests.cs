@@ -185,6 +185,46 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(0m, Scalar("select count(*) from transactions where referenceid = @ID and event = 'Commit' and status <> 'Deleted'", invoice));
         }
 
+        // A gift certificate sold beside an extra, with a coupon needing 120 of purchases: deleting the certificate
+        // would break the coupon, so the folio keeps the line, and the certificate's account stays as it was
+        [Fact]
+        public void DeletingACertificateTheCouponNeedsKeepsItsAccount()
+        {
+            Discount coupon = StoredCoupon(minimum: 120);
+            string number = "GC-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Invoice invoice = NewReservation();
+            var others = new System.Collections.Generic.List<string>();
+            DialogResult result = OpenFolio(invoice, edit =>
+            {
+                object lines = Get(edit, "_lineItems");
+                Call(lines, "toolbarLineItems_AddExtraClick", null, EventArgs.Empty);
+                Call(lines, "toolbarLineItems_AddGiftCertificateClick", null, EventArgs.Empty);
+                Call(lines, "toolbarLineItems_AddDiscountClick", null, EventArgs.Empty);
+                foreach (DataGridViewRow r in ((DataGridView)Get(lines, "gridLineItems")).Rows)
+                    r.Selected = ((Norvedex.Pms.UI.Win.LineItemDisplay)r.DataBoundItem).Type == Norvedex.Pms.UI.Win.LineItemDisplay.LineItemType.GiftCertificate;
+                Call(lines, "toolbarLineItems_DeleteClick", null, EventArgs.Empty);
+            }, Once(others,
+                ("AddExtra", f => AddGeneralExtra(f, 1, "100")),
+                ("AddGiftCertificate", f =>
+                {
+                    ((Control)Get(f, "txtNumber")).Text = number;
+                    ((Control)Get(f, "txtFaceValue")).Text = "75.00";
+                    ((Control)Get(f, "txtSalePrice")).Text = "60.00";
+                    Call(f, "btnSave_Click", null, EventArgs.Empty);
+                }),
+                ("ApplyDiscount", f =>
+                {
+                    ((RadioButton)Get(f, "rbCouponDiscount")).Checked = true;
+                    ((TextBox)Get(f, "txtCouponCode")).Text = coupon.Code;
+                    Click(f, "btnOk");
+                }),
+                ("MessageBoxForm", f => { if (f.Text == "Confirm Delete") Yes(f); else { others.Add(f.Text); f.Close(); } })));
+            Assert.Equal(new[] { "Discount Restrictions" }, others);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(1m, Scalar("select count(*) from lineitems where invoiceid = @ID and type = 'GiftCertificate' and status = 'Active'", invoice));
+            Assert.Equal("Active", _client.Sql("select status from paymentaccounts where name = '" + number + "'"));
+        }
+
         // A manual fixed discount applied to the stay's charges
         [Fact]
         public void AManualDiscountIsApplied()
@@ -617,8 +657,8 @@ namespace Norvedex.Pms.Client.Tests
             Assert.DoesNotContain("before tax", shown);
         }
 
-        // a coupon of 15 off, for every channel as the discount form stores it
-        static Discount StoredCoupon(DiscountAmount.DiscountsType type = DiscountAmount.DiscountsType.Fixed)
+        // a coupon of 15 off, for every channel as the discount form stores it, needing minimum of purchases when given
+        static Discount StoredCoupon(DiscountAmount.DiscountsType type = DiscountAmount.DiscountsType.Fixed, decimal? minimum = null)
         {
             Discount coupon = Discount.New(Session.State.Token);
             coupon.Name = "Coupon";
@@ -627,6 +667,8 @@ namespace Norvedex.Pms.Client.Tests
             coupon.Amount.DiscountType = type;
             coupon.Amount.Value = type == DiscountAmount.DiscountsType.Fixed ? 15 : 1;
             coupon.SalesTarget = SalesRestrictions.All;
+            coupon.Restrictions.IsPurchasesLimited = minimum != null;
+            coupon.Restrictions.LimitPurchases = minimum;
             coupon.RevenueAccountID = RevenueAccountCollection.Get(Session.State.Token.PortalAccountId).Cast<RevenueAccount>().First().ID;
             coupon.Save();
             return coupon;

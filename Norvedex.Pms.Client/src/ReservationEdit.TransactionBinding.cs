@@ -42,7 +42,9 @@ namespace Norvedex.Pms.Client
                 get { return _invoice; }
                 set
                 {
+                    _invoice.PropertyChanged -= InvoicePropertyChanged;
                     _invoice = value;
+                    _invoice.PropertyChanged += InvoicePropertyChanged;
                     // PropChange invokes the event without a null check, so every call is guarded
                     // by this test.
                     if (PropertyChanged != null)

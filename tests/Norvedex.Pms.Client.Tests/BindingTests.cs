@@ -58,6 +58,25 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(new[] { "False/False", "True/False", "False/True" }, enabled);
         }
 
+        /// <summary>The reservation form's bound flags follow the saved or reloaded invoice its helper is given, not the one it replaced.</summary>
+        [Fact]
+        public void BoundFlagsFollowTheInvoiceGivenLast()
+        {
+            Invoice first = FolioTests.NewReservation();
+            var helper = (System.ComponentModel.INotifyPropertyChanged)Activator.CreateInstance(
+                typeof(ReservationEdit).GetNestedType("InvoiceTransactionBindingHelper", BindingFlags.NonPublic),
+                first, TransactionManager.Get(first.ID, typeof(Invoice)));
+            var raised = new List<string>();
+            helper.PropertyChanged += (sender, e) => raised.Add(e.PropertyName);
+            Invoice reloaded = Invoice.Get(first.ID);
+            helper.GetType().GetProperty("Invoice").SetValue(helper, reloaded);
+            raised.Clear();
+            first.ReallySetStatus(Invoice.InvoiceStatus.CheckedIn);
+            Assert.Empty(raised);
+            reloaded.ReallySetStatus(Invoice.InvoiceStatus.CheckedIn);
+            Assert.Contains("CanCheckIn", raised);
+        }
+
         /// <summary>Reports > Revenue: By Room chosen in the shown form, Create Report's menu builds the revenue by room report.</summary>
         [Fact]
         public void RevenueReportIsBuiltAsTheChosenType()

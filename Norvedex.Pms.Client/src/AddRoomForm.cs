@@ -1073,10 +1073,11 @@ namespace Norvedex.Pms.Client
 			RemoveControlHandlers();
 
 			// A manual override does not carry over to another rate type; it is reset to no
-			// adjustment.
+			// adjustment, through the radio handler called here since handlers are detached.
 			if (rbAdjOverride.Checked)
 			{
 				rbAdjNone.Checked = true;
+				rbAdjNone_CheckedChanged(rbAdjNone, EventArgs.Empty);
 			}
 			
 

@@ -171,6 +171,52 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(meant, shown);
         }
 
+        /// <summary>In the add-room form, choosing another rate type while Manual override is checked resets the adjustment to none.</summary>
+        [Fact]
+        public void ChangingTheRateTypeResetsAManualOverride()
+        {
+            StateToken token = Session.State.Token;
+            Invoice stay = Stored(_rooms[1], DateTime.Today.AddDays(12), 2, "Rerated");
+            var types = RateTypeCollection.Get(token);
+            RateType other = types.AddNew(token);   // a second rate type, with a base rate and rates on the stay's nights
+            other.Name = "Rerate" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            other.TaxPlanId = Rack.TaxPlanId;
+            other = ((RateTypeCollection)types.Save()).Cast<RateType>().Single(t => t.Name == other.Name);
+            var baseRates = BaseRateCollection.Get(token);
+            BaseRate baseRate = baseRates.AddNew(token);
+            baseRate.ProductID = _rooms[1].ExtendedRateID;
+            baseRate.RateTypeID = other.ID;
+            baseRate.MinimumStay = 1;
+            baseRate.WeekdayRate = baseRate.WeekendRate = 80;
+            baseRates.Save();
+            RateMatrix.UpdateRates(new RateMatrix.UpdateCriteria(token, DateTime.Today.AddDays(11), DateTime.Today.AddDays(15), _rooms[1].ExtendedRateID, other.ID)
+                { RateChange = RateMatrix.RateChange.Fixed, RateAmount = 80, AvailableChange = RateMatrix.AvailableChange.Fixed, AvailableAmount = 1 });
+            object[] after = null;
+            bool started = false;
+            var messages = new List<string>();
+            using (var owner = new Form())
+            using (var form = (Form)Activator.CreateInstance(typeof(ReservationEdit).Assembly.GetType("Norvedex.Pms.Client.AddRoomForm"), stay))
+                ClientFixture.Drive(() => Call(form, "ShowDialog", owner), f =>   // as the map's Edit Room opens it
+                {
+                    if (f.GetType().Name == "MessageBoxForm") { messages.Add((string)Get(f, "msgbox_text")); f.Close(); }
+                    if (f != form || started) return;
+                    started = true;
+                    form.BeginInvoke((Action)(() =>   // posted, so that a message box it shows is closed too
+                    {
+                        try
+                        {
+                            ((RadioButton)Get(form, "rbAdjOverride")).Checked = true;
+                            var rates = (ComboBox)Get(form, "cbRates");
+                            rates.SelectedItem = rates.Items.Cast<RateType>().Single(t => t.ID == other.ID);
+                            after = new[] { ((RadioButton)Get(form, "rbAdjNone")).Checked, ((RadioButton)Get(form, "rbAdjOverride")).Checked, Get(form, "_rateAdjustment") };
+                        }
+                        finally { form.Close(); }
+                    }));
+                });
+            Assert.Empty(messages);
+            Assert.Equal(new object[] { true, false, RateAdjustmentType.None }, after);
+        }
+
         [Fact]
         public void ChangeDatesMovesTheStayOneDayLater()
         {

@@ -703,6 +703,7 @@ namespace Norvedex.Pms.Business
 			// set comes from the product's base rate: its weekday or weekend rate, its minimum stay,
 			// and every room of the product available.
 			Dictionary<double, BaseRate> baseRates = new Dictionary<double, BaseRate>();
+			Dictionary<double, int> maxAvailabilities = new Dictionary<double, int>();
 			DaysInWeek? weekend = null;
 
 			for (int i = 0; i < days.Count; ++i)
@@ -753,7 +754,11 @@ namespace Norvedex.Pms.Business
 						ehSb.Append(" UNION ALL ");
 					}
 
-					int available = criteria.AvailableChange == AvailableChange.Fixed ? criteria.AvailableAmount : ProductType.GetMaxAvailability(trans, productId);
+					int available;
+					if (criteria.AvailableChange == AvailableChange.Fixed)
+						available = criteria.AvailableAmount;
+					else if (!maxAvailabilities.TryGetValue(productId, out available))
+						maxAvailabilities[productId] = available = ProductType.GetMaxAvailability(trans, productId);
 
 					string dateParamName = "@dateParam" + queryIndex;
 					dateParams.Add(DbParam.DateTimeIn(dateParamName, day.Date));

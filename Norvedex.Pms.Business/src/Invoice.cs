@@ -3092,11 +3092,11 @@ namespace Norvedex.Pms.Business
 
 					// The invoice that links this one as its child becomes the group. Only the
 					// first match is read.
-					IDataReader reader = Db.ExecuteReader(
+					using (IDataReader reader = Db.ExecuteReader(
 						@"Select INV.ID, ISNULL(INV.GroupName,'') " +
 						@"from Linker LK join Invoices INV " +
 						@"on LK.Table1ID = INV.ID where LK.Table2ID=@ID and LK.Status<>'Deleted'",
-						DbParam.DoubleIn("@ID", this.ID));
+						DbParam.DoubleIn("@ID", this.ID)))
 					if (reader.Read())
 					{
 						this._groupInvoiceID = reader.GetDouble(0);

@@ -248,6 +248,21 @@ namespace Norvedex.Pms.Business.Tests
             Assert.Equal(100m, payments.BalanceWithoutPrepaids);
         }
 
+        /// <summary>The booked stay opened again and again (Invoice.Get, as the reservation form opens it): each fetch hands its
+        /// connections back, so the database's sessions (sp_who, as the updater counts them) are no more than after the first.</summary>
+        [Fact]
+        public void Invoice_HandsBackItsConnectionsAfterEachFetch()
+        {
+            double id = _db.BookStay().ID;
+            int sessions() { var who = new System.Data.DataTable(); Db.Select(who, "exec sp_who"); return who.Rows.Count; }
+            Invoice.Get(id);
+            int before = sessions();
+            for (int i = 0; i < 10; i++)
+                Invoice.Get(id);
+
+            Assert.Equal(before, sessions());
+        }
+
         /// <summary>A season saved with a minimum stay of 3 nights reads back with it (Season.Get, as Package's copy reads it).</summary>
         [Fact]
         public void Season_ReadsBackItsMinimumStay()

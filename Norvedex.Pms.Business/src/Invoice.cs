@@ -165,8 +165,8 @@ namespace Norvedex.Pms.Business
 				foreach (Container container in Containers)
 				{
 					// The extras container is skipped, so extras dated outside the stay do not
-					// stretch the true dates. Reading ExtrasContainer creates one if none exists.
-					if (this.ExtrasContainer.ID!=container.ID)
+					// stretch the true dates.
+					if (container.Type != Container.ContainerType.Extra)
 					{
 						foreach (LineItem lineItem in container.LineItems)
 						{
@@ -191,7 +191,7 @@ namespace Norvedex.Pms.Business
 				DateTime? _truecheckin = null;
 				foreach (Container container in Containers)
 				{
-					if (this.ExtrasContainer.ID!=container.ID)
+					if (container.Type != Container.ContainerType.Extra)
 					{
 						foreach (LineItem lineItem in container.LineItems)
 						{

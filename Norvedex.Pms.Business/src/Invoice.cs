@@ -3754,9 +3754,9 @@ namespace Norvedex.Pms.Business
 						depositOk = transactions.Balance > 0;
 						break;
 				}
-				// A deposit above the total is capped at the total with markup.
+				// A deposit above the total is capped at the total without markup.
 				if (deposit > this.TotalAmountWithoutMarkup)
-					deposit = this.TotalAmountWithMarkup;
+					deposit = this.TotalAmountWithoutMarkup;
 				// The balance may fall short of the deposit by one cent. A deposit of 50.00 is met
 				// by 49.99.
 				depositOk = (transactions.Balance >= deposit) || (transactions.Balance >= deposit - 0.01M);

@@ -295,6 +295,38 @@ namespace Norvedex.Pms.Business.Tests
             }
         }
 
+        /// <summary>The booked stay (326.00 to the guest) with a 10% net-rate commission (markup 30.00 that the guest does not pay),
+        /// paid in full, under a fixed deposit of 1000.00: the deposit is capped at what the guest owes, and the stay stays confirmed.</summary>
+        [Fact]
+        public void Invoice_StaysConfirmedWhenPaidInFullUnderADepositAboveItsTotal()
+        {
+            Invoice stay = Invoice.Get(_db.BookStay().ID);
+            stay.GenerateNetRateMarkupLineItem(0.1, 0);
+            TransactionManager payments = TransactionManager.Get(stay.ID, typeof(Invoice));
+            Transaction rest = Transaction.New(PropertyDatabase.Token, CashAccount.GetByUser(PropertyDatabase.Token, stay.PrimaryContact));
+            rest.Type = Transaction.TransactionType.Payment;
+            rest.Event = Transaction.TransactionEvent.Commit;
+            rest.Status = Transaction.TransactionStatus.Success;
+            rest.Amount = 226;
+            payments.Transactions.Add(rest);
+            MetaAttribute.SetOrCreate(PropertyDatabase.Token, MetaCategory.PropertySettings, "DepositType", DepositTypeOption.Fixed);
+            MetaAttribute deposit = MetaAttribute.Ensure(PropertyDatabase.Token, MetaCategory.PropertySettings, "DepositFixed", 1000m);
+            deposit.NumberValue = 1000;
+            deposit.Save();
+            try
+            {
+                _db.State.Property.Refresh();
+                stay.RefreshPendingConfirmedStatus(_db.State.Property, payments);
+
+                Assert.Equal(Invoice.InvoiceStatus.Confirmed, stay.Status);
+            }
+            finally
+            {
+                MetaAttribute.SetOrCreate(PropertyDatabase.Token, MetaCategory.PropertySettings, "DepositType", DepositTypeOption.None);
+                _db.State.Property.Refresh();
+            }
+        }
+
         /// <summary>A season saved with a minimum stay of 3 nights reads back with it (Season.Get, as Package's copy reads it).</summary>
         [Fact]
         public void Season_ReadsBackItsMinimumStay()

@@ -741,6 +741,8 @@ namespace Norvedex.Pms.Client
                 return;
 			}
             // set the selected Extra
+            if (CheckForError(gridExtras.SelectedRows.Count == 0, "An extra must be selected."))
+                return;
             _link.ProductId = (double)gridExtras.SelectedRows[0].Cells[colExtraID.Name].Value;
 
 

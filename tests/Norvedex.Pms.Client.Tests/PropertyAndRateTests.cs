@@ -427,6 +427,17 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(WhenToCharge.Unspecified, link.ChargeForDates);
         }
 
+        /// <summary>OK on a package's new extra link with no extra to choose asks for one and keeps the dialog open.</summary>
+        [Fact]
+        public void PackagesAddingALinkWithNoExtraChosenAsksForOne()
+        {
+            Package package = PackageCollection.Get(Session.State.Token).AddNew(Session.State.Token);
+            var messages = Ui.Steps(() => PackageExtraLinkEdit.ShowPackageExtraLinkAdd(package.LinkedExtras, package.ID, ExtraCollection.New(), Package.PackageTypes.Lodging, Ui.Owner),
+                Ui.On("PackageExtraLinkEdit", f => Ui.Click(f, "btnOK_Click")),
+                Ui.On("PackageExtraLinkEdit", f => f.Close()));
+            Assert.Equal(new[] { "An extra must be selected." }, messages);
+        }
+
         [Fact]
         public void DiscountsAddACouponAndRefuseANoughtAmount()
         {

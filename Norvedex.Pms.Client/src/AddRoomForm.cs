@@ -617,7 +617,7 @@ namespace Norvedex.Pms.Client
 
 		public bool ShowAllRooms { get; set; }
 
-		// Returns False if there is no Room Available
+		// Returns False if there is no Room Available, or the rate type box names no rate type
 		public bool PrepareInfo()
 		{
 			_roomNights.Clear();
@@ -634,6 +634,10 @@ namespace Norvedex.Pms.Client
 			this._columnsHeader = new ColumnRowInfo(this.StartDate, this.Lenght, HeaderWidth);
 
 			var roomRate = this.GetRateType();
+			if (roomRate == null)
+			{
+				return false;
+			}
 
 			RateAdjustmentType rateAdjustment = _rateAdjustment != null ? _rateAdjustment.GetValueOrDefault() : RateAdjustmentType.None;
 

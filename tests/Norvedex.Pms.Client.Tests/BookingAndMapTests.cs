@@ -217,6 +217,40 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(new object[] { true, false, RateAdjustmentType.None }, after);
         }
 
+        /// <summary>In the add-room form, a rate type box left naming no rate type is reported, and the form goes on with the next rate type chosen.</summary>
+        [Fact]
+        public void ARateTypeBoxNamingNoRateTypeIsReported()
+        {
+            Invoice stay = Stored(_rooms[0], DateTime.Today.AddDays(45), 1, "Unrated");
+            Exception thrown = null;
+            int rows = 0;
+            bool started = false;
+            var messages = new List<string>();
+            using (var owner = new Form())
+            using (var form = (Form)Activator.CreateInstance(typeof(ReservationEdit).Assembly.GetType("Norvedex.Pms.Client.AddRoomForm"), stay))
+                ClientFixture.Drive(() => Call(form, "ShowDialog", owner), f =>   // as the map's Edit Room opens it
+                {
+                    if (f.GetType().Name == "MessageBoxForm") { messages.Add((string)Get(f, "msgbox_text")); f.Close(); }
+                    if (f != form || started) return;
+                    started = true;
+                    form.BeginInvoke((Action)(() =>   // posted, so that a message box it shows is closed too
+                    {
+                        try
+                        {
+                            var rates = (ComboBox)Get(form, "cbRates");
+                            rates.SelectedIndex = -1;   // the box's text names no rate type
+                            rates.SelectedItem = rates.Items.Cast<RateType>().Single(t => t.ID == Rack.ID);
+                            rows = ((ICollection)Get(form, "_visibleRoomNights")).Count;
+                        }
+                        catch (Exception e) { thrown = e; }
+                        finally { form.Close(); }
+                    }));
+                });
+            Assert.Null(thrown);
+            Assert.Equal(new[] { "Unknown rate type - please use the drop down list properly." }, messages);
+            Assert.NotEqual(0, rows);
+        }
+
         [Fact]
         public void ChangeDatesMovesTheStayOneDayLater()
         {

@@ -336,8 +336,8 @@ namespace Norvedex.Pms.Client {
 		
 		/// <summary>
 		/// Reads the display settings once. Changing them needs a new view. The reservation models
-		/// are static, so they are re-pointed to this instance's handlers, and the last view built
-		/// owns them.
+		/// and the shared header models are static, so they are re-pointed to this instance's
+		/// handlers, and the last view built owns them.
 		/// </summary>
 		public OccupancyMapView(DateTime minDate, int dayCount, SortMethod sortMethod) {
 			_occMapShowColorBand = Session.State.Server.OccMapShowColorBand;
@@ -392,6 +392,7 @@ namespace Norvedex.Pms.Client {
 			ReservationModels.Behavior.Reservation.SubModels.Add(new ConditionalContextMenu(this));
 			#endregion
 			#region setup behavior model - DateHeader
+			Models.Behavior.DateHeader.SubModels.Clear();
 			Models.Behavior.DateHeader.SubModels.Add(new ConditionalTooltip(GetHeaderTooltip));
 			#endregion
 			#region setup behavior model - Empty
@@ -416,6 +417,7 @@ namespace Norvedex.Pms.Client {
 			Models.Behavior.RowHeader.MouseMove = RsvMouseMove;
 			Models.Behavior.RowHeader.MouseUp = RsvMouseUp;
 			Models.Behavior.RowHeader.MouseLeave = RsvMouseLeave;
+			Models.Behavior.RowHeader.SubModels.Clear();
          Models.Behavior.RowHeader.SubModels.Add(new ConditionalContextMenu(this)); 
          Models.Behavior.RowHeader.SubModels.Add(new ConditionalTooltip(GetGridTooltip));
 			#endregion

@@ -305,6 +305,21 @@ namespace Norvedex.Pms.Client.Tests
             }
         }
 
+        /// <summary>The map builds a new view each time it is shown again (or its month or sort changes); a room's name then offers its clean/dirty item once.</summary>
+        [Fact]
+        public void AMapShownAgainOffersTheRoomsDirtyFlagOnce()
+        {
+            new OccupancyMapView(DateTime.Today, 30, OccupancyMapView.SortMethod.Name).Dispose();   // the view shown before, as OccupancyMap.DisplayView drops it
+            using (var view = new OccupancyMapView(DateTime.Today, 30, OccupancyMapView.SortMethod.Name))
+            {
+                int row = view.HeaderRows + Array.FindIndex((Room[])Get(view, "_roomArray"), r => r.ID == _rooms[0].ID);
+                SourceGrid2.Cells.Real.Cell name = ((SourceGrid2.Grid)view.Grid).Cells[row, 0];
+                var menu = new SourceGrid2.PositionContextMenuEventArgs(new SourceGrid2.Position(row, 0), name, view.Grid);
+                foreach (var behavior in name.Behaviors.ToArray()) behavior.OnContextMenuPopUp(menu);   // as the grid gathers a right click's menu
+                Assert.Single(menu.ContextMenu, m => m.Text.StartsWith("Mark room as"));
+            }
+        }
+
         [Fact]
         public void BookReservationBooksTheNightsSelectedOnTheMap()
         {

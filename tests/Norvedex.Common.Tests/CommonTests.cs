@@ -225,6 +225,17 @@ namespace Norvedex.Common.Tests
             XmlHelper.SetNode(document, other.DocumentElement, "/root/a");
             Assert.Equal("<root><b>2</b></root>", document.OuterXml);
         }
+
+        /// <summary>DeleteNodes removes every match, also when one match holds another.</summary>
+        [Fact]
+        public void DeleteNodesRemovesEveryMatch()
+        {
+            XmlDocument document = new XmlDocument();
+            document.LoadXml("<root><a><a/></a><a/><b/></root>");
+            XmlNodeList deleted = XmlHelper.DeleteNodes(document.DocumentElement, "//a");
+            Assert.Equal("<root><b /></root>", document.OuterXml);
+            Assert.Equal(3, deleted.Count);
+        }
     }
 
     public class ServerStreamLinkTests

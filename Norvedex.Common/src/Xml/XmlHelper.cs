@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Xml;
@@ -1119,7 +1120,7 @@ namespace Norvedex.Common.Xml
             // Every match is removed. The returned list is the same one that was selected.
             XmlNodeList foundNodes = node.SelectNodes(pathExpression);
 
-            foreach (XmlNode foundNode in foundNodes)
+            foreach (XmlNode foundNode in foundNodes.Cast<XmlNode>().ToList())
             {
                 if (foundNode is XmlAttribute)
                 {

@@ -1643,8 +1643,8 @@ namespace Norvedex.Pms.Business
 
                 // Extract
                 User person = User.New(_token);
-                // Ids are mapped before saving. A contact whose save fails below still appears in
-                // both lookups.
+                // Ids are mapped before saving. A contact whose save fails below is taken out of
+                // both lookups again.
                 _userIntToDouble[inputID] = person.ID;
                 _userLookup[person.ID] = person;
 
@@ -1855,6 +1855,8 @@ namespace Norvedex.Pms.Business
                 catch (Exception e)
                 {
                     Info("Unknown error importing person. Diagnostics: {0}", e);
+                    _userIntToDouble.Remove(inputID);
+                    _userLookup.Remove(person.ID);
                 }
                 CounterUpdateStatistics();
                 _progressReport.Tick();

@@ -906,5 +906,65 @@ namespace Norvedex.Pms.Business.Tests
             Assert.True(System.Threading.SpinWait.SpinUntil(() => init.Progress.status == ProgressReport.Status.Failed && !DbParam.ClampDateTimes
                 && DbInstance.Timeout == timeout && Db.Instance.CommandTimeout == commandTimeout, TimeSpan.FromSeconds(60)));
         }
+
+        /// <summary>A MelleRix legacy database whose contact Lee cannot be saved (a 150-character business name) and whose free gift
+        /// certificate "GC 9001" (face value 50.00) went to Lee, imported as MellerixDatabase.Read imports them (contacts, then
+        /// certificates): the certificate comes in under the system user, as one whose purchaser was not imported.</summary>
+        [Fact]
+        public void MellerixImporter_GivesTheCertificateOfAContactThatWasNotSavedToTheSystemUser()
+        {
+            _db.BookStay();
+            double systemUserId = State.GetSystemUserID(PropertyDatabase.Token);
+            // the system user first-time setup writes (DbHelper.CreateInitialEntities), unless a test has written it already
+            bool ownSystemUser = User.Get(systemUserId) == null;
+            if (ownSystemUser) DbHelper.CreateSystemUser(PropertyDatabase.Token);
+            // SQL Server refuses a business name longer than its nvarchar(100) column; the stand-in's columns take any length
+            Db.Run("ALTER TABLE Users ADD CONSTRAINT CompanyNameLength CHECK (LEN(CompanyName) <= 100)");
+            try
+            {
+                TaxPlan taxFree = TaxPlan.New(PropertyDatabase.Token);
+                taxFree.Name = "Tax-Free";
+                var defaults = new DbHelper.InitializeDatabaseDefaultEntities { TaxFreePlan = (TaxPlan)taxFree.Save() };
+
+                var contacts = new System.Data.DataTable();
+                foreach (string name in "cid category Source I1 I2 I3 I4 E1 E2 E3 E4".Split(' ')) contacts.Columns.Add(name, typeof(int)).DefaultValue = 0;
+                foreach (string name in "emailpermission mailpermission CB1 CB2 CB3 CB4 CB5 CB6".Split(' ')) contacts.Columns.Add(name, typeof(bool)).DefaultValue = false;
+                foreach (string name in "CreationDate D1 D2 D3 D4".Split(' ')) contacts.Columns.Add(name, typeof(DateTime));
+                foreach (string name in "title first last last2 first2 businessname address1 address2 city country state zip phonework phonehome Phonefax email C1 C2 C3 C4 note1 note2".Split(' '))
+                    contacts.Columns.Add(name, typeof(string));
+                System.Data.DataRow lee = contacts.NewRow();
+                lee["cid"] = 7; lee["first"] = "Ann"; lee["last"] = "Lee"; lee["businessname"] = new string('B', 150);
+                contacts.Rows.Add(lee);
+                var certificates = new System.Data.DataTable();
+                foreach (string name in "CertificateID Purchaser Redeemer Type".Split(' ')) certificates.Columns.Add(name, typeof(int));
+                foreach (string name in "SalePrice FaceValue".Split(' ')) certificates.Columns.Add(name, typeof(decimal));
+                foreach (string name in "Period AmountRedeemed".Split(' ')) certificates.Columns.Add(name, typeof(double));
+                foreach (string name in "IssueDate RedeemDate ExpirationDate".Split(' ')) certificates.Columns.Add(name, typeof(DateTime));
+                foreach (string name in "Number Comments".Split(' ')) certificates.Columns.Add(name, typeof(string));
+                certificates.Rows.Add(1, 7, 0, 0, 0m, 50m, 0d, 0d, new DateTime(2019, 5, 1), DBNull.Value, new DateTime(2020, 5, 1), "GC 9001", DBNull.Value);
+
+                // the legacy database as MellerixDatabase.Read opens it, its tables read from these rows instead of the Access file
+                Assembly business = typeof(MDBDecoder).Assembly;
+                Type databaseType = business.GetType("Norvedex.Pms.Business.MellerixDatabase"), importerType = business.GetType("Norvedex.Pms.Business.MellerixImporter");
+                object legacy = Activator.CreateInstance(databaseType, new MDBDecoder(), defaults);
+                databaseType.GetField("_state").SetValue(legacy, _db.State);
+                databaseType.GetField("Contacts").SetValue(legacy, new TableReader(contacts.CreateDataReader(), 1));
+                databaseType.GetField("Certificates").SetValue(legacy, new TableReader(certificates.CreateDataReader(), 1));
+                databaseType.GetField("PaymentsGC").SetValue(legacy, new TableReader(new System.Data.DataTable().CreateDataReader(), 0));
+                var state = (SubState)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(SubState));
+                state.Token = PropertyDatabase.Token;
+                state.PortalAccountId = 12;
+                object importer = Activator.CreateInstance(importerType, state, new ProgressReport(), new InitProcess());
+                importerType.GetMethod("ImportContacts").Invoke(importer, new[] { legacy });
+                importerType.GetMethod("ImportCertificates").Invoke(importer, new[] { legacy });
+
+                Assert.Equal(systemUserId, Db.SelectDouble("SELECT ReferenceID FROM PaymentAccounts WHERE Name = 'GC 9001'"));
+            }
+            finally
+            {
+                Db.Run("ALTER TABLE Users DROP CONSTRAINT CompanyNameLength");
+                if (ownSystemUser) Db.Run("DELETE FROM Users WHERE ID = @id", DbParam.DoubleIn("@id", systemUserId));
+            }
+        }
     }
 }

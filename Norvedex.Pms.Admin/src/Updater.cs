@@ -345,7 +345,7 @@ namespace Norvedex.Pms.Admin
       this.tbReportTimeout.Size = new System.Drawing.Size(50, 20);
       this.tbReportTimeout.TabIndex = 23;
       this.ruleValidationProvider.SetValidateRules(this.tbReportTimeout, true);
-      this.tbReportTimeout.TextChanged += new System.EventHandler(this.tbReportTimeout_TextChanged);
+      this.tbReportTimeout.Validated += new System.EventHandler(this.tbReportTimeout_Validated);
       // 
       // lblCurrentReportTimeout
       // 
@@ -1096,7 +1096,7 @@ namespace Norvedex.Pms.Admin
       tbReportTimeout.Text = Session.State.Server.NorvedexReportTimeout.ToString();
     }
 
-    private void tbReportTimeout_TextChanged(object sender, EventArgs e)
+    private void tbReportTimeout_Validated(object sender, EventArgs e)
     {
       InitializeTrace();
       int reportTimeout = 20;

@@ -52,6 +52,54 @@ namespace MelleRixAdmin.Tests
             return Db.SelectString("SELECT Name FROM Companies");
         }
 
+        /// <summary>The database as activation and first-time setup leave it (DbHelper's own steps for portal account 4242, as
+        /// shared/tries/SeedReady.cs runs them; no key).</summary>
+        public void SetUpAsActivated(string connectionString)
+        {
+            object Call(string name, params object[] args) => typeof(DbHelper).GetMethod(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, args);
+            Db.Instance = DbInstance.FromConnectionString(connectionString, false);
+            ClientBusinessProcess.Initialize(null, 0);
+            Call("CleanOutDBData");
+            Call("CreatePAIDTriggers", new object[] { null });
+            var token = new StateToken(4242, true);
+            Company company = Company.New(token);
+            typeof(Company).GetMethod("SetMetaProperty", BindingFlags.Instance | BindingFlags.NonPublic).MakeGenericMethod(typeof(int)).Invoke(company, new object[] { "PortalAccountID", 4242 });
+            company.Name = "Test Inn";
+            company.AutoCorrectRules();
+            company.Save();
+            DbHelper.CreateOrUpdatePmsSettings(token, true);
+            Call("PopulateTables");
+            Call("CreateMissingSystemJobs", token);
+            DbHelper.CreateInitialEntities(token, company.ID);
+            DataUpdates.ApplyUpdates(token); // the setup's last step runs them (InitProcess.PerformFinalTasks)
+            DbHelper.SetImportCompleteFlags(token, true);
+        }
+
+        /// <summary>The admin tool's window (Updater_Load opens its session): types each text into the report timeout box in turn,
+        /// then moves on to the Close button; returns the stored report timeout after each text and after moving on.</summary>
+        public List<int> TypeReportTimeout(out List<string> messages, params string[] texts)
+        {
+            AppDomain.CurrentDomain.SetData("ServiceManagerEntryAssembly", typeof(Updater).Assembly);
+            var stored = new List<int>();
+            using (var form = new Updater())
+            {
+                var box = (TextBox)Field(form, "tbReportTimeout");
+                messages = AdminJobTests.Answering(() =>
+                {
+                    form.Show();
+                    box.Focus();
+                    foreach (string text in texts)
+                    {
+                        box.Text = text;
+                        stored.Add(Session.State.Server.NorvedexReportTimeout);
+                    }
+                    ((Control)Field(form, "btnClose")).Focus();
+                    stored.Add(Session.State.Server.NorvedexReportTimeout);
+                });
+            }
+            return stored;
+        }
+
         internal static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
         internal static void Call(object o, string name) { o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, null }); }
     }
@@ -182,6 +230,26 @@ namespace MelleRixAdmin.Tests
                 folder.Select("INSERT INTO Companies (ID, Status, Name, PAID) VALUES (1, 'Active', 'Service Inn', 7)");
 
                 Assert.Equal("Service Inn", folder.Run("MelleRixAdmin.exe").InitializeSession());
+            }
+        }
+
+        /// <summary>Typing a new report timeout over the old one (clearing the box, then 1, 12, 120) stores 120 once the box is
+        /// left, with no message on the way; a finished value out of range shows the message once and stores nothing.</summary>
+        [Fact]
+        public void ReportTimeoutIsStoredWhenTheBoxIsLeft()
+        {
+            using (var folder = new ServiceFolder())
+            {
+                folder.Run("MelleRixPropertyManager.exe").StartOnDatabase();
+                folder.Run("MelleRixAdmin.exe").SetUpAsActivated(folder.ConnectionString);
+                ProgramHost admin = folder.Run("MelleRixAdmin.exe");
+
+                Assert.Equal(new[] { 180, 180, 180, 180, 120 }, admin.TypeReportTimeout(out List<string> messages, "", "1", "12", "120"));
+                Assert.Empty(messages);
+
+                Assert.Equal(new[] { 120, 120 }, admin.TypeReportTimeout(out messages, "0"));
+                Assert.Equal(new[] { "Report timeout must be between 1 second and 900 seconds" }, messages);
+                Assert.Equal(new[] { "120.00000000" }, folder.Select("SELECT NumberValue FROM MetaAttributes WHERE Name = 'NorvedexReportTimeout'"));
             }
         }
 

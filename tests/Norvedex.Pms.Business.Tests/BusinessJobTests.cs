@@ -231,6 +231,17 @@ namespace Norvedex.Pms.Business.Tests
             }
         }
 
+        /// <summary>A successful committed transaction of the type and amount on the guest's cash account, added to the stay's payments.</summary>
+        static void AddCommitted(TransactionManager payments, Invoice stay, Transaction.TransactionType type, decimal amount)
+        {
+            Transaction transaction = Transaction.New(PropertyDatabase.Token, CashAccount.GetByUser(PropertyDatabase.Token, stay.PrimaryContact));
+            transaction.Type = type;
+            transaction.Event = Transaction.TransactionEvent.Commit;
+            transaction.Status = Transaction.TransactionStatus.Success;
+            transaction.Amount = amount;
+            payments.Transactions.Add(transaction);
+        }
+
         /// <summary>The booked stay's payments (100.00 in cash) and a committed 50.00 card authorization: the balance without
         /// prepaids leaves the authorization out as the balance does, 100.00.</summary>
         [Fact]
@@ -238,12 +249,7 @@ namespace Norvedex.Pms.Business.Tests
         {
             Invoice stay = _db.BookStay();
             TransactionManager payments = TransactionManager.Get(stay.ID, typeof(Invoice));
-            Transaction authorization = Transaction.New(PropertyDatabase.Token, CashAccount.GetByUser(PropertyDatabase.Token, stay.PrimaryContact));
-            authorization.Type = Transaction.TransactionType.Authorization;
-            authorization.Event = Transaction.TransactionEvent.Commit;
-            authorization.Status = Transaction.TransactionStatus.Success;
-            authorization.Amount = 50;
-            payments.Transactions.Add(authorization);
+            AddCommitted(payments, stay, Transaction.TransactionType.Authorization, 50);
 
             Assert.Equal(100m, payments.BalanceWithoutPrepaids);
         }
@@ -303,12 +309,7 @@ namespace Norvedex.Pms.Business.Tests
             Invoice stay = Invoice.Get(_db.BookStay().ID);
             stay.GenerateNetRateMarkupLineItem(0.1, 0);
             TransactionManager payments = TransactionManager.Get(stay.ID, typeof(Invoice));
-            Transaction rest = Transaction.New(PropertyDatabase.Token, CashAccount.GetByUser(PropertyDatabase.Token, stay.PrimaryContact));
-            rest.Type = Transaction.TransactionType.Payment;
-            rest.Event = Transaction.TransactionEvent.Commit;
-            rest.Status = Transaction.TransactionStatus.Success;
-            rest.Amount = 226;
-            payments.Transactions.Add(rest);
+            AddCommitted(payments, stay, Transaction.TransactionType.Payment, 226);
             MetaAttribute.SetOrCreate(PropertyDatabase.Token, MetaCategory.PropertySettings, "DepositType", DepositTypeOption.Fixed);
             MetaAttribute deposit = MetaAttribute.Ensure(PropertyDatabase.Token, MetaCategory.PropertySettings, "DepositFixed", 1000m);
             deposit.NumberValue = 1000;

@@ -171,6 +171,24 @@ namespace Norvedex.Pms.Client.Tests
             Assert.Equal(meant, shown);
         }
 
+        /// <summary>The add-room form for the stay, shown as the map's Edit Room shows it: act runs once the form is up (posted, so
+        /// that a message box it shows is closed too), then the form closes. Returns the messages shown.</summary>
+        static List<string> OnAddRoomForm(Invoice stay, Action<Form> act)
+        {
+            bool started = false;
+            var messages = new List<string>();
+            using (var owner = new Form())
+            using (var form = (Form)Activator.CreateInstance(typeof(ReservationEdit).Assembly.GetType("Norvedex.Pms.Client.AddRoomForm"), stay))
+                ClientFixture.Drive(() => Call(form, "ShowDialog", owner), f =>
+                {
+                    if (f.GetType().Name == "MessageBoxForm") { messages.Add((string)Get(f, "msgbox_text")); f.Close(); }
+                    if (f != form || started) return;
+                    started = true;
+                    form.BeginInvoke((Action)(() => { try { act(form); } finally { form.Close(); } }));
+                });
+            return messages;
+        }
+
         /// <summary>In the add-room form, choosing another rate type while Manual override is checked resets the adjustment to none.</summary>
         [Fact]
         public void ChangingTheRateTypeResetsAManualOverride()
@@ -192,27 +210,13 @@ namespace Norvedex.Pms.Client.Tests
             RateMatrix.UpdateRates(new RateMatrix.UpdateCriteria(token, DateTime.Today.AddDays(11), DateTime.Today.AddDays(15), _rooms[1].ExtendedRateID, other.ID)
                 { RateChange = RateMatrix.RateChange.Fixed, RateAmount = 80, AvailableChange = RateMatrix.AvailableChange.Fixed, AvailableAmount = 1 });
             object[] after = null;
-            bool started = false;
-            var messages = new List<string>();
-            using (var owner = new Form())
-            using (var form = (Form)Activator.CreateInstance(typeof(ReservationEdit).Assembly.GetType("Norvedex.Pms.Client.AddRoomForm"), stay))
-                ClientFixture.Drive(() => Call(form, "ShowDialog", owner), f =>   // as the map's Edit Room opens it
-                {
-                    if (f.GetType().Name == "MessageBoxForm") { messages.Add((string)Get(f, "msgbox_text")); f.Close(); }
-                    if (f != form || started) return;
-                    started = true;
-                    form.BeginInvoke((Action)(() =>   // posted, so that a message box it shows is closed too
-                    {
-                        try
-                        {
-                            ((RadioButton)Get(form, "rbAdjOverride")).Checked = true;
-                            var rates = (ComboBox)Get(form, "cbRates");
-                            rates.SelectedItem = rates.Items.Cast<RateType>().Single(t => t.ID == other.ID);
-                            after = new[] { ((RadioButton)Get(form, "rbAdjNone")).Checked, ((RadioButton)Get(form, "rbAdjOverride")).Checked, Get(form, "_rateAdjustment") };
-                        }
-                        finally { form.Close(); }
-                    }));
-                });
+            List<string> messages = OnAddRoomForm(stay, form =>
+            {
+                ((RadioButton)Get(form, "rbAdjOverride")).Checked = true;
+                var rates = (ComboBox)Get(form, "cbRates");
+                rates.SelectedItem = rates.Items.Cast<RateType>().Single(t => t.ID == other.ID);
+                after = new[] { ((RadioButton)Get(form, "rbAdjNone")).Checked, ((RadioButton)Get(form, "rbAdjOverride")).Checked, Get(form, "_rateAdjustment") };
+            });
             Assert.Empty(messages);
             Assert.Equal(new object[] { true, false, RateAdjustmentType.None }, after);
         }
@@ -224,28 +228,17 @@ namespace Norvedex.Pms.Client.Tests
             Invoice stay = Stored(_rooms[0], DateTime.Today.AddDays(45), 1, "Unrated");
             Exception thrown = null;
             int rows = 0;
-            bool started = false;
-            var messages = new List<string>();
-            using (var owner = new Form())
-            using (var form = (Form)Activator.CreateInstance(typeof(ReservationEdit).Assembly.GetType("Norvedex.Pms.Client.AddRoomForm"), stay))
-                ClientFixture.Drive(() => Call(form, "ShowDialog", owner), f =>   // as the map's Edit Room opens it
+            List<string> messages = OnAddRoomForm(stay, form =>
+            {
+                try
                 {
-                    if (f.GetType().Name == "MessageBoxForm") { messages.Add((string)Get(f, "msgbox_text")); f.Close(); }
-                    if (f != form || started) return;
-                    started = true;
-                    form.BeginInvoke((Action)(() =>   // posted, so that a message box it shows is closed too
-                    {
-                        try
-                        {
-                            var rates = (ComboBox)Get(form, "cbRates");
-                            rates.SelectedIndex = -1;   // the box's text names no rate type
-                            rates.SelectedItem = rates.Items.Cast<RateType>().Single(t => t.ID == Rack.ID);
-                            rows = ((ICollection)Get(form, "_visibleRoomNights")).Count;
-                        }
-                        catch (Exception e) { thrown = e; }
-                        finally { form.Close(); }
-                    }));
-                });
+                    var rates = (ComboBox)Get(form, "cbRates");
+                    rates.SelectedIndex = -1;   // the box's text names no rate type
+                    rates.SelectedItem = rates.Items.Cast<RateType>().Single(t => t.ID == Rack.ID);
+                    rows = ((ICollection)Get(form, "_visibleRoomNights")).Count;
+                }
+                catch (Exception e) { thrown = e; }
+            });
             Assert.Null(thrown);
             Assert.Equal(new[] { "Unknown rate type - please use the drop down list properly." }, messages);
             Assert.NotEqual(0, rows);
